@@ -1,0 +1,250 @@
+using System;
+using System.IO;
+using System.Diagnostics;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Text;
+using System.Windows.Forms;
+using PictureBrowser.Properties;
+
+namespace App
+{
+    public sealed partial class BatchRenameForm : Form
+    {
+        private void LoadImages(string pDirName)
+        {
+            this.fileList.Items.Clear();
+            this.imageIcons.Images.Clear();
+
+            if (!Directory.Exists(pDirName)) return;
+
+            string[] files = Directory.GetFiles(pDirName);
+            int counter = 0;
+
+            // The exclusion list is filled from the semicolon-separated setting only while it is
+            // empty, so later loads reuse it; empty entries are dropped.
+            if (CatalogScanner.ExcludedNames.Count == 0)
+            {
+                CatalogScanner.ExcludedNames.AddRange(Settings.Default.ExcludedFiles.Split(new string[] { ";" }, StringSplitOptions.RemoveEmptyEntries));
+            }
+
+            foreach (string f in files)
+            {
+                // This keeps the window responsive while a large folder is loaded.
+                Application.DoEvents();
+                // The match is on the bare file name after the last backslash, compared exactly.
+                if (!CatalogScanner.ExcludedNames.Contains(f.Substring(f.LastIndexOf(@"\") + 1)))
+                {
+                    // Only files ending in one of the two resource-defined suffixes get
+                    // thumbnails; all others are skipped before any load is tried.
+                    if (!f.EndsWith(ResourceLookup.GetString(1810), pathComparison) && !f.EndsWith(ResourceLookup.GetString(1819), pathComparison))
+                    {
+                        continue;
+                    }
+                    Image image = null;
+                    CatalogScanner.TryLoadImage(out image, f);
+                    if (image != null)
+                    {
+                        try
+                        {
+                            imageIcons.Images.Add(image);
+                            // The counter goes up only after a thumbnail was added, so each item's
+                            // image index matches its position in imageIcons, which was cleared
+                            // above.
+                            ListViewItem lvi = new ListViewItem(CatalogScanner.GetFileStem(f), counter);
+                            counter++;
+                            lvi.Tag = f;
+                            fileList.Items.Add(lvi);
+                        }
+                        catch
+                        {
+                        }
+                    }
+                }
+            }
+
+            fileList.LargeImageList = imageIcons;
+        }
+
+
+        private void BrowseButton_Click(object sender, EventArgs e)
+        {
+            folderDialog.Description = "Select the directory that you want to use as the default.";
+            if (folderDialog.ShowDialog() == DialogResult.Cancel ||
+                folderDialog.SelectedPath == "") return;
+            string dirPath = folderDialog.SelectedPath;
+            if (!Directory.Exists(dirPath))
+            {
+                DialogResult answer = MessageBox.Show("Directory does not exist.", "Error", MessageBoxButtons.OK);
+                return;
+            }
+            // A trailing backslash is added because imagePath is later joined directly with a
+            // subfolder name, so "C:\Pics" is stored as "C:\Pics\".
+            labelPathValue.Text = dirPath + ((!dirPath.EndsWith(@"\")) ? @"\" : "");
+        }
+
+
+        private void RunButton_Click(object sender, EventArgs e)
+        {
+            // The same button serves as Cancel, which returns to the second tab and restores the
+            // Go label without saving.
+            if (this.runButton.Text == "Cancel")
+            {
+                this.mainTabs.SelectedIndex = 1;
+                this.runButton.Text = "Go";
+                return;
+            }
+
+            // A favorite is stored as "Code;Name" only when exactly one exists.
+            if (CatalogScanner.FavoriteEntries.Count == 1)
+            {
+                Settings settings = Settings.Default;
+                CatalogScanner.DriveEntry entry = CatalogScanner.FavoriteEntries[0];
+                settings.SelectedEntry = string.Concat(entry.Code, ";", CatalogScanner.FavoriteEntries[0].Name);
+            }
+
+            //save checkbox settings
+            Settings.Default.ShowCaption = captionCheck.Checked;
+            Settings.Default.DesktopShortcut = checkShortcutDesktop.Checked;
+            Settings.Default.OptionC = checkOptionC.Checked;
+            Settings.Default.ShowBorder = borderCheck.Checked;
+            Settings.Default.OptionB = checkOptionB.Checked;
+            Settings.Default.LaunchOnExit = checkLaunchOnExit.Checked;
+            Settings.Default.imagePath = labelPathValue.Text;
+            Settings.Default.FolderName = folderLabel.Text;
+            Settings.Default.AcceptMode = radioAccept.Checked;
+
+            // SortPhotos is 0 when option A is off and 1 to 3 by the chosen radio; with none
+            // checked the old value stays.
+            if (!this.checkOptionA.Checked)
+            {
+                Settings.Default.SortPhotos = 0;
+            }
+            else if (this.radioModeOne.Checked)
+            {
+                Settings.Default.SortPhotos = 1;
+            }
+            else if (this.radioModeTwo.Checked)
+            {
+                Settings.Default.SortPhotos = 2;
+            }
+            else if (this.radioModeThree.Checked)
+            {
+                Settings.Default.SortPhotos = 3;
+            }
+
+            // hasChanged holds the previous AcceptMode; a change needs confirmation unless the
+            // prompt is suppressed.
+            if (hasChanged != Settings.Default.AcceptMode)
+            {
+                if (!Settings.Default.SuppressPrompt)
+                {
+                    if (MessageBox.Show(ResourceLookup.GetString(2052), ResourceLookup.GetString(2266),
+                        MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.No)
+                    {
+                        this.mainTabs.SelectedIndex = 1;
+                        // Declining flips the radios back and restores the stored mode, and
+                        // nothing is saved.
+                        if (radioAccept.Checked)
+                        {
+                            this.fitRadio.Checked = true;
+                        }
+                        else
+                        {
+                            this.radioAccept.Checked = true;
+                        }
+                        Settings.Default.AcceptMode = hasChanged;
+                        return;
+                    }
+                }
+
+                try
+                {
+                    // This throws if the subfolder is missing, and the catch reverts the mode the
+                    // same way as declining does.
+                    Directory.SetCurrentDirectory(Settings.Default.imagePath + ResourceLookup.GetString(2303));
+                    foreach (Form currForm in Application.OpenForms)
+                    {
+                        if (currForm is MainForm2 frm)
+                        {
+                            frm.RefreshMenu();
+                        }
+                    }
+                }
+                catch
+                {
+                    DialogResult answer = MessageBox.Show("Directory seems invalid!\nPhotoTask Failed.", "Error",
+                        MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    this.mainTabs.SelectedIndex = 1;
+                    if (radioAccept.Checked)
+                    {
+                        this.fitRadio.Checked = true;
+                    }
+                    else
+                    {
+                        this.radioAccept.Checked = true;
+                    }
+                    Settings.Default.AcceptMode = hasChanged;
+                    return;
+                }
+            }
+
+            // Settings are saved only after every check above has passed.
+            Settings.Default.FirstRun = false;
+            Settings.Default.Save();
+            this.Hide();
+
+            foreach (Form frmxx in Application.OpenForms)
+            {
+                if (frmxx is MainForm2 frm)
+                {
+                    frm.AddEntry();
+                    frm.LeftTimer.Enabled = true;
+                    frm.RightTimer.Enabled = true;
+                    // ImageSpeed 1, 2 and 3 map to 700, 1000 and 1500 ms; any other value stops
+                    // both timers.
+                    switch (Settings.Default.ImageSpeed)
+                    {
+                        case 1:
+                            frm.LeftTimer.Interval = 700;
+                            frm.RightTimer.Interval = 700;
+                            break;
+
+                        case 2:
+                            frm.LeftTimer.Interval = 1000;
+                            frm.RightTimer.Interval = 1000;
+                            break;
+
+                        case 3:
+                            frm.LeftTimer.Interval = 1500;
+                            frm.RightTimer.Interval = 1500;
+                            break;
+
+                        default:
+                            frm.LeftTimer.Enabled = false;
+                            frm.RightTimer.Enabled = false;
+                            break;
+                    }
+                }
+            }
+
+            this.Close();
+        }
+
+        private void OnLinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        {
+            Process proc = Process.Start("https://picturebrowser.example/category/programming/c-sharp/Picture-Viewer/");
+        }
+
+        private void OnSelectionChanged(object sender, EventArgs e)
+        {
+            if (fileList.SelectedItems.Count > 0)
+            {
+                // Tag holds the full path set in LoadImages.
+                previewBox.Image = imageIcons.Images[fileList.SelectedItems[0].ImageIndex];
+                pathBox.Text = fileList.SelectedItems[0].Tag.ToString();
+            }
+        }
+    }
+}

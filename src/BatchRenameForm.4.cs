@@ -1,0 +1,119 @@
+using System;
+using System.Windows.Forms;
+namespace App {
+public sealed partial class BatchRenameForm : Form
+{
+	private void BrowseButtonClick(object d, EventArgs e)
+	{
+		folderDialog.Description = ResourceLookup.GetString(2810);
+		if (folderDialog.ShowDialog() == DialogResult.Cancel || string.Equals(folderDialog.SelectedPath, ""))
+		{
+			return;
+		}
+		string text = folderDialog.SelectedPath;
+		if (!System.IO.Directory.Exists(text))
+		{
+			DialogResult dialogResult = MessageBox.Show("Please select an existing picture file", "File Not Found", MessageBoxButtons.OK, MessageBoxIcon.None);
+		}
+		else
+		{
+			// String 1586 is appended only when the path doesn't already end with it, so it is
+			// never doubled.
+			folderLabel.Text = text + (!text.EndsWith(ResourceLookup.GetString(1586)) ? ResourceLookup.GetString(1586) : "");
+		}
+		LoadImages(folderLabel.Text);
+		System.Collections.IEnumerator enumerator = Application.OpenForms.GetEnumerator();
+		try
+		{
+			while (enumerator.MoveNext())
+			{
+				Form form = (Form)enumerator.Current;
+				if (form is MainForm2)
+				{
+					((MainForm2)form).LoadFolder(folderLabel.Text);
+				}
+			}
+		}
+		finally
+		{
+			// The enumerator is disposed only if it implements IDisposable, as a foreach loop
+			// would do.
+			System.IDisposable disposable = enumerator as System.IDisposable;
+			if (disposable != null)
+			{
+				disposable.Dispose();
+			}
+		}
+	}
+	private void FileListColumnClick(object d, ColumnClickEventArgs e)
+	{
+		fileList.ListViewItemSorter = new ListViewItemComparer(e.Column);
+		fileList.Sort();
+	}
+	public void FilterInvalidFileNameKeys(object d, KeyPressEventArgs e)
+	{
+		if (e.KeyChar == '|' || (e.KeyChar == '\\' || (e.KeyChar == '/' || (e.KeyChar == ':' || (e.KeyChar == '*' || (e.KeyChar == '?' || (e.KeyChar == '"' || (e.KeyChar == ';' || (e.KeyChar == '<' || e.KeyChar == '>')))))))))
+		{
+			// Marking the key handled keeps it out of the box, and the beep signals the refusal.
+			e.Handled = true;
+			System.Media.SystemSounds.Beep.Play();
+		}
+	}
+	private void MainTabsSelected(object d, TabControlEventArgs e)
+	{
+		if (mainTabs.SelectedIndex == 1)
+		{
+			if (string.Equals(runButton.Text, ResourceLookup.GetString(1743)))
+			{
+				runButton.Text = ResourceLookup.GetString(2037);
+			}
+		}
+	}
+	private void ResetButtonClick(object d, EventArgs e)
+	{
+		// No is the default button, so pressing Enter does not reset the folder.
+		if (DialogResult.Yes == MessageBox.Show("Are you sure you want to remove the direcotry were your pictures are located?", "Are You Sure?", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2))
+		{
+			CatalogScanner.ExcludedNames.Clear();
+			AppHost.GetTextBox().Text = "";
+			AppHost.GetTextBox().Refresh();
+			// The thumbnail path is relative to the working directory, not the program folder.
+			LoadImages(Environment.CurrentDirectory + "\\Temp_Thumbs");
+			actionButton.Enabled = false;
+		}
+	}
+	private void UpdateOptionStates(object d, EventArgs e)
+	{
+		if (checkOptionA.Checked)
+		{
+			groupMode.Enabled = true;
+		}
+		else
+		{
+			groupMode.Enabled = false;
+		}
+		// If none of the three modes is checked, mode two is checked, so one mode stays selected.
+		if (!radioModeOne.Checked)
+		{
+			if (!radioModeTwo.Checked)
+			{
+				if (!radioModeThree.Checked)
+				{
+					radioModeTwo.Checked = true;
+				}
+			}
+		}
+	}
+	protected override void Dispose(bool disposing)
+	{
+		if (disposing)
+		{
+			if (components != null)
+			{
+				components.Dispose();
+			}
+		}
+		base.Dispose(disposing);
+	}
+}
+}

@@ -1,0 +1,358 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace App
+{
+	public sealed partial class MainForm2 : Form
+	{
+		private void RenderPages(string selection, string direction)
+		{
+			bool flag = this.firstLoad;
+			if (flag)
+			{
+				this.firstLoad = false;
+			}
+			List<CatalogScanner.ScanRecord> list = new List<CatalogScanner.ScanRecord>();
+			List<CatalogScanner.ScanRecord> list2 = new List<CatalogScanner.ScanRecord>();
+			DateTime now = DateTime.Now;
+			// A newer call overwrites this stamp, and the loop below then sees that this run has
+			// been superseded and stops.
+			this.lastLoadTicks2 = now.Ticks;
+			long startTicks = this.lastLoadTicks2;
+			this.PopulateLibrary(false);
+			this.PopulateAlbums(true);
+			this.PopulateThumbnails(true);
+			this.OnSecondFilterChanged(this.leftPanel, null);
+			this.OnFirstFilterChanged(this.rightPanel, null);
+			this.OnThirdFilterChanged(this.thumbnailPanel, null);
+			int shown = 0;
+			int offset = 0;
+			string searchText = "";
+			bool flag2 = ChildCounter.Invoke(ChildCollection.Invoke(this.splitContainer)) <= 25;
+			if (flag2)
+			{
+				this.ToggleCollapsedPanel(this.loadAllButton, null);
+			}
+			MainForm2.ImageEntry current = this.FindEntry(ref this.entries, selection);
+			bool flag3 = selection != "";
+			if (flag3)
+			{
+				// A non-empty selection needs at least three characters, or Substring throws.
+				bool flag4 = selection.Substring(1, 2) != ResourceLookup.GetString(19592);
+				if (flag4)
+				{
+					searchText = selection;
+				}
+			}
+			foreach (CatalogScanner.ScanRecord record in CatalogScanner.TitleRecords)
+			{
+				InstanceHolder097.Invoke();
+				bool isDrive = record.IsDrive;
+				if (isDrive)
+				{
+					bool flag5 = string.Equals(this.EnsureTrailingSeparator(record.Code), this.EnsureTrailingSeparator(current.Name), StringComparison.OrdinalIgnoreCase);
+					if (flag5)
+					{
+						list.Add(record);
+					}
+				}
+			}
+			foreach (CatalogScanner.ScanRecord record in CatalogScanner.ScanRecords)
+			{
+				InstanceHolder097.Invoke();
+				bool isDrive2 = record.IsDrive;
+				if (isDrive2)
+				{
+					bool flag6 = string.Equals(this.EnsureTrailingSeparator(record.Code), this.EnsureTrailingSeparator(current.Name), StringComparison.OrdinalIgnoreCase);
+					if (flag6)
+					{
+						list2.Add(record);
+					}
+				}
+			}
+			bool flag7 = direction == ResourceLookup.GetString(11438);
+			if (flag7)
+			{
+				this.pageGroup--;
+			}
+			else
+			{
+				bool flag8 = direction == ResourceLookup.GetString(11480);
+				if (flag8)
+				{
+					this.pageGroup++;
+					// Read columnCount before it is reset below. A forward page then starts that
+					// many matches early: for page 1 with columnCount 3, it starts at position 97.
+					offset = this.columnCount;
+				}
+				else
+				{
+					// Any other direction starts again at the first page. Only here is the order
+					// shuffled, so paging back and forth keeps a stable order.
+					this.pageGroup = 0;
+					bool flag9 = ServiceHolder082.Invoke(AppHost.Invoke());
+					if (flag9)
+					{
+						this.entries2 = this.RandomizeOrder<MainForm2.ImageEntry>(ref this.entries2);
+					}
+				}
+			}
+			this.columnCount = 0;
+			this.ClearLeftPanel(this.leftPanel, null);
+			ControlVisibility.Invoke(this.loadingPicture, true);
+			this.isLibraryLoading = true;
+			int position = -1;
+			bool superseded = false;
+			// The loop keeps going past the 100 tiles, so that position ends up counting every
+			// match for the tooltips and the status line.
+			for (int i = 0; i < this.entries2.Count; i++)
+			{
+				InstanceHolder097.Invoke();
+				bool flag10 = startTicks < this.lastLoadTicks2;
+				if (flag10)
+				{
+					superseded = true;
+					break;
+				}
+				bool flag11 = this.cancelRequested || !this.isLibraryLoading;
+				if (flag11)
+				{
+					break;
+				}
+				bool flag12 = current.Name != "";
+				if (flag12)
+				{
+					MainForm2.ImageEntry candidate = this.entries2[i];
+					bool flag13 = !string.Equals(this.EnsureTrailingSeparator(candidate.Name), this.EnsureTrailingSeparator(current.Name), StringComparison.OrdinalIgnoreCase);
+					if (flag13)
+					{
+						continue;
+					}
+				}
+				bool flag14 = searchText != "";
+				if (flag14)
+				{
+					MainForm2.ImageEntry match = this.entries2[i];
+					bool flag15 = match.Name.IndexOf(searchText, StringComparison.OrdinalIgnoreCase) == -1;
+					if (flag15)
+					{
+						continue;
+					}
+				}
+				position++;
+				// position counts only entries that pass the name and search filters. For page 2
+				// with no offset, tiles start at the 201st match.
+				bool flag16 = position >= this.pageGroup * 100 - offset;
+				if (flag16)
+				{
+					bool flag17 = shown < 100;
+					if (flag17)
+					{
+						// Any failure while filling a tile is swallowed. If it happens before
+						// shown++, the tile slot is reused by the next match.
+						try
+						{
+							bool flag18 = this.leftPanel.Controls.Count == 0;
+							if (flag18)
+							{
+								this.BuildLargeThumbnails();
+							}
+							Image image = null;
+							bool flag19 = ImageValidator.Invoke(AppHost.Invoke());
+							if (flag19)
+							{
+								List<MainForm2.ImageEntry> repeated;
+								this.FindRepeatedEntries(out repeated, this.entries2[i]);
+								// With this option on, an entry that has no repeats gets no tile,
+								// but it has already been counted in position.
+								bool flag20 = repeated.Count <= 1;
+								if (flag20)
+								{
+									continue;
+								}
+								Random random = new Random();
+								int attempts = 0;
+								// The retry budget is 5 when there are at least five repeats,
+								// otherwise 3. The last image drawn is kept even if it still fails
+								// the check.
+								int maxAttempts = (repeated.Count >= 5) ? 5 : 3;
+								for (;;)
+								{
+									int index = random.Next(repeated.Count);
+									image = this.LoadImageFrom(repeated[index]);
+									bool flag21 = ProtectedHolder108.Invoke(image) < InstanceHolder053.Invoke(image) && attempts < maxAttempts;
+									if (!flag21)
+									{
+										break;
+									}
+									attempts++;
+								}
+							}
+							else
+							{
+								image = this.LoadImageFrom(this.entries2[i]);
+							}
+							bool flag22 = image == null;
+							if (flag22)
+							{
+								continue;
+							}
+							((PageControl)this.leftPanel.Controls[shown]).SetPicture(this.ResizeImage(ref image, ClientHeightGetter.Invoke((PageControl)this.leftPanel.Controls[shown]), this.ScaleToImageAspect(ref image, ClientHeightGetter.Invoke((PageControl)this.leftPanel.Controls[shown]))));
+							((PageControl)this.leftPanel.Controls[shown]).SetDescription(TextAccessor.Invoke(InstanceHolder133.Invoke(image)));
+							Control control = this.leftPanel.Controls[shown];
+							MainForm2.ImageEntry namedEntry = this.entries2[i];
+							LabelNameSetter.Invoke(control, namedEntry.Name);
+							PageControl pageControl = (PageControl)this.leftPanel.Controls[shown];
+							MainForm2.ImageEntry titledEntry = this.entries2[i];
+							string entryName = titledEntry.Name;
+							MainForm2.ImageEntry separatorEntry = this.entries2[i];
+							ServiceHolder048.Invoke(pageControl, entryName.Substring(ServiceHolder051.Invoke(separatorEntry.Name, '\\') + 1));
+							ChildOrder.Invoke((PageControl)this.leftPanel.Controls[shown], this.ComputeItemOffset((PageControl)this.leftPanel.Controls[shown]));
+							AppRunner.Invoke((PageControl)this.leftPanel.Controls[shown]);
+							shown++;
+							foreach (CatalogScanner.ScanRecord titleRecord in list)
+							{
+								InstanceHolder097.Invoke();
+								string code = titleRecord.Code;
+								MainForm2.ImageEntry titleEntry = this.entries2[i];
+								bool flag23 = StringMatcher.Invoke(code, titleEntry.Name, StringComparison.OrdinalIgnoreCase);
+								if (flag23)
+								{
+									// shown was already incremented, so the tile just filled is at
+									// shown - 1.
+									this.ShowTopItem((PageControl)this.leftPanel.Controls[shown - 1], titleRecord.Path);
+									break;
+								}
+							}
+							foreach (CatalogScanner.ScanRecord scanRecord in list2)
+							{
+								InstanceHolder097.Invoke();
+								string code = scanRecord.Code;
+								MainForm2.ImageEntry scanEntry = this.entries2[i];
+								bool flag24 = StringMatcher.Invoke(code, scanEntry.Name, StringComparison.OrdinalIgnoreCase);
+								if (flag24)
+								{
+									this.ShowTopItem((PageControl)this.leftPanel.Controls[shown - 1], ResourceLookup.GetString(19270));
+									break;
+								}
+							}
+						}
+						catch
+						{
+						}
+					}
+					this.OnSplitterMoved(this.splitContainer, null);
+				}
+			}
+			// A superseded run leaves the buttons and the status to the newer call.
+			if (!superseded)
+			{
+				// This turns the last zero-based position into the match count: 250 matches give
+				// 250.
+				position++;
+				// Fewer than 100 tiles means this is the last page.
+				bool flag25 = shown < 100;
+				if (flag25)
+				{
+					ControlEnabler2.Invoke(this.NextLeftButton, false);
+					ControlVisibility.Invoke(this.NextLeftButton, false);
+				}
+				else
+				{
+					ControlEnabler2.Invoke(this.NextLeftButton, true);
+					ControlVisibility.Invoke(this.NextLeftButton, true);
+					LabelNameSetter.Invoke(this.NextLeftButton, current.Name);
+					// The end of the range is capped at the total. With page 0 and 150 matches the
+					// tooltip shows 100 to 150; with 350 matches it shows 100 to 200.
+					this.HoverTips.SetToolTip(this.NextLeftButton, string.Concat(new string[]
+					{
+						ResourceLookup.GetString(22589),
+						((this.pageGroup + 1) * 100).ToString(),
+						ResourceLookup.GetString(10344),
+						(((this.pageGroup + 2) * 100 < position) ? ((this.pageGroup + 2) * 100) : ((this.pageGroup + 1) * 100 + position - (this.pageGroup + 1) * 100)).ToString(),
+						ResourceLookup.GetString(22606),
+						position.ToString()
+					}));
+				}
+				bool flag26 = this.pageGroup > 0;
+				if (flag26)
+				{
+					ControlEnabler2.Invoke(this.PrevLeftButton, true);
+					ControlVisibility.Invoke(this.PrevLeftButton, true);
+					LabelNameSetter.Invoke(this.PrevLeftButton, current.Name);
+					this.HoverTips.SetToolTip(this.PrevLeftButton, string.Concat(new string[]
+					{
+						ResourceLookup.GetString(22589),
+						((this.pageGroup - 1) * 100).ToString(),
+						ResourceLookup.GetString(10344),
+						(this.pageGroup * 100).ToString(),
+						ResourceLookup.GetString(22606),
+						position.ToString()
+					}));
+				}
+				else
+				{
+					ControlEnabler2.Invoke(this.PrevLeftButton, false);
+					ControlVisibility.Invoke(this.PrevLeftButton, false);
+				}
+				bool flag27 = !this.cancelRequested && this.isLibraryLoading;
+				if (flag27)
+				{
+					this.SetStatusMessage(string.Concat(ResourceLookup.GetString(22473), position.ToString(), ResourceLookup.GetString(22615)), CursorState.Invoke());
+				}
+			}
+			ControlVisibility.Invoke(this.loadingPicture, false);
+			this.isLibraryLoading = false;
+			this.UpdateLeftArrows();
+		}
+
+		/// <summary>
+		/// Settings 1 to 4 pick fixed squares. Any other setting scales 434 by the byte percentage:
+		/// 50 gives 217×217, and at most 255 gives 1106×1106. If reading the settings throws, the
+		/// result is 0×0.
+		/// </summary>
+		private Size GetThumbnailSize()
+		{
+			Size result = default(Size);
+			try
+			{
+				int num = ArgumentSelector.Invoke(AppHost.Invoke());
+				if (num != 1)
+				{
+					if (num != 2)
+					{
+						if (num != 3)
+						{
+							if (num != 4)
+							{
+								result = new Size((int)((byte)ThumbnailScaleReader.Invoke(AppHost.Invoke())) * 434 / 100, (int)((byte)ThumbnailScaleReader.Invoke(AppHost.Invoke())) * 434 / 100);
+							}
+							else
+							{
+								result = new Size(303, 303);
+							}
+						}
+						else
+						{
+							result = new Size(260, 260);
+						}
+					}
+					else
+					{
+						result = new Size(217, 217);
+					}
+				}
+				else
+				{
+					result = new Size(130, 130);
+				}
+			}
+			catch
+			{
+			}
+			return result;
+		}
+	}
+}

@@ -1,0 +1,165 @@
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace App {
+	public sealed partial class MainForm2 : Form {
+
+		private void PopulateLibrary(bool showLabel) {
+			isLibraryLoading = false;
+			// Layout is suspended so removing many tiles triggers a single relayout at
+			// ResumeLayout.
+			leftPanel.SuspendLayout();
+			for (var index = 0; index < leftPanel.Controls.Count; index++) {
+				// DoEvents lets pending clicks run mid-loop, so cancelRequested can be set and
+				// stop the teardown, leaving later tiles in place.
+				Application.DoEvents();
+				if (cancelRequested) break;
+				if (leftPanel.Controls[index] is FileTile) {
+					((FileTile) leftPanel.Controls[index]).RemoveOverlay(ResourceLookup.GetString(7460));
+					((FileTile) leftPanel.Controls[index]).RemoveOverlay(ResourceLookup.GetString(7469));
+					((FileTile) leftPanel.Controls[index]).RemoveOverlay(ResourceLookup.GetString(7476));
+					// The thumbnail is disposed and cleared before the tile itself, so its image
+					// is released and the tile keeps no reference to it.
+					if (((FileTile) leftPanel.Controls[index]).GetThumbnail() != null) {
+						((FileTile) leftPanel.Controls[index]).GetThumbnail().Dispose();
+						((FileTile) leftPanel.Controls[index]).SetThumbnail(null);
+					}
+					((FileTile) leftPanel.Controls[index]).Dispose();
+				}
+			}
+			leftPanel.ResumeLayout();
+			leftPanel.AutoScrollPosition = new Point(0, 0);
+			// Reruns the splitter handler once the panel is emptied and scrolled to the top.
+			OnSplitterMoved(splitContainer, null);
+			if (showLabel) libraryLabel.Visible = true;
+			else libraryLabel.Visible = false;
+			PrevLeftButton.Enabled = false;
+			PrevLeftButton.Visible = false;
+			NextLeftButton.Enabled = false;
+			NextLeftButton.Visible = false;
+		}
+
+		private void PopulateAlbums(bool showLabel) {
+			firstLoad = false;
+			rightPanel.SuspendLayout();
+			for (var index = 0; index < rightPanel.Controls.Count; index++) {
+				Application.DoEvents();
+				if (cancelRequested) break;
+				if (rightPanel.Controls[index] is AlbumItem) {
+					((AlbumItem) rightPanel.Controls[index]).RemoveOverlay(ResourceLookup.GetString(7460));
+					((AlbumItem) rightPanel.Controls[index]).RemoveOverlay(ResourceLookup.GetString(7469));
+					((AlbumItem) rightPanel.Controls[index]).RemoveOverlay(ResourceLookup.GetString(7476));
+					if (((AlbumItem) rightPanel.Controls[index]).GetThumbnail() != null) {
+						((AlbumItem) rightPanel.Controls[index]).GetThumbnail().Dispose();
+						((AlbumItem) rightPanel.Controls[index]).SetThumbnail(null);
+					}
+					((AlbumItem) rightPanel.Controls[index]).Dispose();
+				}
+			}
+			rightPanel.ResumeLayout();
+			rightPanel.AutoScrollPosition = new Point(0, 0);
+			if (showLabel) albumLabel.Visible = true;
+			else albumLabel.Visible = false;
+			UpRightButton.Enabled = false;
+			UpRightButton.Visible = false;
+			DownRightButton.Enabled = false;
+			DownRightButton.Visible = false;
+		}
+
+		private void PopulateThumbnails(bool showLabel) {
+			isActive = false;
+			// The current selection goes into the recent-files menu before its thumbnails are torn
+			// down, but only when it has a name.
+			if (currentSelection.Name != null) {
+				AddRecentFileMenuItem(currentSelection, true);
+			}
+			thumbnailPanel.SuspendLayout();
+			for (var index = 0; index < thumbnailPanel.Controls.Count; index++) {
+				Application.DoEvents();
+				if (cancelRequested) break;
+				if (thumbnailPanel.Controls[index] is PictureBox) {
+					if (thumbnailPanel.Controls[index].Controls != null) {
+						thumbnailPanel.Controls[index].Controls.Clear();
+					}
+					if (((PictureBox) thumbnailPanel.Controls[index]).Image != null) {
+						((PictureBox) thumbnailPanel.Controls[index]).Image.Dispose();
+						((PictureBox) thumbnailPanel.Controls[index]).Image = null;
+					}
+					((PictureBox) thumbnailPanel.Controls[index]).Dispose();
+				}
+			}
+			thumbnailPanel.ResumeLayout();
+			// The horizontal range is zeroed before the bar is hidden, so no stale scroll extent
+			// remains.
+			thumbnailPanel.HorizontalScroll.Maximum = 0;
+			SetStatusMessage("", new PictureBox());
+			thumbnailPanel.HorizontalScroll.Visible = false;
+			thumbnailPanel.VerticalScroll.Visible = true;
+			thumbnailPanel.AutoScrollPosition = new Point(0, 0);
+			if (showLabel) hintLabel.Visible = true;
+			else hintLabel.Visible = false;
+			backButton.Enabled = false;
+			backButton.Visible = false;
+			nextButton.Enabled = false;
+			nextButton.Visible = false;
+		}
+
+		void OnItemMouseDown(object sender, MouseEventArgs e) {
+			if (e.Button == MouseButtons.Right) {
+				// Right-click keeps the sender's tag as a string on the menu; the sender may be a
+				// tile or a menu item.
+				folderContextMenu.Tag = sender is FileTile ? ((FileTile) sender).Tag.ToString() : ((ToolStripMenuItem) sender).Tag.ToString();
+				var menu = folderContextMenu;
+				var cursor = Cursor.Position;
+				var x = cursor.X;
+				var cursorNow = Cursor.Position;
+				menu.Show(x, cursorNow.Y);
+				return;
+			}
+			// Only a FileTile sender is accepted from here on.
+			FillTopPanel((FileTile) sender);
+			ClearLeftSelection(null, null);
+			HandleItemClick(sender, null);
+		}
+
+		private void LoadLibraryItemInfo(FileTile tile) {
+			if (tile.GetThumbnail() == null) return;
+			tile.Select();
+			// Every control in leftPanel must be a FileTile; the old marker is removed from all,
+			// so only one tile shows it.
+			for (var index = 0; index < leftPanel.Controls.Count; index++) {
+				((FileTile) leftPanel.Controls[index]).RemoveOverlay(ResourceLookup.GetString(7483));
+			}
+			var marker = new Label();
+			// Any failure here, such as previewBox having no image, is swallowed and the tile
+			// stays unmarked.
+			try {
+				marker.Name = ResourceLookup.GetString(7483);
+				marker.BackColor = Color.Transparent;
+				marker.Image = previewBox.Image;
+				marker.AutoSize = false;
+				marker.Size = previewBox.Image.Size;
+				HoverTips.SetToolTip(marker, ResourceLookup.GetString(22630));
+				tile.AddOverlay(marker);
+			} catch {}
+		}
+
+		private void LoadAlbumItemInfo(AlbumItem item) {
+			if (item.GetThumbnail() == null) return;
+			item.Select();
+			for (var index = 0; index < rightPanel.Controls.Count; index++) {
+				((AlbumItem) rightPanel.Controls[index]).RemoveOverlay(ResourceLookup.GetString(7483));
+			}
+			var marker = new Label();
+			try {
+				marker.Name = ResourceLookup.GetString(7483);
+				marker.BackColor = Color.Transparent;
+				marker.Image = previewBox.Image;
+				marker.AutoSize = false;
+				marker.Size = previewBox.Image.Size;
+				HoverTips.SetToolTip(marker, ResourceLookup.GetString(22630));
+				item.AddOverlay(marker);
+			} catch {}
+		}
+	}
+}

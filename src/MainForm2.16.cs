@@ -1,0 +1,233 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+using Microsoft.VisualBasic.CompilerServices;
+
+namespace App
+{
+	public sealed partial class MainForm2 : System.Windows.Forms.Form
+	{
+		/// <summary>
+		/// Handles clicks from album menu items, album tiles, tile labels and the page buttons. A
+		/// label's Tag holds a PictureBox whose Tag is the control that is really meant.
+		/// </summary>
+		private void HandleItemClick(object sender, EventArgs e)
+		{
+			if (sender is Label) {
+				sender = ((PictureBox)((Label)sender).Tag).Tag;
+			}
+			if (isActive) {
+				isActive = false;
+			}
+			List<CatalogScanner.ScanRecord> titleMatches = new List<CatalogScanner.ScanRecord>();
+			List<CatalogScanner.ScanRecord> scanMatches = new List<CatalogScanner.ScanRecord>();
+			long startTicks;
+			// Every call stamps elapsedTicks and keeps its own copy. A click handled during one of
+			// the DoEvents calls restamps the field, and the older loop then sees that it has been
+			// superseded.
+			elapsedTicks = DateTime.Now.Ticks;
+			startTicks = elapsedTicks;
+			int shownCount = 0;
+			bool superseded = false;
+			PopulateAlbums(false);
+			ClearPanel(leftPanel, null);
+			string albumPath = string.Empty;
+			UpRightButton.Enabled = false;
+			UpRightButton.Visible = false;
+			DownRightButton.Enabled = false;
+			DownRightButton.Visible = false;
+			if (sender is PageControl || sender is ToolStripMenuItem) {
+				albumPath = sender is PageControl ? Conversions.ToString(TagAccessor.Invoke((PageControl)sender)) : Conversions.ToString(((ToolStripMenuItem)sender).Tag);
+				SetStatusMessage(albumPath.Substring(albumPath.LastIndexOf('\\') + 1), CursorState.Invoke());
+				if (sender is ToolStripMenuItem) {
+					if (ChildCounter.Invoke(ChildCollection.Invoke(splitContainer)) > 25) {
+						ToggleCollapsedPanel(loadAllButton, null);
+					}
+					ClearMenuChecks();
+					SetMenuItemChecked(false, Conversions.ToString(((ToolStripMenuItem)sender).Tag));
+					PageControl page = new PageControl();
+					int index = 0;
+					// If no tile matches the menu item, FillTopPanel receives the new empty
+					// PageControl.
+					while (index < leftPanel.Controls.Count) {
+						Application.DoEvents();
+						if (string.Equals(ProtectedHolder86.Invoke(leftPanel.Controls[index]), ServiceHolder071.Invoke((ToolStripMenuItem)sender), StringComparison.OrdinalIgnoreCase)) {
+							page = (PageControl)(object)leftPanel.Controls[index];
+							break;
+						}
+						index++;
+					}
+					FillTopPanel(page);
+				} else if (sender is PageControl) {
+					ClearMenuChecks();
+					SetMenuItemChecked(BooleanNegator.Invoke(AppHost.Invoke()), Conversions.ToString(TagAccessor.Invoke((PageControl)sender)));
+				}
+				ImageEntry entry = FindEntry(ref entries2, albumPath);
+				// A blank name, or a PageNumber above Offset, gets the same status message as an
+				// album with no entries.
+				if (IsBlankPath(entry.Name) || entry.PageNumber > entry.Offset) {
+					SetStatusMessage(ResourceLookup.GetString(22838), CursorState.Invoke());
+					return;
+				}
+				if (!InternalHolder36.Invoke(entry.Name)) {
+					SetStatusMessage(string.Concat(ResourceLookup.GetString(22891), entry.Name.Substring(entry.Name.LastIndexOf('\\') + 1), ResourceLookup.GetString(22908)), errorIcon);
+					return;
+				}
+				SetStatusMessage(ResourceLookup.GetString(22965), LoadingIcon);
+				emptyPicture.Visible = true;
+				FindRepeatedEntries(out ArchiveSections, entry);
+				if (ArchiveSections.Count == 0) {
+					SetStatusMessage(ResourceLookup.GetString(22838), CursorState.Invoke());
+					return;
+				}
+				if (ProtectedHolder33.Invoke(AppHost.Invoke())) {
+					ArchiveSections = RandomizeOrder<ImageEntry>(ref ArchiveSections);
+				}
+				SetStatusMessage(string.Concat(entry.Name.Substring(entry.Name.LastIndexOf('\\') + 1), ResourceLookup.GetString(23022), string.Format(ResourceLookup.GetString(19679), ArchiveSections.Count), ResourceLookup.GetString(23027)), CursorState.Invoke());
+				// Opening an album always starts at the first page.
+				pageWidth = 0;
+			}
+			else {
+				// Any other sender is cast to Button, so a different control type throws here.
+				if (ServiceHolder115.Invoke(ButtonHeight.Invoke((Button)sender), ResourceLookup.GetString(11589))) {
+					pageWidth -= 100;
+				}
+				if (ServiceHolder115.Invoke(ButtonHeight.Invoke((Button)sender), ResourceLookup.GetString(11631))) {
+					// Next page steps forward by 100 minus deletedFileCount. For example, 200 with
+					// 3 deleted gives 297.
+					pageWidth += 100 - deletedFileCount;
+				}
+			}
+			deletedFileCount = 0;
+			// Previous from the first page gives -100, which is clamped to 0.
+			if (pageWidth < 0) {
+				pageWidth = 0;
+			}
+			// The catalogue matches for the album's folder are collected once, so each thumbnail
+			// checks only these lists. Both sides get a trailing separator so they are compared in
+			// the same form.
+			if (ArchiveSections.Count > 0) {
+				ImageEntry first = ArchiveSections[0];
+				albumPath = GetRelativePath(first.Name);
+				foreach (CatalogScanner.ScanRecord record in CatalogScanner.TitleRecords) {
+					Application.DoEvents();
+					if (record.IsDrive) {
+						if (InstanceHolder095.Invoke(EnsureTrailingSeparator(record.Code), EnsureTrailingSeparator(albumPath), StringComparison.OrdinalIgnoreCase)) {
+							titleMatches.Add(record);
+						}
+					}
+				}
+				foreach (CatalogScanner.ScanRecord record in CatalogScanner.ScanRecords) {
+					Application.DoEvents();
+					if (record.IsDrive) {
+						if (InstanceHolder095.Invoke(EnsureTrailingSeparator(record.Code), EnsureTrailingSeparator(albumPath), StringComparison.OrdinalIgnoreCase)) {
+							scanMatches.Add(record);
+						}
+					}
+				}
+			}
+			// pageHeight is an exclusive end. With pageWidth 200 and 250 entries, the page covers
+			// 200 to 249.
+			pageHeight = pageWidth + 100;
+			if (pageHeight > ArchiveSections.Count) {
+				pageHeight = ArchiveSections.Count;
+			}
+			firstLoad = true;
+			// A nested call clears firstLoad when it finishes, which also stops this loop.
+			for (int position = pageWidth; position < pageHeight; position++) {
+				Application.DoEvents();
+				if (startTicks < elapsedTicks) {
+					superseded = true;
+					break;
+				}
+				// There are at most 100 thumbnail slots, and shownCount indexes them.
+				if (shownCount == 100 || cancelRequested || !firstLoad) {
+					break;
+				}
+				if (position >= filePaths.Count) {
+					break;
+				}
+				try {
+					if (rightPanel.Controls.Count == 0) {
+						BuildSmallThumbnails();
+					}
+					Image image = ImageValidator.Invoke(AppHost.Invoke()) ? PickRandomImage(ArchiveSections[position]) : LoadImageFrom(ArchiveSections[position]);
+					if (ImageValidator.Invoke(AppHost.Invoke())) {
+						int attempts = 0;
+						// Allows up to three extra random picks while the first measure is below
+						// the second.
+						while (image != null && ProtectedHolder108.Invoke(image) < InstanceHolder053.Invoke(image) && attempts < 3) {
+							image = PickRandomImage(ArchiveSections[position]);
+							attempts++;
+						}
+					}
+					if (image == null) {
+						// When a picture fails, the end moves one further so the page still tries
+						// to fill, but never past Count.
+						if (pageHeight < ArchiveSections.Count) {
+							pageHeight++;
+						}
+						continue;
+					}
+					EntryControl item = (EntryControl)(object)rightPanel.Controls[shownCount];
+					item.SetImage(ResizeImage(ref image, ClientHeightGetter.Invoke(item), ScaleToImageAspect(ref image, ClientHeightGetter.Invoke(item))));
+					item.SetCaption(Conversions.ToString(image.Tag));
+					item.Name = ArchiveSections[position].Name;
+					string path = ArchiveSections[position].Name;
+					ServiceHolder048.Invoke(item, path.Substring(path.LastIndexOf('\\') + 1));
+					ChildOrder.Invoke(item, ComputeNodeOffset(item));
+					AppRunner.Invoke(item);
+					shownCount++;
+					foreach (CatalogScanner.ScanRecord record in titleMatches) {
+						Application.DoEvents();
+						if (string.Equals(record.Code, ArchiveSections[position].Name, StringComparison.OrdinalIgnoreCase)) {
+							ShowMiddleItem(item, record.Path);
+							break;
+						}
+					}
+					foreach (CatalogScanner.ScanRecord record in scanMatches) {
+						Application.DoEvents();
+						if (string.Equals(record.Code, ArchiveSections[position].Name, StringComparison.OrdinalIgnoreCase)) {
+							ShowMiddleItem(item, ResourceLookup.GetString(19270));
+							break;
+						}
+					}
+				}
+				catch {
+				}
+			}
+			// A superseded call leaves the page buttons to the newer call.
+			if (!superseded) {
+				if (pageWidth > 0) {
+					if (ProtectedHolder12.Invoke(ServiceHolder121.Invoke(rightPanel))) {
+						InternalHolder34.Invoke(UpRightButton, ClientHeightGetter.Invoke(rightPanel) - 50);
+					} else {
+						InternalHolder34.Invoke(UpRightButton, ClientHeightGetter.Invoke(rightPanel) - 32);
+					}
+					UpRightButton.Enabled = true;
+					UpRightButton.Visible = true;
+					// The tooltip shows the previous range. At pageWidth 100 that is 0 to 100 of
+					// the total.
+					HoverTips.SetToolTip(UpRightButton, ResourceLookup.GetString(23054) + Conversions.ToString((pageWidth - 100 >= 0 ? pageWidth - 100 : 0)) + ResourceLookup.GetString(10344) + Conversions.ToString(pageWidth) + ResourceLookup.GetString(22606) + Conversions.ToString(ArchiveSections.Count));
+				} else {
+					UpRightButton.Enabled = false;
+					UpRightButton.Visible = false;
+				}
+				// Next is offered only when entries remain past pageHeight and the loop was
+				// neither cancelled nor cut off by a nested call.
+				if (ArchiveSections.Count > pageHeight && !cancelRequested && firstLoad) {
+					DownRightButton.Enabled = true;
+					DownRightButton.Visible = true;
+					HoverTips.SetToolTip(DownRightButton, ResourceLookup.GetString(23054) + Conversions.ToString(pageHeight) + ResourceLookup.GetString(10344) + Conversions.ToString((pageHeight + 100 < ArchiveSections.Count ? pageHeight + 100 : ArchiveSections.Count)) + ResourceLookup.GetString(22606) + Conversions.ToString(ArchiveSections.Count));
+				} else {
+					DownRightButton.Enabled = false;
+					DownRightButton.Visible = false;
+				}
+			}
+			emptyPicture.Visible = false;
+			firstLoad = false;
+			UpdateRightArrows();
+		}
+	}
+}

@@ -1,0 +1,275 @@
+#pragma warning disable RCS1036
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+using VisualBasic = Microsoft.VisualBasic;
+
+namespace App
+{
+    public sealed partial class MainForm2 : Form
+    {
+        private void HandleNavigate(object sender, string skip)
+        {
+            List<string> paths = new List<string>();
+            List<CatalogScanner.ScanRecord> drives = new List<CatalogScanner.ScanRecord>();
+
+            // Stamp this call. Application.DoEvents below can start another navigation inside this
+            // one, and the newer call overwrites lastSaveTicks.
+            lastSaveTicks = DateTime.UtcNow.Ticks;
+            long startTicks = lastSaveTicks;
+            PopulateThumbnails(false);
+            int loadedCount = 0;
+            int CurrentChunkStart = 0;
+
+            RightPanel_Click(rightPanel, null);
+            // Both buttons stay hidden while loading, so the DoEvents calls cannot let them start
+            // another page before this one is done.
+            backButton.Enabled = false;
+            backButton.Visible = false;
+            nextButton.Enabled = false;
+            nextButton.Visible = false;
+
+            string linkNumberToInfo = "";
+            if (sender is EntryControl)
+            {
+                linkNumberToInfo = Convert.ToString(((EntryControl)sender).Tag);
+            }
+            else if (sender is ToolStripMenuItem)
+            {
+                linkNumberToInfo = Convert.ToString(((ToolStripMenuItem)sender).Tag);
+            }
+            else if (sender is Button)
+            {
+                linkNumberToInfo = Convert.ToString(((Button)sender).Tag);
+            }
+
+            ImageEntry chunkMatch = FindEntry(ref ArchiveSections, linkNumberToInfo);
+
+            // If the name is not in ArchiveSections, look it up again among the repeated entries
+            // of entries2.
+            if (IsBlankPath(chunkMatch.Name))
+            {
+                List<ImageEntry> fileListChunk;
+                FindRepeatedEntries(out fileListChunk, FindEntry(ref entries2, GetRelativePath(linkNumberToInfo)));
+                chunkMatch = FindEntry(ref fileListChunk, linkNumberToInfo);
+                if (IsBlankPath(chunkMatch.Name))
+                {
+                    SetStatusMessage("Could not find browser file chunk.", new PictureBox());
+                    return;
+                }
+            }
+
+            foreach (CatalogScanner.ScanRecord record in CatalogScanner.TitleRecords)
+            {
+                Application.DoEvents();
+                if (record.IsDrive)
+                {
+                    // Both sides end in a separator, so a folder such as "C:\Pics" does not match
+                    // "C:\Pictures".
+                    if (EnsureTrailingSeparator(record.Code).StartsWith(EnsureTrailingSeparator(chunkMatch.Name), StringComparison.OrdinalIgnoreCase))
+                    {
+                        drives.Add(record);
+                    }
+                }
+            }
+
+            if (!Directory.Exists(chunkMatch.Name))
+            {
+                string withName = chunkMatch.Name.Substring(chunkMatch.Name.LastIndexOf('\\') + 1);
+                SetStatusMessage(string.Concat("Chunk not found." + VisualBasic.Constants.vbLf, withName, ResourceLookup.GetString(22908)), errorIcon);
+                return;
+            }
+
+            // Back steps one page, next steps forward one, and any other value starts again at the
+            // first page.
+            if (skip == ResourceLookup.GetString(11699))
+            {
+                groupIndex -= 1;
+            }
+            else if (skip == ResourceLookup.GetString(11741))
+            {
+                groupIndex += 1;
+                // Read deletedFolderCount here, before it is zeroed further down. It moves this
+                // page's start index back by that many entries.
+                CurrentChunkStart = deletedFolderCount;
+            }
+            else
+            {
+                groupIndex = 0;
+            }
+
+            if (sender is EntryControl || sender is ToolStripMenuItem && ((ToolStripMenuItem)sender).OwnerItem != null)
+            {
+                RightMenu.Items.Clear();
+            }
+
+            UpdateRemoveButtons();
+            currentSelection = chunkMatch;
+            deletedFolderCount = 0;
+            isActive = true;
+            // Offset is inclusive. Indexes past the end of filePaths stop the scan.
+            for (int i = chunkMatch.PageNumber; i <= chunkMatch.Offset; i++)
+            {
+                Application.DoEvents();
+                // A newer navigation has started since this one began, so this call stops without
+                // touching the page that call is building.
+                if (startTicks < lastSaveTicks)
+                {
+                    isActive = false;
+                    return;
+                }
+                else if (cancelRequested || !isActive)
+                {
+                    break;
+                }
+                else if (i >= filePaths.Count)
+                {
+                    break;
+                }
+                else if (VisualBasic.Strings.Left(filePaths[i], 2) != ResourceLookup.GetString(19592))
+                {
+                    // The first index kept is PageNumber + groupIndex*50 - CurrentChunkStart. For
+                    // example, PageNumber 100, groupIndex 2 and CurrentChunkStart 3 start at 197.
+                    if (EnsureTrailingSeparator(filePaths[i]).StartsWith(EnsureTrailingSeparator(linkNumberToInfo), StringComparison.OrdinalIgnoreCase) && i >= chunkMatch.PageNumber + ((groupIndex * 50) - CurrentChunkStart))
+                    {
+                        if (paths.Count >= 50)
+                        {
+                            break;
+                        }
+
+                        paths.Add(filePaths[i]);
+                    }
+                }
+            }
+
+            if (Properties.Settings.Default.RandomOrder)
+            {
+                // Shuffling happens after the page is chosen, so only the order inside these fifty
+                // changes.
+                paths = RandomizeOrder(ref paths);
+            }
+
+            for (int i = 0; i < paths.Count; i++)
+            {
+                Application.DoEvents();
+                if (cancelRequested || !isActive || i >= 50)
+                {
+                    break;
+                }
+
+                try
+                {
+                    if (thumbnailPanel.Controls.Count == 0)
+                    {
+                        BuildStrip();
+                    }
+
+                    Image img = null;
+                    CatalogScanner.TryLoadImage(out img, paths[i]);
+                    if (img == null)
+                    {
+                        continue;
+                    }
+
+                    // loadedCount picks the slot, not i, so pictures that fail to load leave no
+                    // empty boxes.
+                    PictureBox pictureBox = (PictureBox)thumbnailPanel.Controls[loadedCount];
+                    pictureBox.Image = ResizeImage(ref img, pictureBox.ClientSize.Height, ScaleToImageAspect(ref img, pictureBox.ClientSize.Height));
+                    pictureBox.Padding = ComputePictureOffset(pictureBox);
+                    if (pictureBox.ClientSize.Height != thumbnailPanel.ClientSize.Height - 25)
+                    {
+                        pictureBox.Height = thumbnailPanel.ClientSize.Height - 25;
+                        pictureBox.Padding = ComputePictureOffset(pictureBox);
+                    }
+
+                    pictureBox.Tag = paths[i];
+                    HoverTips.SetToolTip(pictureBox, paths[i]);
+                    pictureBox.Show();
+                    loadedCount += 1;
+
+                    foreach (CatalogScanner.ScanRecord pictureInfo in drives)
+                    {
+                        Application.DoEvents();
+                        if (string.Equals(pictureInfo.Code, paths[i], StringComparison.OrdinalIgnoreCase))
+                        {
+                            // loadedCount was already incremented, so the box just filled is at
+                            // loadedCount - 1.
+                            BuildThumbnail((PictureBox)thumbnailPanel.Controls[loadedCount - 1], pictureInfo.Path);
+                            break;
+                        }
+                    }
+                }
+                catch
+                {
+                }
+
+                SetStatusMessage(string.Concat("Loading...Please wait..\r\n", loadedCount.ToString(), ResourceLookup.GetString(23155)), new PictureBox());
+            }
+
+            // The count is inclusive. PageNumber 10 and Offset 129 give 120.
+            int total = chunkMatch.Offset - chunkMatch.PageNumber + 1;
+            // The next button appears only when a full page of fifty loaded.
+            if (loadedCount < 50)
+            {
+                nextButton.Enabled = false;
+                nextButton.Visible = false;
+            }
+            else
+            {
+                nextButton.Enabled = true;
+                nextButton.Visible = true;
+                nextButton.Tag = chunkMatch.Name;
+                if (thumbnailPanel.VerticalScroll.Visible)
+                {
+                    // Leave 17 pixels of room for the vertical scroll bar.
+                    nextButton.Left = thumbnailPanel.Width - nextButton.Width - 17;
+                }
+                else
+                {
+                    nextButton.Left = thumbnailPanel.Width - nextButton.Width;
+                }
+
+                if (thumbnailPanel.HorizontalScroll.Visible)
+                {
+                    nextButton.Top = ClientSize.Height - 110;
+                }
+                else
+                {
+                    nextButton.Top = ClientSize.Height - 94;
+                }
+
+                // With groupIndex 1 and total 120, the range shown runs from 100 to Math.Min(150,
+                // 120) = 120.
+                int lastShown = Math.Min((groupIndex + 2) * 50, total);
+                HoverTips.SetToolTip(nextButton, string.Concat(ResourceLookup.GetString(23170), ((groupIndex + 1) * 50).ToString(), ResourceLookup.GetString(10344), lastShown.ToString(), ResourceLookup.GetString(22606), total.ToString()));
+            }
+
+            if (groupIndex > 0)
+            {
+                backButton.Enabled = true;
+                backButton.Visible = true;
+                backButton.Tag = chunkMatch.Name;
+                if (thumbnailPanel.HorizontalScroll.Visible)
+                {
+                    backButton.Top = ClientSize.Height - 110;
+                }
+                else
+                {
+                    backButton.Top = ClientSize.Height - 94;
+                }
+
+                // With groupIndex 2, the previous page is described as 50 to 100.
+                HoverTips.SetToolTip(backButton, string.Concat(ResourceLookup.GetString(23170), ((groupIndex - 1) * 50).ToString(), ResourceLookup.GetString(10344), (groupIndex * 50).ToString(), ResourceLookup.GetString(22606), total.ToString()));
+            }
+            else
+            {
+                backButton.Enabled = false;
+                backButton.Visible = false;
+            }
+
+            isActive = false;
+        }
+    }
+}

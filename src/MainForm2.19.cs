@@ -1,0 +1,345 @@
+namespace App
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Drawing;
+    using System.Runtime.CompilerServices;
+    using System.Text;
+    using System.Windows.Forms;
+    using Microsoft.VisualBasic;
+    using Microsoft.VisualBasic.CompilerServices;
+
+    public sealed partial class MainForm2 : System.Windows.Forms.Form
+    {
+        private void HandleThumbnailClick(object sender, MouseEventArgs e)
+        {
+            // A label click is redirected through ProtectedHolder38, because the cast below throws
+            // unless sender is a PictureBox by then.
+            if (sender is Label)
+            {
+                sender = ProtectedHolder38.Invoke(((Label)(sender)));
+            }
+
+            string path = TextAccessor.Invoke(TagAccessor.Invoke(((PictureBox)(sender))));
+            // e can be null when this is called directly. The right-button check is then skipped
+            // and the picture is opened.
+            if ((e != null))
+            {
+                if ((ServiceHolder142.Invoke(e) == MouseButtons.Right))
+                {
+                    // The path goes onto the menu before it is shown, so the menu's handlers know
+                    // which picture was clicked.
+                    LabelNameSetter.Invoke(contextMenu, path);
+                    Point cursor = CursorLocator.Call();
+                    Point cursorAgain = CursorLocator.Call();
+                    MenuPositioner.Invoke(contextMenu, InstanceHolder107.Call(ref cursor), PointConverter.Call(ref cursorAgain));
+                    return;
+                }
+
+            }
+
+            if (InstanceHolder049.Call(path))
+            {
+                this.UpdateBottomPanel(((PictureBox)(sender)));
+                // Checked again after the bottom panel update. If it fails now, message 23316 is
+                // shown instead of launching.
+                if (InstanceHolder049.Call(path))
+                {
+                    try
+                    {
+                        ProcessLauncher.Call(path);
+                    }
+                    catch (Exception)
+                    {
+                        // A failed launch returns here, so the right panel is not refreshed.
+                        this.SetStatusMessage(ResourceLookup.GetString(23191), this.errorIcon);
+                        return;
+                    }
+
+                    this.HandlePanelUpdate(rightPanel, null);
+                    return;
+                }
+
+                this.SetStatusMessage(ResourceLookup.GetString(23316), this.errorIcon);
+            }
+
+        }
+
+        /// <summary>
+        /// Empties the caller's list through ref while drawing items at random. On cancel, the
+        /// items not yet drawn stay in items and only the drawn ones are returned. Duplicates are
+        /// kept.
+        /// </summary>
+        private List<T> RandomizeOrder<T>(ref List<T> items)
+        {
+            List<T> result = new List<T>();
+            Random random = RandomSource.Call();
+            int index = 0;
+            while ((items.Count > 0))
+            {
+                InstanceHolder097.Call();
+                if (this.cancelRequested)
+                {
+                    break;
+                }
+
+                // The upper bound of Next is exclusive, so with 3 items left the index is 0, 1 or
+                // 2, then 0 or 1, then 0.
+                index = random.Next(0, items.Count);
+                result.Add(items[index]);
+                items.RemoveAt(index);
+            }
+            return result;
+        }
+
+        public void RefreshGallery()
+        {
+            // The catch swallows any failure, so this indicator is always hidden again below, even
+            // when the pass stops partway.
+            ControlVisibility.Invoke(loadingPicture, true);
+            try
+            {
+                int index = 0;
+                // The count is read again on every pass, and a cancel leaves the remaining
+                // controls unsized.
+                while ((index < CountReader2.Invoke(leftPanel.Controls)))
+                {
+                    InstanceHolder097.Call();
+                    if (this.cancelRequested)
+                    {
+                        break;
+                    }
+
+                    if ((leftPanel.Controls[index] is PageControl))
+                    {
+                        // A size with zero width or height leaves the control untouched: it is not
+                        // resized, loaded or reordered.
+                        Size size = GetThumbnailSize();
+                        if ((SizeWidth.Call(ref size) != 0))
+                        {
+                            if ((ServiceHolder098.Call(ref size) != 0))
+                            {
+                                ProtectedHolder114.Invoke(((PageControl)(leftPanel.Controls[index])), size);
+                                if (StringChecker.Call(((PageControl)(leftPanel.Controls[index])).GetImagePath(), ""))
+                                {
+                                    System.Drawing.Image image;
+                                    bool loaded = CatalogScanner.TryLoadImage(out image, ((PageControl)(leftPanel.Controls[index])).GetImagePath());
+                                    ((PageControl)(leftPanel.Controls[index])).SetImage(ResizeImage(ref image, ClientHeightGetter.Invoke(((PageControl)(leftPanel.Controls[index]))), ScaleToImageAspect(ref image, ClientHeightGetter.Invoke(((PageControl)(leftPanel.Controls[index]))))));
+                                }
+
+                                ChildOrder.Invoke(((PageControl)(leftPanel.Controls[index])), this.ComputeItemOffset(((PageControl)(leftPanel.Controls[index]))));
+                                ((PageControl)(leftPanel.Controls[index])).MoveToFront();
+                                // The splitter layout is recomputed after every page control, not
+                                // once after the loop.
+                                this.OnSplitterMoved(this.splitContainer, null);
+                            }
+
+                        }
+
+                    }
+
+                    index = (index + 1);
+                }
+            }
+            catch (Exception)
+            {
+            }
+            ControlVisibility.Invoke(loadingPicture, false);
+            // Shown only while the right panel is processed, and hidden again after its
+            // swallowed-exception block.
+            ControlVisibility.Invoke(emptyPicture, true);
+            try
+            {
+                int entryIndex = 0;
+                while ((entryIndex < CountReader2.Invoke(rightPanel.Controls)))
+                {
+                    InstanceHolder097.Call();
+                    if (this.cancelRequested)
+                    {
+                        break;
+                    }
+
+                    if ((rightPanel.Controls[entryIndex] is EntryControl))
+                    {
+                        Size entrySize = GetThumbnailSize();
+                        if ((SizeWidth.Call(ref entrySize) != 0))
+                        {
+                            if ((ServiceHolder098.Call(ref entrySize) != 0))
+                            {
+                                ProtectedHolder114.Invoke(((EntryControl)(rightPanel.Controls[entryIndex])), entrySize);
+                                if (StringChecker.Call(((EntryControl)(rightPanel.Controls[entryIndex])).GetImagePath(), ""))
+                                {
+                                    System.Drawing.Image entryImage;
+                                    bool entryLoaded = CatalogScanner.TryLoadImage(out entryImage, ((EntryControl)(rightPanel.Controls[entryIndex])).GetImagePath());
+                                    ((EntryControl)(rightPanel.Controls[entryIndex])).SetImage(ResizeImage(ref entryImage, ClientHeightGetter.Invoke(((EntryControl)(rightPanel.Controls[entryIndex]))), ScaleToImageAspect(ref entryImage, ClientHeightGetter.Invoke(((EntryControl)(rightPanel.Controls[entryIndex]))))));
+                                }
+
+                                ChildOrder.Invoke(((EntryControl)(rightPanel.Controls[entryIndex])), this.ComputeNodeOffset(((EntryControl)(rightPanel.Controls[entryIndex]))));
+                                ((EntryControl)(rightPanel.Controls[entryIndex])).MoveToFront();
+                            }
+
+                        }
+
+                    }
+
+                    entryIndex = (entryIndex + 1);
+                }
+            }
+            catch (Exception)
+            {
+            }
+            ControlVisibility.Invoke(emptyPicture, false);
+            if (InternalHolder39.Invoke(this.nextButton))
+            {
+                if (ProtectedHolder12.Invoke(ChildrenAccessor.Invoke(this.thumbnailPanel)))
+                {
+                    // The left edge is the panel value minus the button value, less a further 17
+                    // when the children check holds. For example, 600 - 40 - 17 = 543.
+                    LeftSetter.Invoke(nextButton, (ScreenMetrics.Invoke(thumbnailPanel) - ScreenMetrics.Invoke(nextButton) - 17));
+                }
+                else
+                {
+                    LeftSetter.Invoke(nextButton, (ScreenMetrics.Invoke(thumbnailPanel) - ScreenMetrics.Invoke(nextButton)));
+                }
+
+                if (ProtectedHolder12.Invoke(ServiceHolder121.Invoke(thumbnailPanel)))
+                {
+                    // The two tops differ by 16. With a client height of 500, the button's top is
+                    // 390 or 406.
+                    InternalHolder34.Invoke(nextButton, ClientHeightGetter.Call(this) - 110);
+                }
+                else
+                {
+                    InternalHolder34.Invoke(nextButton, ClientHeightGetter.Call(this) - 94);
+                }
+
+            }
+
+            // Only the back button's top is set here; its left edge is left as it is.
+            if (InternalHolder39.Invoke(this.backButton))
+            {
+                if (ProtectedHolder12.Invoke(ServiceHolder121.Invoke(thumbnailPanel)))
+                {
+                    InternalHolder34.Invoke(backButton, ClientHeightGetter.Call(this) - 110);
+                    return;
+                }
+
+                InternalHolder34.Invoke(backButton, ClientHeightGetter.Call(this) - 94);
+            }
+
+        }
+
+        public void LayoutThumbnails()
+        {
+            ContentPanel.Invoke(thumbnailPanel);
+            try
+            {
+                Size size;
+                int height;
+                int width;
+                int index;
+                foreach (Control child in thumbnailPanel.Controls)
+                {
+                    InstanceHolder097.Call();
+                    if (this.cancelRequested)
+                    {
+                        break;
+                    }
+
+                    if ((child is PictureBox))
+                    {
+                        size = GetThumbnailSize();
+                        if ((SizeWidth.Call(ref size) != 0))
+                        {
+                            if ((ServiceHolder098.Call(ref size) != 0))
+                            {
+                                ProtectedHolder114.Invoke(((PictureBox)(child)), size);
+                                ChildOrder.Invoke(child, ComputePictureOffset(((PictureBox)(child))));
+                                // The target height is the panel's client height less 25, so a
+                                // panel 200 high gives 175.
+                                height = (ClientHeightGetter.Invoke(thumbnailPanel) - 25);
+                                width = ComputePictureOffset(((PictureBox)(child)));
+                                // Height and position are assigned only when they differ, so
+                                // unchanged thumbnails get no extra assignment.
+                                if ((ClientHeightGetter.Invoke(child) != height))
+                                {
+                                    InstanceHolder106.Invoke(child, height);
+                                }
+
+                                if ((ScreenMetrics.Invoke(child) != width))
+                                {
+                                    ChildOrder.Invoke(child, width);
+                                }
+
+                                if ((CountReader2.Invoke(child.Controls) != 0))
+                                {
+                                    index = 0;
+                                    while ((index < CountReader2.Invoke(child.Controls)))
+                                    {
+                                        // Each child of the picture box is cast to Label, so any
+                                        // other child type throws. The catch below then ends the
+                                        // whole layout pass, not just this child.
+                                        CatalogScanner.FitImageToControl(((PictureBox)(child)), ((Label)(child.Controls[index])), 3);
+                                        index = (index + 1);
+                                    }
+
+                                }
+
+                                // A lookup result of -1 means no child has that name, so that
+                                // child is skipped.
+                                if ((InstanceHolder058.Invoke(child.Controls, ResourceLookup.GetString(7460)) != -1))
+                                {
+                                    CatalogScanner.FitImageToControl(((PictureBox)(child)), ServiceHolder112.Invoke(child.Controls, ResourceLookup.GetString(7460)), 3);
+                                }
+
+                                if ((InstanceHolder058.Invoke(child.Controls, ResourceLookup.GetString(7469)) != -1))
+                                {
+                                    CatalogScanner.FitImageToControl(((PictureBox)(child)), ServiceHolder112.Invoke(child.Controls, ResourceLookup.GetString(7469)), 3);
+                                }
+
+                                if ((InstanceHolder058.Invoke(child.Controls, ResourceLookup.GetString(7476)) != -1))
+                                {
+                                    CatalogScanner.FitImageToControl(((PictureBox)(child)), ServiceHolder112.Invoke(child.Controls, ResourceLookup.GetString(7476)), 3);
+                                }
+
+                            }
+
+                        }
+
+                    }
+
+                }
+            }
+            catch (Exception)
+            {
+            }
+            // Reached after a cancel or a caught exception as well.
+            ControlClearer.Invoke(thumbnailPanel);
+        }
+
+        private void HandleOtherFormsClosed(object sender, EventArgs e)
+        {
+            // Only the first PageJumpForm found is handled.
+            foreach (Form form in InternalHolder115.Call())
+            {
+                if ((form is PageJumpForm))
+                {
+                    ServiceHolder123.Invoke(form);
+                    break;
+                }
+
+            }
+
+            // The first of these five menu items gets true and the other four get false.
+            ServiceHolder066.Invoke(memoryTier1MenuItem, true);
+            ServiceHolder066.Invoke(copyMenuItem2, false);
+            ServiceHolder066.Invoke(memoryTier3MenuItem, false);
+            ServiceHolder066.Invoke(deleteMenuItem3, false);
+            ServiceHolder066.Invoke(bookmarkMenuItem, false);
+            ControlOpacity.Invoke(AppHost.Call(), 1);
+            InstanceHolder086.Invoke(AppHost.Call());
+            // The gallery is refreshed last, after the menu items and the host have been reset.
+            this.RefreshGallery();
+        }
+    }
+}

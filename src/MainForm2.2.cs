@@ -1,0 +1,122 @@
+using System;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Windows.Forms;
+
+namespace App {
+    public sealed partial class MainForm2 : Form {
+        /// <summary>
+        /// Pixel (0,0) is taken as the background colour, and every pixel of any other colour adds
+        /// a 1x1 rectangle, so the image needs at least one pixel. It costs one GetPixel call per
+        /// pixel.
+        /// </summary>
+        public static GraphicsPath BuildOutlinePath(Image d) {
+            Bitmap e;
+            int f, g;
+            Color h;
+            GraphicsPath i;
+            // Copying into a Bitmap lets GetPixel read any Image type. The copy is disposed before
+            // returning.
+            e = new Bitmap(d);
+            h = e.GetPixel(0, 0);
+            i = new GraphicsPath();
+            for (f = 0; f <= (e.Width - 1); f++) {
+                for (g = 0; g <= (e.Height - 1); g++) {
+                    if (!e.GetPixel(f, g).Equals(h))
+                        i.AddRectangle(new Rectangle(f, g, 1, 1));
+                }
+            }
+            e.Dispose();
+            return i;
+        }
+        private void HandleFormLoad2(System.Object d, System.EventArgs e) {
+            try {
+                // If the stored value cannot be converted, TopMost keeps its designer value.
+                this.TopMost = Convert.ToBoolean(InstanceHolder121.GetValue());
+            } catch {
+            }
+            this.CenterLeftPanelContents(null, null);
+            this.CenterRightPanelContents(null, null);
+            this.HandleLoad2(null, null);
+            GraphicsPath d__0;
+            d__0 = BuildOutlinePath(loadingPicture.Image);
+            loadingPicture.Region = new Region(d__0);
+            GraphicsPath d__1;
+            d__1 = BuildOutlinePath(emptyPicture.Image);
+            emptyPicture.Region = new Region(d__1);
+            GraphicsPath d__2;
+            d__2 = BuildOutlinePath(emptyPicture.Image);
+            LoadingIcon.Region = new Region(d__2);
+            loadWorker.RunWorkerAsync();
+            // Position is restored only when both saved coordinates are positive. Otherwise
+            // Windows picks the location.
+            if (AppHost.Current().WindowTop > 0 && AppHost.Current().WindowLeft > 0) {
+                this.Top = AppHost.Current().WindowTop;
+                this.Left = AppHost.Current().WindowLeft;
+            } else {
+                this.StartPosition = FormStartPosition.WindowsDefaultLocation;
+            }
+            if (AppHost.Current().WindowWidth > 0) {
+                this.Width = AppHost.Current().WindowWidth;
+            }
+            if (AppHost.Current().WindowHeight > 0) {
+                this.Height = AppHost.Current().WindowHeight;
+            }
+            switch (AppHost.Current().MemoryTier) {
+            case 1:
+                memoryTier1MenuItem.Checked = true;
+                break;
+            case 2:
+                copyMenuItem2.Checked = true;
+                break;
+            case 3:
+                memoryTier3MenuItem.Checked = true;
+                break;
+            case 4:
+                deleteMenuItem3.Checked = true;
+                break;
+            default:
+                bookmarkMenuItem.Checked = true;
+                break;
+            }
+            try {
+                Microsoft.VisualBasic.Devices.ComputerInfo i;
+                i = new Microsoft.VisualBasic.Devices.ComputerInfo();
+                // TotalPhysicalMemory is in bytes, so this compares MiB. For example, 4294967296 /
+                // 1048576 = 4096, which is over 500, giving 1024. On failure bufferSize keeps its
+                // current value.
+                if ((i.TotalPhysicalMemory / 1048576) > 500)
+                    this.bufferSize = 1024;
+                else
+                    this.bufferSize = 512;
+            } catch {
+            }
+            this.BuildLargeThumbnails();
+            this.BuildSmallThumbnails();
+            this.BuildStrip();
+            this.thumbnailPanel.HorizontalScroll.Maximum = 0;
+            this.thumbnailPanel.HorizontalScroll.Visible = false;
+            this.thumbnailPanel.VerticalScroll.Visible = true;
+            emptyPicture.Location = new Point((this.rightPanel.Width / 2 - emptyPicture.Width / 2), this.rightPanel.Height / 2 - emptyPicture.Height / 2);
+            // Intervals are in milliseconds. Any speed other than 1 to 3 stops both timers.
+            switch (AppHost.Current().ScrollSpeed) {
+            case 1:
+                LeftTimer.Interval = 700;
+                RightTimer.Interval = 700;
+                break;
+            case 2:
+                LeftTimer.Interval = 1000;
+                RightTimer.Interval = 1000;
+                break;
+            case 3:
+                LeftTimer.Interval = 1500;
+                RightTimer.Interval = 1500;
+                break;
+            default:
+                LeftTimer.Enabled = false;
+                RightTimer.Enabled = false;
+                break;
+            }
+        }
+    }
+}

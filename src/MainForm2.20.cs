@@ -1,0 +1,177 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace App
+{
+    public sealed partial class MainForm2 : Form
+    {
+        void OnViewTwoClick(object d, EventArgs e)
+        {
+            // Only the first PageJumpForm found is passed on.
+            foreach (Form de in InternalHolder115.Get())
+                if (de is PageJumpForm)
+                {
+                    ServiceHolder123.Invoke(de);
+                    break;
+                }
+
+            // Exactly one of the five menu items gets true in each view handler.
+            ServiceHolder066.Invoke(memoryTier1MenuItem, false);
+            ServiceHolder066.Invoke(copyMenuItem2, true);
+            ServiceHolder066.Invoke(memoryTier3MenuItem, false);
+            ServiceHolder066.Invoke(deleteMenuItem3, false);
+            ServiceHolder066.Invoke(bookmarkMenuItem, false);
+            ControlOpacity.Invoke(AppHost.Get(), 2);
+            InstanceHolder086.Invoke(AppHost.Get());
+            RefreshGallery();
+        }
+
+        void OnViewThreeClick(object d, EventArgs e)
+        {
+            foreach (Form de in InternalHolder115.Get())
+                if (de is PageJumpForm)
+                {
+                    ServiceHolder123.Invoke(de);
+                    break;
+                }
+
+            ServiceHolder066.Invoke(memoryTier1MenuItem, false);
+            ServiceHolder066.Invoke(copyMenuItem2, false);
+            ServiceHolder066.Invoke(memoryTier3MenuItem, true);
+            ServiceHolder066.Invoke(deleteMenuItem3, false);
+            ServiceHolder066.Invoke(bookmarkMenuItem, false);
+            ControlOpacity.Invoke(AppHost.Get(), 3);
+            InstanceHolder086.Invoke(AppHost.Get());
+            RefreshGallery();
+        }
+
+        void OnViewFourClick(object d, EventArgs e)
+        {
+            foreach (Form de in InternalHolder115.Get())
+                if (de is PageJumpForm)
+                {
+                    ServiceHolder123.Invoke(de);
+                    break;
+                }
+
+            ServiceHolder066.Invoke(memoryTier1MenuItem, false);
+            ServiceHolder066.Invoke(copyMenuItem2, false);
+            ServiceHolder066.Invoke(memoryTier3MenuItem, false);
+            ServiceHolder066.Invoke(deleteMenuItem3, true);
+            ServiceHolder066.Invoke(bookmarkMenuItem, false);
+            ControlOpacity.Invoke(AppHost.Get(), 4);
+            InstanceHolder086.Invoke(AppHost.Get());
+            RefreshGallery();
+        }
+
+        void OnViewFiveClick(object d, EventArgs e)
+        {
+            ServiceHolder066.Invoke(memoryTier1MenuItem, false);
+            ServiceHolder066.Invoke(copyMenuItem2, false);
+            ServiceHolder066.Invoke(memoryTier3MenuItem, false);
+            ServiceHolder066.Invoke(deleteMenuItem3, false);
+            ServiceHolder066.Invoke(bookmarkMenuItem, true);
+
+            // Unlike the other views, this passes every PageJumpForm on, not only the first,
+            // before opening a new one.
+            foreach (Form de in InternalHolder115.Get())
+                if (de is PageJumpForm)
+                    ServiceHolder123.Invoke(de);
+
+            var c = new PageJumpForm();
+            AppRunner.Invoke(c);
+        }
+
+        public void ResetView()
+        {
+            ControlOpacity.Invoke(AppHost.Get(), 5);
+            InstanceHolder086.Invoke(AppHost.Get());
+            RefreshGallery();
+        }
+
+        void OnFormClosing(object d, FormClosingEventArgs e)
+        {
+            // Set first so any work still running can see the cancel request before the helper
+            // windows close and the settings are written.
+            cancelRequested = true;
+            SetStatusMessage(ResourceLookup.GetString(23373), LoadingIcon);
+
+            // Errors while closing helper windows are swallowed so that position, size and records
+            // are still saved.
+            try
+            {
+                // Skips only the main window itself; every other open form is passed on, with no
+                // early exit.
+                foreach (Form frm in InternalHolder115.Get())
+                {
+                    if (frm is MainForm2) continue;
+                    ServiceHolder123.Invoke(frm);
+                }
+            }
+            catch { }
+
+            // A coordinate is stored only when it is below the working-area extent minus this
+            // window's extent, otherwise -1. Example: extent 1920, window 1200 gives values up to
+            // 719 stored and 720 or more stored as -1. Negative values pass the test.
+            var settings = AppHost.Get();
+            int formX = FormHeightGetter.Get(this);
+            var scr = WorkingAreaGetter.Invoke(PrimaryScreenGetter.Get());
+            ProtectedHolder147.Invoke(settings, formX < (InstanceHolder078.Get(ref scr) - ClientHeightGetter.Get(this)) ? FormHeightGetter.Get(this) : -1);
+
+            var settings2 = AppHost.Get();
+            int formY = InternalHolder21.Get(this);
+            var scr2 = WorkingAreaGetter.Invoke(PrimaryScreenGetter.Get());
+            ServiceHolder003.Invoke(settings2, formY < (ServiceHolder008.Get(ref scr2) - ScreenMetrics.Get(this)) ? InternalHolder21.Get(this) : -1);
+
+            // Sizes are stored only above 50 and in the Normal state, so a maximised or minimised
+            // size is never recorded.
+            if (ScreenMetrics.Get(this) > 50 && WindowStateGetter.Get(this) == FormWindowState.Normal)
+                SizeSettingWriter.Invoke(AppHost.Get(), ScreenMetrics.Get(this));
+            if (ClientHeightGetter.Get(this) > 50 && WindowStateGetter.Get(this) == FormWindowState.Normal)
+                ProtectedHolder72.Invoke(AppHost.Get(), ClientHeightGetter.Get(this));
+
+            InstanceHolder086.Invoke(AppHost.Get());
+
+            ControlRemover.Get(this);
+
+            SaveRecords();
+
+            ExportRecords();
+
+            if (isLoaded2)
+            {
+                if (hasRecentItems)
+                {
+                    SetStatusMessage(ResourceLookup.GetString(23436), LoadingIcon);
+                    ListSorter.Invoke(filePaths, new PathComparer());
+                }
+                // Both flags are cleared after the cancel set above, so the rebuild is not treated
+                // as aborted.
+                cancelRequested = false;
+                ParseAborted = false;
+                BuildIndex();
+            }
+        }
+
+        void CenterLeftPanelContents(object d, EventArgs e)
+        {
+            // Integer halves truncate. Example: panel 300 wide, picture 64 wide gives x = 150 - 32
+            // = 118.
+            InstanceHolder066.Invoke(loadingPicture, new Point(ScreenMetrics.Invoke(leftPanel) / 2 - ScreenMetrics.Invoke(loadingPicture) / 2, ClientHeightGetter.Invoke(leftPanel) / 2 - ClientHeightGetter.Invoke(loadingPicture) / 2));
+            InstanceHolder066.Invoke(libraryLabel, new Point(ScreenMetrics.Invoke(leftPanel) / 2 - ScreenMetrics.Invoke(libraryLabel) / 2, ClientHeightGetter.Invoke(leftPanel) / 2 - ClientHeightGetter.Invoke(libraryLabel) / 2));
+        }
+
+        void OnSplitterReset(object d, EventArgs e)
+        {
+            // Passes null event args, so OnSplitterMoved must not read them.
+            OnSplitterMoved(splitContainer, null);
+        }
+
+        void CenterRightPanelContents(object d, EventArgs e)
+        {
+            InstanceHolder066.Invoke(emptyPicture, new Point(ScreenMetrics.Invoke(rightPanel) / 2 - ScreenMetrics.Invoke(emptyPicture) / 2, ClientHeightGetter.Invoke(rightPanel) / 2 - ClientHeightGetter.Invoke(emptyPicture) / 2));
+            InstanceHolder066.Invoke(albumLabel, new Point(ScreenMetrics.Invoke(rightPanel) / 2 - ScreenMetrics.Invoke(albumLabel) / 2, ClientHeightGetter.Invoke(rightPanel) / 2 - ClientHeightGetter.Invoke(albumLabel) / 2));
+        }
+    }
+}

@@ -1,0 +1,174 @@
+namespace App;
+using System;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+
+public sealed partial class MainForm2 : Form
+{
+	private void HandleLoad2(object sender, EventArgs e)
+	{
+		lastLoadTicks = DateTime.Now.Ticks;
+		// Keeps the refresh from starting until ResumeRefresh re-enables the timer.
+		idleTimer.Enabled = false;
+		thumbnailPanel.SuspendLayout();
+		try
+		{
+			for (int i = 0; i < thumbnailPanel.Controls.Count; i++)
+			{
+				if (thumbnailPanel.Controls[i] is PictureBox picture && picture.Visible)
+				{
+					picture.Height = thumbnailPanel.Height - 25;
+					picture.Width = ComputePictureOffset(picture);
+					for (int j = 0; j < picture.Controls.Count; j++)
+					{
+						CatalogScanner.FitImageToControl(picture, (Label)picture.Controls[j], 3);
+					}
+				}
+			}
+		}
+		catch
+		{
+		}
+		thumbnailPanel.ResumeLayout();
+		hintLabel.Location = new Point(thumbnailPanel.Width / 2 - hintLabel.Width / 2, thumbnailPanel.Height / 2 - hintLabel.Height / 2);
+		if (nextButton.Visible)
+		{
+			if (thumbnailPanel.VerticalScroll.Visible)
+			{
+				nextButton.Left = thumbnailPanel.Width - nextButton.Width - 17;
+			}
+			else
+			{
+				nextButton.Left = thumbnailPanel.Width - nextButton.Width;
+			}
+			if (thumbnailPanel.HorizontalScroll.Visible)
+			{
+				nextButton.Top = Height - 110;
+			}
+			else
+			{
+				nextButton.Top = Height - 94;
+			}
+		}
+		if (backButton.Visible)
+		{
+			if (thumbnailPanel.HorizontalScroll.Visible)
+			{
+				backButton.Top = Height - 110;
+			}
+			else
+			{
+				backButton.Top = Height - 94;
+			}
+		}
+	}
+
+	private void ResumeRefresh(object sender, EventArgs e)
+	{
+		idleTimer.Enabled = true;
+	}
+
+	private void RefreshThumbnails(object sender, EventArgs e)
+	{
+		try
+		{
+			idleTimer.Enabled = false;
+			lastLoadTicks = DateTime.Now.Ticks;
+			long startTicks = lastLoadTicks;
+			for (int i = 0; i < thumbnailPanel.Controls.Count; i++)
+			{
+				Application.DoEvents();
+				// DoEvents lets a resize run mid-loop; HandleLoad2 then stamps a newer
+				// lastLoadTicks, so this stale pass stops instead of loading images at outdated
+				// sizes.
+				if (startTicks < lastLoadTicks)
+				{
+					return;
+				}
+				if (thumbnailPanel.Controls[i] is PictureBox picture && picture.Visible && picture.Tag != null)
+				{
+					Image image;
+					CatalogScanner.TryLoadImage(out image, picture.Tag.ToString());
+					picture.Image = ResizeImage(ref image, picture.Height, ScaleToImageAspect(ref image, picture.Height));
+				}
+			}
+		}
+		catch
+		{
+		}
+	}
+
+	private void OpenSelectedFolder(object sender, EventArgs e)
+	{
+		if (contextMenu.Tag is string)
+		{
+			string path = contextMenu.Tag.ToString();
+			DirectoryInfo info = new DirectoryInfo(path);
+			if ((info.Attributes & FileAttributes.Directory) == FileAttributes.Directory)
+			{
+				ImageEntry entry = FindEntry(ref ArchiveSections, path);
+				if (string.Equals(entry.Name, ""))
+				{
+					path = FindNextPath(entry);
+				}
+			}
+			// File.Exists is false for directories, so a folder opens only after being swapped for
+			// a file path above.
+			if (File.Exists(path))
+			{
+				try
+				{
+					Process.Start(path);
+				}
+				catch
+				{
+					SetStatusMessage(ResourceLookup.GetString(23493), errorIcon);
+					return;
+				}
+				RefreshDirectoryPanel(rightPanel, null);
+				return;
+			}
+			SetStatusMessage(ResourceLookup.GetString(23316), errorIcon);
+		}
+	}
+
+	private string FindEntryName(string path)
+	{
+		foreach (CatalogScanner.DriveEntry entry in CatalogScanner.FavoriteEntries)
+		{
+			// Unlike ApplyEntryRename, this match is case-sensitive; an empty string means no
+			// favourite contains the path.
+			if (path.StartsWith(EnsureTrailingSeparator(entry.Code)))
+			{
+				return entry.Code;
+			}
+		}
+		return "";
+	}
+
+	private bool ApplyEntryRename(string oldPath, string newPath)
+	{
+		bool result = false;
+		// True only if the path lies under a favourite and under no tag entry; a tag match always
+		// overrides.
+		foreach (CatalogScanner.DriveEntry entry in CatalogScanner.FavoriteEntries)
+		{
+			// Both sides end in a separator, so a root does not match a sibling folder that merely
+			// shares its prefix.
+			if (EnsureTrailingSeparator(newPath).StartsWith(EnsureTrailingSeparator(entry.Code), StringComparison.OrdinalIgnoreCase))
+			{
+				result = true;
+			}
+		}
+		foreach (CatalogScanner.DriveEntry entry in CatalogScanner.TagEntries)
+		{
+			if (EnsureTrailingSeparator(newPath).StartsWith(EnsureTrailingSeparator(entry.Code), StringComparison.OrdinalIgnoreCase))
+			{
+				result = false;
+			}
+		}
+		return result;
+	}
+}

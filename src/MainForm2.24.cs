@@ -1,0 +1,298 @@
+namespace App {
+    using System;
+    using System.IO;
+    using System.Windows.Forms;
+    using System.Collections.Generic;
+
+    public sealed partial class MainForm2 : Form {
+
+        /// <summary>
+        /// Handles Delete from the context menu for the path stored in the menu's tag. Folders and
+        /// files take separate branches. Both send the item to the recycle bin, then shift page
+        /// numbers and clean the lists that refer to it.
+        /// </summary>
+        private void HandleDeleteClick(System.Object sender, System.EventArgs e) {
+            string targetPath;
+            targetPath = TextAccessor.Invoke(TagAccessor.Invoke(contextMenu));
+            DirectoryInfo targetInfo;
+            targetInfo = new DirectoryInfo(targetPath);
+            bool isFile;
+            // A path counts as a folder only when its attributes equal Directory exactly; anything
+            // else takes the file branch.
+            isFile = !(InstanceHolder012.Invoke(targetInfo) == FileAttributes.Directory);
+            // The user is asked only for the deleteMenuItem2 item and only when the confirm option
+            // is on. No is the default button, so pressing Enter keeps the item.
+            if ((ServiceHolder115.InvokeStatic(InstanceHolder043.Invoke(((ToolStripMenuItem)sender)), InstanceHolder043.Invoke(deleteMenuItem2))) && (ConfirmOptionReader.Invoke(AppHost.InvokeStatic())) && (DialogResult.No == DialogResultCast.InvokeStatic(InstanceHolder109.InvokeStatic(ResourceLookup.GetString(24297), isFile ? ResourceLookup.GetString(24331) : ResourceLookup.GetString(24308), ResourceLookup.GetString(24342)), ResourceLookup.GetString(18125), MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2))) {
+                ServiceHolder090.InvokeStatic(this);
+                return;
+            }
+            ImageEntry entry;
+            entry = FindEntry(ref entries2, GetRelativePath(targetPath));
+            ImageEntry section;
+            section = FindEntry(ref ArchiveSections, isFile ? ((GetParentFolder(targetPath))) : (targetPath));
+            // If the section is not among ArchiveSections, sections are rebuilt for this entry and
+            // searched again. If entry or section is still blank, nothing has been deleted yet, so
+            // the method just reports and stops.
+            if ((IsBlankPath(section.Name))) {
+                List<ImageEntry> repeatedEntries;
+                FindRepeatedEntries(out repeatedEntries, entry);
+                section = FindEntry(ref repeatedEntries, isFile ? ((GetParentFolder(targetPath))) : (targetPath));
+                if ((IsBlankPath(section.Name) || (IsBlankPath(entry.Name)))) {
+                    SetStatusMessage(ResourceLookup.GetString(24405), errorIcon);
+                    return;
+                }
+            }
+            if (!(isFile)) {
+                SetStatusMessage(ResourceLookup.GetString(24460), LoadingIcon);
+                // confirmDelete stays true while the folder branch runs and is set back to false
+                // on both the failure exit and the success exit.
+                confirmDelete = true;
+                string folderPath;
+                // The folder to delete comes from the section name with the entry name removed. If
+                // the remainder still holds the resource-1586 marker, only the part before it is
+                // kept and re-joined to the entry name. Otherwise the whole section name is used.
+                folderPath = (StringRemover.Invoke(section.Name, EnsureTrailingSeparator(entry.Name), ""));
+                if ((ServiceHolder043.Invoke(folderPath, ResourceLookup.GetString(1586)))) {
+                    folderPath = ServiceHolder117.InvokeStatic(EnsureTrailingSeparator(entry.Name), ProtectedHolder20.Invoke(folderPath, 0, IndexFinder.Invoke(folderPath, ResourceLookup.GetString(1586))));
+                } else {
+                    folderPath = section.Name;
+                }
+                bool isFirstSection;
+                isFirstSection = false;
+                if ((ProtectedHolder01.Invoke(ArchiveSections) > 0)) {
+                    string sectionName;
+                    sectionName = section.Name;
+                    ImageEntry firstSection;
+                    firstSection = EntryAt.Invoke(ArchiveSections, 0);
+                    isFirstSection = StringMatcher.Invoke(sectionName, firstSection.Name, StringComparison.OrdinalIgnoreCase);
+                }
+                int sectionIndex;
+                sectionIndex = 0;
+                while ((sectionIndex < ProtectedHolder01.Invoke(ArchiveSections))) {
+                    ImageEntry current;
+                    current = EntryAt.Invoke(ArchiveSections, sectionIndex);
+                    if ((InstanceHolder095.Invoke(EnsureTrailingSeparator(current.Name), folderPath, StringComparison.OrdinalIgnoreCase))) {
+                        EntryRemover.Invoke(ArchiveSections, sectionIndex);
+                    }
+                    sectionIndex = (sectionIndex + 1);
+                }
+                // The rightPanel state set here is restored with ServiceHolder025 on both exits.
+                DragStarter.Invoke(rightPanel, InternalHolder52.InvokeStatic());
+                if ((InternalHolder36.InvokeStatic(folderPath))) {
+                    try {
+                        // With AllDialogs, a cancel in the shell dialog also throws under the
+                        // default cancel option, so it leaves through the same error exit.
+                        ProtectedHolder17.Invoke(FileSystemAccessor.InvokeStatic(InternalHolder07.InvokeStatic()), folderPath, Microsoft.VisualBasic.FileIO.UIOption.AllDialogs, Microsoft.VisualBasic.FileIO.RecycleOption.SendToRecycleBin);
+                    } catch (Exception) {
+                        DragStarter.Invoke(rightPanel, ServiceHolder025.InvokeStatic());
+                        confirmDelete = false;
+                        SetStatusMessage(ResourceLookup.GetString(24523), errorIcon);
+                        return;
+                    }
+                }
+                int entryIndex;
+                entryIndex = 0;
+                ImageEntry shifted;
+                ImageEntry shrunk;
+                while ((entryIndex < ProtectedHolder01.Invoke(entries2))) {
+                    InstanceHolder097.InvokeStatic();
+                    ImageEntry candidate;
+                    candidate = EntryAt.Invoke(entries2, entryIndex);
+                    // Entries after the deleted one move back by the section's page count, Offset
+                    // - PageNumber + 1. The owning entry keeps its page number, but its Offset
+                    // shrinks by the same amount. Example: section pages 10..14 gives 5, so an
+                    // entry on page 30 becomes 25.
+                    if ((candidate.PageNumber > entry.PageNumber)) {
+                        shifted = EntryAt.Invoke(entries2, entryIndex);
+                        shifted.PageNumber = (shifted.PageNumber - (section.Offset - section.PageNumber + 1));
+                        shifted.Offset = (shifted.Offset - (section.Offset - section.PageNumber + 1));
+                        EntrySetter.Invoke(entries2, entryIndex, shifted);
+                    } else {
+                        ImageEntry current;
+                        current = EntryAt.Invoke(entries2, entryIndex);
+                        if ((current.PageNumber == entry.PageNumber)) {
+                            shrunk = EntryAt.Invoke(entries2, entryIndex);
+                            shrunk.Offset = (shrunk.Offset - (section.Offset - section.PageNumber + 1));
+                            EntrySetter.Invoke(entries2, entryIndex, shrunk);
+                            entry = EntryAt.Invoke(entries2, entryIndex);
+                        }
+                    }
+                    entryIndex = (entryIndex + 1);
+                }
+                try {
+                    // Removes the same page range from filePaths, starting at section.PageNumber.
+                    // A failure here is ignored so the menus and records below are still updated.
+                    ServiceHolder135.Invoke(filePaths, section.PageNumber, ((section.Offset - section.PageNumber) + 1));
+                } catch (Exception) {
+                }
+                isLoaded2 = true;
+                FindRepeatedEntries(out ArchiveSections, entry);
+                deletedFileCount++;
+                pageHeight--;
+                int folderIndex;
+                folderIndex = 0;
+                while ((folderIndex < CountReader2.Invoke(InstanceHolder149.Invoke(FolderMenu)))) {
+                    if ((InstanceHolder095.Invoke(EnsureTrailingSeparator(TextAccessor.Invoke(InstanceHolder145.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(FolderMenu), folderIndex)))), EnsureTrailingSeparator(folderPath), StringComparison.OrdinalIgnoreCase))) {
+                        SelectionSetter.Invoke(InstanceHolder149.Invoke(FolderMenu), folderIndex);
+                        // The index steps back after a match so the item that moves into this
+                        // position is also tested.
+                        folderIndex = (folderIndex - 1);
+                    }
+                    folderIndex = (folderIndex + 1);
+                }
+                int rightIndex;
+                rightIndex = 0;
+                while ((rightIndex < CountReader2.Invoke(InstanceHolder149.Invoke(RightMenu)))) {
+                    if ((InstanceHolder095.Invoke(EnsureTrailingSeparator(TextAccessor.Invoke(InstanceHolder145.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(RightMenu), rightIndex)))), EnsureTrailingSeparator(folderPath), StringComparison.OrdinalIgnoreCase))) {
+                        SelectionSetter.Invoke(InstanceHolder149.Invoke(RightMenu), rightIndex);
+                        rightIndex = (rightIndex - 1);
+                    }
+                    rightIndex = (rightIndex + 1);
+                }
+                UpdateRemoveButtons();
+                int scanIndex;
+                scanIndex = 0;
+                while ((scanIndex < ServiceHolder118.Invoke(CatalogScanner.ScanRecords))) {
+                    InstanceHolder097.InvokeStatic();
+                    CatalogScanner.ScanRecord scanRecord;
+                    scanRecord = InstanceHolder011.Invoke(CatalogScanner.ScanRecords, scanIndex);
+                    if ((InstanceHolder095.Invoke(EnsureTrailingSeparator(scanRecord.Code), EnsureTrailingSeparator(folderPath), StringComparison.OrdinalIgnoreCase))) {
+                        CatalogScanner.ScanRecord matchRecord;
+                        matchRecord = InstanceHolder011.Invoke(CatalogScanner.ScanRecords, scanIndex);
+                        string code;
+                        code = matchRecord.Code;
+                        CatalogScanner.ScanRecord pathRecord;
+                        pathRecord = InstanceHolder011.Invoke(CatalogScanner.ScanRecords, scanIndex);
+                        // Each matching scan record is handed to SelectMenuItem with its code and
+                        // path.
+                        SelectMenuItem(code, pathRecord.Path);
+                        InstanceHolder004.Invoke(CatalogScanner.ScanRecords, scanIndex);
+                    }
+                    scanIndex = (scanIndex + 1);
+                }
+                int titleIndex;
+                titleIndex = 0;
+                while ((titleIndex < ServiceHolder118.Invoke(CatalogScanner.TitleRecords))) {
+                    InstanceHolder097.InvokeStatic();
+                    CatalogScanner.ScanRecord titleRecord;
+                    titleRecord = InstanceHolder011.Invoke(CatalogScanner.TitleRecords, titleIndex);
+                    if ((InstanceHolder095.Invoke(EnsureTrailingSeparator(titleRecord.Code), EnsureTrailingSeparator(folderPath), StringComparison.OrdinalIgnoreCase))) {
+                        InstanceHolder004.Invoke(CatalogScanner.TitleRecords, titleIndex);
+                        titleIndex = (titleIndex - 1);
+                    }
+                    titleIndex = (titleIndex + 1);
+                }
+                RefreshFolderView(folderPath, false);
+                // The primary panel is refreshed only when the deleted folder held the first
+                // section.
+                if (isFirstSection) {
+                    ApplyToPrimaryPanel(entry, true);
+                }
+                confirmDelete = false;
+                // The status shows the text after the last backslash, e.g. C:\Pics\Trip gives
+                // Trip.
+                SetStatusMessage(InstanceHolder109.InvokeStatic(ResourceLookup.GetString(24570), ProtectedHolder88.Invoke(folderPath, ServiceHolder051.Invoke(folderPath, '\\') + 1), ResourceLookup.GetString(24617)), doneIcon);
+                DragStarter.Invoke(rightPanel, ServiceHolder025.InvokeStatic());
+            } else {
+                try {
+                    // If the delete fails or is cancelled, the method returns before any list is
+                    // touched.
+                    FileDeleter.Invoke(FileSystemAccessor.InvokeStatic(InternalHolder07.InvokeStatic()), targetPath, Microsoft.VisualBasic.FileIO.UIOption.AllDialogs, Microsoft.VisualBasic.FileIO.RecycleOption.SendToRecycleBin);
+                } catch (Exception) {
+                    SetStatusMessage(ResourceLookup.GetString(24620), errorIcon);
+                    return;
+                }
+                RemoveThumbnail(targetPath);
+                int usedCount;
+                usedCount = 0;
+                int controlIndex;
+                controlIndex = 0;
+                while ((controlIndex < CountReader2.Invoke(ServiceHolder075.Invoke(thumbnailPanel)))) {
+                    InstanceHolder097.InvokeStatic();
+                    if ((InternalHolder39.Invoke(ServiceHolder050.Invoke(ServiceHolder075.Invoke(thumbnailPanel), controlIndex)))) {
+                        usedCount = (usedCount + 1);
+                    }
+                    controlIndex = (controlIndex + 1);
+                }
+                // The status shows how many thumbnail controls pass the InternalHolder39 test
+                // after the thumbnail is removed.
+                SetStatusMessage(InstanceHolder109.InvokeStatic(ResourceLookup.GetString(23132), InstanceHolder044.InvokeStatic(ref usedCount), ResourceLookup.GetString(23155)), CursorState.InvokeStatic());
+                int entryIndex;
+                entryIndex = 0;
+                ImageEntry shifted;
+                ImageEntry shrunk;
+                while ((entryIndex < ProtectedHolder01.Invoke(entries2))) {
+                    InstanceHolder097.InvokeStatic();
+                    ImageEntry candidate;
+                    candidate = EntryAt.Invoke(entries2, entryIndex);
+                    // One page is removed: later entries move back by 1, and the owning entry's
+                    // Offset shrinks by 1. Example: page 8 becomes 7.
+                    if ((candidate.PageNumber > entry.PageNumber)) {
+                        shifted = EntryAt.Invoke(entries2, entryIndex);
+                        shifted.PageNumber = (shifted.PageNumber - 1);
+                        shifted.Offset = (shifted.Offset - 1);
+                        EntrySetter.Invoke(entries2, entryIndex, shifted);
+                    } else {
+                        ImageEntry current;
+                        current = EntryAt.Invoke(entries2, entryIndex);
+                        if ((current.PageNumber == entry.PageNumber)) {
+                            shrunk = EntryAt.Invoke(entries2, entryIndex);
+                            shrunk.Offset = (shrunk.Offset - 1);
+                            EntrySetter.Invoke(entries2, entryIndex, shrunk);
+                            entry = EntryAt.Invoke(entries2, entryIndex);
+                        }
+                    }
+                    entryIndex = (entryIndex + 1);
+                }
+                int pathIndex;
+                // Only the section's own range of filePaths is searched. The search stops at the
+                // end of the list, and only the first case-insensitive match is removed.
+                for (pathIndex = section.PageNumber; (pathIndex <= section.Offset); pathIndex = (pathIndex + 1)) {
+                    InstanceHolder097.InvokeStatic();
+                    if ((pathIndex >= ListCounter.Invoke(filePaths))) {
+                        break;
+                    }
+                    if ((StringMatcher.Invoke(ServiceHolder029.Invoke(filePaths, pathIndex), targetPath, StringComparison.OrdinalIgnoreCase))) {
+                        InstanceHolder092.Invoke(filePaths, pathIndex);
+                        break;
+                    }
+                }
+                isLoaded2 = true;
+                FindRepeatedEntries(out ArchiveSections, entry);
+                deletedFolderCount++;
+                int titleIndex;
+                titleIndex = 0;
+                while ((titleIndex < ServiceHolder118.Invoke(CatalogScanner.TitleRecords))) {
+                    InstanceHolder097.InvokeStatic();
+                    CatalogScanner.ScanRecord titleRecord;
+                    titleRecord = InstanceHolder011.Invoke(CatalogScanner.TitleRecords, titleIndex);
+                    // Only the first title record whose code equals the file path is removed.
+                    if ((StringMatcher.Invoke(titleRecord.Code, targetPath, StringComparison.OrdinalIgnoreCase))) {
+                        InstanceHolder004.Invoke(CatalogScanner.TitleRecords, titleIndex);
+                        break;
+                    }
+                    titleIndex = (titleIndex + 1);
+                }
+                int sectionIndex;
+                sectionIndex = 0;
+                while ((sectionIndex < ProtectedHolder01.Invoke(ArchiveSections))) {
+                    string sectionName;
+                    sectionName = section.Name;
+                    ImageEntry current;
+                    current = EntryAt.Invoke(ArchiveSections, sectionIndex);
+                    // The section is looked up again by name in the rebuilt list to refresh the
+                    // secondary panel. If it is now the first section, the primary panel is
+                    // refreshed too.
+                    if ((StringMatcher.Invoke(sectionName, current.Name, StringComparison.OrdinalIgnoreCase))) {
+                        ApplyToSecondaryPanel(EntryAt.Invoke(ArchiveSections, sectionIndex), true);
+                        if ((sectionIndex == 0)) {
+                            ApplyToPrimaryPanel(entry, true);
+                        }
+                        break;
+                    }
+                    sectionIndex = (sectionIndex + 1);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,560 @@
+using Microsoft.VisualBasic.Devices;
+using Microsoft.VisualBasic.FileIO;
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+
+namespace App
+{
+    public sealed partial class MainForm2 : Form
+    {
+        /// <summary>
+        /// Moves or copies the folder named in the context menu's Tag into a destination chosen in
+        /// exportDialog. Both early returns happen before any command is disabled, so nothing needs
+        /// restoring on those paths.
+        /// </summary>
+        private void OnTransferMenuClick(object d, EventArgs e)
+        {
+            // On first use the dialog starts at the entry's stored name rather than an empty path.
+            if (exportDialog.SelectedPath == "")
+            {
+                exportDialog.SelectedPath = FindEntryName(folderContextMenu.Tag.ToString());
+            }
+            // The caption ends with the leaf of the selected path, e.g. "D:\Pics\Trips" shows
+            // "Trips".
+            exportDialog.Description = ResourceLookup.GetString(23633) + exportDialog.SelectedPath.Substring(exportDialog.SelectedPath.LastIndexOf('\\') + 1);
+            if (exportDialog.ShowDialog() != DialogResult.Cancel)
+            {
+                if (exportDialog.SelectedPath != "")
+                {
+                    string folder = folderContextMenu.Tag.ToString();
+                    string target = exportDialog.SelectedPath;
+                    if (FileNameExists(folder, target))
+                    {
+                        SetStatusMessage(ResourceLookup.GetString(24829), errorIcon);
+                        return;
+                    }
+                    // A destination equal to the folder's current parent, compared without case,
+                    // would put the folder back where it is, so nothing is done.
+                    if (string.Equals(folder.Substring(0, folder.LastIndexOf('\\')), target, StringComparison.OrdinalIgnoreCase))
+                    {
+                        return;
+                    }
+                    // The commands that could start another copy, move or delete stay disabled for
+                    // the whole transfer. The loops below call Application.DoEvents, so clicks are
+                    // handled meanwhile. Every path from here on reaches the re-enable block at
+                    // the end.
+                    isLibraryLoading = false;
+                    firstLoad = false;
+                    isActive = false;
+                    titleMenuCopy.Enabled = false;
+                    titleMenuPaste.Enabled = false;
+                    saveMenuItem.Enabled = false;
+                    deleteMenuItem2.Enabled = false;
+                    pageMenuDelete.Enabled = false;
+                    fileMenuItem.Enabled = false;
+                    ImageEntry entry = FindEntry(ref entries2, folder);
+                    // ApplyEntryRename must run before folder is overwritten on the next line,
+                    // because it takes the full source path.
+                    bool notRenamed = !ApplyEntryRename(folder, target);
+                    // folder now holds only the leaf, e.g. "C:\Pics\Cats" gives "Cats". newPath is
+                    // target, resource text 1586, then that leaf.
+                    folder = entry.Name.Substring(entry.Name.LastIndexOf('\\') + 1);
+                    string newPath = target + ResourceLookup.GetString(1586) + folder;
+                    if (TransferFolder(d, entry, folder, target, newPath, notRenamed))
+                    {
+                        PlaceFolderMenuItem(d, entry, folder, target, newPath, notRenamed);
+                    }
+                }
+            }
+            // These mode flags are cleared on every exit, including cancel and failure.
+            isModeOne = false;
+            isModeTwo = false;
+            UpdateLeftArrows();
+            titleMenuCopy.Enabled = true;
+            titleMenuPaste.Enabled = true;
+            saveMenuItem.Enabled = true;
+            deleteMenuItem2.Enabled = true;
+            pageMenuDelete.Enabled = true;
+            fileMenuItem.Enabled = true;
+        }
+
+        /// <summary>
+        /// The menu item's Text chooses the action: titleMenuPaste moves and saveMenuItem copies. A
+        /// true result lets the caller update the folder menus. If the text matches neither,
+        /// nothing is transferred and true is still returned.
+        /// </summary>
+        private bool TransferFolder(object d, ImageEntry entry, string folder, string target, string newPath, bool notRenamed)
+        {
+            if (((ToolStripMenuItem)d).Text == titleMenuPaste.Text)
+            {
+                SetStatusMessage(ResourceLookup.GetString(23901), LoadingIcon);
+                isModeOne = true;
+                try
+                {
+                    // With UIOption.AllDialogs the Visual Basic file system shows its own progress
+                    // and error dialogs. A cancel or failure surfaces as an exception. The catch
+                    // then clears the mode flag and reports the folder, and no stored path has
+                    // been touched yet.
+                    new Computer().FileSystem.MoveDirectory(entry.Name, newPath, UIOption.AllDialogs);
+                }
+                catch
+                {
+                    isModeOne = false;
+                    SetStatusMessage(ResourceLookup.GetString(24932) + folder, errorIcon);
+                    return false;
+                }
+                ReleaseFolderFiles(entry.Name);
+                columnCount++;
+                if (!notRenamed)
+                {
+                    // The entry covers filePaths indices PageNumber through Offset, inclusive. The
+                    // Count check stops early if the list is shorter than the range.
+                    for (int k = entry.PageNumber; k <= entry.Offset; k++)
+                    {
+                        Application.DoEvents();
+                        if (k >= filePaths.Count)
+                        {
+                            break;
+                        }
+                        // The trailing separator keeps "C:\A\Cats" from also matching
+                        // "C:\A\Cats2\x.jpg".
+                        if (filePaths[k].StartsWith(EnsureTrailingSeparator(entry.Name), StringComparison.OrdinalIgnoreCase))
+                        {
+                            filePaths[k] = filePaths[k].Replace(entry.Name, newPath);
+                        }
+                    }
+                    isLoaded2 = true;
+                    hasRecentItems = true;
+                    for (int l = 0; l < entries2.Count; l++)
+                    {
+                        Application.DoEvents();
+                        // Only the first entry whose name matches exactly is renamed.
+                        if (string.Equals(entries2[l].Name, entry.Name, StringComparison.OrdinalIgnoreCase))
+                        {
+                            // The element is copied out, changed and stored back at the same index
+                            // so the change is kept in the list.
+                            ImageEntry moved = entries2[l];
+                            moved.Name = moved.Name.Replace(entry.Name, newPath);
+                            entries2[l] = moved;
+                            break;
+                        }
+                    }
+                    for (int n = 0; n < CatalogScanner.ScanRecords.Count; n++)
+                    {
+                        Application.DoEvents();
+                        if (EnsureTrailingSeparator(CatalogScanner.ScanRecords[n].Code).StartsWith(EnsureTrailingSeparator(entry.Name), StringComparison.OrdinalIgnoreCase))
+                        {
+                            CatalogScanner.ScanRecord record = CatalogScanner.ScanRecords[n];
+                            record.Code = record.Code.Replace(entry.Name, newPath);
+                            // Inserting the changed record after the old one and then removing the
+                            // old one leaves it at index n, so the loop index stays valid.
+                            CatalogScanner.ScanRecords.Insert(n + 1, record);
+                            CatalogScanner.ScanRecords.RemoveAt(n);
+                            RenameMenuEntries(entry.Name, newPath);
+                        }
+                    }
+                    for (int p = 0; p < CatalogScanner.TitleRecords.Count; p++)
+                    {
+                        Application.DoEvents();
+                        if (EnsureTrailingSeparator(CatalogScanner.TitleRecords[p].Code).StartsWith(EnsureTrailingSeparator(entry.Name), StringComparison.OrdinalIgnoreCase))
+                        {
+                            CatalogScanner.ScanRecord record = CatalogScanner.TitleRecords[p];
+                            record.Code = record.Code.Replace(entry.Name, newPath);
+                            CatalogScanner.TitleRecords[p] = record;
+                        }
+                    }
+                }
+                // Folder and right-hand menu tags are re-pointed on every successful move,
+                // whatever notRenamed holds.
+                for (int r = 0; r < FolderMenu.Items.Count; r++)
+                {
+                    if (FolderMenu.Items[r].Tag.ToString().StartsWith(EnsureTrailingSeparator(entry.Name), StringComparison.OrdinalIgnoreCase))
+                    {
+                        FolderMenu.Items[r].Tag = FolderMenu.Items[r].Tag.ToString().Replace(entry.Name, newPath);
+                    }
+                }
+                for (int s = 0; s < RightMenu.Items.Count; s++)
+                {
+                    if (RightMenu.Items[s].Tag.ToString().StartsWith(EnsureTrailingSeparator(entry.Name), StringComparison.OrdinalIgnoreCase))
+                    {
+                        RightMenu.Items[s].Tag = RightMenu.Items[s].Tag.ToString().Replace(entry.Name, newPath);
+                    }
+                }
+                isModeOne = false;
+                SetStatusMessage(string.Concat(ResourceLookup.GetString(24003), folder, ResourceLookup.GetString(24044), target), doneIcon);
+            }
+            else if (((ToolStripMenuItem)d).Text == saveMenuItem.Text)
+            {
+                SetStatusMessage(ResourceLookup.GetString(24053), LoadingIcon);
+                isModeTwo = true;
+                try
+                {
+                    new Computer().FileSystem.CopyDirectory(entry.Name, newPath, UIOption.AllDialogs);
+                }
+                catch
+                {
+                    isModeTwo = false;
+                    SetStatusMessage(ResourceLookup.GetString(24979) + folder, errorIcon);
+                    return false;
+                }
+                // When notRenamed is set, the copy is reported as done. Returning false skips the
+                // menu placement, and no paths or entry are added.
+                if (notRenamed)
+                {
+                    isModeTwo = false;
+                    SetStatusMessage(string.Concat(ResourceLookup.GetString(25024), folder, ResourceLookup.GetString(24044), target), doneIcon);
+                    return false;
+                }
+                // Copied paths are appended, not inserted, so existing entries keep their index
+                // ranges.
+                List<string> copiedPaths = new List<string>();
+                for (int u = entry.PageNumber; u <= entry.Offset; u++)
+                {
+                    Application.DoEvents();
+                    if (u >= filePaths.Count)
+                    {
+                        break;
+                    }
+                    if (filePaths[u].StartsWith(EnsureTrailingSeparator(entry.Name), StringComparison.OrdinalIgnoreCase))
+                    {
+                        copiedPaths.Add(filePaths[u].Replace(entry.Name, newPath));
+                    }
+                }
+                // Example: with 100 paths and 5 copied, the new entry spans 100 to 104. If nothing
+                // was copied, Offset is firstIndex - 1, which is an empty range.
+                int firstIndex = filePaths.Count;
+                filePaths.AddRange(copiedPaths);
+                isLoaded2 = true;
+                hasRecentItems = true;
+                ImageEntry copy = default(ImageEntry);
+                copy.PageNumber = firstIndex;
+                copy.Offset = filePaths.Count - 1;
+                copy.Name = newPath;
+                entries2.Add(copy);
+                isModeTwo = false;
+                SetStatusMessage(string.Concat(ResourceLookup.GetString(25024), folder, ResourceLookup.GetString(24044), target), doneIcon);
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Finds the menu item for the transferred folder, then places it or a copy in sorted
+        /// position under the destination. The branch chosen by BooleanNegator/AppHost decides the
+        /// layout searched. The first layout nests folders under the item named 19349, by parent
+        /// name. The second lists them directly under the item named 19334.
+        /// </summary>
+        private void PlaceFolderMenuItem(object d, ImageEntry entry, string folder, string target, string newPath, bool notRenamed)
+        {
+            ToolStripMenuItem menuItem = null;
+            // isMove follows the same text test that TransferFolder used.
+            bool isMove = ((ToolStripMenuItem)d).Text == titleMenuPaste.Text;
+            // The source folder is looked up under the menu entry named after its parent folder's
+            // leaf.
+            string parentName = FindEntryPath(entry.Name);
+            parentName = parentName.Substring(parentName.LastIndexOf('\\') + 1);
+            if (!BooleanNegator.Invoke(AppHost.Invoke()))
+            {
+                for (int z = 0; z < mainMenu.Items.Count; z++)
+                {
+                    if (mainMenu.Items[z].Text == ResourceLookup.GetString(19349))
+                    {
+                        ToolStripMenuItem group = (ToolStripMenuItem)mainMenu.Items[z];
+                        if (!group.HasDropDownItems)
+                        {
+                            return;
+                        }
+                        for (int ab = 0; ab < group.DropDownItems.Count; ab++)
+                        {
+                            // A separator or the item with text 19372 ends the folder section of
+                            // the menu.
+                            if (group.DropDownItems[ab] is ToolStripSeparator || group.DropDownItems[ab].Text == ResourceLookup.GetString(19372))
+                            {
+                                break;
+                            }
+                            if (string.Equals(group.DropDownItems[ab].Text, parentName, StringComparison.OrdinalIgnoreCase))
+                            {
+                                ToolStripMenuItem parent = (ToolStripMenuItem)group.DropDownItems[ab];
+                                if (!parent.HasDropDownItems)
+                                {
+                                    break;
+                                }
+                                for (int ad = 0; ad < parent.DropDownItems.Count; ad++)
+                                {
+                                    Application.DoEvents();
+                                    // Once the item is found, the scan of this parent stops.
+                                    if (menuItem != null)
+                                    {
+                                        break;
+                                    }
+                                    if (string.Equals(parent.DropDownItems[ad].Text, folder, StringComparison.OrdinalIgnoreCase))
+                                    {
+                                        if (isMove)
+                                        {
+                                            // A move with notRenamed set drops the old menu item.
+                                            // menuItem stays null, so nothing is placed
+                                            // afterwards.
+                                            if (notRenamed)
+                                            {
+                                                parent.DropDownItems.RemoveAt(ad);
+                                                break;
+                                            }
+                                            // A move reuses the existing item and re-points its
+                                            // Tag. Inserting it under the destination below
+                                            // detaches it from its old drop-down.
+                                            menuItem = (ToolStripMenuItem)parent.DropDownItems[ad];
+                                            menuItem.Tag = newPath;
+                                            break;
+                                        }
+                                        // A copy gets a new item with the same text and click
+                                        // handler, pointing at the new path.
+                                        menuItem = new ToolStripMenuItem();
+                                        menuItem.Text = parent.DropDownItems[ad].Text;
+                                        menuItem.Tag = newPath;
+                                        menuItem.Click += new EventHandler(HandleItemClick);
+                                        break;
+                                    }
+                                    ToolStripMenuItem sub = (ToolStripMenuItem)parent.DropDownItems[ad];
+                                    if (sub.HasDropDownItems)
+                                    {
+                                        for (int af = 0; af < sub.DropDownItems.Count; af++)
+                                        {
+                                            Application.DoEvents();
+                                            if (string.Equals(sub.DropDownItems[af].Text, folder, StringComparison.OrdinalIgnoreCase))
+                                            {
+                                                if (isMove)
+                                                {
+                                                    if (notRenamed)
+                                                    {
+                                                        sub.DropDownItems.RemoveAt(af);
+                                                        break;
+                                                    }
+                                                    menuItem = (ToolStripMenuItem)sub.DropDownItems[af];
+                                                    menuItem.Tag = newPath;
+                                                    break;
+                                                }
+                                                menuItem = new ToolStripMenuItem();
+                                                menuItem.Text = sub.DropDownItems[af].Text;
+                                                menuItem.Tag = newPath;
+                                                menuItem.Click += new EventHandler(HandleItemClick);
+                                                break;
+                                            }
+                                        }
+                                    }
+                                }
+                                // Only the first parent with a matching name is searched.
+                                break;
+                            }
+                        }
+                        if (menuItem == null)
+                        {
+                            return;
+                        }
+                        for (int ag = 0; ag < group.DropDownItems.Count; ag++)
+                        {
+                            // The destination group is found by the leaf of FindEntryPath(target),
+                            // in the same way as the source parent.
+                            string targetEntry = FindEntryPath(target);
+                            if (string.Equals(group.DropDownItems[ag].Text, targetEntry.Substring(targetEntry.LastIndexOf('\\') + 1), StringComparison.OrdinalIgnoreCase))
+                            {
+                                if (group.DropDownItems[ag] is ToolStripSeparator || group.DropDownItems[ag].Text == ResourceLookup.GetString(19372))
+                                {
+                                    return;
+                                }
+                                ToolStripMenuItem destination = (ToolStripMenuItem)group.DropDownItems[ag];
+                                if (!destination.HasDropDownItems)
+                                {
+                                    return;
+                                }
+                                for (int aj = 0; aj < destination.DropDownItems.Count; aj++)
+                                {
+                                    Application.DoEvents();
+                                    // Items without a Tag are letter-range groups whose text
+                                    // splits on resource text 10344 into lower and upper bounds.
+                                    if (destination.DropDownItems[aj].Tag == null)
+                                    {
+                                        string[] range = destination.DropDownItems[aj].Text.Split(new string[] { ResourceLookup.GetString(10344) }, StringSplitOptions.None);
+                                        string initial = menuItem.Text.Substring(0, 1);
+                                        // The item goes in a group when its initial lies between
+                                        // the bounds, inclusive. With bounds A and D, the initials
+                                        // A to D all fit. An initial equal to both bounds is
+                                        // skipped. string.Compare here is culture-sensitive,
+                                        // unlike the name matching above.
+                                        if ((string.Compare(range[0], initial) > 0 || string.Compare(range[1], initial) <= 0) && (string.Compare(range[0], initial) >= 0 || string.Compare(range[1], initial) < 0))
+                                        {
+                                            continue;
+                                        }
+                                        ToolStripMenuItem letterGroup = (ToolStripMenuItem)destination.DropDownItems[aj];
+                                        for (int am = 0; am < letterGroup.DropDownItems.Count; am++)
+                                        {
+                                            // Insert before the first item that sorts at or after
+                                            // the new text. Reaching the last item appends after
+                                            // it instead. An empty group leaves the item unplaced.
+                                            if (string.Compare(letterGroup.DropDownItems[am].Text, menuItem.Text) >= 0 || am >= letterGroup.DropDownItems.Count - 1)
+                                            {
+                                                if (am == letterGroup.DropDownItems.Count - 1)
+                                                {
+                                                    letterGroup.DropDownItems.Insert(am + 1, menuItem);
+                                                    return;
+                                                }
+                                                letterGroup.DropDownItems.Insert(am, menuItem);
+                                                return;
+                                            }
+                                        }
+                                        return;
+                                    }
+                                    if (string.Compare(destination.DropDownItems[aj].Text, menuItem.Text) >= 0 || aj >= destination.DropDownItems.Count - 1)
+                                    {
+                                        if (aj == destination.DropDownItems.Count - 1)
+                                        {
+                                            destination.DropDownItems.Insert(aj + 1, menuItem);
+                                            return;
+                                        }
+                                        destination.DropDownItems.Insert(aj, menuItem);
+                                        return;
+                                    }
+                                }
+                                return;
+                            }
+                        }
+                        return;
+                    }
+                }
+            }
+            else
+            {
+                for (int an = 0; an < mainMenu.Items.Count; an++)
+                {
+                    // Only the first top-level menu item is examined. If its text is not 19334,
+                    // the method ends without placing anything.
+                    if (mainMenu.Items[an].Text != ResourceLookup.GetString(19334))
+                    {
+                        return;
+                    }
+                    ToolStripMenuItem group = (ToolStripMenuItem)mainMenu.Items[an];
+                    if (!group.HasDropDownItems)
+                    {
+                        return;
+                    }
+                    for (int ap = 0; ap < group.DropDownItems.Count; ap++)
+                    {
+                        Application.DoEvents();
+                        // Separators and the item with text 19295 are skipped rather than ending
+                        // the search.
+                        if (!(group.DropDownItems[ap] is ToolStripSeparator))
+                        {
+                            if (!string.Equals(group.DropDownItems[ap].Text, ResourceLookup.GetString(19295), StringComparison.OrdinalIgnoreCase))
+                            {
+                                if (group.DropDownItems[ap].Text == ResourceLookup.GetString(19372) || menuItem != null)
+                                {
+                                    break;
+                                }
+                                if (string.Equals(group.DropDownItems[ap].Text, folder, StringComparison.OrdinalIgnoreCase))
+                                {
+                                    if (isMove)
+                                    {
+                                        if (notRenamed)
+                                        {
+                                            group.DropDownItems.RemoveAt(ap);
+                                            break;
+                                        }
+                                        // In this layout the item is reused without a Tag change.
+                                        menuItem = (ToolStripMenuItem)group.DropDownItems[ap];
+                                        break;
+                                    }
+                                    menuItem = new ToolStripMenuItem();
+                                    menuItem.Text = group.DropDownItems[ap].Text;
+                                    menuItem.Tag = group.DropDownItems[ap].Tag;
+                                    menuItem.Click += new EventHandler(HandleItemClick);
+                                    break;
+                                }
+                                ToolStripMenuItem sub = (ToolStripMenuItem)group.DropDownItems[ap];
+                                if (sub.HasDropDownItems)
+                                {
+                                    for (int ar = 0; ar < sub.DropDownItems.Count; ar++)
+                                    {
+                                        Application.DoEvents();
+                                        if (string.Equals(sub.DropDownItems[ar].Text, folder, StringComparison.OrdinalIgnoreCase))
+                                        {
+                                            if (isMove)
+                                            {
+                                                if (notRenamed)
+                                                {
+                                                    sub.DropDownItems.RemoveAt(ar);
+                                                    break;
+                                                }
+                                                menuItem = (ToolStripMenuItem)sub.DropDownItems[ar];
+                                                break;
+                                            }
+                                            menuItem = new ToolStripMenuItem();
+                                            menuItem.Text = sub.DropDownItems[ar].Text;
+                                            menuItem.Tag = sub.DropDownItems[ar].Tag;
+                                            menuItem.Click += new EventHandler(HandleItemClick);
+                                            break;
+                                        }
+                                    }
+                                }
+                            }
+                        }
+                    }
+                    if (menuItem == null)
+                    {
+                        return;
+                    }
+                    // This placement follows the same letter-range and sorted-insert rules as the
+                    // first layout, but applies them to the group itself.
+                    for (int index = 0; index < group.DropDownItems.Count; index++)
+                    {
+                        Application.DoEvents();
+                        if (!(group.DropDownItems[index] is ToolStripSeparator))
+                        {
+                            if (!string.Equals(group.DropDownItems[index].Text, ResourceLookup.GetString(19295), StringComparison.OrdinalIgnoreCase))
+                            {
+                                if (group.DropDownItems[index].Text == ResourceLookup.GetString(19372))
+                                {
+                                    return;
+                                }
+                                if (group.DropDownItems[index].Tag == null)
+                                {
+                                    string[] range = group.DropDownItems[index].Text.Split(new string[] { ResourceLookup.GetString(10344) }, StringSplitOptions.None);
+                                    string initial = menuItem.Text.Substring(0, 1);
+                                    if ((string.Compare(range[0], initial) > 0 || string.Compare(range[1], initial) <= 0) && (string.Compare(range[0], initial) >= 0 || string.Compare(range[1], initial) < 0))
+                                    {
+                                        continue;
+                                    }
+                                    ToolStripMenuItem letterGroup = (ToolStripMenuItem)group.DropDownItems[index];
+                                    for (int av = 0; av < letterGroup.DropDownItems.Count; av++)
+                                    {
+                                        Application.DoEvents();
+                                        if (string.Compare(letterGroup.DropDownItems[av].Text, menuItem.Text) >= 0 || av >= letterGroup.DropDownItems.Count - 1)
+                                        {
+                                            if (av == letterGroup.DropDownItems.Count - 1)
+                                            {
+                                                letterGroup.DropDownItems.Insert(av + 1, menuItem);
+                                                return;
+                                            }
+                                            letterGroup.DropDownItems.Insert(av, menuItem);
+                                            return;
+                                        }
+                                    }
+                                    return;
+                                }
+                                if (string.Compare(group.DropDownItems[index].Text, menuItem.Text) >= 0 || index >= group.DropDownItems.Count - 1)
+                                {
+                                    if (index == group.DropDownItems.Count - 1)
+                                    {
+                                        group.DropDownItems.Insert(index + 1, menuItem);
+                                        return;
+                                    }
+                                    group.DropDownItems.Insert(index, menuItem);
+                                    return;
+                                }
+                            }
+                        }
+                    }
+                    return;
+                }
+            }
+        }
+    }
+}

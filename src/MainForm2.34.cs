@@ -1,0 +1,224 @@
+using System;
+using System.Windows.Forms;
+using System.IO;
+
+namespace App
+{
+	 public sealed partial class MainForm2 : Form
+	 {
+	  void OnMenuOpening(object sender, System.ComponentModel.CancelEventArgs e)
+	  {
+	   string selectedPath;
+	   DirectoryInfo directory; int i;
+	   // contextMenu.Tag must hold the clicked path before the menu opens; a null Tag throws.
+	   selectedPath = contextMenu.Tag.ToString();
+	   directory = new DirectoryInfo(selectedPath);
+	   // Exact equality, not a flag test: a folder that also carries another attribute, such as
+	   // Hidden or ReadOnly, takes the picture branch.
+	   if (directory.Attributes == FileAttributes.Directory)
+
+	   {
+
+
+	    if (currentRoot!=null && currentRoot.Visible){
+	     parentItem.Checked = true;
+
+	     }else parentItem.Checked = false;
+
+	     previewItem.Checked = false;
+	    exportItem.Checked = false;
+	    browseItem.Checked = true;
+	    // The same four items serve both targets, and only their labels change.
+	    openMenuItem.Text = "حذف از مجموعه";
+	    renameMenuItem.Text = "بیلان عکس";
+	     copyMenuItem.Text = "نمایش اسلاید شو";
+	     deleteMenuItem.Text = "فیکس کردن پوشه عکس";
+
+	    for (i = 0; i < rightPanel.Controls.Count; ++i)
+
+	     {
+	      // Pending messages run between iterations, so other handlers may change the panel
+	      // mid-loop.
+	      Application.DoEvents();
+
+	      // This is a prefix match, so "C:\Pics" also matches "C:\Pics2"; the first control in
+	      // panel order wins.
+	      if (rightPanel.Controls[i].Tag != null && rightPanel.Controls[i].Tag.ToString().StartsWith(selectedPath, StringComparison.OrdinalIgnoreCase))
+
+	       {
+
+	        rightPanel.Controls[i].Focus();
+	        // Every right-panel control whose tag matches must be an EntryControl, or the cast
+	        // throws.
+	        if (((EntryControl)(rightPanel.Controls[i])).HasState(ResourceLookup.GetString(7476)))
+	         {
+	         addPinItem.Checked = false;
+	         recentMenuItem.Checked = true;
+	         return;
+	         }
+
+	        addPinItem.Checked = true;
+	        recentMenuItem.Checked = false;
+	        return;
+	       }
+	     }
+	    // If no control matches, addPinItem and recentMenuItem keep whatever state the previous
+	    // opening left.
+	    return;
+	   }
+	    else
+
+	  {
+
+	   parentItem.Checked = false;
+	   addPinItem.Checked = false;
+	    recentMenuItem.Checked = false;
+	   browseItem.Checked = false;
+	   previewItem.Checked = true;
+	   exportItem.Checked = true;
+	   openMenuItem.Text = "حذف عکس از مجموعه";
+	   renameMenuItem.Text = "انتخاب به عنوان کاورآلبوم";
+	   copyMenuItem.Text = "حذف عکس از محل فیزیکی";
+	   deleteMenuItem.Text = "چرخش -90 درجه عکس";
+
+	   for (i = 0; i < thumbnailPanel.Controls.Count; ++i)
+
+	    {
+	    Application.DoEvents();
+
+	    if (thumbnailPanel.Controls[i].Tag != null && thumbnailPanel.Controls[i].Tag.ToString().StartsWith(selectedPath, StringComparison.OrdinalIgnoreCase))
+
+	     { thumbnailPanel.Controls[i].Focus();
+
+	     return;
+	     }
+	     }
+	    }
+	  } void OnPinClick(object sender, EventArgs e)
+	   {
+	     string selectedPath, itemName, driveName;
+	     int i;
+	     // The path comes from folderContextMenu, not from contextMenu as in the other handlers.
+	     selectedPath = folderContextMenu.Tag.ToString();
+	     itemName = ((ToolStripMenuItem)sender).Name.ToString();
+	     driveName = "";
+	     for (i = 0; i < CatalogScanner.DriveEntries.Count; ++i)
+	      {
+	        // The first three characters are taken as the drive root, so the path must be at least
+	        // three characters long or Substring throws.
+	        if (CatalogScanner.DriveEntries[i].Code.StartsWith(selectedPath.Substring(0,3), StringComparison.OrdinalIgnoreCase))
+	          { driveName = CatalogScanner.DriveEntries[i].Name; break; }
+	      }
+	     for (i = 0; i < CatalogScanner.TitleRecords.Count; ++i)
+	       {
+	        Application.DoEvents();
+
+	        if (CatalogScanner.TitleRecords[i].Code.StartsWith(selectedPath, StringComparison.OrdinalIgnoreCase)) { CatalogScanner.TitleRecords.RemoveAt(i); break; }
+
+	       }
+	     if (itemName=="")
+	      {
+	        CatalogScanner.ScanRecord record = new CatalogScanner.ScanRecord();
+	        record.Code = selectedPath; record.IsDrive = true;
+	        record.Name = driveName;
+	        // The text after the last backslash is used, e.g. "a\b" gives "b"; with no backslash,
+	        // LastIndexOf gives -1 and the whole name is kept.
+	        record.Path = itemName.Substring(itemName.LastIndexOf('\\') + 1);
+	        CatalogScanner.TitleRecords.Add(record);
+	      }
+
+
+	     for (i = 0; i < leftPanel.Controls.Count; ++i)
+	      {
+	       Application.DoEvents();
+
+	       // Only visible controls count here, unlike the matching loops in OnMenuOpening.
+	       if (leftPanel.Controls[i].Visible && leftPanel.Controls[i].Tag != null && leftPanel.Controls[i].Tag.ToString().StartsWith(selectedPath, StringComparison.OrdinalIgnoreCase))
+
+	        {
+
+	         ShowTopItem((PageControl)(leftPanel.Controls[i]), itemName.Substring(itemName.LastIndexOf('\\')+1));
+
+	         return;
+	        }
+	      }
+	  }
+
+	  void OnOpenClick(object sender, EventArgs e)
+	  {
+	     string selectedPath, itemName, driveName;
+	     DirectoryInfo directory; bool isFile;
+	     int i;
+	     selectedPath = contextMenu.Tag.ToString();
+	     itemName = ((ToolStripMenuItem)sender).Name.ToString();
+
+	     driveName = "";
+	     directory = new DirectoryInfo(selectedPath);
+	     isFile = !(directory.Attributes == FileAttributes.Directory);
+
+	     for (i = 0; i < CatalogScanner.DriveEntries.Count; ++i)
+	      {
+	        if (CatalogScanner.DriveEntries[i].Code.StartsWith(selectedPath.Substring(0,3), StringComparison.OrdinalIgnoreCase))
+	          { driveName = CatalogScanner.DriveEntries[i].Name; break; }
+	      }
+
+	     for (i = 0; i < CatalogScanner.TitleRecords.Count; ++i)
+	       {
+	        Application.DoEvents();
+
+	        if (CatalogScanner.TitleRecords[i].Code.StartsWith(selectedPath, StringComparison.OrdinalIgnoreCase)) { CatalogScanner.TitleRecords.RemoveAt(i); }
+
+	       }
+
+	    CatalogScanner.ScanRecord record;
+
+	    if (itemName=="")
+	      {
+	     record = new CatalogScanner.ScanRecord();
+	     record.Code = selectedPath; record.IsDrive = true;
+	     record.Name = driveName;
+	     record.Path = itemName.Substring(itemName.LastIndexOf('\\') + 1);
+	     CatalogScanner.TitleRecords.Add(record);
+	     }
+	    if (!isFile)
+	      {
+
+	       for (i = 0; i < rightPanel.Controls.Count; ++i)
+
+	         {
+	          Application.DoEvents();
+
+	          if (rightPanel.Controls[i].Visible && rightPanel.Controls[i].Tag != null && rightPanel.Controls[i].Tag.ToString().StartsWith(selectedPath, StringComparison.OrdinalIgnoreCase))
+
+	           {
+
+	            ShowMiddleItem((EntryControl)(rightPanel.Controls[i]), itemName.Substring(itemName.LastIndexOf('\\')+1));
+
+
+	            return;
+	           }
+	     }
+	      return;
+	   }
+
+	   for (i = 0; i < thumbnailPanel.Controls.Count; ++i)
+
+	    {
+	    Application.DoEvents();
+
+	    if (thumbnailPanel.Controls[i].Visible && thumbnailPanel.Controls[i].Tag != null && thumbnailPanel.Controls[i].Tag.ToString().StartsWith(selectedPath, StringComparison.OrdinalIgnoreCase))
+
+	     {
+
+	      BuildThumbnail((PictureBox)(thumbnailPanel.Controls[i]), itemName.Substring(itemName.LastIndexOf('\\')+1));
+
+	      return;
+	     }
+	     }
+	  }
+
+
+
+	 }
+
+	}

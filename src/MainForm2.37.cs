@@ -1,0 +1,1410 @@
+namespace App
+{
+    public sealed partial class MainForm2 : System.Windows.Forms.Form
+    {
+        /// <summary>
+        /// Renames the folder or picture whose path sits on the context menu's Tag. The new name
+        /// takes the number of the first visible entry beside it, lowered by 0.01, so it sorts just
+        /// before that entry. A folder path takes the first branch and a file path the second. Each
+        /// branch renames on disk first, then rewrites filePaths, the panels, the catalogue records
+        /// and the menus.
+        /// </summary>
+        private void OnCopyClick(object sender, System.EventArgs e)
+        {
+            string path = TextAccessor.Invoke(TagAccessor.Invoke(contextMenu));
+            System.IO.DirectoryInfo selectedDir = DirectoryInfoFactory.Call(path);
+            MainForm2.ImageEntry sourceEntry, targetEntry;
+            string folderPath;
+            System.Collections.Generic.List<string> subFolders;
+            int firstFolderIndex, folderIndex;
+            System.IO.DirectoryInfo folderInfo;
+            char[] chars;
+            string number, suffix;
+            bool suffixStarted;
+            int charIndex;
+            string folderName, prefix;
+            int nameIndex, padWidth;
+            string newFolderPath, newPath;
+            System.Collections.Generic.List<string> movedPaths;
+            int pathIndex, controlIndex, titleIndex;
+            CatalogScanner.ScanRecord titleRecord;
+            int scanIndex;
+            CatalogScanner.ScanRecord scanRecord;
+            int folderMenuIndex, rightMenuIndex;
+            string parentFolder;
+            MainForm2.ImageEntry entry;
+            System.Collections.Generic.List<MainForm2.ImageEntry> repeatedEntries;
+            System.Collections.Generic.List<string> files;
+            int firstFileIndex, fileIndex;
+            System.IO.FileInfo fileInfo;
+            string firstFileName, firstExtension;
+            char[] fileChars;
+            string fileNumber;
+            int fileCharIndex;
+            string fileName, extension;
+            char[] nameChars;
+            string fileSuffix, filePrefix;
+            bool fileSuffixStarted;
+            int fileNameIndex, filePadWidth;
+            string newFilePath;
+            int filePathIndex, thumbnailIndex, titleRecordIndex;
+            CatalogScanner.ScanRecord renamedRecord;
+            double numericValue;
+
+            // Only a path whose value compares equal to FileAttributes.Directory takes the folder
+            // branch. Everything else falls through to the file handling further down.
+            if (InstanceHolder012.Invoke(selectedDir) == System.IO.FileAttributes.Directory)
+            {
+                // sourceEntry is looked up by the full path and targetEntry by the relative path.
+                // Both must have a non-blank Name, or the method reports the 25536 message and
+                // stops before anything on disk changes.
+                sourceEntry = FindEntry(
+                    ref ArchiveSections,
+                    path
+                );
+                targetEntry = FindEntry(
+                    ref entries2,
+                    GetRelativePath(path)
+                );
+                if (
+                    IsBlankPath(
+                        sourceEntry.Name
+                    ) ||
+                    IsBlankPath(
+                        targetEntry.Name
+                    )
+                )
+                {
+                    SetStatusMessage(
+                        ResourceLookup.GetString(25536),
+                        errorIcon
+                    );
+                    return;
+                }
+                // Removes targetEntry.Name and its trailing separator from path, so folderPath now
+                // holds whatever lies below the target.
+                folderPath = StringRemover.Invoke(
+                    path,
+                    EnsureTrailingSeparator(
+                        targetEntry.Name
+                    ),
+                    ""
+                );
+                // When that remainder still holds the 1586 text, only its leading part up to the
+                // first occurrence is kept and joined back onto targetEntry.Name. The folder
+                // renamed is then the one directly under targetEntry.Name, not path itself.
+                // Otherwise path is renamed as it is.
+                if (
+                    ServiceHolder043.Invoke(
+                        folderPath,
+                        ResourceLookup.GetString(1586)
+                    )
+                )
+                {
+                    folderPath = InstanceHolder109.Call(
+                        targetEntry.Name,
+                        ResourceLookup.GetString(1586),
+                        ProtectedHolder20.Invoke(
+                            folderPath,
+                            0,
+                            SeparatorFinder.Invoke(
+                                folderPath,
+                                ResourceLookup.GetString(1586)
+                            )
+                        )
+                    );
+                }
+                else
+                {
+                    folderPath = path;
+                }
+                // The sibling folders of targetEntry.Name are sorted with PathComparer, so the
+                // first one left after filtering is the neighbour whose number the new name must
+                // come before.
+                subFolders = InternalHolder64.Call();
+                RangeAdder.Invoke(
+                    subFolders,
+                    ServiceHolder013.Call(
+                        targetEntry.Name
+                    )
+                );
+                ListSorter.Invoke(
+                    subFolders,
+                    new MainForm2.PathComparer()
+                );
+                firstFolderIndex = 0;
+                folderIndex = 0;
+                // Drops leading entries that fail the filter and stops at the first one that
+                // passes. If every entry is dropped, the list ends up empty and firstFolderIndex
+                // stays 0.
+                while (
+                    folderIndex <
+                    ListCounter.Invoke(
+                        subFolders
+                    )
+                )
+                {
+                    folderInfo = DirectoryInfoFactory.Call(
+                        ServiceHolder029.Invoke(
+                            subFolders,
+                            folderIndex
+                        )
+                    );
+                    if (
+                        InstanceHolder012.Invoke(
+                            folderInfo
+                        ) !=
+                        System.IO.FileAttributes.Directory ||
+                        InstanceHolder012.Invoke(
+                            folderInfo
+                        ) ==
+                        System.IO.FileAttributes.System ||
+                        InstanceHolder012.Invoke(
+                            folderInfo
+                        ) == System.IO.FileAttributes.Hidden
+                    )
+                    {
+                        InstanceHolder092.Invoke(
+                            subFolders,
+                            folderIndex
+                        );
+                        // Steps back once after a removal, so the ++ below lands on the element
+                        // that moved into this slot and none is skipped.
+                        folderIndex--;
+                    }
+                    else
+                    {
+                        firstFolderIndex = folderIndex;
+                        break;
+                    }
+                    folderIndex++;
+                }
+                // With no folder left, chars is empty and number stays "". The fallback further
+                // down then applies.
+                chars =
+                    ListCounter.Invoke(
+                        subFolders
+                    ) > 0
+                        ? CharArrayConverter.Invoke(
+                            ProtectedHolder88.Invoke(
+                                ServiceHolder029.Invoke(
+                                    subFolders,
+                                    firstFolderIndex
+                                ),
+                                StringIndexer.Invoke(
+                                    ServiceHolder029.Invoke(
+                                        subFolders,
+                                        firstFolderIndex
+                                    ),
+                                    ResourceLookup.GetString(1586)
+                                ) + 1
+                            )
+                        )
+                        : new char[0];
+                number = "";
+                suffix = "";
+                suffixStarted = false;
+                // Reads the leading number of the neighbour's name. Digits are always taken. A '.'
+                // is taken only while number does not yet contain the 2804 text, and any other
+                // character ends the scan.
+                for (charIndex = 0; charIndex < chars.Length; charIndex++)
+                {
+                    if (
+                        !InstanceHolder138.Call(
+                            chars[charIndex]
+                        )
+                    )
+                    {
+                        if (chars[charIndex] != '.')
+                            break;
+                        if (
+                            ServiceHolder043.Invoke(
+                                number,
+                                ResourceLookup.GetString(2804)
+                            )
+                        )
+                            break;
+                    }
+                    number =
+                        PathSeparatorAppender.Call(
+                            number,
+                            (object)chars[charIndex]
+                        );
+                }
+                // Number and name come from different places. The number is read from the
+                // neighbour, while prefix and suffix are read from the folder being renamed, which
+                // is cut at the position returned for '\\'.
+                folderName = ProtectedHolder88.Invoke(
+                    folderPath,
+                    ServiceHolder051.Invoke(
+                        folderPath,
+                        '\\'
+                    ) + 1
+                );
+                prefix = "";
+                chars = CharArrayConverter.Invoke(
+                    folderName
+                );
+                // Splits the folder's own name. Leading digits and dots are skipped and clear any
+                // prefix gathered so far. 'z' characters met before the first other character
+                // build the prefix. From the first other character on, everything goes to suffix.
+                // Example: "12z3abc" gives prefix "" (the 'z' is cleared by the '3') and suffix
+                // "abc", while "003zzphotos" gives prefix "zz" and suffix "photos".
+                for (nameIndex = 0; nameIndex < chars.Length; nameIndex++)
+                {
+                    // suffixStarted is still false here because the number scan above never sets
+                    // it.
+                    if (!suffixStarted)
+                    {
+                        if (
+                            InstanceHolder138.Call(
+                                chars[nameIndex]
+                            ) ||
+                            chars[nameIndex] == '.'
+                        )
+                        {
+                            InstanceHolder097.Call(
+                            );
+                            prefix = "";
+                            continue;
+                        }
+                    }
+                    if (!suffixStarted && chars[nameIndex] == 'z')
+                    {
+                        prefix =
+                            PathSeparatorAppender.Call(
+                                prefix,
+                                (object)chars[nameIndex]
+                            );
+                    }
+                    else
+                    {
+                        suffixStarted = true;
+                        suffix =
+                            PathSeparatorAppender.Call(
+                                suffix,
+                                (object)chars[nameIndex]
+                            );
+                    }
+                }
+                // Leading '_' characters are trimmed from the suffix before it is combined with
+                // the prefix.
+                suffix =
+                    ServiceHolder117.Call(
+                        prefix,
+                        StartTrimmer.Invoke(
+                            suffix,
+                            new char[] { '_' }
+                        )
+                    );
+                // A blank number, when no subfolder is left or the neighbour's name does not start
+                // with a digit, falls back to the 2807 text.
+                if (
+                    IsBlankPath(number)
+                )
+                {
+                    number = ResourceLookup.GetString(2807);
+                }
+                // Without the 2804 text the width is the length plus 3, so "12" gives a width of
+                // 5. With it, the width is the length alone.
+                padWidth = !ServiceHolder043.Invoke(
+                    number,
+                    ResourceLookup.GetString(2804)
+                )
+                    ? StringLength.Invoke(
+                        number
+                    ) + 3
+                    : StringLength.Invoke(
+                        number
+                    );
+                // A number that parses to zero, such as "0" or "00", is set to 0.99 rather than
+                // lowered by 0.01, and the width grows by one. "0" therefore ends with a width of
+                // 4.
+                if (
+                    NumberParser.Call(
+                        EndTrimmer.Invoke(
+                            number,
+                            new char[] { '.' }
+                        )
+                    ) ==
+                    0.0
+                )
+                {
+                    numericValue = 0.99;
+                    number =
+                        InstanceHolder020.Call(
+                            ref numericValue
+                        );
+                    padWidth++;
+                }
+                else
+                {
+                    // Any other value is lowered by 0.01, so "12" becomes 11.99 and "7." becomes
+                    // 6.99 once the trailing '.' has been trimmed.
+                    double lowered =
+                        NumberParser.Call(
+                            EndTrimmer.Invoke(
+                                number,
+                                new char[] { '.' }
+                            )
+                        ) - 0.01;
+                    number =
+                        InstanceHolder020.Call(
+                            ref lowered
+                        );
+                }
+                // While the check on the candidate path holds, the number drops by another 0.01,
+                // for example 11.99, 11.98 and so on. The candidate here must be built exactly
+                // like newFolderPath below, or the path that was checked would not be the one
+                // used.
+                while (
+                    InternalHolder36.Call(
+                        InstanceHolder109.Call(
+                            targetEntry.Name,
+                            ResourceLookup.GetString(1586),
+                            InstanceHolder024.Invoke(
+                                InstanceHolder109.Call(
+                                    ProtectedHolder140.Invoke(
+                                        number,
+                                        padWidth,
+                                        '0'
+                                    ),
+                                    ResourceLookup.GetString(26210),
+                                    suffix
+                                ),
+                                new char[] { '_' }
+                            )
+                        )
+                    )
+                )
+                {
+                    double decremented =
+                        NumberParser.Call(
+                            number
+                        ) - 0.01;
+                    number =
+                        InstanceHolder020.Call(
+                            ref decremented
+                        );
+                }
+                // Same construction as the loop condition: the padded number, the 26210 text and
+                // the suffix, with trailing '_' trimmed, placed under targetEntry.Name.
+                newFolderPath =
+                    InstanceHolder109.Call(
+                        targetEntry.Name,
+                        ResourceLookup.GetString(1586),
+                        InstanceHolder024.Invoke(
+                            InstanceHolder109.Call(
+                                ProtectedHolder140.Invoke(
+                                    number,
+                                    padWidth,
+                                    '0'
+                                ),
+                                ResourceLookup.GetString(26210),
+                                suffix
+                            ),
+                            new char[] { '_' }
+                        )
+                    );
+                // newPath is the selected path with folderPath swapped for newFolderPath. When
+                // path itself was renamed, the two are the same.
+                newPath = StringRemover.Invoke(
+                    path,
+                    folderPath,
+                    newFolderPath
+                );
+                // The disk rename happens before any list, panel or record is touched. On failure
+                // the method reports the 26213 message and returns with all in-memory state
+                // unchanged.
+                try
+                {
+                    InternalHolder28.Call(
+                        folderPath,
+                        newFolderPath
+                    );
+                }
+                catch
+                {
+                    SetStatusMessage(
+                        ResourceLookup.GetString(26213),
+                        errorIcon
+                    );
+                    return;
+                }
+                movedPaths = InternalHolder64.Call();
+                // Collects the rewritten paths of the source section, PageNumber to Offset
+                // inclusive, before anything is removed. The removal below shifts the indices, so
+                // the copies have to be taken first. The loop stops early if the section runs past
+                // the end of filePaths.
+                for (
+                    pathIndex = sourceEntry.PageNumber;
+                    pathIndex <= sourceEntry.Offset;
+                    pathIndex++
+                )
+                {
+                    InstanceHolder097.Call(
+                    );
+                    if (
+                        pathIndex >=
+                        ListCounter.Invoke(
+                            filePaths
+                        )
+                    )
+                        break;
+                    ItemAdder.Invoke(
+                        movedPaths,
+                        StringRemover.Invoke(
+                            ServiceHolder029.Invoke(
+                                filePaths,
+                                pathIndex
+                            ),
+                            sourceEntry.Name,
+                            newPath
+                        )
+                    );
+                }
+                // Removes Offset - PageNumber + 1 items from the source section and inserts the
+                // collected paths at targetEntry.PageNumber. For example, PageNumber 4 and Offset
+                // 9 remove 6 items. Any exception here is swallowed, and the disk rename is not
+                // undone.
+                try
+                {
+                    ServiceHolder135.Invoke(
+                        filePaths,
+                        sourceEntry.PageNumber,
+                        sourceEntry.Offset -
+                        sourceEntry.PageNumber +
+                        1
+                    );
+                    RangeInserter.Invoke(
+                        filePaths,
+                        targetEntry.PageNumber,
+                        movedPaths
+                    );
+                }
+                catch
+                {
+                }
+                isLoaded2 = true;
+                // Rebuilds ArchiveSections from targetEntry. It runs after filePaths is reordered,
+                // and every later read of ArchiveSections sees the rebuilt list.
+                FindRepeatedEntries(
+                    out ArchiveSections,
+                    targetEntry
+                );
+                controlIndex = 0;
+                // Only the first control whose Tag text equals the old path, compared ignoring
+                // case, is relabelled and given the new tooltip. The loop breaks after it.
+                while (
+                    controlIndex <
+                    CountReader2.Invoke(
+                        ServiceHolder075.Invoke(
+                            rightPanel
+                        )
+                    )
+                )
+                {
+                    InstanceHolder097.Call(
+                    );
+                    if (
+                        InternalHolder39.Invoke(
+                            ServiceHolder050.Invoke(
+                                ServiceHolder075.Invoke(
+                                    rightPanel
+                                ),
+                                controlIndex
+                            )
+                        )
+                    )
+                    {
+                        if (
+                            TagAccessor.Invoke(
+                                ServiceHolder050.Invoke(
+                                    ServiceHolder075.Invoke(
+                                        rightPanel
+                                    ),
+                                    controlIndex
+                                )
+                            ) !=
+                            null
+                        )
+                        {
+                            if (
+                                StringMatcher.Invoke(
+                                    TextAccessor.Invoke(
+                                        TagAccessor.Invoke(
+                                            ServiceHolder050.Invoke(
+                                                ServiceHolder075.Invoke(
+                                                    rightPanel
+                                                ),
+                                                controlIndex
+                                            )
+                                        )
+                                    ),
+                                    path,
+                                    System.StringComparison.OrdinalIgnoreCase
+                                )
+                            )
+                            {
+                                LabelNameSetter.Invoke(
+                                    ServiceHolder050.Invoke(
+                                        ServiceHolder075.Invoke(
+                                            rightPanel
+                                        ),
+                                        controlIndex
+                                    ),
+                                    newPath
+                                );
+                                ToolTipBinder.Invoke(
+                                    HoverTips,
+                                    ServiceHolder050.Invoke(
+                                        ServiceHolder075.Invoke(
+                                            rightPanel
+                                        ),
+                                        controlIndex
+                                    ),
+                                    newPath
+                                );
+                                // When pageWidth is 0, the control is passed to ProtectedHolder82
+                                // with 0 and the folder is not opened. Otherwise the renamed
+                                // folder is opened through OpenFolder.
+                                if (
+                                    pageWidth == 0
+                                )
+                                {
+                                    ProtectedHolder82.Invoke(
+                                        ServiceHolder075.Invoke(
+                                            rightPanel
+                                        ),
+                                        ServiceHolder050.Invoke(
+                                            ServiceHolder075.Invoke(
+                                                rightPanel
+                                            ),
+                                            controlIndex
+                                        ),
+                                        0
+                                    );
+                                    break;
+                                }
+                                OpenFolder(
+                                    newPath,
+                                    false
+                                );
+                                break;
+                            }
+                        }
+                    }
+                    controlIndex++;
+                }
+                UpdateRightArrows();
+                titleIndex = 0;
+                // Every title record whose Code compares against folderPath through
+                // InstanceHolder095 gets folderPath in its Code swapped for newFolderPath. Each
+                // record is read, changed and written back at the same index.
+                while (
+                    titleIndex <
+                    ServiceHolder118.Invoke(
+                        CatalogScanner.TitleRecords
+                    )
+                )
+                {
+                    InstanceHolder097.Call(
+                    );
+                    CatalogScanner.ScanRecord titleCandidate =
+                        InstanceHolder011.Invoke(
+                            CatalogScanner.TitleRecords,
+                            titleIndex
+                        );
+                    if (
+                        InstanceHolder095.Invoke(
+                            EnsureTrailingSeparator(
+                                titleCandidate.Code
+                            ),
+                            EnsureTrailingSeparator(folderPath),
+                            System.StringComparison.OrdinalIgnoreCase
+                        )
+                    )
+                    {
+                        titleRecord =
+                            InstanceHolder011.Invoke(
+                                CatalogScanner.TitleRecords,
+                                titleIndex
+                            );
+                        titleRecord.Code =
+                            StringRemover.Invoke(
+                                titleRecord.Code,
+                                folderPath,
+                                newFolderPath
+                            );
+                        ListSetter.Invoke(
+                            CatalogScanner.TitleRecords,
+                            titleIndex,
+                            titleRecord
+                        );
+                    }
+                    titleIndex++;
+                }
+                scanIndex = 0;
+                // Unlike the title loop, this one does not break, so every matching scan record is
+                // rewritten.
+                while (
+                    scanIndex <
+                    ServiceHolder118.Invoke(
+                        CatalogScanner.ScanRecords
+                    )
+                )
+                {
+                    InstanceHolder097.Call(
+                    );
+                    CatalogScanner.ScanRecord scanCandidate =
+                        InstanceHolder011.Invoke(
+                            CatalogScanner.ScanRecords,
+                            scanIndex
+                        );
+                    if (
+                        InstanceHolder095.Invoke(
+                            EnsureTrailingSeparator(
+                                scanCandidate.Code
+                            ),
+                            EnsureTrailingSeparator(folderPath),
+                            System.StringComparison.OrdinalIgnoreCase
+                        )
+                    )
+                    {
+                        scanRecord =
+                            InstanceHolder011.Invoke(
+                                CatalogScanner.ScanRecords,
+                                scanIndex
+                            );
+                        scanRecord.Code =
+                            StringRemover.Invoke(
+                                scanRecord.Code,
+                                folderPath,
+                                newFolderPath
+                            );
+                        // The updated copy is inserted after the current slot and the old one is
+                        // then removed. The updated record ends up at scanIndex and the count is
+                        // unchanged, so scanIndex++ moves past it without skipping or repeating a
+                        // record.
+                        InstanceHolder026.Invoke(
+                            CatalogScanner.ScanRecords,
+                            scanIndex + 1,
+                            scanRecord
+                        );
+                        InstanceHolder004.Invoke(
+                            CatalogScanner.ScanRecords,
+                            scanIndex
+                        );
+                        // RenameMenuEntries runs once for each matching scan record, so it can run
+                        // several times for one rename.
+                        RenameMenuEntries(folderPath, newFolderPath);
+                    }
+                    scanIndex++;
+                }
+                folderMenuIndex = 0;
+                // For each FolderMenu item that matches folderPath, the Tag receives the item's
+                // text with folderPath swapped for newFolderPath. Nothing else on the item is
+                // changed here.
+                while (
+                    folderMenuIndex <
+                    CountReader2.Invoke(
+                        InstanceHolder149.Invoke(
+                            FolderMenu
+                        )
+                    )
+                )
+                {
+                    if (
+                        InstanceHolder095.Invoke(
+                            EnsureTrailingSeparator(
+                                TextAccessor.Invoke(
+                                    InstanceHolder145.Invoke(
+                                        ProtectedHolder48.Invoke(
+                                            InstanceHolder149.Invoke(
+                                                FolderMenu
+                                            ),
+                                            folderMenuIndex
+                                        )
+                                    )
+                                )
+                            ),
+                            EnsureTrailingSeparator(folderPath),
+                            System.StringComparison.OrdinalIgnoreCase
+                        )
+                    )
+                    {
+                        TagSetter.Invoke(
+                            ProtectedHolder48.Invoke(
+                                InstanceHolder149.Invoke(
+                                    FolderMenu
+                                ),
+                                folderMenuIndex
+                            ),
+                            StringRemover.Invoke(
+                                TextAccessor.Invoke(
+                                    InstanceHolder145.Invoke(
+                                        ProtectedHolder48.Invoke(
+                                            InstanceHolder149.Invoke(
+                                                FolderMenu
+                                            ),
+                                            folderMenuIndex
+                                        )
+                                    )
+                                ),
+                                folderPath,
+                                newFolderPath
+                            )
+                        );
+                    }
+                    folderMenuIndex++;
+                }
+                rightMenuIndex = 0;
+                // Same rewrite as for FolderMenu, applied to the RightMenu items.
+                while (
+                    rightMenuIndex <
+                    CountReader2.Invoke(
+                        InstanceHolder149.Invoke(
+                            RightMenu
+                        )
+                    )
+                )
+                {
+                    if (
+                        InstanceHolder095.Invoke(
+                            EnsureTrailingSeparator(
+                                TextAccessor.Invoke(
+                                    InstanceHolder145.Invoke(
+                                        ProtectedHolder48.Invoke(
+                                            InstanceHolder149.Invoke(
+                                                RightMenu
+                                            ),
+                                            rightMenuIndex
+                                        )
+                                    )
+                                )
+                            ),
+                            EnsureTrailingSeparator(folderPath),
+                            System.StringComparison.OrdinalIgnoreCase
+                        )
+                    )
+                    {
+                        TagSetter.Invoke(
+                            ProtectedHolder48.Invoke(
+                                InstanceHolder149.Invoke(
+                                    RightMenu
+                                ),
+                                rightMenuIndex
+                            ),
+                            StringRemover.Invoke(
+                                TextAccessor.Invoke(
+                                    InstanceHolder145.Invoke(
+                                        ProtectedHolder48.Invoke(
+                                            InstanceHolder149.Invoke(
+                                                RightMenu
+                                            ),
+                                            rightMenuIndex
+                                        )
+                                    )
+                                ),
+                                folderPath,
+                                newFolderPath
+                            )
+                        );
+                    }
+                    rightMenuIndex++;
+                }
+                // The primary panel is refreshed from targetEntry only after all paths and records
+                // carry the new name.
+                ApplyToPrimaryPanel(targetEntry, true);
+                return;
+            }
+            // File branch. The parent folder's entry is looked up in ArchiveSections first. If it
+            // is not found there, it is looked up in the entries repeated from the file's relative
+            // entry in entries2.
+            parentFolder = GetParentFolder(path);
+            entry = FindEntry(
+                ref ArchiveSections,
+                parentFolder
+            );
+            if (
+                IsBlankPath(
+                    entry.Name
+                )
+            )
+            {
+                FindRepeatedEntries(
+                    out repeatedEntries,
+                    FindEntry(
+                        ref entries2,
+                        GetRelativePath(path)
+                    )
+                );
+                entry = FindEntry(
+                    ref repeatedEntries,
+                    parentFolder
+                );
+                // With no entry found in either place, the method reports the 25536 message and
+                // stops before the disk is touched.
+                if (
+                    IsBlankPath(
+                        entry.Name
+                    )
+                )
+                {
+                    SetStatusMessage(
+                        ResourceLookup.GetString(25536),
+                        errorIcon
+                    );
+                    return;
+                }
+            }
+            // The folder's files are sorted with PathComparer. Leading directories and system or
+            // hidden entries are dropped, and the first file left is the neighbour the new name
+            // must sort before.
+            files = InternalHolder64.Call();
+            RangeAdder.Invoke(
+                files,
+                FileLister.Call(
+                    entry.Name
+                )
+            );
+            ListSorter.Invoke(
+                files,
+                new MainForm2.PathComparer()
+            );
+            firstFileIndex = 0;
+            fileIndex = 0;
+            while (
+                fileIndex <
+                ListCounter.Invoke(
+                    files
+                )
+            )
+            {
+                fileInfo = FileInfoFactory.Call(
+                    ServiceHolder029.Invoke(
+                        files,
+                        fileIndex
+                    )
+                );
+                if (
+                    InstanceHolder012.Invoke(
+                        fileInfo
+                    ) ==
+                    System.IO.FileAttributes.Directory ||
+                    InstanceHolder012.Invoke(
+                        fileInfo
+                    ) ==
+                    System.IO.FileAttributes.System ||
+                    InstanceHolder012.Invoke(
+                        fileInfo
+                    ) == System.IO.FileAttributes.Hidden
+                )
+                {
+                    InstanceHolder092.Invoke(
+                        files,
+                        fileIndex
+                    );
+                    // Steps back once after a removal, so the ++ below revisits this slot.
+                    fileIndex--;
+                }
+                else
+                {
+                    firstFileIndex = fileIndex;
+                    break;
+                }
+                fileIndex++;
+            }
+            // With no file left, this falls back to path. fileChars is then empty anyway, so
+            // fileNumber starts blank.
+            firstFileName =
+                ListCounter.Invoke(
+                    files
+                ) > 0
+                    ? ProtectedHolder88.Invoke(
+                        ServiceHolder029.Invoke(
+                            files,
+                            firstFileIndex
+                        ),
+                        StringIndexer.Invoke(
+                            ServiceHolder029.Invoke(
+                                files,
+                                firstFileIndex
+                            ),
+                            ResourceLookup.GetString(1586)
+                        ) + 1
+                    )
+                    : path;
+            // The part from the position returned for '.' is taken as the extension and handed to
+            // InstanceHolder024 as characters along with the name.
+            firstExtension =
+                ProtectedHolder88.Invoke(
+                    firstFileName,
+                    ServiceHolder051.Invoke(
+                        firstFileName,
+                        '.'
+                    )
+                );
+            firstFileName =
+                InstanceHolder024.Invoke(
+                    firstFileName,
+                    CharArrayConverter.Invoke(
+                        firstExtension
+                    )
+                );
+            fileChars =
+                ListCounter.Invoke(
+                    files
+                ) > 0
+                    ? CharArrayConverter.Invoke(
+                        firstFileName
+                    )
+                    : new char[0];
+            fileNumber = "";
+            // Same number scan as for folders: digits always, a '.' only while fileNumber lacks
+            // the 2804 text, and anything else stops it.
+            for (fileCharIndex = 0; fileCharIndex < fileChars.Length; fileCharIndex++)
+            {
+                if (
+                    !InstanceHolder138.Call(
+                        fileChars[fileCharIndex]
+                    )
+                )
+                {
+                    if (fileChars[fileCharIndex] != '.') break;
+                    if (
+                        ServiceHolder043.Invoke(
+                            fileNumber,
+                            ResourceLookup.GetString(2804)
+                        )
+                    ) break;
+                }
+                fileNumber =
+                    PathSeparatorAppender.Call(
+                        fileNumber,
+                        (object)fileChars[fileCharIndex]
+                    );
+            }
+            // Prefix and suffix come from the picture being renamed. Only the number comes from
+            // the neighbour, and the file's own extension is kept for the new name.
+            fileName = ProtectedHolder88.Invoke(
+                path,
+                StringIndexer.Invoke(
+                    path,
+                    ResourceLookup.GetString(1586)
+                ) + 1
+            );
+            extension =
+                ProtectedHolder88.Invoke(
+                    fileName,
+                    ServiceHolder051.Invoke(
+                        fileName,
+                        '.'
+                    )
+                );
+            fileName =
+                InstanceHolder024.Invoke(
+                    fileName,
+                    CharArrayConverter.Invoke(
+                        extension
+                    )
+                );
+            nameChars =
+                CharArrayConverter.Invoke(
+                    fileName
+                );
+            fileSuffix = "";
+            filePrefix = "";
+            fileSuffixStarted = false;
+            // Same split as for folder names: leading digits and dots are skipped and clear the
+            // prefix, and 'z' characters before the first other character form the prefix.
+            for (fileNameIndex = 0; fileNameIndex < nameChars.Length; fileNameIndex++)
+            {
+                if (!fileSuffixStarted)
+                {
+                    if (
+                        InstanceHolder138.Call(
+                            nameChars[fileNameIndex]
+                        ) ||
+                        nameChars[fileNameIndex] == '.'
+                    )
+                    {
+                        InstanceHolder097.Call(
+                        );
+                        filePrefix = "";
+                        continue;
+                    }
+                }
+                if (!fileSuffixStarted && nameChars[fileNameIndex] == 'z')
+                {
+                    filePrefix =
+                        PathSeparatorAppender.Call(
+                            filePrefix,
+                            (object)nameChars[fileNameIndex]
+                        );
+                }
+                else
+                {
+                    fileSuffixStarted = true;
+                    fileSuffix =
+                        PathSeparatorAppender.Call(
+                            fileSuffix,
+                            (object)nameChars[fileNameIndex]
+                        );
+                }
+            }
+            fileSuffix =
+                ServiceHolder117.Call(
+                    filePrefix,
+                    StartTrimmer.Invoke(
+                        fileSuffix,
+                        new char[] { '_' }
+                    )
+                );
+            // A blank number falls back to the 26254 text here, not the 2807 text used for
+            // folders.
+            if (
+                IsBlankPath(fileNumber)
+            )
+            {
+                fileNumber = ResourceLookup.GetString(26254);
+            }
+            // The same width rule as for folders applies, so "0005" gives a width of 7.
+            filePadWidth = !ServiceHolder043.Invoke(
+                fileNumber,
+                ResourceLookup.GetString(2804)
+            )
+                ? StringLength.Invoke(
+                    fileNumber
+                ) + 3
+                : StringLength.Invoke(
+                    fileNumber
+                );
+            // Zero becomes 0.99 and any other value is lowered by 0.01, so "0005" becomes 4.99.
+            // Unlike the folder branch, the width is not raised for zero.
+            if (
+                NumberParser.Call(
+                    EndTrimmer.Invoke(
+                        fileNumber,
+                        new char[] { '.' }
+                    )
+                ) == 0.0
+            )
+            {
+                numericValue = 0.99;
+                fileNumber =
+                    InstanceHolder020.Call(
+                        ref numericValue
+                    );
+            }
+            else
+            {
+                double lowered =
+                    NumberParser.Call(
+                        EndTrimmer.Invoke(
+                            fileNumber,
+                            new char[] { '.' }
+                        )
+                    ) - 0.01;
+                fileNumber =
+                    InstanceHolder020.Call(
+                        ref lowered
+                    );
+            }
+            // While the check on the candidate path holds, the number drops by 0.01 at a time. The
+            // candidate must match newFilePath below exactly, including the extension.
+            while (
+                InstanceHolder049.Call(
+                    ServiceHolder006.Call(
+                        entry.Name,
+                        ResourceLookup.GetString(1586),
+                        InstanceHolder024.Invoke(
+                            InstanceHolder109.Call(
+                                ProtectedHolder140.Invoke(
+                                    fileNumber,
+                                    filePadWidth,
+                                    '0'
+                                ),
+                                ResourceLookup.GetString(26210),
+                                fileSuffix
+                            ),
+                            new char[] { '_' }
+                        ),
+                        extension
+                    )
+                )
+            )
+            {
+                double decremented =
+                    NumberParser.Call(
+                        fileNumber
+                    ) - 0.01;
+                fileNumber =
+                    InstanceHolder020.Call(
+                        ref decremented
+                    );
+            }
+            newFilePath =
+                ServiceHolder006.Call(
+                    entry.Name,
+                    ResourceLookup.GetString(1586),
+                    InstanceHolder024.Invoke(
+                        InstanceHolder109.Call(
+                            ProtectedHolder140.Invoke(
+                                fileNumber,
+                                filePadWidth,
+                                '0'
+                            ),
+                            ResourceLookup.GetString(26210),
+                            fileSuffix
+                        ),
+                        new char[] { '_' }
+                    ),
+                    extension
+                );
+            // The file is moved on disk before filePaths or the panels change. On failure the
+            // method reports the 26259 message and returns with nothing else touched.
+            try
+            {
+                FileMover.Call(
+                    path,
+                    newFilePath
+                );
+            }
+            catch
+            {
+                SetStatusMessage(
+                    ResourceLookup.GetString(26259),
+                    errorIcon
+                );
+                return;
+            }
+            // Within the entry's range, PageNumber to Offset inclusive, only the first path equal
+            // to the old one, ignoring case, is removed. The new path then goes to
+            // entry.PageNumber, the start of the section, because its number was set below the
+            // first file's.
+            for (
+                filePathIndex = entry.PageNumber;
+                filePathIndex <= entry.Offset;
+                filePathIndex++
+            )
+            {
+                InstanceHolder097.Call(
+                );
+                if (
+                    filePathIndex >=
+                    ListCounter.Invoke(
+                        filePaths
+                    )
+                ) break;
+                if (
+                    StringMatcher.Invoke(
+                        ServiceHolder029.Invoke(
+                            filePaths,
+                            filePathIndex
+                        ),
+                        path,
+                        System.StringComparison.OrdinalIgnoreCase
+                    )
+                )
+                {
+                    InstanceHolder092.Invoke(
+                        filePaths,
+                        filePathIndex
+                    );
+                    break;
+                }
+            }
+            ItemInserter.Invoke(
+                filePaths,
+                entry.PageNumber,
+                newFilePath
+            );
+            isLoaded2 = true;
+            thumbnailIndex = 0;
+            // Only the first thumbnail whose Tag text equals the old path is relabelled and
+            // retipped. When groupIndex is 0, the thumbnail is passed to ProtectedHolder82 with 0
+            // and no image is shown. Otherwise the renamed picture is shown.
+            while (
+                thumbnailIndex <
+                CountReader2.Invoke(
+                    ServiceHolder075.Invoke(
+                        thumbnailPanel
+                    )
+                )
+            )
+            {
+                InstanceHolder097.Call(
+                );
+                if (
+                    InternalHolder39.Invoke(
+                        ServiceHolder050.Invoke(
+                            ServiceHolder075.Invoke(
+                                thumbnailPanel
+                            ),
+                            thumbnailIndex
+                        )
+                    )
+                )
+                {
+                    if (
+                        TagAccessor.Invoke(
+                            ServiceHolder050.Invoke(
+                                ServiceHolder075.Invoke(
+                                    thumbnailPanel
+                                ),
+                                thumbnailIndex
+                            )
+                        ) !=
+                        null
+                    )
+                    {
+                        if (
+                            StringMatcher.Invoke(
+                                TextAccessor.Invoke(
+                                    TagAccessor.Invoke(
+                                        ServiceHolder050.Invoke(
+                                            ServiceHolder075.Invoke(
+                                                thumbnailPanel
+                                            ),
+                                            thumbnailIndex
+                                        )
+                                    )
+                                ),
+                                path,
+                                System.StringComparison.OrdinalIgnoreCase
+                            )
+                        )
+                        {
+                            LabelNameSetter.Invoke(
+                                ServiceHolder050.Invoke(
+                                    ServiceHolder075.Invoke(
+                                        thumbnailPanel
+                                    ),
+                                    thumbnailIndex
+                                ),
+                                newFilePath
+                            );
+                            ToolTipBinder.Invoke(
+                                HoverTips,
+                                ServiceHolder050.Invoke(
+                                    ServiceHolder075.Invoke(
+                                        thumbnailPanel
+                                    ),
+                                    thumbnailIndex
+                                ),
+                                newFilePath
+                            );
+                            if (
+                                groupIndex == 0
+                            )
+                            {
+                                ProtectedHolder82.Invoke(
+                                    ServiceHolder075.Invoke(
+                                        thumbnailPanel
+                                    ),
+                                    ServiceHolder050.Invoke(
+                                        ServiceHolder075.Invoke(
+                                            thumbnailPanel
+                                        ),
+                                        thumbnailIndex
+                                    ),
+                                    0
+                                );
+                                break;
+                            }
+                            ShowImage(
+                                newFilePath
+                            );
+                            break;
+                        }
+                    }
+                }
+                thumbnailIndex++;
+            }
+            titleRecordIndex = 0;
+            // Only the first title record whose Code equals the old path is changed. Its whole
+            // Code becomes newFilePath, and the record is written back at the same index.
+            while (
+                titleRecordIndex <
+                ServiceHolder118.Invoke(
+                    CatalogScanner.TitleRecords
+                )
+            )
+            {
+                InstanceHolder097.Call(
+                );
+                CatalogScanner.ScanRecord fileTitleCandidate =
+                    InstanceHolder011.Invoke(
+                        CatalogScanner.TitleRecords,
+                        titleRecordIndex
+                    );
+                if (
+                    StringMatcher.Invoke(
+                        fileTitleCandidate.Code,
+                        path,
+                        System.StringComparison.OrdinalIgnoreCase
+                    )
+                )
+                {
+                    renamedRecord = InstanceHolder011.Invoke(
+                        CatalogScanner.TitleRecords,
+                        titleRecordIndex
+                    );
+                    renamedRecord.Code = newFilePath;
+                    ListSetter.Invoke(
+                        CatalogScanner.TitleRecords,
+                        titleRecordIndex,
+                        renamedRecord
+                    );
+                    break;
+                }
+                titleRecordIndex++;
+            }
+            if (
+                !ImageValidator.Invoke(
+                    AppHost.Call()
+                )
+            )
+            {
+                ApplyToSecondaryPanel(
+                    entry,
+                    true
+                );
+            }
+            // The count check guards the read of element 0. The primary panel is refreshed only
+            // when the renamed file's folder is the first section, compared ignoring case.
+            if (
+                ProtectedHolder01.Invoke(
+                    ArchiveSections
+                ) > 0
+            )
+            {
+                string entryName = entry.Name;
+                MainForm2.ImageEntry firstSection =
+                    EntryAt.Invoke(
+                        ArchiveSections,
+                        0
+                    );
+                if (
+                    StringMatcher.Invoke(
+                        entryName,
+                        firstSection.Name,
+                        System.StringComparison.OrdinalIgnoreCase
+                    )
+                )
+                {
+                    ApplyToPrimaryPanel(
+                        FindEntry(
+                            ref entries2,
+                            GetRelativePath(
+                                entry.Name
+                            )
+                        ),
+                        true
+                    );
+                }
+            }
+        }
+    }
+}

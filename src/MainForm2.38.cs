@@ -1,0 +1,487 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Windows.Forms;
+using Microsoft.VisualBasic.CompilerServices;
+
+namespace App
+{
+    public sealed partial class MainForm2 : Form
+    {
+        private void OnPathEntered(object sender, EventArgs e)
+        {
+            string path = this.contextMenu.Tag.ToString();
+
+            var info = new DirectoryInfo(path);
+
+            // Specified folder
+            if (info.Attributes == FileAttributes.Directory)
+            {
+                var section = this.FindEntry(ref this.ArchiveSections, path);
+                var entry = this.FindEntry(ref this.entries2, this.GetRelativePath(path));
+                // Both the section and the catalogue entry must resolve; otherwise an error is
+                // shown and nothing is moved.
+                if (this.IsBlankPath(section.Name) || this.IsBlankPath(entry.Name))
+                {
+                    this.SetStatusMessage(ResourceLookup.GetString(25536), this.errorIcon);
+                    return;
+                }
+
+                // If the remainder after the entry root still contains resource 1586, temp is
+                // rebuilt from entry.Name and the remainder's text before its first occurrence;
+                // otherwise the whole path is moved.
+                string temp = path.Replace(this.EnsureTrailingSeparator(entry.Name), "");
+                if (temp.Contains(ResourceLookup.GetString(1586)))
+                    temp = entry.Name + ResourceLookup.GetString(1586) + temp.Substring(0, temp.IndexOf(ResourceLookup.GetString(1586)));
+                else
+                    temp = path;
+
+                // Folders
+                var folders = new List<string>();
+                folders.AddRange(Directory.GetDirectories(entry.Name));
+                folders.Sort(new PathComparer());
+
+                // Discard invalid folders
+                int lastIndex = 0;
+                // The scan runs from the sorted end and stops at the first valid folder. Only
+                // trailing invalid entries are removed, and lastIndex points at the last valid
+                // one.
+                for (int i = folders.Count - 1; i >= 0; i -= 1)
+                {
+                    var folder = new DirectoryInfo(folders[i]);
+                    if (folder.Attributes != FileAttributes.Directory || folder.Attributes == FileAttributes.System || folder.Attributes == FileAttributes.Hidden)
+                        folders.RemoveAt(i);
+                    else
+                    {
+                        lastIndex = i;
+                        break;
+                    }
+                }
+
+                // Name
+                char[] current = folders.Count > 0 ? folders[lastIndex].Substring(folders[lastIndex].LastIndexOf(ResourceLookup.GetString(1586)) + 1).ToCharArray() : new char[] { };
+
+                string prefix = "", digit = "", postfix = "";
+
+                bool afterNumber = false;
+                // Leading 'z' marks go to postfix only while no digit has been seen, and digits
+                // and dots go to prefix. The first other character ends the scan. For example,
+                // "zz012_Title" gives postfix "zz" and prefix "012".
+                for (int i = 0; i < current.Length; i += 1)
+                {
+                    if (char.IsDigit(current[i]) || (current[i] == '.' && !prefix.Contains(ResourceLookup.GetString(2804))))
+                        prefix += current[i];
+                    else
+                    {
+                        if (current[i] != 'z')
+                            break;
+                        if (!this.IsBlankPath(prefix))
+                            break;
+                        postfix += current[i];
+                    }
+                }
+
+                // Create name
+                string name = temp.Substring(temp.LastIndexOf('\\') + 1);
+
+                string increment = "";
+
+                current = name.ToCharArray();
+
+                // Digits and dots before the title are dropped, and a 'z' run only survives if it
+                // comes after the number. For example, "0005_Beach" gives "_Beach", and "3z_Beach"
+                // gives increment "z" with digit "_Beach".
+                for (int i = 0; i < current.Length; i += 1)
+                {
+                    if (!afterNumber)
+                    {
+                        if (char.IsDigit(current[i]) || current[i] == '.')
+                        {
+                            increment = "";
+                            continue;
+                        }
+                    }
+                    if (!afterNumber && current[i] == 'z')
+                        increment += current[i];
+                    else
+                    {
+                        afterNumber = true;
+                        digit += current[i];
+                    }
+                }
+
+                // The underscore trim is applied before increment is prepended, so "z" + "Beach"
+                // gives "zBeach".
+                digit = increment + digit.TrimStart('_');
+
+                // When no number is found, including when no valid folder exists, an extra 'z'
+                // mark is added and numbering starts from resource 26296.
+                if (this.IsBlankPath(prefix))
+                {
+                    postfix += 'z';
+                    prefix = ResourceLookup.GetString(26296);
+                }
+
+                // The width is captured before incrementing, so PadLeft keeps the old zero
+                // padding. For example, "012" becomes "013", while "99" becomes "100" and is never
+                // cut.
+                int length = prefix.Length;
+
+                if (Conversions.ToDouble(prefix.Trim('.')) == 0d)
+                    prefix = ResourceLookup.GetString(26303);
+                else
+                {
+                    double dummy = Conversions.ToDouble(prefix.Trim('.')) + 1d;
+                    prefix = dummy.ToString();
+                }
+
+                // This probes upward until no folder with the candidate name exists. TrimEnd('_')
+                // removes trailing underscores, for example when digit is empty.
+                while (Directory.Exists(entry.Name + ResourceLookup.GetString(1586) + postfix + (prefix.PadLeft(length, '0') + ResourceLookup.GetString(26210) + digit).TrimEnd('_')))
+                {
+                    double dummy = Conversions.ToDouble(prefix) + 1d;
+                    prefix = dummy.ToString();
+                }
+
+                string targetFolder = entry.Name + ResourceLookup.GetString(1586) + postfix + (prefix.PadLeft(length, '0') + ResourceLookup.GetString(26210) + digit).TrimEnd('_');
+                // Only the temp part of path is replaced, so a path below the moved folder keeps
+                // its tail.
+                string newPath = path.Replace(temp, targetFolder);
+
+                // Rename folder
+                try
+                {
+                    // On failure the method returns before any list, control or record is touched,
+                    // so the in-memory state still matches the disk.
+                    Directory.Move(temp, targetFolder);
+                }
+                catch (Exception ex)
+                {
+                    this.SetStatusMessage(ResourceLookup.GetString(26213), this.errorIcon);
+                    return;
+                }
+
+                var temp2 = new List<string>();
+                // This copies the section's paths, PageNumber..Offset inclusive, rewritten to
+                // newPath, and stops at the end of filePaths.
+                for (int j = section.PageNumber; j <= section.Offset; j += 1)
+                {
+                    Application.DoEvents();
+                    if (j >= this.filePaths.Count)
+                    {
+                        break;
+                    }
+                    temp2.Add(this.filePaths[j].Replace(section.Name, newPath));
+                }
+
+                // Refresh the File View
+                try
+                {
+                    // The insert index is taken after the removal has shifted later items down.
+                    // For example, section 10..14 with entry.Offset 30 removes 5 paths and inserts
+                    // the copies at 26.
+                    this.filePaths.RemoveRange(section.PageNumber, section.Offset - section.PageNumber + 1);
+                    this.filePaths.InsertRange(entry.Offset - (section.Offset - section.PageNumber), temp2);
+                }
+                catch (Exception ex)
+                {
+                }
+
+                this.isLoaded2 = true;
+
+                this.FindRepeatedEntries(out this.ArchiveSections, entry);
+                this.deletedFileCount += 1;
+
+                int indexOrigin = -1, indexCurrent = -1;
+                // indexCurrent ends at the last child index, and indexOrigin is the last visible
+                // control tagged with path. SetChildIndex below therefore moves the renamed folder
+                // to the end, matching its new highest number.
+                for (int i = 0; i <= this.rightPanel.Controls.Count - 1; i += 1)
+                {
+                    Application.DoEvents();
+                    indexCurrent += 1;
+                    var control = this.rightPanel.Controls[i];
+                    if (control.Visible && control.Tag != null)
+                    {
+                        if (string.Equals(control.Tag.ToString(), path, StringComparison.OrdinalIgnoreCase))
+                            indexOrigin = i;
+                    }
+                }
+
+                // The control is renamed in place only for up to 100 sections or when pageHeight
+                // equals the section count; otherwise the folder is reloaded.
+                if (this.ArchiveSections.Count <= 100 || this.pageHeight == this.ArchiveSections.Count)
+                {
+                    // If refreshing worked then rename directly
+                    if (indexOrigin != -1 && indexCurrent != -1)
+                    {
+                        this.rightPanel.Controls[indexOrigin].Name = newPath;
+                        this.HoverTips.SetToolTip(this.rightPanel.Controls[indexOrigin], newPath);
+                        this.rightPanel.Controls.SetChildIndex(this.rightPanel.Controls[indexOrigin], indexCurrent);
+                        this.UpdateRightArrows();
+                    }
+                    else
+                        this.ReloadFolder(path, false);
+                }
+                else
+                    this.ReloadFolder(path, false);
+
+                for (int i = 0; i <= CatalogScanner.TitleRecords.Count - 1; i += 1)
+                {
+                    Application.DoEvents();
+                    var item = CatalogScanner.TitleRecords[i];
+                    if (this.EnsureTrailingSeparator(item.Code).StartsWith(this.EnsureTrailingSeparator(temp), StringComparison.OrdinalIgnoreCase))
+                    {
+                        item.Code = item.Code.Replace(temp, targetFolder);
+                        CatalogScanner.TitleRecords[i] = item;
+                    }
+                }
+
+                for (int i = 0; i <= CatalogScanner.ScanRecords.Count - 1; i += 1)
+                {
+                    Application.DoEvents();
+                    var item = CatalogScanner.ScanRecords[i];
+                    if (this.EnsureTrailingSeparator(item.Code).StartsWith(this.EnsureTrailingSeparator(temp), StringComparison.OrdinalIgnoreCase))
+                    {
+                        item.Code = item.Code.Replace(temp, targetFolder);
+                        // Inserting the updated copy after i and then removing i leaves it at
+                        // index i with the count unchanged, so the loop index stays valid.
+                        CatalogScanner.ScanRecords.Insert(i + 1, item);
+                        CatalogScanner.ScanRecords.RemoveAt(i);
+                        this.RenameMenuEntries(temp, targetFolder);
+                    }
+                }
+
+                for (int i = 0; i <= this.FolderMenu.DropDownItems.Count - 1; i += 1)
+                {
+                    // Every drop-down item must carry a Tag, since Tag.ToString() throws on null.
+                    if (this.EnsureTrailingSeparator(this.FolderMenu.DropDownItems[i].Tag.ToString()).StartsWith(this.EnsureTrailingSeparator(temp), StringComparison.OrdinalIgnoreCase))
+                        this.FolderMenu.DropDownItems[i].Tag = this.FolderMenu.DropDownItems[i].Tag.ToString().Replace(temp, targetFolder);
+                }
+
+                for (int i = 0; i <= this.RightMenu.DropDownItems.Count - 1; i += 1)
+                {
+                    if (this.EnsureTrailingSeparator(this.RightMenu.DropDownItems[i].Tag.ToString()).StartsWith(this.EnsureTrailingSeparator(temp), StringComparison.OrdinalIgnoreCase))
+                        this.RightMenu.DropDownItems[i].Tag = this.RightMenu.DropDownItems[i].Tag.ToString().Replace(temp, targetFolder);
+                }
+
+                // Select the renamed folder
+                this.ApplyToPrimaryPanel(entry, true);
+                return;
+            }
+
+            // Specified File
+            string parent = this.GetParentFolder(path);
+
+            // If the parent is not among the current sections, sections are rebuilt into a local
+            // list, leaving ArchiveSections unchanged.
+            var temp_info = this.FindEntry(ref this.ArchiveSections, parent);
+            if (this.IsBlankPath(temp_info.Name))
+            {
+                List<ImageEntry> results;
+                this.FindRepeatedEntries(out results, this.FindEntry(ref this.entries2, this.GetRelativePath(path)));
+                temp_info = this.FindEntry(ref results, parent);
+                if (this.IsBlankPath(temp_info.Name))
+                {
+                    this.SetStatusMessage(ResourceLookup.GetString(25536), this.errorIcon);
+                    return;
+                }
+            }
+
+            // Files
+            var files = new List<string>();
+            files.AddRange(Directory.GetFiles(temp_info.Name));
+            files.Sort(new PathComparer());
+
+            // Discard invalid files
+            int lastFile = 0;
+            for (int i = files.Count - 1; i >= 0; i -= 1)
+            {
+                var file = new FileInfo(files[i]);
+                if (file.Attributes == FileAttributes.Directory || file.Attributes == FileAttributes.System || file.Attributes == FileAttributes.Hidden)
+                    files.RemoveAt(i);
+                else
+                {
+                    lastFile = i;
+                    break;
+                }
+            }
+
+            // Name
+            string current1 = files.Count > 0 ? files[lastFile].Substring(files[lastFile].LastIndexOf(ResourceLookup.GetString(1586)) + 1) : path;
+            string extension = current1.Substring(current1.LastIndexOf('.'));
+            current1 = current1.TrimEnd(extension.ToCharArray());
+
+            // With no valid file in the folder, no characters are scanned, so number stays blank
+            // and the 26296 start below applies.
+            char[] chars = files.Count > 0 ? current1.ToCharArray() : new char[] { };
+
+            string number = "", marks = "";
+
+            for (int i = 0; i < chars.Length; i += 1)
+            {
+                if (char.IsDigit(chars[i]) || (chars[i] == '.' && !number.Contains(ResourceLookup.GetString(2804))))
+                    number += chars[i];
+                else
+                {
+                    if (chars[i] != 'z')
+                        break;
+                    if (!this.IsBlankPath(number))
+                        break;
+                    marks += chars[i];
+                }
+            }
+
+            // Create name
+            string fileName = path.Substring(path.LastIndexOf(ResourceLookup.GetString(1586)) + 1);
+            // The picked file name must contain '.', since LastIndexOf returns -1 otherwise and
+            // Substring(-1) throws.
+            string ext = fileName.Substring(fileName.LastIndexOf('.'));
+            // The extension is cut off by length and appended again to the new name, so the file
+            // keeps its type.
+            fileName = fileName.Substring(0, fileName.Length - ext.Length);
+
+            char[] nameChars = fileName.ToCharArray();
+
+            string title = "", lead = "";
+
+            bool pastNumber = false;
+            for (int i = 0; i < nameChars.Length; i += 1)
+            {
+                if (!pastNumber)
+                {
+                    if (char.IsDigit(nameChars[i]) || nameChars[i] == '.')
+                    {
+                        lead = "";
+                        continue;
+                    }
+                }
+                if (!pastNumber && nameChars[i] == 'z')
+                    lead += nameChars[i];
+                else
+                {
+                    pastNumber = true;
+                    title += nameChars[i];
+                }
+            }
+
+            title = lead + title.TrimStart('_');
+
+            if (this.IsBlankPath(number))
+            {
+                marks += 'z';
+                number = ResourceLookup.GetString(26296);
+            }
+
+            int width = number.Length;
+
+            if (Conversions.ToDouble(number.Trim('.')) == 0d)
+                number = ResourceLookup.GetString(26303);
+            else
+            {
+                double dummy = Conversions.ToDouble(number.Trim('.')) + 1d;
+                number = dummy.ToString();
+            }
+
+            // This probes upward until no file with the candidate name and the same extension
+            // exists.
+            while (File.Exists(temp_info.Name + ResourceLookup.GetString(1586) + marks + (number.PadLeft(width, '0') + ResourceLookup.GetString(26210) + title).TrimEnd('_') + ext))
+            {
+                double dummy = Conversions.ToDouble(number) + 1d;
+                number = dummy.ToString();
+            }
+
+            string newFile = temp_info.Name + ResourceLookup.GetString(1586) + marks + (number.PadLeft(width, '0') + ResourceLookup.GetString(26210) + title).TrimEnd('_') + ext;
+
+            // Move the file
+            try
+            {
+                File.Move(path, newFile);
+            }
+            catch
+            {
+                this.SetStatusMessage(ResourceLookup.GetString(26259), this.errorIcon);
+                return;
+            }
+
+            for (int i = temp_info.PageNumber; i <= temp_info.Offset; i += 1)
+            {
+                Application.DoEvents();
+                if (i >= this.filePaths.Count) break;
+                if (string.Equals(this.filePaths[i], path, StringComparison.OrdinalIgnoreCase))
+                {
+                    this.filePaths.RemoveAt(i);
+                    break;
+                }
+            }
+
+            // After one path is removed from the section, temp_info.Offset is the slot just past
+            // the section's last file, so the new file is listed last. For example, section 10..14
+            // with path at 11 puts newFile at 14.
+            this.filePaths.Insert(temp_info.Offset, newFile);
+
+            this.isLoaded2 = true;
+
+            this.deletedFolderCount += 1;
+
+            int position = -1, found = -1;
+            // As with folders, position ends at the last child index, so the renamed thumbnail is
+            // moved to the end.
+            for (int i = 0; i <= this.thumbnailPanel.Controls.Count - 1; i += 1)
+            {
+                Application.DoEvents();
+                position += 1;
+                var control = this.thumbnailPanel.Controls[i];
+                if (control.Visible && control.Tag != null)
+                {
+                    if (string.Equals(control.Tag.ToString(), path, StringComparison.OrdinalIgnoreCase))
+                        found = i;
+                }
+            }
+
+            // The thumbnail is renamed in place only when the section has at most 50 files or
+            // groupIndex * 50 covers them; otherwise the thumbnails are refreshed.
+            if (this.groupIndex * 50 >= temp_info.Offset - temp_info.PageNumber + 1 || temp_info.Offset - temp_info.PageNumber + 1 <= 50)
+            {
+                // If refreshing worked then rename directly
+                if (position != -1 && found != -1)
+                {
+                    this.thumbnailPanel.Controls[found].Name = newFile;
+                    this.HoverTips.SetToolTip(this.thumbnailPanel.Controls[found], newFile);
+                    this.thumbnailPanel.Controls.SetChildIndex(this.thumbnailPanel.Controls[found], position);
+                }
+                else
+                    // If refreshing does not work then refresh entire directory
+                    this.RefreshThumbnails(path);
+            }
+            else
+                this.RefreshThumbnails(path);
+
+            for (int i = 0; i <= CatalogScanner.TitleRecords.Count - 1; i += 1)
+            {
+                Application.DoEvents();
+                var item = CatalogScanner.TitleRecords[i];
+                // Only the first title record matching path is updated.
+                if (string.Equals(item.Code, path, StringComparison.OrdinalIgnoreCase))
+                {
+                    var temp = CatalogScanner.TitleRecords[i];
+                    temp.Code = newFile;
+                    CatalogScanner.TitleRecords[i] = temp;
+                    break;
+                }
+            }
+
+            if (!ImageValidator.IsValid(AppHost.Current()))
+                this.ApplyToSecondaryPanel(temp_info, true);
+
+            // Select the renamed file
+            if (this.ArchiveSections.Count > 0)
+            {
+                // The primary panel is re-applied only when the file's folder is the first
+                // section.
+                if (string.Equals(temp_info.Name, this.ArchiveSections[0].Name, StringComparison.OrdinalIgnoreCase))
+                    this.ApplyToPrimaryPanel(this.FindEntry(ref this.entries2, this.GetRelativePath(temp_info.Name)), true);
+            }
+        }
+    }
+}

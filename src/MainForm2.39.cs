@@ -1,0 +1,38 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+namespace App
+{
+    public sealed partial class MainForm2 : Form
+    {
+        private void OpenContainingFolder(object sender, EventArgs e)
+        {
+            // SourceControl is the picture box the menu was opened on.
+            var url = ((PictureBox)contextMenu.SourceControl).ImageLocation;
+
+            var info = new DirectoryInfo(url);
+
+            if (info.Attributes != FileAttributes.Directory)
+            {
+                // Keeps the text before the first backslash, so "C:\pics\a.jpg" becomes "C:".
+                url = url.Substring(0, url.IndexOf("\\"));
+            }
+
+            try
+            {
+                System.Diagnostics.ProcessStartInfo startInfo = new ProcessStartInfo();
+                startInfo.FileName = url;
+                // The shell opens the path with its associated handler, such as a folder window.
+                startInfo.UseShellExecute = true;
+                startInfo.WindowStyle = ProcessWindowStyle.Maximized;
+                var process = System.Diagnostics.Process.Start(startInfo);
+
+            }
+            catch
+            {
+            }
+        }
+    }
+}

@@ -1,0 +1,412 @@
+namespace App {
+    using System;
+    using System.ComponentModel;
+    using System.Drawing;
+    using System.Windows.Forms;
+    
+    
+    public sealed class PictureBrowserForm : Form {
+        
+        private const StringComparison PathComparison = StringComparison.OrdinalIgnoreCase;
+
+        /// <summary>
+        /// Column width is the list width minus this margin, e.g. 268 - 21 = 247.
+        /// </summary>
+        private const int ColumnWidthMargin = 21;
+
+        private const int MaxPathLength = 40;
+
+        private bool saveOnClose;
+
+        private IContainer components;
+
+        private Button addButton;
+
+        private FolderBrowserDialog folderBrowserDialog;
+
+        private Button removeButton;
+
+        private ListView leftListView;
+
+        private ListView rightListView;
+
+        private Button closeButton;
+
+        public PictureBrowserForm() {
+            this.InitializeComponent();
+        }
+        
+        /// <summary>
+        /// The cursor position is applied first and is overwritten when both saved coordinates are
+        /// positive. A failure to set it is ignored.
+        /// </summary>
+        private void PictureBrowserForm_Load(object d, EventArgs e) {
+            try {
+                this.Location = Cursor.Position;
+            }
+            catch {
+            }
+            if (((PictureBrowser.Properties.Settings.Default.TopPanel > 0) 
+                        && (PictureBrowser.Properties.Settings.Default.LeftPanel > 0))) {
+                this.Top = PictureBrowser.Properties.Settings.Default.TopPanel;
+                this.Left = PictureBrowser.Properties.Settings.Default.LeftPanel;
+            }
+            else {
+                this.StartPosition = FormStartPosition.WindowsDefaultLocation;
+            }
+            // Favourites are loaded only when the in-memory list is empty, so reopening the form
+            // keeps edits made earlier in the session.
+            if ((CatalogScanner.FavoriteEntries.Count == 0)) {
+                CatalogScanner.LoadFavorites();
+            }
+            ColumnHeader columnHeader = new ColumnHeader();
+            columnHeader.Text = ResourceLookup.GetString(27604);
+            columnHeader.Width = (this.leftListView.Width - PictureBrowserForm.ColumnWidthMargin);
+            int i = this.leftListView.Columns.Add(columnHeader);
+            int j = 0;
+            for (
+            ; (j < CatalogScanner.FavoriteEntries.Count); 
+            j = (j + 1)
+            ) {
+                Application.DoEvents();
+                CatalogScanner.DriveEntry entry = CatalogScanner.FavoriteEntries[j];
+                // The text is shortened, but Tag keeps the full Code, which removal matches
+                // against.
+                System.Windows.Forms.ListViewItem item = new System.Windows.Forms.ListViewItem(
+                            this.ShortenPath(entry.Code).Replace(ResourceLookup.GetString(1586), ResourceLookup.GetString(1586)));
+                item.Tag = entry.Code;
+                item.ToolTipText = item.Tag.ToString();
+                if (entry.IsDrive) {
+                    ListViewItem item1 = this.leftListView.Items.Add(item);
+                }
+                else {
+                    // ShowRightList adds a column on every call, so it runs only while the right
+                    // list is hidden.
+                    if (!this.rightListView.Visible) {
+                        this.ShowRightList();
+                    }
+                    System.Windows.Forms.ListViewItem item2 = this.rightListView.Items.Add(item);
+                }
+            }
+            this.Activate();
+        }
+        
+        private void ShowRightList() {
+            // Left list height 118 leaves room for the right list at y=127 with height 90.
+            this.leftListView.Height = 118;
+            this.rightListView.Visible = true;
+            ColumnHeader columnHeader = new ColumnHeader();
+            columnHeader.Text = ResourceLookup.GetString(27637);
+            columnHeader.Width = (this.rightListView.Width - PictureBrowserForm.ColumnWidthMargin);
+            int i = this.rightListView.Columns.Add(columnHeader);
+        }
+        
+        /// <summary>
+        /// Position is stored as -1 when the form reaches the right or bottom edge of the primary
+        /// working area. Load restores only values above 0, so -1 falls back to the default
+        /// location. Example: a 1080-high working area and a 295-high form store -1 for any Top of
+        /// 785 or more. Settings are saved on every close, but Files is rebuilt only after the
+        /// Close button.
+        /// </summary>
+        private void PictureBrowserForm_FormClosing(object d, FormClosingEventArgs e) {
+            int top = this.Top;
+            Rectangle workingArea = Screen.PrimaryScreen.WorkingArea;
+            PictureBrowser.Properties.Settings.Default.TopPanel = ((top >= (workingArea.Height - this.Height))
+                        ? -1
+                        : this.Top);
+
+            int curWidth = (workingArea.Width - this.Width);
+            PictureBrowser.Properties.Settings.Default.LeftPanel = ((this.Left < curWidth) 
+                            ? this.Left
+                            : -1);
+            if (this.saveOnClose) {
+                PictureBrowser.Properties.Settings.Default.Files = "";
+                foreach (CatalogScanner.DriveEntry entry in CatalogScanner.FavoriteEntries){
+                    PictureBrowser.Properties.Settings.Default.Files = (PictureBrowser.Properties.Settings.Default.Files 
+                                        + (entry.Code 
+                                        + (ResourceLookup.GetString(1807) 
+                                        + (entry.Name 
+                                        + ResourceLookup.GetString(21805)))));
+                }
+            }
+            PictureBrowser.Properties.Settings.Default.Save();
+        }
+
+        /// <summary>
+        /// Each list loses at most its first checked item per call, together with the first
+        /// favourite whose Code equals that item's Tag, ignoring case. The favourite is removed
+        /// before the item, because the item's index is read from CheckedItems[0].
+        /// </summary>
+        private void RemoveButton_Click(object d, EventArgs e) {
+            if ((this.leftListView.CheckedItems.Count > 0)) {
+                int i = 0;
+                while ((i < CatalogScanner.FavoriteEntries.Count)) {
+                    CatalogScanner.DriveEntry filesItem = CatalogScanner.FavoriteEntries[i];
+                    if (string.Equals(filesItem.Code, this.leftListView.CheckedItems[0].Tag.ToString(), StringComparison.OrdinalIgnoreCase)) {
+                        CatalogScanner.FavoriteEntries.RemoveAt(i);
+                        break;
+                    }
+                    i = (i + 1);
+                }
+                this.leftListView.Items.RemoveAt(this.leftListView.CheckedItems[0].Index);
+            }
+            if ((this.rightListView.CheckedItems.Count > 0)) {
+                int i = 0;
+                while ((i < CatalogScanner.FavoriteEntries.Count)) {
+                    CatalogScanner.DriveEntry filesItem = CatalogScanner.FavoriteEntries[i];
+                    if (string.Equals(filesItem.Code, this.rightListView.CheckedItems[0].Tag.ToString(), StringComparison.OrdinalIgnoreCase)) {
+                        CatalogScanner.FavoriteEntries.RemoveAt(i);
+                        break;
+                    }
+                    i = (i + 1);
+                }
+                this.rightListView.Items.RemoveAt(this.rightListView.CheckedItems[0].Index);
+            }
+        }
+
+        /// <summary>
+        /// Both arguments get the looked-up suffix appended if missing, so a path with and without
+        /// it compares equal. Returns true, after a message, when they are equal or either starts
+        /// with the other.
+        /// </summary>
+        private bool IsOverlapping(string d, string e) {
+            d = !d.EndsWith(ResourceLookup.GetString(1586)) ? (d + ResourceLookup.GetString(1586)) : d;
+            e = !e.EndsWith(ResourceLookup.GetString(1586)) ? (e + ResourceLookup.GetString(1586)) : e;
+            if (string.Equals(d, e, StringComparison.OrdinalIgnoreCase)) {
+                DialogResult result2 = MessageBox.Show(ResourceLookup.GetString(27674), ResourceLookup.GetString(27747), MessageBoxButtons.OK, MessageBoxIcon.None);
+                return true;
+            }
+            if (d.StartsWith(e)) {
+                DialogResult ab = MessageBox.Show(ResourceLookup.GetString(27796), ResourceLookup.GetString(27747), MessageBoxButtons.OK, MessageBoxIcon.None);
+                return true;
+            }
+            if (e.StartsWith(d)) {
+                DialogResult ac = MessageBox.Show(ResourceLookup.GetString(27893), ResourceLookup.GetString(27747), MessageBoxButtons.OK, MessageBoxIcon.None);
+                return true;
+            }
+            return false;
+        }
+        
+        /// <summary>
+        /// Cancel or an empty path leaves the list unchanged, and any overlap with an existing
+        /// favourite aborts. New entries are always IsDrive, so they go to the left list. Code and
+        /// Tag hold the same string so removal can match them.
+        /// </summary>
+        private void AddButton_Click(object d, EventArgs e) {
+            this.folderBrowserDialog.Description = ResourceLookup.GetString(28067);
+            if (((this.folderBrowserDialog.ShowDialog() == DialogResult.Cancel) || 
+                 (this.folderBrowserDialog.SelectedPath == ""))) {
+                return;
+            }
+            string startupDirName = (!this.folderBrowserDialog.SelectedPath.EndsWith(ResourceLookup.GetString(1586)) 
+                                    ? ResourceLookup.GetString(1586) 
+                                    : "");
+            foreach (CatalogScanner.DriveEntry filesItem in CatalogScanner.FavoriteEntries){
+                if (this.IsOverlapping(this.folderBrowserDialog.SelectedPath, filesItem.Code)) {
+                    return;
+                }
+            }
+            
+            CatalogScanner.DriveEntry fileListEntry = default(CatalogScanner.DriveEntry);
+            fileListEntry.Code = (this.folderBrowserDialog.SelectedPath + startupDirName);
+            fileListEntry.Name = CatalogScanner.GetDriveLabel(this.folderBrowserDialog.SelectedPath);
+            fileListEntry.IsDrive = true;
+            CatalogScanner.FavoriteEntries.Add(fileListEntry);
+            System.Windows.Forms.ListViewItem item = new System.Windows.Forms.ListViewItem(
+                        this.ShortenPath((this.folderBrowserDialog.SelectedPath + startupDirName)).Replace(ResourceLookup.GetString(1586), ResourceLookup.GetString(1586)));
+            item.Tag = (this.folderBrowserDialog.SelectedPath + startupDirName);
+            item.ToolTipText = item.Tag.ToString();
+            ListViewItem it = this.leftListView.Items.Add(item);
+        }
+        
+        /// <summary>
+        /// Paths of up to 40 characters come back unchanged. Longer ones replace middle segments
+        /// with a placeholder, from the second-to-last back toward index 1, until the result fits.
+        /// The first and last segments are always kept. Example: five segments try indexes 3, 2,
+        /// then 1.
+        /// </summary>
+        private string ShortenPath(string d) {
+            if (d.Length <= PictureBrowserForm.MaxPathLength) {
+                return d;
+            }
+            string[] parentPaths;
+            if (d.EndsWith(ResourceLookup.GetString(1586))) {
+                d = d.TrimEnd('\\');
+            }
+            parentPaths = d.Split('\\');
+            if ((parentPaths.Length <= 2)) {
+                return (parentPaths[0] + ResourceLookup.GetString(28100));
+            }
+            int i = (parentPaths.Length - 2);
+            for (
+            ; ((i > 0) 
+                        && (d.Length > PictureBrowserForm.MaxPathLength)); 
+            i = (i - 1)
+            ) {
+                d = "";
+                parentPaths[i] = ResourceLookup.GetString(20595);
+                foreach (string parentPath in parentPaths) {
+                    d = (d + (parentPath + ResourceLookup.GetString(1586)));
+                }
+            }
+            return d;
+        }
+        
+        /// <summary>
+        /// Clears the other list's selection, which would stay visible because HideSelection is
+        /// false.
+        /// </summary>
+        private void RightListView_Click(object d, EventArgs e) {
+            this.leftListView.SelectedItems.Clear();
+            this.leftListView.Refresh();
+        }
+        
+        private void LeftListView_Click(object d, EventArgs e) {
+            this.rightListView.SelectedItems.Clear();
+            this.rightListView.Refresh();
+        }
+        
+        private void ListView_KeyDown(object d, KeyEventArgs e) {
+            if ((e.KeyCode == Keys.Delete)) {
+                // The sender and args are not read by the remove handler, so null is passed.
+                this.RemoveButton_Click(null, null);
+            }
+        }
+        
+        /// <summary>
+        /// Dragging the first column is blocked.
+        /// </summary>
+        private void ListView_ColumnWidthChanging(object d, ColumnWidthChangingEventArgs e) {
+            if ((e.ColumnIndex == 0)) {
+                e.Cancel = true;
+            }
+        }
+        
+        private void LeftListView_ColumnWidthChanged(object d, ColumnWidthChangedEventArgs e) {
+            if ((e.ColumnIndex == 0)) {
+                // Setting Width raises this event again, and this check stops the repeat.
+                if ((this.leftListView.Columns[e.ColumnIndex].Width
+                            != (this.leftListView.Width - PictureBrowserForm.ColumnWidthMargin))) {
+                    this.leftListView.Columns[e.ColumnIndex].Width = (this.leftListView.Width - PictureBrowserForm.ColumnWidthMargin);
+                }
+            }
+        }
+        
+        private void RightListView_ColumnWidthChanged(object d, ColumnWidthChangedEventArgs e) {
+            if ((e.ColumnIndex == 0)) {
+                if ((this.rightListView.Columns[e.ColumnIndex].Width 
+                            != (this.rightListView.Width - PictureBrowserForm.ColumnWidthMargin))) {
+                    this.rightListView.Columns[e.ColumnIndex]
+                                     .Width = (this.rightListView.Width - PictureBrowserForm.ColumnWidthMargin);
+                }
+            }
+        }
+        
+        private void CloseButton_Click(object d, EventArgs e) {
+            // Only this path sets saveOnClose, so closing from the title bar keeps the position
+            // but not the favourites.
+            this.saveOnClose = true;
+            this.Close();
+        }
+        
+        protected override void Dispose(bool disposing) {
+            if (disposing) {
+                if ((this.components != null)) {
+                    this.components.Dispose();
+                }
+            }
+            base.Dispose(disposing);
+        }
+        
+        private void InitializeComponent() {
+            ComponentResourceManager resources = new ComponentResourceManager(typeof(PictureBrowserForm));
+            this.addButton = new Button();
+            this.folderBrowserDialog = new FolderBrowserDialog();
+            this.removeButton = new Button();
+            this.leftListView = new ListView();
+            this.rightListView = new ListView();
+            this.closeButton = new Button();
+            this.SuspendLayout();
+            this.addButton.Anchor = ((AnchorStyles.Bottom | AnchorStyles.Left));
+            this.addButton.Image = ((Image)(resources.GetObject(ResourceLookup.GetString(9959))));
+            this.addButton.Location = new Point(6, 223);
+            this.addButton.Name = ResourceLookup.GetString(9984);
+            this.addButton.Size = new Size(84, 45);
+            this.addButton.TabIndex = 1;
+            this.addButton.Text = ResourceLookup.GetString(28109);
+            this.addButton.TextAlign = ContentAlignment.MiddleRight;
+            this.addButton.TextImageRelation = TextImageRelation.ImageBeforeText;
+            this.addButton.UseVisualStyleBackColor = true;
+            this.addButton.Click += new EventHandler(this.AddButton_Click);
+            this.removeButton.Anchor = ((AnchorStyles.Bottom | AnchorStyles.Left));
+            this.removeButton.Image = ((Image)(resources.GetObject(ResourceLookup.GetString(28116))));
+            this.removeButton.Location = new Point(95, 223);
+            this.removeButton.Name = ResourceLookup.GetString(28147);
+            this.removeButton.Size = new Size(87, 45);
+            this.removeButton.TabIndex = 2;
+            this.removeButton.Text = ResourceLookup.GetString(28166);
+            this.removeButton.TextAlign = ContentAlignment.MiddleRight;
+            this.removeButton.TextImageRelation = TextImageRelation.ImageBeforeText;
+            this.removeButton.UseVisualStyleBackColor = true;
+            this.removeButton.Click += new EventHandler(this.RemoveButton_Click);
+            this.leftListView.CheckBoxes = true;
+            this.leftListView.HideSelection = false;
+            this.leftListView.Location = new Point(6, 5);
+            this.leftListView.MultiSelect = false;
+            this.leftListView.Name = ResourceLookup.GetString(10163);
+            this.leftListView.ShowItemToolTips = true;
+            this.leftListView.Size = new Size(268, 212);
+            this.leftListView.TabIndex = 0;
+            this.leftListView.UseCompatibleStateImageBehavior = false;
+            this.leftListView.View = System.Windows.Forms.View.Details;
+            this.leftListView.ColumnWidthChanged += new ColumnWidthChangedEventHandler(this.LeftListView_ColumnWidthChanged);
+            this.leftListView.ColumnWidthChanging += new ColumnWidthChangingEventHandler(this.ListView_ColumnWidthChanging);
+            this.leftListView.Click += new EventHandler(this.LeftListView_Click);
+            this.leftListView.KeyDown += new KeyEventHandler(this.ListView_KeyDown);
+            this.rightListView.CheckBoxes = true;
+            this.rightListView.HideSelection = false;
+            this.rightListView.Location = new Point(6, 127);
+            this.rightListView.MultiSelect = false;
+            this.rightListView.Name = ResourceLookup.GetString(10180);
+            this.rightListView.ShowItemToolTips = true;
+            this.rightListView.Size = new Size(268, 90);
+            this.rightListView.TabIndex = 10;
+            this.rightListView.UseCompatibleStateImageBehavior = false;
+            this.rightListView.View = System.Windows.Forms.View.Details;
+            this.rightListView.Visible = false;
+            this.rightListView.ColumnWidthChanged += new ColumnWidthChangedEventHandler(this.RightListView_ColumnWidthChanged);
+            this.rightListView.ColumnWidthChanging += new ColumnWidthChangingEventHandler(this.ListView_ColumnWidthChanging);
+            this.rightListView.Click += new EventHandler(this.RightListView_Click);
+            this.rightListView.KeyDown += new KeyEventHandler(this.ListView_KeyDown);
+            this.closeButton.Anchor = ((AnchorStyles.Bottom | AnchorStyles.Left));
+            this.closeButton.Image = ((Image)(resources.GetObject(ResourceLookup.GetString(28179))));
+            this.closeButton.Location = new Point(186, 223);
+            this.closeButton.Name = ResourceLookup.GetString(28208);
+            this.closeButton.Size = new Size(88, 45);
+            this.closeButton.TabIndex = 3;
+            this.closeButton.Text = ResourceLookup.GetString(10239);
+            this.closeButton.TextAlign = ContentAlignment.MiddleRight;
+            this.closeButton.TextImageRelation = TextImageRelation.ImageBeforeText;
+            this.closeButton.UseVisualStyleBackColor = true;
+            this.closeButton.Click += new EventHandler(this.CloseButton_Click);
+            this.AutoScaleDimensions = new SizeF(6f, 13f);
+            this.AutoScaleMode = AutoScaleMode.Font;
+            this.AutoSize = true;
+            this.ClientSize = new Size(280, 271);
+            this.Controls.Add(this.closeButton);
+            this.Controls.Add(this.leftListView);
+            this.Controls.Add(this.rightListView);
+            this.Controls.Add(this.removeButton);
+            this.Controls.Add(this.addButton);
+            this.FormBorderStyle = FormBorderStyle.FixedToolWindow;
+            this.MaximumSize = new Size(286, 295);
+            this.MinimumSize = new Size(286, 295);
+            this.Name = ResourceLookup.GetString(28225);
+            this.StartPosition = FormStartPosition.CenterScreen;
+            this.Text = ResourceLookup.GetString(28250);
+            this.FormClosing += new FormClosingEventHandler(this.PictureBrowserForm_FormClosing);
+            this.Load += new EventHandler(this.PictureBrowserForm_Load);
+            this.ResumeLayout(false);
+        }
+    }
+}
