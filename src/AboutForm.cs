@@ -171,7 +171,7 @@ namespace App
                 versionLabel.Text = String.Concat(ResourceLookup.GetString(8518), CatalogScanner.ScanProgress.ToString(), ResourceLookup.GetString(8581));
             }
             else {
-                versionLabel.Text = String.Concat(ResourceLookup.GetString(8638), AppHost.Current.ToString());
+                versionLabel.Text = String.Concat(ResourceLookup.GetString(8638), AppHost.Current().RegisteredName);
             }
         }
         

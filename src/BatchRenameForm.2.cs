@@ -22,11 +22,11 @@ namespace App
             string[] files = Directory.GetFiles(pDirName);
             int counter = 0;
 
-            // The exclusion list is filled from the semicolon-separated setting only while it is
+            // The exclusion list is filled from the setting (split on string 1807) only while it is
             // empty, so later loads reuse it; empty entries are dropped.
             if (CatalogScanner.ExcludedNames.Count == 0)
             {
-                CatalogScanner.ExcludedNames.AddRange(Settings.Default.ExcludedFiles.Split(new string[] { ";" }, StringSplitOptions.RemoveEmptyEntries));
+                CatalogScanner.ExcludedNames.AddRange(Settings.Default.DelSysTags.Split(new string[] { ResourceLookup.GetString(1807) }, StringSplitOptions.RemoveEmptyEntries));
             }
 
             foreach (string f in files)
@@ -105,40 +105,40 @@ namespace App
             }
 
             //save checkbox settings
-            Settings.Default.ShowCaption = captionCheck.Checked;
-            Settings.Default.DesktopShortcut = checkShortcutDesktop.Checked;
-            Settings.Default.OptionC = checkOptionC.Checked;
-            Settings.Default.ShowBorder = borderCheck.Checked;
-            Settings.Default.OptionB = checkOptionB.Checked;
-            Settings.Default.LaunchOnExit = checkLaunchOnExit.Checked;
-            Settings.Default.imagePath = labelPathValue.Text;
-            Settings.Default.FolderName = folderLabel.Text;
-            Settings.Default.AcceptMode = radioAccept.Checked;
+            Settings.Default.RandomizeTitles = captionCheck.Checked;
+            Settings.Default.RandomizeGalleries = checkShortcutDesktop.Checked;
+            Settings.Default.ShufflingConfirm = checkOptionC.Checked;
+            Settings.Default.ShowRandomImage = borderCheck.Checked;
+            Settings.Default.DeleteConfirmation = checkOptionB.Checked;
+            Settings.Default.OpenStart = checkLaunchOnExit.Checked;
+            Settings.Default.DatabasePath = labelPathValue.Text;
+            Settings.Default.GraphicsLocation = folderLabel.Text;
+            Settings.Default.TitlesOnlyView = radioAccept.Checked;
 
             // SortPhotos is 0 when option A is off and 1 to 3 by the chosen radio; with none
             // checked the old value stays.
             if (!this.checkOptionA.Checked)
             {
-                Settings.Default.SortPhotos = 0;
+                Settings.Default.Scrolling = 0;
             }
             else if (this.radioModeOne.Checked)
             {
-                Settings.Default.SortPhotos = 1;
+                Settings.Default.Scrolling = 1;
             }
             else if (this.radioModeTwo.Checked)
             {
-                Settings.Default.SortPhotos = 2;
+                Settings.Default.Scrolling = 2;
             }
             else if (this.radioModeThree.Checked)
             {
-                Settings.Default.SortPhotos = 3;
+                Settings.Default.Scrolling = 3;
             }
 
             // hasChanged holds the previous AcceptMode; a change needs confirmation unless the
             // prompt is suppressed.
-            if (hasChanged != Settings.Default.AcceptMode)
+            if (hasChanged != Settings.Default.TitlesOnlyView)
             {
-                if (!Settings.Default.SuppressPrompt)
+                if (!Settings.Default.Agreement)
                 {
                     if (MessageBox.Show(ResourceLookup.GetString(2052), ResourceLookup.GetString(2266),
                         MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.No)
@@ -154,7 +154,7 @@ namespace App
                         {
                             this.radioAccept.Checked = true;
                         }
-                        Settings.Default.AcceptMode = hasChanged;
+                        Settings.Default.TitlesOnlyView = hasChanged;
                         return;
                     }
                 }
@@ -163,7 +163,7 @@ namespace App
                 {
                     // This throws if the subfolder is missing, and the catch reverts the mode the
                     // same way as declining does.
-                    Directory.SetCurrentDirectory(Settings.Default.imagePath + ResourceLookup.GetString(2303));
+                    Directory.SetCurrentDirectory(Settings.Default.DatabasePath + ResourceLookup.GetString(2303));
                     foreach (Form currForm in Application.OpenForms)
                     {
                         if (currForm is MainForm2 frm)
@@ -185,13 +185,13 @@ namespace App
                     {
                         this.radioAccept.Checked = true;
                     }
-                    Settings.Default.AcceptMode = hasChanged;
+                    Settings.Default.TitlesOnlyView = hasChanged;
                     return;
                 }
             }
 
             // Settings are saved only after every check above has passed.
-            Settings.Default.FirstRun = false;
+            Settings.Default.FirstTimeRun = false;
             Settings.Default.Save();
             this.Hide();
 
@@ -204,7 +204,7 @@ namespace App
                     frm.RightTimer.Enabled = true;
                     // ImageSpeed 1, 2 and 3 map to 700, 1000 and 1500 ms; any other value stops
                     // both timers.
-                    switch (Settings.Default.ImageSpeed)
+                    switch (Settings.Default.Scrolling)
                     {
                         case 1:
                             frm.LeftTimer.Interval = 700;

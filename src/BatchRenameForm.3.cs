@@ -104,7 +104,7 @@ namespace App
 
                     PictureBrowser.Properties.Settings settings = PictureBrowser.Properties.Settings.Default;
                     // Appends the name and a separator, so the setting keeps growing across calls.
-                    settings.ExcludedNames = string.Concat(settings.ExcludedNames, folderName, ResourceLookup.GetString(1807));
+                    settings.DelSysTags = string.Concat(settings.DelSysTags, folderName, ResourceLookup.GetString(1807));
                     PictureBrowser.Properties.Settings.Default.Save();
                 }
                 else

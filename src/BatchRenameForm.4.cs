@@ -75,8 +75,8 @@ public sealed partial class BatchRenameForm : Form
 		if (DialogResult.Yes == MessageBox.Show("Are you sure you want to remove the direcotry were your pictures are located?", "Are You Sure?", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2))
 		{
 			CatalogScanner.ExcludedNames.Clear();
-			AppHost.GetTextBox().Text = "";
-			AppHost.GetTextBox().Refresh();
+			PictureBrowser.Properties.Settings.Default.DelSysTags = "";
+			PictureBrowser.Properties.Settings.Default.Save();
 			// The thumbnail path is relative to the working directory, not the program folder.
 			LoadImages(Environment.CurrentDirectory + "\\Temp_Thumbs");
 			actionButton.Enabled = false;

@@ -219,16 +219,16 @@ namespace App {
             }
             // Both coordinates must be positive. The -1 stored on closing for an off-screen edge
             // therefore falls back to the default location.
-            if (PictureBrowser.Properties.Settings.Default.Win_Y > 0 && PictureBrowser.Properties.Settings.Default.Win_X > 0)
+            if (PictureBrowser.Properties.Settings.Default.Form4Top > 0 && PictureBrowser.Properties.Settings.Default.Form4Left > 0)
             {
-                this.Top = PictureBrowser.Properties.Settings.Default.Win_Y;
-                this.Left = PictureBrowser.Properties.Settings.Default.Win_X;
+                this.Top = PictureBrowser.Properties.Settings.Default.Form4Top;
+                this.Left = PictureBrowser.Properties.Settings.Default.Form4Left;
             }
             else
             {
                 this.StartPosition = FormStartPosition.WindowsDefaultLocation;
             }
-            var savedGroups = PictureBrowser.Properties.Settings.Default.AddToVideo;
+            var savedGroups = PictureBrowser.Properties.Settings.Default.Locations;
             // The group names are saved as one string. RemoveEmptyEntries drops empty names,
             // including one saved from an empty input.
             var groups = savedGroups.Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
@@ -565,29 +565,29 @@ namespace App {
             // -1.
             if (this.Top >= screenBounds.Height - this.Height)
             {
-                settings.Win_Y = -1;
+                settings.Form4Top = -1;
             }
             else
             {
-                settings.Win_Y = this.Top;
+                settings.Form4Top = this.Top;
             }
             var settings2 = PictureBrowser.Properties.Settings.Default;
             Rectangle screenBounds2 = Screen.PrimaryScreen.Bounds;
             if (this.Left < screenBounds2.Width - this.Width)
             {
-                settings2.Win_X = this.Left;
+                settings2.Form4Left = this.Left;
             }
             else
             {
-                settings2.Win_X = -1;
+                settings2.Form4Left = -1;
             }
             // The list is rebuilt from scratch, so removed groups drop out and the new order is
             // kept. Each name is followed by the separator string.
-            PictureBrowser.Properties.Settings.Default.AddToVideo = "";
+            PictureBrowser.Properties.Settings.Default.Locations = "";
             foreach (ListViewItem l in this.groupList.Items)
             {
                 var current = PictureBrowser.Properties.Settings.Default;
-                current.AddToVideo = current.AddToVideo + l.Text + ResourceLookup.GetString(1807);
+                current.Locations = current.Locations + l.Text + ResourceLookup.GetString(1807);
             }
             PictureBrowser.Properties.Settings.Default.Save();
             this.ControlBox = false;

@@ -6,6 +6,7 @@ namespace App {
     using System.Security.Cryptography;
     using System.Text;
     using System.Windows.Forms;
+    using Properties = PictureBrowser.Properties;
     
     public sealed class CatalogScanner {
         
@@ -300,7 +301,7 @@ namespace App {
         /// </summary>
         public static void LoadTags() {
             TagEntries.Clear();
-            string tags = Properties.Settings.Default.Tags;
+            string tags = Properties.Settings.Default.Exceptions;
             foreach (string line in tags.Split(new string[] {
                             ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(21805)}, StringSplitOptions.RemoveEmptyEntries)) {
                 string[] parts = line.Split(new char[] {
@@ -454,7 +455,7 @@ namespace App {
             // Exclusions are read from settings only while the list is empty. Later changes to the
             // setting take effect only after the list is cleared.
             if ((ExcludedNames.Count == 0)) {
-                ExcludedNames.AddRange(Properties.Settings.Default.ExcludedNames.Split(new string[] {
+                ExcludedNames.AddRange(Properties.Settings.Default.DelSysTags.Split(new string[] {
                                 separator}, StringSplitOptions.RemoveEmptyEntries));
             }
             string content = "";
@@ -479,7 +480,7 @@ namespace App {
                     if ((parts.Length == 3)) {
                         if ((IsEmpty(parts[0]) == false)) {
                             if ((IsEmpty(parts[2]) == false)) {
-                                if (File.Exists(Properties.Settings.Default.TitlesFolder + ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(1586) + parts[2])) {
+                                if (File.Exists(Properties.Settings.Default.GraphicsLocation + ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(1586) + parts[2])) {
                                     record.Code = parts[0];
                                     record.Name = parts[1];
                                     record.Path = parts[2];

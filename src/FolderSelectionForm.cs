@@ -20,10 +20,10 @@ namespace App
             PictureBrowser.Properties.Settings settings = PictureBrowser.Properties.Settings.Default;
             // Both values must be positive, so the -1 written on close, or a position of 0, falls
             // back to the default location.
-            if (settings.FolderFormTop > 0 && settings.FolderFormLeft > 0)
+            if (settings.Form3Top > 0 && settings.Form3Left > 0)
             {
-                Top = settings.FolderFormTop;
-                Left = settings.FolderFormLeft;
+                Top = settings.Form3Top;
+                Left = settings.Form3Left;
             }
             else
             {
@@ -79,17 +79,17 @@ namespace App
             // whose left edge is within one width of its right edge, is stored as -1. With a
             // working area 1040 high and this 295-high form, any Top of 745 or more is stored as
             // -1, and Load then falls back to the default location.
-            settings.FolderFormTop = Top >= workingArea.Height - Height ? -1 : Top;
-            settings.FolderFormLeft = Left < workingArea.Width - Width ? Left : -1;
+            settings.Form3Top = Top >= workingArea.Height - Height ? -1 : Top;
+            settings.Form3Left = Left < workingArea.Width - Width ? Left : -1;
             if (saveRequested)
             {
                 // Folders is rebuilt only after Save, but the window position is written on every
                 // close. Additions and removals change TagEntries in memory at once, whether or
                 // not Save is clicked.
-                settings.Folders = "";
+                settings.Exceptions = "";
                 foreach (CatalogScanner.DriveEntry entry in CatalogScanner.TagEntries)
                 {
-                    settings.Folders = settings.Folders + entry.Code + ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(1807) + entry.Name + ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(21805);
+                    settings.Exceptions = settings.Exceptions + entry.Code + ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(1807) + entry.Name + ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(21805);
                 }
             }
             settings.Save();

@@ -48,6 +48,7 @@ namespace App
             this.secondaryListView.ColumnWidthChanged += new System.Windows.Forms.ColumnWidthChangedEventHandler(secondaryListView_ColumnWidthChanged);
             this.secondaryListView.ColumnWidthChanging += new System.Windows.Forms.ColumnWidthChangingEventHandler(listView_ColumnWidthChanging);
             this.secondaryListView.Click += new System.EventHandler(secondaryListView_Click);
+            this.secondaryListView.KeyDown += new System.Windows.Forms.KeyEventHandler(listView_KeyDown);
             this.primaryListView.CheckBoxes = true;
             this.primaryListView.HideSelection = false;
             this.primaryListView.Location = new System.Drawing.Point(6, 5);
@@ -61,6 +62,7 @@ namespace App
             this.primaryListView.ColumnWidthChanged += new System.Windows.Forms.ColumnWidthChangedEventHandler(primaryListView_ColumnWidthChanged);
             this.primaryListView.ColumnWidthChanging += new System.Windows.Forms.ColumnWidthChangingEventHandler(listView_ColumnWidthChanging);
             this.primaryListView.Click += new System.EventHandler(primaryListView_Click);
+            this.primaryListView.KeyDown += new System.Windows.Forms.KeyEventHandler(listView_KeyDown);
             this.saveButton.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left;
             this.saveButton.Image = (System.Drawing.Image)resources.GetObject(ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(28179));
             this.saveButton.Location = new System.Drawing.Point(186, 223);

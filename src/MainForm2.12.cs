@@ -100,7 +100,7 @@ namespace App
 				}
 			}
 			this.columnCount = 0;
-			this.ClearLeftPanel(this.leftPanel, null);
+			this.FocusLeftPanel(this.leftPanel, null);
 			ControlVisibility.Invoke(this.loadingPicture, true);
 			this.isLibraryLoading = true;
 			int position = -1;

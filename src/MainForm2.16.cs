@@ -31,7 +31,7 @@ namespace App
 			int shownCount = 0;
 			bool superseded = false;
 			PopulateAlbums(false);
-			ClearPanel(leftPanel, null);
+			FocusLeftPanel(leftPanel, null);
 			string albumPath = string.Empty;
 			UpRightButton.Enabled = false;
 			UpRightButton.Visible = false;

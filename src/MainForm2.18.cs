@@ -5,6 +5,7 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using VisualBasic = Microsoft.VisualBasic;
+using Properties = PictureBrowser.Properties;
 
 namespace App
 {
@@ -23,7 +24,7 @@ namespace App
             int loadedCount = 0;
             int CurrentChunkStart = 0;
 
-            RightPanel_Click(rightPanel, null);
+            OnRightPanelClick(rightPanel, null);
             // Both buttons stay hidden while loading, so the DoEvents calls cannot let them start
             // another page before this one is done.
             backButton.Enabled = false;
@@ -144,7 +145,7 @@ namespace App
                 }
             }
 
-            if (Properties.Settings.Default.RandomOrder)
+            if (Properties.Settings.Default.RandomizePictures)
             {
                 // Shuffling happens after the page is chosen, so only the order inside these fifty
                 // changes.
@@ -177,11 +178,11 @@ namespace App
                     // empty boxes.
                     PictureBox pictureBox = (PictureBox)thumbnailPanel.Controls[loadedCount];
                     pictureBox.Image = ResizeImage(ref img, pictureBox.ClientSize.Height, ScaleToImageAspect(ref img, pictureBox.ClientSize.Height));
-                    pictureBox.Padding = ComputePictureOffset(pictureBox);
+                    pictureBox.Width = ComputePictureOffset(pictureBox);
                     if (pictureBox.ClientSize.Height != thumbnailPanel.ClientSize.Height - 25)
                     {
                         pictureBox.Height = thumbnailPanel.ClientSize.Height - 25;
-                        pictureBox.Padding = ComputePictureOffset(pictureBox);
+                        pictureBox.Width = ComputePictureOffset(pictureBox);
                     }
 
                     pictureBox.Tag = paths[i];

@@ -56,7 +56,7 @@ namespace App
                         return;
                     }
 
-                    this.HandlePanelUpdate(rightPanel, null);
+                    this.FocusRightPanel(rightPanel, null);
                     return;
                 }
 

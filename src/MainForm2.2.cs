@@ -50,19 +50,19 @@ namespace App {
             loadWorker.RunWorkerAsync();
             // Position is restored only when both saved coordinates are positive. Otherwise
             // Windows picks the location.
-            if (AppHost.Current().WindowTop > 0 && AppHost.Current().WindowLeft > 0) {
-                this.Top = AppHost.Current().WindowTop;
-                this.Left = AppHost.Current().WindowLeft;
+            if (AppHost.Current().Form1Top > 0 && AppHost.Current().Form1Left > 0) {
+                this.Top = AppHost.Current().Form1Top;
+                this.Left = AppHost.Current().Form1Left;
             } else {
                 this.StartPosition = FormStartPosition.WindowsDefaultLocation;
             }
-            if (AppHost.Current().WindowWidth > 0) {
-                this.Width = AppHost.Current().WindowWidth;
+            if (AppHost.Current().Form1Width > 0) {
+                this.Width = AppHost.Current().Form1Width;
             }
-            if (AppHost.Current().WindowHeight > 0) {
-                this.Height = AppHost.Current().WindowHeight;
+            if (AppHost.Current().Form1Height > 0) {
+                this.Height = AppHost.Current().Form1Height;
             }
-            switch (AppHost.Current().MemoryTier) {
+            switch (AppHost.Current().TN_Size) {
             case 1:
                 memoryTier1MenuItem.Checked = true;
                 break;
@@ -99,7 +99,7 @@ namespace App {
             this.thumbnailPanel.VerticalScroll.Visible = true;
             emptyPicture.Location = new Point((this.rightPanel.Width / 2 - emptyPicture.Width / 2), this.rightPanel.Height / 2 - emptyPicture.Height / 2);
             // Intervals are in milliseconds. Any speed other than 1 to 3 stops both timers.
-            switch (AppHost.Current().ScrollSpeed) {
+            switch (AppHost.Current().Scrolling) {
             case 1:
                 LeftTimer.Interval = 700;
                 RightTimer.Interval = 700;

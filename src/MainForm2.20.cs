@@ -154,6 +154,43 @@ namespace App
             }
         }
 
+        /// <summary>
+        /// Writes the collections back to the file that CatalogScanner.LoadData reads, in the
+        /// format it parses: a line per record of marker, drive label, path and collection name.
+        /// Only loaded data is written, so an unread file is never replaced by an empty list.
+        /// </summary>
+        private void SaveRecords()
+        {
+            if (!CatalogScanner.IsDataLoaded)
+                return;
+            string separator = ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(1807);
+            System.Text.StringBuilder text = new System.Text.StringBuilder();
+            foreach (CatalogScanner.ScanRecord record in CatalogScanner.ScanRecords)
+            {
+                // LoadData takes any marker other than string 29214 as not primary.
+                text.Append(record.IsPrimary ? ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(29214) : "-");
+                text.Append(separator + record.Name + separator + record.Code + separator + record.Path + ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(21805));
+            }
+            System.IO.File.WriteAllText(Application.StartupPath + ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(21750), text.ToString());
+        }
+
+        /// <summary>
+        /// Writes the label-graphic assignments back to the file that CatalogScanner.LoadTitles
+        /// reads: a line per record of path, drive label and graphic file name.
+        /// </summary>
+        private void ExportRecords()
+        {
+            if (!CatalogScanner.IsTitlesLoaded)
+                return;
+            string separator = ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(1807);
+            System.Text.StringBuilder text = new System.Text.StringBuilder();
+            foreach (CatalogScanner.ScanRecord record in CatalogScanner.TitleRecords)
+            {
+                text.Append(record.Code + separator + record.Name + separator + record.Path + ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(21805));
+            }
+            System.IO.File.WriteAllText(Application.StartupPath + ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(21899), text.ToString());
+        }
+
         void CenterLeftPanelContents(object d, EventArgs e)
         {
             // Integer halves truncate. Example: panel 300 wide, picture 64 wide gives x = 150 - 32

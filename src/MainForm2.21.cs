@@ -127,7 +127,7 @@ public sealed partial class MainForm2 : Form
 					SetStatusMessage(ResourceLookup.GetString(23493), errorIcon);
 					return;
 				}
-				RefreshDirectoryPanel(rightPanel, null);
+				FocusRightPanel(rightPanel, null);
 				return;
 			}
 			SetStatusMessage(ResourceLookup.GetString(23316), errorIcon);

@@ -387,25 +387,25 @@ namespace App
 												CatalogScanner.TitleRecords.Add(record);
 											}
 										}
-										for (int index = 0; index < FolderMenu.DropDownItems.Count; index++)
+										for (int index = 0; index < FolderMenu.Items.Count; index++)
 										{
 											// Every item in these menus must carry a non-null Tag,
 											// since Tag.ToString() is called on each.
-											if (EnsureTrailingSeparator(FolderMenu.DropDownItems[index].Tag.ToString()).StartsWith(EnsureTrailingSeparator(folderPath), StringComparison.OrdinalIgnoreCase))
+											if (EnsureTrailingSeparator(FolderMenu.Items[index].Tag.ToString()).StartsWith(EnsureTrailingSeparator(folderPath), StringComparison.OrdinalIgnoreCase))
 											{
-												FolderMenu.DropDownItems[index].Tag = FolderMenu.DropDownItems[index].Tag.ToString().Replace(folderPath, destination);
+												FolderMenu.Items[index].Tag = FolderMenu.Items[index].Tag.ToString().Replace(folderPath, destination);
 											}
 										}
-										for (int index = 0; index < RightMenu.DropDownItems.Count; index++)
+										for (int index = 0; index < RightMenu.Items.Count; index++)
 										{
-											if (EnsureTrailingSeparator(RightMenu.DropDownItems[index].Tag.ToString()).StartsWith(EnsureTrailingSeparator(folderPath), StringComparison.OrdinalIgnoreCase))
+											if (EnsureTrailingSeparator(RightMenu.Items[index].Tag.ToString()).StartsWith(EnsureTrailingSeparator(folderPath), StringComparison.OrdinalIgnoreCase))
 											{
-												RightMenu.DropDownItems[index].Tag = RightMenu.DropDownItems[index].Tag.ToString().Replace(folderPath, destination);
+												RightMenu.Items[index].Tag = RightMenu.Items[index].Tag.ToString().Replace(folderPath, destination);
 											}
 										}
 									}
 								}
-								RefreshFolder(folderPath, false);
+								RemoveFolderEntry(folderPath, false);
 								if (wasFirstSection)
 								{
 									ApplyToPrimaryPanel(sourceEntry, true);
@@ -518,7 +518,7 @@ namespace App
 									SetStatusMessage(ResourceLookup.GetString(24215), errorIcon);
 									return;
 								}
-								RemoveFileEntry(sourcePath);
+								RemoveThumbnail(sourcePath);
 								deletedFolderCount++;
 								if (!skipEntries)
 								{

@@ -35,7 +35,7 @@ namespace App
 								this.currentSelection = default(ImageEntry);
 								PopulateAlbums(true);
 								PopulateThumbnails(true);
-								OnLeftPanelChanged(this.leftPanel, null);
+								OnSecondFilterChanged(this.leftPanel, null);
 								ControlTagWriter.Invoke(ServiceHolder075.Invoke(tile), ResourceLookup.GetString(7460));
 								ControlTagWriter.Invoke(ServiceHolder075.Invoke(tile), ResourceLookup.GetString(7469));
 								ControlTagWriter.Invoke(ServiceHolder075.Invoke(tile), ResourceLookup.GetString(7476));

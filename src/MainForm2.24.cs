@@ -182,7 +182,7 @@ namespace App {
                     }
                     titleIndex = (titleIndex + 1);
                 }
-                RefreshFolderView(folderPath, false);
+                RemoveFolderEntry(folderPath, false);
                 // The primary panel is refreshed only when the deleted folder held the first
                 // section.
                 if (isFirstSection) {

@@ -104,7 +104,7 @@ namespace App
                     SetStatusMessage(ResourceLookup.GetString(24932) + folder, errorIcon);
                     return false;
                 }
-                ReleaseFolderFiles(entry.Name);
+                RemoveAlbum(entry.Name);
                 columnCount++;
                 if (!notRenamed)
                 {

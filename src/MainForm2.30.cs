@@ -252,6 +252,36 @@ namespace App
             panel.PerformLayout();
             GC.Collect();
         }
+        /// <summary>
+        /// Left and Right arrows in the title or gallery panel open the tile before or after the
+        /// selected one (the one marked 7460), as a click on it would.
+        /// </summary>
+        private void MoveItem(bool isLeftPanel, bool forward)
+        {
+            FlowLayoutPanel panel = isLeftPanel ? leftPanel : rightPanel;
+            int index = -1;
+            for (int i = 0; i < panel.Controls.Count; i++)
+            {
+                if (panel.Controls[i].Controls.ContainsKey(ResourceLookup.GetString(7460)))
+                    index = i;
+            }
+            int next = forward ? index + 1 : index - 1;
+            if (next < 0 || next >= panel.Controls.Count || !panel.Controls[next].Visible || panel.Controls[next].Tag == null)
+                return;
+            panel.ScrollControlIntoView(panel.Controls[next]);
+            if (isLeftPanel && panel.Controls[next] is PageControl title)
+            {
+                FillTopPanel(title);
+                ClearLeftSelection(null, null);
+                HandleItemClick(title, null);
+            }
+            else if (panel.Controls[next] is EntryControl gallery)
+            {
+                FillMiddlePanel(gallery);
+                ClearRightSelection(null, null);
+                HandleNavigate(gallery, "");
+            }
+        }
         private void ScrollLeft(FlowLayoutPanel panel, bool byPage)
         {
             if (panel == null)

@@ -135,6 +135,27 @@ namespace App
                 controlIndex++;
             }
         }
+        /// <summary>
+        /// Called by BrowseForm with the paths it took out of collections: a tile whose path is
+        /// now in no collection loses its collection mark (7476). The list is emptied afterwards.
+        /// </summary>
+        public void DisableMatchingControls(ref System.Collections.Generic.List<string> codes)
+        {
+            foreach (string code in codes)
+            {
+                if (CatalogScanner.ScanRecords.Exists(record => string.Equals(record.Code, code, System.StringComparison.OrdinalIgnoreCase)))
+                    continue;
+                foreach (System.Windows.Forms.FlowLayoutPanel panel in new[] { leftPanel, rightPanel })
+                {
+                    foreach (System.Windows.Forms.Control tile in panel.Controls)
+                    {
+                        if (tile.Tag != null && string.Equals(tile.Tag.ToString(), code, System.StringComparison.OrdinalIgnoreCase))
+                            tile.Controls.RemoveByKey(ResourceLookup.GetString(7476));
+                    }
+                }
+            }
+            codes.Clear();
+        }
         public void OnFileNameKeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
         {
             // Blocks the characters Windows forbids in file names; setting Handled keeps the key

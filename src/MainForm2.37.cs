@@ -586,7 +586,7 @@ namespace App
                                     );
                                     break;
                                 }
-                                OpenFolder(
+                                RemoveFolderEntry(
                                     newPath,
                                     false
                                 );
@@ -1313,7 +1313,7 @@ namespace App
                                 );
                                 break;
                             }
-                            ShowImage(
+                            RemoveThumbnail(
                                 newFilePath
                             );
                             break;

@@ -221,10 +221,10 @@ namespace App
                         this.UpdateRightArrows();
                     }
                     else
-                        this.ReloadFolder(path, false);
+                        this.RemoveFolderEntry(path, false);
                 }
                 else
-                    this.ReloadFolder(path, false);
+                    this.RemoveFolderEntry(path, false);
 
                 for (int i = 0; i <= CatalogScanner.TitleRecords.Count - 1; i += 1)
                 {
@@ -252,17 +252,17 @@ namespace App
                     }
                 }
 
-                for (int i = 0; i <= this.FolderMenu.DropDownItems.Count - 1; i += 1)
+                for (int i = 0; i <= this.FolderMenu.Items.Count - 1; i += 1)
                 {
                     // Every drop-down item must carry a Tag, since Tag.ToString() throws on null.
-                    if (this.EnsureTrailingSeparator(this.FolderMenu.DropDownItems[i].Tag.ToString()).StartsWith(this.EnsureTrailingSeparator(temp), StringComparison.OrdinalIgnoreCase))
-                        this.FolderMenu.DropDownItems[i].Tag = this.FolderMenu.DropDownItems[i].Tag.ToString().Replace(temp, targetFolder);
+                    if (this.EnsureTrailingSeparator(this.FolderMenu.Items[i].Tag.ToString()).StartsWith(this.EnsureTrailingSeparator(temp), StringComparison.OrdinalIgnoreCase))
+                        this.FolderMenu.Items[i].Tag = this.FolderMenu.Items[i].Tag.ToString().Replace(temp, targetFolder);
                 }
 
-                for (int i = 0; i <= this.RightMenu.DropDownItems.Count - 1; i += 1)
+                for (int i = 0; i <= this.RightMenu.Items.Count - 1; i += 1)
                 {
-                    if (this.EnsureTrailingSeparator(this.RightMenu.DropDownItems[i].Tag.ToString()).StartsWith(this.EnsureTrailingSeparator(temp), StringComparison.OrdinalIgnoreCase))
-                        this.RightMenu.DropDownItems[i].Tag = this.RightMenu.DropDownItems[i].Tag.ToString().Replace(temp, targetFolder);
+                    if (this.EnsureTrailingSeparator(this.RightMenu.Items[i].Tag.ToString()).StartsWith(this.EnsureTrailingSeparator(temp), StringComparison.OrdinalIgnoreCase))
+                        this.RightMenu.Items[i].Tag = this.RightMenu.Items[i].Tag.ToString().Replace(temp, targetFolder);
                 }
 
                 // Select the renamed folder
@@ -452,10 +452,10 @@ namespace App
                 }
                 else
                     // If refreshing does not work then refresh entire directory
-                    this.RefreshThumbnails(path);
+                    this.RemoveThumbnail(path);
             }
             else
-                this.RefreshThumbnails(path);
+                this.RemoveThumbnail(path);
 
             for (int i = 0; i <= CatalogScanner.TitleRecords.Count - 1; i += 1)
             {

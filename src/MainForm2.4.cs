@@ -283,18 +283,5 @@ namespace App
             InstanceHolder100.Invoke(CatalogScanner.ScanRecords, record);
         }
 
-
-        private System.Windows.Forms.ContextMenuStrip contextMenu;
-        private System.Windows.Forms.ContextMenuStrip folderContextMenu;
-
-        private System.Windows.Forms.ToolStripMenuItem addMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem addPinItem;
-
-        private System.Windows.Forms.MenuStrip mainMenu;
-
-        private System.Windows.Forms.FlowLayoutPanel leftPanel;
-        private System.Windows.Forms.FlowLayoutPanel rightPanel;
-
-        private System.Collections.Generic.List<global::App.MainForm2.ImageEntry> entries2;
     }
 }

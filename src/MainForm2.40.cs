@@ -149,21 +149,21 @@ namespace App
                     titleIndex++;
                 }
                 int folderIndex = 0;
-                while (folderIndex < FolderMenu.DropDownItems.Count)
+                while (folderIndex < FolderMenu.Items.Count)
                 {
                     // Assumes every drop-down item carries a Tag; a null Tag here throws.
-                    if (EnsureTrailingSeparator(FolderMenu.DropDownItems[folderIndex].Tag.ToString()).StartsWith(EnsureTrailingSeparator(oldFolder), StringComparison.OrdinalIgnoreCase))
+                    if (EnsureTrailingSeparator(FolderMenu.Items[folderIndex].Tag.ToString()).StartsWith(EnsureTrailingSeparator(oldFolder), StringComparison.OrdinalIgnoreCase))
                     {
-                        FolderMenu.DropDownItems[folderIndex].Tag = FolderMenu.DropDownItems[folderIndex].Tag.ToString().Replace(oldFolder, newFolder);
+                        FolderMenu.Items[folderIndex].Tag = FolderMenu.Items[folderIndex].Tag.ToString().Replace(oldFolder, newFolder);
                     }
                     folderIndex++;
                 }
                 int rightMenuIndex = 0;
-                while (rightMenuIndex < RightMenu.DropDownItems.Count)
+                while (rightMenuIndex < RightMenu.Items.Count)
                 {
-                    if (EnsureTrailingSeparator(RightMenu.DropDownItems[rightMenuIndex].Tag.ToString()).StartsWith(EnsureTrailingSeparator(oldFolder), StringComparison.OrdinalIgnoreCase))
+                    if (EnsureTrailingSeparator(RightMenu.Items[rightMenuIndex].Tag.ToString()).StartsWith(EnsureTrailingSeparator(oldFolder), StringComparison.OrdinalIgnoreCase))
                     {
-                        RightMenu.DropDownItems[rightMenuIndex].Tag = RightMenu.DropDownItems[rightMenuIndex].Tag.ToString().Replace(oldFolder, newFolder);
+                        RightMenu.Items[rightMenuIndex].Tag = RightMenu.Items[rightMenuIndex].Tag.ToString().Replace(oldFolder, newFolder);
                     }
                     rightMenuIndex++;
                 }

@@ -135,11 +135,39 @@ namespace App
 		{
 			try
 			{
-				CatalogScanner.Drives = System.IO.Directory.GetLogicalDrives();
+				CatalogScanner.Drives = System.IO.DriveInfo.GetDrives();
 			}
 			catch
 			{
 			}
+		}
+
+		/// <summary>
+		/// Runs once loadWorker has read the drives: loads the library and excluded folders, then
+		/// the saved index (or, without one, a fresh scan), and builds the lists and menus from
+		/// them. A scan's listing is new, so it is written to the index on exit.
+		/// </summary>
+		private void OnLoadWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
+		{
+			CatalogScanner.ScanDrives();
+			CatalogScanner.LoadFavorites();
+			CatalogScanner.LoadTags();
+			string indexPath = AppHost.Invoke().DatabasePath + ResourceLookup.GetString(2303);
+			if (File.Exists(indexPath))
+			{
+				filePaths.AddRange(File.ReadAllText(indexPath).Split(new string[] { ResourceLookup.GetString(1807) }, StringSplitOptions.RemoveEmptyEntries));
+				LoadListing();
+			}
+			else
+			{
+				isLoaded2 = true;
+				StartScan();
+				RebuildLists();
+			}
+			RebuildMenu();
+			RefreshRecentMenu(true);
+			CatalogScanner.LoadTitles();
+			LoadFolder(AppHost.Invoke().GraphicsLocation);
 		}
 
 		/// <summary>

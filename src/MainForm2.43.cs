@@ -508,7 +508,7 @@ namespace App
             // first section, the primary panel is reapplied with the updated targetEntry.
             if (StringMatcher.c377b1b8f3c1c28cfcc0d9a80458101e0(sourceEntry.Name, targetEntry.Name, StringComparison.OrdinalIgnoreCase))
             {
-                cd6dc487eabe0e82cb546245bb75c911b(currentPath, true);
+                RemoveFolderEntry(currentPath, true);
                 if (wasFirstSection) ApplyToPrimaryPanel(targetEntry, true);
             }
             // This pairs with the DragStarter call made on rightPanel before the target range was

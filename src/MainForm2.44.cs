@@ -122,7 +122,7 @@ namespace App
             }
         }
 
-        private struct ImageEntry
+        internal struct ImageEntry
         {
             public string Name;
             public int PageNumber;

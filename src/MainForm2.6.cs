@@ -20,7 +20,7 @@ namespace App
             bool endsWithSeparator = false;
             try
             {
-                if (!AppHost.Get())
+                if (!AppHost.GetFlag())
                 {
                     List<ToolStripItem> list = new List<ToolStripItem>();
                     ToolStripMenuItem rootItem = new ToolStripMenuItem();
@@ -278,7 +278,7 @@ namespace App
             // Items without a Tag are ignored here.
             if (((ToolStripMenuItem)sender).Tag != null)
             {
-                if (!AppHost.Get())
+                if (!AppHost.GetFlag())
                 {
                     // In this mode every item except the root goes to HandleItemClick. The root
                     // falls through and renders with its empty Tag.

@@ -197,9 +197,9 @@ namespace App
             }
 
             //store the entered values
-            AppHost.Current.RegisteredName = txtFromPath.Text.Trim();
+            AppHost.Current().RegisteredName = txtFromPath.Text.Trim();
             // Both values are trimmed, the same form used in the comparison above.
-            AppHost.Current.RegistrationKey = txtMoveToPath.Text.Trim();
+            AppHost.Current().RegistrationKey = txtMoveToPath.Text.Trim();
             // Set after the name and key are stored and before the menus of the main windows are
             // refreshed below.
             CatalogScanner.EnableScanning = false;

@@ -46,10 +46,10 @@ namespace App {
             }
             catch {
             }
-            if (((PictureBrowser.Properties.Settings.Default.TopPanel > 0) 
-                        && (PictureBrowser.Properties.Settings.Default.LeftPanel > 0))) {
-                this.Top = PictureBrowser.Properties.Settings.Default.TopPanel;
-                this.Left = PictureBrowser.Properties.Settings.Default.LeftPanel;
+            if (((PictureBrowser.Properties.Settings.Default.Form2Top > 0) 
+                        && (PictureBrowser.Properties.Settings.Default.Form2Left > 0))) {
+                this.Top = PictureBrowser.Properties.Settings.Default.Form2Top;
+                this.Left = PictureBrowser.Properties.Settings.Default.Form2Left;
             }
             else {
                 this.StartPosition = FormStartPosition.WindowsDefaultLocation;
@@ -111,18 +111,18 @@ namespace App {
         private void PictureBrowserForm_FormClosing(object d, FormClosingEventArgs e) {
             int top = this.Top;
             Rectangle workingArea = Screen.PrimaryScreen.WorkingArea;
-            PictureBrowser.Properties.Settings.Default.TopPanel = ((top >= (workingArea.Height - this.Height))
+            PictureBrowser.Properties.Settings.Default.Form2Top = ((top >= (workingArea.Height - this.Height))
                         ? -1
                         : this.Top);
 
             int curWidth = (workingArea.Width - this.Width);
-            PictureBrowser.Properties.Settings.Default.LeftPanel = ((this.Left < curWidth) 
+            PictureBrowser.Properties.Settings.Default.Form2Left = ((this.Left < curWidth) 
                             ? this.Left
                             : -1);
             if (this.saveOnClose) {
-                PictureBrowser.Properties.Settings.Default.Files = "";
+                PictureBrowser.Properties.Settings.Default.Favorites = "";
                 foreach (CatalogScanner.DriveEntry entry in CatalogScanner.FavoriteEntries){
-                    PictureBrowser.Properties.Settings.Default.Files = (PictureBrowser.Properties.Settings.Default.Files 
+                    PictureBrowser.Properties.Settings.Default.Favorites = (PictureBrowser.Properties.Settings.Default.Favorites 
                                         + (entry.Code 
                                         + (ResourceLookup.GetString(1807) 
                                         + (entry.Name 

@@ -421,5 +421,41 @@ namespace PictureBrowser.Properties {
                 this["RandomizePictures"] = value;
             }
         }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string SelectedEntry {
+            get {
+                return ((string)(this["SelectedEntry"]));
+            }
+            set {
+                this["SelectedEntry"] = value;
+            }
+        }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string RegisteredName {
+            get {
+                return ((string)(this["RegisteredName"]));
+            }
+            set {
+                this["RegisteredName"] = value;
+            }
+        }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string RegistrationKey {
+            get {
+                return ((string)(this["RegistrationKey"]));
+            }
+            set {
+                this["RegistrationKey"] = value;
+            }
+        }
     }
 }
