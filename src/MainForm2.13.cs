@@ -9,9 +9,10 @@ namespace App {
 			// Layout is suspended so removing many tiles triggers a single relayout at
 			// ResumeLayout.
 			leftPanel.SuspendLayout();
-			for (var index = 0; index < leftPanel.Controls.Count; index++) {
+			for (var index = leftPanel.Controls.Count - 1; index >= 0; index--) {
 				// DoEvents lets pending clicks run mid-loop, so cancelRequested can be set and
-				// stop the teardown, leaving later tiles in place.
+				// stop the teardown, leaving the tiles not yet reached in place. Disposing a tile
+				// takes it out of the panel, so the loop runs from the end.
 				Application.DoEvents();
 				if (cancelRequested) break;
 				if (leftPanel.Controls[index] is FileTile) {
@@ -42,7 +43,7 @@ namespace App {
 		private void PopulateAlbums(bool showLabel) {
 			firstLoad = false;
 			rightPanel.SuspendLayout();
-			for (var index = 0; index < rightPanel.Controls.Count; index++) {
+			for (var index = rightPanel.Controls.Count - 1; index >= 0; index--) {
 				Application.DoEvents();
 				if (cancelRequested) break;
 				if (rightPanel.Controls[index] is AlbumItem) {
@@ -74,7 +75,7 @@ namespace App {
 				AddRecentFileMenuItem(currentSelection, true);
 			}
 			thumbnailPanel.SuspendLayout();
-			for (var index = 0; index < thumbnailPanel.Controls.Count; index++) {
+			for (var index = thumbnailPanel.Controls.Count - 1; index >= 0; index--) {
 				Application.DoEvents();
 				if (cancelRequested) break;
 				if (thumbnailPanel.Controls[index] is PictureBox) {

@@ -15,12 +15,17 @@ namespace App.Tests
 	/// </summary>
 	internal static class Ui
 	{
+		/// <summary>The first exception that escaped an event handler of the program.</summary>
+		public static Exception HandlerFailure;
+
 		public static void Run(Action body)
 		{
 			Exception failure = null;
+			HandlerFailure = null;
 			Thread thread = new Thread(() =>
 			{
 				SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+				Application.ThreadException += (s, e) => HandlerFailure = HandlerFailure ?? e.Exception;
 				try { body(); }
 				catch (Exception e) { failure = e; }
 				finally
@@ -49,6 +54,8 @@ namespace App.Tests
 			DateTime end = DateTime.Now.AddMilliseconds(limitMs);
 			while (!until())
 			{
+				if (HandlerFailure != null)
+					throw new Exception("event handler failed: " + HandlerFailure.Message, HandlerFailure);
 				if (DateTime.Now > end)
 					throw new TimeoutException("condition not reached");
 				Application.DoEvents();
