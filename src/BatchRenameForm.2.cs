@@ -161,9 +161,9 @@ namespace App
 
                 try
                 {
-                    // This throws if the subfolder is missing, and the catch reverts the mode the
-                    // same way as declining does.
-                    Directory.SetCurrentDirectory(Settings.Default.DatabasePath + ResourceLookup.GetString(2303));
+                    // This throws if the index folder is missing, and the catch reverts the mode
+                    // the same way as declining does.
+                    Directory.SetCurrentDirectory(Settings.Default.DatabasePath);
                     foreach (Form currForm in Application.OpenForms)
                     {
                         if (currForm is MainForm2 frm)

@@ -168,6 +168,10 @@ namespace App
 			RefreshRecentMenu(true);
 			CatalogScanner.LoadTitles();
 			LoadFolder(AppHost.Invoke().GraphicsLocation);
+			if (AppHost.Invoke().FirstTimeRun)
+			{
+				ShowOrActivateSecondaryWindow(this, EventArgs.Empty);
+			}
 		}
 
 		/// <summary>
