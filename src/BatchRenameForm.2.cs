@@ -96,12 +96,13 @@ namespace App
                 return;
             }
 
-            // A favorite is stored as "Code;Name" only when exactly one exists.
+            // The favorite is stored here only when exactly one exists, in the form the library
+            // folders editor writes and LoadFavorites reads.
             if (CatalogScanner.FavoriteEntries.Count == 1)
             {
                 Settings settings = Settings.Default;
                 CatalogScanner.DriveEntry entry = CatalogScanner.FavoriteEntries[0];
-                settings.SelectedEntry = string.Concat(entry.Code, ";", CatalogScanner.FavoriteEntries[0].Name);
+                settings.Favorites = string.Concat(entry.Code, ResourceLookup.GetString(1807), CatalogScanner.FavoriteEntries[0].Name, ResourceLookup.GetString(21805));
             }
 
             //save checkbox settings

@@ -31,12 +31,6 @@ namespace App.Tests
 			{
 				Ui.Run(() =>
 				{
-					// Mono posts every WindowsFormsSynchronizationContext callback (a worker's
-					// completion) through one static control made on the first test's thread, which
-					// has ended; a control of this thread takes its place.
-					Control poster = new Control();
-					poster.CreateControl();
-					typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.NonPublic | BindingFlags.Static)?.SetValue(null, poster);
 					Directory.SetCurrentDirectory(dir);
 					Ui.Reset();
 					Settings.Default.FirstTimeRun = firstRun;

@@ -25,6 +25,12 @@ namespace App.Tests
 			Thread thread = new Thread(() =>
 			{
 				SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+				// Mono posts every WindowsFormsSynchronizationContext callback (a worker's
+				// completion) through one static control made on the first test's thread, which
+				// has ended; a control of this thread takes its place.
+				Control poster = new Control();
+				poster.CreateControl();
+				typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", All)?.SetValue(null, poster);
 				Application.ThreadException += (s, e) => HandlerFailure = HandlerFailure ?? e.Exception;
 				try { body(); }
 				catch (Exception e) { failure = e; }
@@ -133,6 +139,7 @@ namespace App.Tests
 		public static void Reset()
 		{
 			Settings.Default.Reset();
+			Settings.Default.FirstTimeRun = false;
 			CatalogScanner.Drives = null;
 			CatalogScanner.DriveEntries.Clear();
 			CatalogScanner.FavoriteEntries.Clear();

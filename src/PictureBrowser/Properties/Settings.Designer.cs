@@ -425,18 +425,6 @@ namespace PictureBrowser.Properties {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]
-        public string SelectedEntry {
-            get {
-                return ((string)(this["SelectedEntry"]));
-            }
-            set {
-                this["SelectedEntry"] = value;
-            }
-        }
-        
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string RegisteredName {
             get {
                 return ((string)(this["RegisteredName"]));
