@@ -162,7 +162,7 @@ namespace App
         {
             if (e.KeyCode == Keys.Escape)
             {
-                if (currentPath == "")
+                if (currentPath != "")
                 {
                     currentPath = "";
                 }
@@ -186,7 +186,7 @@ namespace App
         {
             if (e.KeyCode == Keys.Escape)
             {
-                if (currentPath == "")
+                if (currentPath != "")
                 {
                     currentPath = "";
                 }

@@ -699,8 +699,8 @@ namespace App
 
 	internal static class InstanceHolder095
 	{
-		internal static bool Invoke(string a, string b, StringComparison c) => string.Equals(a, b, c);
-		internal static bool c377b1b8f3c1c28cfcc0d9a80458101e0(string a, string b, StringComparison c) => string.Equals(a, b, c);
+		internal static bool Invoke(string a, string b, StringComparison c) => a.StartsWith(b, c);
+		internal static bool c377b1b8f3c1c28cfcc0d9a80458101e0(string a, string b, StringComparison c) => a.StartsWith(b, c);
 	}
 
 	internal static class InstanceHolder097

@@ -1,0 +1,391 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using PictureBrowser.Properties;
+using Xunit;
+
+namespace App.Tests
+{
+	/// <summary>
+	/// The context-menu commands that move, copy, delete, rename, renumber, merge and sort folders
+	/// and pictures (M22-M31). Each test makes a small library in a scratch folder. Linux has no
+	/// drive paths, so the folders and pictures are flat names such as "C:\lib\T1\G1\01.png" in
+	/// the current directory. The start-up scan finds no drive here, so after the program's own
+	/// start the catalogue is set as the scan gives it on Windows: the pictures in filePaths, the
+	/// titles T1 (gallery folders G1, G2) and T2 (G3) in entries2, and the gallery folders of T1 in
+	/// ArchiveSections (their grouping rests on the hidden string 19592).
+	/// </summary>
+	public class FileOperationTests
+	{
+		private const string T1 = @"C:\lib\T1", G1 = T1 + @"\G1", G2 = T1 + @"\G2", Dest = @"C:\dest";
+		private static readonly string[] Pictures = { G1 + @"\01.png", G1 + @"\02.png", G1 + @"\03.png", G2 + @"\01.png", G2 + @"\02.png", @"C:\lib\T2\G3\01.png", @"C:\lib\T2\G3\02.png" };
+		private static readonly string Separator = ResourceLookup.GetString(1586);
+
+		[Fact]
+		public void M22_MovingATitleMovesItsFolderAndTakesItsTileAway()
+		{
+			WithLibrary(form =>
+			{
+				Ui.Call(form, "OnItemMouseDown", Tile(form, "leftPanel", 0), Mouse(MouseButtons.Right));
+				Ui.Get<FolderBrowserDialog>(form, "exportDialog").SelectedPath = Dest;
+				Click(form, "titleMenuPaste");
+
+				Assert.False(Directory.Exists(T1));
+				Assert.True(Directory.Exists(Dest + Separator + "T1"));
+				Assert.DoesNotContain(T1, Tags(form, "leftPanel"));
+			});
+		}
+
+		[Fact]
+		public void M23_MovingAPictureTakesItOutOfItsFolderAndTheStrip()
+		{
+			WithLibrary(form =>
+			{
+				RightClickPicture(form, 1);
+				Ui.Get<FolderBrowserDialog>(form, "folderBrowser").SelectedPath = G2;
+				Click(form, "pageMenuDelete");
+
+				// The file name is cut at the hidden separator, so it keeps its whole path here.
+				Assert.False(File.Exists(G1 + @"\02.png"));
+				Assert.True(File.Exists(G2 + Separator + G1 + @"\02.png"));
+				Assert.DoesNotContain(G1 + @"\02.png", Tags(form, "thumbnailPanel"));
+			});
+		}
+
+		[Fact]
+		public void CopyingATitleOrAGalleryFolderKeepsTheSource()
+		{
+			WithLibrary(form =>
+			{
+				Ui.Call(form, "OnItemMouseDown", Tile(form, "leftPanel", 1), Mouse(MouseButtons.Right));
+				Ui.Get<FolderBrowserDialog>(form, "exportDialog").SelectedPath = Dest;
+				Click(form, "saveMenuItem");
+				RightClickTile(form, 0);
+				Ui.Get<FolderBrowserDialog>(form, "folderBrowser").SelectedPath = Dest;
+				Click(form, "fileMenuItem");
+
+				Assert.True(Directory.Exists(@"C:\lib\T2") && Directory.Exists(Dest + Separator + "T2"));
+				Assert.True(Directory.Exists(G1) && Directory.Exists(Dest + Separator + G1));
+				Assert.Equal(Pictures, Paths(form));
+			});
+		}
+
+		[Fact]
+		public void MovingAPictureIntoItsOwnFolderDoesNothing()
+		{
+			WithLibrary(form =>
+			{
+				RightClickPicture(form, 1);
+				Ui.Get<FolderBrowserDialog>(form, "folderBrowser").SelectedPath = G1;
+				Click(form, "pageMenuDelete");
+
+				Assert.StartsWith(ResourceLookup.GetString(23684), Status(form));
+				Assert.True(File.Exists(G1 + @"\02.png"));
+				Assert.Contains(G1 + @"\02.png", Tags(form, "thumbnailPanel"));
+			});
+		}
+
+		[Fact]
+		public void M24_DeletingAGalleryFolderAsksAndNoKeepsIt()
+		{
+			WithLibrary(form =>
+			{
+				RightClickTile(form, 1);
+				Assert.Single(Click(form, "deleteMenuItem2", DialogResult.No));
+				Assert.True(Directory.Exists(G2));
+				Assert.Contains(G2, Tags(form, "rightPanel"));
+
+				Assert.Single(Click(form, "deleteMenuItem2", DialogResult.Yes));
+				Assert.False(Directory.Exists(G2));
+				Assert.DoesNotContain(G2, Tags(form, "rightPanel"));
+				Assert.Equal(Pictures.Where(p => !p.StartsWith(G2)), Paths(form));
+			});
+		}
+
+		[Fact]
+		public void DeletingWithTheConfirmSettingOffAsksNothing()
+		{
+			WithLibrary(form =>
+			{
+				Settings.Default.DeleteConfirmation = false;
+				RightClickTile(form, 1);
+				Assert.Empty(Click(form, "deleteMenuItem2", DialogResult.No));
+				Assert.False(Directory.Exists(G2));
+			});
+		}
+
+		[Fact]
+		public void M25_DeletingATitleAsksAndThenTakesItOutOfTheCatalogue()
+		{
+			WithLibrary(form =>
+			{
+				Ui.Call(form, "OnItemMouseDown", Tile(form, "leftPanel", 0), Mouse(MouseButtons.Right));
+				Click(form, "titleMenuCopy", DialogResult.No);
+				Assert.Equal(2, Ui.Get<List<MainForm2.ImageEntry>>(form, "entries2").Count);
+
+				Assert.Single(Click(form, "titleMenuCopy", DialogResult.Yes));
+				MainForm2.ImageEntry title = Assert.Single(Ui.Get<List<MainForm2.ImageEntry>>(form, "entries2"));
+				Assert.Equal((@"C:\lib\T2", 0, 1), (title.Name, title.PageNumber, title.Offset));
+				Assert.Equal(Pictures.Skip(5), Paths(form));
+				Assert.DoesNotContain(T1, Tags(form, "leftPanel"));
+			});
+		}
+
+		[Fact]
+		public void M26_RenamingAPictureOrAGalleryFolderRenamesItOnDiskAndInThePanels()
+		{
+			WithLibrary(form =>
+			{
+				RightClickPicture(form, 1);
+				Type("beach", () => Ui.Get<ToolStripMenuItem>(form, "renameMenuItem").PerformClick());
+				Assert.True(File.Exists(G1 + @"\beach.png") && !File.Exists(G1 + @"\02.png"));
+				Assert.Equal(new[] { G1 + @"\01.png", G1 + @"\03.png", G1 + @"\beach.png" }, Paths(form).Take(3));
+				Assert.Contains(G1 + @"\beach.png", Tags(form, "thumbnailPanel"));
+
+				RightClickTile(form, 1);
+				Type("Trip", () => Ui.Get<ToolStripMenuItem>(form, "renameMenuItem").PerformClick());
+				Assert.True(Directory.Exists(T1 + @"\Trip") && !Directory.Exists(G2));
+				Assert.Equal("Trip", Tile(form, "rightPanel", 1).Text);
+			});
+		}
+
+		[Fact]
+		public void RenamingWithAnEmptyNameChangesNothing()
+		{
+			WithLibrary(form =>
+			{
+				RightClickPicture(form, 1);
+				Type("", () => Ui.Get<ToolStripMenuItem>(form, "renameMenuItem").PerformClick());
+				RightClickTile(form, 1);
+				Type("", () => Ui.Get<ToolStripMenuItem>(form, "renameMenuItem").PerformClick());
+
+				Assert.True(File.Exists(G1 + @"\02.png") && Directory.Exists(G2));
+				Assert.Equal(Pictures, Paths(form));
+			});
+		}
+
+		[Fact]
+		public void M27_MovingAFolderToTheFrontStopsBeforeTheDiskWithoutItsTitleEntry()
+		{
+			// The title entry is looked up by GetRelativePath, which cuts at the hidden separator.
+			WithLibrary(form =>
+			{
+				RightClickTile(form, 1);
+				Click(form, "copyMenuItem");
+				Assert.Equal(ResourceLookup.GetString(25536), Status(form));
+				Assert.True(Directory.Exists(G2));
+			});
+		}
+
+		[Fact]
+		public void M28_MovingAFolderToTheEndStopsBeforeTheDiskWithoutItsTitleEntry()
+		{
+			WithLibrary(form =>
+			{
+				RightClickTile(form, 0);
+				Click(form, "deleteMenuItem");
+				Assert.Equal(ResourceLookup.GetString(25536), Status(form));
+				Assert.True(Directory.Exists(G1));
+			});
+		}
+
+		[Fact]
+		public void M29_RenumberingWithoutConfirmationShowsTheNumberedCopies()
+		{
+			WithLibrary(form =>
+			{
+				Settings.Default.ShufflingConfirm = false;
+				RightClickTile(form, 0);
+				Click(form, "deleteMenuItem4");
+				AssertRenumbered(form);
+			});
+		}
+
+		[Fact]
+		public void RenumberingWithConfirmationWaitsForOk()
+		{
+			WithLibrary(form =>
+			{
+				Settings.Default.ShufflingConfirm = true;
+				RightClickTile(form, 0);
+				Ui.Get<ToolStripMenuItem>(form, "deleteMenuItem4").PerformClick();
+				((Button)Application.OpenForms.OfType<ExitConfirmationForm>().Single().CancelButton).PerformClick();
+				Assert.Equal(Pictures.Take(3), Tags(form, "thumbnailPanel"));
+
+				Ui.Get<ToolStripMenuItem>(form, "deleteMenuItem4").PerformClick();
+				((Button)Application.OpenForms.OfType<ExitConfirmationForm>().Single().AcceptButton).PerformClick();
+				Assert.Empty(Application.OpenForms.OfType<ExitConfirmationForm>());
+				AssertRenumbered(form);
+			});
+		}
+
+		[Fact]
+		public void M30_MergeWindowShowsTheFolderPictureUntilTheTargetIsClicked()
+		{
+			WithLibrary(form =>
+			{
+				RightClickTile(form, 1);
+				Click(form, "parentItem");
+				CursorAvoidForm window = Ui.Get<CursorAvoidForm>(form, "currentRoot");
+				Assert.NotNull(window.Picture.Image);
+				Ui.Call(form, "FinishDrag", form, Mouse(MouseButtons.Left));
+				Assert.True(window.Visible);
+
+				// TransferTo then stops at the title lookup that rests on the hidden separator.
+				Ui.Call(form, "OnLabelMouseDown", Tile(form, "rightPanel", 0), Mouse(MouseButtons.Left));
+				Assert.True(window.IsDisposed);
+				Assert.Equal("", Ui.Get<string>(form, "currentPath"));
+				Assert.True(Pictures.All(File.Exists));
+			});
+		}
+
+		[Fact]
+		public void EscapeEndsTheMergeSoTheNextClickOnlyOpensTheFolder()
+		{
+			WithLibrary(form =>
+			{
+				RightClickTile(form, 1);
+				Click(form, "parentItem");
+				Ui.Call(form, "OnKeyDown", new KeyEventArgs(Keys.Escape));
+				Assert.Null(Ui.Get<CursorAvoidForm>(form, "currentRoot"));
+
+				Ui.Call(form, "OnLabelMouseDown", Tile(form, "rightPanel", 1), Mouse(MouseButtons.Left));
+				Assert.Equal(Pictures.Skip(3).Take(2), Tags(form, "thumbnailPanel"));
+			});
+		}
+
+		[Fact]
+		public void M31_SortingAGalleryFolderPutsItsPicturesInNameOrder()
+		{
+			WithLibrary(form =>
+			{
+				Paths(form).Reverse(0, 3);
+				RightClickTile(form, 0);
+				Click(form, "sortAscMenuItem");
+				Assert.Equal(Pictures, Paths(form));
+				Assert.Equal(Pictures.Take(3), Tags(form, "thumbnailPanel"));
+			});
+		}
+
+		/// <summary>
+		/// RefreshPages copies each picture to a dated name and that again to "Sample{n}.png" plus
+		/// the dated name, and shows the copies; the originals stay.
+		/// </summary>
+		private static void AssertRenumbered(MainForm2 form)
+		{
+			string[] shown = Tags(form, "thumbnailPanel");
+			Assert.Equal(3, shown.Length);
+			for (int n = 0; n < 3; n++)
+			{
+				Assert.StartsWith(G1 + @"\Sample" + (n + 1) + ".png", shown[n]);
+				Assert.True(File.Exists(shown[n]) && File.Exists(Pictures[n]));
+			}
+			Assert.Equal(shown, Paths(form).Take(3));
+		}
+
+		/// <summary>
+		/// Runs body on the main window, opened as the program opens it, with the catalogue set,
+		/// the titles shown in the left panel, the gallery folders of T1 in the right panel (shown
+		/// by the page button, which keeps ArchiveSections) and G1 opened in the strip.
+		/// </summary>
+		private static void WithLibrary(Action<MainForm2> body)
+		{
+			string previous = Directory.GetCurrentDirectory();
+			string scratch = Path.Combine(Path.GetTempPath(), "fileops-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(scratch);
+			Directory.SetCurrentDirectory(scratch);
+			try
+			{
+				foreach (string folder in new[] { @"C:\lib\", T1, G1, G2, @"C:\lib\T2", @"C:\lib\T2\G3", Dest })
+					Directory.CreateDirectory(folder);
+				foreach (string picture in Pictures)
+					using (Bitmap bitmap = new Bitmap(20, 16))
+						bitmap.Save(picture, ImageFormat.Png);
+				Ui.Run(() =>
+				{
+					Ui.Reset();
+					Settings.Default.Favorites = @"C:\lib\|L";
+					MainForm2 form = StartMain();
+					CatalogScanner.DriveEntry root = CatalogScanner.FavoriteEntries[0];
+					root.IsDrive = true;
+					CatalogScanner.FavoriteEntries[0] = root;
+					Paths(form).AddRange(Pictures);
+					Ui.Get<List<MainForm2.ImageEntry>>(form, "entries2").AddRange(new[] { Entry(T1, 0, 4), Entry(@"C:\lib\T2", 5, 6) });
+					Ui.Call(form, "RenderPages", "", "");
+					Ui.Get<List<MainForm2.ImageEntry>>(form, "ArchiveSections").AddRange(new[] { Entry(G1, 0, 2), Entry(G2, 3, 4) });
+					Ui.Call(form, "HandleItemClick", Ui.Get<Button>(form, "UpRightButton"), EventArgs.Empty);
+					Ui.Call(form, "OnLabelMouseDown", Tile(form, "rightPanel", 0), Mouse(MouseButtons.Left));
+					Assert.Equal(Pictures.Take(3), Tags(form, "thumbnailPanel"));
+					body(form);
+				});
+			}
+			finally
+			{
+				Directory.SetCurrentDirectory(previous);
+				Directory.Delete(scratch, true);
+			}
+		}
+
+		/// <summary>
+		/// Ui.StartMain, after pointing Mono's WindowsFormsSynchronizationContext at this thread:
+		/// Mono posts every BackgroundWorker completion to one control made on the first UI thread
+		/// of the process, so the start-up load of any later main window never completes.
+		/// </summary>
+		private static MainForm2 StartMain()
+		{
+			FieldInfo poster = typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.Static | BindingFlags.NonPublic);
+			if (poster != null)
+			{
+				Control control = new Control();
+				control.CreateControl();
+				poster.SetValue(null, control);
+			}
+			return Ui.StartMain();
+		}
+
+		/// <summary>Runs action, answering the prompt it opens with text typed and OK.</summary>
+		private static void Type(string text, Action action)
+		{
+			Timer timer = new Timer { Interval = 100 };
+			timer.Tick += (s, e) =>
+			{
+				foreach (Form prompt in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToArray())
+				{
+					prompt.Controls.OfType<TextBox>().Single().Text = text;
+					prompt.DialogResult = DialogResult.OK;
+				}
+			};
+			timer.Start();
+			try { action(); }
+			finally { timer.Dispose(); }
+		}
+
+		private static string[] Click(MainForm2 form, string item, DialogResult answer = DialogResult.OK) =>
+			Ui.Answer(answer, () => Ui.Get<ToolStripMenuItem>(form, item).PerformClick());
+
+		private static void RightClickTile(MainForm2 form, int index) =>
+			Ui.Call(form, "OnLabelMouseDown", Tile(form, "rightPanel", index), Mouse(MouseButtons.Right));
+
+		private static void RightClickPicture(MainForm2 form, int index) =>
+			Ui.Call(form, "HandleThumbnailClick", Tile(form, "thumbnailPanel", index), Mouse(MouseButtons.Right));
+
+		private static Control Tile(MainForm2 form, string panel, int index) => Ui.Get<FlowLayoutPanel>(form, panel).Controls[index];
+
+		private static string[] Tags(MainForm2 form, string panel) =>
+			Ui.Get<FlowLayoutPanel>(form, panel).Controls.Cast<Control>().Where(c => c.Visible && c.Tag != null).Select(c => c.Tag.ToString()).ToArray();
+
+		private static List<string> Paths(MainForm2 form) => Ui.Get<List<string>>(form, "filePaths");
+
+		private static string Status(MainForm2 form) => Ui.Get<ToolStripStatusLabel>(form, "statusLabel").Text;
+
+		private static MouseEventArgs Mouse(MouseButtons button) => new MouseEventArgs(button, 1, 5, 5, 0);
+
+		private static MainForm2.ImageEntry Entry(string name, int first, int last) =>
+			new MainForm2.ImageEntry { Name = name, PageNumber = first, Offset = last };
+	}
+}
