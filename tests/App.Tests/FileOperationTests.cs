@@ -310,7 +310,7 @@ namespace App.Tests
 				{
 					Ui.Reset();
 					Settings.Default.Favorites = @"C:\lib\|L";
-					MainForm2 form = StartMain();
+					MainForm2 form = Ui.StartMain();
 					CatalogScanner.DriveEntry root = CatalogScanner.FavoriteEntries[0];
 					root.IsDrive = true;
 					CatalogScanner.FavoriteEntries[0] = root;
@@ -329,23 +329,6 @@ namespace App.Tests
 				Directory.SetCurrentDirectory(previous);
 				Directory.Delete(scratch, true);
 			}
-		}
-
-		/// <summary>
-		/// Ui.StartMain, after pointing Mono's WindowsFormsSynchronizationContext at this thread:
-		/// Mono posts every BackgroundWorker completion to one control made on the first UI thread
-		/// of the process, so the start-up load of any later main window never completes.
-		/// </summary>
-		private static MainForm2 StartMain()
-		{
-			FieldInfo poster = typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.Static | BindingFlags.NonPublic);
-			if (poster != null)
-			{
-				Control control = new Control();
-				control.CreateControl();
-				poster.SetValue(null, control);
-			}
-			return Ui.StartMain();
 		}
 
 		/// <summary>Runs action, answering the prompt it opens with text typed and OK.</summary>
