@@ -100,7 +100,7 @@ namespace App
 	     int i;
 	     // The path comes from folderContextMenu, not from contextMenu as in the other handlers.
 	     selectedPath = folderContextMenu.Tag.ToString();
-	     itemName = ((ToolStripMenuItem)sender).Name.ToString();
+	     itemName = ((ToolStripMenuItem)sender).Tag.ToString();
 	     driveName = "";
 	     for (i = 0; i < CatalogScanner.DriveEntries.Count; ++i)
 	      {
@@ -116,7 +116,7 @@ namespace App
 	        if (CatalogScanner.TitleRecords[i].Code.StartsWith(selectedPath, StringComparison.OrdinalIgnoreCase)) { CatalogScanner.TitleRecords.RemoveAt(i); break; }
 
 	       }
-	     if (itemName=="")
+	     if (itemName!="")
 	      {
 	        CatalogScanner.ScanRecord record = new CatalogScanner.ScanRecord();
 	        record.Code = selectedPath; record.IsDrive = true;
@@ -150,7 +150,7 @@ namespace App
 	     DirectoryInfo directory; bool isFile;
 	     int i;
 	     selectedPath = contextMenu.Tag.ToString();
-	     itemName = ((ToolStripMenuItem)sender).Name.ToString();
+	     itemName = ((ToolStripMenuItem)sender).Tag.ToString();
 
 	     driveName = "";
 	     directory = new DirectoryInfo(selectedPath);
@@ -172,7 +172,7 @@ namespace App
 
 	    CatalogScanner.ScanRecord record;
 
-	    if (itemName=="")
+	    if (itemName!="")
 	      {
 	     record = new CatalogScanner.ScanRecord();
 	     record.Code = selectedPath; record.IsDrive = true;

@@ -137,7 +137,8 @@ namespace App
         }
         /// <summary>
         /// Called by BrowseForm with the paths it took out of collections: a tile whose path is
-        /// now in no collection loses its collection mark (7476). The list is emptied afterwards.
+        /// now in no collection loses its collection marks (7476; a tile gets one for each
+        /// collection it was added to). The list is emptied afterwards.
         /// </summary>
         public void DisableMatchingControls(ref System.Collections.Generic.List<string> codes)
         {
@@ -150,7 +151,8 @@ namespace App
                     foreach (System.Windows.Forms.Control tile in panel.Controls)
                     {
                         if (tile.Tag != null && string.Equals(tile.Tag.ToString(), code, System.StringComparison.OrdinalIgnoreCase))
-                            tile.Controls.RemoveByKey(ResourceLookup.GetString(7476));
+                            while (tile.Controls.ContainsKey(ResourceLookup.GetString(7476)))
+                                tile.Controls.RemoveByKey(ResourceLookup.GetString(7476));
                     }
                 }
             }

@@ -272,7 +272,7 @@ namespace App
 	internal static class ControlCollection2
 	{
 		internal static Size Call(Image i) => i.Size;
-		internal static Size Invoke(Control c) => c.Size;
+		internal static Size Invoke(Image i) => i.Size;
 	}
 
 	internal static class ControlEnabler2
@@ -298,7 +298,7 @@ namespace App
 
 	internal static class ControlParentLookup
 	{
-		internal static Control Invoke(Control c) => c.Parent;
+		internal static Image Invoke(Label l) => l.Image;
 	}
 
 	internal static class ControlRemover
