@@ -46,11 +46,7 @@ namespace App.Tests
 					bitmap.Save("C:\\gfx\\/star#2804#1810");
 					bitmap.Save("C:\\gfx\\#1586/star#2804#1810");
 				}
-				Ui.Run(() =>
-				{
-					PostToThisThread();
-					body();
-				});
+				Ui.Run(body);
 			}
 			finally
 			{
@@ -59,18 +55,6 @@ namespace App.Tests
 				File.Delete(DataFile);
 				File.Delete(TitlesFile);
 			}
-		}
-
-		/// <summary>
-		/// Mono's WindowsFormsSynchronizationContext posts through one static control made on the
-		/// first UI thread of the process, so once that test's thread has ended a later start never
-		/// gets its load worker's RunWorkerCompleted. The control is made again on this thread.
-		/// </summary>
-		private static void PostToThisThread()
-		{
-			Control target = new Control();
-			target.CreateControl();
-			typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.NonPublic | BindingFlags.Static)?.SetValue(null, target);
 		}
 
 		/// <summary>
