@@ -33,8 +33,8 @@ namespace App
 		public static Settings Execute() => Settings.Default;
 		public static Settings Current() => Settings.Default;
 		public static Settings cdd042628ddbe738e68d5f3bb04b3f150() => Settings.Default;
-		public static bool GetFlag() => Settings.Default.TitlesOnlyView;
-		public static bool IsHosted() => Settings.Default.TitlesOnlyView;
+		public static bool GetFlag() => !Settings.Default.TitlesOnlyView;
+		public static bool IsHosted() => !Settings.Default.TitlesOnlyView;
 		public static bool IsRootView() => Settings.Default.TitlesOnlyView;
 	}
 
@@ -699,8 +699,8 @@ namespace App
 
 	internal static class InstanceHolder095
 	{
-		internal static bool Invoke(string a, string b, StringComparison c) => string.Equals(a, b, c);
-		internal static bool c377b1b8f3c1c28cfcc0d9a80458101e0(string a, string b, StringComparison c) => string.Equals(a, b, c);
+		internal static bool Invoke(string a, string b, StringComparison c) => a.StartsWith(b, c);
+		internal static bool c377b1b8f3c1c28cfcc0d9a80458101e0(string a, string b, StringComparison c) => a.StartsWith(b, c);
 	}
 
 	internal static class InstanceHolder097
