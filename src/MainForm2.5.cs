@@ -80,7 +80,7 @@ namespace App {
                             System.String entryPath = entry.Name;
                             if (entryPath != other.Name) {
                                 // Folders sharing a last path segment get the drive prefix in
-                                // their Name. For example, "D:\A\Trips" becomes "Trips|\\?\D:\".
+                                // their Text. For example, "D:\A\Trips" becomes "Trips|\\?\D:\".
                                 if (entryPath.Substring(entryPath.LastIndexOf('\\') + 1) == other.Name.Substring(other.Name.LastIndexOf('\\') + 1)) {
                                     suffix = System.String.Concat(@"|\\?\", entryPath.Substring(0, 2), @"\");
                                 }
@@ -88,8 +88,8 @@ namespace App {
                         }
                     }
                     System.Windows.Forms.ToolStripMenuItem item = new System.Windows.Forms.ToolStripMenuItem();
-                    item.Text = entry.Name;
-                    item.Name = System.String.Concat(entry.Name.Substring(entry.Name.LastIndexOf('\\') + 1), suffix);
+                    item.Tag = entry.Name;
+                    item.Text = System.String.Concat(entry.Name.Substring(entry.Name.LastIndexOf('\\') + 1), suffix);
                     if (AppHost.IsRootView()) {
                         item.Click += new System.EventHandler(this.OnItemClicked);
                     } else {
@@ -112,8 +112,8 @@ namespace App {
                     System.Array.Resize(ref group, groupCount + 1);
                     group[groupCount] = found[index];
                     if (groupCount == 0) {
-                        // Text is a path that passed Directory.Exists, so it is never empty and
-                        // Substring(0, 1) cannot throw.
+                        // Text is the last segment of a path that passed Directory.Exists, so
+                        // it is never empty and Substring(0, 1) cannot throw.
                         first = found[index].Text.Substring(0, 1).ToUpper();
                     }
                     ++groupCount;
