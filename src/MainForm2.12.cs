@@ -125,7 +125,7 @@ namespace App
 				if (flag12)
 				{
 					MainForm2.ImageEntry candidate = this.entries2[i];
-					bool flag13 = !string.Equals(this.EnsureTrailingSeparator(candidate.Name), this.EnsureTrailingSeparator(current.Name), StringComparison.OrdinalIgnoreCase);
+					bool flag13 = !this.EnsureTrailingSeparator(candidate.Name).StartsWith(this.EnsureTrailingSeparator(current.Name), StringComparison.OrdinalIgnoreCase);
 					if (flag13)
 					{
 						continue;
