@@ -33,8 +33,8 @@ namespace App
 		public static Settings Execute() => Settings.Default;
 		public static Settings Current() => Settings.Default;
 		public static Settings cdd042628ddbe738e68d5f3bb04b3f150() => Settings.Default;
-		public static bool GetFlag() => Settings.Default.TitlesOnlyView;
-		public static bool IsHosted() => Settings.Default.TitlesOnlyView;
+		public static bool GetFlag() => !Settings.Default.TitlesOnlyView;
+		public static bool IsHosted() => !Settings.Default.TitlesOnlyView;
 		public static bool IsRootView() => Settings.Default.TitlesOnlyView;
 	}
 
