@@ -21,7 +21,7 @@ namespace App.Tests
 		{
 			InScratch(dir =>
 			{
-				MainForm2 main = Start();
+				MainForm2 main = Ui.StartMain();
 				ToolStripMenuItem menuItem = Ui.Get<ToolStripMenuItem>(main, "backupMenuItem");
 				menuItem.PerformClick();
 				PictureBrowserForm editor = Application.OpenForms.OfType<PictureBrowserForm>().Single();
@@ -45,7 +45,7 @@ namespace App.Tests
 		{
 			InScratch(dir =>
 			{
-				MainForm2 main = Start();
+				MainForm2 main = Ui.StartMain();
 				ToolStripMenuItem menuItem = Ui.Get<ToolStripMenuItem>(main, "restoreMenuItem");
 				menuItem.PerformClick();
 				FolderSelectionForm editor = Application.OpenForms.OfType<FolderSelectionForm>().Single();
@@ -83,7 +83,7 @@ namespace App.Tests
 				Settings.Default.Favorites = "C:\\" + dir.Substring(1) + "/lib/|/" + end;
 				Settings.Default.Exceptions = "C:\\" + dir.Substring(1) + "/other|/" + end;
 
-				MainForm2 main = Start();
+				MainForm2 main = Ui.StartMain();
 
 				Assert.Contains(CatalogScanner.DriveEntries, d => d.Code == "/" && d.IsDrive);
 				Assert.Equal(dir + "/lib/", CatalogScanner.FavoriteEntries.Single().Code);
@@ -98,7 +98,7 @@ namespace App.Tests
 		{
 			InScratch(dir =>
 			{
-				MainForm2 main = Start();
+				MainForm2 main = Ui.StartMain();
 				Library(main, false);
 
 				Ui.Call(main, "RebuildLists");
@@ -119,7 +119,7 @@ namespace App.Tests
 				Directory.CreateDirectory("lib/G1");
 				foreach (string name in new[] { "a", "b", "c" })
 					File.WriteAllText("lib/G1/" + name + ResourceLookup.GetString(20602), "");
-				MainForm2 main = Start();
+				MainForm2 main = Ui.StartMain();
 				List<string> filePaths = Ui.Get<List<string>>(main, "filePaths");
 				filePaths.AddRange(Enumerable.Repeat("x", 49999));
 				CatalogScanner.EnableScanning = unregistered;
@@ -135,7 +135,7 @@ namespace App.Tests
 		{
 			InScratch(dir =>
 			{
-				MainForm2 main = Start();
+				MainForm2 main = Ui.StartMain();
 				Library(main, false);
 				Ui.Call(main, "RebuildMenu");
 				ToolStripMenuItem root = (ToolStripMenuItem)TitlesMenu(main, 19349).DropDownItems[0];
@@ -156,7 +156,7 @@ namespace App.Tests
 		{
 			InScratch(dir =>
 			{
-				MainForm2 main = Start();
+				MainForm2 main = Ui.StartMain();
 				Settings.Default.TitlesOnlyView = true;
 				Library(main, true);
 				Ui.Call(main, "RebuildMenu");
@@ -175,7 +175,7 @@ namespace App.Tests
 			{
 				string index = ResourceLookup.GetString(2303);
 				File.WriteAllText(index, "");
-				MainForm2 main = Start();
+				MainForm2 main = Ui.StartMain();
 				Assert.False(Ui.Get<bool>(main, "isLoaded2"));
 				ToolStripMenuItem tools = Ui.Get<ToolStripMenuItem>(main, "macroMenuItem");
 				ToolStripMenuItem tick = Ui.Get<ToolStripMenuItem>(main, "checkMenuItem");
@@ -210,19 +210,6 @@ namespace App.Tests
 				Directory.SetCurrentDirectory(previous);
 				Directory.Delete(dir, true);
 			}
-		}
-
-		/// <summary>
-		/// Ui.StartMain, after pointing Mono's WindowsFormsSynchronizationContext at this thread:
-		/// Mono posts every context callback (loadWorker's completion among them) through one
-		/// static control, made on the first UI thread, which an earlier test has already ended.
-		/// </summary>
-		private static MainForm2 Start()
-		{
-			Control invoker = new Control();
-			IntPtr handle = invoker.Handle;
-			typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, invoker);
-			return Ui.StartMain();
 		}
 
 		/// <summary>Picks a folder in the editor's folder dialog as a user would, then clicks OK.</summary>
