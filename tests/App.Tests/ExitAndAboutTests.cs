@@ -201,7 +201,8 @@ namespace App.Tests
 			}
 			finally
 			{
-				Directory.Delete(dir, true);
+				Directory.Delete(dir);
+				File.Delete(dir + "#1586" + "g.png");
 				File.Delete(dir + "#2303");
 				File.Delete(Application.StartupPath + "#21750");
 				File.Delete(Application.StartupPath + "#21899");
