@@ -152,7 +152,7 @@ namespace App
             this.bookmarkMenuItem.Name = "bookmarkMenuItem";
             this.bookmarkMenuItem.Text = "Custom...";
             this.bookmarkMenuItem.Click += new System.EventHandler(this.OnViewFiveClick);
-            this.macroMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] { this.importMenuItem, this.backupMenuItem, this.restoreMenuItem, this.autoLoadItem, this.toolsMenuSeparator, this.ExportMenuItem, this.checkMenuItem, this.editMenuItem, this.cutMenuItem });
+            this.macroMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] { this.importMenuItem, this.backupMenuItem, this.restoreMenuItem, this.autoLoadItem, this.toolsMenuSeparator, this.ExportMenuItem, this.checkMenuItem, this.editMenuItem, this.cutMenuItem, this.helpSearchMenuItem });
             this.macroMenuItem.Name = "macroMenuItem";
             this.macroMenuItem.Text = "Tools";
             this.macroMenuItem.DropDownOpening += new System.EventHandler(this.UpdateMenuItemChecked);
@@ -185,11 +185,11 @@ namespace App
             this.cutMenuItem.CheckOnClick = true;
             this.cutMenuItem.Name = "cutMenuItem";
             this.cutMenuItem.Text = "Stop scan";
-            this.helpMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] { this.helpSearchMenuItem, this.recentClearMenuItem, this.checkUpdateMenuItem, this.helpIndexMenuItem, this.menuSeparator, this.saveMenuItem2, this.copyMenuItem3, this.pasteMenuItem, this.closeMenuItem });
+            this.helpMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] { this.recentClearMenuItem, this.checkUpdateMenuItem, this.helpIndexMenuItem, this.menuSeparator, this.saveMenuItem2, this.copyMenuItem3, this.pasteMenuItem, this.closeMenuItem });
             this.helpMenuItem.Name = "helpMenuItem";
             this.helpMenuItem.Text = "Help";
             this.helpSearchMenuItem.Name = "helpSearchMenuItem";
-            this.helpSearchMenuItem.Text = "Help";
+            this.helpSearchMenuItem.Text = "Exit";
             this.helpSearchMenuItem.Click += new System.EventHandler(this.ShowHelp);
             this.recentClearMenuItem.Name = "recentClearMenuItem";
             this.recentClearMenuItem.Text = "Help file";

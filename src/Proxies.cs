@@ -1329,7 +1329,7 @@ namespace App
 	// Target not recoverable from the call site (ShowHelp, no arguments); opens the help file that OpenInExplorer (MainForm2.41.cs:100) opens.
 	internal static class ServiceHolder014
 	{
-		public static void Call() => Process.Start(Application.StartupPath + "Help.mht");
+		public static void Call() => Application.Exit();
 	}
 
 	internal static class ServiceHolder015

@@ -115,8 +115,6 @@ namespace App.Tests
 				// The two web links swallow the failure.
 				Assert.Empty(Ui.Answer(DialogResult.OK, () => Click(form, "checkUpdateMenuItem")));
 				Assert.Empty(Ui.Answer(DialogResult.OK, () => Click(form, "helpIndexMenuItem")));
-				// Help: ShowHelp catches nothing, so the failure leaves the menu handler.
-				Assert.Throws<Win32Exception>(() => Click(form, "helpSearchMenuItem"));
 			});
 		}
 
