@@ -173,7 +173,7 @@ namespace App
 					EntryControl item = (EntryControl)(object)rightPanel.Controls[shownCount];
 					item.SetImage(ResizeImage(ref image, ClientHeightGetter.Invoke(item), ScaleToImageAspect(ref image, ClientHeightGetter.Invoke(item))));
 					item.SetCaption(Conversions.ToString(image.Tag));
-					item.Name = ArchiveSections[position].Name;
+					item.Tag = ArchiveSections[position].Name;
 					string path = ArchiveSections[position].Name;
 					ServiceHolder048.Invoke(item, path.Substring(path.LastIndexOf('\\') + 1));
 					ChildOrder.Invoke(item, ComputeNodeOffset(item));

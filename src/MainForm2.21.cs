@@ -109,7 +109,7 @@ public sealed partial class MainForm2 : Form
 			if ((info.Attributes & FileAttributes.Directory) == FileAttributes.Directory)
 			{
 				ImageEntry entry = FindEntry(ref ArchiveSections, path);
-				if (string.Equals(entry.Name, ""))
+				if (!string.Equals(entry.Name, ""))
 				{
 					path = FindNextPath(entry);
 				}

@@ -9,8 +9,8 @@ namespace App
     {
         private void OpenContainingFolder(object sender, EventArgs e)
         {
-            // SourceControl is the picture box the menu was opened on.
-            var url = ((PictureBox)contextMenu.SourceControl).ImageLocation;
+            // The menu's Tag holds the path of the picture or folder it was opened on.
+            var url = Convert.ToString(contextMenu.Tag);
 
             var info = new DirectoryInfo(url);
 
