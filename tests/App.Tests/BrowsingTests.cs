@@ -1,0 +1,428 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using PictureBrowser.Properties;
+using Xunit;
+
+namespace App.Tests
+{
+	/// <summary>
+	/// Browsing (M04-M15). The start cannot list titles here (library roots are drive paths and
+	/// the list builder cuts paths at hidden strings), so each test starts the main window, then
+	/// gives it the lists the start builds on Windows for a library C:\lib\T001\G001\p001.png...
+	/// whose backslash paths are plain file and folder names in a scratch current directory, and
+	/// runs the start's last step (the titles menu, which shows all titles).
+	/// </summary>
+	public class BrowsingTests
+	{
+		private static void Browse(int titles, int galleries, int pictures, Action<MainForm2> body)
+		{
+			Ui.Run(() =>
+			{
+				string home = Directory.GetCurrentDirectory();
+				string dir = Path.Combine(Path.GetTempPath(), "browsing-" + Guid.NewGuid().ToString("N"));
+				Directory.CreateDirectory(dir);
+				Directory.SetCurrentDirectory(dir);
+				try
+				{
+					WindowsFormsSynchronizationContext.AutoInstall = false;
+					SynchronizationContext.SetSynchronizationContext(new ThisThread());
+					Ui.Reset();
+					MainForm2 form = Ui.StartMain();
+					CatalogScanner.FavoriteEntries.Add(new CatalogScanner.DriveEntry { Code = @"C:\lib\", Name = "", IsDrive = true });
+					List<string> files = Ui.Get<List<string>>(form, "filePaths");
+					List<MainForm2.ImageEntry> titleList = Ui.Get<List<MainForm2.ImageEntry>>(form, "entries2");
+					for (int t = 1; t <= titles; t++)
+					{
+						string title = @"C:\lib\T" + t.ToString("000");
+						int first = files.Count;
+						for (int g = 1; g <= galleries; g++)
+						{
+							string gallery = title + @"\G" + g.ToString("000");
+							Directory.CreateDirectory(gallery);
+							for (int p = 1; p <= pictures; p++)
+							{
+								files.Add(gallery + @"\p" + p.ToString("000") + ".png");
+								using (Bitmap picture = new Bitmap(40 + p % 7, 30))
+									picture.Save(files[files.Count - 1]);
+							}
+						}
+						Directory.CreateDirectory(title);
+						titleList.Add(new MainForm2.ImageEntry { Name = title, PageNumber = first, Offset = files.Count - 1 });
+					}
+					Ui.Call(form, "RebuildMenu");
+					body(form);
+				}
+				finally
+				{
+					WindowsFormsSynchronizationContext.AutoInstall = true;
+					Directory.SetCurrentDirectory(home);
+					Directory.Delete(dir, true);
+				}
+			});
+		}
+
+		/// <summary>
+		/// Runs posted work (the start's loadWorker completion) on this test's thread. Mono's
+		/// WindowsFormsSynchronizationContext posts to one control made by the first thread that
+		/// used it, so once that test's thread has ended nothing posted would run; every new
+		/// control puts that context back unless AutoInstall is off.
+		/// </summary>
+		private sealed class ThisThread : SynchronizationContext
+		{
+			private readonly Control target = new Control();
+
+			public ThisThread() => target.CreateControl();
+			public override void Post(SendOrPostCallback d, object state) => target.BeginInvoke(d, state);
+			public override void Send(SendOrPostCallback d, object state) => target.Invoke(d, state);
+			public override SynchronizationContext CreateCopy() => this;
+		}
+
+		/// <summary>
+		/// Opening a title stops here where its gallery folders are listed (FindRepeatedEntries
+		/// keeps only paths whose second and third characters equal hidden string 19592), so the
+		/// test sets the list that opening it gives on Windows and shows its first page with the
+		/// panel's paging button.
+		/// </summary>
+		private static void OpenTitle(MainForm2 form, int index)
+		{
+			Control tile = Panel(form, "leftPanel").Controls[index];
+			Click(tile);
+			string title = tile.Tag.ToString();
+			List<string> files = Ui.Get<List<string>>(form, "filePaths");
+			List<MainForm2.ImageEntry> list = new List<MainForm2.ImageEntry>();
+			for (int i = 0; i < files.Count; i++)
+			{
+				string folder = files[i].Substring(0, files[i].LastIndexOf('\\'));
+				if (!folder.StartsWith(title + @"\"))
+					continue;
+				if (list.Count > 0 && list[list.Count - 1].Name == folder)
+					list[list.Count - 1] = new MainForm2.ImageEntry { Name = folder, PageNumber = list[list.Count - 1].PageNumber, Offset = i };
+				else
+					list.Add(new MainForm2.ImageEntry { Name = folder, PageNumber = i, Offset = i });
+			}
+			Ui.Set(form, "ArchiveSections", list);
+			Ui.Call(Ui.Get<Button>(form, "UpRightButton"), "OnClick", EventArgs.Empty);
+		}
+
+		private static FlowLayoutPanel Panel(MainForm2 form, string name) => Ui.Get<FlowLayoutPanel>(form, name);
+
+		private static Control[] Shown(MainForm2 form, string panel) =>
+			Panel(form, panel).Controls.Cast<Control>().Where(c => c.Visible).ToArray();
+
+		private static string Status(MainForm2 form) => Ui.Get<ToolStripStatusLabel>(form, "statusLabel").Text;
+
+		private static void Click(Control tile, MouseButtons button = MouseButtons.Left) =>
+			Ui.Call(tile, "OnMouseClick", new MouseEventArgs(button, 1, 5, 5, 0));
+
+		private static void Press(Control control, Keys key) =>
+			Ui.Call(control, "OnPreviewKeyDown", new PreviewKeyDownEventArgs(key));
+
+		private static void Item(MainForm2 form, string name) => Ui.Get<ToolStripMenuItem>(form, name).PerformClick();
+
+		/// <summary>Right-clicks a tile or picture, which puts its path on the context menu.</summary>
+		private static void ContextMenuOn(MainForm2 form, Control target)
+		{
+			if (target is PictureBox)
+				Ui.Call(target, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0));
+			else
+				Click(target, MouseButtons.Right);
+			Ui.Get<ContextMenuStrip>(form, "contextMenu").Close();
+		}
+
+		[Fact]
+		public void M04_NextAndPreviousButtonsPageThroughTheTitles()
+		{
+			Browse(101, 1, 1, form =>
+			{
+				Button next = Ui.Get<Button>(form, "NextLeftButton");
+				Button previous = Ui.Get<Button>(form, "PrevLeftButton");
+				Assert.Equal(100, Shown(form, "leftPanel").Length);
+				Assert.False(previous.Visible);
+
+				next.PerformClick();
+				Assert.Equal(new[] { @"C:\lib\T101" }, Shown(form, "leftPanel").Select(c => c.Tag));
+				Assert.False(next.Visible);
+
+				previous.PerformClick();
+				Assert.Equal(100, Shown(form, "leftPanel").Length);
+				Assert.Equal(@"C:\lib\T001", Shown(form, "leftPanel")[0].Tag);
+				Assert.True(next.Visible);
+				Assert.False(previous.Visible);
+			});
+		}
+
+		[Fact]
+		public void M05_EnterInTheSearchBoxShowsTheMatchingTitlesAndEscapeClearsIt()
+		{
+			Browse(12, 1, 1, form =>
+			{
+				TextBox search = Ui.Get<TextBox>(form, "searchTextBox");
+				search.Text = "t01";
+				Ui.Call(search, "OnKeyDown", new KeyEventArgs(Keys.Return));
+				Assert.Equal(new[] { @"C:\lib\T010", @"C:\lib\T011", @"C:\lib\T012" }, Shown(form, "leftPanel").Select(c => c.Tag));
+
+				Ui.Call(search, "OnKeyDown", new KeyEventArgs(Keys.Escape));
+				Assert.Equal("", search.Text);
+			});
+		}
+
+		[Fact]
+		public void M06_AnOpenedTitleFillsTheRightPanelWithItsGalleryFoldersAHundredAPage()
+		{
+			Browse(1, 101, 1, form =>
+			{
+				OpenTitle(form, 0);
+				Button down = Ui.Get<Button>(form, "DownRightButton");
+				Button up = Ui.Get<Button>(form, "UpRightButton");
+				Assert.Equal(100, Shown(form, "rightPanel").Length);
+				Assert.Equal(@"C:\lib\T001\G001", Shown(form, "rightPanel")[0].Tag);
+				Assert.False(up.Visible);
+
+				down.PerformClick();
+				Assert.Equal(new[] { @"C:\lib\T001\G101" }, Shown(form, "rightPanel").Select(c => c.Tag));
+				Assert.False(down.Visible);
+
+				up.PerformClick();
+				Assert.Equal(100, Shown(form, "rightPanel").Length);
+				Assert.True(down.Visible);
+			});
+		}
+
+		[Fact]
+		public void M07_AnOpenedGalleryFolderFillsTheStripFiftyPicturesAPage()
+		{
+			Browse(1, 1, 101, form =>
+			{
+				OpenTitle(form, 0);
+				Click(Shown(form, "rightPanel")[0]);
+				Button next = Ui.Get<Button>(form, "nextButton");
+				Button back = Ui.Get<Button>(form, "backButton");
+				Assert.Equal(50, Shown(form, "thumbnailPanel").Length);
+				Assert.Equal(@"C:\lib\T001\G001\p001.png", Shown(form, "thumbnailPanel")[0].Tag);
+
+				next.PerformClick();
+				Assert.Equal(@"C:\lib\T001\G001\p051.png", Shown(form, "thumbnailPanel")[0].Tag);
+				next.PerformClick();
+				Assert.Equal(new[] { @"C:\lib\T001\G001\p101.png" }, Shown(form, "thumbnailPanel").Select(c => c.Tag));
+				Assert.False(next.Visible);
+
+				back.PerformClick();
+				Assert.Equal(50, Shown(form, "thumbnailPanel").Length);
+				Assert.Equal(@"C:\lib\T001\G001\p051.png", Shown(form, "thumbnailPanel")[0].Tag);
+			});
+		}
+
+		[Fact]
+		public void M07_AGalleryFolderThatIsGoneIsReportedAndLeavesTheStripEmpty()
+		{
+			Browse(1, 2, 1, form =>
+			{
+				OpenTitle(form, 0);
+				Directory.Delete(@"C:\lib\T001\G002");
+				Click(Shown(form, "rightPanel")[1]);
+				Assert.Empty(Shown(form, "thumbnailPanel"));
+				Assert.StartsWith("Chunk not found.", Status(form));
+			});
+		}
+
+		[Fact]
+		public void M08_OpeningAPictureOrAFolderRunsToTheShellAndReportsItsFailure()
+		{
+			Browse(1, 2, 2, form =>
+			{
+				OpenTitle(form, 0);
+				Click(Shown(form, "rightPanel")[0]);
+				// A left click opens the picture; there is no shell to open it with here.
+				Ui.Call(Shown(form, "thumbnailPanel")[0], "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+				Assert.Equal("#23191", Status(form));
+
+				// "Open" on a gallery folder opens its first picture: the launch fails (23493),
+				// not the search for a picture (23316).
+				ContextMenuOn(form, Shown(form, "rightPanel")[1]);
+				Item(form, "openMenuItem");
+				Assert.Equal("#23493", Status(form));
+
+				// "Open folder" hands the picture's folder to the shell and ignores its failure:
+				// the status is left as it was.
+				ContextMenuOn(form, Shown(form, "thumbnailPanel")[1]);
+				Item(form, "previewItem");
+				Assert.Equal("#23493", Status(form));
+			});
+		}
+
+		[Fact]
+		public void M09_ShowInFolderReportsThatTheShellCouldNotBeStarted()
+		{
+			Browse(1, 1, 1, form =>
+			{
+				OpenTitle(form, 0);
+				Click(Shown(form, "rightPanel")[0]);
+				ContextMenuOn(form, Shown(form, "thumbnailPanel")[0]);
+				string[] boxes = Ui.Answer(DialogResult.OK, () => Item(form, "copyMenuItem4"));
+				Assert.Single(boxes);
+			});
+		}
+
+		[Fact]
+		public void M10_SendByMailReportsTheMailFailure()
+		{
+			Browse(1, 1, 1, form =>
+			{
+				OpenTitle(form, 0);
+				Click(Shown(form, "rightPanel")[0]);
+				ContextMenuOn(form, Shown(form, "thumbnailPanel")[0]);
+				Item(form, "exportItem");
+				Assert.Equal("#27419", Status(form));
+			});
+		}
+
+		[Fact]
+		public void M11_BackAndForwardReopenTheGalleriesSeenAndTheirListsHoldThem()
+		{
+			Browse(1, 3, 1, form =>
+			{
+				OpenTitle(form, 0);
+				Control[] galleries = Shown(form, "rightPanel");
+				ContextMenuStrip backList = Ui.Get<ContextMenuStrip>(form, "FolderMenu");
+				ContextMenuStrip forwardList = Ui.Get<ContextMenuStrip>(form, "RightMenu");
+				Func<ContextMenuStrip, object[]> listed = list => list.Items.Cast<ToolStripItem>().Select(i => i.Tag).ToArray();
+				Func<object> strip = () => Shown(form, "thumbnailPanel")[0].Tag;
+				Click(galleries[0]);
+				Click(galleries[0]);
+				Click(galleries[1]);
+				Click(galleries[2]);
+				Assert.Equal(new[] { galleries[1].Tag, galleries[0].Tag }, listed(backList));
+
+				Ui.Get<Button>(form, "LeftRemoveButton").PerformClick();
+				Assert.Equal(@"C:\lib\T001\G002\p001.png", strip());
+				Assert.Equal(new[] { galleries[2].Tag }, listed(forwardList));
+
+				Ui.Get<Button>(form, "RightRemoveButton").PerformClick();
+				Assert.Equal(@"C:\lib\T001\G003\p001.png", strip());
+				Assert.Empty(listed(forwardList));
+
+				Ui.Get<Button>(form, "LeftClearButton").PerformClick();
+				Assert.True(backList.Visible);
+				backList.Items[1].PerformClick();
+				Assert.Equal(@"C:\lib\T001\G001\p001.png", strip());
+				Assert.Empty(listed(backList));
+				Assert.Equal(new[] { galleries[1].Tag, galleries[2].Tag }, listed(forwardList));
+			});
+		}
+
+		[Fact]
+		public void M12_AGalleryTileCyclesItsPicturesWhileItsTimerRuns()
+		{
+			Browse(1, 2, 4, form =>
+			{
+				OpenTitle(form, 0);
+				EntryControl tile = (EntryControl)Shown(form, "rightPanel")[1];
+				Ui.Call(tile.Picture, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+				Image before = tile.GetImage();
+				Ui.Call(form.RightTimer, "OnTick", EventArgs.Empty);
+				Assert.NotSame(before, tile.GetImage());
+				Assert.StartsWith(@"C:\lib\T001\G002\p", tile.GetImagePath());
+
+				Ui.Call(tile.Picture, "OnDoubleClick", EventArgs.Empty);
+				Assert.False(form.RightTimer.Enabled);
+			});
+		}
+
+		[Fact]
+		public void M13_KeysMoveWithinAndBetweenThePanels()
+		{
+			Browse(1, 2, 1, form =>
+			{
+				OpenTitle(form, 0);
+				FlowLayoutPanel right = Panel(form, "rightPanel");
+				FlowLayoutPanel strip = Panel(form, "thumbnailPanel");
+				Click(right.Controls[0]);
+
+				Press(right, Keys.Right);
+				Assert.Equal(@"C:\lib\T001\G002\p001.png", Shown(form, "thumbnailPanel")[0].Tag);
+				Assert.True(right.Controls[1].Controls.ContainsKey("#7460"));
+
+				Press(right, Keys.Tab);
+				Assert.True(form.keepOnTop);
+
+				Press(strip, Keys.Return);
+				Assert.Equal("#23191", Status(form));
+
+				Press(strip, Keys.Back);
+				Assert.Empty(Shown(form, "thumbnailPanel"));
+				Assert.False(form.keepOnTop);
+			});
+		}
+
+		[Fact]
+		public void M14_ThumbnailSizeItemsAndTheCustomSizeResizeTheTilesAndAreSaved()
+		{
+			Browse(1, 1, 1, form =>
+			{
+				Control title = Panel(form, "leftPanel").Controls[0];
+				Item(form, "memoryTier3MenuItem");
+				Assert.Equal(260, title.Height);
+				Assert.True(Ui.Get<ToolStripMenuItem>(form, "memoryTier3MenuItem").Checked);
+				Assert.False(Ui.Get<ToolStripMenuItem>(form, "memoryTier1MenuItem").Checked);
+				Settings.Default.Reload();
+				Assert.Equal(3, Settings.Default.TN_Size);
+
+				Item(form, "bookmarkMenuItem");
+				PageJumpForm custom = Application.OpenForms.OfType<PageJumpForm>().Single();
+				custom.Controls.OfType<NumericUpDown>().Single().Value = 50;
+				custom.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+				Assert.Equal(217, title.Height);
+				Settings.Default.Reload();
+				Assert.Equal(5, Settings.Default.TN_Size);
+				Assert.Equal(50, Settings.Default.Resolution);
+			});
+		}
+
+		[Fact]
+		public void M15_TheTitlesPanelCollapsesStaysCollapsedOnResizeAndExpandsAgain()
+		{
+			Browse(1, 1, 1, form =>
+			{
+				SplitContainer split = Ui.Get<SplitContainer>(form, "splitContainer");
+				Button toggle = Ui.Get<Button>(form, "loadAllButton");
+				int open = split.SplitterDistance;
+				toggle.PerformClick();
+				Assert.Equal(25, split.SplitterDistance);
+
+				form.Width += 200;
+				Ui.Wait(100);
+				Assert.Equal(25, split.SplitterDistance);
+
+				toggle.PerformClick();
+				Assert.Equal(open, split.SplitterDistance);
+
+				// The button follows the splitter when it is dragged.
+				split.SplitterDistance = open + 40;
+				Assert.Equal(open + 39, toggle.Right);
+			});
+		}
+
+		[Fact]
+		public void SortByNameOrdersAGalleryFoldersPicturesNaturally()
+		{
+			Browse(1, 1, 3, form =>
+			{
+				// The pictures as a scan in some other order left them.
+				List<string> files = Ui.Get<List<string>>(form, "filePaths");
+				string[] names = { @"C:\lib\T001\G001\p10.png", @"C:\lib\T001\G001\P3.png", @"C:\lib\T001\G001\p2.png" };
+				for (int i = 0; i < 3; i++)
+					File.Move(files[i], files[i] = names[i]);
+				OpenTitle(form, 0);
+				Click(Shown(form, "rightPanel")[0]);
+				ContextMenuOn(form, Shown(form, "rightPanel")[0]);
+				Item(form, "sortAscMenuItem");
+				Assert.Equal(new[] { names[2], names[1], names[0] }, Shown(form, "thumbnailPanel").Select(c => c.Tag));
+			});
+		}
+	}
+}
