@@ -29,8 +29,6 @@ namespace App.Tests
 				Directory.SetCurrentDirectory(dir);
 				try
 				{
-					WindowsFormsSynchronizationContext.AutoInstall = false;
-					SynchronizationContext.SetSynchronizationContext(new ThisThread());
 					Ui.Reset();
 					MainForm2 form = Ui.StartMain();
 					CatalogScanner.FavoriteEntries.Add(new CatalogScanner.DriveEntry { Code = @"C:\lib\", Name = "", IsDrive = true });
@@ -59,27 +57,10 @@ namespace App.Tests
 				}
 				finally
 				{
-					WindowsFormsSynchronizationContext.AutoInstall = true;
 					Directory.SetCurrentDirectory(home);
 					Directory.Delete(dir, true);
 				}
 			});
-		}
-
-		/// <summary>
-		/// Runs posted work (the start's loadWorker completion) on this test's thread. Mono's
-		/// WindowsFormsSynchronizationContext posts to one control made by the first thread that
-		/// used it, so once that test's thread has ended nothing posted would run; every new
-		/// control puts that context back unless AutoInstall is off.
-		/// </summary>
-		private sealed class ThisThread : SynchronizationContext
-		{
-			private readonly Control target = new Control();
-
-			public ThisThread() => target.CreateControl();
-			public override void Post(SendOrPostCallback d, object state) => target.BeginInvoke(d, state);
-			public override void Send(SendOrPostCallback d, object state) => target.Invoke(d, state);
-			public override SynchronizationContext CreateCopy() => this;
 		}
 
 		/// <summary>
