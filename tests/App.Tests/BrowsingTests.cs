@@ -14,8 +14,9 @@ namespace App.Tests
 	/// Browsing (M04-M15). The start cannot list titles here (library roots are drive paths and
 	/// the list builder cuts paths at hidden strings), so each test starts the main window, then
 	/// gives it the lists the start builds on Windows for a library C:\lib\T001\G001\p001.png...
-	/// whose backslash paths are plain file and folder names in a scratch current directory, and
-	/// runs the start's last step (the titles menu, which shows all titles).
+	/// whose backslash paths are plain file and folder names in a scratch current directory. In
+	/// titles-only view (the mode whose titles are a library root's first folder level, as here)
+	/// it runs the start's last step, the titles menu, and picks its item that shows all titles.
 	/// </summary>
 	public class BrowsingTests
 	{
@@ -30,6 +31,7 @@ namespace App.Tests
 				try
 				{
 					Ui.Reset();
+					Settings.Default.TitlesOnlyView = true;
 					MainForm2 form = Ui.StartMain();
 					CatalogScanner.FavoriteEntries.Add(new CatalogScanner.DriveEntry { Code = @"C:\lib\", Name = "", IsDrive = true });
 					List<string> files = Ui.Get<List<string>>(form, "filePaths");
@@ -53,6 +55,8 @@ namespace App.Tests
 						titleList.Add(new MainForm2.ImageEntry { Name = title, PageNumber = first, Offset = files.Count - 1 });
 					}
 					Ui.Call(form, "RebuildMenu");
+					Ui.Get<MenuStrip>(form, "mainMenu").Items.OfType<ToolStripMenuItem>().Single(i => i.Text == ResourceLookup.GetString(19334))
+						.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == ResourceLookup.GetString(19295)).PerformClick();
 					body(form);
 				}
 				finally

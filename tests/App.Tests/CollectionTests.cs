@@ -58,8 +58,8 @@ namespace App.Tests
 		}
 
 		/// <summary>
-		/// Starts the main window with the listing and the drive a Windows start would have found,
-		/// then shows the titles T1 and T2 from the titles menu's root entry.
+		/// Starts the main window in titles-only view with the listing and the drive a Windows start
+		/// would have found, then shows the titles T1 and T2 from the titles menu's "all" entry.
 		/// </summary>
 		private static MainForm2 Start(string galleries, bool reset = true)
 		{
@@ -68,6 +68,7 @@ namespace App.Tests
 				Ui.Reset();
 				Settings.Default.Locations = galleries;
 				Settings.Default.GraphicsLocation = "C:\\gfx\\";
+				Settings.Default.TitlesOnlyView = true;
 				CatalogScanner.DriveEntries.Add(new CatalogScanner.DriveEntry { Code = "C:\\", Name = "LIB", IsDrive = true });
 			}
 			CatalogScanner.IsTitlesLoaded = false;

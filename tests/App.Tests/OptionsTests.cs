@@ -202,6 +202,7 @@ namespace App.Tests
 				Directory.CreateDirectory("idx");
 				Settings.Default.DatabasePath = dir + "/idx/";
 				MainForm2 main = Ui.StartMain();
+				string menu = Ui.Get<MenuStrip>(main, "mainMenu").Items[0].Text;
 				BatchRenameForm b = Open(main);
 				C<RadioButton>(b, "radioAccept").Checked = true;
 				Ui.Answer(DialogResult.No, () => C<Button>(b, "runButton").PerformClick());
@@ -216,7 +217,8 @@ namespace App.Tests
 				Assert.True(C<RadioButton>(b, "fitRadio").Checked);
 				Assert.False(Settings.Default.TitlesOnlyView);
 				Assert.False(b.IsDisposed);
-				Assert.Equal(ResourceLookup.GetString(19334), Ui.Get<MenuStrip>(main, "mainMenu").Items[0].Text);
+				// The main window's menu was not rebuilt (RefreshMenu renames its first item).
+				Assert.Equal(menu, Ui.Get<MenuStrip>(main, "mainMenu").Items[0].Text);
 			});
 		}
 
