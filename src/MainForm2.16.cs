@@ -10,12 +10,12 @@ namespace App
 	{
 		/// <summary>
 		/// Handles clicks from album menu items, album tiles, tile labels and the page buttons. A
-		/// label's Tag holds a PictureBox whose Tag is the control that is really meant.
+		/// label lies on the tile that is really meant.
 		/// </summary>
 		private void HandleItemClick(object sender, EventArgs e)
 		{
 			if (sender is Label) {
-				sender = ((PictureBox)((Label)sender).Tag).Tag;
+				sender = ((Label)sender).Parent;
 			}
 			if (isActive) {
 				isActive = false;
