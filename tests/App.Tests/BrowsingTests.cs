@@ -22,49 +22,37 @@ namespace App.Tests
 	{
 		private static void Browse(int titles, int galleries, int pictures, Action<MainForm2> body)
 		{
-			Ui.Run(() =>
+			Ui.InScratchFolder(dir => Ui.Run(() =>
 			{
-				string home = Directory.GetCurrentDirectory();
-				string dir = Path.Combine(Path.GetTempPath(), "browsing-" + Guid.NewGuid().ToString("N"));
-				Directory.CreateDirectory(dir);
-				Directory.SetCurrentDirectory(dir);
-				try
+				Ui.Reset();
+				Settings.Default.TitlesOnlyView = true;
+				MainForm2 form = Ui.StartMain();
+				CatalogScanner.FavoriteEntries.Add(new CatalogScanner.DriveEntry { Code = @"C:\lib\", Name = "", IsDrive = true });
+				List<string> files = Ui.Get<List<string>>(form, "filePaths");
+				List<MainForm2.ImageEntry> titleList = Ui.Get<List<MainForm2.ImageEntry>>(form, "entries2");
+				for (int t = 1; t <= titles; t++)
 				{
-					Ui.Reset();
-					Settings.Default.TitlesOnlyView = true;
-					MainForm2 form = Ui.StartMain();
-					CatalogScanner.FavoriteEntries.Add(new CatalogScanner.DriveEntry { Code = @"C:\lib\", Name = "", IsDrive = true });
-					List<string> files = Ui.Get<List<string>>(form, "filePaths");
-					List<MainForm2.ImageEntry> titleList = Ui.Get<List<MainForm2.ImageEntry>>(form, "entries2");
-					for (int t = 1; t <= titles; t++)
+					string title = @"C:\lib\T" + t.ToString("000");
+					int first = files.Count;
+					for (int g = 1; g <= galleries; g++)
 					{
-						string title = @"C:\lib\T" + t.ToString("000");
-						int first = files.Count;
-						for (int g = 1; g <= galleries; g++)
+						string gallery = title + @"\G" + g.ToString("000");
+						Directory.CreateDirectory(gallery);
+						for (int p = 1; p <= pictures; p++)
 						{
-							string gallery = title + @"\G" + g.ToString("000");
-							Directory.CreateDirectory(gallery);
-							for (int p = 1; p <= pictures; p++)
-							{
-								files.Add(gallery + @"\p" + p.ToString("000") + ".png");
-								using (Bitmap picture = new Bitmap(40 + p % 7, 30))
-									picture.Save(files[files.Count - 1]);
-							}
+							files.Add(gallery + @"\p" + p.ToString("000") + ".png");
+							using (Bitmap picture = new Bitmap(40 + p % 7, 30))
+								picture.Save(files[files.Count - 1]);
 						}
-						Directory.CreateDirectory(title);
-						titleList.Add(new MainForm2.ImageEntry { Name = title, PageNumber = first, Offset = files.Count - 1 });
 					}
-					Ui.Call(form, "RebuildMenu");
-					Ui.Get<MenuStrip>(form, "mainMenu").Items.OfType<ToolStripMenuItem>().Single(i => i.Text == ResourceLookup.GetString(19334))
-						.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == ResourceLookup.GetString(19295)).PerformClick();
-					body(form);
+					Directory.CreateDirectory(title);
+					titleList.Add(new MainForm2.ImageEntry { Name = title, PageNumber = first, Offset = files.Count - 1 });
 				}
-				finally
-				{
-					Directory.SetCurrentDirectory(home);
-					Directory.Delete(dir, true);
-				}
-			});
+				Ui.Call(form, "RebuildMenu");
+				Ui.Get<MenuStrip>(form, "mainMenu").Items.OfType<ToolStripMenuItem>().Single(i => i.Text == ResourceLookup.GetString(19334))
+					.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == ResourceLookup.GetString(19295)).PerformClick();
+				body(form);
+			}));
 		}
 
 		/// <summary>

@@ -27,31 +27,28 @@ namespace App.Tests
 		/// <summary>Runs the body in a scratch library and removes the program's data files after.</summary>
 		private static void InLibrary(Action body)
 		{
-			string old = Directory.GetCurrentDirectory();
-			string dir = Path.Combine(Path.GetTempPath(), "coll" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(dir);
-			Directory.SetCurrentDirectory(dir);
 			File.Delete(DataFile);
 			File.Delete(TitlesFile);
 			try
 			{
-				foreach (string picture in Pictures)
-					using (Bitmap bitmap = new Bitmap(40, 30)) bitmap.Save(picture);
-				Directory.CreateDirectory(T1);
-				Directory.CreateDirectory(G1);
-				Directory.CreateDirectory("C:\\gfx\\");
-				Directory.CreateDirectory("C:\\gfx\\#1586");
-				using (Bitmap bitmap = new Bitmap(12, 12))
+				Ui.InScratchFolder(dir =>
 				{
-					bitmap.Save("C:\\gfx\\/star#2804#1810");
-					bitmap.Save("C:\\gfx\\#1586/star#2804#1810");
-				}
-				Ui.Run(body);
+					foreach (string picture in Pictures)
+						using (Bitmap bitmap = new Bitmap(40, 30)) bitmap.Save(picture);
+					Directory.CreateDirectory(T1);
+					Directory.CreateDirectory(G1);
+					Directory.CreateDirectory("C:\\gfx\\");
+					Directory.CreateDirectory("C:\\gfx\\#1586");
+					using (Bitmap bitmap = new Bitmap(12, 12))
+					{
+						bitmap.Save("C:\\gfx\\/star#2804#1810");
+						bitmap.Save("C:\\gfx\\#1586/star#2804#1810");
+					}
+					Ui.Run(body);
+				});
 			}
 			finally
 			{
-				Directory.SetCurrentDirectory(old);
-				Directory.Delete(dir, true);
 				File.Delete(DataFile);
 				File.Delete(TitlesFile);
 			}

@@ -295,11 +295,7 @@ namespace App.Tests
 		/// </summary>
 		private static void WithLibrary(Action<MainForm2> body)
 		{
-			string previous = Directory.GetCurrentDirectory();
-			string scratch = Path.Combine(Path.GetTempPath(), "fileops-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(scratch);
-			Directory.SetCurrentDirectory(scratch);
-			try
+			Ui.InScratchFolder(scratch =>
 			{
 				foreach (string folder in new[] { @"C:\lib\", T1, G1, G2, @"C:\lib\T2", @"C:\lib\T2\G3", Dest })
 					Directory.CreateDirectory(folder);
@@ -323,12 +319,7 @@ namespace App.Tests
 					Assert.Equal(Pictures.Take(3), Tags(form, "thumbnailPanel"));
 					body(form);
 				});
-			}
-			finally
-			{
-				Directory.SetCurrentDirectory(previous);
-				Directory.Delete(scratch, true);
-			}
+			});
 		}
 
 		/// <summary>Runs action, answering the prompt it opens with text typed and OK.</summary>

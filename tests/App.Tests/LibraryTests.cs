@@ -193,23 +193,11 @@ namespace App.Tests
 		/// <summary>Runs body on a UI thread in a fresh current directory, with default settings.</summary>
 		private static void InScratch(Action<string> body)
 		{
-			string previous = Directory.GetCurrentDirectory();
-			string dir = Path.Combine(Path.GetTempPath(), "library-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(dir);
-			Directory.SetCurrentDirectory(dir);
-			try
+			Ui.InScratchFolder(dir => Ui.Run(() =>
 			{
-				Ui.Run(() =>
-				{
-					Ui.Reset();
-					body(dir);
-				});
-			}
-			finally
-			{
-				Directory.SetCurrentDirectory(previous);
-				Directory.Delete(dir, true);
-			}
+				Ui.Reset();
+				body(dir);
+			}));
 		}
 
 		/// <summary>Picks a folder in the editor's folder dialog as a user would, then clicks OK.</summary>

@@ -24,25 +24,13 @@ namespace App.Tests
 		/// </summary>
 		private static void Run(Action<string> body, bool firstRun = false)
 		{
-			string home = Environment.CurrentDirectory;
-			string dir = Path.Combine(Path.GetTempPath(), "options" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(dir);
-			try
+			Ui.InScratchFolder(dir => Ui.Run(() =>
 			{
-				Ui.Run(() =>
-				{
-					Directory.SetCurrentDirectory(dir);
-					Ui.Reset();
-					Settings.Default.FirstTimeRun = firstRun;
-					Settings.Default.DatabasePath = dir + "/";
-					body(dir);
-				});
-			}
-			finally
-			{
-				Directory.SetCurrentDirectory(home);
-				Directory.Delete(dir, true);
-			}
+				Ui.Reset();
+				Settings.Default.FirstTimeRun = firstRun;
+				Settings.Default.DatabasePath = dir + "/";
+				body(dir);
+			}));
 		}
 
 		/// <summary>Tools > Options..., as the user opens it; returns the one Options window.</summary>

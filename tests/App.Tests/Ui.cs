@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -52,6 +53,24 @@ namespace App.Tests
 			Form[] copy = new Form[forms.Count];
 			((System.Collections.ICollection)forms).CopyTo(copy, 0);
 			return copy;
+		}
+
+		/// <summary>
+		/// Runs body with a new scratch folder as the current directory and removes it afterwards.
+		/// On Linux a Windows path string such as "C:\lib\a.png" is a file name there.
+		/// </summary>
+		public static void InScratchFolder(Action<string> body)
+		{
+			string previous = Directory.GetCurrentDirectory();
+			string dir = Path.Combine(Path.GetTempPath(), "app-tests-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			Directory.SetCurrentDirectory(dir);
+			try { body(dir); }
+			finally
+			{
+				Directory.SetCurrentDirectory(previous);
+				Directory.Delete(dir, true);
+			}
 		}
 
 		/// <summary>Pumps messages until the condition holds; fails after the time limit.</summary>
