@@ -6,7 +6,7 @@ namespace App
     /// <summary>
     /// The small borderless window that shows the picture of the gallery folder being merged. It
     /// takes the size of Picture, follows the mouse pointer at an offset so it does not cover what
-    /// is clicked, and closes on a right click on the picture.
+    /// is clicked.
     /// </summary>
     public sealed class CursorAvoidForm : Form
     {
@@ -22,13 +22,6 @@ namespace App
             StartPosition = FormStartPosition.Manual;
             Picture.SizeMode = PictureBoxSizeMode.Zoom;
             Picture.SizeChanged += (sender, e) => ClientSize = Picture.Size;
-            Picture.MouseUp += (sender, e) =>
-            {
-                if (e.Button == MouseButtons.Right)
-                {
-                    Close();
-                }
-            };
             Controls.Add(Picture);
             followTimer.Interval = 50;
             Load += (sender, e) => FollowCursor();
@@ -38,16 +31,11 @@ namespace App
 
         /// <summary>
         /// Places the window below and to the right of the pointer, or on the other side where the
-        /// screen ends. A pointer moved onto the window holds it still, so the picture can be
-        /// right-clicked.
+        /// screen ends.
         /// </summary>
         private void FollowCursor()
         {
             Point cursor = Cursor.Position;
-            if (Bounds.Contains(cursor))
-            {
-                return;
-            }
             Rectangle area = Screen.FromPoint(cursor).WorkingArea;
             int x = cursor.X + CursorOffset;
             int y = cursor.Y + CursorOffset;

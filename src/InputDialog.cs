@@ -5,8 +5,7 @@ namespace App
 {
     /// <summary>
     /// A small modal prompt: a label, a text box holding value, and OK/Cancel. On OK value is set
-    /// to the typed text; on Cancel, or OK with an empty text box, it is left as it was and Cancel
-    /// is returned.
+    /// to the typed text, even an empty one; on Cancel it is left as it was.
     /// </summary>
     public static class InputDialog
     {
@@ -43,11 +42,6 @@ namespace App
                 form.CancelButton = cancelButton;
 
                 DialogResult result = form.ShowDialog();
-                // OK with nothing typed gives no name, so it counts as Cancel.
-                if (result == DialogResult.OK && textBox.Text == "")
-                {
-                    result = DialogResult.Cancel;
-                }
                 if (result == DialogResult.OK)
                 {
                     value = textBox.Text;

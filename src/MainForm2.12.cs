@@ -39,8 +39,7 @@ namespace App
 			bool flag3 = selection != "";
 			if (flag3)
 			{
-				// A non-empty selection needs at least three characters, or Substring throws.
-				bool flag4 = selection.Substring(1, 2) != ResourceLookup.GetString(19592);
+				bool flag4 = selection.Length < 3 || selection.Substring(1, 2) != ResourceLookup.GetString(19592);
 				if (flag4)
 				{
 					searchText = selection;
@@ -52,7 +51,7 @@ namespace App
 				bool isDrive = record.IsDrive;
 				if (isDrive)
 				{
-					bool flag5 = string.Equals(this.EnsureTrailingSeparator(record.Code), this.EnsureTrailingSeparator(current.Name), StringComparison.OrdinalIgnoreCase);
+					bool flag5 = this.EnsureTrailingSeparator(record.Code).StartsWith(current.Name, StringComparison.OrdinalIgnoreCase);
 					if (flag5)
 					{
 						list.Add(record);
@@ -65,7 +64,7 @@ namespace App
 				bool isDrive2 = record.IsDrive;
 				if (isDrive2)
 				{
-					bool flag6 = string.Equals(this.EnsureTrailingSeparator(record.Code), this.EnsureTrailingSeparator(current.Name), StringComparison.OrdinalIgnoreCase);
+					bool flag6 = this.EnsureTrailingSeparator(record.Code).StartsWith(current.Name, StringComparison.OrdinalIgnoreCase);
 					if (flag6)
 					{
 						list2.Add(record);
@@ -263,7 +262,7 @@ namespace App
 				{
 					ControlEnabler2.Invoke(this.NextLeftButton, true);
 					ControlVisibility.Invoke(this.NextLeftButton, true);
-					LabelNameSetter.Invoke(this.NextLeftButton, current.Name);
+					LabelNameSetter.Invoke(this.NextLeftButton, selection);
 					// The end of the range is capped at the total. With page 0 and 150 matches the
 					// tooltip shows 100 to 150; with 350 matches it shows 100 to 200.
 					this.HoverTips.SetToolTip(this.NextLeftButton, string.Concat(new string[]
@@ -281,7 +280,7 @@ namespace App
 				{
 					ControlEnabler2.Invoke(this.PrevLeftButton, true);
 					ControlVisibility.Invoke(this.PrevLeftButton, true);
-					LabelNameSetter.Invoke(this.PrevLeftButton, current.Name);
+					LabelNameSetter.Invoke(this.PrevLeftButton, selection);
 					this.HoverTips.SetToolTip(this.PrevLeftButton, string.Concat(new string[]
 					{
 						ResourceLookup.GetString(22589),

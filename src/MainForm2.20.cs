@@ -103,7 +103,7 @@ namespace App
             {
                 // Skips only the main window itself; every other open form is passed on, with no
                 // early exit.
-                foreach (Form frm in InternalHolder115.Get())
+                foreach (Form frm in new System.Collections.ArrayList(InternalHolder115.Get()))
                 {
                     if (frm is MainForm2) continue;
                     ServiceHolder123.Invoke(frm);

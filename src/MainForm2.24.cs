@@ -167,6 +167,7 @@ namespace App {
                         // path.
                         SelectMenuItem(code, pathRecord.Path);
                         InstanceHolder004.Invoke(CatalogScanner.ScanRecords, scanIndex);
+                        scanIndex = (scanIndex - 1);
                     }
                     scanIndex = (scanIndex + 1);
                 }

@@ -215,7 +215,7 @@ namespace App
                     // If refreshing worked then rename directly
                     if (indexOrigin != -1 && indexCurrent != -1)
                     {
-                        this.rightPanel.Controls[indexOrigin].Name = newPath;
+                        this.rightPanel.Controls[indexOrigin].Tag = newPath;
                         this.HoverTips.SetToolTip(this.rightPanel.Controls[indexOrigin], newPath);
                         this.rightPanel.Controls.SetChildIndex(this.rightPanel.Controls[indexOrigin], indexCurrent);
                         this.UpdateRightArrows();
@@ -446,7 +446,7 @@ namespace App
                 // If refreshing worked then rename directly
                 if (position != -1 && found != -1)
                 {
-                    this.thumbnailPanel.Controls[found].Name = newFile;
+                    this.thumbnailPanel.Controls[found].Tag = newFile;
                     this.HoverTips.SetToolTip(this.thumbnailPanel.Controls[found], newFile);
                     this.thumbnailPanel.Controls.SetChildIndex(this.thumbnailPanel.Controls[found], position);
                 }

@@ -16,8 +16,8 @@ namespace App
 
             if (info.Attributes != FileAttributes.Directory)
             {
-                // Keeps the text before the first backslash, so "C:\pics\a.jpg" becomes "C:".
-                url = url.Substring(0, url.IndexOf("\\"));
+                // Keeps the text before the last backslash, so "C:\pics\a.jpg" becomes "C:\pics".
+                url = url.Substring(0, url.LastIndexOf("\\"));
             }
 
             try

@@ -97,11 +97,11 @@ namespace App
 		{
 			try
 			{
-				System.Diagnostics.Process helpProcess = System.Diagnostics.Process.Start(Application.StartupPath + "Help.mht");
+				System.Diagnostics.Process helpProcess = System.Diagnostics.Process.Start(Path.Combine(Application.StartupPath, "Help.mht"));
 			}
 			catch
 			{
-				System.Windows.Forms.DialogResult result = MessageBox.Show("Help file could not be found at " + Application.StartupPath + "Help.mht");
+				System.Windows.Forms.DialogResult result = MessageBox.Show("Help file could not be found at " + Path.Combine(Application.StartupPath, "Help.mht"));
 			}
 		}
 

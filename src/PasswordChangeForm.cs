@@ -174,8 +174,9 @@ namespace App
         /// <param name="e"></param>
         private void btnOK_Click(object sender, EventArgs e)
         {
-            //does the decoded key match the name
-            if (CatalogScanner.Decrypt(txtMoveToPath.Text.Trim()) != txtFromPath.Text.Trim())
+            //does the decoded key match the name; a key that does not decode ("") is wrong whatever the name
+            string decoded = CatalogScanner.Decrypt(txtMoveToPath.Text.Trim());
+            if (decoded == "" || decoded != txtFromPath.Text.Trim())
             {
                 // The check runs before the increment, so the first three wrong keys only clear
                 // the field and the fourth closes the dialog.

@@ -82,6 +82,9 @@ namespace App.Tests
 			Ui.Call(Ui.Get<Button>(form, "UpRightButton"), "OnClick", EventArgs.Empty);
 		}
 
+		private static IEnumerable<object> Titles(int first, int count) =>
+			Enumerable.Range(first, count).Select(t => @"C:\lib\T" + t.ToString("000"));
+
 		private static FlowLayoutPanel Panel(MainForm2 form, string name) => Ui.Get<FlowLayoutPanel>(form, name);
 
 		private static Control[] Shown(MainForm2 form, string panel) =>
@@ -110,7 +113,7 @@ namespace App.Tests
 		[Fact]
 		public void M04_NextAndPreviousButtonsPageThroughTheTitles()
 		{
-			Browse(101, 1, 1, form =>
+			Browse(111, 1, 1, form =>
 			{
 				Button next = Ui.Get<Button>(form, "NextLeftButton");
 				Button previous = Ui.Get<Button>(form, "PrevLeftButton");
@@ -118,7 +121,7 @@ namespace App.Tests
 				Assert.False(previous.Visible);
 
 				next.PerformClick();
-				Assert.Equal(new[] { @"C:\lib\T101" }, Shown(form, "leftPanel").Select(c => c.Tag));
+				Assert.Equal(Titles(101, 11), Shown(form, "leftPanel").Select(c => c.Tag));
 				Assert.False(next.Visible);
 
 				previous.PerformClick();
@@ -126,6 +129,13 @@ namespace App.Tests
 				Assert.Equal(@"C:\lib\T001", Shown(form, "leftPanel")[0].Tag);
 				Assert.True(next.Visible);
 				Assert.False(previous.Visible);
+
+				// The buttons page through a search too: "0" is in every title but T111.
+				TextBox search = Ui.Get<TextBox>(form, "searchTextBox");
+				search.Text = "0";
+				Ui.Call(search, "OnKeyDown", new KeyEventArgs(Keys.Return));
+				next.PerformClick();
+				Assert.Equal(Titles(101, 10), Shown(form, "leftPanel").Select(c => c.Tag));
 			});
 		}
 

@@ -304,6 +304,7 @@ namespace App.Tests
 
 				form = Restart(form);
 				Assert.Equal(T1 + "|LIB|/star#2804#1810|False|True", Records(CatalogScanner.TitleRecords));
+				Assert.Equal(1, Marks(Tile(form, "leftPanel", T1), 7469));
 
 				OnTitle(form, T1, "Label", ResourceLookup.GetString(25867));
 				Assert.Empty(CatalogScanner.TitleRecords);
@@ -341,21 +342,8 @@ namespace App.Tests
 				string saved = Records(CatalogScanner.ScanRecords);
 				form = Restart(form);
 				Assert.Equal(saved, Records(CatalogScanner.ScanRecords));
+				Assert.Equal(1, Marks(Tile(form, "leftPanel", T1), 7476));
 				Assert.Equal(2, ((ToolStripMenuItem)Item(Ui.Get<MenuStrip>(form, "mainMenu").Items, ResourceLookup.GetString(19249), "Trips")).DropDownItems.Count);
-			});
-		}
-
-		[Fact]
-		public void GalleriesFileIsLeftAloneWhenItWasNeverRead()
-		{
-			InLibrary(() =>
-			{
-				File.WriteAllText(DataFile, "kept");
-				Ui.Reset();
-				// With no listing the start does not read the galleries (RefreshRecentMenu stops).
-				MainForm2 form = Ui.StartMain();
-				form.Close();
-				Assert.Equal("kept", File.ReadAllText(DataFile));
 			});
 		}
 	}

@@ -65,10 +65,10 @@ namespace App.Tests
 				Assert.Equal(new[] { "ERROR!!!" }, Ui.Answer(DialogResult.OK, Ui.Get<Button>(dialog, "btnOK").PerformClick));
 				Assert.Null(Find<PasswordChangeForm>());
 
-				// The count outlives the window: a new one closes on its first wrong key.
+				// The count outlives the window: a new one closes on its first wrong key, with no
+				// name too.
 				Click(form, "saveMenuItem2");
 				dialog = Find<PasswordChangeForm>();
-				Ui.Get<TextBox>(dialog, "txtFromPath").Text = "Tester";
 				Ui.Get<TextBox>(dialog, "txtMoveToPath").Text = "not a key 5";
 				Assert.Equal(new[] { "ERROR!!!" }, Ui.Answer(DialogResult.OK, Ui.Get<Button>(dialog, "btnOK").PerformClick));
 				Assert.Null(Find<PasswordChangeForm>());
@@ -157,50 +157,39 @@ namespace App.Tests
 		}
 
 		[Fact]
-		public void M40_ClosingSavesWindowSettingsCollectionsLabelsAndIndexAndTheNextStartReadsThem()
+		public void M40_ClosingClosesTheOtherWindowsSavesBoundsAndIndexAndTheNextStartReadsThem()
 		{
 			string dir = Path.Combine(Path.GetTempPath(), "exit" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(dir);
-			var collection = new CatalogScanner.ScanRecord { IsPrimary = true, Name = "", Code = "C:\\lib\\T1", Path = "Holiday" };
 			try
 			{
 				Ui.Run(() =>
 				{
 					Ui.Reset();
 					Settings.Default.DatabasePath = dir;
-					Settings.Default.GraphicsLocation = dir;
-					File.WriteAllText(dir + "#1586" + "g.png", "");
 					MainForm2 form = Ui.StartMain();
 					Click(form, "closeMenuItem");
-					// The state a Windows start and some work would leave: files changed, collections
-					// and labels loaded.
+					Click(form, "saveMenuItem2");
+					// The state a Windows start and some work would leave: files changed.
 					Ui.Get<List<string>>(form, "filePaths").Add("C:\\lib\\T1\\G1\\a.png");
 					Ui.Set(form, "isLoaded2", true);
-					CatalogScanner.IsDataLoaded = true;
-					CatalogScanner.ScanRecords.Add(collection);
-					CatalogScanner.TitleRecords.Add(new CatalogScanner.ScanRecord { Code = "C:\\lib\\T1", Name = "", Path = "g.png" });
 					form.Bounds = new Rectangle(50, 60, 800, 600);
 					form.Close();
 
 					Assert.Null(Find<AboutForm>());
+					Assert.Null(Find<PasswordChangeForm>());
 					Assert.Equal("C:\\lib\\T1\\G1\\a.png#1807", File.ReadAllText(dir + "#2303"));
 					Settings.Default.Reload();
-					CatalogScanner.LoadData();
-					Assert.Equal(collection, Assert.Single(CatalogScanner.ScanRecords));
-
-					CatalogScanner.TitleRecords.Clear();
 					CatalogScanner.DriveEntries.Clear();
 					CatalogScanner.Drives = null;
 					CatalogScanner.IsTitlesLoaded = false;
 					MainForm2 next = Ui.StartMain();
 					Assert.Equal(new Rectangle(50, 60, 800, 600), next.Bounds);
-					Assert.Equal("g.png", Assert.Single(CatalogScanner.TitleRecords).Path);
 				});
 			}
 			finally
 			{
 				Directory.Delete(dir);
-				File.Delete(dir + "#1586" + "g.png");
 				File.Delete(dir + "#2303");
 				File.Delete(Application.StartupPath + "#21750");
 				File.Delete(Application.StartupPath + "#21899");

@@ -100,10 +100,22 @@ namespace App.Tests
 				Assert.True(Directory.Exists(G2));
 				Assert.Contains(G2, Tags(form, "rightPanel"));
 
+				// In two galleries, it leaves both. The galleries menu is built as a start with a
+				// library builds it.
+				Ui.Call(form, "RefreshRecentMenu", false);
+				foreach (string gallery in new[] { "Trips", "Pets" })
+				{
+					Type(gallery, Ui.Get<ToolStripMenuItem>(form, "openItem").PerformClick);
+					RightClickTile(form, 1);
+					Ui.Get<ToolStripMenuItem>(form, "addPinItem").DropDownItems.Cast<ToolStripItem>().First(i => i.Text == gallery).PerformClick();
+				}
+				Assert.Equal(2, CatalogScanner.ScanRecords.Count);
+
 				Assert.Single(Click(form, "deleteMenuItem2", DialogResult.Yes));
 				Assert.False(Directory.Exists(G2));
 				Assert.DoesNotContain(G2, Tags(form, "rightPanel"));
 				Assert.Equal(Pictures.Where(p => !p.StartsWith(G2)), Paths(form));
+				Assert.Empty(CatalogScanner.ScanRecords);
 			});
 		}
 
@@ -151,21 +163,6 @@ namespace App.Tests
 				Type("Trip", () => Ui.Get<ToolStripMenuItem>(form, "renameMenuItem").PerformClick());
 				Assert.True(Directory.Exists(T1 + @"\Trip") && !Directory.Exists(G2));
 				Assert.Equal("Trip", Tile(form, "rightPanel", 1).Text);
-			});
-		}
-
-		[Fact]
-		public void RenamingWithAnEmptyNameChangesNothing()
-		{
-			WithLibrary(form =>
-			{
-				RightClickPicture(form, 1);
-				Type("", () => Ui.Get<ToolStripMenuItem>(form, "renameMenuItem").PerformClick());
-				RightClickTile(form, 1);
-				Type("", () => Ui.Get<ToolStripMenuItem>(form, "renameMenuItem").PerformClick());
-
-				Assert.True(File.Exists(G1 + @"\02.png") && Directory.Exists(G2));
-				Assert.Equal(Pictures, Paths(form));
 			});
 		}
 
