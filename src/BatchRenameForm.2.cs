@@ -79,7 +79,7 @@ namespace App
                 DialogResult answer = MessageBox.Show("Directory does not exist.", "Error", MessageBoxButtons.OK);
                 return;
             }
-            // A trailing backslash is added because imagePath is later joined directly with a
+            // A trailing backslash is added because DatabasePath is later joined directly with a
             // subfolder name, so "C:\Pics" is stored as "C:\Pics\".
             labelPathValue.Text = dirPath + ((!dirPath.EndsWith(@"\")) ? @"\" : "");
         }
@@ -116,7 +116,7 @@ namespace App
             Settings.Default.GraphicsLocation = folderLabel.Text;
             Settings.Default.TitlesOnlyView = radioAccept.Checked;
 
-            // SortPhotos is 0 when option A is off and 1 to 3 by the chosen radio; with none
+            // Scrolling is 0 when option A is off and 1 to 3 by the chosen radio; with none
             // checked the old value stays.
             if (!this.checkOptionA.Checked)
             {
@@ -135,7 +135,7 @@ namespace App
                 Settings.Default.Scrolling = 3;
             }
 
-            // hasChanged holds the previous AcceptMode; a change needs confirmation unless the
+            // hasChanged holds the previous TitlesOnlyView; a change needs confirmation unless the
             // prompt is suppressed.
             if (hasChanged != Settings.Default.TitlesOnlyView)
             {
@@ -203,7 +203,7 @@ namespace App
                     frm.AddEntry();
                     frm.LeftTimer.Enabled = true;
                     frm.RightTimer.Enabled = true;
-                    // ImageSpeed 1, 2 and 3 map to 700, 1000 and 1500 ms; any other value stops
+                    // Scrolling 1, 2 and 3 map to 700, 1000 and 1500 ms; any other value stops
                     // both timers.
                     switch (Settings.Default.Scrolling)
                     {

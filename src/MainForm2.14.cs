@@ -170,8 +170,7 @@ namespace App {
         }
 
         /// <summary>
-        /// Unlike ShowTopItem, a blank path writes key 7469 through ControlTagWriter instead of
-        /// calling RemoveByKey on d.
+        /// A blank path removes the label with key 7469 from d through ControlTagWriter.
         /// </summary>
         private void ShowMiddleItem(EntryControl d, string e) {
             if (this.IsBlankPath(e)) {

@@ -8,8 +8,8 @@ namespace App
 	{
 		private void BuildThumbnail(SWF.PictureBox picture, string path)
 		{
-			// A blank path only writes the same value to the picture that a built tile gets, and
-			// no label is created.
+			// A blank path only removes the label with key 7469 from the picture, and no label
+			// is created.
 			if (IsBlankPath(path))
 			{
 				ControlTagWriter.Invoke(ServiceHolder075.Invoke(picture), ResourceLookup.GetString(7469));

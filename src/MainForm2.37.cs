@@ -565,9 +565,9 @@ namespace App
                                     ),
                                     newPath
                                 );
-                                // When pageWidth is 0, the control is passed to ProtectedHolder82
-                                // with 0 and the folder is not opened. Otherwise the renamed
-                                // folder is opened through OpenFolder.
+                                // When pageWidth is 0, the renamed folder's tile is moved to the
+                                // front (child index 0). Otherwise the tile is removed through
+                                // RemoveFolderEntry.
                                 if (
                                     pageWidth == 0
                                 )

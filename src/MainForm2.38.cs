@@ -209,7 +209,7 @@ namespace App
                 }
 
                 // The control is renamed in place only for up to 100 sections or when pageHeight
-                // equals the section count; otherwise the folder is reloaded.
+                // equals the section count; otherwise its tile is removed.
                 if (this.ArchiveSections.Count <= 100 || this.pageHeight == this.ArchiveSections.Count)
                 {
                     // If refreshing worked then rename directly
@@ -440,7 +440,7 @@ namespace App
             }
 
             // The thumbnail is renamed in place only when the section has at most 50 files or
-            // groupIndex * 50 covers them; otherwise the thumbnails are refreshed.
+            // groupIndex * 50 covers them; otherwise it is removed.
             if (this.groupIndex * 50 >= temp_info.Offset - temp_info.PageNumber + 1 || temp_info.Offset - temp_info.PageNumber + 1 <= 50)
             {
                 // If refreshing worked then rename directly
@@ -451,7 +451,6 @@ namespace App
                     this.thumbnailPanel.Controls.SetChildIndex(this.thumbnailPanel.Controls[found], position);
                 }
                 else
-                    // If refreshing does not work then refresh entire directory
                     this.RemoveThumbnail(path);
             }
             else

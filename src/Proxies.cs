@@ -43,13 +43,13 @@ namespace App
 		internal static void Invoke(Control c) => c.Show();
 	}
 
-	// SortPhotos (0 = off, 1..3).
+	// Scrolling (0 = off, 1..3).
 	internal static class ArgumentIndexReader
 	{
 		internal static int Invoke(AppSettings s) => s.Scrolling;
 	}
 
-	// MemoryTier (thumbnail size choice 1..5).
+	// TN_Size (thumbnail size choice 1..5).
 	internal static class ArgumentSelector
 	{
 		internal static int Invoke(AppSettings s) => s.TN_Size;
@@ -65,7 +65,7 @@ namespace App
 		internal static Image Invoke(int width, int height) => new Bitmap(width, height);
 	}
 
-	// AcceptMode (view mode), not a negation.
+	// TitlesOnlyView (view mode), not a negation.
 	internal static class BooleanNegator
 	{
 		internal static bool Invoke(AppSettings s) => s.TitlesOnlyView;
@@ -103,7 +103,7 @@ namespace App
 		internal static string[] cdd042628ddbe738e68d5f3bb04b3f150(string path) => Directory.GetFiles(path);
 	}
 
-	// ExcludedNames (hidden built-in label graphics).
+	// DelSysTags (hidden built-in label graphics).
 	internal static class c1dce7124eb385cd08c3702941566fac9
 	{
 		internal static string c377b1b8f3c1c28cfcc0d9a80458101e0(AppSettings s) => s.DelSysTags;
@@ -290,7 +290,7 @@ namespace App
 		internal static void Invoke(Control.ControlCollection controls, Control c) => controls.Add(c);
 	}
 
-	// MemoryTier (thumbnail size choice 1..5).
+	// TN_Size (thumbnail size choice 1..5).
 	internal static class ControlOpacity
 	{
 		internal static void Invoke(AppSettings s, int v) => s.TN_Size = (byte)v;
@@ -307,7 +307,7 @@ namespace App
 		internal static void Get(Form f) => f.Hide();
 	}
 
-	// FolderName (label-graphics folder).
+	// GraphicsLocation (label-graphics folder).
 	internal static class ControlRoot
 	{
 		internal static string Invoke(AppSettings s) => s.GraphicsLocation;
@@ -517,7 +517,7 @@ namespace App
 		internal static int Get(Control c) => c.Top;
 	}
 
-	// ShowBorder (random picture instead of the first).
+	// ShowRandomImage (random picture instead of the first).
 	internal static class ImageValidator
 	{
 		internal static bool Invoke(AppSettings s) => s.ShowRandomImage;
@@ -764,7 +764,7 @@ namespace App
 		internal static void c377b1b8f3c1c28cfcc0d9a80458101e0(ToolStripItem i, string text) => i.Text = text;
 	}
 
-	// The application icon (see the brief); InternalHolder113 assigns it to Form.Icon.
+	// The application icon; InternalHolder113 assigns it to Form.Icon.
 	internal static class InstanceHolder121
 	{
 		internal static Icon Invoke() => PictureBrowser.Properties.Resources.AppIcon;
@@ -836,7 +836,7 @@ namespace App
 		internal static string[] Invoke(string path) => Directory.GetFiles(path);
 	}
 
-	// Whether the main form holds the focus when a drag from the menu ends (MainForm2.41.cs:305).
+	// Whether the main form holds the focus when a drag from the menu ends (FinishDrag).
 	internal static class InternalHolder127
 	{
 		internal static bool Invoke(Form f) => f.ContainsFocus;
@@ -1326,7 +1326,7 @@ namespace App
 		public static string[] cdd042628ddbe738e68d5f3bb04b3f150(string p) => Directory.GetDirectories(p);
 	}
 
-	// Target not recoverable from the call site (ShowHelp, no arguments); opens the help file that OpenInExplorer (MainForm2.41.cs:100) opens.
+	// The one call of ShowHelp, the handler of the Tools menu's Exit item: ends the program.
 	internal static class ServiceHolder014
 	{
 		public static void Call() => Application.Exit();
@@ -1452,7 +1452,7 @@ namespace App
 		public static void Call() => System.Media.SystemSounds.Beep.Play();
 	}
 
-	// RandomizeTitles (code name ShowCaption)
+	// RandomizeTitles
 	internal static class ServiceHolder082
 	{
 		public static bool Invoke(Settings s) => s.RandomizeTitles;
@@ -1517,7 +1517,7 @@ namespace App
 		public static int c377b1b8f3c1c28cfcc0d9a80458101e0(List<CatalogScanner.ScanRecord> l) => l.Count;
 	}
 
-	// DeleteConfirmation (code name OptionB)
+	// DeleteConfirmation
 	internal static class ServiceHolder119
 	{
 		public static bool Invoke(Settings s) => s.DeleteConfirmation;
@@ -1566,7 +1566,7 @@ namespace App
 		public static CatalogScanner.DriveEntry Invoke(List<CatalogScanner.DriveEntry> l, int i) => l[i];
 	}
 
-	// Form1Width (code name WindowWidth)
+	// Form1Width
 	internal static class SizeSettingWriter
 	{
 		public static void Invoke(Settings s, int v) => s.Form1Width = v;

@@ -306,10 +306,14 @@ namespace App.Tests
 				OpenTitle(form, 0);
 				EntryControl tile = (EntryControl)Shown(form, "rightPanel")[1];
 				Ui.Call(tile.Picture, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
-				Image before = tile.GetImage();
 				Ui.Call(form.RightTimer, "OnTick", EventArgs.Empty);
-				Assert.NotSame(before, tile.GetImage());
+				string first = tile.GetImagePath();
+				// Each tick draws one of the folder's pictures at random: soon another comes up.
+				for (int i = 0; i < 50 && tile.GetImagePath() == first; i++)
+					Ui.Call(form.RightTimer, "OnTick", EventArgs.Empty);
+				Assert.StartsWith(@"C:\lib\T001\G002\p", first);
 				Assert.StartsWith(@"C:\lib\T001\G002\p", tile.GetImagePath());
+				Assert.NotEqual(first, tile.GetImagePath());
 
 				Ui.Call(tile.Picture, "OnDoubleClick", EventArgs.Empty);
 				Assert.False(form.RightTimer.Enabled);

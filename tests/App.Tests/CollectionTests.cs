@@ -119,12 +119,21 @@ namespace App.Tests
 
 		private static int Marks(Control tile, int key) => tile.Controls.Cast<Control>().Count(c => c.Name == "#" + key);
 
-		/// <summary>Right-clicks a title tile and clicks the entry of its context menu at the path.</summary>
-		private static void OnTitle(MainForm2 form, string title, params string[] menu)
+		/// <summary>
+		/// Right-clicks a title tile and clicks the named item of its context menu, or the entry of
+		/// that item's submenu with the given text.
+		/// </summary>
+		private static void OnTitle(MainForm2 form, string title, string item, string entry = null)
 		{
 			Ui.Call(form, "OnItemMouseDown", Tile(form, "leftPanel", title), new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0));
-			Item(Ui.Get<ContextMenuStrip>(form, "folderContextMenu").Items, menu).PerformClick();
+			Click(form, item, entry);
 			Ui.Get<ContextMenuStrip>(form, "folderContextMenu").Close();
+		}
+
+		private static void Click(MainForm2 form, string item, string entry)
+		{
+			ToolStripMenuItem menu = Ui.Get<ToolStripMenuItem>(form, item);
+			(entry == null ? menu : Item(menu.DropDownItems, entry)).PerformClick();
 		}
 
 		/// <summary>Shows gallery folder G1 in the right panel, as browsing title T1 would.</summary>
@@ -139,10 +148,10 @@ namespace App.Tests
 			return tile;
 		}
 
-		private static void OnGalleryFolder(MainForm2 form, Control tile, params string[] menu)
+		private static void OnGalleryFolder(MainForm2 form, Control tile, string item, string entry)
 		{
 			Ui.Call(form, "OnLabelMouseDown", tile, new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0));
-			Item(Ui.Get<ContextMenuStrip>(form, "contextMenu").Items, menu).PerformClick();
+			Click(form, item, entry);
 			Ui.Get<ContextMenuStrip>(form, "contextMenu").Close();
 		}
 
@@ -195,9 +204,9 @@ namespace App.Tests
 			InLibrary(() =>
 			{
 				MainForm2 form = Start("Trips|");
-				OnTitle(form, T1, "Add to gallery", "Trips");
+				OnTitle(form, T1, "addMenuItem", "Trips");
 				Control folder = ShowGalleryFolder(form);
-				OnGalleryFolder(form, folder, "Add to gallery", "Trips");
+				OnGalleryFolder(form, folder, "addPinItem", "Trips");
 
 				Assert.Equal(T1 + "|LIB|Trips|True|True;" + G1 + "|LIB|Trips|False|True", Records(CatalogScanner.ScanRecords));
 				// The mark is sized to its icon before it is added to the tile.
@@ -214,8 +223,8 @@ namespace App.Tests
 			InLibrary(() =>
 			{
 				MainForm2 form = Start("Trips|");
-				OnTitle(form, T1, "Add to gallery", "Trips");
-				OnTitle(form, T1, "Remove from gallery");
+				OnTitle(form, T1, "addMenuItem", "Trips");
+				OnTitle(form, T1, "clearItem");
 
 				// The menu opening ticked "remove", since the tile carried the mark.
 				Assert.True(Ui.Get<ToolStripMenuItem>(form, "clearItem").Checked);
@@ -231,8 +240,8 @@ namespace App.Tests
 			InLibrary(() =>
 			{
 				MainForm2 form = Start("Trips|");
-				OnTitle(form, T1, "Add to gallery", "Trips");
-				OnGalleryFolder(form, ShowGalleryFolder(form), "Add to gallery", "Trips");
+				OnTitle(form, T1, "addMenuItem", "Trips");
+				OnGalleryFolder(form, ShowGalleryFolder(form), "addPinItem", "Trips");
 				ToolStripMenuItem trips = (ToolStripMenuItem)Item(Ui.Get<MenuStrip>(form, "mainMenu").Items, ResourceLookup.GetString(19249), "Trips");
 
 				trips.DropDownItems.Cast<ToolStripItem>().First(i => Equals(i.Tag, G1)).PerformClick();
@@ -250,9 +259,9 @@ namespace App.Tests
 			InLibrary(() =>
 			{
 				MainForm2 form = Start("Trips|Pets|");
-				OnTitle(form, T1, "Add to gallery", "Trips");
-				OnTitle(form, T2, "Add to gallery", "Trips");
-				OnTitle(form, T2, "Add to gallery", "Pets");
+				OnTitle(form, T1, "addMenuItem", "Trips");
+				OnTitle(form, T2, "addMenuItem", "Trips");
+				OnTitle(form, T2, "addMenuItem", "Pets");
 				Ui.Get<ToolStripMenuItem>(form, "autoLoadItem").PerformClick();
 				BrowseForm browse = Application.OpenForms.OfType<BrowseForm>().Single();
 				ListView groups = Ui.Get<ListView>(browse, "groupList"), items = Ui.Get<ListView>(browse, "itemList");
@@ -292,7 +301,7 @@ namespace App.Tests
 			{
 				MainForm2 form = Start("");
 				ToolStripItem star = Ui.Get<ToolStripMenuItem>(form, "newMenuItem").DropDownItems[2];
-				OnTitle(form, T1, "Label", star.Text);
+				OnTitle(form, T1, "newMenuItem", star.Text);
 
 				Assert.Equal(T1 + "|LIB|/star#2804#1810|False|True", Records(CatalogScanner.TitleRecords));
 				Control badge = Tile(form, "leftPanel", T1).Controls["#7469"];
@@ -306,7 +315,7 @@ namespace App.Tests
 				Assert.Equal(T1 + "|LIB|/star#2804#1810|False|True", Records(CatalogScanner.TitleRecords));
 				Assert.Equal(1, Marks(Tile(form, "leftPanel", T1), 7469));
 
-				OnTitle(form, T1, "Label", ResourceLookup.GetString(25867));
+				OnTitle(form, T1, "newMenuItem", ResourceLookup.GetString(25867));
 				Assert.Empty(CatalogScanner.TitleRecords);
 			});
 		}
@@ -319,7 +328,7 @@ namespace App.Tests
 				MainForm2 form = Start("");
 				Control folder = ShowGalleryFolder(form);
 				ToolStripItem star = Ui.Get<ToolStripMenuItem>(form, "leftMenu").DropDownItems[2];
-				OnGalleryFolder(form, folder, "Label", star.Text);
+				OnGalleryFolder(form, folder, "leftMenu", star.Text);
 				Ui.Call(form, "HandleNavigate", folder, "");
 				Control picture = Tile(form, "thumbnailPanel", Pictures[1]);
 				Ui.Call(form, "HandleThumbnailClick", picture, new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0));
@@ -337,8 +346,8 @@ namespace App.Tests
 			InLibrary(() =>
 			{
 				MainForm2 form = Start("Trips|");
-				OnTitle(form, T1, "Add to gallery", "Trips");
-				OnGalleryFolder(form, ShowGalleryFolder(form), "Add to gallery", "Trips");
+				OnTitle(form, T1, "addMenuItem", "Trips");
+				OnGalleryFolder(form, ShowGalleryFolder(form), "addPinItem", "Trips");
 				string saved = Records(CatalogScanner.ScanRecords);
 				form = Restart(form);
 				Assert.Equal(saved, Records(CatalogScanner.ScanRecords));

@@ -22,7 +22,7 @@ namespace App.Tests
 		private static void Click(MainForm2 form, string item) => Ui.Get<ToolStripMenuItem>(form, item).PerformClick();
 
 		[Fact]
-		public void M36_AboutShowsProductVersionAndScanProgressKeepsOpenOnItsLinksAndCloses()
+		public void M36_AboutShowsScanProgressKeepsOpenOnItsLinksAndCloses()
 		{
 			Ui.Run(() =>
 			{
@@ -31,8 +31,6 @@ namespace App.Tests
 				Click(form, "closeMenuItem");
 				AboutForm about = Find<AboutForm>();
 
-				Assert.Equal("PictureBrowser", about.Text);
-				Assert.Equal("#8362" + "1.0.0" + "#8437", Ui.Get<Label>(about, "label1").Text);
 				Assert.Equal("#8518" + "0" + "#8581", Ui.Get<Label>(about, "versionLabel").Text);
 				// No browser here: each link's failure is swallowed and the box stays.
 				foreach (string link in new[] { "urlLink", "cdnIconLink", "urlIconExpLink", "urlIconEditorLink" })

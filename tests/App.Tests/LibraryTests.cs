@@ -94,18 +94,23 @@ namespace App.Tests
 		}
 
 		[Fact]
-		public void M02_ListsPlaceEachPictureUnderItsLibraryRoot()
+		public void M02_ListsGroupThePicturesByLibraryRootAndTitle()
 		{
+			// The list builder cuts a path below its library root at hidden string 1586 (the
+			// separator, "#1586" here), so the names below the root carry it.
 			InScratch(dir =>
 			{
 				MainForm2 main = Ui.StartMain();
-				Library(main, false);
+				CatalogScanner.FavoriteEntries.Add(new CatalogScanner.DriveEntry { Code = "C:\\lib\\", Name = "L", IsDrive = true });
+				string t1 = "C:\\lib\\A\\#1586T1\\", t2 = "C:\\lib\\A\\#1586T2\\";
+				Ui.Get<List<string>>(main, "filePaths").AddRange(new[] { t1 + "#1586G1\\a.png", t1 + "#1586G2\\b.png", t2 + "#1586G1\\c.png" });
 
 				Ui.Call(main, "RebuildLists");
 
-				List<MainForm2.ImageEntry> entries = Ui.Get<List<MainForm2.ImageEntry>>(main, "entries");
-				Assert.NotEmpty(entries);
-				Assert.All(entries, e => Assert.StartsWith("C:\\lib\\A", e.Name));
+				Func<string, IEnumerable<(string, int, int)>> list = name =>
+					Ui.Get<List<MainForm2.ImageEntry>>(main, name).Select(e => (e.Name, e.PageNumber, e.Offset));
+				Assert.Equal(new[] { ("C:\\lib\\A", 0, 2) }, list("entries"));
+				Assert.Equal(new[] { (t1, 0, 1), (t2, 2, 2) }, list("entries2"));
 			});
 		}
 

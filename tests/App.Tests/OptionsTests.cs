@@ -9,7 +9,7 @@ using Xunit;
 namespace App.Tests
 {
 	/// <summary>
-	/// The Options window (BatchRenameForm, jobs.md §4 O1–O14): opened from Tools > Options or by
+	/// The Options window (BatchRenameForm, O1–O14): opened from Tools > Options or by
 	/// the main window on the first run.
 	/// </summary>
 	public class OptionsTests

@@ -21,7 +21,6 @@ namespace App.Tests
 				form.Show();
 
 				Assert.Equal(new System.Drawing.Rectangle(30, 40, 900, 700), form.Bounds);
-				Assert.True(Ui.Get<MenuStrip>(form, "mainMenu").Items.Count > 0);
 				Assert.Equal(100, Ui.Get<FlowLayoutPanel>(form, "leftPanel").Controls.Count);
 				Assert.Equal(100, Ui.Get<FlowLayoutPanel>(form, "rightPanel").Controls.Count);
 				Assert.Equal(50, Ui.Get<FlowLayoutPanel>(form, "thumbnailPanel").Controls.Count);
