@@ -161,17 +161,9 @@ namespace App
         /// </summary>
         private void SaveRecords()
         {
-            if (!CatalogScanner.IsDataLoaded)
-                return;
-            string separator = ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(1807);
-            System.Text.StringBuilder text = new System.Text.StringBuilder();
-            foreach (CatalogScanner.ScanRecord record in CatalogScanner.ScanRecords)
-            {
-                // LoadData takes any marker other than string 29214 as not primary.
-                text.Append(record.IsPrimary ? ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(29214) : "-");
-                text.Append(separator + record.Name + separator + record.Code + separator + record.Path + ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(21805));
-            }
-            System.IO.File.WriteAllText(Application.StartupPath + ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(21750), text.ToString());
+            // LoadData takes any marker other than string 29214 as not primary.
+            if (CatalogScanner.IsDataLoaded)
+                WriteRecords(21750, CatalogScanner.ScanRecords, record => new[] { record.IsPrimary ? ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(29214) : "-", record.Name, record.Code, record.Path });
         }
 
         /// <summary>
@@ -180,15 +172,22 @@ namespace App
         /// </summary>
         private void ExportRecords()
         {
-            if (!CatalogScanner.IsTitlesLoaded)
-                return;
-            string separator = ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(1807);
+            if (CatalogScanner.IsTitlesLoaded)
+                WriteRecords(21899, CatalogScanner.TitleRecords, record => new[] { record.Code, record.Name, record.Path });
+        }
+
+        /// <summary>
+        /// Writes a line per record, its fields joined with string 1807 and ended with string
+        /// 21805, to the file named by string fileId beside the program.
+        /// </summary>
+        private static void WriteRecords(int fileId, System.Collections.Generic.List<CatalogScanner.ScanRecord> records, Func<CatalogScanner.ScanRecord, string[]> fields)
+        {
             System.Text.StringBuilder text = new System.Text.StringBuilder();
-            foreach (CatalogScanner.ScanRecord record in CatalogScanner.TitleRecords)
+            foreach (CatalogScanner.ScanRecord record in records)
             {
-                text.Append(record.Code + separator + record.Name + separator + record.Path + ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(21805));
+                text.Append(string.Join(ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(1807), fields(record)) + ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(21805));
             }
-            System.IO.File.WriteAllText(Application.StartupPath + ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(21899), text.ToString());
+            System.IO.File.WriteAllText(Application.StartupPath + ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(fileId), text.ToString());
         }
 
         void CenterLeftPanelContents(object d, EventArgs e)
