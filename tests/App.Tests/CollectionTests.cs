@@ -155,23 +155,6 @@ namespace App.Tests
 			Ui.Get<ContextMenuStrip>(form, "contextMenu").Close();
 		}
 
-		/// <summary>Runs an action that opens the name dialog, types the text and answers it.</summary>
-		private static void TypeName(string text, DialogResult result, Action action)
-		{
-			Timer timer = new Timer { Interval = 100 };
-			timer.Tick += (s, e) =>
-			{
-				foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToArray())
-				{
-					dialog.Controls.OfType<TextBox>().First().Text = text;
-					dialog.DialogResult = result;
-				}
-			};
-			timer.Start();
-			try { action(); }
-			finally { timer.Stop(); timer.Dispose(); }
-		}
-
 		private static string Records(List<CatalogScanner.ScanRecord> records) =>
 			string.Join(";", records.Select(r => r.Code + "|" + r.Name + "|" + r.Path + "|" + r.IsPrimary + "|" + r.IsDrive));
 
@@ -182,7 +165,7 @@ namespace App.Tests
 			{
 				MainForm2 form = Start("Trips|");
 				ToolStripMenuItem newItem = Ui.Get<ToolStripMenuItem>(form, "openItem");
-				TypeName("Pets|Cats", DialogResult.OK, newItem.PerformClick);
+				Ui.Answer(DialogResult.OK, newItem.PerformClick, "Pets|Cats");
 
 				// '|' separates the saved names, so it becomes '_'.
 				Assert.Equal("Trips|Pets_Cats#1807", Settings.Default.Locations);
@@ -190,9 +173,9 @@ namespace App.Tests
 				Assert.NotNull(Item(Ui.Get<ToolStripMenuItem>(form, "addMenuItem").DropDownItems, "Pets_Cats"));
 				Assert.NotNull(Item(Ui.Get<ToolStripMenuItem>(form, "addPinItem").DropDownItems, "Pets_Cats"));
 
-				TypeName("", DialogResult.OK, newItem.PerformClick);
-				TypeName("Birds", DialogResult.Cancel, newItem.PerformClick);
-				TypeName("Trips", DialogResult.OK, newItem.PerformClick);
+				Ui.Answer(DialogResult.OK, newItem.PerformClick, "");
+				Ui.Answer(DialogResult.Cancel, newItem.PerformClick, "Birds");
+				Ui.Answer(DialogResult.OK, newItem.PerformClick, "Trips");
 				Assert.Equal("Trips|Pets_Cats#1807", Settings.Default.Locations);
 				Assert.Equal(5, Ui.Get<ToolStripMenuItem>(form, "addMenuItem").DropDownItems.Count);
 			});
@@ -269,7 +252,7 @@ namespace App.Tests
 				Assert.Equal("Trips,Pets", texts(groups));
 				Assert.Equal("T1,T2", texts(items));
 
-				TypeName("Birds", DialogResult.OK, Ui.Get<Button>(browse, "addGroupButton").PerformClick);
+				Ui.Answer(DialogResult.OK, Ui.Get<Button>(browse, "addGroupButton").PerformClick, "Birds");
 				groups.Items[2].Selected = true;
 				Ui.Get<Button>(browse, "groupUpButton").PerformClick();
 				Assert.Equal("Trips,Birds,Pets", texts(groups));

@@ -105,7 +105,7 @@ namespace App.Tests
 				Ui.Call(form, "RefreshRecentMenu", false);
 				foreach (string gallery in new[] { "Trips", "Pets" })
 				{
-					Type(gallery, Ui.Get<ToolStripMenuItem>(form, "openItem").PerformClick);
+					Ui.Answer(DialogResult.OK, Ui.Get<ToolStripMenuItem>(form, "openItem").PerformClick, gallery);
 					RightClickTile(form, 1);
 					Ui.Get<ToolStripMenuItem>(form, "addPinItem").DropDownItems.Cast<ToolStripItem>().First(i => i.Text == gallery).PerformClick();
 				}
@@ -154,13 +154,13 @@ namespace App.Tests
 			WithLibrary(form =>
 			{
 				RightClickPicture(form, 1);
-				Type("beach", () => Ui.Get<ToolStripMenuItem>(form, "renameMenuItem").PerformClick());
+				Ui.Answer(DialogResult.OK, Ui.Get<ToolStripMenuItem>(form, "renameMenuItem").PerformClick, "beach");
 				Assert.True(File.Exists(G1 + @"\beach.png") && !File.Exists(G1 + @"\02.png"));
 				Assert.Equal(new[] { G1 + @"\01.png", G1 + @"\03.png", G1 + @"\beach.png" }, Paths(form).Take(3));
 				Assert.Contains(G1 + @"\beach.png", Tags(form, "thumbnailPanel"));
 
 				RightClickTile(form, 1);
-				Type("Trip", () => Ui.Get<ToolStripMenuItem>(form, "renameMenuItem").PerformClick());
+				Ui.Answer(DialogResult.OK, Ui.Get<ToolStripMenuItem>(form, "renameMenuItem").PerformClick, "Trip");
 				Assert.True(Directory.Exists(T1 + @"\Trip") && !Directory.Exists(G2));
 				Assert.Equal("Trip", Tile(form, "rightPanel", 1).Text);
 			});
@@ -317,23 +317,6 @@ namespace App.Tests
 					body(form);
 				});
 			});
-		}
-
-		/// <summary>Runs action, answering the prompt it opens with text typed and OK.</summary>
-		private static void Type(string text, Action action)
-		{
-			Timer timer = new Timer { Interval = 100 };
-			timer.Tick += (s, e) =>
-			{
-				foreach (Form prompt in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToArray())
-				{
-					prompt.Controls.OfType<TextBox>().Single().Text = text;
-					prompt.DialogResult = DialogResult.OK;
-				}
-			};
-			timer.Start();
-			try { action(); }
-			finally { timer.Dispose(); }
 		}
 
 		private static string[] Click(MainForm2 form, string item, DialogResult answer = DialogResult.OK) =>

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -100,9 +101,10 @@ namespace App.Tests
 
 		/// <summary>
 		/// Runs an action that opens modal windows (message boxes, dialogs) and answers each one
-		/// with the given result as it appears. Returns the captions of the windows answered.
+		/// with the given result as it appears, after typing the given text, if any, into its
+		/// text box. Returns the captions of the windows answered.
 		/// </summary>
-		public static string[] Answer(DialogResult result, Action action)
+		public static string[] Answer(DialogResult result, Action action, string typed = null)
 		{
 			var seen = new System.Collections.Generic.List<string>();
 			var timer = new System.Windows.Forms.Timer { Interval = 100 };
@@ -112,6 +114,8 @@ namespace App.Tests
 				{
 					if (form.Modal && form.Visible)
 					{
+						if (typed != null)
+							form.Controls.OfType<TextBox>().First().Text = typed;
 						seen.Add(form.Text);
 						form.DialogResult = result;
 					}
