@@ -546,9 +546,8 @@ namespace App {
             }
             foreach (ListViewItem lstend in this.groupList.Items)
             {
-                // Duplicates are checked by exact, case-sensitive text. Names that differ only in
-                // case are both kept.
-                if (lstend.Text == dl)
+                // Duplicates are checked ignoring case, as the records are matched to their group.
+                if (string.Equals(lstend.Text, dl, IgnoreCase))
                 {
                     return;
                 }

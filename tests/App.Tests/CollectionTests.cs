@@ -253,6 +253,9 @@ namespace App.Tests
 				Assert.Equal("T1,T2", texts(items));
 
 				Ui.Answer(DialogResult.OK, Ui.Get<Button>(browse, "addGroupButton").PerformClick, "Birds");
+				// A name that differs only in case names the same gallery and is not added again.
+				Ui.Answer(DialogResult.OK, Ui.Get<Button>(browse, "addGroupButton").PerformClick, "trips");
+				Assert.Equal("Trips,Pets,Birds", texts(groups));
 				groups.Items[2].Selected = true;
 				Ui.Get<Button>(browse, "groupUpButton").PerformClick();
 				Assert.Equal("Trips,Birds,Pets", texts(groups));
