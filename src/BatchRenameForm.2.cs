@@ -48,7 +48,9 @@ namespace App
                     {
                         try
                         {
-                            imageIcons.Images.Add(image);
+                            // The list keeps an ImageSize copy, so the full-size picture is freed.
+                            imageIcons.Images.Add(new Bitmap(image, imageIcons.ImageSize));
+                            image.Dispose();
                             // The counter goes up only after a thumbnail was added, so each item's
                             // image index matches its position in imageIcons, which was cleared
                             // above.
@@ -242,7 +244,9 @@ namespace App
         {
             if (fileList.SelectedItems.Count > 0)
             {
-                // Tag holds the full path set in LoadImages.
+                // Tag holds the full path set in LoadImages. Each read of Images gives a new copy,
+                // so the previous preview is disposed.
+                previewBox.Image?.Dispose();
                 previewBox.Image = imageIcons.Images[fileList.SelectedItems[0].ImageIndex];
                 pathBox.Text = fileList.SelectedItems[0].Tag.ToString();
             }

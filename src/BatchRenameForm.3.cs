@@ -118,6 +118,7 @@ namespace App
                 // Runs only after an exclusion or a successful delete.
                 fileList.Items.RemoveAt(fileList.SelectedItems[0].Index);
                 fileList.Refresh();
+                previewBox.Image?.Dispose();
                 previewBox.Image = null;
                 pathBox.Clear();
                 actionButton.Enabled = true;
@@ -157,20 +158,22 @@ namespace App
             {
                 return;
             }
-            string extension = fileDialog.FileName.Substring(fileDialog.FileName.IndexOf(ResourceLookup.GetString(2804)));
+            // The extension starts at the file name's last mark, so a mark in a folder name is
+            // no part of it.
+            string extension = fileDialog.FileName.Substring(fileDialog.FileName.LastIndexOf(ResourceLookup.GetString(2804)));
             string baseName = fileDialog.FileName.Substring(fileDialog.FileName.LastIndexOf('\\') + 1);
-            baseName = baseName.Substring(0, baseName.IndexOf(ResourceLookup.GetString(2804)));
+            baseName = baseName.Substring(0, baseName.LastIndexOf(ResourceLookup.GetString(2804)));
             string targetPath = string.Concat(folderLabel.Text, baseName, extension);
             // Get list of all existing files
             List<string> existingFiles = new List<string>();
-            // List.Contains compares exact strings, so targetPath must be built the same way
-            // GetFiles returns paths.
+            // targetPath must be built the same way GetFiles returns paths; letter case is ignored,
+            // as the file system does.
             existingFiles.AddRange(Directory.GetFiles(folderLabel.Text));
 
             // Only trailing digits are incremented. Once a non-digit is seen, the rest goes into
             // the prefix. "img2a3" becomes "img2a4", and "img007" becomes "img8" because leading
             // zeros are lost.
-            while (existingFiles.Contains(targetPath) || CatalogScanner.ExcludedNames.Contains(string.Concat(baseName, extension)))
+            while (existingFiles.Exists(p => string.Equals(p, targetPath, pathComparison)) || CatalogScanner.ExcludedNames.Contains(string.Concat(baseName, extension)))
             {
                 //Split
                 char[] nameChars = baseName.ToCharArray();
@@ -203,14 +206,16 @@ namespace App
                 CatalogScanner.TryLoadImage(out image, targetPath);
                 if (image == null)
                     return;
-                imageIcons.Images.Add(image);
+                imageIcons.Images.Add(new Bitmap(image, imageIcons.ImageSize));
+                image.Dispose();
                 // The icon index points to the image just added.
                 ListViewItem newItem = new ListViewItem(CatalogScanner.GetFileStem(targetPath), imageIcons.Images.Count - 1);
                 newItem.Tag = targetPath;
                 fileList.Items.Add(newItem);
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, "Error");
                 return;
             }
             // Sort first, since sorting changes indices and the new item is found afterwards.

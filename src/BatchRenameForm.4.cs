@@ -14,6 +14,7 @@ public sealed partial class BatchRenameForm : Form
 		if (!System.IO.Directory.Exists(text))
 		{
 			DialogResult dialogResult = MessageBox.Show("Please select an existing picture file", "File Not Found", MessageBoxButtons.OK, MessageBoxIcon.None);
+			return;
 		}
 		else
 		{
