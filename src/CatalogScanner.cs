@@ -522,9 +522,9 @@ namespace App {
             for (int index = 0; index < TitleRecords.Count; index++) {
                 Application.DoEvents();
                 DirectoryInfo info = new DirectoryInfo(TitleRecords[index].Code);
-                // A path whose attributes equal exactly Directory is tested as a folder. Any other
+                // A path whose attributes include Directory is tested as a folder. Any other
                 // attribute value is tested with File.Exists.
-                if ((info.Attributes == FileAttributes.Directory)) {
+                if (((info.Attributes & FileAttributes.Directory) == FileAttributes.Directory)) {
                     if ((Directory.Exists(TitleRecords[index].Code) == false)) {
                         ScanRecord record = TitleRecords[index];
                         record.IsDrive = false;
@@ -651,14 +651,13 @@ namespace App {
                 byte[] buffer = new byte[file.Length];
                 file.Read(buffer, 0, ((int)(file.Length)));
                 file.Close();
-                using (MemoryStream memory = new MemoryStream(buffer)) {
-                    image = Image.FromStream(memory);
-                    memory.Close();
-                    // Tag carries the source path along with the image.
-                    image.Tag = path;
-                    if ((image != null)) {
-                        return true;
-                    }
+                // The memory stream is left open: the image reads from it for its whole life.
+                MemoryStream memory = new MemoryStream(buffer);
+                image = Image.FromStream(memory);
+                // Tag carries the source path along with the image.
+                image.Tag = path;
+                if ((image != null)) {
+                    return true;
                 }
             }
             catch  {
