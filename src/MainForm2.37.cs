@@ -51,9 +51,9 @@ namespace App
             CatalogScanner.ScanRecord renamedRecord;
             double numericValue;
 
-            // Only a path whose value compares equal to FileAttributes.Directory takes the folder
+            // Only a path whose attributes include FileAttributes.Directory takes the folder
             // branch. Everything else falls through to the file handling further down.
-            if (InstanceHolder012.Invoke(selectedDir) == System.IO.FileAttributes.Directory)
+            if ((InstanceHolder012.Invoke(selectedDir) & System.IO.FileAttributes.Directory) == System.IO.FileAttributes.Directory)
             {
                 // sourceEntry is looked up by the full path and targetEntry by the relative path.
                 // Both must have a non-blank Name, or the method reports the 25536 message and
@@ -151,17 +151,17 @@ namespace App
                         )
                     );
                     if (
-                        InstanceHolder012.Invoke(
+                        (InstanceHolder012.Invoke(
                             folderInfo
-                        ) !=
+                        ) & System.IO.FileAttributes.Directory) !=
                         System.IO.FileAttributes.Directory ||
-                        InstanceHolder012.Invoke(
+                        (InstanceHolder012.Invoke(
                             folderInfo
-                        ) ==
+                        ) & System.IO.FileAttributes.System) ==
                         System.IO.FileAttributes.System ||
-                        InstanceHolder012.Invoke(
+                        (InstanceHolder012.Invoke(
                             folderInfo
-                        ) == System.IO.FileAttributes.Hidden
+                        ) & System.IO.FileAttributes.Hidden) == System.IO.FileAttributes.Hidden
                     )
                     {
                         InstanceHolder092.Invoke(
@@ -465,8 +465,8 @@ namespace App
                 }
                 // Removes Offset - PageNumber + 1 items from the source section and inserts the
                 // collected paths at targetEntry.PageNumber. For example, PageNumber 4 and Offset
-                // 9 remove 6 items. Any exception here is swallowed, and the disk rename is not
-                // undone.
+                // 9 remove 6 items. Any exception here is reported with the 26213 message, and the
+                // disk rename is not undone.
                 try
                 {
                     ServiceHolder135.Invoke(
@@ -484,6 +484,10 @@ namespace App
                 }
                 catch
                 {
+                    SetStatusMessage(
+                        ResourceLookup.GetString(26213),
+                        errorIcon
+                    );
                 }
                 isLoaded2 = true;
                 // Rebuilds ArchiveSections from targetEntry. It runs after filePaths is reordered,
@@ -888,17 +892,17 @@ namespace App
                     )
                 );
                 if (
-                    InstanceHolder012.Invoke(
+                    (InstanceHolder012.Invoke(
                         fileInfo
-                    ) ==
+                    ) & System.IO.FileAttributes.Directory) ==
                     System.IO.FileAttributes.Directory ||
-                    InstanceHolder012.Invoke(
+                    (InstanceHolder012.Invoke(
                         fileInfo
-                    ) ==
+                    ) & System.IO.FileAttributes.System) ==
                     System.IO.FileAttributes.System ||
-                    InstanceHolder012.Invoke(
+                    (InstanceHolder012.Invoke(
                         fileInfo
-                    ) == System.IO.FileAttributes.Hidden
+                    ) & System.IO.FileAttributes.Hidden) == System.IO.FileAttributes.Hidden
                 )
                 {
                     InstanceHolder092.Invoke(
@@ -935,20 +939,29 @@ namespace App
                         ) + 1
                     )
                     : path;
-            // The part from the position returned for '.' is taken as the extension and handed to
-            // InstanceHolder024 as characters along with the name.
+            // The part from the last '.' is taken as the extension (none without a '.') and cut off
+            // the end of the name by its length.
             firstExtension =
-                ProtectedHolder88.Invoke(
+                ServiceHolder043.Invoke(
                     firstFileName,
-                    ServiceHolder051.Invoke(
+                    "."
+                )
+                    ? ProtectedHolder88.Invoke(
                         firstFileName,
-                        '.'
+                        ServiceHolder051.Invoke(
+                            firstFileName,
+                            '.'
+                        )
                     )
-                );
+                    : "";
             firstFileName =
-                InstanceHolder024.Invoke(
+                ProtectedHolder20.Invoke(
                     firstFileName,
-                    CharArrayConverter.Invoke(
+                    0,
+                    StringLength.Invoke(
+                        firstFileName
+                    ) -
+                    StringLength.Invoke(
                         firstExtension
                     )
                 );
@@ -995,17 +1008,26 @@ namespace App
                 ) + 1
             );
             extension =
-                ProtectedHolder88.Invoke(
+                ServiceHolder043.Invoke(
                     fileName,
-                    ServiceHolder051.Invoke(
+                    "."
+                )
+                    ? ProtectedHolder88.Invoke(
                         fileName,
-                        '.'
+                        ServiceHolder051.Invoke(
+                            fileName,
+                            '.'
+                        )
                     )
-                );
+                    : "";
             fileName =
-                InstanceHolder024.Invoke(
+                ProtectedHolder20.Invoke(
                     fileName,
-                    CharArrayConverter.Invoke(
+                    0,
+                    StringLength.Invoke(
+                        fileName
+                    ) -
+                    StringLength.Invoke(
                         extension
                     )
                 );

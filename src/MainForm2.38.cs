@@ -15,7 +15,7 @@ namespace App
             var info = new DirectoryInfo(path);
 
             // Specified folder
-            if (info.Attributes == FileAttributes.Directory)
+            if ((info.Attributes & FileAttributes.Directory) == FileAttributes.Directory)
             {
                 var section = this.FindEntry(ref this.ArchiveSections, path);
                 var entry = this.FindEntry(ref this.entries2, this.GetRelativePath(path));
@@ -49,7 +49,7 @@ namespace App
                 for (int i = folders.Count - 1; i >= 0; i -= 1)
                 {
                     var folder = new DirectoryInfo(folders[i]);
-                    if (folder.Attributes != FileAttributes.Directory || folder.Attributes == FileAttributes.System || folder.Attributes == FileAttributes.Hidden)
+                    if ((folder.Attributes & FileAttributes.Directory) != FileAttributes.Directory || (folder.Attributes & FileAttributes.System) == FileAttributes.System || (folder.Attributes & FileAttributes.Hidden) == FileAttributes.Hidden)
                         folders.RemoveAt(i);
                     else
                     {
@@ -185,6 +185,7 @@ namespace App
                 }
                 catch (Exception ex)
                 {
+                    this.SetStatusMessage(ResourceLookup.GetString(26213), this.errorIcon);
                 }
 
                 this.isLoaded2 = true;
@@ -298,7 +299,7 @@ namespace App
             for (int i = files.Count - 1; i >= 0; i -= 1)
             {
                 var file = new FileInfo(files[i]);
-                if (file.Attributes == FileAttributes.Directory || file.Attributes == FileAttributes.System || file.Attributes == FileAttributes.Hidden)
+                if ((file.Attributes & FileAttributes.Directory) == FileAttributes.Directory || (file.Attributes & FileAttributes.System) == FileAttributes.System || (file.Attributes & FileAttributes.Hidden) == FileAttributes.Hidden)
                     files.RemoveAt(i);
                 else
                 {
@@ -309,8 +310,8 @@ namespace App
 
             // Name
             string current1 = files.Count > 0 ? files[lastFile].Substring(files[lastFile].LastIndexOf(ResourceLookup.GetString(1586)) + 1) : path;
-            string extension = current1.Substring(current1.LastIndexOf('.'));
-            current1 = current1.TrimEnd(extension.ToCharArray());
+            string extension = current1.Contains(".") ? current1.Substring(current1.LastIndexOf('.')) : "";
+            current1 = current1.Substring(0, current1.Length - extension.Length);
 
             // With no valid file in the folder, no characters are scanned, so number stays blank
             // and the 26296 start below applies.
@@ -334,9 +335,8 @@ namespace App
 
             // Create name
             string fileName = path.Substring(path.LastIndexOf(ResourceLookup.GetString(1586)) + 1);
-            // The picked file name must contain '.', since LastIndexOf returns -1 otherwise and
-            // Substring(-1) throws.
-            string ext = fileName.Substring(fileName.LastIndexOf('.'));
+            // A name without '.' has no extension.
+            string ext = fileName.Contains(".") ? fileName.Substring(fileName.LastIndexOf('.')) : "";
             // The extension is cut off by length and appended again to the new name, so the file
             // keeps its type.
             fileName = fileName.Substring(0, fileName.Length - ext.Length);

@@ -14,7 +14,7 @@ namespace App
 
             var info = new DirectoryInfo(url);
 
-            if (info.Attributes != FileAttributes.Directory)
+            if ((info.Attributes & FileAttributes.Directory) != FileAttributes.Directory)
             {
                 // Keeps the text before the last backslash, so "C:\pics\a.jpg" becomes "C:\pics".
                 url = url.Substring(0, url.LastIndexOf("\\"));

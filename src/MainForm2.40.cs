@@ -15,14 +15,14 @@ namespace App
         {
             string path = contextMenu.Tag.ToString();
             string newName = "";
-            // FileSystemInfo.Attributes reads whatever exists at the path, so a DirectoryInfo also
-            // serves to tell a file from a folder here.
-            DirectoryInfo info = new DirectoryInfo(path);
             if (IsBlankPath(path))
             {
                 SetStatusMessage(ResourceLookup.GetString(26315), CursorState.Idle());
                 return;
             }
+            // FileSystemInfo.Attributes reads whatever exists at the path, so a DirectoryInfo also
+            // serves to tell a file from a folder here.
+            DirectoryInfo info = new DirectoryInfo(path);
             if ((info.Attributes & FileAttributes.Directory) == FileAttributes.Directory)
             {
                 ImageEntry entry = FindEntry(ref entries2, GetRelativePath(path));
@@ -91,7 +91,7 @@ namespace App
                         if (EnsureTrailingSeparator(rightPanel.Controls[rightIndex].Tag.ToString()).StartsWith(EnsureTrailingSeparator(oldFolder), StringComparison.OrdinalIgnoreCase))
                         {
                             rightPanel.Controls[rightIndex].Tag = rightPanel.Controls[rightIndex].Tag.ToString().Replace(oldFolder, newFolder);
-                            ((EntryControl)rightPanel.Controls[rightIndex]).Text = newName;
+                            ((EntryControl)rightPanel.Controls[rightIndex]).Text = rightPanel.Controls[rightIndex].Tag.ToString().Substring(rightPanel.Controls[rightIndex].Tag.ToString().LastIndexOf('\\') + 1);
                             HoverTips.SetToolTip(rightPanel.Controls[rightIndex], rightPanel.Controls[rightIndex].Tag.ToString());
                         }
                     }
@@ -222,7 +222,7 @@ namespace App
             }
             else
             {
-                string extension = path.Substring(path.LastIndexOf('.'));
+                string extension = path.Substring(path.LastIndexOf('\\') + 1).Contains(".") ? path.Substring(path.LastIndexOf('.')) : "";
                 if (InputDialog.ShowInputDialog(ResourceLookup.GetString(26350) + path.Substring(path.LastIndexOf('\\') + 1) + ResourceLookup.GetString(24617), ResourceLookup.GetString(26597), ref newName) == DialogResult.Cancel)
                     return;
                 // The original extension (with its dot) is appended unless the user already typed

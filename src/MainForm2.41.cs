@@ -194,13 +194,13 @@ namespace App
 		private void NavigateToSelectedPath(object sender, System.EventArgs e)
 		{
 			string selectedPath = Convert.ToString(contextMenu.Tag);
-			System.IO.DirectoryInfo info = new System.IO.DirectoryInfo(selectedPath);
 			// A blank path stands for the collection root, which has no single section to sort.
 			if (IsBlankPath(selectedPath))
 			{
 				SetStatusMessage("Picture Collection Root Directory.  Cannot show names.", CursorState.Invoke());
 				return;
 			}
+			System.IO.DirectoryInfo info = new System.IO.DirectoryInfo(selectedPath);
 			if ((info.Attributes & System.IO.FileAttributes.Directory) != System.IO.FileAttributes.Directory)
 			{
 				selectedPath = GetParentFolder(selectedPath);

@@ -98,12 +98,13 @@ namespace App
                 try
                 {
                     c3574f102daa453423a01d5a0a98a8c81.cdd042628ddbe738e68d5f3bb04b3f150(pair.Key, tempPath);
+                    pair.Value = tempPath;
                 }
                 catch
                 {
-
+                    // As for target files below, a failed move keeps the original path in Value.
+                    pair.Value = pair.Key;
                 }
-                pair.Value = tempPath;
                 InstanceHolder030.c377b1b8f3c1c28cfcc0d9a80458101e0(sourceFiles, sourceCounter, pair);
                 sourceCounter++;
             }
@@ -425,7 +426,7 @@ namespace App
             {
                 InstanceHolder097.cdd042628ddbe738e68d5f3bb04b3f150();
                 CatalogScanner.ScanRecord scanRecord = InstanceHolder011.c377b1b8f3c1c28cfcc0d9a80458101e0(CatalogScanner.ScanRecords, scanIndex);
-                if (StringMatcher.c377b1b8f3c1c28cfcc0d9a80458101e0(EnsureTrailingSeparator(scanRecord.Code), currentPath, StringComparison.OrdinalIgnoreCase))
+                if (StringMatcher.c377b1b8f3c1c28cfcc0d9a80458101e0(EnsureTrailingSeparator(scanRecord.Code), EnsureTrailingSeparator(currentPath), StringComparison.OrdinalIgnoreCase))
                 {
                     CatalogScanner.ScanRecord movedRecord = InstanceHolder011.c377b1b8f3c1c28cfcc0d9a80458101e0(CatalogScanner.ScanRecords, scanIndex);
                     movedRecord.Code = StringRemover.c377b1b8f3c1c28cfcc0d9a80458101e0(movedRecord.Code, currentPath, targetPath);

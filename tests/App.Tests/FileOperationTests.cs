@@ -167,6 +167,58 @@ namespace App.Tests
 		}
 
 		[Fact]
+		public void RenamingAGalleryFolderLeavesTheNamesOfTheFoldersInIt()
+		{
+			WithLibrary(form =>
+			{
+				// G2 holds a folder of its own, shown beside it.
+				string sub = G2 + @"\Sub";
+				Directory.CreateDirectory(sub);
+				using (Bitmap bitmap = new Bitmap(20, 16))
+					bitmap.Save(sub + @"\01.png", ImageFormat.Png);
+				Paths(form).Insert(5, sub + @"\01.png");
+				Ui.Get<List<MainForm2.ImageEntry>>(form, "entries2")[0] = Entry(T1, 0, 5);
+				Ui.Get<List<MainForm2.ImageEntry>>(form, "entries2")[1] = Entry(@"C:\lib\T2", 6, 7);
+				Ui.Get<List<MainForm2.ImageEntry>>(form, "ArchiveSections").Add(Entry(sub, 5, 5));
+				Ui.Call(form, "HandleItemClick", Ui.Get<Button>(form, "UpRightButton"), EventArgs.Empty);
+
+				RightClickTile(form, 1);
+				Ui.Answer(DialogResult.OK, Ui.Get<ToolStripMenuItem>(form, "renameMenuItem").PerformClick, "Trip");
+				Assert.Equal(new[] { "G1", "Trip", "Sub" }, Ui.Get<FlowLayoutPanel>(form, "rightPanel").Controls.Cast<Control>().Where(c => c.Visible).Select(c => c.Text));
+			});
+		}
+
+		[Fact]
+		public void RenamingAPictureWithoutAnExtensionGivesTheNewNameNone()
+		{
+			WithLibrary(form =>
+			{
+				File.Move(G1 + @"\03.png", G1 + @"\03");
+				Paths(form)[2] = G1 + @"\03";
+				Ui.Call(form, "OnLabelMouseDown", Tile(form, "rightPanel", 0), Mouse(MouseButtons.Left));
+				RightClickPicture(form, 2);
+				Ui.Answer(DialogResult.OK, Ui.Get<ToolStripMenuItem>(form, "renameMenuItem").PerformClick, "beach");
+				Assert.True(File.Exists(G1 + @"\beach") && !File.Exists(G1 + @"\03"));
+				Assert.Contains(G1 + @"\beach", Paths(form));
+			});
+		}
+
+		[Fact]
+		public void RenamingOrSortingTheCollectionRootOnlyShowsItsMessage()
+		{
+			// The collection root has a blank path.
+			WithLibrary(form =>
+			{
+				Ui.Get<ContextMenuStrip>(form, "contextMenu").Tag = "";
+				Click(form, "renameMenuItem");
+				Assert.Equal(ResourceLookup.GetString(26315), Status(form));
+				Click(form, "sortAscMenuItem");
+				Assert.Equal("Picture Collection Root Directory.  Cannot show names.", Status(form));
+				Assert.Equal(Pictures, Paths(form));
+			});
+		}
+
+		[Fact]
 		public void M27_MovingAFolderToTheFrontStopsBeforeTheDiskWithoutItsTitleEntry()
 		{
 			// The title entry is looked up by GetRelativePath, which cuts at the hidden separator.
