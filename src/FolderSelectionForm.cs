@@ -68,7 +68,7 @@ namespace App
             secondaryListView.Visible = true;
             System.Windows.Forms.ColumnHeader column = new System.Windows.Forms.ColumnHeader();
             column.Text = ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(27637);
-            column.Width = secondaryListView.Width - 1;
+            column.Width = secondaryListView.Width - ColumnWidthMargin;
             secondaryListView.Columns.Add(column);
         }
         private void FolderSelectionForm_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
@@ -110,12 +110,12 @@ namespace App
                 System.Windows.Forms.MessageBox.Show(ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(27674), ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(27747), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.None);
                 return true;
             }
-            if (first.StartsWith(second))
+            if (first.StartsWith(second, PathComparison))
             {
                 System.Windows.Forms.MessageBox.Show(ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(27796), ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(27747), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.None);
                 return true;
             }
-            if (second.StartsWith(first))
+            if (second.StartsWith(first, PathComparison))
             {
                 System.Windows.Forms.MessageBox.Show(ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(27893), ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(27747), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.None);
                 return true;

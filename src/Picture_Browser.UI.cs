@@ -176,11 +176,11 @@ namespace App {
                 DialogResult result2 = MessageBox.Show(ResourceLookup.GetString(27674), ResourceLookup.GetString(27747), MessageBoxButtons.OK, MessageBoxIcon.None);
                 return true;
             }
-            if (d.StartsWith(e)) {
+            if (d.StartsWith(e, StringComparison.OrdinalIgnoreCase)) {
                 DialogResult ab = MessageBox.Show(ResourceLookup.GetString(27796), ResourceLookup.GetString(27747), MessageBoxButtons.OK, MessageBoxIcon.None);
                 return true;
             }
-            if (e.StartsWith(d)) {
+            if (e.StartsWith(d, StringComparison.OrdinalIgnoreCase)) {
                 DialogResult ac = MessageBox.Show(ResourceLookup.GetString(27893), ResourceLookup.GetString(27747), MessageBoxButtons.OK, MessageBoxIcon.None);
                 return true;
             }
