@@ -115,8 +115,9 @@ namespace App
 			}
 			catch
 			{
+				// An exception marks the build as aborted, so the step below discards the lists.
 				ParseFailed = false;
-				ParseAborted = false;
+				ParseAborted = true;
 			}
 			// Discards partial results so no half-built list is shown.
 			if (cancelRequested || ParseFailed || ParseAborted)

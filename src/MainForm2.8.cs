@@ -73,14 +73,18 @@ namespace App
 							}
 							if (driveCode != "")
 							{
-								// The rewritten line is inserted at the current slot, so the rest
-								// of this step reads it and the original line moves to index + 1.
+								// The rewritten line replaces the original in its slot, so the rest
+								// of this step reads it and the original is not read again.
 								// The last character of the drive code is dropped before the rest
 								// of the path is appended.
-								filePaths.Insert(index, ResourceLookup.GetString(19638) + driveCode.Substring(0, (driveCode.Length - 1)) + filePaths[index].Substring(filePaths[index].IndexOf('\\')));
+								filePaths[index] = ResourceLookup.GetString(19638) + driveCode.Substring(0, (driveCode.Length - 1)) + filePaths[index].Substring(filePaths[index].IndexOf('\\'));
 							}
 						}
 						
+						// Held-back lines go in at the start of the section they belong to before
+						// it closes: the pending section's, or outside the host the current one's.
+						outputLines.InsertRange(AppHost.IsHosted() ? pendingEntry.PageNumber : currentEntry.PageNumber, ungroupedLines);
+						ungroupedLines = new List<string>();
 						if (currentEntry.Name != null)
 						{
 							// Offset is the index of the last output line in this section, or -1
@@ -238,8 +242,8 @@ namespace App
 									}
 								}
 								
-								// Lines without a detail are held back and placed only when the
-								// next image line arrives.
+								// Lines without a detail are held back and placed when the next
+								// image line arrives or their section closes.
 								if (IsBlankPath(currentDetail))
 								{
 									ungroupedLines.Add(currentDirectory + currentName + currentDetail + filePaths[index]);
@@ -255,6 +259,7 @@ namespace App
 				}
 				
 				// store 
+				outputLines.InsertRange(AppHost.IsHosted() ? pendingEntry.PageNumber : currentEntry.PageNumber, ungroupedLines);
 				if (currentEntry.Name != null)
 				{
 					currentEntry.Offset = outputLines.Count - 1;
@@ -283,11 +288,10 @@ namespace App
 			}
 			catch 
 			{
-				// Clearing both flags means the clean-up below runs after an exception only if a
-				// cancel was also requested. filePaths then still holds the unparsed input rather
-				// than outputLines.
+				// An exception marks the parse as aborted, so the clean-up below empties the lists
+				// and filePaths, which still holds the unparsed input rather than outputLines.
 				ParseFailed = false;
-				ParseAborted = false; // don't try - don't know why
+				ParseAborted = true;
 			}
 			// if no limit or left over then finish
 			if (cancelRequested || ParseFailed || ParseAborted)

@@ -262,7 +262,7 @@ namespace App
 
 		private void ScanDirectoryRecursive(string d, ref System.Collections.Generic.List<string> e)
 		{
-			// Any exception ends this folder's scan silently. Files already added stay in
+			// Any other exception ends this folder's scan silently. Files already added stay in
 			// filePaths.
 			try
 			{
@@ -279,17 +279,29 @@ namespace App
 					SetStatusMessage(InstanceHolder109.Call(ResourceLookup.GetString(20558), d,
 						ResourceLookup.GetString(20595)), LoadingIcon);
 					System.IO.DirectoryInfo h = DirectoryInfoFactory.Call(g);
-					// The attributes must equal Directory exactly, so a folder with any further
-					// attribute flag is not scanned. A folder whose key is already in e, the
-					// tag-entry list built in StartScan, is skipped along with its subfolders.
-					if (InstanceHolder012.Invoke(h) == System.IO.FileAttributes.Directory &&
-						InstanceHolder012.Invoke(h) != System.IO.FileAttributes.System &&
-						InstanceHolder012.Invoke(h) != System.IO.FileAttributes.Hidden &&
-						InstanceHolder012.Invoke(h) != System.IO.FileAttributes.Temporary &&
+					// A folder is scanned unless it has the System, Hidden or Temporary flag;
+					// other flags, such as read-only, do not matter. A folder whose key is already
+					// in e, the tag-entry list built in StartScan, is skipped along with its
+					// subfolders.
+					if ((InstanceHolder012.Invoke(h) & System.IO.FileAttributes.Directory) == System.IO.FileAttributes.Directory &&
+						(InstanceHolder012.Invoke(h) & System.IO.FileAttributes.System) != System.IO.FileAttributes.System &&
+						(InstanceHolder012.Invoke(h) & System.IO.FileAttributes.Hidden) != System.IO.FileAttributes.Hidden &&
+						(InstanceHolder012.Invoke(h) & System.IO.FileAttributes.Temporary) != System.IO.FileAttributes.Temporary &&
 						!ListChecker.Invoke(e,
 						ServiceHolder117.Call(ServiceHolder116.Invoke(g), ResourceLookup.GetString(1586))))
 					{
-						foreach (string i in FileLister.Call(g))
+						// A subfolder whose files cannot be listed is skipped, and its siblings are
+						// still scanned.
+						string[] files;
+						try
+						{
+							files = FileLister.Call(g);
+						}
+						catch
+						{
+							continue;
+						}
+						foreach (string i in files)
 						{
 							InstanceHolder097.Call();
 							// The 50,000 cap applies only while EnableScanning is set. Because it

@@ -67,7 +67,9 @@ namespace App.Tests
 		/// <summary>
 		/// The only drive here is "/", labelled "/". A folder saved as "C:\" + rest with that label
 		/// is moved by LoadFavorites/LoadTags to the drive's root, "/" + rest, as a saved folder is
-		/// moved to its drive's new letter on Windows; so the start scans a real folder.
+		/// moved to its drive's new letter on Windows; so the start scans a real folder. The
+		/// picture's name holds a backslash, as every Windows path does, since the list builder
+		/// cuts paths at their last one.
 		/// </summary>
 		[Fact]
 		public void M02_StartReadsDrivesAndFoldersAndScansTheLibraryWithoutAnIndex()
@@ -75,7 +77,7 @@ namespace App.Tests
 			InScratch(dir =>
 			{
 				string end = ResourceLookup.GetString(21805);
-				string picture = dir + "/lib/T1/G1/a" + ResourceLookup.GetString(20602);
+				string picture = dir + "/lib/T1/G1/x\\a" + ResourceLookup.GetString(20602);
 				Directory.CreateDirectory(dir + "/lib/T1/G1");
 				Directory.CreateDirectory(dir + "/other");
 				File.WriteAllText(picture, "");
@@ -111,6 +113,135 @@ namespace App.Tests
 					Ui.Get<List<MainForm2.ImageEntry>>(main, name).Select(e => (e.Name, e.PageNumber, e.Offset));
 				Assert.Equal(new[] { ("C:\\lib\\A", 0, 2) }, list("entries"));
 				Assert.Equal(new[] { (t1, 0, 1), (t2, 2, 2) }, list("entries2"));
+			});
+		}
+
+		[Fact]
+		public void M02_AListBuildThatFailsKeepsNoHalfBuiltListAndShowsTheError()
+		{
+			InScratch(dir =>
+			{
+				MainForm2 main = Ui.StartMain();
+				CatalogScanner.FavoriteEntries.Add(new CatalogScanner.DriveEntry { Code = "C:\\lib\\", Name = "L", IsDrive = true });
+				List<string> filePaths = Ui.Get<List<string>>(main, "filePaths");
+				// "x" is too short for a path.
+				filePaths.AddRange(new[] { "C:\\lib\\A\\#1586T1\\#1586G1\\a.png", "x" });
+
+				Ui.Call(main, "RebuildLists");
+
+				Assert.Empty(filePaths);
+				Assert.Empty(Ui.Get<List<MainForm2.ImageEntry>>(main, "entries"));
+				Assert.Empty(Ui.Get<List<MainForm2.ImageEntry>>(main, "entries2"));
+				Assert.Equal("#19597", Status(main));
+			});
+		}
+
+		[Fact]
+		public void M02_TheScanTakesReadOnlyFoldersAndSkipsHiddenOnes()
+		{
+			InScratch(dir =>
+			{
+				string picture = "/a" + ResourceLookup.GetString(20602);
+				foreach (string folder in new[] { "lib/.hidden", "lib/plain", "lib/read-only" })
+				{
+					Directory.CreateDirectory(folder);
+					File.WriteAllText(folder + picture, "");
+				}
+				DirectoryInfo readOnly = new DirectoryInfo("lib/read-only");
+				readOnly.Attributes |= FileAttributes.ReadOnly;
+				try
+				{
+					MainForm2 main = Ui.StartMain();
+					Ui.Call(main, "ScanDirectoryRecursive", dir + "/lib", new List<string>());
+					Assert.Equal(new[] { dir + "/lib/plain" + picture, dir + "/lib/read-only" + picture }, Ui.Get<List<string>>(main, "filePaths"));
+				}
+				finally
+				{
+					readOnly.Attributes &= ~FileAttributes.ReadOnly;
+				}
+			});
+		}
+
+		/// <summary>
+		/// The saved index is read line by line: folder lines and title lines, each starting with
+		/// its hidden marker (19638, 19641), and picture lines. The reader takes a name from a line
+		/// after its first character, so with the stand-in markers the names keep the rest of the
+		/// marker; Listed gives the name read from a line with the given marker.
+		/// </summary>
+		private static string Listed(int marker, string name) => (ResourceLookup.GetString(marker) + name).Substring(1);
+
+		/// <summary>Reads the given index lines as the start does, cancelled if still running after 5 s.</summary>
+		private static void ReadIndex(MainForm2 main, params string[] lines)
+		{
+			Ui.Get<List<string>>(main, "filePaths").AddRange(lines);
+			using (Timer guard = new Timer { Interval = 5000 })
+			{
+				guard.Tick += (s, e) => Ui.Set(main, "cancelRequested", true);
+				guard.Start();
+				Ui.Call(main, "LoadListing");
+			}
+		}
+
+		private static (string, int, int)[] List(MainForm2 main, string name) =>
+			Ui.Get<List<MainForm2.ImageEntry>>(main, name).Select(e => (e.Name, e.PageNumber, e.Offset)).ToArray();
+
+		[Fact]
+		public void M02_AnIndexFolderOnAKnownDriveLabelIsReadOnceUnderTheDrivesLetter()
+		{
+			InScratch(dir =>
+			{
+				MainForm2 main = Ui.StartMain();
+				string line = ResourceLookup.GetString(19638) + "Pictures\\lib\\A";
+				// The label is the text between the line's first character and its first backslash.
+				CatalogScanner.DriveEntries.Add(new CatalogScanner.DriveEntry { Code = "D:\\", Name = line.Substring(1, line.IndexOf('\\') - 1), IsDrive = true });
+
+				ReadIndex(main, line);
+
+				Assert.Equal(new[] { (Listed(19638, "D:\\lib\\A"), 0, -1) }, List(main, "entries"));
+			});
+		}
+
+		[Theory]
+		[InlineData(false)]
+		[InlineData(true)]
+		public void M02_IndexPicturesWithoutASubfolderLineStayInTheirSection(bool titlesOnly)
+		{
+			InScratch(dir =>
+			{
+				MainForm2 main = Ui.StartMain();
+				Settings.Default.TitlesOnlyView = titlesOnly;
+				string a = Listed(19638, "C:\\lib\\A"), b = Listed(19638, "C:\\lib\\B"), separator = ResourceLookup.GetString(1586);
+				CatalogScanner.FavoriteEntries.Add(new CatalogScanner.DriveEntry { Code = a.Substring(0, a.IndexOf('\\') + 1), Name = "L", IsDrive = true });
+				string folder = ResourceLookup.GetString(19638), title = ResourceLookup.GetString(19641);
+
+				if (titlesOnly)
+				{
+					ReadIndex(main, folder + "C:\\lib\\A", "a.png", folder + "C:\\lib\\B", "b.png");
+					Assert.Equal(new[] { a + separator + "a.png", b + separator + "b.png" }, Ui.Get<List<string>>(main, "filePaths"));
+					Assert.Equal(new[] { (a, 0, 0), (b, 1, 1) }, List(main, "entries2"));
+					return;
+				}
+				ReadIndex(main, folder + "C:\\lib\\A", title + "T1", "a.png", folder + "C:\\lib\\B", title + "T2", "b.png");
+				string t1 = a + separator + Listed(19641, "T1"), t2 = b + separator + Listed(19641, "T2");
+				Assert.Equal(new[] { t1 + separator + "a.png", t2 + separator + "b.png" }, Ui.Get<List<string>>(main, "filePaths"));
+				Assert.Equal(new[] { (a, 0, 0), (b, 1, 1) }, List(main, "entries"));
+				Assert.Equal(new[] { (t1, 0, 0), (t2, 1, 1) }, List(main, "entries2"));
+			});
+		}
+
+		[Fact]
+		public void M02_AnIndexThatCannotBeReadKeepsNoListAndShowsTheError()
+		{
+			InScratch(dir =>
+			{
+				MainForm2 main = Ui.StartMain();
+				string folder = ResourceLookup.GetString(19638);
+				// A folder line without a backslash cannot be read.
+				ReadIndex(main, folder + "C:\\lib\\A", "a.png", folder + "A");
+
+				Assert.Empty(Ui.Get<List<string>>(main, "filePaths"));
+				Assert.Empty(List(main, "entries"));
+				Assert.Equal("#19597", Status(main));
 			});
 		}
 
@@ -153,6 +284,9 @@ namespace App.Tests
 				TitlesMenu(main, 19349).DropDownItems.Cast<ToolStripItem>().Last().PerformClick();
 				Assert.Empty(Tiles(main));
 				Assert.False(root.Checked);
+				// Clearing disposes every tile and picture of the three panels, not every other one.
+				foreach (string panel in new[] { "leftPanel", "rightPanel", "thumbnailPanel" })
+					Assert.Empty(Ui.Get<FlowLayoutPanel>(main, panel).Controls);
 			});
 		}
 
@@ -248,6 +382,8 @@ namespace App.Tests
 		{
 			return Ui.Get<MenuStrip>(main, "mainMenu").Items.OfType<ToolStripMenuItem>().Single(i => i.Text == ResourceLookup.GetString(title));
 		}
+
+		private static string Status(MainForm2 main) => Ui.Get<ToolStripStatusLabel>(main, "statusLabel").Text;
 
 		private static string[] Tiles(MainForm2 main)
 		{
