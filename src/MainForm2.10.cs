@@ -143,6 +143,7 @@ namespace App
             {
                 SetStatusMessage(ResourceLookup.GetString(22136), this.errorIcon);
                 this.ParseAborted = true;
+                return;
             }
             finally
             {
@@ -157,8 +158,9 @@ namespace App
                 }
                 stream = null;
                 writer = null;
-                SetStatusMessage(InstanceHolder109.Invoke(ResourceLookup.GetString(22201), FormatHelper.Invoke(ResourceLookup.GetString(19679), this.filePaths.Count), ResourceLookup.GetString(22234)), this.doneIcon);
             }
+            // Only a write that succeeded reports done; a failed one keeps its error status.
+            SetStatusMessage(InstanceHolder109.Invoke(ResourceLookup.GetString(22201), FormatHelper.Invoke(ResourceLookup.GetString(19679), this.filePaths.Count), ResourceLookup.GetString(22234)), this.doneIcon);
         }
         /// <summary>
         /// Exports only entries whose Name is not empty. count reports those, not the size of
@@ -202,6 +204,7 @@ namespace App
             catch
             {
                 SetStatusMessage(ResourceLookup.GetString(22355), this.errorIcon);
+                return;
             }
             finally
             {
@@ -215,17 +218,18 @@ namespace App
                 }
                 stream = null;
                 writer = null;
-                SetStatusMessage(ResourceLookup.GetString(22426), this.doneIcon);
-                // The finished message shows the export count and the output location.
-                string[] parts = new string[5];
-                parts[0] = ResourceLookup.GetString(22473);
-                parts[1] = FormatHelper.Invoke(ResourceLookup.GetString(19679), count);
-                parts[2] = ResourceLookup.GetString(22488);
-                parts[3] = InternalHolder129.Invoke();
-                parts[4] = ResourceLookup.GetString(22547);
-                ServiceHolder011.Invoke(InstanceHolder084.Invoke(parts), ResourceLookup.GetString(22572), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-                ServiceHolder090.Invoke(this);
             }
+            // Only an export that succeeded reports done; a failed one keeps its error status.
+            SetStatusMessage(ResourceLookup.GetString(22426), this.doneIcon);
+            // The finished message shows the export count and the output location.
+            string[] parts = new string[5];
+            parts[0] = ResourceLookup.GetString(22473);
+            parts[1] = FormatHelper.Invoke(ResourceLookup.GetString(19679), count);
+            parts[2] = ResourceLookup.GetString(22488);
+            parts[3] = InternalHolder129.Invoke();
+            parts[4] = ResourceLookup.GetString(22547);
+            ServiceHolder011.Invoke(InstanceHolder084.Invoke(parts), ResourceLookup.GetString(22572), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            ServiceHolder090.Invoke(this);
         }
         /// <summary>
         /// Draws up to 10 random indexes in the entry's range, then falls back to a sequential scan
@@ -254,9 +258,9 @@ namespace App
                     index = ProtectedHolder125.Call(random, d.PageNumber, d.Offset + 1);
                     attempts++;
                 }
-                // Example: after 10 failed draws attempts is 10, so the sequential scan takes
-                // over.
-                if (attempts >= maxAttempts)
+                // result is null only when the last draw failed, e.g. after 10 failed draws; then
+                // the sequential scan takes over.
+                if (result == null)
                 {
                     return this.LoadImageFrom(d);
                 }
@@ -290,10 +294,12 @@ namespace App
                     index = ProtectedHolder125.Call(random, d.PageNumber, d.Offset + 1);
                     attempts++;
                 }
-                if (attempts >= maxAttempts)
+                // image is null only when the last draw failed; a loaded one is no longer needed.
+                if (image == null)
                 {
                     return this.FindNextPath(d);
                 }
+                image.Dispose();
                 return ServiceHolder029.Call(this.filePaths, index);
             }
             catch
@@ -348,7 +354,13 @@ namespace App
                     InstanceHolder097.Invoke();
                     d.PageNumber += 1;
                 }
-                if (d.PageNumber > d.Offset)
+                // image is null when the last path checked failed, as at Offset when no path in the
+                // range passes; a loaded one is no longer needed.
+                if (image != null)
+                {
+                    image.Dispose();
+                }
+                if (d.PageNumber > d.Offset || image == null)
                 {
                     return "";
                 }

@@ -186,6 +186,8 @@ namespace App
 									{
 										break;
 									}
+									// The rejected image is replaced by the next draw.
+									image.Dispose();
 									attempts++;
 								}
 							}

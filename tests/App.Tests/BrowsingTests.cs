@@ -239,6 +239,20 @@ namespace App.Tests
 		}
 
 		[Fact]
+		public void M08_OpenOnAGalleryFolderWithNoLoadablePictureReportsThatNoneWasFound()
+		{
+			Browse(1, 1, 2, form =>
+			{
+				OpenTitle(form, 0);
+				foreach (string picture in Ui.Get<List<string>>(form, "filePaths"))
+					File.WriteAllText(picture, "not a picture");
+				ContextMenuOn(form, Shown(form, "rightPanel")[0]);
+				Item(form, "openMenuItem");
+				Assert.Equal("#23316", Status(form));
+			});
+		}
+
+		[Fact]
 		public void M09_ShowInFolderReportsThatTheShellCouldNotBeStarted()
 		{
 			Browse(1, 1, 1, form =>

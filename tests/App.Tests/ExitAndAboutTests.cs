@@ -138,7 +138,7 @@ namespace App.Tests
 		}
 
 		[Fact]
-		public void Export_AFileThatCannotBeWrittenStillEndsWithTheMessage()
+		public void Export_AFileThatCannotBeWrittenShowsTheErrorAndNoDoneMessage()
 		{
 			string file = Application.StartupPath + "#22332";
 			Directory.CreateDirectory(file);
@@ -148,7 +148,8 @@ namespace App.Tests
 				{
 					Ui.Reset();
 					MainForm2 form = Ui.StartMain();
-					Assert.Equal(new[] { "#22572" }, Ui.Answer(DialogResult.OK, () => Click(form, "ExportMenuItem")));
+					Assert.Empty(Ui.Answer(DialogResult.OK, () => Click(form, "ExportMenuItem")));
+					Assert.Equal("#22355", Ui.Get<ToolStripStatusLabel>(form, "statusLabel").Text);
 				});
 			}
 			finally { Directory.Delete(file); }
