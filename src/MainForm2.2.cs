@@ -41,12 +41,15 @@ namespace App {
             GraphicsPath d__0;
             d__0 = BuildOutlinePath(loadingPicture.Image);
             loadingPicture.Region = new Region(d__0);
+            d__0.Dispose();
             GraphicsPath d__1;
             d__1 = BuildOutlinePath(emptyPicture.Image);
             emptyPicture.Region = new Region(d__1);
+            d__1.Dispose();
             GraphicsPath d__2;
-            d__2 = BuildOutlinePath(emptyPicture.Image);
+            d__2 = BuildOutlinePath(LoadingIcon.Image);
             LoadingIcon.Region = new Region(d__2);
+            d__2.Dispose();
             loadWorker.RunWorkerAsync();
             // Position is restored only when both saved coordinates are positive. Otherwise
             // Windows picks the location.

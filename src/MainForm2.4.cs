@@ -30,9 +30,9 @@ namespace App
 
             var saved = InstanceHolder010.Invoke(AppHost.Run());
             var names = ProtectedHolder70.Invoke(saved, new[] { '|' } , System.StringSplitOptions.RemoveEmptyEntries);
-            // Array.IndexOf compares with string equality, so a name differing only in letter case
-            // counts as new.
-            if (System.Array.IndexOf(names, val) != -1) { return; }
+            // Letter case is ignored, as the gallery menus are searched by name ignoring case, so
+            // a name differing only in letter case is not added again.
+            if (System.Array.FindIndex(names, name => string.Equals(name, val, System.StringComparison.OrdinalIgnoreCase)) != -1) { return; }
 
             var openItem = MenuItemFactory.Run(val);
 

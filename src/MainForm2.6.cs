@@ -125,9 +125,9 @@ namespace App
                     }
                     title = ResourceLookup.GetString(19349);
                 }
-                // Trailing null slots are trimmed here. An empty array throws on this index, and
-                // the empty catch below then leaves the menu unbuilt.
-                while (menuItems[menuItems.Length - 1] == null)
+                // Trailing null slots are trimmed here. An empty array, when no folder entry
+                // yields an item, is left as it is and gets the separator and clear item below.
+                while (menuItems.Length > 0 && menuItems[menuItems.Length - 1] == null)
                 {
                     Array.Resize(ref menuItems, menuItems.Length - 1);
                 }

@@ -1,3 +1,4 @@
+using System.Drawing;
 using System.Windows.Forms;
 using PictureBrowser.Properties;
 using Xunit;
@@ -26,6 +27,24 @@ namespace App.Tests
 				Assert.Equal(50, Ui.Get<FlowLayoutPanel>(form, "thumbnailPanel").Controls.Count);
 				Assert.Equal(1500, form.LeftTimer.Interval);
 				Assert.Equal(1500, form.RightTimer.Interval);
+			});
+		}
+
+		[Fact]
+		public void M01_TheLoadingIconIsShapedToTheOutlineOfItsOwnPicture()
+		{
+			Ui.Run(() =>
+			{
+				Ui.Reset();
+				MainForm2 form = new MainForm2();
+				// The art is missing (blank pictures); the icon is given one with a single mark.
+				Bitmap icon = new Bitmap(16, 16);
+				icon.SetPixel(5, 6, Color.Red);
+				Ui.Get<PictureBox>(form, "LoadingIcon").Image = icon;
+				form.Show();
+
+				using (Graphics graphics = form.CreateGraphics())
+					Assert.Equal(new RectangleF(5, 6, 1, 1), Ui.Get<PictureBox>(form, "LoadingIcon").Region.GetBounds(graphics));
 			});
 		}
 	}
