@@ -130,12 +130,17 @@ namespace App
                 {
                     AddRecentFileMenuItem(currentSelection, false);
                     // Moves leading entries into the other list at index 0, one at a time, as long
-                    // as the loop condition on the clicked item holds.
+                    // as the loop condition on the clicked item holds. An entry named as the other
+                    // list's first is dropped instead, so that name is not listed twice.
                     while (StringChecker.Call(ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(FolderMenu), 0)), ServiceHolder071.Invoke((ToolStripMenuItem)d)))
                     {
                         if (CountReader2.Invoke(InstanceHolder149.Invoke(RightMenu)) == 0 || StringChecker.Call(ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(RightMenu), 0)), ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(FolderMenu), 0))))
                         {
                             ItemMover.Invoke(InstanceHolder149.Invoke(RightMenu), 0, ProtectedHolder48.Invoke(InstanceHolder149.Invoke(FolderMenu), 0));
+                        }
+                        else
+                        {
+                            SelectionSetter.Invoke(InstanceHolder149.Invoke(FolderMenu), 0);
                         }
                     }
 
@@ -155,6 +160,10 @@ namespace App
                             if (CountReader2.Invoke(InstanceHolder149.Invoke(FolderMenu)) == 0 || StringChecker.Call(ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(FolderMenu), 0)), ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(RightMenu), 0))))
                             {
                                 ItemMover.Invoke(InstanceHolder149.Invoke(FolderMenu), 0, ProtectedHolder48.Invoke(InstanceHolder149.Invoke(RightMenu), 0));
+                            }
+                            else
+                            {
+                                SelectionSetter.Invoke(InstanceHolder149.Invoke(RightMenu), 0);
                             }
                         }
 

@@ -155,7 +155,13 @@ namespace App
             for (int i = 0; i < paths.Count; i++)
             {
                 Application.DoEvents();
-                if (cancelRequested || !isActive || i >= 50)
+                // As above, a newer navigation owns the strip and the page buttons now.
+                if (startTicks < lastSaveTicks)
+                {
+                    isActive = false;
+                    return;
+                }
+                else if (cancelRequested || !isActive || i >= 50)
                 {
                     break;
                 }
@@ -193,6 +199,11 @@ namespace App
                     foreach (CatalogScanner.ScanRecord pictureInfo in drives)
                     {
                         Application.DoEvents();
+                        if (startTicks < lastSaveTicks)
+                        {
+                            isActive = false;
+                            return;
+                        }
                         if (string.Equals(pictureInfo.Code, paths[i], StringComparison.OrdinalIgnoreCase))
                         {
                             // loadedCount was already incremented, so the box just filled is at
@@ -211,8 +222,9 @@ namespace App
 
             // The count is inclusive. PageNumber 10 and Offset 129 give 120.
             int total = chunkMatch.Offset - chunkMatch.PageNumber + 1;
-            // The next button appears only when a full page of fifty loaded.
-            if (loadedCount < 50)
+            // The next button appears only when a full page of fifty was chosen, even if some of
+            // them failed to load.
+            if (paths.Count < 50)
             {
                 nextButton.Enabled = false;
                 nextButton.Visible = false;

@@ -201,6 +201,51 @@ namespace App.Tests
 		}
 
 		[Fact]
+		public void M07_APictureThatFailsToLoadLeavesTheNextPageReachable()
+		{
+			Browse(1, 1, 51, form =>
+			{
+				File.WriteAllText(@"C:\lib\T001\G001\p010.png", "not a picture");
+				OpenTitle(form, 0);
+				Click(Shown(form, "rightPanel")[0]);
+				Button next = Ui.Get<Button>(form, "nextButton");
+				Assert.Equal(49, Shown(form, "thumbnailPanel").Length);
+				Assert.True(next.Visible);
+
+				next.PerformClick();
+				Assert.Equal(new[] { @"C:\lib\T001\G001\p051.png" }, Shown(form, "thumbnailPanel").Select(c => c.Tag));
+			});
+		}
+
+		[Fact]
+		public void M07_AGalleryFolderOpenedFromTheHistoryWhileAPageLoadsKeepsItsOwnButtons()
+		{
+			Browse(1, 2, 52, form =>
+			{
+				OpenTitle(form, 0);
+				Control[] galleries = Shown(form, "rightPanel");
+				Button next = Ui.Get<Button>(form, "nextButton");
+				Click(galleries[0]);
+				Click(galleries[1]);
+				Ui.Get<Button>(form, "LeftRemoveButton").PerformClick();
+				// Once G001's second page has begun to load, G002 is picked from the forward list.
+				FlowLayoutPanel strip = Panel(form, "thumbnailPanel");
+				ControlEventHandler pickForward = null;
+				pickForward = (s, e) =>
+				{
+					strip.ControlAdded -= pickForward;
+					form.BeginInvoke(new Action(() => Ui.Get<ContextMenuStrip>(form, "RightMenu").Items[0].PerformClick()));
+				};
+				strip.ControlAdded += pickForward;
+				next.PerformClick();
+
+				Assert.Equal(@"C:\lib\T001\G002\p001.png", Shown(form, "thumbnailPanel")[0].Tag);
+				Assert.True(next.Visible);
+				Assert.Equal(@"C:\lib\T001\G002", next.Tag);
+			});
+		}
+
+		[Fact]
 		public void M07_AGalleryFolderThatIsGoneIsReportedAndLeavesTheStripEmpty()
 		{
 			Browse(1, 2, 1, form =>
@@ -309,6 +354,33 @@ namespace App.Tests
 				Assert.Equal(@"C:\lib\T001\G001\p001.png", strip());
 				Assert.Empty(listed(backList));
 				Assert.Equal(new[] { galleries[1].Tag, galleries[2].Tag }, listed(forwardList));
+			});
+		}
+
+		[Fact]
+		public void M11_BackAndForwardListsWhoseTopsNameTheSameGalleryStillOpenTheOnePicked()
+		{
+			Browse(1, 2, 51, form =>
+			{
+				OpenTitle(form, 0);
+				Control[] galleries = Shown(form, "rightPanel");
+				ContextMenuStrip backList = Ui.Get<ContextMenuStrip>(form, "FolderMenu");
+				ContextMenuStrip forwardList = Ui.Get<ContextMenuStrip>(form, "RightMenu");
+				Func<object> strip = () => Shown(form, "thumbnailPanel")[0].Tag;
+				// G002 opened twice: the gallery shown also tops the back list.
+				Click(galleries[0]);
+				Click(galleries[1]);
+				Click(galleries[1]);
+				backList.Items[1].PerformClick();
+				Assert.Equal(@"C:\lib\T001\G001\p001.png", strip());
+				Assert.Equal(new[] { galleries[1].Tag }, forwardList.Items.Cast<ToolStripItem>().Select(i => i.Tag));
+
+				// A next page and back again: the gallery shown also tops the forward list.
+				Ui.Get<Button>(form, "nextButton").PerformClick();
+				Ui.Get<Button>(form, "LeftRemoveButton").PerformClick();
+				forwardList.Items[1].PerformClick();
+				Assert.Equal(@"C:\lib\T001\G002\p001.png", strip());
+				Assert.Empty(forwardList.Items);
 			});
 		}
 
