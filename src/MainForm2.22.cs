@@ -28,9 +28,10 @@ namespace App
 						string separator = ResourceLookup.GetString(1586);
 						string sourcePath = contextMenu.Tag.ToString();
 						DirectoryInfo sourceInfo = new DirectoryInfo(sourcePath);
-						// A path counts as a folder only when Directory is its sole attribute
-						// value. Every other value takes the file branch.
-						bool isFile = !(sourceInfo.Attributes == FileAttributes.Directory);
+						// A path counts as a folder when its attributes include Directory, also
+						// alongside read-only, hidden or others. Every other value takes the file
+						// branch.
+						bool isFile = !((sourceInfo.Attributes & FileAttributes.Directory) == FileAttributes.Directory);
 						string targetFolder = folderBrowser.SelectedPath;
 						string destination = "";
 						// Source and destination share a parent folder, so there is nothing to
@@ -197,13 +198,6 @@ namespace App
 								// rebuilt, so the primary panel can still be refreshed when the
 								// moved section was first.
 								bool wasFirstSection = ArchiveSections.Count > 0 && string.Equals(section.Name, ArchiveSections[0].Name);
-								for (int index = 0; index < ArchiveSections.Count; index++)
-								{
-									if (EnsureTrailingSeparator(ArchiveSections[index].Name).StartsWith(folderPath, StringComparison.OrdinalIgnoreCase))
-									{
-										ArchiveSections.RemoveAt(index);
-									}
-								}
 								try
 								{
 									// With UIOption.AllDialogs, Windows shows progress and error
@@ -215,6 +209,16 @@ namespace App
 									isModeOne = false;
 									SetStatusMessage(ResourceLookup.GetString(23960), errorIcon);
 									return;
+								}
+								// Only once the folder has moved are its sections removed, the index
+								// stepping back so the section that moves into its place is tested too.
+								for (int index = 0; index < ArchiveSections.Count; index++)
+								{
+									if (EnsureTrailingSeparator(ArchiveSections[index].Name).StartsWith(EnsureTrailingSeparator(folderPath), StringComparison.OrdinalIgnoreCase))
+									{
+										ArchiveSections.RemoveAt(index);
+										index--;
+									}
 								}
 								deletedFileCount++;
 								pageHeight--;
@@ -384,7 +388,7 @@ namespace App
 											{
 												CatalogScanner.ScanRecord record = CatalogScanner.TitleRecords[index];
 												record.Code = record.Code.Replace(folderPath, destination);
-												CatalogScanner.TitleRecords.Add(record);
+												CatalogScanner.TitleRecords[index] = record;
 											}
 										}
 										for (int index = 0; index < FolderMenu.Items.Count; index++)

@@ -17,9 +17,9 @@ namespace App {
             DirectoryInfo targetInfo;
             targetInfo = new DirectoryInfo(targetPath);
             bool isFile;
-            // A path counts as a folder only when its attributes equal Directory exactly; anything
-            // else takes the file branch.
-            isFile = !(InstanceHolder012.Invoke(targetInfo) == FileAttributes.Directory);
+            // A path counts as a folder when its attributes include Directory, also alongside
+            // read-only, hidden or others; anything else takes the file branch.
+            isFile = !((InstanceHolder012.Invoke(targetInfo) & FileAttributes.Directory) == FileAttributes.Directory);
             // The user is asked only for the deleteMenuItem2 item and only when the confirm option
             // is on. No is the default button, so pressing Enter keeps the item.
             if ((ServiceHolder115.InvokeStatic(InstanceHolder043.Invoke(((ToolStripMenuItem)sender)), InstanceHolder043.Invoke(deleteMenuItem2))) && (ConfirmOptionReader.Invoke(AppHost.InvokeStatic())) && (DialogResult.No == DialogResultCast.InvokeStatic(InstanceHolder109.InvokeStatic(ResourceLookup.GetString(24297), isFile ? ResourceLookup.GetString(24331) : ResourceLookup.GetString(24308), ResourceLookup.GetString(24342)), ResourceLookup.GetString(18125), MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2))) {
@@ -66,16 +66,6 @@ namespace App {
                     firstSection = EntryAt.Invoke(ArchiveSections, 0);
                     isFirstSection = StringMatcher.Invoke(sectionName, firstSection.Name, StringComparison.OrdinalIgnoreCase);
                 }
-                int sectionIndex;
-                sectionIndex = 0;
-                while ((sectionIndex < ProtectedHolder01.Invoke(ArchiveSections))) {
-                    ImageEntry current;
-                    current = EntryAt.Invoke(ArchiveSections, sectionIndex);
-                    if ((InstanceHolder095.Invoke(EnsureTrailingSeparator(current.Name), folderPath, StringComparison.OrdinalIgnoreCase))) {
-                        EntryRemover.Invoke(ArchiveSections, sectionIndex);
-                    }
-                    sectionIndex = (sectionIndex + 1);
-                }
                 // The rightPanel state set here is restored with ServiceHolder025 on both exits.
                 DragStarter.Invoke(rightPanel, InternalHolder52.InvokeStatic());
                 if ((InternalHolder36.InvokeStatic(folderPath))) {
@@ -89,6 +79,17 @@ namespace App {
                         SetStatusMessage(ResourceLookup.GetString(24523), errorIcon);
                         return;
                     }
+                }
+                // Only once the folder is gone are its sections removed.
+                int sectionIndex;
+                sectionIndex = 0;
+                while ((sectionIndex < ProtectedHolder01.Invoke(ArchiveSections))) {
+                    ImageEntry current;
+                    current = EntryAt.Invoke(ArchiveSections, sectionIndex);
+                    if ((InstanceHolder095.Invoke(EnsureTrailingSeparator(current.Name), folderPath, StringComparison.OrdinalIgnoreCase))) {
+                        EntryRemover.Invoke(ArchiveSections, sectionIndex);
+                    }
+                    sectionIndex = (sectionIndex + 1);
                 }
                 int entryIndex;
                 entryIndex = 0;

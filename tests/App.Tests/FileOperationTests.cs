@@ -120,6 +120,48 @@ namespace App.Tests
 		}
 
 		[Fact]
+		public void M24_AGalleryFolderThatCannotBeDeletedKeepsItsSection()
+		{
+			WithLibrary(form =>
+			{
+				// A picture inside that cannot be removed, as one in use on Windows.
+				string locked = G2 + "/locked.png";
+				File.WriteAllText(locked, "");
+				Chattr("+i", locked);
+				try
+				{
+					RightClickTile(form, 1);
+					Click(form, "deleteMenuItem2", DialogResult.Yes);
+					Assert.Equal(ResourceLookup.GetString(24523), Status(form));
+					Assert.Equal(new[] { G1, G2 }, Ui.Get<List<MainForm2.ImageEntry>>(form, "ArchiveSections").Select(s => s.Name));
+				}
+				finally
+				{
+					Chattr("-i", locked);
+				}
+			});
+		}
+
+		[Fact]
+		public void ReadOnlyGalleryFoldersAreCopiedAndDeletedAsFolders()
+		{
+			WithLibrary(form =>
+			{
+				foreach (string folder in new[] { G1, G2 })
+					File.SetAttributes(folder, FileAttributes.Directory | FileAttributes.ReadOnly);
+				RightClickTile(form, 0);
+				Ui.Get<FolderBrowserDialog>(form, "folderBrowser").SelectedPath = Dest;
+				Click(form, "fileMenuItem");
+				Assert.True(Directory.Exists(Dest + Separator + G1));
+
+				RightClickTile(form, 1);
+				Click(form, "deleteMenuItem2", DialogResult.Yes);
+				Assert.False(Directory.Exists(G2));
+				Assert.DoesNotContain(G2, Tags(form, "rightPanel"));
+			});
+		}
+
+		[Fact]
 		public void DeletingWithTheConfirmSettingOffAsksNothing()
 		{
 			WithLibrary(form =>
@@ -145,6 +187,22 @@ namespace App.Tests
 				Assert.Equal((@"C:\lib\T2", 0, 1), (title.Name, title.PageNumber, title.Offset));
 				Assert.Equal(Pictures.Skip(5), Paths(form));
 				Assert.DoesNotContain(T1, Tags(form, "leftPanel"));
+			});
+		}
+
+		[Fact]
+		public void MovingAGalleryFolderCarriesItsLabelGraphicAlong()
+		{
+			WithLibrary(form =>
+			{
+				CatalogScanner.TitleRecords.Add(new CatalogScanner.ScanRecord { Code = G1, Path = "star.png", IsDrive = true });
+				RightClickTile(form, 0);
+				Ui.Get<FolderBrowserDialog>(form, "folderBrowser").SelectedPath = @"C:\lib\T2";
+				Click(form, "pageMenuDelete");
+
+				string moved = @"C:\lib\T2" + Separator + G1;
+				Assert.True(Directory.Exists(moved) && !Directory.Exists(G1));
+				Assert.Equal(new[] { moved }, CatalogScanner.TitleRecords.Select(r => r.Code));
 			});
 		}
 
@@ -369,6 +427,15 @@ namespace App.Tests
 					body(form);
 				});
 			});
+		}
+
+		private static void Chattr(string flag, string path)
+		{
+			using (System.Diagnostics.Process process = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("chattr", flag + " \"" + path + "\"") { UseShellExecute = false }))
+			{
+				process.WaitForExit();
+				Assert.Equal(0, process.ExitCode);
+			}
 		}
 
 		private static string[] Click(MainForm2 form, string item, DialogResult answer = DialogResult.OK) =>
