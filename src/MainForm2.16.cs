@@ -158,6 +158,7 @@ namespace App
 						// Allows up to three extra random picks while the first measure is below
 						// the second.
 						while (image != null && ProtectedHolder108.Invoke(image) < InstanceHolder053.Invoke(image) && attempts < 3) {
+							image.Dispose();
 							image = PickRandomImage(ArchiveSections[position]);
 							attempts++;
 						}

@@ -91,7 +91,11 @@ public sealed partial class MainForm2 : Form
 				{
 					Image image;
 					CatalogScanner.TryLoadImage(out image, picture.Tag.ToString());
+					// The box's previous picture and the full-size one read here are used no more.
+					Image previous = picture.Image;
 					picture.Image = ResizeImage(ref image, picture.Height, ScaleToImageAspect(ref image, picture.Height));
+					previous?.Dispose();
+					image.Dispose();
 				}
 			}
 		}

@@ -54,6 +54,8 @@ namespace App
 							LabelNameSetter.Invoke(tile, null);
 							ControlRemover.Invoke(tile);
 							OnSplitterMoved(this.splitContainer, null);
+							// The next tile has moved into this slot, so it is tested next.
+							--index;
 						}
 					}
 				}
@@ -100,6 +102,7 @@ namespace App
 							ControlRemover.Invoke(entry);
 
 							if (firstMatchOnly) break; // Done with everything
+							--index;
 						}
 					}
 				}
