@@ -388,11 +388,12 @@ namespace App
                                         for (int am = 0; am < letterGroup.DropDownItems.Count; am++)
                                         {
                                             // Insert before the first item that sorts at or after
-                                            // the new text. Reaching the last item appends after
-                                            // it instead. An empty group leaves the item unplaced.
+                                            // the new text. A last item that sorts before it gets
+                                            // the new item after it instead. An empty group leaves
+                                            // the item unplaced.
                                             if (string.Compare(letterGroup.DropDownItems[am].Text, menuItem.Text) >= 0 || am >= letterGroup.DropDownItems.Count - 1)
                                             {
-                                                if (am == letterGroup.DropDownItems.Count - 1)
+                                                if (string.Compare(letterGroup.DropDownItems[am].Text, menuItem.Text) < 0)
                                                 {
                                                     letterGroup.DropDownItems.Insert(am + 1, menuItem);
                                                     return;
@@ -405,7 +406,7 @@ namespace App
                                     }
                                     if (string.Compare(destination.DropDownItems[aj].Text, menuItem.Text) >= 0 || aj >= destination.DropDownItems.Count - 1)
                                     {
-                                        if (aj == destination.DropDownItems.Count - 1)
+                                        if (string.Compare(destination.DropDownItems[aj].Text, menuItem.Text) < 0)
                                         {
                                             destination.DropDownItems.Insert(aj + 1, menuItem);
                                             return;
@@ -458,13 +459,15 @@ namespace App
                                             group.DropDownItems.RemoveAt(ap);
                                             break;
                                         }
-                                        // In this layout the item is reused without a Tag change.
+                                        // As in the first layout, the item is reused and its Tag
+                                        // re-pointed.
                                         menuItem = (ToolStripMenuItem)group.DropDownItems[ap];
+                                        menuItem.Tag = newPath;
                                         break;
                                     }
                                     menuItem = new ToolStripMenuItem();
                                     menuItem.Text = group.DropDownItems[ap].Text;
-                                    menuItem.Tag = group.DropDownItems[ap].Tag;
+                                    menuItem.Tag = newPath;
                                     menuItem.Click += new EventHandler(HandleItemClick);
                                     break;
                                 }
@@ -484,11 +487,12 @@ namespace App
                                                     break;
                                                 }
                                                 menuItem = (ToolStripMenuItem)sub.DropDownItems[ar];
+                                                menuItem.Tag = newPath;
                                                 break;
                                             }
                                             menuItem = new ToolStripMenuItem();
                                             menuItem.Text = sub.DropDownItems[ar].Text;
-                                            menuItem.Tag = sub.DropDownItems[ar].Tag;
+                                            menuItem.Tag = newPath;
                                             menuItem.Click += new EventHandler(HandleItemClick);
                                             break;
                                         }
@@ -528,7 +532,7 @@ namespace App
                                         Application.DoEvents();
                                         if (string.Compare(letterGroup.DropDownItems[av].Text, menuItem.Text) >= 0 || av >= letterGroup.DropDownItems.Count - 1)
                                         {
-                                            if (av == letterGroup.DropDownItems.Count - 1)
+                                            if (string.Compare(letterGroup.DropDownItems[av].Text, menuItem.Text) < 0)
                                             {
                                                 letterGroup.DropDownItems.Insert(av + 1, menuItem);
                                                 return;
@@ -541,7 +545,7 @@ namespace App
                                 }
                                 if (string.Compare(group.DropDownItems[index].Text, menuItem.Text) >= 0 || index >= group.DropDownItems.Count - 1)
                                 {
-                                    if (index == group.DropDownItems.Count - 1)
+                                    if (string.Compare(group.DropDownItems[index].Text, menuItem.Text) < 0)
                                     {
                                         group.DropDownItems.Insert(index + 1, menuItem);
                                         return;

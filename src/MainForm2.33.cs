@@ -16,14 +16,14 @@ namespace App {
                     enableUndo = true;
                     SetStatusMessage("",LoadingIcon);
                     DirectoryInfo info = new DirectoryInfo(folder);
-                    // Any attribute set other than exactly Directory, including a file path, cuts
-                    // the text back to before the last backslash.
-                    if(info.Attributes!=FileAttributes.Directory) {
+                    // A path without the Directory attribute (a picture) is cut back to before the
+                    // last backslash; a folder keeps its path whatever other attributes it has.
+                    if((info.Attributes&FileAttributes.Directory)!=FileAttributes.Directory) {
                         folder = folder.Substring(0,folder.LastIndexOf('\\'));
                     }
                     for(int index = 0; index<rightPanel.Controls.Count; index++) {
                         Application.DoEvents();
-                        if((rightPanel.Controls[index].Tag as string).StartsWith(folder,StringComparison.OrdinalIgnoreCase)) {
+                        if(rightPanel.Controls[index].Tag!=null && (rightPanel.Controls[index].Tag as string).StartsWith(folder,StringComparison.OrdinalIgnoreCase)) {
                             // Only the first control whose tag begins with the folder decides
                             // isShown. The loop stops there either way.
                             if(!((EntryControl)rightPanel.Controls[index]).MatchesKey(ResourceLookup.GetString(7460)))
@@ -40,6 +40,7 @@ namespace App {
                         FindRepeatedEntries(out repeated,FindEntry(ref entries2,GetRelativePath(folder)));
                         entry=FindEntry(ref repeated,folder);
                         if(IsBlankPath(entry.Name)) {
+                            enableUndo=false;
                             SetStatusMessage("No images to display in this directory. Try another directory.",new PictureBox());
                             return;
                         }
@@ -54,9 +55,13 @@ namespace App {
                         pair.Value="";
                         pairs.Add(pair);
                     }
-                    // Fewer than three pages returns before any file is copied.
-                    if(pairs.Count<3)
+                    // Fewer than three pages, or fewer than ten when eight are moved to the front,
+                    // returns before any file is renamed.
+                    if(pairs.Count<(moveLastToFront?10:3)) {
+                        enableUndo=false;
+                        SetStatusMessage("",new PictureBox());
                         return;
+                    }
                     for(int copyIndex = 0; copyIndex<pairs.Count; copyIndex++) {
                         Application.DoEvents();
                         CatalogScanner.LabelPair current=pairs[copyIndex];
@@ -68,7 +73,7 @@ namespace App {
                         // second.
                         string tempPath=current.Key.Substring(0,current.Key.LastIndexOf('\\')+1)+DateTime.Now.ToString().Replace(":","").Replace("/","")+fileName;
                         try {
-                            File.Copy(current.Key,tempPath);
+                            File.Move(current.Key,tempPath);
                             current.Value=tempPath;
                         } catch {
                             current.Value=current.Key;
@@ -77,10 +82,6 @@ namespace App {
                     }
                     List<CatalogScanner.LabelPair> lastItems;
                     if(moveLastToFront) {
-                        // Moving eight items needs at least ten. Returning here leaves the
-                        // temporary copies already made.
-                        if(pairs.Count<10)
-                            return;
                         lastItems=new List<CatalogScanner.LabelPair>();
                         lastItems=pairs.GetRange(
                         pairs.Count-8,8);
@@ -100,7 +101,7 @@ namespace App {
                         // with temporary file "C:\a\T.jpg", the target is "C:\a\Sample3.pngT.jpg".
                         string targetPath=renamed.Value.Substring(0,renamed.Value.LastIndexOf('\\')+1)+string.Format("Sample{0}.png",number)+oldName;
                         try {
-                            File.Copy(renamed.Value,targetPath);
+                            File.Move(renamed.Value,targetPath);
                             renamed.Value=targetPath;
                         } catch {
                         }

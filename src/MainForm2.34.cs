@@ -13,9 +13,9 @@ namespace App
 	   // contextMenu.Tag must hold the clicked path before the menu opens; a null Tag throws.
 	   selectedPath = contextMenu.Tag.ToString();
 	   directory = new DirectoryInfo(selectedPath);
-	   // Exact equality, not a flag test: a folder that also carries another attribute, such as
-	   // Hidden or ReadOnly, takes the picture branch.
-	   if (directory.Attributes == FileAttributes.Directory)
+	   // A flag test: a folder that also carries another attribute, such as Hidden or ReadOnly,
+	   // still takes the folder branch.
+	   if ((directory.Attributes & FileAttributes.Directory) == FileAttributes.Directory)
 
 	   {
 
@@ -154,7 +154,7 @@ namespace App
 
 	     driveName = "";
 	     directory = new DirectoryInfo(selectedPath);
-	     isFile = !(directory.Attributes == FileAttributes.Directory);
+	     isFile = !((directory.Attributes & FileAttributes.Directory) == FileAttributes.Directory);
 
 	     for (i = 0; i < CatalogScanner.DriveEntries.Count; ++i)
 	      {

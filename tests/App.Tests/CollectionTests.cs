@@ -327,6 +327,26 @@ namespace App.Tests
 		}
 
 		[Fact]
+		public void ReadOnlyGalleryFolderGetsTheFolderMenuAndItsLabelGraphic()
+		{
+			InLibrary(() =>
+			{
+				MainForm2 form = Start("");
+				Control folder = ShowGalleryFolder(form);
+				Ui.Call(form, "HandleNavigate", folder, "");
+				File.SetAttributes(G1, FileAttributes.Directory | FileAttributes.ReadOnly);
+				ToolStripItem star = Ui.Get<ToolStripMenuItem>(form, "leftMenu").DropDownItems[2];
+				OnGalleryFolder(form, folder, "leftMenu", star.Text);
+
+				// The menu opening set it up for a folder, not for a picture.
+				Assert.True(Ui.Get<ToolStripMenuItem>(form, "browseItem").Checked);
+				Assert.False(Ui.Get<ToolStripMenuItem>(form, "previewItem").Checked);
+				Assert.Equal(1, Marks(folder, 7469));
+				Assert.Equal(0, Marks(Tile(form, "thumbnailPanel", Pictures[0]), 7469));
+			});
+		}
+
+		[Fact]
 		public void GalleriesAreSavedAtExitAndReadBackAtStart()
 		{
 			InLibrary(() =>

@@ -75,6 +75,58 @@ namespace App.Tests
 			});
 		}
 
+		[Theory]
+		[InlineData("saveMenuItem")]
+		[InlineData("titleMenuPaste")]
+		public void CopyingOrMovingATitleInTitlesOnlyViewPointsItsTitlesMenuItemAtTheNewFolder(string item)
+		{
+			WithLibrary(form =>
+			{
+				Settings.Default.TitlesOnlyView = true;
+				ToolStripMenuItem titles = TitlesMenu(form);
+				Directory.CreateDirectory(@"C:\lib\Z");
+				Ui.Call(form, "OnItemMouseDown", Tile(form, "leftPanel", 0), Mouse(MouseButtons.Right));
+				Ui.Get<FolderBrowserDialog>(form, "exportDialog").SelectedPath = @"C:\lib\Z";
+				Click(form, item);
+
+				object[] tags = titles.DropDownItems.Cast<ToolStripItem>().Where(i => i.Text == "T1").Select(i => i.Tag).ToArray();
+				Assert.Contains(@"C:\lib\Z" + Separator + "T1", tags);
+				Assert.Equal(item == "saveMenuItem", tags.Contains(T1));
+			});
+		}
+
+		[Fact]
+		public void CopyingATitlePutsItsMenuItemInNameOrderUnderTheDestination()
+		{
+			WithLibrary(form =>
+			{
+				// Library folders B (titles A1, Z1) and X (title X). The title's menu item is looked
+				// up under the item named as the leaf of FindEntryPath, which cuts at the hidden
+				// separator and so gives the title itself here: title X of X is found either way.
+				string[] titles = { @"C:\lib\B\A1", @"C:\lib\B\Z1", @"C:\lib\X\X" };
+				foreach (string folder in new[] { @"C:\lib\B", @"C:\lib\X" }.Concat(titles))
+					Directory.CreateDirectory(folder);
+				foreach (string title in titles)
+				{
+					using (Bitmap bitmap = new Bitmap(20, 16))
+						bitmap.Save(title + @"\01.png", ImageFormat.Png);
+					Ui.Get<List<MainForm2.ImageEntry>>(form, "entries2").Add(Entry(title, Paths(form).Count, Paths(form).Count));
+					Paths(form).Add(title + @"\01.png");
+				}
+				Ui.Get<List<MainForm2.ImageEntry>>(form, "entries").AddRange(new[] { Entry(@"C:\lib\B", 7, 8), Entry(@"C:\lib\X", 9, 9) });
+				ToolStripMenuItem menu = TitlesMenu(form);
+				Ui.Call(form, "RenderPages", "", "");
+				Assert.Equal(titles[2], Tile(form, "leftPanel", 4).Tag);
+				Ui.Call(form, "OnItemMouseDown", Tile(form, "leftPanel", 4), Mouse(MouseButtons.Right));
+				Ui.Get<FolderBrowserDialog>(form, "exportDialog").SelectedPath = @"C:\lib\B";
+				Click(form, "saveMenuItem");
+
+				ToolStripMenuItem b = menu.DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == "B");
+				Assert.Equal(new[] { "A1", "X", "Z1" }, b.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text));
+				Assert.Equal(@"C:\lib\B" + Separator + "X", b.DropDownItems[1].Tag);
+			});
+		}
+
 		[Fact]
 		public void MovingAPictureIntoItsOwnFolderDoesNothing()
 		{
@@ -314,6 +366,60 @@ namespace App.Tests
 		}
 
 		[Fact]
+		public void RenumberingAReadOnlyFolderRenumbersItsOwnPicturesOnly()
+		{
+			WithLibrary(form =>
+			{
+				Settings.Default.ShufflingConfirm = false;
+				File.SetAttributes(G1, FileAttributes.Directory | FileAttributes.ReadOnly);
+				RightClickTile(form, 0);
+				Click(form, "deleteMenuItem4");
+				AssertRenumbered(form);
+				Assert.Equal(Pictures.Skip(3), Paths(form).Skip(3));
+			});
+		}
+
+		[Fact]
+		public void RenumberingTheOpenFolderWorksWithItsTileOnAnotherPage()
+		{
+			WithLibrary(form =>
+			{
+				// 99 more gallery folders in T1 make two pages of tiles; the next page leaves G1's
+				// tile off the panel while G1 stays open in the strip.
+				for (int n = 0; n < 99; n++)
+				{
+					string folder = T1 + @"\H" + n.ToString("00");
+					Directory.CreateDirectory(folder);
+					using (Bitmap bitmap = new Bitmap(20, 16))
+						bitmap.Save(folder + @"\01.png", ImageFormat.Png);
+					Ui.Get<List<MainForm2.ImageEntry>>(form, "ArchiveSections").Add(Entry(folder, Paths(form).Count, Paths(form).Count));
+					Paths(form).Add(folder + @"\01.png");
+				}
+				Ui.Call(form, "HandleItemClick", Ui.Get<Button>(form, "DownRightButton"), EventArgs.Empty);
+				Settings.Default.ShufflingConfirm = false;
+				RightClickPicture(form, 0);
+				Click(form, "deleteMenuItem4");
+
+				for (int n = 0; n < 3; n++)
+					Assert.StartsWith(G1 + @"\Sample" + (n + 1) + ".png", Paths(form)[n]);
+				Assert.Equal(Paths(form).Take(3).OrderBy(p => p, StringComparer.Ordinal), Files(G1));
+			});
+		}
+
+		[Fact]
+		public void RenumberingLastFirstLeavesAFolderOfFewerThanTenPicturesAsItWas()
+		{
+			WithLibrary(form =>
+			{
+				RightClickTile(form, 0);
+				Click(form, "printMenuItem");
+				Assert.Equal(Pictures.Take(3), Files(G1));
+				Assert.Equal(Pictures, Paths(form));
+				Assert.Equal("", Status(form));
+			});
+		}
+
+		[Fact]
 		public void RenumberingWithConfirmationWaitsForOk()
 		{
 			WithLibrary(form =>
@@ -380,19 +486,32 @@ namespace App.Tests
 		}
 
 		/// <summary>
-		/// RefreshPages copies each picture to a dated name and that again to "Sample{n}.png" plus
-		/// the dated name, and shows the copies; the originals stay.
+		/// RefreshPages renames each picture to a dated name and that again to "Sample{n}.png" plus
+		/// the dated name, and shows the renamed pictures; no other file is left in the folder.
 		/// </summary>
 		private static void AssertRenumbered(MainForm2 form)
 		{
 			string[] shown = Tags(form, "thumbnailPanel");
 			Assert.Equal(3, shown.Length);
 			for (int n = 0; n < 3; n++)
-			{
 				Assert.StartsWith(G1 + @"\Sample" + (n + 1) + ".png", shown[n]);
-				Assert.True(File.Exists(shown[n]) && File.Exists(Pictures[n]));
-			}
 			Assert.Equal(shown, Paths(form).Take(3));
+			Assert.Equal(shown.OrderBy(p => p, StringComparer.Ordinal), Files(G1));
+		}
+
+		/// <summary>The files of a folder, made here as flat names that start with its path.</summary>
+		private static IEnumerable<string> Files(string folder) =>
+			Directory.GetFiles(".").Select(Path.GetFileName).Where(f => f.StartsWith(folder + @"\")).OrderBy(f => f, StringComparer.Ordinal);
+
+		/// <summary>
+		/// The titles menu, built as a start with a library builds it: the start-up scan here finds
+		/// no drive and marks the listing aborted, which a Windows start with a library does not.
+		/// </summary>
+		private static ToolStripMenuItem TitlesMenu(MainForm2 form)
+		{
+			Ui.Set(form, "ParseAborted", false);
+			Ui.Call(form, "RebuildMenu");
+			return Ui.Get<MenuStrip>(form, "mainMenu").Items.OfType<ToolStripMenuItem>().Single(i => i.Text == ResourceLookup.GetString(Settings.Default.TitlesOnlyView ? 19334 : 19349));
 		}
 
 		/// <summary>
