@@ -146,7 +146,7 @@ namespace App
                         if (EnsureTrailingSeparator(CatalogScanner.ScanRecords[n].Code).StartsWith(EnsureTrailingSeparator(entry.Name), StringComparison.OrdinalIgnoreCase))
                         {
                             CatalogScanner.ScanRecord record = CatalogScanner.ScanRecords[n];
-                            record.Code = record.Code.Replace(entry.Name, newPath);
+                            record.Code = newPath + record.Code.Substring(entry.Name.Length);
                             // Inserting the changed record after the old one and then removing the
                             // old one leaves it at index n, so the loop index stays valid.
                             CatalogScanner.ScanRecords.Insert(n + 1, record);
@@ -160,7 +160,7 @@ namespace App
                         if (EnsureTrailingSeparator(CatalogScanner.TitleRecords[p].Code).StartsWith(EnsureTrailingSeparator(entry.Name), StringComparison.OrdinalIgnoreCase))
                         {
                             CatalogScanner.ScanRecord record = CatalogScanner.TitleRecords[p];
-                            record.Code = record.Code.Replace(entry.Name, newPath);
+                            record.Code = newPath + record.Code.Substring(entry.Name.Length);
                             CatalogScanner.TitleRecords[p] = record;
                         }
                     }
@@ -171,14 +171,14 @@ namespace App
                 {
                     if (FolderMenu.Items[r].Tag.ToString().StartsWith(EnsureTrailingSeparator(entry.Name), StringComparison.OrdinalIgnoreCase))
                     {
-                        FolderMenu.Items[r].Tag = FolderMenu.Items[r].Tag.ToString().Replace(entry.Name, newPath);
+                        FolderMenu.Items[r].Tag = newPath + FolderMenu.Items[r].Tag.ToString().Substring(entry.Name.Length);
                     }
                 }
                 for (int s = 0; s < RightMenu.Items.Count; s++)
                 {
                     if (RightMenu.Items[s].Tag.ToString().StartsWith(EnsureTrailingSeparator(entry.Name), StringComparison.OrdinalIgnoreCase))
                     {
-                        RightMenu.Items[s].Tag = RightMenu.Items[s].Tag.ToString().Replace(entry.Name, newPath);
+                        RightMenu.Items[s].Tag = newPath + RightMenu.Items[s].Tag.ToString().Substring(entry.Name.Length);
                     }
                 }
                 isModeOne = false;

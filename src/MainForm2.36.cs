@@ -36,7 +36,7 @@ namespace App
                             }
                             else if (groupItem.DropDownItems[entryIndex].Tag.ToString().StartsWith(EnsureTrailingSeparator(oldPath), System.StringComparison.OrdinalIgnoreCase))
                             {
-                                groupItem.DropDownItems[entryIndex].Tag = groupItem.DropDownItems[entryIndex].Tag.ToString().Replace(oldPath, newPath);
+                                groupItem.DropDownItems[entryIndex].Tag = newPath + groupItem.DropDownItems[entryIndex].Tag.ToString().Substring(oldPath.Length);
                             }
                             entryIndex++;
                         }
