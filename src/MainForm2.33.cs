@@ -123,9 +123,9 @@ namespace App {
                     for(int recordIndex = 0; recordIndex<CatalogScanner.TitleRecords.Count; recordIndex++) {
                         Application.DoEvents();
                         CatalogScanner.ScanRecord scanned = CatalogScanner.TitleRecords[recordIndex];
-                        // Trailing separators are added on both sides so "C:\a" and "C:\a\"
-                        // compare equal. The first matching pair wins.
-                        if(EnsureTrailingSeparator(scanned.Code).Equals(EnsureTrailingSeparator(folder),StringComparison.OrdinalIgnoreCase)) {
+                        // A record of a picture in the folder follows the picture to its new
+                        // name. The first matching pair wins.
+                        if(EnsureTrailingSeparator(scanned.Code).StartsWith(EnsureTrailingSeparator(folder),StringComparison.OrdinalIgnoreCase)) {
                             for(int pairIndex = 0; pairIndex<pairs.Count; pairIndex++) {
                                 Application.DoEvents();
                                 var candidate = CatalogScanner.TitleRecords[recordIndex];

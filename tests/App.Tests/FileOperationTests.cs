@@ -359,9 +359,12 @@ namespace App.Tests
 			WithLibrary(form =>
 			{
 				Settings.Default.ShufflingConfirm = false;
+				CatalogScanner.TitleRecords.Add(new CatalogScanner.ScanRecord { Code = Pictures[1], Path = "star.png" });
 				RightClickTile(form, 0);
 				Click(form, "deleteMenuItem4");
 				AssertRenumbered(form);
+				// A picture's label graphic goes with it to its new name.
+				Assert.Equal(Paths(form).Take(3).Single(p => p.EndsWith("02.png")), CatalogScanner.TitleRecords.Single().Code);
 			});
 		}
 
