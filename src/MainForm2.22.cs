@@ -114,17 +114,17 @@ namespace App
 								subFolders.AddRange(Directory.GetDirectories(targetFolder));
 								subFolders.Sort(new PathComparer());
 								// Walks back from the end of the sorted list, dropping entries
-								// until one whose attributes are exactly Directory. That entry's
+								// until a folder that is neither system nor hidden. That entry's
 								// name seeds the numbering. If none qualifies, chars is empty and
 								// digits falls back to the resource default.
 								for (int index = subFolders.Count - 1; index >= 0; index--)
 								{
 									DirectoryInfo info = new DirectoryInfo(subFolders[index]);
-									if (info.Attributes == FileAttributes.Directory)
+									if ((info.Attributes & FileAttributes.Directory) == FileAttributes.Directory)
 									{
-										if (info.Attributes != FileAttributes.System)
+										if ((info.Attributes & FileAttributes.System) != FileAttributes.System)
 										{
-											if (info.Attributes != FileAttributes.Hidden)
+											if ((info.Attributes & FileAttributes.Hidden) != FileAttributes.Hidden)
 											{
 												break;
 											}
