@@ -90,8 +90,6 @@ namespace App.Tests
 		private static Control[] Shown(MainForm2 form, string panel) =>
 			Panel(form, panel).Controls.Cast<Control>().Where(c => c.Visible).ToArray();
 
-		private static string Status(MainForm2 form) => Ui.Get<ToolStripStatusLabel>(form, "statusLabel").Text;
-
 		private static void Click(Control tile, MouseButtons button = MouseButtons.Left) =>
 			Ui.Call(tile, "OnMouseClick", new MouseEventArgs(button, 1, 5, 5, 0));
 
@@ -254,7 +252,7 @@ namespace App.Tests
 				Directory.Delete(@"C:\lib\T001\G002");
 				Click(Shown(form, "rightPanel")[1]);
 				Assert.Empty(Shown(form, "thumbnailPanel"));
-				Assert.StartsWith("Chunk not found.", Status(form));
+				Assert.StartsWith("Chunk not found.", Ui.Status(form));
 			});
 		}
 
@@ -267,19 +265,19 @@ namespace App.Tests
 				Click(Shown(form, "rightPanel")[0]);
 				// A left click opens the picture; there is no shell to open it with here.
 				Ui.Call(Shown(form, "thumbnailPanel")[0], "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
-				Assert.Equal("#23191", Status(form));
+				Assert.Equal("#23191", Ui.Status(form));
 
 				// "Open" on a gallery folder opens its first picture: the launch fails (23493),
 				// not the search for a picture (23316).
 				ContextMenuOn(form, Shown(form, "rightPanel")[1]);
 				Item(form, "openMenuItem");
-				Assert.Equal("#23493", Status(form));
+				Assert.Equal("#23493", Ui.Status(form));
 
 				// "Open folder" hands the picture's folder to the shell and ignores its failure:
 				// the status is left as it was.
 				ContextMenuOn(form, Shown(form, "thumbnailPanel")[1]);
 				Item(form, "previewItem");
-				Assert.Equal("#23493", Status(form));
+				Assert.Equal("#23493", Ui.Status(form));
 			});
 		}
 
@@ -293,7 +291,7 @@ namespace App.Tests
 					File.WriteAllText(picture, "not a picture");
 				ContextMenuOn(form, Shown(form, "rightPanel")[0]);
 				Item(form, "openMenuItem");
-				Assert.Equal("#23316", Status(form));
+				Assert.Equal("#23316", Ui.Status(form));
 			});
 		}
 
@@ -319,7 +317,7 @@ namespace App.Tests
 				Click(Shown(form, "rightPanel")[0]);
 				ContextMenuOn(form, Shown(form, "thumbnailPanel")[0]);
 				Item(form, "exportItem");
-				Assert.Equal("#27419", Status(form));
+				Assert.Equal("#27419", Ui.Status(form));
 			});
 		}
 
@@ -424,7 +422,7 @@ namespace App.Tests
 				Assert.True(form.keepOnTop);
 
 				Press(strip, Keys.Return);
-				Assert.Equal("#23191", Status(form));
+				Assert.Equal("#23191", Ui.Status(form));
 
 				Press(strip, Keys.Back);
 				Assert.Empty(Shown(form, "thumbnailPanel"));

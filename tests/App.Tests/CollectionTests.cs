@@ -295,7 +295,7 @@ namespace App.Tests
 				// A click on the badge opens its title as a click on the tile does; listing the
 				// title's gallery folders then stops at hidden string 19592 here (#22838).
 				Ui.Call(form, "HandleItemClick", badge, new MouseEventArgs(MouseButtons.Left, 1, 2, 2, 0));
-				Assert.Equal("#22838", Ui.Get<ToolStripStatusLabel>(form, "statusLabel").Text);
+				Assert.Equal("#22838", Ui.Status(form));
 
 				form = Restart(form);
 				Assert.Equal(T1 + "|LIB|/star#2804#1810|False|True", Records(CatalogScanner.TitleRecords));

@@ -149,7 +149,7 @@ namespace App.Tests
 					Ui.Reset();
 					MainForm2 form = Ui.StartMain();
 					Assert.Empty(Ui.Answer(DialogResult.OK, () => Click(form, "ExportMenuItem")));
-					Assert.Equal("#22355", Ui.Get<ToolStripStatusLabel>(form, "statusLabel").Text);
+					Assert.Equal("#22355", Ui.Status(form));
 				});
 			}
 			finally { Directory.Delete(file); }

@@ -136,7 +136,7 @@ namespace App.Tests
 				Ui.Get<FolderBrowserDialog>(form, "folderBrowser").SelectedPath = G1;
 				Click(form, "pageMenuDelete");
 
-				Assert.StartsWith(ResourceLookup.GetString(23684), Status(form));
+				Assert.StartsWith(ResourceLookup.GetString(23684), Ui.Status(form));
 				Assert.True(File.Exists(G1 + @"\02.png"));
 				Assert.Contains(G1 + @"\02.png", Tags(form, "thumbnailPanel"));
 			});
@@ -184,7 +184,7 @@ namespace App.Tests
 				{
 					RightClickTile(form, 1);
 					Click(form, "deleteMenuItem2", DialogResult.Yes);
-					Assert.Equal(ResourceLookup.GetString(24523), Status(form));
+					Assert.Equal(ResourceLookup.GetString(24523), Ui.Status(form));
 					Assert.Equal(new[] { G1, G2 }, Ui.Get<List<MainForm2.ImageEntry>>(form, "ArchiveSections").Select(s => s.Name));
 				}
 				finally
@@ -321,9 +321,9 @@ namespace App.Tests
 			{
 				Ui.Get<ContextMenuStrip>(form, "contextMenu").Tag = "";
 				Click(form, "renameMenuItem");
-				Assert.Equal(ResourceLookup.GetString(26315), Status(form));
+				Assert.Equal(ResourceLookup.GetString(26315), Ui.Status(form));
 				Click(form, "sortAscMenuItem");
-				Assert.Equal("Picture Collection Root Directory.  Cannot show names.", Status(form));
+				Assert.Equal("Picture Collection Root Directory.  Cannot show names.", Ui.Status(form));
 				Assert.Equal(Pictures, Paths(form));
 			});
 		}
@@ -336,7 +336,7 @@ namespace App.Tests
 			{
 				RightClickTile(form, 1);
 				Click(form, "copyMenuItem");
-				Assert.Equal(ResourceLookup.GetString(25536), Status(form));
+				Assert.Equal(ResourceLookup.GetString(25536), Ui.Status(form));
 				Assert.True(Directory.Exists(G2));
 			});
 		}
@@ -348,7 +348,7 @@ namespace App.Tests
 			{
 				RightClickTile(form, 0);
 				Click(form, "deleteMenuItem");
-				Assert.Equal(ResourceLookup.GetString(25536), Status(form));
+				Assert.Equal(ResourceLookup.GetString(25536), Ui.Status(form));
 				Assert.True(Directory.Exists(G1));
 			});
 		}
@@ -418,7 +418,7 @@ namespace App.Tests
 				Click(form, "printMenuItem");
 				Assert.Equal(Pictures.Take(3), Files(G1));
 				Assert.Equal(Pictures, Paths(form));
-				Assert.Equal("", Status(form));
+				Assert.Equal("", Ui.Status(form));
 			});
 		}
 
@@ -575,8 +575,6 @@ namespace App.Tests
 			Ui.Get<FlowLayoutPanel>(form, panel).Controls.Cast<Control>().Where(c => c.Visible && c.Tag != null).Select(c => c.Tag.ToString()).ToArray();
 
 		private static List<string> Paths(MainForm2 form) => Ui.Get<List<string>>(form, "filePaths");
-
-		private static string Status(MainForm2 form) => Ui.Get<ToolStripStatusLabel>(form, "statusLabel").Text;
 
 		private static MouseEventArgs Mouse(MouseButtons button) => new MouseEventArgs(button, 1, 5, 5, 0);
 

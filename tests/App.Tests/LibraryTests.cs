@@ -132,7 +132,7 @@ namespace App.Tests
 				Assert.Empty(filePaths);
 				Assert.Empty(Ui.Get<List<MainForm2.ImageEntry>>(main, "entries"));
 				Assert.Empty(Ui.Get<List<MainForm2.ImageEntry>>(main, "entries2"));
-				Assert.Equal("#19597", Status(main));
+				Assert.Equal("#19597", Ui.Status(main));
 			});
 		}
 
@@ -241,7 +241,7 @@ namespace App.Tests
 
 				Assert.Empty(Ui.Get<List<string>>(main, "filePaths"));
 				Assert.Empty(List(main, "entries"));
-				Assert.Equal("#19597", Status(main));
+				Assert.Equal("#19597", Ui.Status(main));
 			});
 		}
 
@@ -382,8 +382,6 @@ namespace App.Tests
 		{
 			return Ui.Get<MenuStrip>(main, "mainMenu").Items.OfType<ToolStripMenuItem>().Single(i => i.Text == ResourceLookup.GetString(title));
 		}
-
-		private static string Status(MainForm2 main) => Ui.Get<ToolStripStatusLabel>(main, "statusLabel").Text;
 
 		private static string[] Tiles(MainForm2 main)
 		{

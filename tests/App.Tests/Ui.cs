@@ -127,6 +127,9 @@ namespace App.Tests
 			return seen.ToArray();
 		}
 
+		/// <summary>The main window's status text.</summary>
+		public static string Status(MainForm2 form) => Get<ToolStripStatusLabel>(form, "statusLabel").Text;
+
 		private const BindingFlags All = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
 
 		public static T Get<T>(object target, string name)
