@@ -10,26 +10,26 @@ namespace App {
         /// a 1x1 rectangle, so the image needs at least one pixel. It costs one GetPixel call per
         /// pixel.
         /// </summary>
-        public static GraphicsPath BuildOutlinePath(Image d) {
-            Bitmap e;
-            int f, g;
-            Color h;
-            GraphicsPath i;
+        public static GraphicsPath BuildOutlinePath(Image image) {
+            Bitmap bitmap;
+            int x, y;
+            Color background;
+            GraphicsPath outline;
             // Copying into a Bitmap lets GetPixel read any Image type. The copy is disposed before
             // returning.
-            e = new Bitmap(d);
-            h = e.GetPixel(0, 0);
-            i = new GraphicsPath();
-            for (f = 0; f <= (e.Width - 1); f++) {
-                for (g = 0; g <= (e.Height - 1); g++) {
-                    if (!e.GetPixel(f, g).Equals(h))
-                        i.AddRectangle(new Rectangle(f, g, 1, 1));
+            bitmap = new Bitmap(image);
+            background = bitmap.GetPixel(0, 0);
+            outline = new GraphicsPath();
+            for (x = 0; x <= (bitmap.Width - 1); x++) {
+                for (y = 0; y <= (bitmap.Height - 1); y++) {
+                    if (!bitmap.GetPixel(x, y).Equals(background))
+                        outline.AddRectangle(new Rectangle(x, y, 1, 1));
                 }
             }
-            e.Dispose();
-            return i;
+            bitmap.Dispose();
+            return outline;
         }
-        private void HandleFormLoad2(System.Object d, System.EventArgs e) {
+        private void HandleFormLoad2(System.Object sender, System.EventArgs e) {
             try {
                 // If the stored value cannot be converted, TopMost keeps its designer value.
                 this.TopMost = Convert.ToBoolean(InstanceHolder121.GetValue());
@@ -38,18 +38,18 @@ namespace App {
             this.CenterLeftPanelContents(null, null);
             this.CenterRightPanelContents(null, null);
             this.HandleLoad2(null, null);
-            GraphicsPath d__0;
-            d__0 = BuildOutlinePath(loadingPicture.Image);
-            loadingPicture.Region = new Region(d__0);
-            d__0.Dispose();
-            GraphicsPath d__1;
-            d__1 = BuildOutlinePath(emptyPicture.Image);
-            emptyPicture.Region = new Region(d__1);
-            d__1.Dispose();
-            GraphicsPath d__2;
-            d__2 = BuildOutlinePath(LoadingIcon.Image);
-            LoadingIcon.Region = new Region(d__2);
-            d__2.Dispose();
+            GraphicsPath loadingOutline;
+            loadingOutline = BuildOutlinePath(loadingPicture.Image);
+            loadingPicture.Region = new Region(loadingOutline);
+            loadingOutline.Dispose();
+            GraphicsPath emptyOutline;
+            emptyOutline = BuildOutlinePath(emptyPicture.Image);
+            emptyPicture.Region = new Region(emptyOutline);
+            emptyOutline.Dispose();
+            GraphicsPath iconOutline;
+            iconOutline = BuildOutlinePath(LoadingIcon.Image);
+            LoadingIcon.Region = new Region(iconOutline);
+            iconOutline.Dispose();
             loadWorker.RunWorkerAsync();
             // Position is restored only when both saved coordinates are positive. Otherwise
             // Windows picks the location.
@@ -83,12 +83,12 @@ namespace App {
                 break;
             }
             try {
-                Microsoft.VisualBasic.Devices.ComputerInfo i;
-                i = new Microsoft.VisualBasic.Devices.ComputerInfo();
+                Microsoft.VisualBasic.Devices.ComputerInfo computerInfo;
+                computerInfo = new Microsoft.VisualBasic.Devices.ComputerInfo();
                 // TotalPhysicalMemory is in bytes, so this compares MiB. For example, 4294967296 /
                 // 1048576 = 4096, which is over 500, giving 1024. On failure bufferSize keeps its
                 // current value.
-                if ((i.TotalPhysicalMemory / 1048576) > 500)
+                if ((computerInfo.TotalPhysicalMemory / 1048576) > 500)
                     this.bufferSize = 1024;
                 else
                     this.bufferSize = 512;
