@@ -13,18 +13,18 @@ namespace App
 {
     public sealed partial class MainForm2 : System.Windows.Forms.Form
     {
-        private void OnAddFolderClick(object d, EventArgs e) {
-            var val = "";
-            if (InputDialog.ShowInputDialog(ResourceLookup.GetString(10424), ResourceLookup.GetString(10465), ref val) == DialogResult.Cancel)
+        private void OnAddFolderClick(object sender, EventArgs e) {
+            var galleryName = "";
+            if (InputDialog.ShowInputDialog(ResourceLookup.GetString(10424), ResourceLookup.GetString(10465), ref galleryName) == DialogResult.Cancel)
             {
                 return;
             }
 
             // '|' is the separator the saved gallery list is split on below, so it must not
             // survive inside a new name; this call is given '|' and '_'.
-            val = InstanceHolder105.Invoke(val, '|', '_');
+            galleryName = InstanceHolder105.Invoke(galleryName, '|', '_');
 
-            if (IsBlankPath(val)) {
+            if (IsBlankPath(galleryName)) {
                 return;
             }
 
@@ -32,41 +32,41 @@ namespace App
             var names = ProtectedHolder70.Invoke(saved, new[] { '|' } , System.StringSplitOptions.RemoveEmptyEntries);
             // Letter case is ignored, as the gallery menus are searched by name ignoring case, so
             // a name differing only in letter case is not added again.
-            if (System.Array.FindIndex(names, name => string.Equals(name, val, System.StringComparison.OrdinalIgnoreCase)) != -1) { return; }
+            if (System.Array.FindIndex(names, name => string.Equals(name, galleryName, System.StringComparison.OrdinalIgnoreCase)) != -1) { return; }
 
-            var openItem = MenuItemFactory.Run(val);
+            var galleryItem = MenuItemFactory.Run(galleryName);
 
             int i = 0;
             while (i < CountReader2.Invoke(InstanceHolder149.Invoke(mainMenu))) {
                 if (ServiceHolder115.Run(ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(mainMenu), i)), ResourceLookup.GetString(19249))) {
                     System.Windows.Forms.ToolStripMenuItem parent = (System.Windows.Forms.ToolStripMenuItem) ProtectedHolder48.Invoke(InstanceHolder149.Invoke(mainMenu), i);
-                    int index = ServiceHolder031.Invoke(InstanceHolder089.Invoke(parent), openItem);
+                    ServiceHolder031.Invoke(InstanceHolder089.Invoke(parent), galleryItem);
                     break;
                 }
 
                 i++;
             }
 
-            System.Windows.Forms.ToolStripMenuItem addItem = MenuItemFactory.Run(val);
-            ClickBinder.Invoke(addItem, OnAddFolderMenuItemClick);
+            System.Windows.Forms.ToolStripMenuItem titleAddItem = MenuItemFactory.Run(galleryName);
+            ClickBinder.Invoke(titleAddItem, OnAddTitleToGalleryClick);
             // The position is three less than the item count, so the last three entries of the
             // submenu always stay below the new gallery.
-            ItemMover.Invoke(InstanceHolder089.Invoke(addMenuItem), CountReader2.Invoke(InstanceHolder089.Invoke(addMenuItem)) - 3, addItem);
+            ItemMover.Invoke(InstanceHolder089.Invoke(addMenuItem), CountReader2.Invoke(InstanceHolder089.Invoke(addMenuItem)) - 3, titleAddItem);
 
-            System.Windows.Forms.ToolStripMenuItem pinItem = MenuItemFactory.Run(val);
-            ClickBinder.Invoke(pinItem, OnRenameMenuItemClick);
-            // The same name is added to a second submenu, whose clicks go to OnRenameMenuItemClick
+            System.Windows.Forms.ToolStripMenuItem folderAddItem = MenuItemFactory.Run(galleryName);
+            ClickBinder.Invoke(folderAddItem, OnAddFolderToGalleryClick);
+            // The same name is added to a second submenu, whose clicks go to OnAddFolderToGalleryClick
             // instead.
-            ItemMover.Invoke(InstanceHolder089.Invoke(addPinItem), CountReader2.Invoke(InstanceHolder089.Invoke(addPinItem)) - 3, pinItem);
+            ItemMover.Invoke(InstanceHolder089.Invoke(addPinItem), CountReader2.Invoke(InstanceHolder089.Invoke(addPinItem)) - 3, folderAddItem);
 
             var settings = AppHost.Run();
             // Settings are read again here and then written, so the change is built on their
             // current value rather than on the copy split above.
-            ServiceHolder060.Invoke(settings, InstanceHolder109.Run(InstanceHolder010.Invoke(settings), val, ResourceLookup.GetString(1807)));
+            ServiceHolder060.Invoke(settings, InstanceHolder109.Run(InstanceHolder010.Invoke(settings), galleryName, ResourceLookup.GetString(1807)));
             InstanceHolder086.Invoke(AppHost.Run());
         }
 
-        private void OnShowSettingsClick(object d, EventArgs e) {
+        private void OnShowSettingsClick(object sender, EventArgs e) {
             // Looks for an existing BrowseForm among the open forms, so that a second window is
             // never created while one is open.
             System.Collections.IEnumerator forms = Enumerators.Invoke(InternalHolder115.Run());
@@ -92,7 +92,7 @@ namespace App
         /// Files the picture named by the folder menu's tag into the gallery whose name matches the
         /// clicked item's text.
         /// </summary>
-        private void OnAddFolderMenuItemClick(object d, EventArgs e) {
+        private void OnAddTitleToGalleryClick(object sender, EventArgs e) {
             var path = TextAccessor.Invoke(TagAccessor.Invoke(folderContextMenu));
 
             var entry = FindEntry(ref entries2, path);
@@ -126,7 +126,7 @@ namespace App
 
             i = 0;
             while (i < CountReader2.Invoke(InstanceHolder089.Invoke(openMenu))) {
-                if (StringMatcher.Invoke(ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(openMenu), i)), ServiceHolder071.Invoke((System.Windows.Forms.ToolStripMenuItem)d), System.StringComparison.OrdinalIgnoreCase)) {
+                if (StringMatcher.Invoke(ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(openMenu), i)), ServiceHolder071.Invoke((System.Windows.Forms.ToolStripMenuItem)sender), System.StringComparison.OrdinalIgnoreCase)) {
                     targetMenu = (System.Windows.Forms.ToolStripMenuItem) ProtectedHolder48.Invoke(InstanceHolder089.Invoke(openMenu), i);
                     break;
                 }
@@ -145,7 +145,7 @@ namespace App
                 }
             }
 
-            var index = ServiceHolder031.Invoke(InstanceHolder089.Invoke(targetMenu), newItem);
+            ServiceHolder031.Invoke(InstanceHolder089.Invoke(targetMenu), newItem);
 
             // Only the first panel control whose tag text matches the path, ignoring case, is
             // updated.
@@ -190,10 +190,10 @@ namespace App
         }
 
         /// <summary>
-        /// Same flow as OnAddFolderMenuItemClick, but it starts from the other context menu and
+        /// Same flow as OnAddTitleToGalleryClick, but it starts from the other context menu and
         /// updates the right panel. It records a non-primary entry with no page or offset.
         /// </summary>
-        private void OnRenameMenuItemClick(object d, EventArgs e) {
+        private void OnAddFolderToGalleryClick(object sender, EventArgs e) {
             var path = TextAccessor.Invoke(TagAccessor.Invoke(contextMenu));
 
             var newItem = ItemFactory.Run();
@@ -229,7 +229,7 @@ namespace App
 
             System.Windows.Forms.ToolStripMenuItem targetMenu = null;
             for (var i = 0; i < CountReader2.Invoke(InstanceHolder089.Invoke(openMenu)); i++) {
-                if (StringMatcher.Invoke(ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(openMenu), i)), ServiceHolder071.Invoke((System.Windows.Forms.ToolStripMenuItem) d), System.StringComparison.OrdinalIgnoreCase)) {
+                if (StringMatcher.Invoke(ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(openMenu), i)), ServiceHolder071.Invoke((System.Windows.Forms.ToolStripMenuItem) sender), System.StringComparison.OrdinalIgnoreCase)) {
                     targetMenu = (System.Windows.Forms.ToolStripMenuItem) ProtectedHolder48.Invoke(InstanceHolder089.Invoke(openMenu), i);
                     break;
                 }
@@ -245,7 +245,7 @@ namespace App
                 }
             }
 
-            var index = ServiceHolder031.Invoke(InstanceHolder089.Invoke(targetMenu), newItem);
+            ServiceHolder031.Invoke(InstanceHolder089.Invoke(targetMenu), newItem);
 
             for (var i = 0; i < CountReader2.Invoke(ServiceHolder075.Invoke(rightPanel)); i++) {
                 InstanceHolder097.Run();

@@ -3,7 +3,7 @@ namespace App;
 public sealed partial class MainForm2
 {
     /// <summary>
-    /// Rebuilds the recent menu and mirrors the same folders into the add and pin menus. When
+    /// Rebuilds the galleries menu and mirrors the same galleries into both add-to-gallery menus. When
     /// reload is true, the catalog data is loaded again before the menus are filled.
     /// </summary>
     public void RefreshRecentMenu(bool reload)
@@ -17,60 +17,60 @@ public sealed partial class MainForm2
         {
             CatalogScanner.LoadData();
         }
-        int recentIndex = -1;
+        int galleriesIndex = -1;
         int index = 0;
         while (index < CountReader2.Invoke(InstanceHolder149.Invoke(mainMenu)))
         {
             if (ServiceHolder115.InvokeStatic(ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(mainMenu), index)), ResourceLookup.GetString(19249)))
             {
                 ServiceHolder024.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(mainMenu), index));
-                // Remembers where the old recent menu sat, so the new one goes back into the same
+                // Remembers where the old galleries menu sat, so the new one goes back into the same
                 // slot. If it is not found, the new menu goes in at position 0.
-                recentIndex = index;
+                galleriesIndex = index;
                 break;
             }
             index = index + 1;
         }
-        System.Windows.Forms.ToolStripMenuItem recentMenu = MenuItemFactory.InvokeStatic(ResourceLookup.GetString(19249));
+        System.Windows.Forms.ToolStripMenuItem galleriesMenu = MenuItemFactory.InvokeStatic(ResourceLookup.GetString(19249));
         ServiceHolder130.Invoke(aboutMenuItem);
         ServiceHolder130.Invoke(fileMenuBottomSeparator);
-        ItemMover.Invoke(InstanceHolder149.Invoke(mainMenu), recentIndex != -1 ? recentIndex : 0, recentMenu);
-        int addIndex = 0;
-        while (addIndex < CountReader2.Invoke(InstanceHolder089.Invoke(addMenuItem)))
+        ItemMover.Invoke(InstanceHolder149.Invoke(mainMenu), galleriesIndex != -1 ? galleriesIndex : 0, galleriesMenu);
+        int titleAddIndex = 0;
+        while (titleAddIndex < CountReader2.Invoke(InstanceHolder089.Invoke(addMenuItem)))
         {
             // Separators and the entries matching openItem or exitItem stay put. Every other entry
             // is handled, and the index steps back so the same position is checked again on the
             // next pass.
-            if (!(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(addMenuItem), addIndex) is System.Windows.Forms.ToolStripSeparator))
+            if (!(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(addMenuItem), titleAddIndex) is System.Windows.Forms.ToolStripSeparator))
             {
-                if (!ServiceHolder115.InvokeStatic(InstanceHolder043.Invoke(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(addMenuItem), addIndex)), InstanceHolder043.Invoke(openItem)))
+                if (!ServiceHolder115.InvokeStatic(InstanceHolder043.Invoke(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(addMenuItem), titleAddIndex)), InstanceHolder043.Invoke(openItem)))
                 {
-                    if (!ServiceHolder115.InvokeStatic(InstanceHolder043.Invoke(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(addMenuItem), addIndex)), InstanceHolder043.Invoke(exitItem)))
+                    if (!ServiceHolder115.InvokeStatic(InstanceHolder043.Invoke(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(addMenuItem), titleAddIndex)), InstanceHolder043.Invoke(exitItem)))
                     {
-                        ServiceHolder024.Invoke(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(addMenuItem), addIndex));
-                        addIndex = addIndex - 1;
+                        ServiceHolder024.Invoke(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(addMenuItem), titleAddIndex));
+                        titleAddIndex = titleAddIndex - 1;
                     }
                 }
             }
-            addIndex = addIndex + 1;
+            titleAddIndex = titleAddIndex + 1;
         }
-        int pinIndex = 0;
-        while (pinIndex < CountReader2.Invoke(InstanceHolder089.Invoke(addPinItem)))
+        int folderAddIndex = 0;
+        while (folderAddIndex < CountReader2.Invoke(InstanceHolder089.Invoke(addPinItem)))
         {
             // Same pass as above, but here the entries matching exitMenuItem and deleteItem are
             // the ones kept.
-            if (!(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(addPinItem), pinIndex) is System.Windows.Forms.ToolStripSeparator))
+            if (!(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(addPinItem), folderAddIndex) is System.Windows.Forms.ToolStripSeparator))
             {
-                if (!ServiceHolder115.InvokeStatic(InstanceHolder043.Invoke(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(addPinItem), pinIndex)), InstanceHolder043.Invoke(exitMenuItem)))
+                if (!ServiceHolder115.InvokeStatic(InstanceHolder043.Invoke(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(addPinItem), folderAddIndex)), InstanceHolder043.Invoke(exitMenuItem)))
                 {
-                    if (!ServiceHolder115.InvokeStatic(InstanceHolder043.Invoke(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(addPinItem), pinIndex)), InstanceHolder043.Invoke(deleteItem)))
+                    if (!ServiceHolder115.InvokeStatic(InstanceHolder043.Invoke(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(addPinItem), folderAddIndex)), InstanceHolder043.Invoke(deleteItem)))
                     {
-                        ServiceHolder024.Invoke(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(addPinItem), pinIndex));
-                        pinIndex = pinIndex - 1;
+                        ServiceHolder024.Invoke(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(addPinItem), folderAddIndex));
+                        folderAddIndex = folderAddIndex - 1;
                     }
                 }
             }
-            pinIndex = pinIndex + 1;
+            folderAddIndex = folderAddIndex + 1;
         }
         System.Collections.Generic.List<string> savedFolders = InternalHolder64.InvokeStatic();
         string savedText = InstanceHolder010.Invoke(AppHost.InvokeStatic());
@@ -83,15 +83,15 @@ public sealed partial class MainForm2
         while (folderIndex < ListCounter.Invoke(savedFolders))
         {
             InstanceHolder097.InvokeStatic();
-            System.Windows.Forms.ToolStripMenuItem addItem = MenuItemFactory.InvokeStatic(ServiceHolder029.Invoke(savedFolders, folderIndex));
-            ClickBinder.Invoke(addItem, new System.EventHandler(OnAddFolderMenuItemClick));
+            System.Windows.Forms.ToolStripMenuItem titleAddItem = MenuItemFactory.InvokeStatic(ServiceHolder029.Invoke(savedFolders, folderIndex));
+            ClickBinder.Invoke(titleAddItem, new System.EventHandler(OnAddTitleToGalleryClick));
             // The insert position is count minus three, which leaves the last three entries at the
             // bottom. With 5 entries, the folder goes in at index 2.
-            ItemMover.Invoke(InstanceHolder089.Invoke(addMenuItem), CountReader2.Invoke(InstanceHolder089.Invoke(addMenuItem)) - 3, addItem);
-            System.Windows.Forms.ToolStripMenuItem pinItem = MenuItemFactory.InvokeStatic(ServiceHolder029.Invoke(savedFolders, folderIndex));
-            ClickBinder.Invoke(pinItem, new System.EventHandler(OnRenameMenuItemClick));
-            ItemMover.Invoke(InstanceHolder089.Invoke(addPinItem), CountReader2.Invoke(InstanceHolder089.Invoke(addPinItem)) - 3, pinItem);
-            ServiceHolder049.Invoke(InstanceHolder089.Invoke(recentMenu), ServiceHolder029.Invoke(savedFolders, folderIndex));
+            ItemMover.Invoke(InstanceHolder089.Invoke(addMenuItem), CountReader2.Invoke(InstanceHolder089.Invoke(addMenuItem)) - 3, titleAddItem);
+            System.Windows.Forms.ToolStripMenuItem folderAddItem = MenuItemFactory.InvokeStatic(ServiceHolder029.Invoke(savedFolders, folderIndex));
+            ClickBinder.Invoke(folderAddItem, new System.EventHandler(OnAddFolderToGalleryClick));
+            ItemMover.Invoke(InstanceHolder089.Invoke(addPinItem), CountReader2.Invoke(InstanceHolder089.Invoke(addPinItem)) - 3, folderAddItem);
+            ServiceHolder049.Invoke(InstanceHolder089.Invoke(galleriesMenu), ServiceHolder029.Invoke(savedFolders, folderIndex));
             folderIndex = folderIndex + 1;
         }
         int recordIndex = 0;
@@ -109,31 +109,31 @@ public sealed partial class MainForm2
             {
                 // The placeholder makes the count nonzero, so the drive search loop below runs at
                 // least once. Without it, the first drive on an empty menu would never be added.
-                if (CountReader2.Invoke(InstanceHolder089.Invoke(recentMenu)) == 0)
+                if (CountReader2.Invoke(InstanceHolder089.Invoke(galleriesMenu)) == 0)
                 {
-                    ServiceHolder031.Invoke(InstanceHolder089.Invoke(recentMenu), SeparatorFactory.InvokeStatic());
+                    ServiceHolder031.Invoke(InstanceHolder089.Invoke(galleriesMenu), SeparatorFactory.InvokeStatic());
                 }
                 int driveIndex = 0;
-                while (driveIndex < CountReader2.Invoke(InstanceHolder089.Invoke(recentMenu)))
+                while (driveIndex < CountReader2.Invoke(InstanceHolder089.Invoke(galleriesMenu)))
                 {
-                    string driveText = ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(recentMenu), driveIndex));
+                    string driveText = ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(galleriesMenu), driveIndex));
                     if (!StringMatcher.Invoke(driveText, record.Path, System.StringComparison.OrdinalIgnoreCase))
                     {
                         // A new drive entry is only created once the last existing entry has been
                         // checked and none matched record.Path, ignoring case.
-                        if (driveIndex != CountReader2.Invoke(InstanceHolder089.Invoke(recentMenu)) - 1)
+                        if (driveIndex != CountReader2.Invoke(InstanceHolder089.Invoke(galleriesMenu)) - 1)
                         {
                             driveIndex = driveIndex + 1;
                             continue;
                         }
                         System.Windows.Forms.ToolStripMenuItem newDriveItem = MenuItemFactory.InvokeStatic(record.Path);
-                        ServiceHolder031.Invoke(InstanceHolder089.Invoke(recentMenu), newDriveItem);
-                        System.Windows.Forms.ToolStripMenuItem addFolderItem = MenuItemFactory.InvokeStatic(record.Path);
-                        ClickBinder.Invoke(addFolderItem, new System.EventHandler(OnAddFolderMenuItemClick));
-                        ItemMover.Invoke(InstanceHolder089.Invoke(addMenuItem), CountReader2.Invoke(InstanceHolder089.Invoke(addMenuItem)) - 3, addFolderItem);
-                        System.Windows.Forms.ToolStripMenuItem pinFolderItem = MenuItemFactory.InvokeStatic(record.Path);
-                        ClickBinder.Invoke(pinFolderItem, new System.EventHandler(OnRenameMenuItemClick));
-                        ItemMover.Invoke(InstanceHolder089.Invoke(addPinItem), CountReader2.Invoke(InstanceHolder089.Invoke(addPinItem)) - 3, pinFolderItem);
+                        ServiceHolder031.Invoke(InstanceHolder089.Invoke(galleriesMenu), newDriveItem);
+                        System.Windows.Forms.ToolStripMenuItem titleAddGalleryItem = MenuItemFactory.InvokeStatic(record.Path);
+                        ClickBinder.Invoke(titleAddGalleryItem, new System.EventHandler(OnAddTitleToGalleryClick));
+                        ItemMover.Invoke(InstanceHolder089.Invoke(addMenuItem), CountReader2.Invoke(InstanceHolder089.Invoke(addMenuItem)) - 3, titleAddGalleryItem);
+                        System.Windows.Forms.ToolStripMenuItem folderAddGalleryItem = MenuItemFactory.InvokeStatic(record.Path);
+                        ClickBinder.Invoke(folderAddGalleryItem, new System.EventHandler(OnAddFolderToGalleryClick));
+                        ItemMover.Invoke(InstanceHolder089.Invoke(addPinItem), CountReader2.Invoke(InstanceHolder089.Invoke(addPinItem)) - 3, folderAddGalleryItem);
                         PictureBrowser.Properties.Settings settings = AppHost.InvokeStatic();
                         ServiceHolder060.Invoke(settings, InstanceHolder109.InvokeStatic(InstanceHolder010.Invoke(settings), ServiceHolder071.Invoke(newDriveItem), ResourceLookup.GetString(1807)));
                         // Relies on the new drive item having been appended at the end, so that
@@ -166,20 +166,20 @@ public sealed partial class MainForm2
                     }
                     // The entry goes under the matched or newly added drive. The break ensures
                     // each record is added exactly once.
-                    System.Windows.Forms.ToolStripMenuItem driveItem = (System.Windows.Forms.ToolStripMenuItem)ProtectedHolder48.Invoke(InstanceHolder089.Invoke(recentMenu), driveIndex);
+                    System.Windows.Forms.ToolStripMenuItem driveItem = (System.Windows.Forms.ToolStripMenuItem)ProtectedHolder48.Invoke(InstanceHolder089.Invoke(galleriesMenu), driveIndex);
                     ServiceHolder031.Invoke(InstanceHolder089.Invoke(driveItem), entryItem);
                     break;
                 }
             }
             recordIndex = recordIndex + 1;
         }
-        if (CountReader2.Invoke(InstanceHolder089.Invoke(recentMenu)) > 0)
+        if (CountReader2.Invoke(InstanceHolder089.Invoke(galleriesMenu)) > 0)
         {
             // A leading separator is the placeholder added for the first drive, and it is selected
             // here.
-            if (ProtectedHolder48.Invoke(InstanceHolder089.Invoke(recentMenu), 0) is System.Windows.Forms.ToolStripSeparator)
+            if (ProtectedHolder48.Invoke(InstanceHolder089.Invoke(galleriesMenu), 0) is System.Windows.Forms.ToolStripSeparator)
             {
-                SelectionSetter.Invoke(InstanceHolder089.Invoke(recentMenu), 0);
+                SelectionSetter.Invoke(InstanceHolder089.Invoke(galleriesMenu), 0);
             }
         }
         InstanceHolder086.Invoke(AppHost.InvokeStatic());
