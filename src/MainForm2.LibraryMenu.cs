@@ -31,7 +31,7 @@ namespace App
                     list.Add(new ToolStripSeparator());
                     BuildMenu(ref subItems, "");
                     // The slots added by this resize stay null. They reach menuItems through
-                    // AddRange and are trimmed by the loop at 114.
+                    // AddRange and are trimmed by the loop further down.
                     Array.Resize(ref subItems, subItems.Length + list.Count);
                     list.AddRange(subItems);
                     menuItems = list.ToArray();
@@ -83,7 +83,7 @@ namespace App
                                 {
                                     ImageEntry matched = entries[index];
                                     // If no favourite matches, text stays empty and the entry is
-                                    // dropped at 86.
+                                    // dropped below.
                                     text = string.Concat(matched.Name.Replace(favorite.Code, "").Replace(ResourceLookup.GetString(1586), ""), suffix);
                                 }
                             }
@@ -132,7 +132,7 @@ namespace App
                     Array.Resize(ref menuItems, menuItems.Length - 1);
                 }
                 // A list that already ends in a separator gets no second one. The flag also opens
-                // the first item at 141.
+                // the first item at the end.
                 if (menuItems.Length > 0 && menuItems[menuItems.Length - 1] is ToolStripSeparator)
                 {
                     endsWithSeparator = true;
@@ -142,20 +142,20 @@ namespace App
                     Array.Resize(ref menuItems, menuItems.Length + 1);
                     menuItems[menuItems.Length - 1] = new ToolStripSeparator();
                 }
-                ToolStripMenuItem clearItem = new ToolStripMenuItem();
-                clearItem.Text = ResourceLookup.GetString(19372);
-                clearItem.Click += new EventHandler(OnClearClicked);
+                ToolStripMenuItem clearMenuEntry = new ToolStripMenuItem();
+                clearMenuEntry.Text = ResourceLookup.GetString(19372);
+                clearMenuEntry.Click += new EventHandler(OnClearClicked);
                 Array.Resize(ref menuItems, menuItems.Length + 1);
-                menuItems[menuItems.Length - 1] = clearItem;
-                // Removes any previous recent menu before the new one is inserted, so repeated
+                menuItems[menuItems.Length - 1] = clearMenuEntry;
+                // Removes any previous library menu before the new one is inserted, so repeated
                 // rebuilds do not stack menus.
-                RemoveRecentEntries();
-                ToolStripMenuItem recentMenu = new ToolStripMenuItem(title, null, menuItems);
+                RemoveLibraryMenu();
+                ToolStripMenuItem libraryMenu = new ToolStripMenuItem(title, null, menuItems);
                 aboutMenuItem.HideDropDown();
                 fileMenuBottomSeparator.HideDropDown();
                 if (menuItems.Length > 0)
                 {
-                    mainMenu.Items.Insert(0, recentMenu);
+                    mainMenu.Items.Insert(0, libraryMenu);
                 }
                 aboutMenuItem.Text = ResourceLookup.GetString(19383);
                 if (endsWithSeparator && menuItems.Length > 0)
@@ -183,7 +183,7 @@ namespace App
             return StrCmpLogicalW(first.Text, second.Text);
         }
 
-        private void RemoveRecentEntries()
+        private void RemoveLibraryMenu()
         {
             int index = 0;
             while (index < mainMenu.Items.Count)
@@ -204,7 +204,7 @@ namespace App
             }
         }
 
-        private void RemoveRecentMenu()
+        private void RemoveGalleriesMenu()
         {
             int index = 0;
             while (index < mainMenu.Items.Count)
@@ -237,8 +237,8 @@ namespace App
                 ParseAborted = true;
             }
             SetStatusMessage(ResourceLookup.GetString(19400), CursorState.Get());
-            RemoveRecentEntries();
-            RemoveRecentMenu();
+            RemoveLibraryMenu();
+            RemoveGalleriesMenu();
             // Assumes mainMenu holds at least one item.
             mainMenu.Items[0].Text = ResourceLookup.GetString(14951);
             PopulateLibrary(true);
