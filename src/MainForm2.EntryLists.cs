@@ -10,17 +10,17 @@ namespace App
 			entries.Clear();
 			entries2.Clear();
 			ArchiveSections.Clear();
-			string globalFolder = "";
-			string globalSearch = "";
-			string globalContainingFolder = "";
-			string globalSubFolder = "";
-			int globalDirIndex = 0;
-			int globalDesiredIndex = 0;
+			string lastFolder = "";
+			string driveCode = "";
+			string currentTitle = "";
+			string currentGalleryFolder = "";
+			int titleStart = 0;
+			int galleryFolderStart = 0;
 			SetStatusMessage(ResourceLookup.GetString(19513), LoadingIcon);
 			try
 			{
-				int num = 0;
-				while (num < filePaths.Count)
+				int index = 0;
+				while (index < filePaths.Count)
 				{
 					// Lets the UI process input so a cancel can arrive mid-loop.
 					Application.DoEvents();
@@ -33,8 +33,8 @@ namespace App
 						break;
 					}
 					// Remaps the current and next path first, so the look-ahead checks below
-					// compare filePaths[num + 1] in its final form.
-					for (int i = num; i <= num + 1; i++)
+					// compare filePaths[index + 1] in its final form.
+					for (int i = index; i <= index + 1; i++)
 					{
 						if (i == filePaths.Count || cancelRequested || ParseFailed || ParseAborted)
 						{
@@ -45,72 +45,72 @@ namespace App
 							if (filePaths[i].Substring(1, 2) != ResourceLookup.GetString(19592))
 							{
 								// The drive lookup runs only when the folder changes. With no
-								// match, globalSearch stays empty and the path is kept.
-								if (!string.Equals(globalFolder, filePaths[i].Substring(0, filePaths[i].LastIndexOf('\\')), StringComparison.OrdinalIgnoreCase))
+								// match, driveCode stays empty and the path is kept.
+								if (!string.Equals(lastFolder, filePaths[i].Substring(0, filePaths[i].LastIndexOf('\\')), StringComparison.OrdinalIgnoreCase))
 								{
-									globalFolder = filePaths[i].Substring(0, filePaths[i].LastIndexOf('\\'));
-									globalSearch = "";
+									lastFolder = filePaths[i].Substring(0, filePaths[i].LastIndexOf('\\'));
+									driveCode = "";
 									foreach (CatalogScanner.DriveEntry current in CatalogScanner.DriveEntries)
 									{
-										if (string.Equals(current.Name, globalFolder, StringComparison.OrdinalIgnoreCase))
+										if (string.Equals(current.Name, lastFolder, StringComparison.OrdinalIgnoreCase))
 										{
-											globalSearch = current.Code;
+											driveCode = current.Code;
 											break;
 										}
 									}
 								}
-								if (globalSearch != "")
+								if (driveCode != "")
 								{
 									// Drops the code's last character and appends the file name
 									// with its leading backslash.
-									filePaths[i] = globalSearch.Substring(0, globalSearch.Length - 1) + filePaths[i].Substring(filePaths[i].LastIndexOf('\\'));
+									filePaths[i] = driveCode.Substring(0, driveCode.Length - 1) + filePaths[i].Substring(filePaths[i].LastIndexOf('\\'));
 								}
 							}
 						}
 					}
-					string text = FindEntryPath(filePaths[num]);
-					if (!string.Equals(text, globalContainingFolder, StringComparison.OrdinalIgnoreCase))
+					string titlePath = FindEntryPath(filePaths[index]);
+					if (!string.Equals(titlePath, currentTitle, StringComparison.OrdinalIgnoreCase))
 					{
 						// Marks where the current folder run starts. Paths 0–2 in one folder give
 						// PageNumber 0 and Offset 2.
-						globalDirIndex = num;
-						globalContainingFolder = FindEntryPath(filePaths[num]);
+						titleStart = index;
+						currentTitle = FindEntryPath(filePaths[index]);
 					}
 					if (AppHost.GetFlag())
 					{
-						string text2 = GetRelativePath(filePaths[num]);
-						if (!string.Equals(text2, globalSubFolder, StringComparison.OrdinalIgnoreCase))
+						string galleryFolderPath = GetRelativePath(filePaths[index]);
+						if (!string.Equals(galleryFolderPath, currentGalleryFolder, StringComparison.OrdinalIgnoreCase))
 						{
-							globalDesiredIndex = num;
-							globalSubFolder = GetRelativePath(filePaths[num]);
+							galleryFolderStart = index;
+							currentGalleryFolder = GetRelativePath(filePaths[index]);
 						}
-						if (num == filePaths.Count - 1 || !string.Equals(GetRelativePath(filePaths[num + 1]), text2, StringComparison.OrdinalIgnoreCase))
+						if (index == filePaths.Count - 1 || !string.Equals(GetRelativePath(filePaths[index + 1]), galleryFolderPath, StringComparison.OrdinalIgnoreCase))
 						{
-							ImageEntry item = default(ImageEntry);
-							item.Name = text2;
-							item.PageNumber = globalDesiredIndex;
-							item.Offset = num;
-							entries2.Add(item);
-							MergeSection(item);
+							ImageEntry galleryFolderEntry = default(ImageEntry);
+							galleryFolderEntry.Name = galleryFolderPath;
+							galleryFolderEntry.PageNumber = galleryFolderStart;
+							galleryFolderEntry.Offset = index;
+							entries2.Add(galleryFolderEntry);
+							MergeSection(galleryFolderEntry);
 						}
 					}
 					// Closes the section at the last path or when the next path's folder differs.
-					if (num == filePaths.Count - 1 || !string.Equals(FindEntryPath(filePaths[num + 1]), text, StringComparison.OrdinalIgnoreCase))
+					if (index == filePaths.Count - 1 || !string.Equals(FindEntryPath(filePaths[index + 1]), titlePath, StringComparison.OrdinalIgnoreCase))
 					{
-						ImageEntry item2 = default(ImageEntry);
-						item2.Name = text;
-						item2.PageNumber = globalDirIndex;
-						item2.Offset = num;
+						ImageEntry titleEntry = default(ImageEntry);
+						titleEntry.Name = titlePath;
+						titleEntry.PageNumber = titleStart;
+						titleEntry.Offset = index;
 						if (!AppHost.GetFlag())
 						{
-							entries2.Add(item2);
+							entries2.Add(titleEntry);
 						}
 						else
 						{
-							entries.Add(item2);
+							entries.Add(titleEntry);
 						}
 					}
-					num++;
+					index++;
 				}
 			}
 			catch
