@@ -6,56 +6,56 @@ namespace App
 
 		//Group consecutive files of the same folder within the range of the given entry.
 
-		private void FindRepeatedEntries(out System.Collections.Generic.List<MainForm2.ImageEntry> d,
-													   MainForm2.ImageEntry e)
+		private void FindRepeatedEntries(out System.Collections.Generic.List<MainForm2.ImageEntry> groups,
+													   MainForm2.ImageEntry entry)
 		{
-			string f = "";
-			int g = 0;
-			d = EntryListFactory.Call();
-			for (int h = e.PageNumber; h <= e.Offset; h++)
+			string lastParent = "";
+			int groupStart = 0;
+			groups = EntryListFactory.Call();
+			for (int index = entry.PageNumber; index <= entry.Offset; index++)
 			{
 				InstanceHolder097.Call();
 				if (cancelRequested) break;
 				// Offset may run past the list. Groups always close at the last index, so stopping
 				// here loses no group.
-				if (h >= ListCounter.Invoke(filePaths)) return;
+				if (index >= ListCounter.Invoke(filePaths)) return;
 				if (!StringChecker.Call
 						(ProtectedHolder20.Invoke
 							(ServiceHolder029.Invoke(
-							filePaths, h), 1, 2), ResourceLookup.GetString(19592)))
+							filePaths, index), 1, 2), ResourceLookup.GetString(19592)))
 				{
-					string i = GetParentFolder(
-						ServiceHolder029.Invoke(filePaths, h));
+					string parent = GetParentFolder(
+						ServiceHolder029.Invoke(filePaths, index));
 					// Both paths get a trailing separator, so whole folder names are compared.
-					if (InstanceHolder095.Invoke(EnsureTrailingSeparator(i),
-						EnsureTrailingSeparator(e.Name),
+					if (InstanceHolder095.Invoke(EnsureTrailingSeparator(parent),
+						EnsureTrailingSeparator(entry.Name),
 						System.StringComparison.OrdinalIgnoreCase))
 					{
-						if (!StringMatcher.Invoke(i, f,
+						if (!StringMatcher.Invoke(parent, lastParent,
 							System.StringComparison.OrdinalIgnoreCase))
 						{
-							// A change of parent folder starts a new group at index h.
-							g = h;
-							f = GetParentFolder(
-								ServiceHolder029.Invoke(filePaths, h));
+							// A change of parent folder starts a new group at that index.
+							groupStart = index;
+							lastParent = GetParentFolder(
+								ServiceHolder029.Invoke(filePaths, index));
 						}
 						// The last file in the list always closes its group. Any other file keeps
 						// the group open while the next file has the same parent folder. For
 						// example, folders A, A, B, B, B at indexes 0–4 give (A, 0, 1) and (B, 2,
 						// 4).
-						if (h != ListCounter.Invoke(filePaths) - 1)
+						if (index != ListCounter.Invoke(filePaths) - 1)
 						{
 							if (StringMatcher.Invoke(
 								GetParentFolder(
-								ServiceHolder029.Invoke(filePaths, h + 1)), i,
+								ServiceHolder029.Invoke(filePaths, index + 1)), parent,
 								System.StringComparison.OrdinalIgnoreCase)) continue;
 						}
-						MainForm2.ImageEntry j =
+						MainForm2.ImageEntry group =
 							new MainForm2.ImageEntry();
-						j.Name = i;
-						j.PageNumber = g;
-						j.Offset = h;
-						ListAdder.Invoke(d, j);
+						group.Name = parent;
+						group.PageNumber = groupStart;
+						group.Offset = index;
+						ListAdder.Invoke(groups, group);
 					}
 				}
 			}
@@ -63,21 +63,21 @@ namespace App
 
 		//Map a path onto the entry whose folder it starts with.
 
-		private string FindEntryPath(string d)
+		private string FindEntryPath(string path)
 		{
 			try
 			{
-				foreach (CatalogScanner.DriveEntry e in CatalogScanner.FavoriteEntries)
+				foreach (CatalogScanner.DriveEntry favorite in CatalogScanner.FavoriteEntries)
 				{
-					if (InstanceHolder095.Invoke(EnsureTrailingSeparator(d),
-						EnsureTrailingSeparator(e.Code), System.StringComparison.OrdinalIgnoreCase))
+					if (InstanceHolder095.Invoke(EnsureTrailingSeparator(path),
+						EnsureTrailingSeparator(favorite.Code), System.StringComparison.OrdinalIgnoreCase))
 					{
-						d = StringRemover.Invoke(d, e.Code, "");
-						if (ServiceHolder043.Invoke(d, ResourceLookup.GetString(1586)))
+						path = StringRemover.Invoke(path, favorite.Code, "");
+						if (ServiceHolder043.Invoke(path, ResourceLookup.GetString(1586)))
 						{
-							d = ProtectedHolder20.Invoke(d, 0, ProtectedHolder141.Invoke(d, '\\'));
+							path = ProtectedHolder20.Invoke(path, 0, ProtectedHolder141.Invoke(path, '\\'));
 						}
-						return ServiceHolder117.Call(e.Code, d);
+						return ServiceHolder117.Call(favorite.Code, path);
 					}
 				}
 				// An empty result means the path lies under no favourite entry; an exception also
@@ -90,23 +90,23 @@ namespace App
 			}
 		}
 
-		private string GetRelativePath(string d)
+		private string GetRelativePath(string path)
 		{
 			if (BooleanNegator.Invoke(AppHost.Call()))
 			{
-				return FindEntryPath(d);
+				return FindEntryPath(path);
 			}
-			string e;
+			string titleFolder;
 			try
 			{
-				e = ServiceHolder117.Call(FindEntryPath(d), ResourceLookup.GetString(1586));
-				d = ProtectedHolder20.Invoke(d, 0, ServiceHolder051.Invoke(d, '\\') + 1);
-				if (StringMatcher.Invoke(d, e, System.StringComparison.OrdinalIgnoreCase))
+				titleFolder = ServiceHolder117.Call(FindEntryPath(path), ResourceLookup.GetString(1586));
+				path = ProtectedHolder20.Invoke(path, 0, ServiceHolder051.Invoke(path, '\\') + 1);
+				if (StringMatcher.Invoke(path, titleFolder, System.StringComparison.OrdinalIgnoreCase))
 				{
-					return InstanceHolder024.Invoke(d, new char[]{'\\'});
+					return InstanceHolder024.Invoke(path, new char[]{'\\'});
 				}
-				return ProtectedHolder20.Invoke(d, 0,
-					IndexFinder.Invoke(d, ResourceLookup.GetString(1586), StringLength.Invoke(e)));
+				return ProtectedHolder20.Invoke(path, 0,
+					IndexFinder.Invoke(path, ResourceLookup.GetString(1586), StringLength.Invoke(titleFolder)));
 			}
 			catch
 			{
@@ -116,15 +116,15 @@ namespace App
 
 		//Get the parent folder of a path that lies under an entry.
 
-		private string GetParentFolder(string d)
+		private string GetParentFolder(string path)
 		{
-			if (IsBlankPath(FindEntryPath(d)))
+			if (IsBlankPath(FindEntryPath(path)))
 			{
 				return "";
 			}
 			try
 			{
-				return ProtectedHolder20.Invoke(d, 0, ServiceHolder051.Invoke(d, '\\'));
+				return ProtectedHolder20.Invoke(path, 0, ServiceHolder051.Invoke(path, '\\'));
 			}
 			catch
 			{
@@ -143,48 +143,48 @@ namespace App
 				return;
 			}
 
-			bool d = false;
-			foreach (CatalogScanner.DriveEntry e in CatalogScanner.FavoriteEntries)
+			bool hasDrive = false;
+			foreach (CatalogScanner.DriveEntry favorite in CatalogScanner.FavoriteEntries)
 			{
-				if (e.IsDrive)
+				if (favorite.IsDrive)
 				{
-					d = true;
+					hasDrive = true;
 					break;
 				}
 			}
-			if (!d)
+			if (!hasDrive)
 			{
 				SetStatusMessage(ResourceLookup.GetString(20194), errorIcon);
 				ParseAborted = true;
 				return;
 			}
-			// filePaths is cleared before every scan. f collects the tag entries' drive codes and
+			// filePaths is cleared before every scan. skipFolders collects the tag entries' drive codes and
 			// is passed down as the set of folders to skip.
-			ListFinalizer.Invoke(filePaths); System.Collections.Generic.List<string> f = InternalHolder64.Call();
+			ListFinalizer.Invoke(filePaths); System.Collections.Generic.List<string> skipFolders = InternalHolder64.Call();
 			bool interrupted = false;
 			try
 			{
 				SetStatusMessage(ResourceLookup.GetString(20267), LoadingIcon);
-				for (int g = 0;
-					g < ServiceHolder001.Invoke(CatalogScanner.TagEntries); g++)
+				for (int tagIndex = 0;
+					tagIndex < ServiceHolder001.Invoke(CatalogScanner.TagEntries); tagIndex++)
 				{
-					CatalogScanner.DriveEntry v = ShortcutAccessor.Invoke(
-						CatalogScanner.TagEntries, g);
-					if (v.IsDrive)
+					CatalogScanner.DriveEntry tagEntry = ShortcutAccessor.Invoke(
+						CatalogScanner.TagEntries, tagIndex);
+					if (tagEntry.IsDrive)
 					{
-						ItemAdder.Invoke(f,
-							ServiceHolder116.Invoke(CatalogScanner.TagEntries[g].Code));
+						ItemAdder.Invoke(skipFolders,
+							ServiceHolder116.Invoke(CatalogScanner.TagEntries[tagIndex].Code));
 					}
 				}
 				try
 				{
-					// A failed sort is ignored, and the scan goes on with f unsorted.
-					ListSorter.Invoke(f, new MainForm2.PathComparer());
+					// A failed sort is ignored, and the scan goes on with skipFolders unsorted.
+					ListSorter.Invoke(skipFolders, new MainForm2.PathComparer());
 				}
 				catch
 				{
 				}
-				foreach (CatalogScanner.DriveEntry h in CatalogScanner.FavoriteEntries)
+				foreach (CatalogScanner.DriveEntry favorite in CatalogScanner.FavoriteEntries)
 				{
 					InstanceHolder097.Call();
 					if (cancelRequested || ParseAborted)
@@ -192,11 +192,11 @@ namespace App
 						interrupted = true;
 						break;
 					}
-					if (true == h.IsDrive)
+					if (true == favorite.IsDrive)
 					{
-						if (InternalHolder36.Call(h.Code))
+						if (InternalHolder36.Call(favorite.Code))
 						{
-							ScanDirectoryRecursive(h.Code, ref f);
+							ScanDirectoryRecursive(favorite.Code, ref skipFolders);
 						}
 					}
 				}
@@ -260,48 +260,48 @@ namespace App
 		//Recursively collect matching files from a folder and its
 		//subfolders, skipping folders that are already listed.
 
-		private void ScanDirectoryRecursive(string d, ref System.Collections.Generic.List<string> e)
+		private void ScanDirectoryRecursive(string folder, ref System.Collections.Generic.List<string> skipFolders)
 		{
 			// Any other exception ends this folder's scan silently. Files already added stay in
 			// filePaths.
 			try
 			{
-				string[] f = ServiceHolder013.Call(d);
+				string[] subfolders = ServiceHolder013.Call(folder);
 				// Subfolders are visited in PathComparer order, and a folder's own files are added
 				// before its subfolders are scanned.
-				System.Array.Sort<string>(f, new MainForm2.PathComparer());
-				foreach (string g in f)
+				System.Array.Sort<string>(subfolders, new MainForm2.PathComparer());
+				foreach (string subfolder in subfolders)
 				{
 					InstanceHolder097.Call();
 					if (cancelRequested || ParseAborted ||
 						(CatalogScanner.EnableScanning &&
 						ListCounter.Invoke(filePaths) >= 50000)) return;
-					SetStatusMessage(InstanceHolder109.Call(ResourceLookup.GetString(20558), d,
+					SetStatusMessage(InstanceHolder109.Call(ResourceLookup.GetString(20558), folder,
 						ResourceLookup.GetString(20595)), LoadingIcon);
-					System.IO.DirectoryInfo h = DirectoryInfoFactory.Call(g);
+					System.IO.DirectoryInfo info = DirectoryInfoFactory.Call(subfolder);
 					// A folder is scanned unless it has the System, Hidden or Temporary flag;
 					// other flags, such as read-only, do not matter. A folder whose key is already
-					// in e, the tag-entry list built in StartScan, is skipped along with its
+					// in skipFolders, the tag-entry list built in StartScan, is skipped along with its
 					// subfolders.
-					if ((InstanceHolder012.Invoke(h) & System.IO.FileAttributes.Directory) == System.IO.FileAttributes.Directory &&
-						(InstanceHolder012.Invoke(h) & System.IO.FileAttributes.System) != System.IO.FileAttributes.System &&
-						(InstanceHolder012.Invoke(h) & System.IO.FileAttributes.Hidden) != System.IO.FileAttributes.Hidden &&
-						(InstanceHolder012.Invoke(h) & System.IO.FileAttributes.Temporary) != System.IO.FileAttributes.Temporary &&
-						!ListChecker.Invoke(e,
-						ServiceHolder117.Call(ServiceHolder116.Invoke(g), ResourceLookup.GetString(1586))))
+					if ((InstanceHolder012.Invoke(info) & System.IO.FileAttributes.Directory) == System.IO.FileAttributes.Directory &&
+						(InstanceHolder012.Invoke(info) & System.IO.FileAttributes.System) != System.IO.FileAttributes.System &&
+						(InstanceHolder012.Invoke(info) & System.IO.FileAttributes.Hidden) != System.IO.FileAttributes.Hidden &&
+						(InstanceHolder012.Invoke(info) & System.IO.FileAttributes.Temporary) != System.IO.FileAttributes.Temporary &&
+						!ListChecker.Invoke(skipFolders,
+						ServiceHolder117.Call(ServiceHolder116.Invoke(subfolder), ResourceLookup.GetString(1586))))
 					{
 						// A subfolder whose files cannot be listed is skipped, and its siblings are
 						// still scanned.
 						string[] files;
 						try
 						{
-							files = FileLister.Call(g);
+							files = FileLister.Call(subfolder);
 						}
 						catch
 						{
 							continue;
 						}
-						foreach (string i in files)
+						foreach (string file in files)
 						{
 							InstanceHolder097.Call();
 							// The 50,000 cap applies only while EnableScanning is set. Because it
@@ -309,14 +309,14 @@ namespace App
 							if (cancelRequested || ParseAborted ||
 								(CatalogScanner.EnableScanning &&
 								ListCounter.Invoke(filePaths) >= 50000)) return;
-							// Files for which IsExcludedFile returns true are the ones added to
+							// Files for which IsPictureFile returns true are the ones added to
 							// filePaths.
-							if (IsExcludedFile(i))
+							if (IsPictureFile(file))
 							{
-								ItemAdder.Invoke(filePaths, i);
+								ItemAdder.Invoke(filePaths, file);
 							}
 						}
-						ScanDirectoryRecursive(g, ref e);
+						ScanDirectoryRecursive(subfolder, ref skipFolders);
 					}
 				}
 			}
@@ -325,15 +325,15 @@ namespace App
 			}
 		}
 
-		private bool IsExcludedFile(string d)
+		private bool IsPictureFile(string path)
 		{
-			if (ProtectedHolder47.Invoke(d, ResourceLookup.GetString(20602), System.StringComparison.OrdinalIgnoreCase) ||
-				ProtectedHolder47.Invoke(d, ResourceLookup.GetString(20611), System.StringComparison.OrdinalIgnoreCase) ||
-				ProtectedHolder47.Invoke(d, ResourceLookup.GetString(20622), System.StringComparison.OrdinalIgnoreCase) ||
-				ProtectedHolder47.Invoke(d, ResourceLookup.GetString(20631), System.StringComparison.OrdinalIgnoreCase) ||
-				ProtectedHolder47.Invoke(d, ResourceLookup.GetString(1810), System.StringComparison.OrdinalIgnoreCase) ||
-				ProtectedHolder47.Invoke(d, ResourceLookup.GetString(20640), System.StringComparison.OrdinalIgnoreCase) ||
-				ProtectedHolder47.Invoke(d, ResourceLookup.GetString(20649), System.StringComparison.OrdinalIgnoreCase))
+			if (ProtectedHolder47.Invoke(path, ResourceLookup.GetString(20602), System.StringComparison.OrdinalIgnoreCase) ||
+				ProtectedHolder47.Invoke(path, ResourceLookup.GetString(20611), System.StringComparison.OrdinalIgnoreCase) ||
+				ProtectedHolder47.Invoke(path, ResourceLookup.GetString(20622), System.StringComparison.OrdinalIgnoreCase) ||
+				ProtectedHolder47.Invoke(path, ResourceLookup.GetString(20631), System.StringComparison.OrdinalIgnoreCase) ||
+				ProtectedHolder47.Invoke(path, ResourceLookup.GetString(1810), System.StringComparison.OrdinalIgnoreCase) ||
+				ProtectedHolder47.Invoke(path, ResourceLookup.GetString(20640), System.StringComparison.OrdinalIgnoreCase) ||
+				ProtectedHolder47.Invoke(path, ResourceLookup.GetString(20649), System.StringComparison.OrdinalIgnoreCase))
 			{
 				return true;
 			}
