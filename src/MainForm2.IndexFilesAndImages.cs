@@ -235,7 +235,7 @@ namespace App
         /// Draws up to 10 random indexes in the entry's range, then falls back to a sequential scan
         /// from PageNumber.
         /// </summary>
-        private Image PickRandomImage(ImageEntry d)
+        private Image PickRandomImage(ImageEntry entry)
         {
             Random random = RandomSource.Invoke();
             int index = -1;
@@ -247,7 +247,7 @@ namespace App
                 // index starts at -1 so at least one draw happens. The && chain runs the two path
                 // checks before the costly image load, and a load is tried only when both pass.
                 while ((index == -1
-                    || !(InstanceHolder047.Call(ServiceHolder029.Call(this.filePaths, index), this.EnsureTrailingSeparator(d.Name))
+                    || !(InstanceHolder047.Call(ServiceHolder029.Call(this.filePaths, index), this.EnsureTrailingSeparator(entry.Name))
                         && InstanceHolder049.Invoke(ServiceHolder029.Call(this.filePaths, index))
                         && CatalogScanner.TryLoadImage(out result, ServiceHolder029.Call(this.filePaths, index))))
                     && attempts < maxAttempts)
@@ -255,14 +255,14 @@ namespace App
                     InstanceHolder097.Invoke();
                     // The range runs from PageNumber to Offset. Offset + 1 as the upper bound lets
                     // Offset itself be drawn if the bound is exclusive.
-                    index = ProtectedHolder125.Call(random, d.PageNumber, d.Offset + 1);
+                    index = ProtectedHolder125.Call(random, entry.PageNumber, entry.Offset + 1);
                     attempts++;
                 }
                 // result is null only when the last draw failed, e.g. after 10 failed draws; then
                 // the sequential scan takes over.
                 if (result == null)
                 {
-                    return this.LoadImageFrom(d);
+                    return this.LoadImageFrom(entry);
                 }
                 return result;
             }
@@ -275,7 +275,7 @@ namespace App
         /// Same selection as PickRandomImage, but returns the path. The image is loaded only to
         /// prove the file is usable.
         /// </summary>
-        private string PickRandomPath(ImageEntry d)
+        private string PickRandomPath(ImageEntry entry)
         {
             Random random = RandomSource.Invoke();
             int index = -1;
@@ -285,19 +285,19 @@ namespace App
             try
             {
                 while ((index == -1
-                    || !(InstanceHolder047.Call(ServiceHolder029.Call(this.filePaths, index), this.EnsureTrailingSeparator(d.Name))
+                    || !(InstanceHolder047.Call(ServiceHolder029.Call(this.filePaths, index), this.EnsureTrailingSeparator(entry.Name))
                         && InstanceHolder049.Invoke(ServiceHolder029.Call(this.filePaths, index))
                         && CatalogScanner.TryLoadImage(out image, ServiceHolder029.Call(this.filePaths, index))))
                     && attempts < maxAttempts)
                 {
                     InstanceHolder097.Invoke();
-                    index = ProtectedHolder125.Call(random, d.PageNumber, d.Offset + 1);
+                    index = ProtectedHolder125.Call(random, entry.PageNumber, entry.Offset + 1);
                     attempts++;
                 }
                 // image is null only when the last draw failed; a loaded one is no longer needed.
                 if (image == null)
                 {
-                    return this.FindNextPath(d);
+                    return this.FindNextPath(entry);
                 }
                 image.Dispose();
                 return ServiceHolder029.Call(this.filePaths, index);
@@ -309,24 +309,24 @@ namespace App
             return "";
         }
         /// <summary>
-        /// Scans forward from PageNumber, advancing d.PageNumber in place, and stops at the first
+        /// Scans forward from PageNumber, advancing entry.PageNumber in place, and stops at the first
         /// path that passes all checks or at Offset.
         /// </summary>
-        private Image LoadImageFrom(ImageEntry d)
+        private Image LoadImageFrom(ImageEntry entry)
         {
             Image result = null;
             try
             {
-                while (!(InstanceHolder047.Call(ServiceHolder029.Call(this.filePaths, d.PageNumber), this.EnsureTrailingSeparator(d.Name))
-                        && InstanceHolder049.Invoke(ServiceHolder029.Call(this.filePaths, d.PageNumber))
-                        && CatalogScanner.TryLoadImage(out result, ServiceHolder029.Call(this.filePaths, d.PageNumber)))
-                    && d.PageNumber < d.Offset)
+                while (!(InstanceHolder047.Call(ServiceHolder029.Call(this.filePaths, entry.PageNumber), this.EnsureTrailingSeparator(entry.Name))
+                        && InstanceHolder049.Invoke(ServiceHolder029.Call(this.filePaths, entry.PageNumber))
+                        && CatalogScanner.TryLoadImage(out result, ServiceHolder029.Call(this.filePaths, entry.PageNumber)))
+                    && entry.PageNumber < entry.Offset)
                 {
                     InstanceHolder097.Invoke();
-                    d.PageNumber += 1;
+                    entry.PageNumber += 1;
                 }
                 // Only reachable when the entry already started past its Offset.
-                if (d.PageNumber > d.Offset)
+                if (entry.PageNumber > entry.Offset)
                 {
                     return null;
                 }
@@ -339,20 +339,20 @@ namespace App
         }
         /// <summary>
         /// Path counterpart of LoadImageFrom, with the same forward scan and the same mutation of
-        /// d.PageNumber.
+        /// entry.PageNumber.
         /// </summary>
-        private string FindNextPath(ImageEntry d)
+        private string FindNextPath(ImageEntry entry)
         {
             Image image = null;
             try
             {
-                while (!(InstanceHolder047.Call(ServiceHolder029.Call(this.filePaths, d.PageNumber), this.EnsureTrailingSeparator(d.Name))
-                        && InstanceHolder049.Invoke(ServiceHolder029.Call(this.filePaths, d.PageNumber))
-                        && CatalogScanner.TryLoadImage(out image, ServiceHolder029.Call(this.filePaths, d.PageNumber)))
-                    && d.PageNumber < d.Offset)
+                while (!(InstanceHolder047.Call(ServiceHolder029.Call(this.filePaths, entry.PageNumber), this.EnsureTrailingSeparator(entry.Name))
+                        && InstanceHolder049.Invoke(ServiceHolder029.Call(this.filePaths, entry.PageNumber))
+                        && CatalogScanner.TryLoadImage(out image, ServiceHolder029.Call(this.filePaths, entry.PageNumber)))
+                    && entry.PageNumber < entry.Offset)
                 {
                     InstanceHolder097.Invoke();
-                    d.PageNumber += 1;
+                    entry.PageNumber += 1;
                 }
                 // image is null when the last path checked failed, as at Offset when no path in the
                 // range passes; a loaded one is no longer needed.
@@ -360,11 +360,11 @@ namespace App
                 {
                     image.Dispose();
                 }
-                if (d.PageNumber > d.Offset || image == null)
+                if (entry.PageNumber > entry.Offset || image == null)
                 {
                     return "";
                 }
-                return ServiceHolder029.Call(this.filePaths, d.PageNumber);
+                return ServiceHolder029.Call(this.filePaths, entry.PageNumber);
             }
             catch
             {
