@@ -9,13 +9,12 @@ namespace App
 	{
 		private void RenderPages(string selection, string direction)
 		{
-			bool flag = this.firstLoad;
-			if (flag)
+			if (this.firstLoad)
 			{
 				this.firstLoad = false;
 			}
-			List<CatalogScanner.ScanRecord> list = new List<CatalogScanner.ScanRecord>();
-			List<CatalogScanner.ScanRecord> list2 = new List<CatalogScanner.ScanRecord>();
+			List<CatalogScanner.ScanRecord> titleMatches = new List<CatalogScanner.ScanRecord>();
+			List<CatalogScanner.ScanRecord> scanMatches = new List<CatalogScanner.ScanRecord>();
 			DateTime now = DateTime.Now;
 			// A newer call overwrites this stamp, and the loop below then sees that this run has
 			// been superseded and stops.
@@ -30,17 +29,14 @@ namespace App
 			int shown = 0;
 			int offset = 0;
 			string searchText = "";
-			bool flag2 = ChildCounter.Invoke(ChildCollection.Invoke(this.splitContainer)) <= 25;
-			if (flag2)
+			if (ChildCounter.Invoke(ChildCollection.Invoke(this.splitContainer)) <= 25)
 			{
 				this.ToggleCollapsedPanel(this.loadAllButton, null);
 			}
 			MainForm2.ImageEntry current = this.FindEntry(ref this.entries, selection);
-			bool flag3 = selection != "";
-			if (flag3)
+			if (selection != "")
 			{
-				bool flag4 = selection.Length < 3 || selection.Substring(1, 2) != ResourceLookup.GetString(19592);
-				if (flag4)
+				if (selection.Length < 3 || selection.Substring(1, 2) != ResourceLookup.GetString(19592))
 				{
 					searchText = selection;
 				}
@@ -48,38 +44,32 @@ namespace App
 			foreach (CatalogScanner.ScanRecord record in CatalogScanner.TitleRecords)
 			{
 				InstanceHolder097.Invoke();
-				bool isDrive = record.IsDrive;
-				if (isDrive)
+				if (record.IsDrive)
 				{
-					bool flag5 = this.EnsureTrailingSeparator(record.Code).StartsWith(current.Name, StringComparison.OrdinalIgnoreCase);
-					if (flag5)
+					if (this.EnsureTrailingSeparator(record.Code).StartsWith(current.Name, StringComparison.OrdinalIgnoreCase))
 					{
-						list.Add(record);
+						titleMatches.Add(record);
 					}
 				}
 			}
 			foreach (CatalogScanner.ScanRecord record in CatalogScanner.ScanRecords)
 			{
 				InstanceHolder097.Invoke();
-				bool isDrive2 = record.IsDrive;
-				if (isDrive2)
+				if (record.IsDrive)
 				{
-					bool flag6 = this.EnsureTrailingSeparator(record.Code).StartsWith(current.Name, StringComparison.OrdinalIgnoreCase);
-					if (flag6)
+					if (this.EnsureTrailingSeparator(record.Code).StartsWith(current.Name, StringComparison.OrdinalIgnoreCase))
 					{
-						list2.Add(record);
+						scanMatches.Add(record);
 					}
 				}
 			}
-			bool flag7 = direction == ResourceLookup.GetString(11438);
-			if (flag7)
+			if (direction == ResourceLookup.GetString(11438))
 			{
 				this.pageGroup--;
 			}
 			else
 			{
-				bool flag8 = direction == ResourceLookup.GetString(11480);
-				if (flag8)
+				if (direction == ResourceLookup.GetString(11480))
 				{
 					this.pageGroup++;
 					// Read columnCount before it is reset below. A forward page then starts that
@@ -91,8 +81,7 @@ namespace App
 					// Any other direction starts again at the first page. Only here is the order
 					// shuffled, so paging back and forth keeps a stable order.
 					this.pageGroup = 0;
-					bool flag9 = ServiceHolder082.Invoke(AppHost.Invoke());
-					if (flag9)
+					if (ServiceHolder082.Invoke(AppHost.Invoke()))
 					{
 						this.entries2 = this.RandomizeOrder<MainForm2.ImageEntry>(ref this.entries2);
 					}
@@ -109,33 +98,27 @@ namespace App
 			for (int i = 0; i < this.entries2.Count; i++)
 			{
 				InstanceHolder097.Invoke();
-				bool flag10 = startTicks < this.lastLoadTicks2;
-				if (flag10)
+				if (startTicks < this.lastLoadTicks2)
 				{
 					superseded = true;
 					break;
 				}
-				bool flag11 = this.cancelRequested || !this.isLibraryLoading;
-				if (flag11)
+				if (this.cancelRequested || !this.isLibraryLoading)
 				{
 					break;
 				}
-				bool flag12 = current.Name != "";
-				if (flag12)
+				if (current.Name != "")
 				{
 					MainForm2.ImageEntry candidate = this.entries2[i];
-					bool flag13 = !this.EnsureTrailingSeparator(candidate.Name).StartsWith(this.EnsureTrailingSeparator(current.Name), StringComparison.OrdinalIgnoreCase);
-					if (flag13)
+					if (!this.EnsureTrailingSeparator(candidate.Name).StartsWith(this.EnsureTrailingSeparator(current.Name), StringComparison.OrdinalIgnoreCase))
 					{
 						continue;
 					}
 				}
-				bool flag14 = searchText != "";
-				if (flag14)
+				if (searchText != "")
 				{
 					MainForm2.ImageEntry match = this.entries2[i];
-					bool flag15 = match.Name.IndexOf(searchText, StringComparison.OrdinalIgnoreCase) == -1;
-					if (flag15)
+					if (match.Name.IndexOf(searchText, StringComparison.OrdinalIgnoreCase) == -1)
 					{
 						continue;
 					}
@@ -143,31 +126,26 @@ namespace App
 				position++;
 				// position counts only entries that pass the name and search filters. For page 2
 				// with no offset, tiles start at the 201st match.
-				bool flag16 = position >= this.pageGroup * 100 - offset;
-				if (flag16)
+				if (position >= this.pageGroup * 100 - offset)
 				{
-					bool flag17 = shown < 100;
-					if (flag17)
+					if (shown < 100)
 					{
 						// Any failure while filling a tile is swallowed. If it happens before
 						// shown++, the tile slot is reused by the next match.
 						try
 						{
-							bool flag18 = this.leftPanel.Controls.Count == 0;
-							if (flag18)
+							if (this.leftPanel.Controls.Count == 0)
 							{
 								this.BuildLargeThumbnails();
 							}
 							Image image = null;
-							bool flag19 = ImageValidator.Invoke(AppHost.Invoke());
-							if (flag19)
+							if (ImageValidator.Invoke(AppHost.Invoke()))
 							{
 								List<MainForm2.ImageEntry> repeated;
 								this.FindRepeatedEntries(out repeated, this.entries2[i]);
 								// With this option on, an entry that has no repeats gets no tile,
 								// but it has already been counted in position.
-								bool flag20 = repeated.Count <= 1;
-								if (flag20)
+								if (repeated.Count <= 1)
 								{
 									continue;
 								}
@@ -181,8 +159,7 @@ namespace App
 								{
 									int index = random.Next(repeated.Count);
 									image = this.LoadImageFrom(repeated[index]);
-									bool flag21 = ProtectedHolder108.Invoke(image) < InstanceHolder053.Invoke(image) && attempts < maxAttempts;
-									if (!flag21)
+									if (!(ProtectedHolder108.Invoke(image) < InstanceHolder053.Invoke(image) && attempts < maxAttempts))
 									{
 										break;
 									}
@@ -195,8 +172,7 @@ namespace App
 							{
 								image = this.LoadImageFrom(this.entries2[i]);
 							}
-							bool flag22 = image == null;
-							if (flag22)
+							if (image == null)
 							{
 								continue;
 							}
@@ -213,13 +189,12 @@ namespace App
 							ChildOrder.Invoke((PageControl)this.leftPanel.Controls[shown], this.ComputeItemOffset((PageControl)this.leftPanel.Controls[shown]));
 							AppRunner.Invoke((PageControl)this.leftPanel.Controls[shown]);
 							shown++;
-							foreach (CatalogScanner.ScanRecord titleRecord in list)
+							foreach (CatalogScanner.ScanRecord titleRecord in titleMatches)
 							{
 								InstanceHolder097.Invoke();
 								string code = titleRecord.Code;
 								MainForm2.ImageEntry titleEntry = this.entries2[i];
-								bool flag23 = StringMatcher.Invoke(code, titleEntry.Name, StringComparison.OrdinalIgnoreCase);
-								if (flag23)
+								if (StringMatcher.Invoke(code, titleEntry.Name, StringComparison.OrdinalIgnoreCase))
 								{
 									// shown was already incremented, so the tile just filled is at
 									// shown - 1.
@@ -227,13 +202,12 @@ namespace App
 									break;
 								}
 							}
-							foreach (CatalogScanner.ScanRecord scanRecord in list2)
+							foreach (CatalogScanner.ScanRecord scanRecord in scanMatches)
 							{
 								InstanceHolder097.Invoke();
 								string code = scanRecord.Code;
 								MainForm2.ImageEntry scanEntry = this.entries2[i];
-								bool flag24 = StringMatcher.Invoke(code, scanEntry.Name, StringComparison.OrdinalIgnoreCase);
-								if (flag24)
+								if (StringMatcher.Invoke(code, scanEntry.Name, StringComparison.OrdinalIgnoreCase))
 								{
 									this.ShowTopItem((PageControl)this.leftPanel.Controls[shown - 1], ResourceLookup.GetString(19270));
 									break;
@@ -254,8 +228,7 @@ namespace App
 				// 250.
 				position++;
 				// Fewer than 100 tiles means this is the last page.
-				bool flag25 = shown < 100;
-				if (flag25)
+				if (shown < 100)
 				{
 					ControlEnabler2.Invoke(this.NextLeftButton, false);
 					ControlVisibility.Invoke(this.NextLeftButton, false);
@@ -277,8 +250,7 @@ namespace App
 						position.ToString()
 					}));
 				}
-				bool flag26 = this.pageGroup > 0;
-				if (flag26)
+				if (this.pageGroup > 0)
 				{
 					ControlEnabler2.Invoke(this.PrevLeftButton, true);
 					ControlVisibility.Invoke(this.PrevLeftButton, true);
@@ -298,8 +270,7 @@ namespace App
 					ControlEnabler2.Invoke(this.PrevLeftButton, false);
 					ControlVisibility.Invoke(this.PrevLeftButton, false);
 				}
-				bool flag27 = !this.cancelRequested && this.isLibraryLoading;
-				if (flag27)
+				if (!this.cancelRequested && this.isLibraryLoading)
 				{
 					this.SetStatusMessage(string.Concat(ResourceLookup.GetString(22473), position.ToString(), ResourceLookup.GetString(22615)), CursorState.Invoke());
 				}
@@ -319,14 +290,14 @@ namespace App
 			Size result = default(Size);
 			try
 			{
-				int num = ArgumentSelector.Invoke(AppHost.Invoke());
-				if (num != 1)
+				int sizeSetting = ArgumentSelector.Invoke(AppHost.Invoke());
+				if (sizeSetting != 1)
 				{
-					if (num != 2)
+					if (sizeSetting != 2)
 					{
-						if (num != 3)
+						if (sizeSetting != 3)
 						{
-							if (num != 4)
+							if (sizeSetting != 4)
 							{
 								result = new Size((int)((byte)ThumbnailScaleReader.Invoke(AppHost.Invoke())) * 434 / 100, (int)((byte)ThumbnailScaleReader.Invoke(AppHost.Invoke())) * 434 / 100);
 							}
