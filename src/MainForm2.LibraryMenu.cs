@@ -241,7 +241,7 @@ namespace App
             RemoveGalleriesMenu();
             // Assumes mainMenu holds at least one item.
             mainMenu.Items[0].Text = ResourceLookup.GetString(14951);
-            PopulateLibrary(true);
+            ClearTitlePanel(true);
             PopulateAlbums(true);
             PopulateThumbnails(true);
             OnSecondFilterChanged(leftPanel, null);
@@ -255,7 +255,7 @@ namespace App
 
         private void OnClearClicked(object sender, EventArgs e)
         {
-            PopulateLibrary(true);
+            ClearTitlePanel(true);
             PopulateAlbums(true);
             PopulateThumbnails(true);
             SetStatusMessage("", CursorState.Get());

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 namespace App {
 	public sealed partial class MainForm2 : Form {
 
-		private void PopulateLibrary(bool showLabel) {
+		private void ClearTitlePanel(bool showLabel) {
 			isLibraryLoading = false;
 			// Layout is suspended so removing many tiles triggers a single relayout at
 			// ResumeLayout.
@@ -110,11 +110,7 @@ namespace App {
 				// Right-click keeps the sender's tag as a string on the menu; the sender may be a
 				// tile or a menu item.
 				folderContextMenu.Tag = sender is FileTile ? ((FileTile) sender).Tag.ToString() : ((ToolStripMenuItem) sender).Tag.ToString();
-				var menu = folderContextMenu;
-				var cursor = Cursor.Position;
-				var x = cursor.X;
-				var cursorNow = Cursor.Position;
-				menu.Show(x, cursorNow.Y);
+				folderContextMenu.Show(Cursor.Position.X, Cursor.Position.Y);
 				return;
 			}
 			// Only a FileTile sender is accepted from here on.

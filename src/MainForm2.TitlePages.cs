@@ -20,7 +20,7 @@ namespace App
 			// been superseded and stops.
 			this.lastLoadTicks2 = now.Ticks;
 			long startTicks = this.lastLoadTicks2;
-			this.PopulateLibrary(false);
+			this.ClearTitlePanel(false);
 			this.PopulateAlbums(true);
 			this.PopulateThumbnails(true);
 			this.OnSecondFilterChanged(this.leftPanel, null);
