@@ -34,7 +34,7 @@ namespace App
 					{
 						ServiceHolder132.Invoke(label, ResourceLookup.GetString(7469));
 						Image image = null;
-						bool loaded = CatalogScanner.TryLoadImage(out image, ServiceHolder117.Call(ControlRoot.Invoke(AppHost.Call()), path));
+						CatalogScanner.TryLoadImage(out image, ServiceHolder117.Call(ControlRoot.Invoke(AppHost.Call()), path));
 						ServiceHolder103.Invoke(label, image);
 						ToolTipBinder.Invoke(this.HoverTips, label, ServiceHolder117.Call(ResourceLookup.GetString(22813), CatalogScanner.GetFileStem(path)));
 					}
