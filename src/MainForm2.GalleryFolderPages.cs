@@ -53,7 +53,7 @@ namespace App
 					while (index < leftPanel.Controls.Count) {
 						Application.DoEvents();
 						if (string.Equals(ProtectedHolder86.Invoke(leftPanel.Controls[index]), ServiceHolder071.Invoke((ToolStripMenuItem)sender), StringComparison.OrdinalIgnoreCase)) {
-							page = (PageControl)(object)leftPanel.Controls[index];
+							page = (PageControl)leftPanel.Controls[index];
 							break;
 						}
 						index++;
@@ -171,7 +171,7 @@ namespace App
 						}
 						continue;
 					}
-					EntryControl item = (EntryControl)(object)rightPanel.Controls[shownCount];
+					EntryControl item = (EntryControl)rightPanel.Controls[shownCount];
 					item.SetImage(ResizeImage(ref image, ClientHeightGetter.Invoke(item), ScaleToImageAspect(ref image, ClientHeightGetter.Invoke(item))));
 					item.SetCaption(Conversions.ToString(image.Tag));
 					item.Tag = ArchiveSections[position].Name;
