@@ -28,7 +28,7 @@ namespace App
 					{
 						break;
 					}
-					if (ParseFailed || ParseAborted)
+					if (listBuildingStopped || ParseAborted)
 					{
 						break;
 					}
@@ -36,7 +36,7 @@ namespace App
 					// compare filePaths[index + 1] in its final form.
 					for (int i = index; i <= index + 1; i++)
 					{
-						if (i == filePaths.Count || cancelRequested || ParseFailed || ParseAborted)
+						if (i == filePaths.Count || cancelRequested || listBuildingStopped || ParseAborted)
 						{
 							break;
 						}
@@ -116,11 +116,11 @@ namespace App
 			catch
 			{
 				// An exception marks the build as aborted, so the step below discards the lists.
-				ParseFailed = false;
+				listBuildingStopped = false;
 				ParseAborted = true;
 			}
 			// Discards partial results so no half-built list is shown.
-			if (cancelRequested || ParseFailed || ParseAborted)
+			if (cancelRequested || listBuildingStopped || ParseAborted)
 			{
 				filePaths.Clear();
 				entries.Clear();

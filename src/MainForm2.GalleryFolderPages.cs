@@ -23,11 +23,11 @@ namespace App
 			List<CatalogScanner.ScanRecord> titleMatches = new List<CatalogScanner.ScanRecord>();
 			List<CatalogScanner.ScanRecord> scanMatches = new List<CatalogScanner.ScanRecord>();
 			long startTicks;
-			// Every call stamps elapsedTicks and keeps its own copy. A click handled during one of
+			// Every call stamps galleryFolderPageTicks and keeps its own copy. A click handled during one of
 			// the DoEvents calls restamps the field, and the older loop then sees that it has been
 			// superseded.
-			elapsedTicks = DateTime.Now.Ticks;
-			startTicks = elapsedTicks;
+			galleryFolderPageTicks = DateTime.Now.Ticks;
+			startTicks = galleryFolderPageTicks;
 			int shownCount = 0;
 			bool superseded = false;
 			PopulateAlbums(false);
@@ -137,7 +137,7 @@ namespace App
 			// A nested call clears firstLoad when it finishes, which also stops this loop.
 			for (int position = pageWidth; position < pageHeight; position++) {
 				Application.DoEvents();
-				if (startTicks < elapsedTicks) {
+				if (startTicks < galleryFolderPageTicks) {
 					superseded = true;
 					break;
 				}

@@ -100,7 +100,7 @@ public sealed partial class MainForm2
             InstanceHolder097.InvokeStatic();
             // Cancel and parse failure flags are checked on every record, so a long scan stops
             // partway and keeps the entries built so far.
-            if (cancelRequested || ParseFailed || ParseAborted)
+            if (cancelRequested || listBuildingStopped || ParseAborted)
             {
                 break;
             }

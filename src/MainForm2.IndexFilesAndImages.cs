@@ -187,7 +187,7 @@ namespace App
                     }
                     // Both cancel and a parse failure stop the export but still write the names
                     // collected so far.
-                    if (this.ParseFailed)
+                    if (this.listBuildingStopped)
                     {
                         break;
                     }

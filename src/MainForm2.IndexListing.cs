@@ -43,7 +43,7 @@ namespace App
 					}
 					
 					// if complete list, or not
-					if (ParseFailed || ParseAborted || (CatalogScanner.EnableScanning && outputLines.Count >= 50000))
+					if (listBuildingStopped || ParseAborted || (CatalogScanner.EnableScanning && outputLines.Count >= 50000))
 					{
 						break;
 					}
@@ -290,11 +290,11 @@ namespace App
 			{
 				// An exception marks the parse as aborted, so the clean-up below empties the lists
 				// and filePaths, which still holds the unparsed input rather than outputLines.
-				ParseFailed = false;
+				listBuildingStopped = false;
 				ParseAborted = true;
 			}
 			// if no limit or left over then finish
-			if (cancelRequested || ParseFailed || ParseAborted)
+			if (cancelRequested || listBuildingStopped || ParseAborted)
 			{
 				// finish and empty directory
 				filePaths.Clear();

@@ -45,7 +45,7 @@ namespace App
                         // Keeps the form responsive during the scan and lets handlers set the
                         // flags checked next, which stop the loop early.
                         Application.DoEvents();
-                        if (cancelRequested || ParseFailed || ParseAborted)
+                        if (cancelRequested || listBuildingStopped || ParseAborted)
                         {
                             break;
                         }
@@ -230,7 +230,7 @@ namespace App
         {
             if (editMenuItem.Checked)
             {
-                ParseFailed = true;
+                listBuildingStopped = true;
             }
             else if (cutMenuItem.Checked)
             {

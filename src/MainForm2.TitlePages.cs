@@ -18,8 +18,8 @@ namespace App
 			DateTime now = DateTime.Now;
 			// A newer call overwrites this stamp, and the loop below then sees that this run has
 			// been superseded and stops.
-			this.lastLoadTicks2 = now.Ticks;
-			long startTicks = this.lastLoadTicks2;
+			this.titlePageTicks = now.Ticks;
+			long startTicks = this.titlePageTicks;
 			this.ClearTitlePanel(false);
 			this.PopulateAlbums(true);
 			this.PopulateThumbnails(true);
@@ -65,13 +65,13 @@ namespace App
 			}
 			if (direction == ResourceLookup.GetString(11438))
 			{
-				this.pageGroup--;
+				this.titlePage--;
 			}
 			else
 			{
 				if (direction == ResourceLookup.GetString(11480))
 				{
-					this.pageGroup++;
+					this.titlePage++;
 					// Read columnCount before it is reset below. A forward page then starts that
 					// many matches early: for page 1 with columnCount 3, it starts at position 97.
 					offset = this.columnCount;
@@ -80,7 +80,7 @@ namespace App
 				{
 					// Any other direction starts again at the first page. Only here is the order
 					// shuffled, so paging back and forth keeps a stable order.
-					this.pageGroup = 0;
+					this.titlePage = 0;
 					if (ServiceHolder082.Invoke(AppHost.Invoke()))
 					{
 						this.entries2 = this.RandomizeOrder<MainForm2.ImageEntry>(ref this.entries2);
@@ -98,7 +98,7 @@ namespace App
 			for (int i = 0; i < this.entries2.Count; i++)
 			{
 				InstanceHolder097.Invoke();
-				if (startTicks < this.lastLoadTicks2)
+				if (startTicks < this.titlePageTicks)
 				{
 					superseded = true;
 					break;
@@ -126,7 +126,7 @@ namespace App
 				position++;
 				// position counts only entries that pass the name and search filters. For page 2
 				// with no offset, tiles start at the 201st match.
-				if (position >= this.pageGroup * 100 - offset)
+				if (position >= this.titlePage * 100 - offset)
 				{
 					if (shown < 100)
 					{
@@ -243,14 +243,14 @@ namespace App
 					this.HoverTips.SetToolTip(this.NextLeftButton, string.Concat(new string[]
 					{
 						ResourceLookup.GetString(22589),
-						((this.pageGroup + 1) * 100).ToString(),
+						((this.titlePage + 1) * 100).ToString(),
 						ResourceLookup.GetString(10344),
-						(((this.pageGroup + 2) * 100 < position) ? ((this.pageGroup + 2) * 100) : ((this.pageGroup + 1) * 100 + position - (this.pageGroup + 1) * 100)).ToString(),
+						(((this.titlePage + 2) * 100 < position) ? ((this.titlePage + 2) * 100) : ((this.titlePage + 1) * 100 + position - (this.titlePage + 1) * 100)).ToString(),
 						ResourceLookup.GetString(22606),
 						position.ToString()
 					}));
 				}
-				if (this.pageGroup > 0)
+				if (this.titlePage > 0)
 				{
 					ControlEnabler2.Invoke(this.PrevLeftButton, true);
 					ControlVisibility.Invoke(this.PrevLeftButton, true);
@@ -258,9 +258,9 @@ namespace App
 					this.HoverTips.SetToolTip(this.PrevLeftButton, string.Concat(new string[]
 					{
 						ResourceLookup.GetString(22589),
-						((this.pageGroup - 1) * 100).ToString(),
+						((this.titlePage - 1) * 100).ToString(),
 						ResourceLookup.GetString(10344),
-						(this.pageGroup * 100).ToString(),
+						(this.titlePage * 100).ToString(),
 						ResourceLookup.GetString(22606),
 						position.ToString()
 					}));

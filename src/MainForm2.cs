@@ -41,7 +41,7 @@ namespace App
 		private List<ImageEntry> ArchiveSections = new List<ImageEntry>();
 		private ImageEntry currentSelection = default(ImageEntry);
 		private int bufferSize = 1024;
-		private int pageGroup;
+		private int titlePage;
 		private int groupIndex;
 		private int pageWidth;
 		private int pageHeight;
@@ -62,7 +62,7 @@ namespace App
 		private bool isLoaded = true;
 		private bool autoScroll = true;
 		private bool cancelRequested;
-		private bool ParseFailed;
+		private bool listBuildingStopped;
 		private bool ParseAborted;
 		private bool isLibraryLoading;
 		private bool firstLoad;
@@ -78,8 +78,8 @@ namespace App
 		/// All four tick stamps start at construction, so the first elapsed-time check measures
 		/// from when the form was created. One tick is 100 ns, so one second is 10,000,000 ticks.
 		/// </summary>
-		private long lastLoadTicks2 = DateTime.Now.Ticks;
-		private long elapsedTicks = DateTime.Now.Ticks;
+		private long titlePageTicks = DateTime.Now.Ticks;
+		private long galleryFolderPageTicks = DateTime.Now.Ticks;
 		private long lastSaveTicks = DateTime.Now.Ticks;
 		private long lastLoadTicks = DateTime.Now.Ticks;
 		public MainForm2()
