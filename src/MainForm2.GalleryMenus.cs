@@ -98,7 +98,7 @@ public sealed partial class MainForm2
         while (recordIndex < ServiceHolder118.Invoke(CatalogScanner.ScanRecords))
         {
             InstanceHolder097.InvokeStatic();
-            // Cancel and parse failure flags are checked on every record, so a long scan stops
+            // The cancel and stop flags are checked on every record, so a long scan stops
             // partway and keeps the entries built so far.
             if (cancelRequested || listBuildingStopped || ParseAborted)
             {

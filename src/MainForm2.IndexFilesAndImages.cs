@@ -185,7 +185,7 @@ namespace App
                     {
                         break;
                     }
-                    // Both cancel and a parse failure stop the export but still write the names
+                    // Both cancel and Stop list building end the export but still write the names
                     // collected so far.
                     if (this.listBuildingStopped)
                     {
