@@ -67,13 +67,13 @@ namespace App
             }
         }
 
-        private void OnLabelMouseDown(object d, MouseEventArgs e)
+        private void OnLabelMouseDown(object sender, MouseEventArgs e)
         {
             // A plain Label sender is replaced first, because the left-click path below casts the
             // sender to CaptionLabel.
-            if (d is Label)
+            if (sender is Label)
             {
-                d = ProtectedHolder38.Invoke((Label)d);
+                sender = ProtectedHolder38.Invoke((Label)sender);
             }
 
             // A right click only shows the context menu and returns, so it never navigates or
@@ -86,7 +86,7 @@ namespace App
                 {
                     // The menu's name comes from the caption's tag text, or from a menu item when
                     // the sender is not a CaptionLabel.
-                    LabelNameSetter.Invoke(contextMenu, d is CaptionLabel ? TextAccessor.Invoke(TagAccessor.Invoke((CaptionLabel)d)) : TextAccessor.Invoke(InstanceHolder145.Invoke((ToolStripMenuItem)d)));
+                    LabelNameSetter.Invoke(contextMenu, sender is CaptionLabel ? TextAccessor.Invoke(TagAccessor.Invoke((CaptionLabel)sender)) : TextAccessor.Invoke(InstanceHolder145.Invoke((ToolStripMenuItem)sender)));
                     Point cursor = CursorLocator.Call();
                     int left = InstanceHolder107.Call(ref cursor);
                     Point cursorAgain = CursorLocator.Call();
@@ -101,24 +101,24 @@ namespace App
 
             if (StringChecker.Call(currentPath, ""))
             {
-                if (TagAccessor.Invoke((CaptionLabel)d) != null)
+                if (TagAccessor.Invoke((CaptionLabel)sender) != null)
                 {
                     // The current root control is removed and released before TransferTo runs, and
                     // currentPath is reset afterwards.
                     ControlRemover.Invoke(currentRoot);
                     ServiceHolder024.Invoke(currentRoot);
                     currentRoot = null;
-                    TransferTo(TextAccessor.Invoke(TagAccessor.Invoke((CaptionLabel)d)));
+                    TransferTo(TextAccessor.Invoke(TagAccessor.Invoke((CaptionLabel)sender)));
                     currentPath = "";
                 }
             }
 
-            FillMiddlePanel((CaptionLabel)d);
+            FillMiddlePanel((CaptionLabel)sender);
             ClearRightSelection(null, null);
-            HandleNavigate(d, "");
+            HandleNavigate(sender, "");
         }
 
-        private void OnMenuItemClick(object d, EventArgs e)
+        private void OnMenuItemClick(object sender, EventArgs e)
         {
             // With no selected entry, nothing is moved and only the status and navigation steps
             // below run.
@@ -126,13 +126,13 @@ namespace App
             {
                 // Decides which list the clicked item belongs to by comparing names, ignoring
                 // case.
-                if (StringMatcher.Invoke(ProtectedHolder86.Invoke(ProtectedHolder14.Invoke((ToolStripMenuItem)d)), ProtectedHolder86.Invoke(FolderMenu), StringComparison.OrdinalIgnoreCase))
+                if (StringMatcher.Invoke(ProtectedHolder86.Invoke(ProtectedHolder14.Invoke((ToolStripMenuItem)sender)), ProtectedHolder86.Invoke(FolderMenu), StringComparison.OrdinalIgnoreCase))
                 {
                     AddRecentFileMenuItem(currentSelection, false);
                     // Moves leading entries into the other list at index 0, one at a time, as long
                     // as the loop condition on the clicked item holds. An entry named as the other
                     // list's first is dropped instead, so that name is not listed twice.
-                    while (StringChecker.Call(ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(FolderMenu), 0)), ServiceHolder071.Invoke((ToolStripMenuItem)d)))
+                    while (StringChecker.Call(ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(FolderMenu), 0)), ServiceHolder071.Invoke((ToolStripMenuItem)sender)))
                     {
                         if (CountReader2.Invoke(InstanceHolder149.Invoke(RightMenu)) == 0 || StringChecker.Call(ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(RightMenu), 0)), ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(FolderMenu), 0))))
                         {
@@ -152,10 +152,10 @@ namespace App
                 }
                 else
                 {
-                    if (StringMatcher.Invoke(ProtectedHolder86.Invoke(ProtectedHolder14.Invoke((ToolStripMenuItem)d)), ProtectedHolder86.Invoke(RightMenu), StringComparison.OrdinalIgnoreCase))
+                    if (StringMatcher.Invoke(ProtectedHolder86.Invoke(ProtectedHolder14.Invoke((ToolStripMenuItem)sender)), ProtectedHolder86.Invoke(RightMenu), StringComparison.OrdinalIgnoreCase))
                     {
                         AddRecentFileMenuItem(currentSelection, true);
-                        while (StringChecker.Call(ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(RightMenu), 0)), ServiceHolder071.Invoke((ToolStripMenuItem)d)))
+                        while (StringChecker.Call(ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(RightMenu), 0)), ServiceHolder071.Invoke((ToolStripMenuItem)sender)))
                         {
                             if (CountReader2.Invoke(InstanceHolder149.Invoke(FolderMenu)) == 0 || StringChecker.Call(ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(FolderMenu), 0)), ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(RightMenu), 0))))
                             {
@@ -174,17 +174,17 @@ namespace App
                 }
             }
 
-            int num = 0;
+            int index = 0;
             // The count is read again on every pass, and every right-panel child must be a
             // CaptionLabel or the cast throws.
-            while (num < CountReader2.Invoke(ServiceHolder075.Invoke(rightPanel)))
+            while (index < CountReader2.Invoke(ServiceHolder075.Invoke(rightPanel)))
             {
                 InstanceHolder097.Call();
-                ((CaptionLabel)(object)ServiceHolder050.Invoke(ServiceHolder075.Invoke(rightPanel), num)).SetStatus(ResourceLookup.GetString(7460));
-                num = checked(num + 1);
+                ((CaptionLabel)ServiceHolder050.Invoke(ServiceHolder075.Invoke(rightPanel), index)).SetStatus(ResourceLookup.GetString(7460));
+                index = checked(index + 1);
             }
 
-            HandleNavigate(d, "");
+            HandleNavigate(sender, "");
         }
 
         private void UpdateRemoveButtons()
@@ -214,11 +214,11 @@ namespace App
             }
         }
 
-        private void OnButtonClick(object d, EventArgs e)
+        private void OnButtonClick(object sender, EventArgs e)
         {
             // Buttons pass the ButtonHeight value as the second argument, where the label and menu
             // handlers pass an empty string.
-            HandleNavigate(d, ButtonHeight.Invoke((Button)d));
+            HandleNavigate(sender, ButtonHeight.Invoke((Button)sender));
         }
     }
 }
