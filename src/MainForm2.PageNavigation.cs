@@ -11,10 +11,10 @@ namespace App
 {
     public sealed partial class MainForm2 : Form
     {
-        private void HandleNavigate(object sender, string skip)
+        private void HandleNavigate(object sender, string direction)
         {
             List<string> paths = new List<string>();
-            List<CatalogScanner.ScanRecord> drives = new List<CatalogScanner.ScanRecord>();
+            List<CatalogScanner.ScanRecord> sectionTitles = new List<CatalogScanner.ScanRecord>();
 
             // Stamp this call. Application.DoEvents below can start another navigation inside this
             // one, and the newer call overwrites lastSaveTicks.
@@ -22,7 +22,7 @@ namespace App
             long startTicks = lastSaveTicks;
             PopulateThumbnails(false);
             int loadedCount = 0;
-            int CurrentChunkStart = 0;
+            int startShift = 0;
 
             OnRightPanelClick(rightPanel, null);
             // Both buttons stay hidden while loading, so the DoEvents calls cannot let them start
@@ -32,30 +32,30 @@ namespace App
             nextButton.Enabled = false;
             nextButton.Visible = false;
 
-            string linkNumberToInfo = "";
+            string sectionPath = "";
             if (sender is EntryControl)
             {
-                linkNumberToInfo = Convert.ToString(((EntryControl)sender).Tag);
+                sectionPath = Convert.ToString(((EntryControl)sender).Tag);
             }
             else if (sender is ToolStripMenuItem)
             {
-                linkNumberToInfo = Convert.ToString(((ToolStripMenuItem)sender).Tag);
+                sectionPath = Convert.ToString(((ToolStripMenuItem)sender).Tag);
             }
             else if (sender is Button)
             {
-                linkNumberToInfo = Convert.ToString(((Button)sender).Tag);
+                sectionPath = Convert.ToString(((Button)sender).Tag);
             }
 
-            ImageEntry chunkMatch = FindEntry(ref ArchiveSections, linkNumberToInfo);
+            ImageEntry section = FindEntry(ref ArchiveSections, sectionPath);
 
             // If the name is not in ArchiveSections, look it up again among the repeated entries
             // of entries2.
-            if (IsBlankPath(chunkMatch.Name))
+            if (IsBlankPath(section.Name))
             {
-                List<ImageEntry> fileListChunk;
-                FindRepeatedEntries(out fileListChunk, FindEntry(ref entries2, GetRelativePath(linkNumberToInfo)));
-                chunkMatch = FindEntry(ref fileListChunk, linkNumberToInfo);
-                if (IsBlankPath(chunkMatch.Name))
+                List<ImageEntry> repeated;
+                FindRepeatedEntries(out repeated, FindEntry(ref entries2, GetRelativePath(sectionPath)));
+                section = FindEntry(ref repeated, sectionPath);
+                if (IsBlankPath(section.Name))
                 {
                     SetStatusMessage("Could not find browser file chunk.", new PictureBox());
                     return;
@@ -69,32 +69,32 @@ namespace App
                 {
                     // Both sides end in a separator, so a folder such as "C:\Pics" does not match
                     // "C:\Pictures".
-                    if (EnsureTrailingSeparator(record.Code).StartsWith(EnsureTrailingSeparator(chunkMatch.Name), StringComparison.OrdinalIgnoreCase))
+                    if (EnsureTrailingSeparator(record.Code).StartsWith(EnsureTrailingSeparator(section.Name), StringComparison.OrdinalIgnoreCase))
                     {
-                        drives.Add(record);
+                        sectionTitles.Add(record);
                     }
                 }
             }
 
-            if (!Directory.Exists(chunkMatch.Name))
+            if (!Directory.Exists(section.Name))
             {
-                string withName = chunkMatch.Name.Substring(chunkMatch.Name.LastIndexOf('\\') + 1);
-                SetStatusMessage(string.Concat("Chunk not found." + VisualBasic.Constants.vbLf, withName, ResourceLookup.GetString(22908)), errorIcon);
+                string folderName = section.Name.Substring(section.Name.LastIndexOf('\\') + 1);
+                SetStatusMessage(string.Concat("Chunk not found." + VisualBasic.Constants.vbLf, folderName, ResourceLookup.GetString(22908)), errorIcon);
                 return;
             }
 
             // Back steps one page, next steps forward one, and any other value starts again at the
             // first page.
-            if (skip == ResourceLookup.GetString(11699))
+            if (direction == ResourceLookup.GetString(11699))
             {
                 groupIndex -= 1;
             }
-            else if (skip == ResourceLookup.GetString(11741))
+            else if (direction == ResourceLookup.GetString(11741))
             {
                 groupIndex += 1;
                 // Read deletedFolderCount here, before it is zeroed further down. It moves this
                 // page's start index back by that many entries.
-                CurrentChunkStart = deletedFolderCount;
+                startShift = deletedFolderCount;
             }
             else
             {
@@ -107,11 +107,11 @@ namespace App
             }
 
             UpdateRemoveButtons();
-            currentSelection = chunkMatch;
+            currentSelection = section;
             deletedFolderCount = 0;
             isActive = true;
             // Offset is inclusive. Indexes past the end of filePaths stop the scan.
-            for (int i = chunkMatch.PageNumber; i <= chunkMatch.Offset; i++)
+            for (int i = section.PageNumber; i <= section.Offset; i++)
             {
                 Application.DoEvents();
                 // A newer navigation has started since this one began, so this call stops without
@@ -131,9 +131,9 @@ namespace App
                 }
                 else if (VisualBasic.Strings.Left(filePaths[i], 2) != ResourceLookup.GetString(19592))
                 {
-                    // The first index kept is PageNumber + groupIndex*50 - CurrentChunkStart. For
-                    // example, PageNumber 100, groupIndex 2 and CurrentChunkStart 3 start at 197.
-                    if (EnsureTrailingSeparator(filePaths[i]).StartsWith(EnsureTrailingSeparator(linkNumberToInfo), StringComparison.OrdinalIgnoreCase) && i >= chunkMatch.PageNumber + ((groupIndex * 50) - CurrentChunkStart))
+                    // The first index kept is PageNumber + groupIndex*50 - startShift. For
+                    // example, PageNumber 100, groupIndex 2 and startShift 3 start at 197.
+                    if (EnsureTrailingSeparator(filePaths[i]).StartsWith(EnsureTrailingSeparator(sectionPath), StringComparison.OrdinalIgnoreCase) && i >= section.PageNumber + ((groupIndex * 50) - startShift))
                     {
                         if (paths.Count >= 50)
                         {
@@ -196,7 +196,7 @@ namespace App
                     pictureBox.Show();
                     loadedCount += 1;
 
-                    foreach (CatalogScanner.ScanRecord pictureInfo in drives)
+                    foreach (CatalogScanner.ScanRecord titleRecord in sectionTitles)
                     {
                         Application.DoEvents();
                         if (startTicks < lastSaveTicks)
@@ -204,11 +204,11 @@ namespace App
                             isActive = false;
                             return;
                         }
-                        if (string.Equals(pictureInfo.Code, paths[i], StringComparison.OrdinalIgnoreCase))
+                        if (string.Equals(titleRecord.Code, paths[i], StringComparison.OrdinalIgnoreCase))
                         {
                             // loadedCount was already incremented, so the box just filled is at
                             // loadedCount - 1.
-                            BuildThumbnail((PictureBox)thumbnailPanel.Controls[loadedCount - 1], pictureInfo.Path);
+                            BuildThumbnail((PictureBox)thumbnailPanel.Controls[loadedCount - 1], titleRecord.Path);
                             break;
                         }
                     }
@@ -221,7 +221,7 @@ namespace App
             }
 
             // The count is inclusive. PageNumber 10 and Offset 129 give 120.
-            int total = chunkMatch.Offset - chunkMatch.PageNumber + 1;
+            int total = section.Offset - section.PageNumber + 1;
             // The next button appears only when a full page of fifty was chosen, even if some of
             // them failed to load.
             if (paths.Count < 50)
@@ -233,7 +233,7 @@ namespace App
             {
                 nextButton.Enabled = true;
                 nextButton.Visible = true;
-                nextButton.Tag = chunkMatch.Name;
+                nextButton.Tag = section.Name;
                 if (thumbnailPanel.VerticalScroll.Visible)
                 {
                     // Leave 17 pixels of room for the vertical scroll bar.
@@ -263,7 +263,7 @@ namespace App
             {
                 backButton.Enabled = true;
                 backButton.Visible = true;
-                backButton.Tag = chunkMatch.Name;
+                backButton.Tag = section.Name;
                 if (thumbnailPanel.HorizontalScroll.Visible)
                 {
                     backButton.Top = ClientSize.Height - 110;
