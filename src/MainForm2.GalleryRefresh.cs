@@ -123,7 +123,7 @@ namespace App
                                 if (StringChecker.Call(((PageControl)(leftPanel.Controls[index])).GetImagePath(), ""))
                                 {
                                     System.Drawing.Image image;
-                                    bool loaded = CatalogScanner.TryLoadImage(out image, ((PageControl)(leftPanel.Controls[index])).GetImagePath());
+                                    CatalogScanner.TryLoadImage(out image, ((PageControl)(leftPanel.Controls[index])).GetImagePath());
                                     ((PageControl)(leftPanel.Controls[index])).SetImage(ResizeImage(ref image, ClientHeightGetter.Invoke(((PageControl)(leftPanel.Controls[index]))), ScaleToImageAspect(ref image, ClientHeightGetter.Invoke(((PageControl)(leftPanel.Controls[index]))))));
                                 }
 
@@ -170,7 +170,7 @@ namespace App
                                 if (StringChecker.Call(((EntryControl)(rightPanel.Controls[entryIndex])).GetImagePath(), ""))
                                 {
                                     System.Drawing.Image entryImage;
-                                    bool entryLoaded = CatalogScanner.TryLoadImage(out entryImage, ((EntryControl)(rightPanel.Controls[entryIndex])).GetImagePath());
+                                    CatalogScanner.TryLoadImage(out entryImage, ((EntryControl)(rightPanel.Controls[entryIndex])).GetImagePath());
                                     ((EntryControl)(rightPanel.Controls[entryIndex])).SetImage(ResizeImage(ref entryImage, ClientHeightGetter.Invoke(((EntryControl)(rightPanel.Controls[entryIndex]))), ScaleToImageAspect(ref entryImage, ClientHeightGetter.Invoke(((EntryControl)(rightPanel.Controls[entryIndex]))))));
                                 }
 
