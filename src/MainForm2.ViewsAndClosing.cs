@@ -6,13 +6,13 @@ namespace App
 {
     public sealed partial class MainForm2 : Form
     {
-        void OnViewTwoClick(object d, EventArgs e)
+        void OnViewTwoClick(object sender, EventArgs e)
         {
             // Only the first PageJumpForm found is passed on.
-            foreach (Form de in InternalHolder115.Get())
-                if (de is PageJumpForm)
+            foreach (Form form in InternalHolder115.Get())
+                if (form is PageJumpForm)
                 {
-                    ServiceHolder123.Invoke(de);
+                    ServiceHolder123.Invoke(form);
                     break;
                 }
 
@@ -27,12 +27,12 @@ namespace App
             RefreshGallery();
         }
 
-        void OnViewThreeClick(object d, EventArgs e)
+        void OnViewThreeClick(object sender, EventArgs e)
         {
-            foreach (Form de in InternalHolder115.Get())
-                if (de is PageJumpForm)
+            foreach (Form form in InternalHolder115.Get())
+                if (form is PageJumpForm)
                 {
-                    ServiceHolder123.Invoke(de);
+                    ServiceHolder123.Invoke(form);
                     break;
                 }
 
@@ -46,12 +46,12 @@ namespace App
             RefreshGallery();
         }
 
-        void OnViewFourClick(object d, EventArgs e)
+        void OnViewFourClick(object sender, EventArgs e)
         {
-            foreach (Form de in InternalHolder115.Get())
-                if (de is PageJumpForm)
+            foreach (Form form in InternalHolder115.Get())
+                if (form is PageJumpForm)
                 {
-                    ServiceHolder123.Invoke(de);
+                    ServiceHolder123.Invoke(form);
                     break;
                 }
 
@@ -65,7 +65,7 @@ namespace App
             RefreshGallery();
         }
 
-        void OnViewFiveClick(object d, EventArgs e)
+        void OnViewFiveClick(object sender, EventArgs e)
         {
             ServiceHolder066.Invoke(memoryTier1MenuItem, false);
             ServiceHolder066.Invoke(copyMenuItem2, false);
@@ -75,12 +75,12 @@ namespace App
 
             // Unlike the other views, this passes every PageJumpForm on, not only the first,
             // before opening a new one.
-            foreach (Form de in InternalHolder115.Get())
-                if (de is PageJumpForm)
-                    ServiceHolder123.Invoke(de);
+            foreach (Form form in InternalHolder115.Get())
+                if (form is PageJumpForm)
+                    ServiceHolder123.Invoke(form);
 
-            var c = new PageJumpForm();
-            AppRunner.Invoke(c);
+            var jumpForm = new PageJumpForm();
+            AppRunner.Invoke(jumpForm);
         }
 
         public void ResetView()
@@ -90,7 +90,7 @@ namespace App
             RefreshGallery();
         }
 
-        void OnFormClosing(object d, FormClosingEventArgs e)
+        void OnFormClosing(object sender, FormClosingEventArgs e)
         {
             // Set first so any work still running can see the cancel request before the helper
             // windows close and the settings are written.
@@ -103,10 +103,10 @@ namespace App
             {
                 // Skips only the main window itself; every other open form is passed on, with no
                 // early exit.
-                foreach (Form frm in new System.Collections.ArrayList(InternalHolder115.Get()))
+                foreach (Form form in new System.Collections.ArrayList(InternalHolder115.Get()))
                 {
-                    if (frm is MainForm2) continue;
-                    ServiceHolder123.Invoke(frm);
+                    if (form is MainForm2) continue;
+                    ServiceHolder123.Invoke(form);
                 }
             }
             catch { }
@@ -114,15 +114,15 @@ namespace App
             // A coordinate is stored only when it is below the working-area extent minus this
             // window's extent, otherwise -1. Example: extent 1920, window 1200 gives values up to
             // 719 stored and 720 or more stored as -1. Negative values pass the test.
-            var settings = AppHost.Get();
-            int formX = FormHeightGetter.Get(this);
-            var scr = WorkingAreaGetter.Invoke(PrimaryScreenGetter.Get());
-            ProtectedHolder147.Invoke(settings, formX < (InstanceHolder078.Get(ref scr) - ClientHeightGetter.Get(this)) ? FormHeightGetter.Get(this) : -1);
+            var settingsForTop = AppHost.Get();
+            int formTop = FormHeightGetter.Get(this);
+            var areaForTop = WorkingAreaGetter.Invoke(PrimaryScreenGetter.Get());
+            ProtectedHolder147.Invoke(settingsForTop, formTop < (InstanceHolder078.Get(ref areaForTop) - ClientHeightGetter.Get(this)) ? FormHeightGetter.Get(this) : -1);
 
-            var settings2 = AppHost.Get();
-            int formY = InternalHolder21.Get(this);
-            var scr2 = WorkingAreaGetter.Invoke(PrimaryScreenGetter.Get());
-            ServiceHolder003.Invoke(settings2, formY < (ServiceHolder008.Get(ref scr2) - ScreenMetrics.Get(this)) ? InternalHolder21.Get(this) : -1);
+            var settingsForLeft = AppHost.Get();
+            int formLeft = InternalHolder21.Get(this);
+            var areaForLeft = WorkingAreaGetter.Invoke(PrimaryScreenGetter.Get());
+            ServiceHolder003.Invoke(settingsForLeft, formLeft < (ServiceHolder008.Get(ref areaForLeft) - ScreenMetrics.Get(this)) ? InternalHolder21.Get(this) : -1);
 
             // Sizes are stored only above 50 and in the Normal state, so a maximised or minimised
             // size is never recorded.
@@ -190,7 +190,7 @@ namespace App
             System.IO.File.WriteAllText(Application.StartupPath + ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(fileId), text.ToString());
         }
 
-        void CenterLeftPanelContents(object d, EventArgs e)
+        void CenterLeftPanelContents(object sender, EventArgs e)
         {
             // Integer halves truncate. Example: panel 300 wide, picture 64 wide gives x = 150 - 32
             // = 118.
@@ -198,13 +198,13 @@ namespace App
             InstanceHolder066.Invoke(libraryLabel, new Point(ScreenMetrics.Invoke(leftPanel) / 2 - ScreenMetrics.Invoke(libraryLabel) / 2, ClientHeightGetter.Invoke(leftPanel) / 2 - ClientHeightGetter.Invoke(libraryLabel) / 2));
         }
 
-        void OnSplitterReset(object d, EventArgs e)
+        void OnSplitterReset(object sender, EventArgs e)
         {
             // Passes null event args, so OnSplitterMoved must not read them.
             OnSplitterMoved(splitContainer, null);
         }
 
-        void CenterRightPanelContents(object d, EventArgs e)
+        void CenterRightPanelContents(object sender, EventArgs e)
         {
             InstanceHolder066.Invoke(emptyPicture, new Point(ScreenMetrics.Invoke(rightPanel) / 2 - ScreenMetrics.Invoke(emptyPicture) / 2, ClientHeightGetter.Invoke(rightPanel) / 2 - ClientHeightGetter.Invoke(emptyPicture) / 2));
             InstanceHolder066.Invoke(albumLabel, new Point(ScreenMetrics.Invoke(rightPanel) / 2 - ScreenMetrics.Invoke(albumLabel) / 2, ClientHeightGetter.Invoke(rightPanel) / 2 - ClientHeightGetter.Invoke(albumLabel) / 2));
