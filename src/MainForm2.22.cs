@@ -18,7 +18,7 @@ namespace App
 				// On first use the dialog starts at the folder found for the context menu's item.
 				if (folderBrowser.SelectedPath == "")
 				{
-					folderBrowser.SelectedPath = FindEntryName(contextMenu.Tag.ToString());
+					folderBrowser.SelectedPath = FindCollectionRoot(contextMenu.Tag.ToString());
 				}
 				folderBrowser.Description = string.Concat(ResourceLookup.GetString(23633), folderBrowser.SelectedPath.Substring(folderBrowser.SelectedPath.LastIndexOf('\\') + 1));
 				if (folderBrowser.ShowDialog() != DialogResult.Cancel)
@@ -45,9 +45,9 @@ namespace App
 						isLibraryLoading = false;
 						firstLoad = false;
 						isActive = false;
-						// When ApplyEntryRename returns false, the disk operation still runs but
+						// When IsInCollection returns false, the disk operation still runs but
 						// the page lists are not touched.
-						bool skipEntries = !ApplyEntryRename(sourcePath, targetFolder);
+						bool skipEntries = !IsInCollection(sourcePath, targetFolder);
 						// Disabled while the work below pumps messages through
 						// Application.DoEvents, so these commands cannot be started again
 						// mid-operation. The finally block re-enables them.

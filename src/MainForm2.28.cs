@@ -15,10 +15,10 @@ namespace App
         /// </summary>
         private void OnTransferMenuClick(object d, EventArgs e)
         {
-            // On first use the dialog starts at the entry's stored name rather than an empty path.
+            // On first use the dialog starts at the collection folder that holds the entry rather than an empty path.
             if (exportDialog.SelectedPath == "")
             {
-                exportDialog.SelectedPath = FindEntryName(folderContextMenu.Tag.ToString());
+                exportDialog.SelectedPath = FindCollectionRoot(folderContextMenu.Tag.ToString());
             }
             // The caption ends with the leaf of the selected path, e.g. "D:\Pics\Trips" shows
             // "Trips".
@@ -54,16 +54,16 @@ namespace App
                     pageMenuDelete.Enabled = false;
                     fileMenuItem.Enabled = false;
                     ImageEntry entry = FindEntry(ref entries2, folder);
-                    // ApplyEntryRename must run before folder is overwritten on the next line,
+                    // IsInCollection must run before folder is overwritten on the next line,
                     // because it takes the full source path.
-                    bool notRenamed = !ApplyEntryRename(folder, target);
+                    bool skipEntries = !IsInCollection(folder, target);
                     // folder now holds only the leaf, e.g. "C:\Pics\Cats" gives "Cats". newPath is
                     // target, resource text 1586, then that leaf.
                     folder = entry.Name.Substring(entry.Name.LastIndexOf('\\') + 1);
                     string newPath = target + ResourceLookup.GetString(1586) + folder;
-                    if (TransferFolder(d, entry, folder, target, newPath, notRenamed))
+                    if (TransferFolder(d, entry, folder, target, newPath, skipEntries))
                     {
-                        PlaceFolderMenuItem(d, entry, folder, target, newPath, notRenamed);
+                        PlaceFolderMenuItem(d, entry, folder, target, newPath, skipEntries);
                     }
                 }
             }
@@ -84,7 +84,7 @@ namespace App
         /// true result lets the caller update the folder menus. If the text matches neither,
         /// nothing is transferred and true is still returned.
         /// </summary>
-        private bool TransferFolder(object d, ImageEntry entry, string folder, string target, string newPath, bool notRenamed)
+        private bool TransferFolder(object d, ImageEntry entry, string folder, string target, string newPath, bool skipEntries)
         {
             if (((ToolStripMenuItem)d).Text == titleMenuPaste.Text)
             {
@@ -106,7 +106,7 @@ namespace App
                 }
                 RemoveAlbum(entry.Name);
                 columnCount++;
-                if (!notRenamed)
+                if (!skipEntries)
                 {
                     // The entry covers filePaths indices PageNumber through Offset, inclusive. The
                     // Count check stops early if the list is shorter than the range.
@@ -166,7 +166,7 @@ namespace App
                     }
                 }
                 // Folder and right-hand menu tags are re-pointed on every successful move,
-                // whatever notRenamed holds.
+                // whatever skipEntries holds.
                 for (int r = 0; r < FolderMenu.Items.Count; r++)
                 {
                     if (FolderMenu.Items[r].Tag.ToString().StartsWith(EnsureTrailingSeparator(entry.Name), StringComparison.OrdinalIgnoreCase))
@@ -198,9 +198,9 @@ namespace App
                     SetStatusMessage(ResourceLookup.GetString(24979) + folder, errorIcon);
                     return false;
                 }
-                // When notRenamed is set, the copy is reported as done. Returning false skips the
+                // When skipEntries is set, the copy is reported as done. Returning false skips the
                 // menu placement, and no paths or entry are added.
-                if (notRenamed)
+                if (skipEntries)
                 {
                     isModeTwo = false;
                     SetStatusMessage(string.Concat(ResourceLookup.GetString(25024), folder, ResourceLookup.GetString(24044), target), doneIcon);
@@ -244,7 +244,7 @@ namespace App
         /// layout searched. The first layout nests folders under the item named 19349, by parent
         /// name. The second lists them directly under the item named 19334.
         /// </summary>
-        private void PlaceFolderMenuItem(object d, ImageEntry entry, string folder, string target, string newPath, bool notRenamed)
+        private void PlaceFolderMenuItem(object d, ImageEntry entry, string folder, string target, string newPath, bool skipEntries)
         {
             ToolStripMenuItem menuItem = null;
             // isMove follows the same text test that TransferFolder used.
@@ -291,10 +291,10 @@ namespace App
                                     {
                                         if (isMove)
                                         {
-                                            // A move with notRenamed set drops the old menu item.
+                                            // A move with skipEntries set drops the old menu item.
                                             // menuItem stays null, so nothing is placed
                                             // afterwards.
-                                            if (notRenamed)
+                                            if (skipEntries)
                                             {
                                                 parent.DropDownItems.RemoveAt(ad);
                                                 break;
@@ -324,7 +324,7 @@ namespace App
                                             {
                                                 if (isMove)
                                                 {
-                                                    if (notRenamed)
+                                                    if (skipEntries)
                                                     {
                                                         sub.DropDownItems.RemoveAt(af);
                                                         break;
@@ -454,7 +454,7 @@ namespace App
                                 {
                                     if (isMove)
                                     {
-                                        if (notRenamed)
+                                        if (skipEntries)
                                         {
                                             group.DropDownItems.RemoveAt(ap);
                                             break;
@@ -481,7 +481,7 @@ namespace App
                                         {
                                             if (isMove)
                                             {
-                                                if (notRenamed)
+                                                if (skipEntries)
                                                 {
                                                     sub.DropDownItems.RemoveAt(ar);
                                                     break;

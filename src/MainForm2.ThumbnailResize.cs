@@ -138,11 +138,11 @@ public sealed partial class MainForm2 : Form
 		}
 	}
 
-	private string FindEntryName(string path)
+	private string FindCollectionRoot(string path)
 	{
 		foreach (CatalogScanner.DriveEntry entry in CatalogScanner.FavoriteEntries)
 		{
-			// Unlike ApplyEntryRename, this match is case-sensitive; an empty string means no
+			// Unlike IsInCollection, this match is case-sensitive; an empty string means no
 			// favourite contains the path.
 			if (path.StartsWith(EnsureTrailingSeparator(entry.Code)))
 			{
@@ -152,7 +152,7 @@ public sealed partial class MainForm2 : Form
 		return "";
 	}
 
-	private bool ApplyEntryRename(string oldPath, string newPath)
+	private bool IsInCollection(string sourcePath, string targetPath)
 	{
 		bool result = false;
 		// True only if the path lies under a favourite and under no tag entry; a tag match always
@@ -161,14 +161,14 @@ public sealed partial class MainForm2 : Form
 		{
 			// Both sides end in a separator, so a root does not match a sibling folder that merely
 			// shares its prefix.
-			if (EnsureTrailingSeparator(newPath).StartsWith(EnsureTrailingSeparator(entry.Code), StringComparison.OrdinalIgnoreCase))
+			if (EnsureTrailingSeparator(targetPath).StartsWith(EnsureTrailingSeparator(entry.Code), StringComparison.OrdinalIgnoreCase))
 			{
 				result = true;
 			}
 		}
 		foreach (CatalogScanner.DriveEntry entry in CatalogScanner.TagEntries)
 		{
-			if (EnsureTrailingSeparator(newPath).StartsWith(EnsureTrailingSeparator(entry.Code), StringComparison.OrdinalIgnoreCase))
+			if (EnsureTrailingSeparator(targetPath).StartsWith(EnsureTrailingSeparator(entry.Code), StringComparison.OrdinalIgnoreCase))
 			{
 				result = false;
 			}
