@@ -15,7 +15,7 @@ namespace App
         /// </summary>
         private void OnTransferMenuClick(object d, EventArgs e)
         {
-            // On first use the dialog starts at the collection folder that holds the entry rather than an empty path.
+            // On first use the dialog starts at the collection folder that holds the entry.
             if (exportDialog.SelectedPath == "")
             {
                 exportDialog.SelectedPath = FindCollectionRoot(folderContextMenu.Tag.ToString());
