@@ -504,12 +504,12 @@ namespace App
 								// string to the end.
 								int number = Directory.GetFiles(targetFolder).Length + 1;
 								string extension = sourcePath.Substring(sourcePath.LastIndexOf(ResourceLookup.GetString(2804)));
-								while (File.Exists(string.Concat(targetFolder, separator, string.Format(ResourceLookup.GetString(24200), (object)number), extension)))
+								while (File.Exists(string.Concat(targetFolder, separator, string.Format(ResourceLookup.GetString(24200), number), extension)))
 								{
 									Application.DoEvents();
 									number++;
 								}
-								destination = string.Concat(targetFolder, separator, string.Format(ResourceLookup.GetString(24200), (object)number), extension);
+								destination = string.Concat(targetFolder, separator, string.Format(ResourceLookup.GetString(24200), number), extension);
 							}
 							if (((ToolStripMenuItem)sender).Name == pageMenuDelete.Name)
 							{
