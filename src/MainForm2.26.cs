@@ -41,7 +41,7 @@ namespace App
 					return;
 				}
 			}
-			RemoveAlbum(g.Name);
+			RemoveTitleTile(g.Name);
 			for (var j = 0; j <= entries2.Count - 1; j++)
 			{
 				// Lets the window repaint the wait cursor and status while long lists are walked.

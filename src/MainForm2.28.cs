@@ -104,7 +104,7 @@ namespace App
                     SetStatusMessage(ResourceLookup.GetString(24932) + folder, errorIcon);
                     return false;
                 }
-                RemoveAlbum(entry.Name);
+                RemoveTitleTile(entry.Name);
                 columnCount++;
                 if (!skipEntries)
                 {

@@ -9,7 +9,7 @@ namespace App
 {
 	public sealed partial class MainForm2 : Form
 	{
-		private void RemoveAlbum(string path)
+		private void RemoveTitleTile(string path)
 		{
 			int index = 0;
 			// The count is read again on every pass because removals shrink the collection while
