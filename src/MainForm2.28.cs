@@ -29,7 +29,7 @@ namespace App
                 {
                     string folder = folderContextMenu.Tag.ToString();
                     string target = exportDialog.SelectedPath;
-                    if (FileNameExists(folder, target))
+                    if (FolderNameExists(folder, target))
                     {
                         SetStatusMessage(ResourceLookup.GetString(24829), errorIcon);
                         return;

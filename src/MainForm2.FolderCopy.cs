@@ -10,26 +10,26 @@ namespace App {
                 destination = PathSeparatorAppender.Invoke(destination, Path.DirectorySeparatorChar);
             }
             if (!InternalHolder36.Invoke(destination)) {
-                DirectoryInfo o = InternalHolder117.Invoke(destination);
+                InternalHolder117.Invoke(destination);
             }
-            string[] f = InternalHolder121.Invoke(source);
-            foreach (string g in f) {
+            string[] children = InternalHolder121.Invoke(source);
+            foreach (string child in children) {
                 InstanceHolder097.Invoke();
-                if (InternalHolder36.Invoke(g)) {
+                if (InternalHolder36.Invoke(child)) {
                     // Subfolders recurse and are recreated under the same name inside the
                     // destination.
-                    CopyDirectory (g, ServiceHolder117.Invoke(destination, FileNameReader.Invoke(g)));
+                    CopyDirectory (child, ServiceHolder117.Invoke(destination, FileNameReader.Invoke(child)));
                 } else {
                     // Files already at the target are overwritten.
-                    FileCopier.Invoke(g, ServiceHolder117.Invoke(destination, FileNameReader.Invoke(g)), true);
+                    FileCopier.Invoke(child, ServiceHolder117.Invoke(destination, FileNameReader.Invoke(child)), true);
                 }
             }
         }
-        private bool FileNameExists(string fileName, string folder) {
-            foreach (string f in ServiceHolder013.Invoke(folder)) {
+        private bool FolderNameExists(string path, string folder) {
+            foreach (string folderPath in ServiceHolder013.Invoke(folder)) {
                 InstanceHolder097.Invoke();
                 // Only the text after the last '\\' in each path is compared, ignoring case.
-                if (StringMatcher.Call(ProtectedHolder88.Call(f, ServiceHolder051.Call(f, '\\') + 1), ProtectedHolder88.Call(fileName, ServiceHolder051.Call(fileName, '\\') + 1), StringComparison.OrdinalIgnoreCase)) {
+                if (StringMatcher.Call(ProtectedHolder88.Call(folderPath, ServiceHolder051.Call(folderPath, '\\') + 1), ProtectedHolder88.Call(path, ServiceHolder051.Call(path, '\\') + 1), StringComparison.OrdinalIgnoreCase)) {
                     return true;
                 }
             }
