@@ -13,7 +13,7 @@ namespace App
         /// exportDialog. Both early returns happen before any command is disabled, so nothing needs
         /// restoring on those paths.
         /// </summary>
-        private void OnTransferMenuClick(object d, EventArgs e)
+        private void OnTransferMenuClick(object sender, EventArgs e)
         {
             // On first use the dialog starts at the collection folder that holds the entry.
             if (exportDialog.SelectedPath == "")
@@ -61,9 +61,9 @@ namespace App
                     // target, resource text 1586, then that leaf.
                     folder = entry.Name.Substring(entry.Name.LastIndexOf('\\') + 1);
                     string newPath = target + ResourceLookup.GetString(1586) + folder;
-                    if (TransferFolder(d, entry, folder, target, newPath, skipEntries))
+                    if (TransferFolder(sender, entry, folder, target, newPath, skipEntries))
                     {
-                        PlaceFolderMenuItem(d, entry, folder, target, newPath, skipEntries);
+                        PlaceFolderMenuItem(sender, entry, folder, target, newPath, skipEntries);
                     }
                 }
             }
@@ -84,9 +84,9 @@ namespace App
         /// true result lets the caller update the folder menus. If the text matches neither,
         /// nothing is transferred and true is still returned.
         /// </summary>
-        private bool TransferFolder(object d, ImageEntry entry, string folder, string target, string newPath, bool skipEntries)
+        private bool TransferFolder(object sender, ImageEntry entry, string folder, string target, string newPath, bool skipEntries)
         {
-            if (((ToolStripMenuItem)d).Text == titleMenuPaste.Text)
+            if (((ToolStripMenuItem)sender).Text == titleMenuPaste.Text)
             {
                 SetStatusMessage(ResourceLookup.GetString(23901), LoadingIcon);
                 isModeOne = true;
@@ -110,81 +110,81 @@ namespace App
                 {
                     // The entry covers filePaths indices PageNumber through Offset, inclusive. The
                     // Count check stops early if the list is shorter than the range.
-                    for (int k = entry.PageNumber; k <= entry.Offset; k++)
+                    for (int index = entry.PageNumber; index <= entry.Offset; index++)
                     {
                         Application.DoEvents();
-                        if (k >= filePaths.Count)
+                        if (index >= filePaths.Count)
                         {
                             break;
                         }
                         // The trailing separator keeps "C:\A\Cats" from also matching
                         // "C:\A\Cats2\x.jpg".
-                        if (filePaths[k].StartsWith(EnsureTrailingSeparator(entry.Name), StringComparison.OrdinalIgnoreCase))
+                        if (filePaths[index].StartsWith(EnsureTrailingSeparator(entry.Name), StringComparison.OrdinalIgnoreCase))
                         {
-                            filePaths[k] = filePaths[k].Replace(entry.Name, newPath);
+                            filePaths[index] = filePaths[index].Replace(entry.Name, newPath);
                         }
                     }
                     isLoaded2 = true;
                     hasRecentItems = true;
-                    for (int l = 0; l < entries2.Count; l++)
+                    for (int index = 0; index < entries2.Count; index++)
                     {
                         Application.DoEvents();
                         // Only the first entry whose name matches exactly is renamed.
-                        if (string.Equals(entries2[l].Name, entry.Name, StringComparison.OrdinalIgnoreCase))
+                        if (string.Equals(entries2[index].Name, entry.Name, StringComparison.OrdinalIgnoreCase))
                         {
                             // The element is copied out, changed and stored back at the same index
                             // so the change is kept in the list.
-                            ImageEntry moved = entries2[l];
+                            ImageEntry moved = entries2[index];
                             moved.Name = moved.Name.Replace(entry.Name, newPath);
-                            entries2[l] = moved;
+                            entries2[index] = moved;
                             break;
                         }
                     }
-                    for (int n = 0; n < CatalogScanner.ScanRecords.Count; n++)
+                    for (int index = 0; index < CatalogScanner.ScanRecords.Count; index++)
                     {
                         Application.DoEvents();
-                        if (EnsureTrailingSeparator(CatalogScanner.ScanRecords[n].Code).StartsWith(EnsureTrailingSeparator(entry.Name), StringComparison.OrdinalIgnoreCase))
+                        if (EnsureTrailingSeparator(CatalogScanner.ScanRecords[index].Code).StartsWith(EnsureTrailingSeparator(entry.Name), StringComparison.OrdinalIgnoreCase))
                         {
-                            CatalogScanner.ScanRecord record = CatalogScanner.ScanRecords[n];
+                            CatalogScanner.ScanRecord record = CatalogScanner.ScanRecords[index];
                             record.Code = newPath + record.Code.Substring(entry.Name.Length);
                             // Inserting the changed record after the old one and then removing the
-                            // old one leaves it at index n, so the loop index stays valid.
-                            CatalogScanner.ScanRecords.Insert(n + 1, record);
-                            CatalogScanner.ScanRecords.RemoveAt(n);
+                            // old one leaves it at the same index, so the loop index stays valid.
+                            CatalogScanner.ScanRecords.Insert(index + 1, record);
+                            CatalogScanner.ScanRecords.RemoveAt(index);
                             RenameMenuEntries(entry.Name, newPath);
                         }
                     }
-                    for (int p = 0; p < CatalogScanner.TitleRecords.Count; p++)
+                    for (int index = 0; index < CatalogScanner.TitleRecords.Count; index++)
                     {
                         Application.DoEvents();
-                        if (EnsureTrailingSeparator(CatalogScanner.TitleRecords[p].Code).StartsWith(EnsureTrailingSeparator(entry.Name), StringComparison.OrdinalIgnoreCase))
+                        if (EnsureTrailingSeparator(CatalogScanner.TitleRecords[index].Code).StartsWith(EnsureTrailingSeparator(entry.Name), StringComparison.OrdinalIgnoreCase))
                         {
-                            CatalogScanner.ScanRecord record = CatalogScanner.TitleRecords[p];
+                            CatalogScanner.ScanRecord record = CatalogScanner.TitleRecords[index];
                             record.Code = newPath + record.Code.Substring(entry.Name.Length);
-                            CatalogScanner.TitleRecords[p] = record;
+                            CatalogScanner.TitleRecords[index] = record;
                         }
                     }
                 }
                 // Folder and right-hand menu tags are re-pointed on every successful move,
                 // whatever skipEntries holds.
-                for (int r = 0; r < FolderMenu.Items.Count; r++)
+                for (int index = 0; index < FolderMenu.Items.Count; index++)
                 {
-                    if (FolderMenu.Items[r].Tag.ToString().StartsWith(EnsureTrailingSeparator(entry.Name), StringComparison.OrdinalIgnoreCase))
+                    if (FolderMenu.Items[index].Tag.ToString().StartsWith(EnsureTrailingSeparator(entry.Name), StringComparison.OrdinalIgnoreCase))
                     {
-                        FolderMenu.Items[r].Tag = newPath + FolderMenu.Items[r].Tag.ToString().Substring(entry.Name.Length);
+                        FolderMenu.Items[index].Tag = newPath + FolderMenu.Items[index].Tag.ToString().Substring(entry.Name.Length);
                     }
                 }
-                for (int s = 0; s < RightMenu.Items.Count; s++)
+                for (int index = 0; index < RightMenu.Items.Count; index++)
                 {
-                    if (RightMenu.Items[s].Tag.ToString().StartsWith(EnsureTrailingSeparator(entry.Name), StringComparison.OrdinalIgnoreCase))
+                    if (RightMenu.Items[index].Tag.ToString().StartsWith(EnsureTrailingSeparator(entry.Name), StringComparison.OrdinalIgnoreCase))
                     {
-                        RightMenu.Items[s].Tag = newPath + RightMenu.Items[s].Tag.ToString().Substring(entry.Name.Length);
+                        RightMenu.Items[index].Tag = newPath + RightMenu.Items[index].Tag.ToString().Substring(entry.Name.Length);
                     }
                 }
                 isModeOne = false;
                 SetStatusMessage(string.Concat(ResourceLookup.GetString(24003), folder, ResourceLookup.GetString(24044), target), doneIcon);
             }
-            else if (((ToolStripMenuItem)d).Text == saveMenuItem.Text)
+            else if (((ToolStripMenuItem)sender).Text == saveMenuItem.Text)
             {
                 SetStatusMessage(ResourceLookup.GetString(24053), LoadingIcon);
                 isModeTwo = true;
@@ -209,16 +209,16 @@ namespace App
                 // Copied paths are appended, not inserted, so existing entries keep their index
                 // ranges.
                 List<string> copiedPaths = new List<string>();
-                for (int u = entry.PageNumber; u <= entry.Offset; u++)
+                for (int index = entry.PageNumber; index <= entry.Offset; index++)
                 {
                     Application.DoEvents();
-                    if (u >= filePaths.Count)
+                    if (index >= filePaths.Count)
                     {
                         break;
                     }
-                    if (filePaths[u].StartsWith(EnsureTrailingSeparator(entry.Name), StringComparison.OrdinalIgnoreCase))
+                    if (filePaths[index].StartsWith(EnsureTrailingSeparator(entry.Name), StringComparison.OrdinalIgnoreCase))
                     {
-                        copiedPaths.Add(filePaths[u].Replace(entry.Name, newPath));
+                        copiedPaths.Add(filePaths[index].Replace(entry.Name, newPath));
                     }
                 }
                 // Example: with 100 paths and 5 copied, the new entry spans 100 to 104. If nothing
@@ -244,42 +244,42 @@ namespace App
         /// layout searched. The first layout nests folders under the item named 19349, by parent
         /// name. The second lists them directly under the item named 19334.
         /// </summary>
-        private void PlaceFolderMenuItem(object d, ImageEntry entry, string folder, string target, string newPath, bool skipEntries)
+        private void PlaceFolderMenuItem(object sender, ImageEntry entry, string folder, string target, string newPath, bool skipEntries)
         {
             ToolStripMenuItem menuItem = null;
             // isMove follows the same text test that TransferFolder used.
-            bool isMove = ((ToolStripMenuItem)d).Text == titleMenuPaste.Text;
+            bool isMove = ((ToolStripMenuItem)sender).Text == titleMenuPaste.Text;
             // The source folder is looked up under the menu entry named after its parent folder's
             // leaf.
             string parentName = FindEntryPath(entry.Name);
             parentName = parentName.Substring(parentName.LastIndexOf('\\') + 1);
             if (!BooleanNegator.Invoke(AppHost.Invoke()))
             {
-                for (int z = 0; z < mainMenu.Items.Count; z++)
+                for (int menuIndex = 0; menuIndex < mainMenu.Items.Count; menuIndex++)
                 {
-                    if (mainMenu.Items[z].Text == ResourceLookup.GetString(19349))
+                    if (mainMenu.Items[menuIndex].Text == ResourceLookup.GetString(19349))
                     {
-                        ToolStripMenuItem group = (ToolStripMenuItem)mainMenu.Items[z];
+                        ToolStripMenuItem group = (ToolStripMenuItem)mainMenu.Items[menuIndex];
                         if (!group.HasDropDownItems)
                         {
                             return;
                         }
-                        for (int ab = 0; ab < group.DropDownItems.Count; ab++)
+                        for (int parentIndex = 0; parentIndex < group.DropDownItems.Count; parentIndex++)
                         {
                             // A separator or the item with text 19372 ends the folder section of
                             // the menu.
-                            if (group.DropDownItems[ab] is ToolStripSeparator || group.DropDownItems[ab].Text == ResourceLookup.GetString(19372))
+                            if (group.DropDownItems[parentIndex] is ToolStripSeparator || group.DropDownItems[parentIndex].Text == ResourceLookup.GetString(19372))
                             {
                                 break;
                             }
-                            if (string.Equals(group.DropDownItems[ab].Text, parentName, StringComparison.OrdinalIgnoreCase))
+                            if (string.Equals(group.DropDownItems[parentIndex].Text, parentName, StringComparison.OrdinalIgnoreCase))
                             {
-                                ToolStripMenuItem parent = (ToolStripMenuItem)group.DropDownItems[ab];
+                                ToolStripMenuItem parent = (ToolStripMenuItem)group.DropDownItems[parentIndex];
                                 if (!parent.HasDropDownItems)
                                 {
                                     break;
                                 }
-                                for (int ad = 0; ad < parent.DropDownItems.Count; ad++)
+                                for (int childIndex = 0; childIndex < parent.DropDownItems.Count; childIndex++)
                                 {
                                     Application.DoEvents();
                                     // Once the item is found, the scan of this parent stops.
@@ -287,7 +287,7 @@ namespace App
                                     {
                                         break;
                                     }
-                                    if (string.Equals(parent.DropDownItems[ad].Text, folder, StringComparison.OrdinalIgnoreCase))
+                                    if (string.Equals(parent.DropDownItems[childIndex].Text, folder, StringComparison.OrdinalIgnoreCase))
                                     {
                                         if (isMove)
                                         {
@@ -296,45 +296,45 @@ namespace App
                                             // afterwards.
                                             if (skipEntries)
                                             {
-                                                parent.DropDownItems.RemoveAt(ad);
+                                                parent.DropDownItems.RemoveAt(childIndex);
                                                 break;
                                             }
                                             // A move reuses the existing item and re-points its
                                             // Tag. Inserting it under the destination below
                                             // detaches it from its old drop-down.
-                                            menuItem = (ToolStripMenuItem)parent.DropDownItems[ad];
+                                            menuItem = (ToolStripMenuItem)parent.DropDownItems[childIndex];
                                             menuItem.Tag = newPath;
                                             break;
                                         }
                                         // A copy gets a new item with the same text and click
                                         // handler, pointing at the new path.
                                         menuItem = new ToolStripMenuItem();
-                                        menuItem.Text = parent.DropDownItems[ad].Text;
+                                        menuItem.Text = parent.DropDownItems[childIndex].Text;
                                         menuItem.Tag = newPath;
                                         menuItem.Click += new EventHandler(HandleItemClick);
                                         break;
                                     }
-                                    ToolStripMenuItem sub = (ToolStripMenuItem)parent.DropDownItems[ad];
+                                    ToolStripMenuItem sub = (ToolStripMenuItem)parent.DropDownItems[childIndex];
                                     if (sub.HasDropDownItems)
                                     {
-                                        for (int af = 0; af < sub.DropDownItems.Count; af++)
+                                        for (int grandchildIndex = 0; grandchildIndex < sub.DropDownItems.Count; grandchildIndex++)
                                         {
                                             Application.DoEvents();
-                                            if (string.Equals(sub.DropDownItems[af].Text, folder, StringComparison.OrdinalIgnoreCase))
+                                            if (string.Equals(sub.DropDownItems[grandchildIndex].Text, folder, StringComparison.OrdinalIgnoreCase))
                                             {
                                                 if (isMove)
                                                 {
                                                     if (skipEntries)
                                                     {
-                                                        sub.DropDownItems.RemoveAt(af);
+                                                        sub.DropDownItems.RemoveAt(grandchildIndex);
                                                         break;
                                                     }
-                                                    menuItem = (ToolStripMenuItem)sub.DropDownItems[af];
+                                                    menuItem = (ToolStripMenuItem)sub.DropDownItems[grandchildIndex];
                                                     menuItem.Tag = newPath;
                                                     break;
                                                 }
                                                 menuItem = new ToolStripMenuItem();
-                                                menuItem.Text = sub.DropDownItems[af].Text;
+                                                menuItem.Text = sub.DropDownItems[grandchildIndex].Text;
                                                 menuItem.Tag = newPath;
                                                 menuItem.Click += new EventHandler(HandleItemClick);
                                                 break;
@@ -350,30 +350,30 @@ namespace App
                         {
                             return;
                         }
-                        for (int ag = 0; ag < group.DropDownItems.Count; ag++)
+                        for (int targetIndex = 0; targetIndex < group.DropDownItems.Count; targetIndex++)
                         {
                             // The destination group is found by the leaf of FindEntryPath(target),
                             // in the same way as the source parent.
-                            string targetEntry = FindEntryPath(target);
-                            if (string.Equals(group.DropDownItems[ag].Text, targetEntry.Substring(targetEntry.LastIndexOf('\\') + 1), StringComparison.OrdinalIgnoreCase))
+                            string targetParent = FindEntryPath(target);
+                            if (string.Equals(group.DropDownItems[targetIndex].Text, targetParent.Substring(targetParent.LastIndexOf('\\') + 1), StringComparison.OrdinalIgnoreCase))
                             {
-                                if (group.DropDownItems[ag] is ToolStripSeparator || group.DropDownItems[ag].Text == ResourceLookup.GetString(19372))
+                                if (group.DropDownItems[targetIndex] is ToolStripSeparator || group.DropDownItems[targetIndex].Text == ResourceLookup.GetString(19372))
                                 {
                                     return;
                                 }
-                                ToolStripMenuItem destination = (ToolStripMenuItem)group.DropDownItems[ag];
+                                ToolStripMenuItem destination = (ToolStripMenuItem)group.DropDownItems[targetIndex];
                                 if (!destination.HasDropDownItems)
                                 {
                                     return;
                                 }
-                                for (int aj = 0; aj < destination.DropDownItems.Count; aj++)
+                                for (int itemIndex = 0; itemIndex < destination.DropDownItems.Count; itemIndex++)
                                 {
                                     Application.DoEvents();
                                     // Items without a Tag are letter-range groups whose text
                                     // splits on resource text 10344 into lower and upper bounds.
-                                    if (destination.DropDownItems[aj].Tag == null)
+                                    if (destination.DropDownItems[itemIndex].Tag == null)
                                     {
-                                        string[] range = destination.DropDownItems[aj].Text.Split(new string[] { ResourceLookup.GetString(10344) }, StringSplitOptions.None);
+                                        string[] range = destination.DropDownItems[itemIndex].Text.Split(new string[] { ResourceLookup.GetString(10344) }, StringSplitOptions.None);
                                         string initial = menuItem.Text.Substring(0, 1);
                                         // The item goes in a group when its initial lies between
                                         // the bounds, inclusive. With bounds A and D, the initials
@@ -384,34 +384,34 @@ namespace App
                                         {
                                             continue;
                                         }
-                                        ToolStripMenuItem letterGroup = (ToolStripMenuItem)destination.DropDownItems[aj];
-                                        for (int am = 0; am < letterGroup.DropDownItems.Count; am++)
+                                        ToolStripMenuItem letterGroup = (ToolStripMenuItem)destination.DropDownItems[itemIndex];
+                                        for (int letterIndex = 0; letterIndex < letterGroup.DropDownItems.Count; letterIndex++)
                                         {
                                             // Insert before the first item that sorts at or after
                                             // the new text. A last item that sorts before it gets
                                             // the new item after it instead. An empty group leaves
                                             // the item unplaced.
-                                            if (string.Compare(letterGroup.DropDownItems[am].Text, menuItem.Text) >= 0 || am >= letterGroup.DropDownItems.Count - 1)
+                                            if (string.Compare(letterGroup.DropDownItems[letterIndex].Text, menuItem.Text) >= 0 || letterIndex >= letterGroup.DropDownItems.Count - 1)
                                             {
-                                                if (string.Compare(letterGroup.DropDownItems[am].Text, menuItem.Text) < 0)
+                                                if (string.Compare(letterGroup.DropDownItems[letterIndex].Text, menuItem.Text) < 0)
                                                 {
-                                                    letterGroup.DropDownItems.Insert(am + 1, menuItem);
+                                                    letterGroup.DropDownItems.Insert(letterIndex + 1, menuItem);
                                                     return;
                                                 }
-                                                letterGroup.DropDownItems.Insert(am, menuItem);
+                                                letterGroup.DropDownItems.Insert(letterIndex, menuItem);
                                                 return;
                                             }
                                         }
                                         return;
                                     }
-                                    if (string.Compare(destination.DropDownItems[aj].Text, menuItem.Text) >= 0 || aj >= destination.DropDownItems.Count - 1)
+                                    if (string.Compare(destination.DropDownItems[itemIndex].Text, menuItem.Text) >= 0 || itemIndex >= destination.DropDownItems.Count - 1)
                                     {
-                                        if (string.Compare(destination.DropDownItems[aj].Text, menuItem.Text) < 0)
+                                        if (string.Compare(destination.DropDownItems[itemIndex].Text, menuItem.Text) < 0)
                                         {
-                                            destination.DropDownItems.Insert(aj + 1, menuItem);
+                                            destination.DropDownItems.Insert(itemIndex + 1, menuItem);
                                             return;
                                         }
-                                        destination.DropDownItems.Insert(aj, menuItem);
+                                        destination.DropDownItems.Insert(itemIndex, menuItem);
                                         return;
                                     }
                                 }
@@ -424,74 +424,74 @@ namespace App
             }
             else
             {
-                for (int an = 0; an < mainMenu.Items.Count; an++)
+                for (int menuIndex = 0; menuIndex < mainMenu.Items.Count; menuIndex++)
                 {
                     // Only the first top-level menu item is examined. If its text is not 19334,
                     // the method ends without placing anything.
-                    if (mainMenu.Items[an].Text != ResourceLookup.GetString(19334))
+                    if (mainMenu.Items[menuIndex].Text != ResourceLookup.GetString(19334))
                     {
                         return;
                     }
-                    ToolStripMenuItem group = (ToolStripMenuItem)mainMenu.Items[an];
+                    ToolStripMenuItem group = (ToolStripMenuItem)mainMenu.Items[menuIndex];
                     if (!group.HasDropDownItems)
                     {
                         return;
                     }
-                    for (int ap = 0; ap < group.DropDownItems.Count; ap++)
+                    for (int itemIndex = 0; itemIndex < group.DropDownItems.Count; itemIndex++)
                     {
                         Application.DoEvents();
                         // Separators and the item with text 19295 are skipped rather than ending
                         // the search.
-                        if (!(group.DropDownItems[ap] is ToolStripSeparator))
+                        if (!(group.DropDownItems[itemIndex] is ToolStripSeparator))
                         {
-                            if (!string.Equals(group.DropDownItems[ap].Text, ResourceLookup.GetString(19295), StringComparison.OrdinalIgnoreCase))
+                            if (!string.Equals(group.DropDownItems[itemIndex].Text, ResourceLookup.GetString(19295), StringComparison.OrdinalIgnoreCase))
                             {
-                                if (group.DropDownItems[ap].Text == ResourceLookup.GetString(19372) || menuItem != null)
+                                if (group.DropDownItems[itemIndex].Text == ResourceLookup.GetString(19372) || menuItem != null)
                                 {
                                     break;
                                 }
-                                if (string.Equals(group.DropDownItems[ap].Text, folder, StringComparison.OrdinalIgnoreCase))
+                                if (string.Equals(group.DropDownItems[itemIndex].Text, folder, StringComparison.OrdinalIgnoreCase))
                                 {
                                     if (isMove)
                                     {
                                         if (skipEntries)
                                         {
-                                            group.DropDownItems.RemoveAt(ap);
+                                            group.DropDownItems.RemoveAt(itemIndex);
                                             break;
                                         }
                                         // As in the first layout, the item is reused and its Tag
                                         // re-pointed.
-                                        menuItem = (ToolStripMenuItem)group.DropDownItems[ap];
+                                        menuItem = (ToolStripMenuItem)group.DropDownItems[itemIndex];
                                         menuItem.Tag = newPath;
                                         break;
                                     }
                                     menuItem = new ToolStripMenuItem();
-                                    menuItem.Text = group.DropDownItems[ap].Text;
+                                    menuItem.Text = group.DropDownItems[itemIndex].Text;
                                     menuItem.Tag = newPath;
                                     menuItem.Click += new EventHandler(HandleItemClick);
                                     break;
                                 }
-                                ToolStripMenuItem sub = (ToolStripMenuItem)group.DropDownItems[ap];
+                                ToolStripMenuItem sub = (ToolStripMenuItem)group.DropDownItems[itemIndex];
                                 if (sub.HasDropDownItems)
                                 {
-                                    for (int ar = 0; ar < sub.DropDownItems.Count; ar++)
+                                    for (int subIndex = 0; subIndex < sub.DropDownItems.Count; subIndex++)
                                     {
                                         Application.DoEvents();
-                                        if (string.Equals(sub.DropDownItems[ar].Text, folder, StringComparison.OrdinalIgnoreCase))
+                                        if (string.Equals(sub.DropDownItems[subIndex].Text, folder, StringComparison.OrdinalIgnoreCase))
                                         {
                                             if (isMove)
                                             {
                                                 if (skipEntries)
                                                 {
-                                                    sub.DropDownItems.RemoveAt(ar);
+                                                    sub.DropDownItems.RemoveAt(subIndex);
                                                     break;
                                                 }
-                                                menuItem = (ToolStripMenuItem)sub.DropDownItems[ar];
+                                                menuItem = (ToolStripMenuItem)sub.DropDownItems[subIndex];
                                                 menuItem.Tag = newPath;
                                                 break;
                                             }
                                             menuItem = new ToolStripMenuItem();
-                                            menuItem.Text = sub.DropDownItems[ar].Text;
+                                            menuItem.Text = sub.DropDownItems[subIndex].Text;
                                             menuItem.Tag = newPath;
                                             menuItem.Click += new EventHandler(HandleItemClick);
                                             break;
@@ -527,17 +527,17 @@ namespace App
                                         continue;
                                     }
                                     ToolStripMenuItem letterGroup = (ToolStripMenuItem)group.DropDownItems[index];
-                                    for (int av = 0; av < letterGroup.DropDownItems.Count; av++)
+                                    for (int letterIndex = 0; letterIndex < letterGroup.DropDownItems.Count; letterIndex++)
                                     {
                                         Application.DoEvents();
-                                        if (string.Compare(letterGroup.DropDownItems[av].Text, menuItem.Text) >= 0 || av >= letterGroup.DropDownItems.Count - 1)
+                                        if (string.Compare(letterGroup.DropDownItems[letterIndex].Text, menuItem.Text) >= 0 || letterIndex >= letterGroup.DropDownItems.Count - 1)
                                         {
-                                            if (string.Compare(letterGroup.DropDownItems[av].Text, menuItem.Text) < 0)
+                                            if (string.Compare(letterGroup.DropDownItems[letterIndex].Text, menuItem.Text) < 0)
                                             {
-                                                letterGroup.DropDownItems.Insert(av + 1, menuItem);
+                                                letterGroup.DropDownItems.Insert(letterIndex + 1, menuItem);
                                                 return;
                                             }
-                                            letterGroup.DropDownItems.Insert(av, menuItem);
+                                            letterGroup.DropDownItems.Insert(letterIndex, menuItem);
                                             return;
                                         }
                                     }
