@@ -30,7 +30,7 @@ namespace App
 					// Separators are skipped because the cast below would throw on them. Deeper
 					// levels have no such test, so every entry below this level must be a
 					// ToolStripMenuItem.
-					if(!((object)ProtectedHolder48.Invoke(InstanceHolder089.Invoke(viewMenu), j) is ToolStripSeparator))
+					if(!(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(viewMenu), j) is ToolStripSeparator))
 					{
 						// An entry whose label matches string 19372 ends the scan, so entries
 						// after it are never cleared.
@@ -47,18 +47,18 @@ namespace App
 							for(int k = 0; k < CountReader2.Invoke(InstanceHolder089.Invoke(viewSubMenu)); k++)
 							{
 								InstanceHolder097.Execute();
-								ToolStripMenuItem viewFcmMenu = (ToolStripMenuItem) ProtectedHolder48.Invoke(InstanceHolder089.Invoke(viewSubMenu), k);
-								if (ProtectedHolder128.Invoke(viewFcmMenu))
+								ToolStripMenuItem viewChildMenu = (ToolStripMenuItem) ProtectedHolder48.Invoke(InstanceHolder089.Invoke(viewSubMenu), k);
+								if (ProtectedHolder128.Invoke(viewChildMenu))
 								{
-									ServiceHolder066.Invoke(viewFcmMenu, false);
-									if(!DropDownCheck.Invoke(viewFcmMenu))
+									ServiceHolder066.Invoke(viewChildMenu, false);
+									if(!DropDownCheck.Invoke(viewChildMenu))
 										return;
-									for(int l = 0; l < CountReader2.Invoke(InstanceHolder089.Invoke(viewFcmMenu)); l++)
+									for(int l = 0; l < CountReader2.Invoke(InstanceHolder089.Invoke(viewChildMenu)); l++)
 									{
-										ToolStripMenuItem viewFcmSubMenu = (ToolStripMenuItem) ProtectedHolder48.Invoke(InstanceHolder089.Invoke(viewFcmMenu), l);
-										if (ProtectedHolder128.Invoke(viewFcmSubMenu))
+										ToolStripMenuItem viewGrandchildMenu = (ToolStripMenuItem) ProtectedHolder48.Invoke(InstanceHolder089.Invoke(viewChildMenu), l);
+										if (ProtectedHolder128.Invoke(viewGrandchildMenu))
 										{
-											ServiceHolder066.Invoke(viewFcmSubMenu, false);
+											ServiceHolder066.Invoke(viewGrandchildMenu, false);
 											return;
 										}
 									}
@@ -87,7 +87,7 @@ namespace App
 				for(int j = 0; j < CountReader2.Invoke(InstanceHolder089.Invoke(taskMenu)); j++)
 				{
 					InstanceHolder097.Execute();
-					if(!((object)ProtectedHolder48.Invoke(InstanceHolder089.Invoke(taskMenu), j) is ToolStripSeparator))
+					if(!(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(taskMenu), j) is ToolStripSeparator))
 					{
 						if (ServiceHolder115.Execute(ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(taskMenu), j)), ResourceLookup.GetString(19372)))
 							return;
@@ -99,10 +99,10 @@ namespace App
 								return;
 							for(int k = 0; k < CountReader2.Invoke(InstanceHolder089.Invoke(taskSubMenu)); k++)
 							{
-								ToolStripMenuItem taskFcmMenu = (ToolStripMenuItem) ProtectedHolder48.Invoke(InstanceHolder089.Invoke(taskSubMenu), k);
-								if (ProtectedHolder128.Invoke(taskFcmMenu))
+								ToolStripMenuItem taskChildMenu = (ToolStripMenuItem) ProtectedHolder48.Invoke(InstanceHolder089.Invoke(taskSubMenu), k);
+								if (ProtectedHolder128.Invoke(taskChildMenu))
 								{
-									ServiceHolder066.Invoke(taskFcmMenu, false);
+									ServiceHolder066.Invoke(taskChildMenu, false);
 									return;
 								}
 							}
@@ -117,12 +117,12 @@ namespace App
 }
 
 /// <summary>
-/// Val does not choose the check state; every hit is set to checked and nothing is unchecked. With
-/// val true only second-level entries are compared and the first hit returns at once. With val
-/// false the search goes into their drop-downs and also checks each parent of the hit. Matching is
-/// ordinal and ignores case.
+/// The flag does not choose the check state; every hit is set to checked and nothing is unchecked.
+/// With directOnly true only second-level entries are compared and the first hit returns at once.
+/// With directOnly false the search goes into their drop-downs and also checks each parent of the
+/// hit. Matching is ordinal and ignores case.
 /// </summary>
-private void SetMenuItemChecked(bool val, string sel)
+private void SetMenuItemChecked(bool directOnly, string tag)
 {
 	bool isFound = false;
 	if(!BooleanNegator.Invoke(AppHost.Execute()))
@@ -137,14 +137,14 @@ private void SetMenuItemChecked(bool val, string sel)
 					return;
 				for(int j = 0; j < CountReader2.Invoke(InstanceHolder089.Invoke(viewMenu)); j++)
 				{
-					if(!((object)ProtectedHolder48.Invoke(InstanceHolder089.Invoke(viewMenu), j) is ToolStripSeparator))
+					if(!(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(viewMenu), j) is ToolStripSeparator))
 					{
 						if (ServiceHolder115.Execute(ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(viewMenu), j)), ResourceLookup.GetString(19372)))
 							return;
 						ToolStripMenuItem viewSubMenu = (ToolStripMenuItem) ProtectedHolder48.Invoke(InstanceHolder089.Invoke(viewMenu), j);
-						if (val)
+						if (directOnly)
 						{
-							if (StringMatcher.Invoke(TextAccessor.Invoke(InstanceHolder145.Invoke(viewSubMenu)), sel, StringComparison.OrdinalIgnoreCase))
+							if (StringMatcher.Invoke(TextAccessor.Invoke(InstanceHolder145.Invoke(viewSubMenu)), tag, StringComparison.OrdinalIgnoreCase))
 							{
 								ServiceHolder066.Invoke(viewSubMenu, true);
 								return;
@@ -158,23 +158,23 @@ private void SetMenuItemChecked(bool val, string sel)
 								for(int k = 0; k < CountReader2.Invoke(InstanceHolder089.Invoke(viewSubMenu)); k++)
 								{
 									InstanceHolder097.Execute();
-									ToolStripMenuItem viewFcmMenu = (ToolStripMenuItem) ProtectedHolder48.Invoke(InstanceHolder089.Invoke(viewSubMenu), k);
-									if (DropDownCheck.Invoke(viewFcmMenu))
+									ToolStripMenuItem viewChildMenu = (ToolStripMenuItem) ProtectedHolder48.Invoke(InstanceHolder089.Invoke(viewSubMenu), k);
+									if (DropDownCheck.Invoke(viewChildMenu))
 									{
-										for(int l = 0; l < CountReader2.Invoke(InstanceHolder089.Invoke(viewFcmMenu)); l++)
+										for(int l = 0; l < CountReader2.Invoke(InstanceHolder089.Invoke(viewChildMenu)); l++)
 										{
-											ToolStripMenuItem viewFcmSubMenu = (ToolStripMenuItem) ProtectedHolder48.Invoke(InstanceHolder089.Invoke(viewFcmMenu), l);
-											if (StringMatcher.Invoke(TextAccessor.Invoke(InstanceHolder145.Invoke(viewFcmSubMenu)), sel, StringComparison.OrdinalIgnoreCase))
+											ToolStripMenuItem viewGrandchildMenu = (ToolStripMenuItem) ProtectedHolder48.Invoke(InstanceHolder089.Invoke(viewChildMenu), l);
+											if (StringMatcher.Invoke(TextAccessor.Invoke(InstanceHolder145.Invoke(viewGrandchildMenu)), tag, StringComparison.OrdinalIgnoreCase))
 											{
-												ServiceHolder066.Invoke(viewFcmSubMenu, true);
+												ServiceHolder066.Invoke(viewGrandchildMenu, true);
 												isFound = true;
 												break;
 											}
 										}
 									}
-									else if (StringMatcher.Invoke(TextAccessor.Invoke(InstanceHolder145.Invoke(viewFcmMenu)), sel, StringComparison.OrdinalIgnoreCase))
+									else if (StringMatcher.Invoke(TextAccessor.Invoke(InstanceHolder145.Invoke(viewChildMenu)), tag, StringComparison.OrdinalIgnoreCase))
 									{
-										ServiceHolder066.Invoke(viewFcmMenu, true);
+										ServiceHolder066.Invoke(viewChildMenu, true);
 										isFound = true;
 										break;
 									}
@@ -182,7 +182,7 @@ private void SetMenuItemChecked(bool val, string sel)
 									// leaving the loop.
 									if (isFound)
 									{
-										ServiceHolder066.Invoke(viewFcmMenu, true);
+										ServiceHolder066.Invoke(viewChildMenu, true);
 										break;
 									}
 								}
@@ -214,7 +214,7 @@ private void SetMenuItemChecked(bool val, string sel)
 				for(int j = 0; j < CountReader2.Invoke(InstanceHolder089.Invoke(taskMenu)); j++)
 				{
 					InstanceHolder097.Execute();
-					if(!((object)ProtectedHolder48.Invoke(InstanceHolder089.Invoke(taskMenu), j) is ToolStripSeparator))
+					if(!(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(taskMenu), j) is ToolStripSeparator))
 					{
 						if (ServiceHolder115.Execute(ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(taskMenu), j)), ResourceLookup.GetString(19372)))
 							return;
@@ -225,16 +225,16 @@ private void SetMenuItemChecked(bool val, string sel)
 						{
 							for(int k = 0; k < CountReader2.Invoke(InstanceHolder089.Invoke(taskSubMenu)); k++)
 							{
-								ToolStripMenuItem taskFcmMenu = (ToolStripMenuItem) ProtectedHolder48.Invoke(InstanceHolder089.Invoke(taskSubMenu), k);
-								if (StringMatcher.Invoke(TextAccessor.Invoke(InstanceHolder145.Invoke(taskFcmMenu)), sel, StringComparison.OrdinalIgnoreCase))
+								ToolStripMenuItem taskChildMenu = (ToolStripMenuItem) ProtectedHolder48.Invoke(InstanceHolder089.Invoke(taskSubMenu), k);
+								if (StringMatcher.Invoke(TextAccessor.Invoke(InstanceHolder145.Invoke(taskChildMenu)), tag, StringComparison.OrdinalIgnoreCase))
 								{
-									ServiceHolder066.Invoke(taskFcmMenu, true);
+									ServiceHolder066.Invoke(taskChildMenu, true);
 									isFound = true;
 									break;
 								}
 							}
 						}
-						else if (StringMatcher.Invoke(TextAccessor.Invoke(InstanceHolder145.Invoke(taskSubMenu)), sel, StringComparison.OrdinalIgnoreCase))
+						else if (StringMatcher.Invoke(TextAccessor.Invoke(InstanceHolder145.Invoke(taskSubMenu)), tag, StringComparison.OrdinalIgnoreCase))
 						{
 							ServiceHolder066.Invoke(taskSubMenu, true);
 							return;
