@@ -210,17 +210,17 @@ namespace App
         {
             if (panel == null)
                 return;
-            int index;
+            int step;
             // With SmallChange 20 the step is 60. A Value of 100 becomes 40, while a Value of 50
             // would go below zero and is clamped to Minimum.
             if (byPage == false)
-                index = panel.VerticalScroll.SmallChange * 3;
+                step = panel.VerticalScroll.SmallChange * 3;
             else
-                index = panel.VerticalScroll.LargeChange;
+                step = panel.VerticalScroll.LargeChange;
             int value = panel.VerticalScroll.Value;
-            if (value - index > panel.VerticalScroll.Minimum)
+            if (value - step > panel.VerticalScroll.Minimum)
             {
-                panel.VerticalScroll.Value -= index;
+                panel.VerticalScroll.Value -= step;
             }
             else
             {
@@ -233,17 +233,17 @@ namespace App
         {
             if (panel == null)
                 return;
-            int index;
+            int step;
             if (byPage == false)
-                index = panel.VerticalScroll.SmallChange * 3;
+                step = panel.VerticalScroll.SmallChange * 3;
             else
-                index = panel.VerticalScroll.LargeChange;
+                step = panel.VerticalScroll.LargeChange;
             int value = panel.VerticalScroll.Value;
             // Clamped at Maximum. With a step of 60, a Value of 980 and a Maximum of 1000, the
             // Value is set to 1000.
-            if (value + index <= panel.VerticalScroll.Maximum)
+            if (value + step <= panel.VerticalScroll.Maximum)
             {
-                panel.VerticalScroll.Value += index;
+                panel.VerticalScroll.Value += step;
             }
             else
             {
@@ -286,15 +286,15 @@ namespace App
         {
             if (panel == null)
                 return;
-            int index;
+            int step;
             if (byPage == false)
-                index = panel.HorizontalScroll.SmallChange * 3;
+                step = panel.HorizontalScroll.SmallChange * 3;
             else
-                index = panel.HorizontalScroll.LargeChange;
+                step = panel.HorizontalScroll.LargeChange;
             int value = panel.HorizontalScroll.Value;
-            if (value - index > panel.HorizontalScroll.Minimum)
+            if (value - step > panel.HorizontalScroll.Minimum)
             {
-                panel.HorizontalScroll.Value -= index;
+                panel.HorizontalScroll.Value -= step;
             }
             else
             {
@@ -307,15 +307,15 @@ namespace App
         {
             if (panel == null)
                 return;
-            int index;
+            int step;
             if (byPage == false)
-                index = panel.HorizontalScroll.SmallChange * 3;
+                step = panel.HorizontalScroll.SmallChange * 3;
             else
-                index = panel.HorizontalScroll.LargeChange;
+                step = panel.HorizontalScroll.LargeChange;
             int value = panel.HorizontalScroll.Value;
-            if (value + index <= panel.HorizontalScroll.Maximum)
+            if (value + step <= panel.HorizontalScroll.Maximum)
             {
-                panel.HorizontalScroll.Value += index;
+                panel.HorizontalScroll.Value += step;
             }
             else
             {
@@ -360,21 +360,21 @@ namespace App
             allowDrop = false;
             keepOnTop = false;
             // The flags are set even if Focus() returns false.
-            bool focused = leftPanel.Focus();
+            leftPanel.Focus();
         }
         public void FocusRightPanel(object sender, EventArgs e)
         {
             allowDrop = true;
             showGrid = false;
             keepOnTop = false;
-            bool focused = rightPanel.Focus();
+            rightPanel.Focus();
         }
         public void FocusThumbnailPanel(object sender, EventArgs e)
         {
             keepOnTop = true;
             showGrid = false;
             allowDrop = false;
-            bool focused = thumbnailPanel.Focus();
+            thumbnailPanel.Focus();
         }
     }
 }
