@@ -84,12 +84,12 @@ ServiceHolder048.Invoke(searchTextBox, "");}}private void ToggleCollapsedPanel(o
 // moves to 25. Otherwise it restores the kept distance. A nonzero maxPages therefore means
 // "collapsed".
 if (ChildCounter.Invoke(ChildCollection.Invoke(splitContainer)) > 25) {
-ProtectedHolder114.Invoke(libraryLabel, new Size(((0) + (0)), ((0) + (0))));
+ProtectedHolder114.Invoke(libraryLabel, new Size(0, 0));
 maxPages = ChildCounter.Invoke(ChildCollection.Invoke(splitContainer));SplitterDistanceSetter.Invoke(splitContainer, 25);
 ButtonImageSetter.Invoke(loadAllButton, ProtectedHolder131.Invoke(footerBox));
 ToolTipBinder.Invoke(HoverTips, loadAllButton, ResourceLookup.GetString(25413));
 } else {
-ProtectedHolder114.Invoke(libraryLabel, new Size(((0) + (128)), ((0) + (128))));
+ProtectedHolder114.Invoke(libraryLabel, new Size(128, 128));
 SplitterDistanceSetter.Invoke(splitContainer, maxPages);
 ButtonImageSetter.Invoke(loadAllButton, ProtectedHolder131.Invoke(headerBox));
 ToolTipBinder.Invoke(HoverTips, loadAllButton, ResourceLookup.GetString(10652));
@@ -116,68 +116,68 @@ SplitterDistanceSetter.Invoke(splitContainer, 25);
 }}private void ShowOrFocusPreviewForm(object sender, EventArgs e) {
 // Only one window of this type is kept. The first one found gets the call, and a new one is
 // created only when none is open.
-foreach (Form f2 in InternalHolder115.Call()) {
-if (f2 is FolderSelectionForm) {
-ServiceHolder090.Invoke((FolderSelectionForm)f2);
+foreach (Form openForm in InternalHolder115.Call()) {
+if (openForm is FolderSelectionForm) {
+ServiceHolder090.Invoke((FolderSelectionForm)openForm);
 return;
 }
 }
-FolderSelectionForm f = new FolderSelectionForm();
-AppRunner.Invoke(f);}private void ShowOrFocusOptionsForm(object sender, EventArgs e) {
-foreach (Form f2 in InternalHolder115.Call()) {
-if (f2 is PictureBrowserForm) {
-ServiceHolder090.Invoke((PictureBrowserForm)f2);
+FolderSelectionForm form = new FolderSelectionForm();
+AppRunner.Invoke(form);}private void ShowOrFocusOptionsForm(object sender, EventArgs e) {
+foreach (Form openForm in InternalHolder115.Call()) {
+if (openForm is PictureBrowserForm) {
+ServiceHolder090.Invoke((PictureBrowserForm)openForm);
 return;
 }
 }
-PictureBrowserForm f = new PictureBrowserForm();
-AppRunner.Invoke(f);}private void ShowHelp(object sender, EventArgs e) {
-ServiceHolder014.Call();}private void AddRecentFileMenuItem(ImageEntry thisImageFile, bool colorPreviousImageLabel) {
-ToolStripMenuItem historyToolStripMenuItem_simple = MenuItemFactory.Call();
+PictureBrowserForm form = new PictureBrowserForm();
+AppRunner.Invoke(form);}private void ShowHelp(object sender, EventArgs e) {
+ServiceHolder014.Call();}private void AddRecentFileMenuItem(ImageEntry entry, bool toFolderMenu) {
+ToolStripMenuItem historyItem = MenuItemFactory.Call();
 
 //skip the imageroot
-string imageSetPathWithExtension = GetRelativePath(thisImageFile.Name);
+string relativePath = GetRelativePath(entry.Name);
 // The part of the name before the relative path is stripped first. If the marker string occurs,
 // everything from the marker on is cut off and the path is rebuilt.
-string fileFolderAndParams = StringRemover.Invoke(thisImageFile.Name, EnsureTrailingSeparator(imageSetPathWithExtension), "");
-if (ServiceHolder043.Invoke(fileFolderAndParams, ResourceLookup.GetString(1586))) {
-fileFolderAndParams = ServiceHolder117.Call(EnsureTrailingSeparator(imageSetPathWithExtension), ProtectedHolder20.Invoke(fileFolderAndParams, 0, IndexFinder.Invoke(fileFolderAndParams, ResourceLookup.GetString(1586))));
+string folderPath = StringRemover.Invoke(entry.Name, EnsureTrailingSeparator(relativePath), "");
+if (ServiceHolder043.Invoke(folderPath, ResourceLookup.GetString(1586))) {
+folderPath = ServiceHolder117.Call(EnsureTrailingSeparator(relativePath), ProtectedHolder20.Invoke(folderPath, 0, IndexFinder.Invoke(folderPath, ResourceLookup.GetString(1586))));
 } else {
-fileFolderAndParams = thisImageFile.Name;
+folderPath = entry.Name;
 }
 
-InstanceHolder120.Invoke(historyToolStripMenuItem_simple, InstanceHolder109.Call(ProtectedHolder88.Invoke(imageSetPathWithExtension, ServiceHolder051.Invoke(imageSetPathWithExtension, '\\') + 1), ResourceLookup.GetString(10344), ProtectedHolder88.Invoke(fileFolderAndParams, StringIndexer.Invoke(fileFolderAndParams, ResourceLookup.GetString(1586)) + 1)));
-TagSetter.Invoke(historyToolStripMenuItem_simple, thisImageFile.Name);
-ClickHandlerAdder.Invoke(historyToolStripMenuItem_simple, new EventHandler(OnMenuItemClick));
+InstanceHolder120.Invoke(historyItem, InstanceHolder109.Call(ProtectedHolder88.Invoke(relativePath, ServiceHolder051.Invoke(relativePath, '\\') + 1), ResourceLookup.GetString(10344), ProtectedHolder88.Invoke(folderPath, StringIndexer.Invoke(folderPath, ResourceLookup.GetString(1586)) + 1)));
+TagSetter.Invoke(historyItem, entry.Name);
+ClickHandlerAdder.Invoke(historyItem, new EventHandler(OnMenuItemClick));
 // The flag picks the menu: FolderMenu when true, RightMenu when false.
-if (colorPreviousImageLabel) {
+if (toFolderMenu) {
 // The item is inserted at the top only when the menu is empty or the check on the top item's text
 // and the new text returns true. Otherwise it is never added.
-if (CountReader2.Invoke(InstanceHolder149.Invoke(FolderMenu)) == 0 || StringChecker.Call(ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(FolderMenu), 0)), ServiceHolder071.Invoke(historyToolStripMenuItem_simple))) {
-ItemMover.Invoke(InstanceHolder149.Invoke(FolderMenu), 0, historyToolStripMenuItem_simple);
+if (CountReader2.Invoke(InstanceHolder149.Invoke(FolderMenu)) == 0 || StringChecker.Call(ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(FolderMenu), 0)), ServiceHolder071.Invoke(historyItem))) {
+ItemMover.Invoke(InstanceHolder149.Invoke(FolderMenu), 0, historyItem);
 }
 } else {
-if (CountReader2.Invoke(InstanceHolder149.Invoke(RightMenu)) == 0 || StringChecker.Call(ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(RightMenu), 0)), ServiceHolder071.Invoke(historyToolStripMenuItem_simple))) {
-ItemMover.Invoke(InstanceHolder149.Invoke(RightMenu), 0, historyToolStripMenuItem_simple);
+if (CountReader2.Invoke(InstanceHolder149.Invoke(RightMenu)) == 0 || StringChecker.Call(ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(RightMenu), 0)), ServiceHolder071.Invoke(historyItem))) {
+ItemMover.Invoke(InstanceHolder149.Invoke(RightMenu), 0, historyItem);
 }
 }
 UpdateRemoveButtons();}private void PositionContextMenu(object sender, EventArgs e) {
-int xDif = ScreenMetrics.Call(this);
-int sameXDif, sameYDif;
-Size widthSize = InternalHolder19.Call(this);
-// For example, widths 816 and 800 give sameXDif = 8. Heights 639 and 600 then give sameYDif = 639
+int formWidth = ScreenMetrics.Call(this);
+int border, titleBar;
+Size clientSize = InternalHolder19.Call(this);
+// For example, widths 816 and 800 give border = 8. Heights 639 and 600 then give titleBar = 639
 // - 600 - 16 = 23.
-sameXDif = (xDif - SizeWidth.Call(ref widthSize)) / 2;
-int yDif = ClientHeightGetter.Call(this);
-Size heightSize = InternalHolder19.Call(this);
-sameYDif = yDif - ServiceHolder098.Call(ref heightSize) - 2 * sameXDif;
+border = (formWidth - SizeWidth.Call(ref clientSize)) / 2;
+int formHeight = ClientHeightGetter.Call(this);
+Size clientSizeForHeight = InternalHolder19.Call(this);
+titleBar = formHeight - ServiceHolder098.Call(ref clientSizeForHeight) - 2 * border;
 
 ContextMenuStrip menu = FolderMenu;
 int formLeft = InternalHolder21.Call(this);
 Point buttonLocation = ControlLocationGetter.Invoke(LeftClearButton);
 // The menu's right edge lines up with the button's right edge, and the menu opens just below the
 // button.
-MenuPositioner.Invoke(menu, formLeft + InstanceHolder107.Call(ref buttonLocation) + ScreenMetrics.Invoke(LeftClearButton) - ScreenMetrics.Invoke(FolderMenu) + sameXDif, FormHeightGetter.Call(this) + sameYDif + ClientHeightGetter.Invoke(LeftClearButton) + sameXDif);
+MenuPositioner.Invoke(menu, formLeft + InstanceHolder107.Call(ref buttonLocation) + ScreenMetrics.Invoke(LeftClearButton) - ScreenMetrics.Invoke(FolderMenu) + border, FormHeightGetter.Call(this) + titleBar + ClientHeightGetter.Invoke(LeftClearButton) + border);
 }
 }
 }
