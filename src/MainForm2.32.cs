@@ -50,13 +50,13 @@ namespace App {
                     System.Windows.Forms.Form form = (System.Windows.Forms.Form)EnumeratorCurrent.Invoke(enumerator);
                     // Only the first BatchRenameForm found is handled, and no second one is
                     // created while one is open.
-                    if ((object)form is BatchRenameForm) {
-                        ServiceHolder090.Invoke((BatchRenameForm)(object)form);
+                    if (form is BatchRenameForm) {
+                        ServiceHolder090.Invoke((BatchRenameForm)form);
                         return;
                     }
                 }
             } finally {
-                System.IDisposable disposable = (object)enumerator as System.IDisposable;
+                System.IDisposable disposable = enumerator as System.IDisposable;
                 if (disposable != null) {
                     ContainerDisposer.Invoke(disposable);
                 }
