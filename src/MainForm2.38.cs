@@ -27,14 +27,14 @@ namespace App
                     return;
                 }
 
-                // If the remainder after the entry root still contains resource 1586, temp is
+                // If the remainder after the entry root still contains resource 1586, movedFolder is
                 // rebuilt from entry.Name and the remainder's text before its first occurrence;
                 // otherwise the whole path is moved.
-                string temp = path.Replace(this.EnsureTrailingSeparator(entry.Name), "");
-                if (temp.Contains(ResourceLookup.GetString(1586)))
-                    temp = entry.Name + ResourceLookup.GetString(1586) + temp.Substring(0, temp.IndexOf(ResourceLookup.GetString(1586)));
+                string movedFolder = path.Replace(this.EnsureTrailingSeparator(entry.Name), "");
+                if (movedFolder.Contains(ResourceLookup.GetString(1586)))
+                    movedFolder = entry.Name + ResourceLookup.GetString(1586) + movedFolder.Substring(0, movedFolder.IndexOf(ResourceLookup.GetString(1586)));
                 else
-                    temp = path;
+                    movedFolder = path;
 
                 // Folders
                 var folders = new List<string>();
@@ -42,9 +42,9 @@ namespace App
                 folders.Sort(new PathComparer());
 
                 // Discard invalid folders
-                int lastIndex = 0;
+                int lastValidIndex = 0;
                 // The scan runs from the sorted end and stops at the first valid folder. Only
-                // trailing invalid entries are removed, and lastIndex points at the last valid
+                // trailing invalid entries are removed, and lastValidIndex points at the last valid
                 // one.
                 for (int i = folders.Count - 1; i >= 0; i -= 1)
                 {
@@ -53,115 +53,115 @@ namespace App
                         folders.RemoveAt(i);
                     else
                     {
-                        lastIndex = i;
+                        lastValidIndex = i;
                         break;
                     }
                 }
 
                 // Name
-                char[] current = folders.Count > 0 ? folders[lastIndex].Substring(folders[lastIndex].LastIndexOf(ResourceLookup.GetString(1586)) + 1).ToCharArray() : new char[] { };
+                char[] folderChars = folders.Count > 0 ? folders[lastValidIndex].Substring(folders[lastValidIndex].LastIndexOf(ResourceLookup.GetString(1586)) + 1).ToCharArray() : new char[] { };
 
-                string prefix = "", digit = "", postfix = "";
+                string folderNumber = "", folderTitle = "", folderMarks = "";
 
                 bool afterNumber = false;
-                // Leading 'z' marks go to postfix only while no digit has been seen, and digits
-                // and dots go to prefix. The first other character ends the scan. For example,
-                // "zz012_Title" gives postfix "zz" and prefix "012".
-                for (int i = 0; i < current.Length; i += 1)
+                // Leading 'z' marks go to folderMarks only while no digit has been seen, and digits
+                // and dots go to folderNumber. The first other character ends the scan. For example,
+                // "zz012_Title" gives folderMarks "zz" and folderNumber "012".
+                for (int i = 0; i < folderChars.Length; i += 1)
                 {
-                    if (char.IsDigit(current[i]) || (current[i] == '.' && !prefix.Contains(ResourceLookup.GetString(2804))))
-                        prefix += current[i];
+                    if (char.IsDigit(folderChars[i]) || (folderChars[i] == '.' && !folderNumber.Contains(ResourceLookup.GetString(2804))))
+                        folderNumber += folderChars[i];
                     else
                     {
-                        if (current[i] != 'z')
+                        if (folderChars[i] != 'z')
                             break;
-                        if (!this.IsBlankPath(prefix))
+                        if (!this.IsBlankPath(folderNumber))
                             break;
-                        postfix += current[i];
+                        folderMarks += folderChars[i];
                     }
                 }
 
                 // Create name
-                string name = temp.Substring(temp.LastIndexOf('\\') + 1);
+                string name = movedFolder.Substring(movedFolder.LastIndexOf('\\') + 1);
 
-                string increment = "";
+                string folderLead = "";
 
-                current = name.ToCharArray();
+                folderChars = name.ToCharArray();
 
                 // Digits and dots before the title are dropped, and a 'z' run only survives if it
                 // comes after the number. For example, "0005_Beach" gives "_Beach", and "3z_Beach"
-                // gives increment "z" with digit "_Beach".
-                for (int i = 0; i < current.Length; i += 1)
+                // gives folderLead "z" with folderTitle "_Beach".
+                for (int i = 0; i < folderChars.Length; i += 1)
                 {
                     if (!afterNumber)
                     {
-                        if (char.IsDigit(current[i]) || current[i] == '.')
+                        if (char.IsDigit(folderChars[i]) || folderChars[i] == '.')
                         {
-                            increment = "";
+                            folderLead = "";
                             continue;
                         }
                     }
-                    if (!afterNumber && current[i] == 'z')
-                        increment += current[i];
+                    if (!afterNumber && folderChars[i] == 'z')
+                        folderLead += folderChars[i];
                     else
                     {
                         afterNumber = true;
-                        digit += current[i];
+                        folderTitle += folderChars[i];
                     }
                 }
 
-                // The underscore trim is applied before increment is prepended, so "z" + "Beach"
+                // The underscore trim is applied before folderLead is prepended, so "z" + "Beach"
                 // gives "zBeach".
-                digit = increment + digit.TrimStart('_');
+                folderTitle = folderLead + folderTitle.TrimStart('_');
 
                 // When no number is found, including when no valid folder exists, an extra 'z'
                 // mark is added and numbering starts from resource 26296.
-                if (this.IsBlankPath(prefix))
+                if (this.IsBlankPath(folderNumber))
                 {
-                    postfix += 'z';
-                    prefix = ResourceLookup.GetString(26296);
+                    folderMarks += 'z';
+                    folderNumber = ResourceLookup.GetString(26296);
                 }
 
                 // The width is captured before incrementing, so PadLeft keeps the old zero
                 // padding. For example, "012" becomes "013", while "99" becomes "100" and is never
                 // cut.
-                int length = prefix.Length;
+                int length = folderNumber.Length;
 
-                if (Conversions.ToDouble(prefix.Trim('.')) == 0d)
-                    prefix = ResourceLookup.GetString(26303);
+                if (Conversions.ToDouble(folderNumber.Trim('.')) == 0d)
+                    folderNumber = ResourceLookup.GetString(26303);
                 else
                 {
-                    double dummy = Conversions.ToDouble(prefix.Trim('.')) + 1d;
-                    prefix = dummy.ToString();
+                    double incremented = Conversions.ToDouble(folderNumber.Trim('.')) + 1d;
+                    folderNumber = incremented.ToString();
                 }
 
                 // This probes upward until no folder with the candidate name exists. TrimEnd('_')
-                // removes trailing underscores, for example when digit is empty.
-                while (Directory.Exists(entry.Name + ResourceLookup.GetString(1586) + postfix + (prefix.PadLeft(length, '0') + ResourceLookup.GetString(26210) + digit).TrimEnd('_')))
+                // removes trailing underscores, for example when folderTitle is empty.
+                while (Directory.Exists(entry.Name + ResourceLookup.GetString(1586) + folderMarks + (folderNumber.PadLeft(length, '0') + ResourceLookup.GetString(26210) + folderTitle).TrimEnd('_')))
                 {
-                    double dummy = Conversions.ToDouble(prefix) + 1d;
-                    prefix = dummy.ToString();
+                    double incremented = Conversions.ToDouble(folderNumber) + 1d;
+                    folderNumber = incremented.ToString();
                 }
 
-                string targetFolder = entry.Name + ResourceLookup.GetString(1586) + postfix + (prefix.PadLeft(length, '0') + ResourceLookup.GetString(26210) + digit).TrimEnd('_');
-                // Only the temp part of path is replaced, so a path below the moved folder keeps
+                string targetFolder = entry.Name + ResourceLookup.GetString(1586) + folderMarks + (folderNumber.PadLeft(length, '0') + ResourceLookup.GetString(26210) + folderTitle).TrimEnd('_');
+                // Only the movedFolder part of path is replaced, so a path below the moved folder keeps
                 // its tail.
-                string newPath = path.Replace(temp, targetFolder);
+                string newPath = path.Replace(movedFolder, targetFolder);
 
                 // Rename folder
                 try
                 {
                     // On failure the method returns before any list, control or record is touched,
                     // so the in-memory state still matches the disk.
-                    Directory.Move(temp, targetFolder);
+                    Directory.Move(movedFolder, targetFolder);
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                     this.SetStatusMessage(ResourceLookup.GetString(26213), this.errorIcon);
                     return;
                 }
 
-                var temp2 = new List<string>();
+                var movedPaths = new List<string>();
                 // This copies the section's paths, PageNumber..Offset inclusive, rewritten to
                 // newPath, and stops at the end of filePaths.
                 for (int j = section.PageNumber; j <= section.Offset; j += 1)
@@ -171,7 +171,7 @@ namespace App
                     {
                         break;
                     }
-                    temp2.Add(this.filePaths[j].Replace(section.Name, newPath));
+                    movedPaths.Add(this.filePaths[j].Replace(section.Name, newPath));
                 }
 
                 // Refresh the File View
@@ -181,9 +181,9 @@ namespace App
                     // For example, section 10..14 with entry.Offset 30 removes 5 paths and inserts
                     // the copies at 26.
                     this.filePaths.RemoveRange(section.PageNumber, section.Offset - section.PageNumber + 1);
-                    this.filePaths.InsertRange(entry.Offset - (section.Offset - section.PageNumber), temp2);
+                    this.filePaths.InsertRange(entry.Offset - (section.Offset - section.PageNumber), movedPaths);
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                     this.SetStatusMessage(ResourceLookup.GetString(26213), this.errorIcon);
                 }
@@ -193,19 +193,19 @@ namespace App
                 this.FindRepeatedEntries(out this.ArchiveSections, entry);
                 this.deletedFileCount += 1;
 
-                int indexOrigin = -1, indexCurrent = -1;
-                // indexCurrent ends at the last child index, and indexOrigin is the last visible
+                int renamedIndex = -1, lastChildIndex = -1;
+                // lastChildIndex ends at the last child index, and renamedIndex is the last visible
                 // control tagged with path. SetChildIndex below therefore moves the renamed folder
                 // to the end, matching its new highest number.
                 for (int i = 0; i <= this.rightPanel.Controls.Count - 1; i += 1)
                 {
                     Application.DoEvents();
-                    indexCurrent += 1;
+                    lastChildIndex += 1;
                     var control = this.rightPanel.Controls[i];
                     if (control.Visible && control.Tag != null)
                     {
                         if (string.Equals(control.Tag.ToString(), path, StringComparison.OrdinalIgnoreCase))
-                            indexOrigin = i;
+                            renamedIndex = i;
                     }
                 }
 
@@ -214,11 +214,11 @@ namespace App
                 if (this.ArchiveSections.Count <= 100 || this.pageHeight == this.ArchiveSections.Count)
                 {
                     // If refreshing worked then rename directly
-                    if (indexOrigin != -1 && indexCurrent != -1)
+                    if (renamedIndex != -1 && lastChildIndex != -1)
                     {
-                        this.rightPanel.Controls[indexOrigin].Tag = newPath;
-                        this.HoverTips.SetToolTip(this.rightPanel.Controls[indexOrigin], newPath);
-                        this.rightPanel.Controls.SetChildIndex(this.rightPanel.Controls[indexOrigin], indexCurrent);
+                        this.rightPanel.Controls[renamedIndex].Tag = newPath;
+                        this.HoverTips.SetToolTip(this.rightPanel.Controls[renamedIndex], newPath);
+                        this.rightPanel.Controls.SetChildIndex(this.rightPanel.Controls[renamedIndex], lastChildIndex);
                         this.UpdateRightArrows();
                     }
                     else
@@ -231,9 +231,9 @@ namespace App
                 {
                     Application.DoEvents();
                     var item = CatalogScanner.TitleRecords[i];
-                    if (this.EnsureTrailingSeparator(item.Code).StartsWith(this.EnsureTrailingSeparator(temp), StringComparison.OrdinalIgnoreCase))
+                    if (this.EnsureTrailingSeparator(item.Code).StartsWith(this.EnsureTrailingSeparator(movedFolder), StringComparison.OrdinalIgnoreCase))
                     {
-                        item.Code = item.Code.Replace(temp, targetFolder);
+                        item.Code = item.Code.Replace(movedFolder, targetFolder);
                         CatalogScanner.TitleRecords[i] = item;
                     }
                 }
@@ -242,28 +242,28 @@ namespace App
                 {
                     Application.DoEvents();
                     var item = CatalogScanner.ScanRecords[i];
-                    if (this.EnsureTrailingSeparator(item.Code).StartsWith(this.EnsureTrailingSeparator(temp), StringComparison.OrdinalIgnoreCase))
+                    if (this.EnsureTrailingSeparator(item.Code).StartsWith(this.EnsureTrailingSeparator(movedFolder), StringComparison.OrdinalIgnoreCase))
                     {
-                        item.Code = item.Code.Replace(temp, targetFolder);
+                        item.Code = item.Code.Replace(movedFolder, targetFolder);
                         // Inserting the updated copy after i and then removing i leaves it at
                         // index i with the count unchanged, so the loop index stays valid.
                         CatalogScanner.ScanRecords.Insert(i + 1, item);
                         CatalogScanner.ScanRecords.RemoveAt(i);
-                        this.RenameMenuEntries(temp, targetFolder);
+                        this.RenameMenuEntries(movedFolder, targetFolder);
                     }
                 }
 
                 for (int i = 0; i <= this.FolderMenu.Items.Count - 1; i += 1)
                 {
                     // Every drop-down item must carry a Tag, since Tag.ToString() throws on null.
-                    if (this.EnsureTrailingSeparator(this.FolderMenu.Items[i].Tag.ToString()).StartsWith(this.EnsureTrailingSeparator(temp), StringComparison.OrdinalIgnoreCase))
-                        this.FolderMenu.Items[i].Tag = this.FolderMenu.Items[i].Tag.ToString().Replace(temp, targetFolder);
+                    if (this.EnsureTrailingSeparator(this.FolderMenu.Items[i].Tag.ToString()).StartsWith(this.EnsureTrailingSeparator(movedFolder), StringComparison.OrdinalIgnoreCase))
+                        this.FolderMenu.Items[i].Tag = this.FolderMenu.Items[i].Tag.ToString().Replace(movedFolder, targetFolder);
                 }
 
                 for (int i = 0; i <= this.RightMenu.Items.Count - 1; i += 1)
                 {
-                    if (this.EnsureTrailingSeparator(this.RightMenu.Items[i].Tag.ToString()).StartsWith(this.EnsureTrailingSeparator(temp), StringComparison.OrdinalIgnoreCase))
-                        this.RightMenu.Items[i].Tag = this.RightMenu.Items[i].Tag.ToString().Replace(temp, targetFolder);
+                    if (this.EnsureTrailingSeparator(this.RightMenu.Items[i].Tag.ToString()).StartsWith(this.EnsureTrailingSeparator(movedFolder), StringComparison.OrdinalIgnoreCase))
+                        this.RightMenu.Items[i].Tag = this.RightMenu.Items[i].Tag.ToString().Replace(movedFolder, targetFolder);
                 }
 
                 // Select the renamed folder
@@ -276,13 +276,13 @@ namespace App
 
             // If the parent is not among the current sections, sections are rebuilt into a local
             // list, leaving ArchiveSections unchanged.
-            var temp_info = this.FindEntry(ref this.ArchiveSections, parent);
-            if (this.IsBlankPath(temp_info.Name))
+            var parentSection = this.FindEntry(ref this.ArchiveSections, parent);
+            if (this.IsBlankPath(parentSection.Name))
             {
                 List<ImageEntry> results;
                 this.FindRepeatedEntries(out results, this.FindEntry(ref this.entries2, this.GetRelativePath(path)));
-                temp_info = this.FindEntry(ref results, parent);
-                if (this.IsBlankPath(temp_info.Name))
+                parentSection = this.FindEntry(ref results, parent);
+                if (this.IsBlankPath(parentSection.Name))
                 {
                     this.SetStatusMessage(ResourceLookup.GetString(25536), this.errorIcon);
                     return;
@@ -291,11 +291,11 @@ namespace App
 
             // Files
             var files = new List<string>();
-            files.AddRange(Directory.GetFiles(temp_info.Name));
+            files.AddRange(Directory.GetFiles(parentSection.Name));
             files.Sort(new PathComparer());
 
             // Discard invalid files
-            int lastFile = 0;
+            int lastValidFile = 0;
             for (int i = files.Count - 1; i >= 0; i -= 1)
             {
                 var file = new FileInfo(files[i]);
@@ -303,19 +303,19 @@ namespace App
                     files.RemoveAt(i);
                 else
                 {
-                    lastFile = i;
+                    lastValidFile = i;
                     break;
                 }
             }
 
             // Name
-            string current1 = files.Count > 0 ? files[lastFile].Substring(files[lastFile].LastIndexOf(ResourceLookup.GetString(1586)) + 1) : path;
-            string extension = current1.Contains(".") ? current1.Substring(current1.LastIndexOf('.')) : "";
-            current1 = current1.Substring(0, current1.Length - extension.Length);
+            string neighbourName = files.Count > 0 ? files[lastValidFile].Substring(files[lastValidFile].LastIndexOf(ResourceLookup.GetString(1586)) + 1) : path;
+            string extension = neighbourName.Contains(".") ? neighbourName.Substring(neighbourName.LastIndexOf('.')) : "";
+            neighbourName = neighbourName.Substring(0, neighbourName.Length - extension.Length);
 
             // With no valid file in the folder, no characters are scanned, so number stays blank
             // and the 26296 start below applies.
-            char[] chars = files.Count > 0 ? current1.ToCharArray() : new char[] { };
+            char[] chars = files.Count > 0 ? neighbourName.ToCharArray() : new char[] { };
 
             string number = "", marks = "";
 
@@ -379,19 +379,19 @@ namespace App
                 number = ResourceLookup.GetString(26303);
             else
             {
-                double dummy = Conversions.ToDouble(number.Trim('.')) + 1d;
-                number = dummy.ToString();
+                double incremented = Conversions.ToDouble(number.Trim('.')) + 1d;
+                number = incremented.ToString();
             }
 
             // This probes upward until no file with the candidate name and the same extension
             // exists.
-            while (File.Exists(temp_info.Name + ResourceLookup.GetString(1586) + marks + (number.PadLeft(width, '0') + ResourceLookup.GetString(26210) + title).TrimEnd('_') + ext))
+            while (File.Exists(parentSection.Name + ResourceLookup.GetString(1586) + marks + (number.PadLeft(width, '0') + ResourceLookup.GetString(26210) + title).TrimEnd('_') + ext))
             {
-                double dummy = Conversions.ToDouble(number) + 1d;
-                number = dummy.ToString();
+                double incremented = Conversions.ToDouble(number) + 1d;
+                number = incremented.ToString();
             }
 
-            string newFile = temp_info.Name + ResourceLookup.GetString(1586) + marks + (number.PadLeft(width, '0') + ResourceLookup.GetString(26210) + title).TrimEnd('_') + ext;
+            string newFile = parentSection.Name + ResourceLookup.GetString(1586) + marks + (number.PadLeft(width, '0') + ResourceLookup.GetString(26210) + title).TrimEnd('_') + ext;
 
             // Move the file
             try
@@ -404,7 +404,7 @@ namespace App
                 return;
             }
 
-            for (int i = temp_info.PageNumber; i <= temp_info.Offset; i += 1)
+            for (int i = parentSection.PageNumber; i <= parentSection.Offset; i += 1)
             {
                 Application.DoEvents();
                 if (i >= this.filePaths.Count) break;
@@ -415,40 +415,40 @@ namespace App
                 }
             }
 
-            // After one path is removed from the section, temp_info.Offset is the slot just past
+            // After one path is removed from the section, parentSection.Offset is the slot just past
             // the section's last file, so the new file is listed last. For example, section 10..14
             // with path at 11 puts newFile at 14.
-            this.filePaths.Insert(temp_info.Offset, newFile);
+            this.filePaths.Insert(parentSection.Offset, newFile);
 
             this.isLoaded2 = true;
 
             this.deletedFolderCount += 1;
 
-            int position = -1, found = -1;
-            // As with folders, position ends at the last child index, so the renamed thumbnail is
+            int lastThumbIndex = -1, renamedThumbIndex = -1;
+            // As with folders, lastThumbIndex ends at the last child index, so the renamed thumbnail is
             // moved to the end.
             for (int i = 0; i <= this.thumbnailPanel.Controls.Count - 1; i += 1)
             {
                 Application.DoEvents();
-                position += 1;
+                lastThumbIndex += 1;
                 var control = this.thumbnailPanel.Controls[i];
                 if (control.Visible && control.Tag != null)
                 {
                     if (string.Equals(control.Tag.ToString(), path, StringComparison.OrdinalIgnoreCase))
-                        found = i;
+                        renamedThumbIndex = i;
                 }
             }
 
             // The thumbnail is renamed in place only when the section has at most 50 files or
             // groupIndex * 50 covers them; otherwise it is removed.
-            if (this.groupIndex * 50 >= temp_info.Offset - temp_info.PageNumber + 1 || temp_info.Offset - temp_info.PageNumber + 1 <= 50)
+            if (this.groupIndex * 50 >= parentSection.Offset - parentSection.PageNumber + 1 || parentSection.Offset - parentSection.PageNumber + 1 <= 50)
             {
                 // If refreshing worked then rename directly
-                if (position != -1 && found != -1)
+                if (lastThumbIndex != -1 && renamedThumbIndex != -1)
                 {
-                    this.thumbnailPanel.Controls[found].Tag = newFile;
-                    this.HoverTips.SetToolTip(this.thumbnailPanel.Controls[found], newFile);
-                    this.thumbnailPanel.Controls.SetChildIndex(this.thumbnailPanel.Controls[found], position);
+                    this.thumbnailPanel.Controls[renamedThumbIndex].Tag = newFile;
+                    this.HoverTips.SetToolTip(this.thumbnailPanel.Controls[renamedThumbIndex], newFile);
+                    this.thumbnailPanel.Controls.SetChildIndex(this.thumbnailPanel.Controls[renamedThumbIndex], lastThumbIndex);
                 }
                 else
                     this.RemoveThumbnail(path);
@@ -463,23 +463,23 @@ namespace App
                 // Only the first title record matching path is updated.
                 if (string.Equals(item.Code, path, StringComparison.OrdinalIgnoreCase))
                 {
-                    var temp = CatalogScanner.TitleRecords[i];
-                    temp.Code = newFile;
-                    CatalogScanner.TitleRecords[i] = temp;
+                    var record = CatalogScanner.TitleRecords[i];
+                    record.Code = newFile;
+                    CatalogScanner.TitleRecords[i] = record;
                     break;
                 }
             }
 
             if (!ImageValidator.IsValid(AppHost.Current()))
-                this.ApplyToSecondaryPanel(temp_info, true);
+                this.ApplyToSecondaryPanel(parentSection, true);
 
             // Select the renamed file
             if (this.ArchiveSections.Count > 0)
             {
                 // The primary panel is re-applied only when the file's folder is the first
                 // section.
-                if (string.Equals(temp_info.Name, this.ArchiveSections[0].Name, StringComparison.OrdinalIgnoreCase))
-                    this.ApplyToPrimaryPanel(this.FindEntry(ref this.entries2, this.GetRelativePath(temp_info.Name)), true);
+                if (string.Equals(parentSection.Name, this.ArchiveSections[0].Name, StringComparison.OrdinalIgnoreCase))
+                    this.ApplyToPrimaryPanel(this.FindEntry(ref this.entries2, this.GetRelativePath(parentSection.Name)), true);
             }
         }
     }
