@@ -10,24 +10,24 @@ namespace App
         private void OpenContainingFolder(object sender, EventArgs e)
         {
             // The menu's Tag holds the path of the picture or folder it was opened on.
-            var url = Convert.ToString(contextMenu.Tag);
+            var path = Convert.ToString(contextMenu.Tag);
 
-            var info = new DirectoryInfo(url);
+            var info = new DirectoryInfo(path);
 
             if ((info.Attributes & FileAttributes.Directory) != FileAttributes.Directory)
             {
                 // Keeps the text before the last backslash, so "C:\pics\a.jpg" becomes "C:\pics".
-                url = url.Substring(0, url.LastIndexOf("\\"));
+                path = path.Substring(0, path.LastIndexOf("\\"));
             }
 
             try
             {
                 System.Diagnostics.ProcessStartInfo startInfo = new ProcessStartInfo();
-                startInfo.FileName = url;
+                startInfo.FileName = path;
                 // The shell opens the path with its associated handler, such as a folder window.
                 startInfo.UseShellExecute = true;
                 startInfo.WindowStyle = ProcessWindowStyle.Maximized;
-                var process = System.Diagnostics.Process.Start(startInfo);
+                System.Diagnostics.Process.Start(startInfo);
 
             }
             catch
