@@ -97,11 +97,11 @@ namespace App
 		{
 			try
 			{
-				System.Diagnostics.Process helpProcess = System.Diagnostics.Process.Start(Path.Combine(Application.StartupPath, "Help.mht"));
+				System.Diagnostics.Process.Start(Path.Combine(Application.StartupPath, "Help.mht"));
 			}
 			catch
 			{
-				System.Windows.Forms.DialogResult result = MessageBox.Show("Help file could not be found at " + Path.Combine(Application.StartupPath, "Help.mht"));
+				MessageBox.Show("Help file could not be found at " + Path.Combine(Application.StartupPath, "Help.mht"));
 			}
 		}
 
@@ -109,7 +109,7 @@ namespace App
 		{
 			try
 			{
-				System.Diagnostics.Process linkProcess = System.Diagnostics.Process.Start(@"http://www.school.example/compsci/vbnet/Projects/PictureCollection.htm");
+				System.Diagnostics.Process.Start(@"http://www.school.example/compsci/vbnet/Projects/PictureCollection.htm");
 			}
 			catch
 			{
@@ -120,7 +120,7 @@ namespace App
 		{
 			try
 			{
-				System.Diagnostics.Process linkProcess = System.Diagnostics.Process.Start(@"http://groups.yahoo.com/group/Sample-Programming/");
+				System.Diagnostics.Process.Start(@"http://groups.yahoo.com/group/Sample-Programming/");
 			}
 			catch
 			{
@@ -317,7 +317,7 @@ namespace App
 							currentRoot.Picture.Image = (System.Drawing.Image) ((AlbumItem) rightPanel.Controls[index]).GetImage().Clone();
 							ProtectedHolder114.Invoke(currentRoot.Picture, ProtectedHolder81.Invoke((AlbumItem) rightPanel.Controls[index]));
 							SetStatusMessage("Now Viewing The Image In A Separate Window.  Right Click To Remove. ", CursorState.Invoke());
-							bool focused = ControlAttach.Invoke(rightPanel);
+							ControlAttach.Invoke(rightPanel);
 							return;
 						}
 					}
