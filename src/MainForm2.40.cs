@@ -211,7 +211,7 @@ namespace App
                                 }
                                 leftIndex++;
                             }
-                            SelectMenuItemByPath(oldFolder, newFolder);
+                            RenameMenuItemPath(oldFolder, newFolder);
                             break;
                         }
                         entryIndex++;

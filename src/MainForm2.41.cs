@@ -17,7 +17,7 @@ namespace App
 		/// matches is searched, up to two submenu levels below it, and only the first match is
 		/// updated.
 		/// </summary>
-		private void SelectMenuItemByPath(string oldPath, string newPath)
+		private void RenameMenuItemPath(string oldPath, string newPath)
 		{
 			int menuIndex = 0;
 			while (menuIndex < mainMenu.Items.Count)
