@@ -7,11 +7,11 @@ namespace App
 {
     public sealed partial class MainForm2 : Form
     {
-        private void LeftPictureClicked(object d, MouseEventArgs e)
+        private void LeftPictureClicked(object sender, MouseEventArgs e)
         {
-            FinishDrag(d, e);
+            FinishDrag(sender, e);
         
-            if (ArgumentIndexReader.Invoke(AppHost.Call()) == 0 || ((FileTile)ProtectedHolder38.Invoke((PictureBox)d)).Matches(ResourceLookup.GetString(7460)))
+            if (ArgumentIndexReader.Invoke(AppHost.Call()) == 0 || ((FileTile)ProtectedHolder38.Invoke((PictureBox)sender)).Matches(ResourceLookup.GetString(7460)))
             {
                 return;
             }
@@ -19,7 +19,7 @@ namespace App
             // LeftTimer is passed true here, before the tag checks, and false in
             // ClearLeftSelection.
             ServiceHolder134.Invoke(LeftTimer, true);
-            string tagText = TextAccessor.Invoke(TagAccessor.Invoke(ProtectedHolder38.Invoke((PictureBox)d)));
+            string tagText = TextAccessor.Invoke(TagAccessor.Invoke(ProtectedHolder38.Invoke((PictureBox)sender)));
             
             if (tagText == null || ServiceHolder115.Call(tagText, ""))
             {
@@ -51,28 +51,28 @@ namespace App
         }
 
 
-        private void RightPictureClicked(object d, MouseEventArgs e)
+        private void RightPictureClicked(object sender, MouseEventArgs e)
         {
-            // A drag starts only for an AlbumItem sender, and only when StringChecker accepts
+            // The cursor is set only for an AlbumItem sender, and only when StringChecker accepts
             // currentPath against an empty string.
             if (StringChecker.Call(currentPath, ""))
             {
-                if (d is AlbumItem)
+                if (sender is AlbumItem)
                 {
-                    DragStarter.Invoke((AlbumItem)d, DragEffectDefault.Call());
+                    DragStarter.Invoke((AlbumItem)sender, DragEffectDefault.Call());
                 }
             }
         
             // FinishDrag runs before the early returns, so it runs on every click.
-            FinishDrag(d, e);
+            FinishDrag(sender, e);
         
-            if (ArgumentIndexReader.Invoke(AppHost.Call()) == 0 || ((AlbumItem)ProtectedHolder38.Invoke((PictureBox)d)).Matches(ResourceLookup.GetString(7460)))
+            if (ArgumentIndexReader.Invoke(AppHost.Call()) == 0 || ((AlbumItem)ProtectedHolder38.Invoke((PictureBox)sender)).Matches(ResourceLookup.GetString(7460)))
             {
                 return;
             }
             
             ServiceHolder134.Invoke(RightTimer, true);
-            string tagText = TextAccessor.Invoke(TagAccessor.Invoke(ProtectedHolder38.Invoke((PictureBox)d)));
+            string tagText = TextAccessor.Invoke(TagAccessor.Invoke(ProtectedHolder38.Invoke((PictureBox)sender)));
             
             if (tagText == null || ServiceHolder115.Call(tagText, ""))
             {
@@ -101,7 +101,7 @@ namespace App
             }
         }
 
-        private void ClearLeftSelection(object d, EventArgs e)
+        private void ClearLeftSelection(object sender, EventArgs e)
         {
             ServiceHolder134.Invoke(LeftTimer, false);
             for (int i = 0; i < CountReader2.Invoke(ServiceHolder075.Invoke(leftPanel)); i++)
@@ -112,7 +112,7 @@ namespace App
             lastClickIndex = -1;
         }
 
-        private void ClearRightSelection(object d, EventArgs e)
+        private void ClearRightSelection(object sender, EventArgs e)
         {
             ServiceHolder134.Invoke(RightTimer, false);
             for (int i = 0; i < CountReader2.Invoke(ServiceHolder075.Invoke(rightPanel)); i++)
@@ -123,7 +123,7 @@ namespace App
             lastHoverIndex = -1;
         }
 
-        private void OnLeftTimerTick(object d, EventArgs e)
+        private void OnLeftTimerTick(object sender, EventArgs e)
         {
             if (lastClickIndex == -1)
             {
@@ -136,10 +136,10 @@ namespace App
             {
                 LoadLibraryItemInfo((FileTile)ServiceHolder050.Invoke(ServiceHolder075.Invoke(leftPanel), lastClickIndex));
 
-                ImageEntry thatImage = FindEntry(ref entries2, TextAccessor.Invoke(TagAccessor.Invoke(ServiceHolder050.Invoke(ServiceHolder075.Invoke(leftPanel), lastClickIndex))));
+                ImageEntry entry = FindEntry(ref entries2, TextAccessor.Invoke(TagAccessor.Invoke(ServiceHolder050.Invoke(ServiceHolder075.Invoke(leftPanel), lastClickIndex))));
                 // An empty name means no entry matched the tile's tag, so the selection is
                 // cleared.
-                if (ServiceHolder115.Call(thatImage.Name, ""))
+                if (ServiceHolder115.Call(entry.Name, ""))
                 {
                     // Both arguments are unused by ClearLeftSelection, so passing nulls is
                     // allowed.
@@ -147,46 +147,46 @@ namespace App
                     return;
                 }
 
-                List<ImageEntry> largerFirst;
-                FindRepeatedEntries(out largerFirst, thatImage);
+                List<ImageEntry> relatedEntries;
+                FindRepeatedEntries(out relatedEntries, entry);
 
                 // With fewer than two related entries there is nothing to swap in, so the
                 // selection is cleared.
-                if (ProtectedHolder01.Invoke(largerFirst) <= 1)
+                if (ProtectedHolder01.Invoke(relatedEntries) <= 1)
                 {
                     ClearLeftSelection(null, null);
                     return;
                 }
 
-                Random randomNumberGenerator = RandomSource.Call();
+                Random random = RandomSource.Call();
 
-                int i = RandomIndex.Invoke(randomNumberGenerator, ProtectedHolder01.Invoke(largerFirst));
-                Image similarImage = LoadImageFrom(EntryAt.Invoke(largerFirst, i));
+                int i = RandomIndex.Invoke(random, ProtectedHolder01.Invoke(relatedEntries));
+                Image image = LoadImageFrom(EntryAt.Invoke(relatedEntries, i));
                 if (isLoaded)
                 {
                     // The candidate must fall on the same side of the
                     // ProtectedHolder108/InstanceHolder053 comparison as the clicked tile, so
                     // redraw until it does. A tie passes both loops because neither comparison is
                     // strict.
-                    while (ProtectedHolder108.Invoke(similarImage) < InstanceHolder053.Invoke(similarImage))
+                    while (ProtectedHolder108.Invoke(image) < InstanceHolder053.Invoke(image))
                     {
-                        i = RandomIndex.Invoke(randomNumberGenerator, ProtectedHolder01.Invoke(largerFirst)); similarImage = LoadImageFrom(EntryAt.Invoke(largerFirst, i));
+                        i = RandomIndex.Invoke(random, ProtectedHolder01.Invoke(relatedEntries)); image = LoadImageFrom(EntryAt.Invoke(relatedEntries, i));
                     }
                 }
                 else
                 {
-                    while (ProtectedHolder108.Invoke(similarImage) > InstanceHolder053.Invoke(similarImage))
+                    while (ProtectedHolder108.Invoke(image) > InstanceHolder053.Invoke(image))
                     {
-                        i = RandomIndex.Invoke(randomNumberGenerator, ProtectedHolder01.Invoke(largerFirst)); similarImage = LoadImageFrom(EntryAt.Invoke(largerFirst, i));
+                        i = RandomIndex.Invoke(random, ProtectedHolder01.Invoke(relatedEntries)); image = LoadImageFrom(EntryAt.Invoke(relatedEntries, i));
                     }
                 }
-                ((FileTile)ServiceHolder050.Invoke(ServiceHolder075.Invoke(leftPanel), lastClickIndex)).SetImage(ResizeImage(ref similarImage, ClientHeightGetter.Invoke((FileTile)ServiceHolder050.Invoke(ServiceHolder075.Invoke(leftPanel), lastClickIndex)), ScaleToImageAspect(ref similarImage, ClientHeightGetter.Invoke((FileTile)ServiceHolder050.Invoke(ServiceHolder075.Invoke(leftPanel), lastClickIndex)))));
-                // This runs after SetImage, so the offset is worked out with the resized image in
+                ((FileTile)ServiceHolder050.Invoke(ServiceHolder075.Invoke(leftPanel), lastClickIndex)).SetImage(ResizeImage(ref image, ClientHeightGetter.Invoke((FileTile)ServiceHolder050.Invoke(ServiceHolder075.Invoke(leftPanel), lastClickIndex)), ScaleToImageAspect(ref image, ClientHeightGetter.Invoke((FileTile)ServiceHolder050.Invoke(ServiceHolder075.Invoke(leftPanel), lastClickIndex)))));
+                // This runs after SetImage, so the width is worked out with the resized image in
                 // place.
                 ChildOrder.Invoke((FileTile)ServiceHolder050.Invoke(ServiceHolder075.Invoke(leftPanel), lastClickIndex), ComputeItemOffset((FileTile)ServiceHolder050.Invoke(ServiceHolder075.Invoke(leftPanel), lastClickIndex)));
-                ((FileTile)ServiceHolder050.Invoke(ServiceHolder075.Invoke(leftPanel), lastClickIndex)).SetCaption(TextAccessor.Invoke(InstanceHolder133.Invoke(similarImage)));
+                ((FileTile)ServiceHolder050.Invoke(ServiceHolder075.Invoke(leftPanel), lastClickIndex)).SetCaption(TextAccessor.Invoke(InstanceHolder133.Invoke(image)));
                 // Passing false to ApplyToPrimaryPanel is fixed for every tick.
-                ApplyToPrimaryPanel(thatImage, false);
+                ApplyToPrimaryPanel(entry, false);
             }
             catch
             {
@@ -194,7 +194,7 @@ namespace App
         }
 
 
-        private void OnRightTimerTick(object d, EventArgs e)
+        private void OnRightTimerTick(object sender, EventArgs e)
         {
             if (lastHoverIndex == -1)
             {
@@ -206,34 +206,34 @@ namespace App
             {
                 LoadAlbumItemInfo((AlbumItem)ServiceHolder050.Invoke(ServiceHolder075.Invoke(rightPanel), lastHoverIndex));
         
-                ImageEntry thatImage = FindEntry(ref ArchiveSections, TextAccessor.Invoke(TagAccessor.Invoke(ServiceHolder050.Invoke(ServiceHolder075.Invoke(rightPanel), lastHoverIndex))));
+                ImageEntry entry = FindEntry(ref ArchiveSections, TextAccessor.Invoke(TagAccessor.Invoke(ServiceHolder050.Invoke(ServiceHolder075.Invoke(rightPanel), lastHoverIndex))));
                 // The selection is also cleared when PageNumber equals Offset.
-                if (ServiceHolder115.Call(thatImage.Name, "") || thatImage.PageNumber == thatImage.Offset)
+                if (ServiceHolder115.Call(entry.Name, "") || entry.PageNumber == entry.Offset)
                 {
                     ClearRightSelection(null, null);
                     return;
                 }
-                Image thisImage = PickRandomImage(thatImage);
+                Image image = PickRandomImage(entry);
                 if (autoScroll)
                 {
                     // The same rule as the left tick, with autoScroll in place of isLoaded and
                     // PickRandomImage drawing each candidate.
-                    while (ProtectedHolder108.Invoke(thisImage) < InstanceHolder053.Invoke(thisImage))
+                    while (ProtectedHolder108.Invoke(image) < InstanceHolder053.Invoke(image))
                     {
-                        thisImage = PickRandomImage(thatImage);
+                        image = PickRandomImage(entry);
                     }
                 }
                 else
                 {
-                    while (ProtectedHolder108.Invoke(thisImage) > InstanceHolder053.Invoke(thisImage))
+                    while (ProtectedHolder108.Invoke(image) > InstanceHolder053.Invoke(image))
                     {
-                        thisImage = PickRandomImage(thatImage);
+                        image = PickRandomImage(entry);
                     }
                 }
-                ((AlbumItem)ServiceHolder050.Invoke(ServiceHolder075.Invoke(rightPanel), lastHoverIndex)).SetImage(ResizeImage(ref thisImage, ClientHeightGetter.Invoke((AlbumItem)ServiceHolder050.Invoke(ServiceHolder075.Invoke(rightPanel), lastHoverIndex)), ScaleToImageAspect(ref thisImage, ClientHeightGetter.Invoke((AlbumItem)ServiceHolder050.Invoke(ServiceHolder075.Invoke(rightPanel), lastHoverIndex)))));
+                ((AlbumItem)ServiceHolder050.Invoke(ServiceHolder075.Invoke(rightPanel), lastHoverIndex)).SetImage(ResizeImage(ref image, ClientHeightGetter.Invoke((AlbumItem)ServiceHolder050.Invoke(ServiceHolder075.Invoke(rightPanel), lastHoverIndex)), ScaleToImageAspect(ref image, ClientHeightGetter.Invoke((AlbumItem)ServiceHolder050.Invoke(ServiceHolder075.Invoke(rightPanel), lastHoverIndex)))));
                 ChildOrder.Invoke((AlbumItem)ServiceHolder050.Invoke(ServiceHolder075.Invoke(rightPanel), lastHoverIndex), ComputeNodeOffset((AlbumItem)ServiceHolder050.Invoke(ServiceHolder075.Invoke(rightPanel), lastHoverIndex)));
-                ((AlbumItem)ServiceHolder050.Invoke(ServiceHolder075.Invoke(rightPanel), lastHoverIndex)).SetCaption(TextAccessor.Invoke(InstanceHolder133.Invoke(thisImage)));
-                ApplyToSecondaryPanel(thatImage, false);
+                ((AlbumItem)ServiceHolder050.Invoke(ServiceHolder075.Invoke(rightPanel), lastHoverIndex)).SetCaption(TextAccessor.Invoke(InstanceHolder133.Invoke(image)));
+                ApplyToSecondaryPanel(entry, false);
             }
             catch
             {
@@ -244,9 +244,9 @@ namespace App
         /// <summary>
         /// True for null as well as for any string ServiceHolder115 matches against "".
         /// </summary>
-        private bool IsBlankPath(string d)
+        private bool IsBlankPath(string path)
         {
-            return d == null || ServiceHolder115.Call(d, "");
+            return path == null || ServiceHolder115.Call(path, "");
         }
     }
 }
