@@ -156,7 +156,7 @@ namespace App
         }
 
         /// <summary>
-        /// This selects the first entry in each menu whose stored path matches, ignoring case. The
+        /// This removes the first entry in each menu whose stored path matches, ignoring case. The
         /// break below moves on to the second menu rather than returning.
         /// </summary>
         public void SelectMatchingItem(string path)
@@ -213,7 +213,7 @@ namespace App
         /// <summary>
         /// Only the first top-level entry that passes this check is searched. Inside it, only the
         /// first submenu whose text equals menuName (ignoring case) is searched. Each level returns
-        /// once its first match is handled, even if no item was selected.
+        /// once its first match is handled, even if no item was removed.
         /// </summary>
         private void SelectMenuItem(string path, string menuName)
         {

@@ -63,7 +63,7 @@ namespace App
             {
                 InstanceHolder097.Call();
                 CatalogScanner.ScanRecord record = CatalogScanner.ScanRecords[recordIndex];
-                // Only the first matching record is selected and then removed, so a later call for
+                // Only the first matching record loses its menu item and is then removed, so a later call for
                 // the same name finds no record.
                 if (string.Equals(record.Code, name, System.StringComparison.OrdinalIgnoreCase))
                 {
@@ -103,7 +103,7 @@ namespace App
             {
                 InstanceHolder097.Call();
                 CatalogScanner.ScanRecord record = CatalogScanner.ScanRecords[recordIndex];
-                // Only the first matching record is selected and then removed, so a later call for
+                // Only the first matching record loses its menu item and is then removed, so a later call for
                 // the same name finds no record.
                 if (string.Equals(record.Code, name, System.StringComparison.OrdinalIgnoreCase))
                 {
