@@ -5,7 +5,7 @@ using System.Drawing;
 namespace App {
 public sealed partial class MainForm2 : System.Windows.Forms.Form {
 /// <summary>
-/// Nothing is attached unless at least one of the other two panels passes ControlStateReader.
+/// Nothing is focused unless at least one of the other two panels passes ControlStateReader.
 /// </summary>
 private void OnFirstFilterChanged(object sender, EventArgs e) {
 if (allowDrop == true) {
