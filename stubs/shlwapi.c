@@ -1,5 +1,5 @@
 /* Stand-in for StrCmpLogicalW from the Windows shell library shlwapi.dll, which does not exist
- * here. MainForm2.cs and MainForm2.44.cs import it with DllImport("shlwapi.dll",
+ * here. MainForm2.cs and MainForm2.ComparersAndEntry.cs import it with DllImport("shlwapi.dll",
  * CharSet = Unicode, ExactSpelling = true); Mono looks for libshlwapi.so beside App.exe and passes
  * the strings as NUL-terminated UTF-16.
  * Natural order: runs of digits compare by numeric value ("img2" < "img10"), other characters
