@@ -69,13 +69,13 @@ namespace App
         {
             if (contextMenu.Tag is string)
             {
-                PageLoader loader = new PageLoader();
+                PageLoader mail = new PageLoader();
                 string path = Convert.ToString(contextMenu.Tag);
-                loader.SetSource(path);
+                mail.SetSource(path);
                 // Keeps the text after the last occurrence of the separator string. When it is
                 // absent, -1 + 1 = 0 keeps the whole path.
-                int pageCount = loader.ShowPages(ResourceLookup.GetString(27398) + path.Substring(path.LastIndexOf(ResourceLookup.GetString(1586)) + 1), "");
-                if (pageCount > 1)
+                int result = mail.ShowPages(ResourceLookup.GetString(27398) + path.Substring(path.LastIndexOf(ResourceLookup.GetString(1586)) + 1), "");
+                if (result > 1)
                 {
                     SetStatusMessage(ResourceLookup.GetString(27419), errorIcon);
                 }
