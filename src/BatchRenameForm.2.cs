@@ -12,14 +12,14 @@ namespace App
 {
     public sealed partial class BatchRenameForm : Form
     {
-        private void LoadImages(string pDirName)
+        private void LoadImages(string folder)
         {
             this.fileList.Items.Clear();
             this.imageIcons.Images.Clear();
 
-            if (!Directory.Exists(pDirName)) return;
+            if (!Directory.Exists(folder)) return;
 
-            string[] files = Directory.GetFiles(pDirName);
+            string[] files = Directory.GetFiles(folder);
             int counter = 0;
 
             // The exclusion list is filled from the setting (split on string 1807) only while it is
@@ -70,7 +70,7 @@ namespace App
         }
 
 
-        private void BrowseButton_Click(object sender, EventArgs e)
+        private void BrowseIndexButton_Click(object sender, EventArgs e)
         {
             folderDialog.Description = "Select the directory that you want to use as the default.";
             if (folderDialog.ShowDialog() == DialogResult.Cancel ||
@@ -83,7 +83,7 @@ namespace App
             }
             // A trailing backslash is added because DatabasePath is later joined directly with a
             // subfolder name, so "C:\Pics" is stored as "C:\Pics\".
-            labelPathValue.Text = dirPath + ((!dirPath.EndsWith(@"\")) ? @"\" : "");
+            indexFolderLabel.Text = dirPath + ((!dirPath.EndsWith(@"\")) ? @"\" : "");
         }
 
 
@@ -108,38 +108,38 @@ namespace App
             }
 
             //save checkbox settings
-            Settings.Default.RandomizeTitles = captionCheck.Checked;
-            Settings.Default.RandomizeGalleries = checkShortcutDesktop.Checked;
-            Settings.Default.ShufflingConfirm = checkOptionC.Checked;
-            Settings.Default.ShowRandomImage = borderCheck.Checked;
-            Settings.Default.DeleteConfirmation = checkOptionB.Checked;
-            Settings.Default.OpenStart = checkLaunchOnExit.Checked;
-            Settings.Default.DatabasePath = labelPathValue.Text;
-            Settings.Default.GraphicsLocation = folderLabel.Text;
-            Settings.Default.TitlesOnlyView = radioAccept.Checked;
+            Settings.Default.RandomizeTitles = shuffleTitlesCheck.Checked;
+            Settings.Default.RandomizeGalleries = shuffleGalleriesCheck.Checked;
+            Settings.Default.ShufflingConfirm = confirmShuffleCheck.Checked;
+            Settings.Default.ShowRandomImage = randomPictureCheck.Checked;
+            Settings.Default.DeleteConfirmation = confirmDeleteCheck.Checked;
+            Settings.Default.OpenStart = openAtStartCheck.Checked;
+            Settings.Default.DatabasePath = indexFolderLabel.Text;
+            Settings.Default.GraphicsLocation = graphicsFolderLabel.Text;
+            Settings.Default.TitlesOnlyView = titlesOnlyRadio.Checked;
 
             // Scrolling is 0 when option A is off and 1 to 3 by the chosen radio; with none
             // checked the old value stays.
-            if (!this.checkOptionA.Checked)
+            if (!this.cyclePreviewsCheck.Checked)
             {
                 Settings.Default.Scrolling = 0;
             }
-            else if (this.radioModeOne.Checked)
+            else if (this.fastRadio.Checked)
             {
                 Settings.Default.Scrolling = 1;
             }
-            else if (this.radioModeTwo.Checked)
+            else if (this.mediumRadio.Checked)
             {
                 Settings.Default.Scrolling = 2;
             }
-            else if (this.radioModeThree.Checked)
+            else if (this.slowRadio.Checked)
             {
                 Settings.Default.Scrolling = 3;
             }
 
-            // hasChanged holds the previous TitlesOnlyView; a change needs confirmation unless the
+            // previousTitlesOnly holds the previous TitlesOnlyView; a change needs confirmation unless the
             // prompt is suppressed.
-            if (hasChanged != Settings.Default.TitlesOnlyView)
+            if (previousTitlesOnly != Settings.Default.TitlesOnlyView)
             {
                 if (!Settings.Default.Agreement)
                 {
@@ -149,15 +149,15 @@ namespace App
                         this.mainTabs.SelectedIndex = 1;
                         // Declining flips the radios back and restores the stored mode, and
                         // nothing is saved.
-                        if (radioAccept.Checked)
+                        if (titlesOnlyRadio.Checked)
                         {
-                            this.fitRadio.Checked = true;
+                            this.fullViewRadio.Checked = true;
                         }
                         else
                         {
-                            this.radioAccept.Checked = true;
+                            this.titlesOnlyRadio.Checked = true;
                         }
-                        Settings.Default.TitlesOnlyView = hasChanged;
+                        Settings.Default.TitlesOnlyView = previousTitlesOnly;
                         return;
                     }
                 }
@@ -180,15 +180,15 @@ namespace App
                     DialogResult answer = MessageBox.Show("Directory seems invalid!\nPhotoTask Failed.", "Error",
                         MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     this.mainTabs.SelectedIndex = 1;
-                    if (radioAccept.Checked)
+                    if (titlesOnlyRadio.Checked)
                     {
-                        this.fitRadio.Checked = true;
+                        this.fullViewRadio.Checked = true;
                     }
                     else
                     {
-                        this.radioAccept.Checked = true;
+                        this.titlesOnlyRadio.Checked = true;
                     }
-                    Settings.Default.TitlesOnlyView = hasChanged;
+                    Settings.Default.TitlesOnlyView = previousTitlesOnly;
                     return;
                 }
             }
@@ -198,9 +198,9 @@ namespace App
             Settings.Default.Save();
             this.Hide();
 
-            foreach (Form frmxx in Application.OpenForms)
+            foreach (Form openForm in Application.OpenForms)
             {
-                if (frmxx is MainForm2 frm)
+                if (openForm is MainForm2 frm)
                 {
                     frm.AddEntry();
                     frm.LeftTimer.Enabled = true;
@@ -248,7 +248,7 @@ namespace App
                 // so the previous preview is disposed.
                 previewBox.Image?.Dispose();
                 previewBox.Image = imageIcons.Images[fileList.SelectedItems[0].ImageIndex];
-                pathBox.Text = fileList.SelectedItems[0].Tag.ToString();
+                nameBox.Text = fileList.SelectedItems[0].Tag.ToString();
             }
         }
     }

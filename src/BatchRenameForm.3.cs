@@ -8,9 +8,9 @@ namespace App
 {
     public sealed partial class BatchRenameForm : Form
     {
-        private void CopySelectedFiles(object d, EventArgs e)
+        private void RenameSelectedFile(object sender, EventArgs e)
         {
-            string newName = pathBox.Text.Trim();
+            string newName = nameBox.Text.Trim();
 
             if (fileList.SelectedItems.Count > 0)
             {
@@ -33,7 +33,7 @@ namespace App
                         if (string.Equals(fileList.Items[i].Text, newName, this.pathComparison))
                         {
                             MessageBox.Show("Another Similar Filename was found", "Skipping");
-                            pathBox.Focus();
+                            nameBox.Focus();
                             return;
                         }
                     }
@@ -42,7 +42,7 @@ namespace App
                     if (CatalogScanner.ExcludedNames.Contains(newName + extension))
                     {
                         MessageBox.Show("There is an Existing File with the Same Path", "Skipping");
-                        pathBox.Focus();
+                        nameBox.Focus();
                         return;
                     }
                     // If the move fails, the list and records are left untouched.
@@ -78,40 +78,40 @@ namespace App
                     // Re-sorts by the first column, because the new name may change the item's
                     // position.
                     FileListColumnClick(fileList, new ColumnClickEventArgs(0));
-                    foreach (Form begin in Application.OpenForms)
+                    foreach (Form form in Application.OpenForms)
                     {
-                        if (begin is MainForm2)
+                        if (form is MainForm2)
                         {
-                            ((MainForm2)begin).RenameMatchingItem(sourcePath, newPath);
-                            ((MainForm2)begin).AddEntry();
+                            ((MainForm2)form).RenameMatchingItem(sourcePath, newPath);
+                            ((MainForm2)form).AddEntry();
                         }
                     }
                 }
             }
         }
 
-        private void ShowSelectedFolder(object d, EventArgs e)
+        private void DeleteSelectedFile(object sender, EventArgs e)
         {
             // Delete Pressed
             if (fileList.SelectedItems.Count > 0)
             {
-                string selectedFolder = Convert.ToString(fileList.SelectedItems[0].Tag);
-                string folderName = selectedFolder.Substring(selectedFolder.IndexOf(ResourceLookup.GetString(1586)) + 1);
+                string selectedPath = Convert.ToString(fileList.SelectedItems[0].Tag);
+                string fileName = selectedPath.Substring(selectedPath.IndexOf(ResourceLookup.GetString(1586)) + 1);
                 // Matching names are excluded and saved in settings rather than deleted from disk.
-                if (Array.Exists(CatalogScanner.SupportedExtensions, (p => p == folderName)))
+                if (Array.Exists(CatalogScanner.SupportedExtensions, (p => p == fileName)))
                 {
-                    CatalogScanner.ExcludedNames.Add(folderName);
+                    CatalogScanner.ExcludedNames.Add(fileName);
 
                     PictureBrowser.Properties.Settings settings = PictureBrowser.Properties.Settings.Default;
                     // Appends the name and a separator, so the setting keeps growing across calls.
-                    settings.DelSysTags = string.Concat(settings.DelSysTags, folderName, ResourceLookup.GetString(1807));
+                    settings.DelSysTags = string.Concat(settings.DelSysTags, fileName, ResourceLookup.GetString(1807));
                     PictureBrowser.Properties.Settings.Default.Save();
                 }
                 else
                 {
                     try
                     {
-                        File.Delete(selectedFolder);
+                        File.Delete(selectedPath);
                     }
                     catch { return; }
                 }
@@ -120,14 +120,14 @@ namespace App
                 fileList.Refresh();
                 previewBox.Image?.Dispose();
                 previewBox.Image = null;
-                pathBox.Clear();
-                actionButton.Enabled = true;
+                nameBox.Clear();
+                restoreButton.Enabled = true;
 
                 for (var i = 0; i < CatalogScanner.TitleRecords.Count; i++)
                 {
                     Application.DoEvents();
                     var item = CatalogScanner.TitleRecords[i];
-                    if (string.Equals(item.Path, selectedFolder.Substring(selectedFolder.LastIndexOf('\\') + 1), this.pathComparison))
+                    if (string.Equals(item.Path, selectedPath.Substring(selectedPath.LastIndexOf('\\') + 1), this.pathComparison))
                     {
                         CatalogScanner.TitleRecords.RemoveAt(i);
                         // RemoveAt shifts later records down, so the index steps back to avoid
@@ -136,17 +136,17 @@ namespace App
                     }
                 }
 
-                foreach (Form begin in Application.OpenForms)
+                foreach (Form form in Application.OpenForms)
                 {
-                    if (begin is MainForm2)
+                    if (form is MainForm2)
                     {
-                        ((MainForm2)begin).SelectMatchingItem(selectedFolder);
+                        ((MainForm2)form).SelectMatchingItem(selectedPath);
                     }
                 }
             }
         }
 
-        private void ImportImages(object d, EventArgs e)
+        private void ImportImages(object sender, EventArgs e)
         {
             fileDialog.CheckFileExists = true;
             fileDialog.CheckPathExists = true;
@@ -163,12 +163,12 @@ namespace App
             string extension = fileDialog.FileName.Substring(fileDialog.FileName.LastIndexOf(ResourceLookup.GetString(2804)));
             string baseName = fileDialog.FileName.Substring(fileDialog.FileName.LastIndexOf('\\') + 1);
             baseName = baseName.Substring(0, baseName.LastIndexOf(ResourceLookup.GetString(2804)));
-            string targetPath = string.Concat(folderLabel.Text, baseName, extension);
+            string targetPath = string.Concat(graphicsFolderLabel.Text, baseName, extension);
             // Get list of all existing files
             List<string> existingFiles = new List<string>();
             // targetPath must be built the same way GetFiles returns paths; letter case is ignored,
             // as the file system does.
-            existingFiles.AddRange(Directory.GetFiles(folderLabel.Text));
+            existingFiles.AddRange(Directory.GetFiles(graphicsFolderLabel.Text));
 
             // Only trailing digits are incremented. Once a non-digit is seen, the rest goes into
             // the prefix. "img2a3" becomes "img2a4", and "img007" becomes "img8" because leading
@@ -194,7 +194,7 @@ namespace App
                 decimal number = decimal.Parse(digits) + 1;
                 digits = number.ToString();
                 baseName = string.Concat(prefix, digits);
-                targetPath = string.Concat(folderLabel.Text, baseName, extension);
+                targetPath = string.Concat(graphicsFolderLabel.Text, baseName, extension);
             }
             try
             {
@@ -232,11 +232,11 @@ namespace App
                 }
             }
 
-            foreach (Form begin in Application.OpenForms)
+            foreach (Form form in Application.OpenForms)
             {
-                if (begin is MainForm2)
+                if (form is MainForm2)
                 {
-                    ((MainForm2)begin).AddImageItems(targetPath);
+                    ((MainForm2)form).AddImageItems(targetPath);
                 }
             }
         }

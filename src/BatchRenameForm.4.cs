@@ -3,15 +3,15 @@ using System.Windows.Forms;
 namespace App {
 public sealed partial class BatchRenameForm : Form
 {
-	private void BrowseButtonClick(object d, EventArgs e)
+	private void BrowseGraphicsButtonClick(object sender, EventArgs e)
 	{
 		folderDialog.Description = ResourceLookup.GetString(2810);
 		if (folderDialog.ShowDialog() == DialogResult.Cancel || string.Equals(folderDialog.SelectedPath, ""))
 		{
 			return;
 		}
-		string text = folderDialog.SelectedPath;
-		if (!System.IO.Directory.Exists(text))
+		string folder = folderDialog.SelectedPath;
+		if (!System.IO.Directory.Exists(folder))
 		{
 			DialogResult dialogResult = MessageBox.Show("Please select an existing picture file", "File Not Found", MessageBoxButtons.OK, MessageBoxIcon.None);
 			return;
@@ -20,9 +20,9 @@ public sealed partial class BatchRenameForm : Form
 		{
 			// String 1586 is appended only when the path doesn't already end with it, so it is
 			// never doubled.
-			folderLabel.Text = text + (!text.EndsWith(ResourceLookup.GetString(1586)) ? ResourceLookup.GetString(1586) : "");
+			graphicsFolderLabel.Text = folder + (!folder.EndsWith(ResourceLookup.GetString(1586)) ? ResourceLookup.GetString(1586) : "");
 		}
-		LoadImages(folderLabel.Text);
+		LoadImages(graphicsFolderLabel.Text);
 		System.Collections.IEnumerator enumerator = Application.OpenForms.GetEnumerator();
 		try
 		{
@@ -31,7 +31,7 @@ public sealed partial class BatchRenameForm : Form
 				Form form = (Form)enumerator.Current;
 				if (form is MainForm2)
 				{
-					((MainForm2)form).LoadFolder(folderLabel.Text);
+					((MainForm2)form).LoadFolder(graphicsFolderLabel.Text);
 				}
 			}
 		}
@@ -46,12 +46,12 @@ public sealed partial class BatchRenameForm : Form
 			}
 		}
 	}
-	private void FileListColumnClick(object d, ColumnClickEventArgs e)
+	private void FileListColumnClick(object sender, ColumnClickEventArgs e)
 	{
 		fileList.ListViewItemSorter = new ListViewItemComparer(e.Column);
 		fileList.Sort();
 	}
-	public void FilterInvalidFileNameKeys(object d, KeyPressEventArgs e)
+	public void FilterInvalidFileNameKeys(object sender, KeyPressEventArgs e)
 	{
 		if (e.KeyChar == '|' || (e.KeyChar == '\\' || (e.KeyChar == '/' || (e.KeyChar == ':' || (e.KeyChar == '*' || (e.KeyChar == '?' || (e.KeyChar == '"' || (e.KeyChar == ';' || (e.KeyChar == '<' || e.KeyChar == '>')))))))))
 		{
@@ -60,7 +60,7 @@ public sealed partial class BatchRenameForm : Form
 			System.Media.SystemSounds.Beep.Play();
 		}
 	}
-	private void MainTabsSelected(object d, TabControlEventArgs e)
+	private void MainTabsSelected(object sender, TabControlEventArgs e)
 	{
 		if (mainTabs.SelectedIndex == 1)
 		{
@@ -70,7 +70,7 @@ public sealed partial class BatchRenameForm : Form
 			}
 		}
 	}
-	private void ResetButtonClick(object d, EventArgs e)
+	private void RestoreButtonClick(object sender, EventArgs e)
 	{
 		// No is the default button, so pressing Enter does not reset the folder.
 		if (DialogResult.Yes == MessageBox.Show("Are you sure you want to remove the direcotry were your pictures are located?", "Are You Sure?", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2))
@@ -80,27 +80,27 @@ public sealed partial class BatchRenameForm : Form
 			PictureBrowser.Properties.Settings.Default.Save();
 			// The thumbnail path is relative to the working directory, not the program folder.
 			LoadImages(Environment.CurrentDirectory + "\\Temp_Thumbs");
-			actionButton.Enabled = false;
+			restoreButton.Enabled = false;
 		}
 	}
-	private void UpdateOptionStates(object d, EventArgs e)
+	private void UpdateSpeedGroup(object sender, EventArgs e)
 	{
-		if (checkOptionA.Checked)
+		if (cyclePreviewsCheck.Checked)
 		{
-			groupMode.Enabled = true;
+			groupSpeed.Enabled = true;
 		}
 		else
 		{
-			groupMode.Enabled = false;
+			groupSpeed.Enabled = false;
 		}
 		// If none of the three modes is checked, mode two is checked, so one mode stays selected.
-		if (!radioModeOne.Checked)
+		if (!fastRadio.Checked)
 		{
-			if (!radioModeTwo.Checked)
+			if (!mediumRadio.Checked)
 			{
-				if (!radioModeThree.Checked)
+				if (!slowRadio.Checked)
 				{
-					radioModeTwo.Checked = true;
+					mediumRadio.Checked = true;
 				}
 			}
 		}

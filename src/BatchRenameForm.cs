@@ -5,40 +5,40 @@ namespace App
         /// <summary>
         /// Set only in OnFormLoad, when more than one favourite exists.
         /// </summary>
-        private bool multipleSelected;
-        private bool hasChanged;
+        private bool severalFavorites;
+        private bool previousTitlesOnly;
         private global::System.ComponentModel.IContainer components;
         private global::System.Windows.Forms.TabControl mainTabs;
-        private global::System.Windows.Forms.TabPage pageWelcome;
-        private global::System.Windows.Forms.TabPage pageOptions;
+        private global::System.Windows.Forms.TabPage pageFolders;
+        private global::System.Windows.Forms.TabPage pageSetup;
         private global::System.Windows.Forms.Button runButton;
-        private global::System.Windows.Forms.Button buttonNext;
+        private global::System.Windows.Forms.Button closeOptionsButton;
         private global::System.Windows.Forms.PictureBox logoLeft;
         private global::System.Windows.Forms.PictureBox logoRight;
-        private global::System.Windows.Forms.RadioButton fitRadio;
-        private global::System.Windows.Forms.Label labelAcceptLink;
-        private global::System.Windows.Forms.Label labelDeclineLink;
-        private global::System.Windows.Forms.RadioButton radioAccept;
+        private global::System.Windows.Forms.RadioButton fullViewRadio;
+        private global::System.Windows.Forms.Label fullViewLabel;
+        private global::System.Windows.Forms.Label titlesOnlyLabel;
+        private global::System.Windows.Forms.RadioButton titlesOnlyRadio;
         private global::Microsoft.VisualBasic.PowerPacks.ShapeContainer shapesTop;
         private global::Microsoft.VisualBasic.PowerPacks.LineShape separatorTop;
         private global::Microsoft.VisualBasic.PowerPacks.LineShape separatorBottom;
         private global::System.Windows.Forms.Label labelStatus;
-        private global::System.Windows.Forms.Button buttonCancel;
+        private global::System.Windows.Forms.Button browseLibraryButton;
         private global::System.Windows.Forms.FolderBrowserDialog folderDialog;
-        private global::System.Windows.Forms.TabPage pageInstall;
-        private global::System.Windows.Forms.GroupBox groupComponents;
-        private global::System.Windows.Forms.CheckBox checkShortcutDesktop;
-        private global::System.Windows.Forms.CheckBox captionCheck;
-        private global::System.Windows.Forms.CheckBox borderCheck;
-        private global::System.Windows.Forms.GroupBox groupSummary;
-        private global::System.Windows.Forms.Label labelPathValue;
-        private global::System.Windows.Forms.Button buttonRefreshPath;
-        private global::System.Windows.Forms.TabPage pageComplete;
-        private global::System.Windows.Forms.GroupBox groupPath;
-        private global::System.Windows.Forms.Button buttonBack;
-        private global::System.Windows.Forms.Button buttonInstall;
-        private global::System.Windows.Forms.Button buttonExit;
-        private global::System.Windows.Forms.TextBox pathBox;
+        private global::System.Windows.Forms.TabPage pageOptions;
+        private global::System.Windows.Forms.GroupBox groupDisplay;
+        private global::System.Windows.Forms.CheckBox shuffleGalleriesCheck;
+        private global::System.Windows.Forms.CheckBox shuffleTitlesCheck;
+        private global::System.Windows.Forms.CheckBox randomPictureCheck;
+        private global::System.Windows.Forms.GroupBox groupIndexFolder;
+        private global::System.Windows.Forms.Label indexFolderLabel;
+        private global::System.Windows.Forms.Button browseIndexButton;
+        private global::System.Windows.Forms.TabPage pageLabels;
+        private global::System.Windows.Forms.GroupBox groupName;
+        private global::System.Windows.Forms.Button renamePictureButton;
+        private global::System.Windows.Forms.Button addPictureButton;
+        private global::System.Windows.Forms.Button deletePictureButton;
+        private global::System.Windows.Forms.TextBox nameBox;
         private global::System.Windows.Forms.PictureBox previewBox;
         private global::System.Windows.Forms.LinkLabel linkWebsite;
         private global::System.Windows.Forms.Label labelTitle;
@@ -46,22 +46,22 @@ namespace App
         private global::System.Windows.Forms.ListView fileList;
         private global::System.Windows.Forms.ImageList imageIcons;
         private global::System.Windows.Forms.OpenFileDialog fileDialog;
-        private global::System.Windows.Forms.GroupBox groupFiles;
-        private global::System.Windows.Forms.Button buttonRefresh;
-        private global::System.Windows.Forms.Label folderLabel;
-        private global::System.Windows.Forms.CheckBox checkLaunchOnExit;
+        private global::System.Windows.Forms.GroupBox groupGraphicsFolder;
+        private global::System.Windows.Forms.Button browseGraphicsButton;
+        private global::System.Windows.Forms.Label graphicsFolderLabel;
+        private global::System.Windows.Forms.CheckBox openAtStartCheck;
         private global::System.Windows.Forms.ToolTip tooltip;
-        private global::System.Windows.Forms.Button actionButton;
-        private global::System.Windows.Forms.GroupBox groupMode;
-        private global::System.Windows.Forms.Label labelMode;
-        private global::System.Windows.Forms.RadioButton radioModeThree;
-        private global::System.Windows.Forms.RadioButton radioModeTwo;
-        private global::System.Windows.Forms.RadioButton radioModeOne;
-        private global::Microsoft.VisualBasic.PowerPacks.ShapeContainer shapesMode;
-        private global::Microsoft.VisualBasic.PowerPacks.LineShape separatorMode;
-        private global::System.Windows.Forms.CheckBox checkOptionA;
-        private global::System.Windows.Forms.CheckBox checkOptionB;
-        private global::System.Windows.Forms.CheckBox checkOptionC;
+        private global::System.Windows.Forms.Button restoreButton;
+        private global::System.Windows.Forms.GroupBox groupSpeed;
+        private global::System.Windows.Forms.Label labelSpeed;
+        private global::System.Windows.Forms.RadioButton slowRadio;
+        private global::System.Windows.Forms.RadioButton mediumRadio;
+        private global::System.Windows.Forms.RadioButton fastRadio;
+        private global::Microsoft.VisualBasic.PowerPacks.ShapeContainer shapesSpeed;
+        private global::Microsoft.VisualBasic.PowerPacks.LineShape separatorSpeed;
+        private global::System.Windows.Forms.CheckBox cyclePreviewsCheck;
+        private global::System.Windows.Forms.CheckBox confirmDeleteCheck;
+        private global::System.Windows.Forms.CheckBox confirmShuffleCheck;
         private global::Microsoft.VisualBasic.PowerPacks.ShapeContainer shapesFooter;
         private global::Microsoft.VisualBasic.PowerPacks.LineShape separatorFooter;
         private global::System.StringComparison pathComparison = global::System.StringComparison.OrdinalIgnoreCase;
@@ -71,22 +71,22 @@ namespace App
             this.InitializeControls();
         }
 
-        private void OnAcceptLinkClick(object sender, global::System.EventArgs e)
+        private void OnViewLabelClick(object sender, global::System.EventArgs e)
         {
             // Both link labels share this handler, and the sender is told apart by comparing it
             // with each label. The cast means only a Label may be wired to it.
-            if (ServiceHolder115.Invoke(ButtonHeight.Invoke((global::System.Windows.Forms.Label)sender), ButtonHeight.Invoke(this.labelAcceptLink)))
+            if (ServiceHolder115.Invoke(ButtonHeight.Invoke((global::System.Windows.Forms.Label)sender), ButtonHeight.Invoke(this.fullViewLabel)))
             {
-                CheckedSetter.Invoke(this.fitRadio, true);
+                CheckedSetter.Invoke(this.fullViewRadio, true);
                 return;
             }
-            if (ServiceHolder115.Invoke(ButtonHeight.Invoke((global::System.Windows.Forms.Label)sender), ButtonHeight.Invoke(this.labelDeclineLink)))
+            if (ServiceHolder115.Invoke(ButtonHeight.Invoke((global::System.Windows.Forms.Label)sender), ButtonHeight.Invoke(this.titlesOnlyLabel)))
             {
-                CheckedSetter.Invoke(this.radioAccept, true);
+                CheckedSetter.Invoke(this.titlesOnlyRadio, true);
             }
         }
 
-        private void OnHelpClick(object sender, global::System.EventArgs e)
+        private void OnCloseClick(object sender, global::System.EventArgs e)
         {
             ServiceHolder123.Invoke(this);
         }
@@ -101,12 +101,12 @@ namespace App
             }
         }
 
-        private void OnBrowseClick(object sender, global::System.EventArgs e)
+        private void OnBrowseLibraryClick(object sender, global::System.EventArgs e)
         {
             // When more than one favourite exists, this button no longer picks a folder. It brings
             // the first open PictureBrowserForm found forward and returns, and creates a new
             // viewer only when none is open.
-            if (this.multipleSelected)
+            if (this.severalFavorites)
             {
                 global::System.Collections.IEnumerator openForms = Enumerators.Invoke(InternalHolder115.Invoke());
                 try
@@ -185,19 +185,19 @@ namespace App
             if (ServiceHolder001.Invoke(global::App.CatalogScanner.FavoriteEntries) > 1)
             {
                 ServiceHolder048.Invoke(this.labelStatus, ResourceLookup.GetString(1589));
-                ServiceHolder048.Invoke(this.buttonCancel, ResourceLookup.GetString(1660));
-                this.multipleSelected = true;
+                ServiceHolder048.Invoke(this.browseLibraryButton, ResourceLookup.GetString(1660));
+                this.severalFavorites = true;
             }
-            // This must come before labelPathValue is filled, so the label shows the replaced
+            // This must come before indexFolderLabel is filled, so the label shows the replaced
             // value.
             if (!InternalHolder36.Invoke(ServiceHolder041.Invoke(AppHost.Invoke())))
             {
                 ProtectedHolder75.Invoke(AppHost.Invoke(), ServiceHolder117.Invoke(InternalHolder129.Invoke(), ResourceLookup.GetString(1586)));
             }
-            ServiceHolder048.Invoke(this.labelPathValue, ServiceHolder041.Invoke(AppHost.Invoke()));
+            ServiceHolder048.Invoke(this.indexFolderLabel, ServiceHolder041.Invoke(AppHost.Invoke()));
             string workFolder;
             // When no folder is stored, one is built from InternalHolder129 and resource 1695,
-            // created if the check fails, and stored before folderLabel reads it back.
+            // created if the check fails, and stored before graphicsFolderLabel reads it back.
             if (ServiceHolder115.Invoke(ControlRoot.Invoke(AppHost.Invoke()), ""))
             {
                 workFolder = ServiceHolder117.Invoke(InternalHolder129.Invoke(), ResourceLookup.GetString(1695));
@@ -207,57 +207,57 @@ namespace App
                 }
                 ServiceHolder057.Invoke(AppHost.Invoke(), workFolder);
             }
-            ServiceHolder048.Invoke(this.folderLabel, ControlRoot.Invoke(AppHost.Invoke()));
+            ServiceHolder048.Invoke(this.graphicsFolderLabel, ControlRoot.Invoke(AppHost.Invoke()));
             // This runs before every option read below, so they see whatever it leaves.
             InstanceHolder086.Invoke(AppHost.Invoke());
-            // hasChanged and the radio choice come from the same value: true checks radioAccept,
-            // false checks fitRadio.
-            this.hasChanged = BooleanNegator.Invoke(AppHost.Invoke());
+            // previousTitlesOnly and the radio choice come from the same value: true checks titlesOnlyRadio,
+            // false checks fullViewRadio.
+            this.previousTitlesOnly = BooleanNegator.Invoke(AppHost.Invoke());
             if (BooleanNegator.Invoke(AppHost.Invoke()))
             {
-                CheckedSetter.Invoke(this.radioAccept, true);
+                CheckedSetter.Invoke(this.titlesOnlyRadio, true);
             }
             else
             {
-                CheckedSetter.Invoke(this.fitRadio, true);
+                CheckedSetter.Invoke(this.fullViewRadio, true);
             }
-            CheckBoxSetter.Invoke(this.captionCheck, ServiceHolder082.Invoke(AppHost.Invoke()));
-            CheckBoxSetter.Invoke(this.checkShortcutDesktop, ProtectedHolder33.Invoke(AppHost.Invoke()));
-            CheckBoxSetter.Invoke(this.checkOptionC, InstanceHolder073.Invoke(AppHost.Invoke()));
-            CheckBoxSetter.Invoke(this.borderCheck, ImageValidator.Invoke(AppHost.Invoke()));
-            CheckBoxSetter.Invoke(this.checkOptionB, ServiceHolder119.Invoke(AppHost.Invoke()));
-            CheckBoxSetter.Invoke(this.checkLaunchOnExit, LaunchOnExitReader.Invoke(AppHost.Invoke()));
-            // One stored value drives four controls. Zero leaves checkOptionA unchecked and no
-            // mode radio set. One to three check checkOptionA and the matching radio; for example,
-            // 2 checks radioModeTwo. Any other nonzero value checks checkOptionA but no radio.
-            CheckBoxSetter.Invoke(this.checkOptionA, !(ArgumentIndexReader.Invoke(AppHost.Invoke()) == 0));
-            CheckedSetter.Invoke(this.radioModeOne, ArgumentIndexReader.Invoke(AppHost.Invoke()) == 1);
-            CheckedSetter.Invoke(this.radioModeTwo, ArgumentIndexReader.Invoke(AppHost.Invoke()) == 2);
-            CheckedSetter.Invoke(this.radioModeThree, ArgumentIndexReader.Invoke(AppHost.Invoke()) == 3);
+            CheckBoxSetter.Invoke(this.shuffleTitlesCheck, ServiceHolder082.Invoke(AppHost.Invoke()));
+            CheckBoxSetter.Invoke(this.shuffleGalleriesCheck, ProtectedHolder33.Invoke(AppHost.Invoke()));
+            CheckBoxSetter.Invoke(this.confirmShuffleCheck, InstanceHolder073.Invoke(AppHost.Invoke()));
+            CheckBoxSetter.Invoke(this.randomPictureCheck, ImageValidator.Invoke(AppHost.Invoke()));
+            CheckBoxSetter.Invoke(this.confirmDeleteCheck, ServiceHolder119.Invoke(AppHost.Invoke()));
+            CheckBoxSetter.Invoke(this.openAtStartCheck, LaunchOnExitReader.Invoke(AppHost.Invoke()));
+            // One stored value drives four controls. Zero leaves cyclePreviewsCheck unchecked and no
+            // mode radio set. One to three check cyclePreviewsCheck and the matching radio; for example,
+            // 2 checks mediumRadio. Any other nonzero value checks cyclePreviewsCheck but no radio.
+            CheckBoxSetter.Invoke(this.cyclePreviewsCheck, !(ArgumentIndexReader.Invoke(AppHost.Invoke()) == 0));
+            CheckedSetter.Invoke(this.fastRadio, ArgumentIndexReader.Invoke(AppHost.Invoke()) == 1);
+            CheckedSetter.Invoke(this.mediumRadio, ArgumentIndexReader.Invoke(AppHost.Invoke()) == 2);
+            CheckedSetter.Invoke(this.slowRadio, ArgumentIndexReader.Invoke(AppHost.Invoke()) == 3);
             global::System.Windows.Forms.ColumnHeader column = ColumnHeaderFactory.Invoke();
             ProtectedHolder76.Invoke(column, ResourceLookup.GetString(1716));
             // The column is 21 narrower than the measured value; for example, 300 gives 279.
             InstanceHolder065.Invoke(column, ScreenMetrics.Invoke(this.fileList) - 21);
             ColumnAdder.Invoke(ColumnsAccessor.Invoke(this.fileList), column);
             // The images are loaded from the label's value, so the label must be set first.
-            this.LoadImages(ProtectedHolder86.Invoke(this.folderLabel));
+            this.LoadImages(ProtectedHolder86.Invoke(this.graphicsFolderLabel));
             // The button is only ever enabled here, never disabled.
             if (ListCounter.Invoke(global::App.CatalogScanner.ExcludedNames) > 0)
             {
-                ControlEnabler2.Invoke(this.actionButton, true);
+                ControlEnabler2.Invoke(this.restoreButton, true);
             }
-            // When this holds, the method returns with pageInstall and leaves the tab index
-            // untouched. Otherwise pageOptions is used and the index is set to 1.
+            // When this holds, the method returns with pageOptions and leaves the tab index
+            // untouched. Otherwise pageSetup is used and the index is set to 1.
             if (LicenseChecker.Invoke(AppHost.Invoke()))
             {
                 ServiceHolder048.Invoke(this.runButton, ResourceLookup.GetString(1743));
-                ControlEnabler2.Invoke(this.buttonNext, false);
-                ControlVisibility.Invoke(this.buttonNext, false);
+                ControlEnabler2.Invoke(this.closeOptionsButton, false);
+                ControlVisibility.Invoke(this.closeOptionsButton, false);
                 ServiceHolder048.Invoke(this, ResourceLookup.GetString(1758));
-                ServiceHolder024.Invoke(this.pageInstall);
+                ServiceHolder024.Invoke(this.pageOptions);
                 return;
             }
-            ServiceHolder024.Invoke(this.pageOptions);
+            ServiceHolder024.Invoke(this.pageSetup);
             ProtectedHolder109.Invoke(this.mainTabs, 1);
         }
     }

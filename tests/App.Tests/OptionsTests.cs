@@ -91,14 +91,14 @@ namespace App.Tests
 				MainForm2 main = Ui.StartMain();
 				BatchRenameForm b = Open(main);
 
-				Assert.Equal("pageWelcome,pageInstall,pageComplete", Pages(b));
-				Assert.Equal("pageInstall", C<TabControl>(b, "mainTabs").SelectedTab.Name);
+				Assert.Equal("pageFolders,pageOptions,pageLabels", Pages(b));
+				Assert.Equal("pageOptions", C<TabControl>(b, "mainTabs").SelectedTab.Name);
 				Assert.Equal(@"C:\Pics", C<Label>(b, "labelStatus").Text);
-				Assert.Equal(dir + "/", C<Label>(b, "labelPathValue").Text);
-				Assert.True(C<CheckBox>(b, "captionCheck").Checked);
-				Assert.False(C<CheckBox>(b, "checkLaunchOnExit").Checked);
-				Assert.True(C<RadioButton>(b, "radioModeThree").Checked);
-				Assert.True(C<RadioButton>(b, "radioAccept").Checked);
+				Assert.Equal(dir + "/", C<Label>(b, "indexFolderLabel").Text);
+				Assert.True(C<CheckBox>(b, "shuffleTitlesCheck").Checked);
+				Assert.False(C<CheckBox>(b, "openAtStartCheck").Checked);
+				Assert.True(C<RadioButton>(b, "slowRadio").Checked);
+				Assert.True(C<RadioButton>(b, "titlesOnlyRadio").Checked);
 				// A second click brings the open window forward instead of opening another.
 				Assert.Same(b, Open(main));
 			});
@@ -112,7 +112,7 @@ namespace App.Tests
 				Settings.Default.Favorites = @"C:\Old|";
 				BatchRenameForm b = Open(Ui.StartMain());
 				C<FolderBrowserDialog>(b, "folderDialog").SelectedPath = @"C:\Pics";
-				Click(b, "buttonCancel");
+				Click(b, "browseLibraryButton");
 
 				CatalogScanner.DriveEntry root = CatalogScanner.FavoriteEntries.Single();
 				Assert.Equal(@"C:\Pics" + Sep, root.Code);
@@ -131,8 +131,8 @@ namespace App.Tests
 				BatchRenameForm b = Open(Ui.StartMain());
 				Assert.Equal(ResourceLookup.GetString(1589), C<Label>(b, "labelStatus").Text);
 
-				Click(b, "buttonCancel");
-				Click(b, "buttonCancel");
+				Click(b, "browseLibraryButton");
+				Click(b, "browseLibraryButton");
 				Assert.Single(Application.OpenForms.OfType<PictureBrowserForm>());
 				Assert.Equal(2, CatalogScanner.FavoriteEntries.Count);
 			});
@@ -147,12 +147,12 @@ namespace App.Tests
 				BatchRenameForm b = Open(Ui.StartMain());
 				var dialog = C<FolderBrowserDialog>(b, "folderDialog");
 				dialog.SelectedPath = "missing";
-				Assert.Contains("Error", Click(b, "buttonRefreshPath"));
-				Assert.Equal(dir + "/", C<Label>(b, "labelPathValue").Text);
+				Assert.Contains("Error", Click(b, "browseIndexButton"));
+				Assert.Equal(dir + "/", C<Label>(b, "indexFolderLabel").Text);
 
 				dialog.SelectedPath = "idx";
-				Click(b, "buttonRefreshPath");
-				Assert.Equal(@"idx\", C<Label>(b, "labelPathValue").Text);
+				Click(b, "browseIndexButton");
+				Assert.Equal(@"idx\", C<Label>(b, "indexFolderLabel").Text);
 				C<Button>(b, "runButton").PerformClick();
 				Assert.Equal(@"idx\", Settings.Default.DatabasePath);
 			});
@@ -165,9 +165,9 @@ namespace App.Tests
 			{
 				MainForm2 main = Ui.StartMain();
 				BatchRenameForm b = Open(main);
-				C<CheckBox>(b, "captionCheck").Checked = true;
-				C<RadioButton>(b, "radioModeOne").Checked = true;
-				C<RadioButton>(b, "radioAccept").Checked = true;
+				C<CheckBox>(b, "shuffleTitlesCheck").Checked = true;
+				C<RadioButton>(b, "fastRadio").Checked = true;
+				C<RadioButton>(b, "titlesOnlyRadio").Checked = true;
 				string[] seen = Ui.Answer(DialogResult.Yes, () => C<Button>(b, "runButton").PerformClick());
 
 				Assert.Equal(new[] { ResourceLookup.GetString(2266) }, seen);
@@ -192,17 +192,17 @@ namespace App.Tests
 				MainForm2 main = Ui.StartMain();
 				string menu = Ui.Get<MenuStrip>(main, "mainMenu").Items[0].Text;
 				BatchRenameForm b = Open(main);
-				C<RadioButton>(b, "radioAccept").Checked = true;
+				C<RadioButton>(b, "titlesOnlyRadio").Checked = true;
 				Ui.Answer(DialogResult.No, () => C<Button>(b, "runButton").PerformClick());
-				Assert.True(C<RadioButton>(b, "fitRadio").Checked);
+				Assert.True(C<RadioButton>(b, "fullViewRadio").Checked);
 				Assert.False(Settings.Default.TitlesOnlyView);
 				Assert.False(b.IsDisposed);
 
 				Directory.Delete("idx");
-				C<RadioButton>(b, "radioAccept").Checked = true;
+				C<RadioButton>(b, "titlesOnlyRadio").Checked = true;
 				string[] seen = Ui.Answer(DialogResult.Yes, () => C<Button>(b, "runButton").PerformClick());
 				Assert.Equal("Error", seen.Last());
-				Assert.True(C<RadioButton>(b, "fitRadio").Checked);
+				Assert.True(C<RadioButton>(b, "fullViewRadio").Checked);
 				Assert.False(Settings.Default.TitlesOnlyView);
 				Assert.False(b.IsDisposed);
 				// The main window's menu was not rebuilt (RefreshMenu renames its first item).
@@ -219,11 +219,11 @@ namespace App.Tests
 				MainForm2 main = Ui.StartMain();
 				Assert.False(main.LeftTimer.Enabled);
 				BatchRenameForm b = Open(main);
-				Assert.False(C<GroupBox>(b, "groupMode").Enabled);
+				Assert.False(C<GroupBox>(b, "groupSpeed").Enabled);
 
-				C<CheckBox>(b, "checkOptionA").Checked = true;
-				Assert.True(C<GroupBox>(b, "groupMode").Enabled);
-				Assert.True(C<RadioButton>(b, "radioModeTwo").Checked);
+				C<CheckBox>(b, "cyclePreviewsCheck").Checked = true;
+				Assert.True(C<GroupBox>(b, "groupSpeed").Enabled);
+				Assert.True(C<RadioButton>(b, "mediumRadio").Checked);
 				C<Button>(b, "runButton").PerformClick();
 				Assert.Equal(2, Settings.Default.Scrolling);
 				Assert.True(main.LeftTimer.Enabled && main.RightTimer.Enabled);
@@ -238,9 +238,9 @@ namespace App.Tests
 			{
 				MainForm2 main = Ui.StartMain();
 				BatchRenameForm b = Application.OpenForms.OfType<BatchRenameForm>().Single();
-				Assert.Equal("pageWelcome,pageOptions,pageComplete", Pages(b));
-				Assert.Equal("pageWelcome", C<TabControl>(b, "mainTabs").SelectedTab.Name);
-				Assert.False(C<Button>(b, "buttonNext").Visible);
+				Assert.Equal("pageFolders,pageSetup,pageLabels", Pages(b));
+				Assert.Equal("pageFolders", C<TabControl>(b, "mainTabs").SelectedTab.Name);
+				Assert.False(C<Button>(b, "closeOptionsButton").Visible);
 				C<TabControl>(b, "mainTabs").SelectedIndex = 1;
 				Assert.Equal(ResourceLookup.GetString(2037), C<Button>(b, "runButton").Text);
 
@@ -262,9 +262,9 @@ namespace App.Tests
 				MainForm2 main = Ui.StartMain();
 				BatchRenameForm b = Open(main);
 				C<FolderBrowserDialog>(b, "folderDialog").SelectedPath = "H";
-				Click(b, "buttonRefresh");
+				Click(b, "browseGraphicsButton");
 
-				Assert.Equal("H" + Sep, C<Label>(b, "folderLabel").Text);
+				Assert.Equal("H" + Sep, C<Label>(b, "graphicsFolderLabel").Text);
 				string cat = Directory.GetFiles("H" + Sep).Single();
 				Assert.Equal(cat, C<ListView>(b, "fileList").Items.Cast<ListViewItem>().Single().Tag);
 				Assert.True(InMenu(main, cat));
@@ -282,7 +282,7 @@ namespace App.Tests
 				C<TabControl>(b, "mainTabs").SelectedIndex = 2;
 				Item(b, "moon").Selected = true;
 				Assert.NotNull(C<PictureBox>(b, "previewBox").Image);
-				Assert.Equal(dir + "/G/moon" + Ext, C<TextBox>(b, "pathBox").Text);
+				Assert.Equal(dir + "/G/moon" + Ext, C<TextBox>(b, "nameBox").Text);
 			});
 		}
 
@@ -303,15 +303,15 @@ namespace App.Tests
 				CatalogScanner.TitleRecords.Add(new CatalogScanner.ScanRecord { Path = "moon.png" });
 				C<TabControl>(b, "mainTabs").SelectedIndex = 2;
 				Item(b, "moon").Selected = true;
-				C<TextBox>(b, "pathBox").Text = "sun";
-				Click(b, "buttonBack");
+				C<TextBox>(b, "nameBox").Text = "sun";
+				Click(b, "renamePictureButton");
 
 				Assert.True(File.Exists(@"C:\G\sun.png") && !File.Exists(@"C:\G\moon.png"));
 				Assert.Equal(@"C:\G\sun.png", Item(b, "sun").Tag);
 				Assert.Equal("sun.png", CatalogScanner.TitleRecords.Single().Path);
 
-				C<TextBox>(b, "pathBox").Text = "star1";
-				Assert.Equal(new[] { "Skipping" }, Click(b, "buttonBack"));
+				C<TextBox>(b, "nameBox").Text = "star1";
+				Assert.Equal(new[] { "Skipping" }, Click(b, "renamePictureButton"));
 				Assert.True(File.Exists(@"C:\G\sun.png"));
 			});
 		}
@@ -326,12 +326,12 @@ namespace App.Tests
 				Assert.True(InMenu(main, star));
 				C<TabControl>(b, "mainTabs").SelectedIndex = 2;
 				Item(b, "star1").Selected = true;
-				Click(b, "buttonExit");
+				Click(b, "deletePictureButton");
 
 				Assert.False(File.Exists(star));
 				Assert.Single(C<ListView>(b, "fileList").Items);
 				Assert.False(InMenu(main, star));
-				Assert.True(C<Button>(b, "actionButton").Enabled);
+				Assert.True(C<Button>(b, "restoreButton").Enabled);
 			});
 		}
 
@@ -342,11 +342,11 @@ namespace App.Tests
 			{
 				Settings.Default.DelSysTags = "star1" + Ext + ResourceLookup.GetString(1807);
 				BatchRenameForm b = Open(Ui.StartMain());
-				Assert.True(C<Button>(b, "actionButton").Enabled);
+				Assert.True(C<Button>(b, "restoreButton").Enabled);
 
-				Assert.Equal(new[] { "Are You Sure?" }, Click(b, "actionButton", DialogResult.Yes));
+				Assert.Equal(new[] { "Are You Sure?" }, Click(b, "restoreButton", DialogResult.Yes));
 				Assert.Empty(CatalogScanner.ExcludedNames);
-				Assert.False(C<Button>(b, "actionButton").Enabled);
+				Assert.False(C<Button>(b, "restoreButton").Enabled);
 				Settings.Default.Reload();
 				Assert.Equal("", Settings.Default.DelSysTags);
 			});
@@ -372,8 +372,8 @@ namespace App.Tests
 			Run(dir =>
 			{
 				BatchRenameForm b = Open(Ui.StartMain());
-				C<CheckBox>(b, "captionCheck").Checked = true;
-				C<Button>(b, "buttonNext").PerformClick();
+				C<CheckBox>(b, "shuffleTitlesCheck").Checked = true;
+				C<Button>(b, "closeOptionsButton").PerformClick();
 				Assert.True(b.IsDisposed);
 				Assert.False(Settings.Default.RandomizeTitles);
 			});
