@@ -78,7 +78,7 @@ namespace App
             string dirPath = folderDialog.SelectedPath;
             if (!Directory.Exists(dirPath))
             {
-                DialogResult answer = MessageBox.Show("Directory does not exist.", "Error", MessageBoxButtons.OK);
+                MessageBox.Show("Directory does not exist.", "Error", MessageBoxButtons.OK);
                 return;
             }
             // A trailing backslash is added because DatabasePath is later joined directly with a
@@ -177,7 +177,7 @@ namespace App
                 }
                 catch
                 {
-                    DialogResult answer = MessageBox.Show("Directory seems invalid!\nPhotoTask Failed.", "Error",
+                    MessageBox.Show("Directory seems invalid!\nPhotoTask Failed.", "Error",
                         MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     this.mainTabs.SelectedIndex = 1;
                     if (titlesOnlyRadio.Checked)
@@ -237,7 +237,7 @@ namespace App
 
         private void OnLinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            Process proc = Process.Start("https://picturebrowser.example/category/programming/c-sharp/Picture-Viewer/");
+            Process.Start("https://picturebrowser.example/category/programming/c-sharp/Picture-Viewer/");
         }
 
         private void OnSelectionChanged(object sender, EventArgs e)

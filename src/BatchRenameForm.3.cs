@@ -65,8 +65,7 @@ namespace App
                         Application.DoEvents();
                         CatalogScanner.ScanRecord record = CatalogScanner.TitleRecords[i];
                         // Records store only the file name, not the full path.
-                        bool flag = string.Equals(record.Path, sourcePath.Substring(sourcePath.LastIndexOf('\\') + 1), this.pathComparison);
-                        if (flag)
+                        if (string.Equals(record.Path, sourcePath.Substring(sourcePath.LastIndexOf('\\') + 1), this.pathComparison))
                         {
                             // The record is copied out, changed and written back, so the change
                             // lands whether ScanRecord is a struct or a class.
@@ -179,16 +178,16 @@ namespace App
                 char[] nameChars = baseName.ToCharArray();
                 string digits = "";
                 string prefix = "";
-                bool flag = false;
+                bool inPrefix = false;
                 for (int i = nameChars.Length - 1; i >= 0; i--)
                 {
-                    if (flag || !char.IsDigit(nameChars[i]))
+                    if (inPrefix || !char.IsDigit(nameChars[i]))
                     {
-                        prefix = string.Concat((object)nameChars[i], prefix);
-                        flag = true;
+                        prefix = string.Concat(nameChars[i], prefix);
+                        inPrefix = true;
                     }
                     else
-                        digits = string.Concat((object)nameChars[i], digits);
+                        digits = string.Concat(nameChars[i], digits);
                 }
                 if (digits == "") digits = ResourceLookup.GetString(2807);
                 decimal number = decimal.Parse(digits) + 1;

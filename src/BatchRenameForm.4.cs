@@ -13,7 +13,7 @@ public sealed partial class BatchRenameForm : Form
 		string folder = folderDialog.SelectedPath;
 		if (!System.IO.Directory.Exists(folder))
 		{
-			DialogResult dialogResult = MessageBox.Show("Please select an existing picture file", "File Not Found", MessageBoxButtons.OK, MessageBoxIcon.None);
+			MessageBox.Show("Please select an existing picture file", "File Not Found", MessageBoxButtons.OK, MessageBoxIcon.None);
 			return;
 		}
 		else

@@ -178,9 +178,8 @@ namespace App
             }
             if (ServiceHolder001.Invoke(global::App.CatalogScanner.FavoriteEntries) == 1)
             {
-                global::System.Windows.Forms.Label statusLabel = this.labelStatus;
                 global::App.CatalogScanner.DriveEntry firstEntry = ShortcutAccessor.Invoke(global::App.CatalogScanner.FavoriteEntries, 0);
-                ServiceHolder048.Invoke(statusLabel, firstEntry.Code);
+                ServiceHolder048.Invoke(this.labelStatus, firstEntry.Code);
             }
             if (ServiceHolder001.Invoke(global::App.CatalogScanner.FavoriteEntries) > 1)
             {
