@@ -137,8 +137,8 @@ namespace App
                 Settings.Default.Scrolling = 3;
             }
 
-            // previousTitlesOnly holds the previous TitlesOnlyView; a change needs confirmation unless the
-            // prompt is suppressed.
+            // previousTitlesOnly holds the TitlesOnlyView read on load; a change needs confirmation
+            // unless the prompt is suppressed.
             if (previousTitlesOnly != Settings.Default.TitlesOnlyView)
             {
                 if (!Settings.Default.Agreement)

@@ -93,7 +93,7 @@ public sealed partial class BatchRenameForm : Form
 		{
 			groupSpeed.Enabled = false;
 		}
-		// If none of the three modes is checked, mode two is checked, so one mode stays selected.
+		// If none of the three speeds is checked, medium is checked, so one speed stays selected.
 		if (!fastRadio.Checked)
 		{
 			if (!mediumRadio.Checked)

@@ -145,8 +145,8 @@ namespace App
             }
 
             // The same separator goes into entry.Code and into the status text, so the two always
-            // match. It is empty when the chosen path already passes InstanceHolder059 with
-            // resource 1586.
+            // match. It is empty when the chosen path already ends with
+            // string 1586.
             string separator = !InstanceHolder059.Invoke(FolderPicker.Invoke(this.folderDialog), ResourceLookup.GetString(1586)) ? ResourceLookup.GetString(1586) : "";
             // The fields are assigned right after default, so DriveEntry must be a value type; a
             // null reference would throw here.
@@ -154,8 +154,8 @@ namespace App
             entry.Code = ServiceHolder117.Invoke(FolderPicker.Invoke(this.folderDialog), separator);
             entry.Name = global::App.CatalogScanner.GetDriveLabel(FolderPicker.Invoke(this.folderDialog));
             entry.IsDrive = true;
-            // This runs on the list before the new entry is added, so the entry always comes after
-            // whatever this call leaves.
+            // The list is cleared before the new entry is added, so the chosen folder replaces every
+            // earlier one.
             ServiceHolder022.Invoke(global::App.CatalogScanner.FavoriteEntries);
             EntryListAdder.Invoke(global::App.CatalogScanner.FavoriteEntries, entry);
             ServiceHolder048.Invoke(this.labelStatus, ServiceHolder117.Invoke(FolderPicker.Invoke(this.folderDialog), separator));
@@ -195,7 +195,7 @@ namespace App
             }
             ServiceHolder048.Invoke(this.indexFolderLabel, ServiceHolder041.Invoke(AppHost.Invoke()));
             string workFolder;
-            // When no folder is stored, one is built from InternalHolder129 and resource 1695,
+            // When no folder is stored, one is built from the program folder and string 1695,
             // created if the check fails, and stored before graphicsFolderLabel reads it back.
             if (ServiceHolder115.Invoke(ControlRoot.Invoke(AppHost.Invoke()), ""))
             {
@@ -207,10 +207,10 @@ namespace App
                 ServiceHolder057.Invoke(AppHost.Invoke(), workFolder);
             }
             ServiceHolder048.Invoke(this.graphicsFolderLabel, ControlRoot.Invoke(AppHost.Invoke()));
-            // This runs before every option read below, so they see whatever it leaves.
+            // The settings are saved here, before the options below are read.
             InstanceHolder086.Invoke(AppHost.Invoke());
-            // previousTitlesOnly and the radio choice come from the same value: true checks titlesOnlyRadio,
-            // false checks fullViewRadio.
+            // previousTitlesOnly and the radio choice come from the same value: true checks
+            // titlesOnlyRadio, false checks fullViewRadio.
             this.previousTitlesOnly = BooleanNegator.Invoke(AppHost.Invoke());
             if (BooleanNegator.Invoke(AppHost.Invoke()))
             {
@@ -227,8 +227,9 @@ namespace App
             CheckBoxSetter.Invoke(this.confirmDeleteCheck, ServiceHolder119.Invoke(AppHost.Invoke()));
             CheckBoxSetter.Invoke(this.openAtStartCheck, LaunchOnExitReader.Invoke(AppHost.Invoke()));
             // One stored value drives four controls. Zero leaves cyclePreviewsCheck unchecked and no
-            // mode radio set. One to three check cyclePreviewsCheck and the matching radio; for example,
-            // 2 checks mediumRadio. Any other nonzero value checks cyclePreviewsCheck but no radio.
+            // speed radio set. One to three check cyclePreviewsCheck and the matching radio; for
+            // example, 2 checks mediumRadio. Any other nonzero value checks cyclePreviewsCheck but no
+            // radio.
             CheckBoxSetter.Invoke(this.cyclePreviewsCheck, !(ArgumentIndexReader.Invoke(AppHost.Invoke()) == 0));
             CheckedSetter.Invoke(this.fastRadio, ArgumentIndexReader.Invoke(AppHost.Invoke()) == 1);
             CheckedSetter.Invoke(this.mediumRadio, ArgumentIndexReader.Invoke(AppHost.Invoke()) == 2);
@@ -245,8 +246,8 @@ namespace App
             {
                 ControlEnabler2.Invoke(this.restoreButton, true);
             }
-            // When this holds, the method returns with pageOptions and leaves the tab index
-            // untouched. Otherwise pageSetup is used and the index is set to 1.
+            // On the first run the Options tab is removed and the method returns, leaving the tab
+            // index untouched. Otherwise the first-run Setup tab is removed and the index is set to 1.
             if (LicenseChecker.Invoke(AppHost.Invoke()))
             {
                 ServiceHolder048.Invoke(this.runButton, ResourceLookup.GetString(1743));
