@@ -27,7 +27,7 @@ namespace App {
         private Button itemDownButton;
         private ListView groupList;
         private ListView itemList;
-        private ToolTip StatusToolTip;
+        private ToolTip toolTip;
         private Button closeButton;
         private string storedText1 = ResourceLookup.GetString(10516);
         private string storedText2 = ResourceLookup.GetString(10519);
@@ -67,7 +67,7 @@ namespace App {
             this.itemDownButton = new Button();
             this.groupList = new ListView();
             this.itemList = new ListView();
-            this.StatusToolTip = new ToolTip(this.components);
+            this.toolTip = new ToolTip(this.components);
             this.closeButton = new Button();
             this.SuspendLayout();
 
@@ -80,7 +80,7 @@ namespace App {
             this.removeGroupButton.Text = ResourceLookup.GetString(9711);
             this.removeGroupButton.TextAlign = ContentAlignment.MiddleRight;
             this.removeGroupButton.TextImageRelation = TextImageRelation.ImageBeforeText;
-            this.StatusToolTip.SetToolTip(this.removeGroupButton, ResourceLookup.GetString(9738));
+            this.toolTip.SetToolTip(this.removeGroupButton, ResourceLookup.GetString(9738));
             this.removeGroupButton.UseVisualStyleBackColor = true;
             this.removeGroupButton.Click += this.RemoveGroupButton_Click;
 
@@ -90,7 +90,7 @@ namespace App {
             this.groupUpButton.Name = ResourceLookup.GetString(9880);
             this.groupUpButton.Size = new Size(21, 24);
             this.groupUpButton.TabIndex = 3;
-            this.StatusToolTip.SetToolTip(this.groupUpButton, ResourceLookup.GetString(9891));
+            this.toolTip.SetToolTip(this.groupUpButton, ResourceLookup.GetString(9891));
             this.groupUpButton.UseVisualStyleBackColor = true;
             this.groupUpButton.Click += this.GroupUpButton_Click;
 
@@ -100,7 +100,7 @@ namespace App {
             this.groupDownButton.Name = ResourceLookup.GetString(9929);
             this.groupDownButton.Size = new Size(21, 24);
             this.groupDownButton.TabIndex = 4;
-            this.StatusToolTip.SetToolTip(this.groupDownButton, ResourceLookup.GetString(9940));
+            this.toolTip.SetToolTip(this.groupDownButton, ResourceLookup.GetString(9940));
             this.groupDownButton.UseVisualStyleBackColor = true;
             this.groupDownButton.Click += this.GroupDownButton_Click;
 
@@ -125,7 +125,7 @@ namespace App {
             this.removeItemButton.Text = ResourceLookup.GetString(10072);
             this.removeItemButton.TextAlign = ContentAlignment.MiddleRight;
             this.removeItemButton.TextImageRelation = TextImageRelation.ImageBeforeText;
-            this.StatusToolTip.SetToolTip(this.removeItemButton, ResourceLookup.GetString(9738));
+            this.toolTip.SetToolTip(this.removeItemButton, ResourceLookup.GetString(9738));
             this.removeItemButton.UseVisualStyleBackColor = true;
             this.removeItemButton.Click += this.RemoveItemButton_Click;
 
@@ -135,7 +135,7 @@ namespace App {
             this.itemUpButton.Name = ResourceLookup.GetString(10118);
             this.itemUpButton.Size = new Size(22, 26);
             this.itemUpButton.TabIndex = 7;
-            this.StatusToolTip.SetToolTip(this.itemUpButton, ResourceLookup.GetString(9891));
+            this.toolTip.SetToolTip(this.itemUpButton, ResourceLookup.GetString(9891));
             this.itemUpButton.UseVisualStyleBackColor = true;
             this.itemUpButton.Click += this.ItemUpButton_Click;
 
@@ -145,7 +145,7 @@ namespace App {
             this.itemDownButton.Name = ResourceLookup.GetString(10152);
             this.itemDownButton.Size = new Size(22, 26);
             this.itemDownButton.TabIndex = 8;
-            this.StatusToolTip.SetToolTip(this.itemDownButton, ResourceLookup.GetString(9940));
+            this.toolTip.SetToolTip(this.itemDownButton, ResourceLookup.GetString(9940));
             this.itemDownButton.UseVisualStyleBackColor = true;
             this.itemDownButton.Click += this.ItemDownButton_Click;
 
@@ -208,7 +208,7 @@ namespace App {
             this.ResumeLayout(false);
         }
 
-        private void BrowseForm_Load(object d, EventArgs e)
+        private void BrowseForm_Load(object sender, EventArgs e)
         {
             try
             {
@@ -232,14 +232,14 @@ namespace App {
             // The group names are saved as one string. RemoveEmptyEntries drops empty names,
             // including one saved from an empty input.
             var groups = savedGroups.Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
-            var colName = new ColumnHeader();
-            colName.Text = ResourceLookup.GetString(10302);
-            colName.Width = this.groupList.Width - 8;
-            this.groupList.Columns.Add(colName);
-            var colName2 = new ColumnHeader();
-            colName2.Text = ResourceLookup.GetString(10325);
-            colName2.Width = this.itemList.Width - 8;
-            this.itemList.Columns.Add(colName2);
+            var groupColumn = new ColumnHeader();
+            groupColumn.Text = ResourceLookup.GetString(10302);
+            groupColumn.Width = this.groupList.Width - 8;
+            this.groupList.Columns.Add(groupColumn);
+            var itemColumn = new ColumnHeader();
+            itemColumn.Text = ResourceLookup.GetString(10325);
+            itemColumn.Width = this.itemList.Width - 8;
+            this.itemList.Columns.Add(itemColumn);
             foreach (string s in groups)
             {
                 if (s != "")
@@ -255,7 +255,7 @@ namespace App {
             }
         }
 
-        private void GroupList_SelectedIndexChanged(object d, EventArgs e)
+        private void GroupList_SelectedIndexChanged(object sender, EventArgs e)
         {
             // Cleared before the selection check, because this event also fires when the selection
             // is lost.
@@ -267,52 +267,48 @@ namespace App {
             int x = 0;
             while (x < CatalogScanner.ScanRecords.Count)
             {
-                string selected = this.groupList.SelectedItems[0].Text;
-                CatalogScanner.ScanRecord child = CatalogScanner.ScanRecords[x];
-                if (string.Equals(selected, child.Path, IgnoreCase))
+                string groupName = this.groupList.SelectedItems[0].Text;
+                CatalogScanner.ScanRecord record = CatalogScanner.ScanRecords[x];
+                if (string.Equals(groupName, record.Path, IgnoreCase))
                 {
-                    string spath = "";
-                    CatalogScanner.ScanRecord nd = CatalogScanner.ScanRecords[x];
-                    if (nd.IsPrimary)
+                    string text = "";
+                    if (record.IsPrimary)
                     {
-                        string pname = CatalogScanner.ScanRecords[x].Code;
+                        string code = CatalogScanner.ScanRecords[x].Code;
                         // Only the part after the last backslash is shown, so "C:\a\b.jpg" becomes
                         // "b.jpg". A Code without a backslash is shown whole.
-                        spath = pname.Substring(CatalogScanner.ScanRecords[x].Code.LastIndexOf('\\') + 1);
+                        text = code.Substring(CatalogScanner.ScanRecords[x].Code.LastIndexOf('\\') + 1);
                     }
                     else
                     {
-                        string pname = CatalogScanner.ScanRecords[x].Code;
-                        string name = pname.Substring(CatalogScanner.ScanRecords[x].Code.LastIndexOf('\\') + 1);
+                        string code = CatalogScanner.ScanRecords[x].Code;
+                        string name = code.Substring(CatalogScanner.ScanRecords[x].Code.LastIndexOf('\\') + 1);
                         string fullName = CatalogScanner.ScanRecords[x].Code;
-                        int start = 0;
                         // Expects at least one backslash. "C:\a\b.jpg" gives folder "C:\a", and it
                         // is shown as "a", the separator string, then "b.jpg".
-                        string folder = fullName.Substring(start, CatalogScanner.ScanRecords[x].Code.LastIndexOf('\\'));
-                        spath = string.Concat(folder.Substring(folder.LastIndexOf('\\') + 1), ResourceLookup.GetString(10344), name);
+                        string folder = fullName.Substring(0, CatalogScanner.ScanRecords[x].Code.LastIndexOf('\\'));
+                        text = string.Concat(folder.Substring(folder.LastIndexOf('\\') + 1), ResourceLookup.GetString(10344), name);
                     }
-                    var lstitm = new ListViewItem(spath);
-                    var j = lstitm;
+                    var item = new ListViewItem(text);
                     // The full Code is kept in Tag. Move and remove use it, together with the
                     // group name, to find the record, since the same Code may appear in several
                     // groups.
-                    j.Tag = CatalogScanner.ScanRecords[x].Code;
-                    CatalogScanner.ScanRecord cn = CatalogScanner.ScanRecords[x];
+                    item.Tag = CatalogScanner.ScanRecords[x].Code;
                     // Records with IsDrive false stay in the list but are greyed out and given a
                     // tooltip.
-                    if (!cn.IsDrive)
+                    if (!record.IsDrive)
                     {
-                        lstitm.ForeColor = SystemColors.GrayText;
-                        lstitm.BackColor = SystemColors.Control;
-                        lstitm.ToolTipText = ResourceLookup.GetString(10351);
+                        item.ForeColor = SystemColors.GrayText;
+                        item.BackColor = SystemColors.Control;
+                        item.ToolTipText = ResourceLookup.GetString(10351);
                     }
-                    this.itemList.Items.Add(lstitm);
+                    this.itemList.Items.Add(item);
                 }
                 x++;
             }
         }
 
-        private void RemoveGroupButton_Click(object d, EventArgs e)
+        private void RemoveGroupButton_Click(object sender, EventArgs e)
         {
             if (this.groupList.SelectedItems.Count == 0)
             {
@@ -321,9 +317,9 @@ namespace App {
             int x = 0;
             while (x < CatalogScanner.ScanRecords.Count)
             {
-                string k = this.groupList.SelectedItems[0].Text;
-                CatalogScanner.ScanRecord l = CatalogScanner.ScanRecords[x];
-                if (string.Equals(k, l.Path, IgnoreCase))
+                string groupName = this.groupList.SelectedItems[0].Text;
+                CatalogScanner.ScanRecord record = CatalogScanner.ScanRecords[x];
+                if (string.Equals(groupName, record.Path, IgnoreCase))
                 {
                     CatalogScanner.ScanRecords.RemoveAt(x);
                     // RemoveAt shifts the next record into slot x. Stepping back makes the x++
@@ -338,46 +334,46 @@ namespace App {
             this.itemList.Items.Clear();
         }
 
-        private void GroupUpButton_Click(object d, EventArgs e)
+        private void GroupUpButton_Click(object sender, EventArgs e)
         {
             if (this.groupList.SelectedItems.Count == 0)
             {
                 return;
             }
             int index = this.groupList.SelectedIndices[0];
-            string spath = this.groupList.SelectedItems[0].Text;
+            string groupName = this.groupList.SelectedItems[0].Text;
             if (index > 0)
             {
                 this.groupList.Items.RemoveAt(index);
-                // Group rows carry only their text, so rebuilding the row from spath loses
+                // Group rows carry only their text, so rebuilding the row from groupName loses
                 // nothing.
-                this.groupList.Items.Insert(index - 1, new ListViewItem(spath));
+                this.groupList.Items.Insert(index - 1, new ListViewItem(groupName));
                 this.groupList.Items[index - 1].Selected = true;
                 this.groupList.Focus();
             }
         }
 
-        private void GroupDownButton_Click(object d, EventArgs e)
+        private void GroupDownButton_Click(object sender, EventArgs e)
         {
             if (this.groupList.SelectedItems.Count == 0)
             {
                 return;
             }
             int index = this.groupList.SelectedIndices[0];
-            string spath = this.groupList.SelectedItems[0].Text;
+            string groupName = this.groupList.SelectedItems[0].Text;
             if (index >= 0)
             {
                 if (index < this.groupList.Items.Count - 1)
                 {
                     this.groupList.Items.RemoveAt(index);
-                    this.groupList.Items.Insert(index + 1, new ListViewItem(spath));
+                    this.groupList.Items.Insert(index + 1, new ListViewItem(groupName));
                     this.groupList.Items[index + 1].Selected = true;
                     this.groupList.Focus();
                 }
             }
         }
 
-        private void ItemUpButton_Click(object d, EventArgs e)
+        private void ItemUpButton_Click(object sender, EventArgs e)
         {
             if (this.itemList.SelectedItems.Count == 0)
             {
@@ -388,63 +384,62 @@ namespace App {
             {
                 return;
             }
-            var i = new ListViewItem();
             // The same item object is reinserted, so its Tag, grey colours and tooltip move with
             // it. It has to be removed from the list before it can be inserted again.
-            i = this.itemList.SelectedItems[0];
+            var item = this.itemList.SelectedItems[0];
             this.itemList.Items.RemoveAt(index);
-            this.itemList.Items.Insert(index - 1, i);
+            this.itemList.Items.Insert(index - 1, item);
             this.itemList.Items[index - 1].Selected = true;
             this.itemList.Focus();
             // index now points at the moved item, and index + 1 at the neighbour it passed.
             index = this.itemList.SelectedIndices[0];
-            int i5 = 0;
-            while (i5 < CatalogScanner.ScanRecords.Count)
+            int recordIndex = 0;
+            while (recordIndex < CatalogScanner.ScanRecords.Count)
             {
-                string str16 = Conversions.ToString(this.itemList.Items[index].Tag);
-                CatalogScanner.ScanRecord nd15 = CatalogScanner.ScanRecords[i5];
-                if (string.Equals(str16, nd15.Code, IgnoreCase))
+                string movedCode = Conversions.ToString(this.itemList.Items[index].Tag);
+                CatalogScanner.ScanRecord record = CatalogScanner.ScanRecords[recordIndex];
+                if (string.Equals(movedCode, record.Code, IgnoreCase))
                 {
-                    if (string.Equals(this.groupList.SelectedItems[0].Text, CatalogScanner.ScanRecords[i5].Path, IgnoreCase))
+                    if (string.Equals(this.groupList.SelectedItems[0].Text, CatalogScanner.ScanRecords[recordIndex].Path, IgnoreCase))
                     {
-                        CatalogScanner.ScanRecord moved = CatalogScanner.ScanRecords[i5];
-                        int index17 = -1;
-                        int x18 = 0;
+                        CatalogScanner.ScanRecord moved = CatalogScanner.ScanRecords[recordIndex];
+                        int neighbourIndex = -1;
+                        int otherIndex = 0;
                         // The neighbour's record in this group is found before the moved record is
                         // removed. If there are several matches, the last one wins.
-                        while (x18 < CatalogScanner.ScanRecords.Count)
+                        while (otherIndex < CatalogScanner.ScanRecords.Count)
                         {
-                            string str19 = Conversions.ToString(this.itemList.Items[index + 1].Tag);
-                            CatalogScanner.ScanRecord nd20 = CatalogScanner.ScanRecords[x18];
-                            if (string.Equals(str19, nd20.Code, IgnoreCase))
+                            string neighbourCode = Conversions.ToString(this.itemList.Items[index + 1].Tag);
+                            CatalogScanner.ScanRecord other = CatalogScanner.ScanRecords[otherIndex];
+                            if (string.Equals(neighbourCode, other.Code, IgnoreCase))
                             {
-                                if (string.Equals(this.groupList.SelectedItems[0].Text, CatalogScanner.ScanRecords[x18].Path, IgnoreCase))
+                                if (string.Equals(this.groupList.SelectedItems[0].Text, CatalogScanner.ScanRecords[otherIndex].Path, IgnoreCase))
                                 {
-                                    index17 = x18;
+                                    neighbourIndex = otherIndex;
                                 }
                             }
-                            x18++;
+                            otherIndex++;
                         }
                         // If the neighbour has no record in this group, only the list view order
                         // changes.
-                        if (index17 == -1)
+                        if (neighbourIndex == -1)
                         {
                             break;
                         }
-                        // Here the neighbour lies before i5, so removing i5 does not shift it.
-                        // Inserting at index17 puts the moved record just before the neighbour.
+                        // Here the neighbour lies before recordIndex, so removing recordIndex does not shift
+                        // it. Inserting at neighbourIndex puts the moved record just before the neighbour.
                         // Example: moved at 5, neighbour at 3, result is moved at 3 and neighbour
                         // at 4.
-                        CatalogScanner.ScanRecords.RemoveAt(i5);
-                        CatalogScanner.ScanRecords.Insert(index17, moved);
+                        CatalogScanner.ScanRecords.RemoveAt(recordIndex);
+                        CatalogScanner.ScanRecords.Insert(neighbourIndex, moved);
                         return;
                     }
                 }
-                i5++;
+                recordIndex++;
             }
         }
 
-        private void ItemDownButton_Click(object d, EventArgs e)
+        private void ItemDownButton_Click(object sender, EventArgs e)
         {
             if (this.itemList.SelectedItems.Count == 0)
             {
@@ -455,57 +450,56 @@ namespace App {
             {
                 return;
             }
-            var i = new ListViewItem();
-            i = this.itemList.SelectedItems[0];
+            var item = this.itemList.SelectedItems[0];
             this.itemList.Items.RemoveAt(index);
-            this.itemList.Items.Insert(index + 1, i);
+            this.itemList.Items.Insert(index + 1, item);
             this.itemList.Items[index + 1].Selected = true;
             this.itemList.Focus();
             // index now points at the moved item, and index - 1 at the neighbour it passed.
             index = this.itemList.SelectedIndices[0];
-            int i5 = 0;
-            while (i5 < CatalogScanner.ScanRecords.Count)
+            int recordIndex = 0;
+            while (recordIndex < CatalogScanner.ScanRecords.Count)
             {
-                string str16 = Conversions.ToString(this.itemList.SelectedItems[0].Tag);
-                CatalogScanner.ScanRecord nd15 = CatalogScanner.ScanRecords[i5];
-                if (string.Equals(str16, nd15.Code, IgnoreCase))
+                string movedCode = Conversions.ToString(this.itemList.SelectedItems[0].Tag);
+                CatalogScanner.ScanRecord record = CatalogScanner.ScanRecords[recordIndex];
+                if (string.Equals(movedCode, record.Code, IgnoreCase))
                 {
-                    if (string.Equals(this.groupList.SelectedItems[0].Text, CatalogScanner.ScanRecords[i5].Path, IgnoreCase))
+                    if (string.Equals(this.groupList.SelectedItems[0].Text, CatalogScanner.ScanRecords[recordIndex].Path, IgnoreCase))
                     {
-                        CatalogScanner.ScanRecord moved = CatalogScanner.ScanRecords[i5];
-                        int index17 = -1;
-                        int x18 = 0;
-                        while (x18 < CatalogScanner.ScanRecords.Count)
+                        CatalogScanner.ScanRecord moved = CatalogScanner.ScanRecords[recordIndex];
+                        int neighbourIndex = -1;
+                        int otherIndex = 0;
+                        while (otherIndex < CatalogScanner.ScanRecords.Count)
                         {
-                            string str19 = Conversions.ToString(this.itemList.Items[index - 1].Tag);
-                            CatalogScanner.ScanRecord nd20 = CatalogScanner.ScanRecords[x18];
-                            if (string.Equals(str19, nd20.Code, IgnoreCase))
+                            string neighbourCode = Conversions.ToString(this.itemList.Items[index - 1].Tag);
+                            CatalogScanner.ScanRecord other = CatalogScanner.ScanRecords[otherIndex];
+                            if (string.Equals(neighbourCode, other.Code, IgnoreCase))
                             {
-                                if (string.Equals(this.groupList.SelectedItems[0].Text, CatalogScanner.ScanRecords[x18].Path, IgnoreCase))
+                                if (string.Equals(this.groupList.SelectedItems[0].Text, CatalogScanner.ScanRecords[otherIndex].Path, IgnoreCase))
                                 {
-                                    index17 = x18;
+                                    neighbourIndex = otherIndex;
                                 }
                             }
-                            x18++;
+                            otherIndex++;
                         }
-                        if (index17 == -1)
+                        if (neighbourIndex == -1)
                         {
                             break;
                         }
-                        // Here the neighbour lies after i5, so removing i5 shifts it down by one.
-                        // Inserting at the old index17 then puts the moved record just after it.
+                        // Here the neighbour lies after recordIndex, so removing recordIndex shifts it down by
+                        // one. Inserting at the old neighbourIndex then puts the moved record just after it.
                         // Example: moved at 3, neighbour at 5, result is neighbour at 4 and moved
                         // at 5.
-                        CatalogScanner.ScanRecords.RemoveAt(i5);
-                        CatalogScanner.ScanRecords.Insert(index17, moved);
+                        CatalogScanner.ScanRecords.RemoveAt(recordIndex);
+                        CatalogScanner.ScanRecords.Insert(neighbourIndex, moved);
                         return;
                     }
                 }
-                i5++;
+                recordIndex++;
             }
         }
 
-        private void RemoveItemButton_Click(object d, EventArgs e)
+        private void RemoveItemButton_Click(object sender, EventArgs e)
         {
             if (this.itemList.SelectedItems.Count == 0)
             {
@@ -516,17 +510,14 @@ namespace App {
             {
                 // Only the first record matching both the Code and the selected group is removed.
                 // Its Code is remembered for the main window.
-                string str = Conversions.ToString(this.itemList.SelectedItems[0].Tag);
-                CatalogScanner.ScanRecord var5 = CatalogScanner.ScanRecords[x];
-                if (string.Equals(str, var5.Code, IgnoreCase))
+                string code = Conversions.ToString(this.itemList.SelectedItems[0].Tag);
+                CatalogScanner.ScanRecord record = CatalogScanner.ScanRecords[x];
+                if (string.Equals(code, record.Code, IgnoreCase))
                 {
-                    string nd6 = this.groupList.SelectedItems[0].Text;
-                    CatalogScanner.ScanRecord var7 = CatalogScanner.ScanRecords[x];
-                    if (string.Equals(nd6, var7.Path, IgnoreCase))
+                    string groupName = this.groupList.SelectedItems[0].Text;
+                    if (string.Equals(groupName, record.Path, IgnoreCase))
                     {
-                        List<string> var8 = this.removedCodes;
-                        CatalogScanner.ScanRecord var10 = CatalogScanner.ScanRecords[x];
-                        var8.Add(var10.Code);
+                        this.removedCodes.Add(CatalogScanner.ScanRecords[x].Code);
                         CatalogScanner.ScanRecords.RemoveAt(x);
                         this.itemList.Items.RemoveAt(this.itemList.SelectedIndices[0]);
                         return;
@@ -536,26 +527,26 @@ namespace App {
             }
         }
 
-        private void AddGroupButton_Click(object d, EventArgs e)
+        private void AddGroupButton_Click(object sender, EventArgs e)
         {
-            string dl = "";
+            string name = "";
             // Any result other than Cancel adds the entered name.
-            if (InputDialog.ShowInputDialog(ResourceLookup.GetString(10424), ResourceLookup.GetString(10465), ref dl) == DialogResult.Cancel)
+            if (InputDialog.ShowInputDialog(ResourceLookup.GetString(10424), ResourceLookup.GetString(10465), ref name) == DialogResult.Cancel)
             {
                 return;
             }
-            foreach (ListViewItem lstend in this.groupList.Items)
+            foreach (ListViewItem item in this.groupList.Items)
             {
                 // Duplicates are checked ignoring case, as the records are matched to their group.
-                if (string.Equals(lstend.Text, dl, IgnoreCase))
+                if (string.Equals(item.Text, name, IgnoreCase))
                 {
                     return;
                 }
             }
-            this.groupList.Items.Add(dl);
+            this.groupList.Items.Add(name);
         }
 
-        private void BrowseForm_FormClosing(object d, FormClosingEventArgs e)
+        private void BrowseForm_FormClosing(object sender, FormClosingEventArgs e)
         {
             var settings = PictureBrowser.Properties.Settings.Default;
             Rectangle screenBounds = Screen.PrimaryScreen.Bounds;
@@ -583,26 +574,26 @@ namespace App {
             // The list is rebuilt from scratch, so removed groups drop out and the new order is
             // kept. Each name is followed by the separator string.
             PictureBrowser.Properties.Settings.Default.Locations = "";
-            foreach (ListViewItem l in this.groupList.Items)
+            foreach (ListViewItem item in this.groupList.Items)
             {
                 var current = PictureBrowser.Properties.Settings.Default;
-                current.Locations = current.Locations + l.Text + ResourceLookup.GetString(1807);
+                current.Locations = current.Locations + item.Text + ResourceLookup.GetString(1807);
             }
             PictureBrowser.Properties.Settings.Default.Save();
             this.ControlBox = false;
             // Runs on every close, including through CloseButton, so the main window always
             // receives the removed Codes.
-            foreach (Form q in Application.OpenForms)
+            foreach (Form form in Application.OpenForms)
             {
-                if (q is MainForm2)
+                if (form is MainForm2)
                 {
-                    ((MainForm2)q).RefreshRecentMenu(false);
-                    ((MainForm2)q).DisableMatchingControls(ref this.removedCodes);
+                    ((MainForm2)form).RefreshRecentMenu(false);
+                    ((MainForm2)form).DisableMatchingControls(ref this.removedCodes);
                 }
             }
         }
 
-        private void GroupList_KeyDown(object d, KeyEventArgs e)
+        private void GroupList_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.KeyCode == Keys.Delete)
             {
@@ -611,7 +602,7 @@ namespace App {
             }
         }
 
-        private void ItemList_KeyDown(object d, KeyEventArgs e)
+        private void ItemList_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.KeyCode == Keys.Delete)
             {
@@ -619,7 +610,7 @@ namespace App {
             }
         }
 
-        private void CloseButton_Click(object d, EventArgs e)
+        private void CloseButton_Click(object sender, EventArgs e)
         {
             this.Close();
         }
