@@ -233,7 +233,7 @@ namespace App {
         public static void LoadFavorites() {
             FavoriteEntries.Clear();
             string favorites = Properties.Settings.Default.Favorites;
-            // RemoveEmptyEntries drops blank lines, so an empty setting gives no favourites.
+            // RemoveEmptyEntries drops blank lines, so an empty setting gives no library folders.
             foreach (string line in favorites.Split(new string[] {
                             ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(21805)}, StringSplitOptions.RemoveEmptyEntries)) {
                 string[] parts = line.Split(new char[] {
@@ -249,35 +249,35 @@ namespace App {
             // Relies on ScanDrives having filled DriveEntries first; if that list is empty, no
             // entry is relinked.
             for (int index = 0; index < FavoriteEntries.Count; index++) {
-                DriveEntry favorite = FavoriteEntries[index];
+                DriveEntry folder = FavoriteEntries[index];
                 // A stored label is matched first because it survives a change of drive letter.
                 // Only entries without a label fall back to matching the letter. The first drive
                 // that matches wins, and an entry that matches no drive keeps its stored path.
-                if (favorite.Name != "") {
+                if (folder.Name != "") {
                     foreach (DriveEntry drive in DriveEntries) {
-                        if (drive.Name.Equals(favorite.Name, IgnoreCase)) {
+                        if (drive.Name.Equals(folder.Name, IgnoreCase)) {
                             // Code is a three-character drive root followed by the rest of the
                             // path. A matching label moves the entry to that drive's current root,
                             // so "D:\Photos\Trip" on a drive now mounted at E:\ becomes
                             // "E:\Photos\Trip". A Code shorter than three characters throws here,
                             // outside any catch.
-                            favorite.Code = drive.Code + favorite.Code.Substring(3);
-                            favorite.Name = drive.Name;
-                            favorite.IsDrive = drive.IsDrive;
+                            folder.Code = drive.Code + folder.Code.Substring(3);
+                            folder.Name = drive.Name;
+                            folder.IsDrive = drive.IsDrive;
                             // DriveEntry is a struct and the list indexer returns a copy, so the
                             // changed copy must be written back.
-                            FavoriteEntries[index] = favorite;
+                            FavoriteEntries[index] = folder;
                             break;
                         }
                     }
                 }
                 else {
                     foreach (DriveEntry drive in DriveEntries) {
-                        if (drive.Code.Equals(favorite.Code.Substring(0, 3), IgnoreCase)) {
-                            favorite.Code = drive.Code + favorite.Code.Substring(3);
-                            favorite.Name = drive.Name;
-                            favorite.IsDrive = drive.IsDrive;
-                            FavoriteEntries[index] = favorite;
+                        if (drive.Code.Equals(folder.Code.Substring(0, 3), IgnoreCase)) {
+                            folder.Code = drive.Code + folder.Code.Substring(3);
+                            folder.Name = drive.Name;
+                            folder.IsDrive = drive.IsDrive;
+                            FavoriteEntries[index] = folder;
                             break;
                         }
                     }
@@ -288,21 +288,21 @@ namespace App {
             for (int index = 0; index < FavoriteEntries.Count; index++) {
                 Application.DoEvents();
                 if ((Directory.Exists(FavoriteEntries[index].Code) == false)) {
-                    DriveEntry favorite = FavoriteEntries[index];
-                    favorite.IsDrive = false;
-                    FavoriteEntries[index] = favorite;
+                    DriveEntry folder = FavoriteEntries[index];
+                    folder.IsDrive = false;
+                    FavoriteEntries[index] = folder;
                 }
             }
         }
         
         /// <summary>
-        /// Follows the same rules as LoadFavorites. IsDrive is not set while parsing, so a tag that
+        /// Follows the same rules as LoadFavorites. IsDrive is not set while parsing, so an excluded folder that
         /// matches no drive stays false.
         /// </summary>
         public static void LoadTags() {
             TagEntries.Clear();
-            string tags = Properties.Settings.Default.Exceptions;
-            foreach (string line in tags.Split(new string[] {
+            string exceptions = Properties.Settings.Default.Exceptions;
+            foreach (string line in exceptions.Split(new string[] {
                             ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(21805)}, StringSplitOptions.RemoveEmptyEntries)) {
                 string[] parts = line.Split(new char[] {
                                 '|'}, StringSplitOptions.None);
@@ -312,25 +312,25 @@ namespace App {
                 TagEntries.Add(entry);
             }
             for (int index = 0; index < TagEntries.Count; index++) {
-                DriveEntry tag = TagEntries[index];
-                if (tag.Name != "") {
+                DriveEntry excluded = TagEntries[index];
+                if (excluded.Name != "") {
                     foreach (DriveEntry drive in DriveEntries) {
-                        if (drive.Name.Equals(tag.Name, IgnoreCase)) {
-                            tag.Code = drive.Code + tag.Code.Substring(3);
-                            tag.Name = drive.Name;
-                            tag.IsDrive = drive.IsDrive;
-                            TagEntries[index] = tag;
+                        if (drive.Name.Equals(excluded.Name, IgnoreCase)) {
+                            excluded.Code = drive.Code + excluded.Code.Substring(3);
+                            excluded.Name = drive.Name;
+                            excluded.IsDrive = drive.IsDrive;
+                            TagEntries[index] = excluded;
                             break;
                         }
                     }
                 }
                 else {
                     foreach (DriveEntry drive in DriveEntries) {
-                        if (drive.Code.Equals(tag.Code.Substring(0, 3), IgnoreCase)) {
-                            tag.Code = drive.Code + tag.Code.Substring(3);
-                            tag.Name = drive.Name;
-                            tag.IsDrive = drive.IsDrive;
-                            TagEntries[index] = tag;
+                        if (drive.Code.Equals(excluded.Code.Substring(0, 3), IgnoreCase)) {
+                            excluded.Code = drive.Code + excluded.Code.Substring(3);
+                            excluded.Name = drive.Name;
+                            excluded.IsDrive = drive.IsDrive;
+                            TagEntries[index] = excluded;
                             break;
                         }
                     }
@@ -339,9 +339,9 @@ namespace App {
             for (int index = 0; index < TagEntries.Count; index++) {
                 Application.DoEvents();
                 if ((Directory.Exists(TagEntries[index].Code) == false)) {
-                    DriveEntry tag = TagEntries[index];
-                    tag.IsDrive = false;
-                    TagEntries[index] = tag;
+                    DriveEntry excluded = TagEntries[index];
+                    excluded.IsDrive = false;
+                    TagEntries[index] = excluded;
                 }
             }
         }
@@ -426,16 +426,16 @@ namespace App {
                     ScanRecords[index] = record;
                 }
             }
-            // A record keeps IsDrive only if its path starts with some favourite's path. The break
-            // skips the last-index test once a favourite matches. With no favourites the inner
+            // A record keeps IsDrive only if its path starts with some library folder's path. The break
+            // skips the last-index test once a library folder matches. With no library folders the inner
             // loop never runs and IsDrive is left as it was.
             for (int index = 0; index < ScanRecords.Count; index++) {
                 Application.DoEvents();
-                for (int favoriteIndex = 0; favoriteIndex < FavoriteEntries.Count; favoriteIndex++) {
-                    if (ScanRecords[index].Code.StartsWith(FavoriteEntries[favoriteIndex].Code, IgnoreCase)) {
+                for (int folderIndex = 0; folderIndex < FavoriteEntries.Count; folderIndex++) {
+                    if (ScanRecords[index].Code.StartsWith(FavoriteEntries[folderIndex].Code, IgnoreCase)) {
                         break;
                     }
-                    if ((favoriteIndex == (FavoriteEntries.Count - 1))) {
+                    if ((folderIndex == (FavoriteEntries.Count - 1))) {
                         ScanRecord record = ScanRecords[index];
                         record.IsDrive = false;
                         ScanRecords[index] = record;
@@ -539,14 +539,14 @@ namespace App {
                     }
                 }
             }
-            // Same favourite filter as in LoadData.
+            // Same library-folder filter as in LoadData.
             for (int index = 0; index < TitleRecords.Count; index++) {
                 Application.DoEvents();
-                for (int favoriteIndex = 0; favoriteIndex < FavoriteEntries.Count; favoriteIndex++) {
-                    if (TitleRecords[index].Code.StartsWith(FavoriteEntries[favoriteIndex].Code, IgnoreCase)) {
+                for (int folderIndex = 0; folderIndex < FavoriteEntries.Count; folderIndex++) {
+                    if (TitleRecords[index].Code.StartsWith(FavoriteEntries[folderIndex].Code, IgnoreCase)) {
                         break;
                     }
-                    if ((favoriteIndex == (FavoriteEntries.Count - 1))) {
+                    if ((folderIndex == (FavoriteEntries.Count - 1))) {
                         ScanRecord record = TitleRecords[index];
                         record.IsDrive = false;
                         TitleRecords[index] = record;
@@ -727,7 +727,7 @@ namespace App {
         /// uses 0.65 for both factors, unlike FitImageToControl, so for that mode the two methods
         /// measure different areas.
         /// </summary>
-        public static void CenterImageInControl(PictureBox pictureBox, Control control, byte mode) {
+        public static void AlignToImageTopLeft(PictureBox pictureBox, Control control, byte mode) {
             if ((pictureBox.Image == null)) {
                 return;
             }
