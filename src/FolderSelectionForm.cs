@@ -83,7 +83,7 @@ namespace App
             settings.Form3Left = Left < workingArea.Width - Width ? Left : -1;
             if (saveRequested)
             {
-                // Folders is rebuilt only after Save, but the window position is written on every
+                // Exceptions is rebuilt only after Save, but the window position is written on every
                 // close. Additions and removals change TagEntries in memory at once, whether or
                 // not Save is clicked.
                 settings.Exceptions = "";
@@ -137,7 +137,7 @@ namespace App
                     return;
                 }
             }
-            // Added folders are always marked as drives and so always go to the primary list.
+            // Added folders are always marked as available and so always go to the primary list.
             CatalogScanner.DriveEntry entry = default(CatalogScanner.DriveEntry);
             entry.Code = folderBrowserDialog.SelectedPath + suffix;
             entry.Name = CatalogScanner.GetDriveLabel(folderBrowserDialog.SelectedPath);
