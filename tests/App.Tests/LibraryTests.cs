@@ -27,7 +27,7 @@ namespace App.Tests
 				PictureBrowserForm editor = Application.OpenForms.OfType<PictureBrowserForm>().Single();
 				AddFolder(editor, "C:\\one");
 				AddFolder(editor, "C:\\two");
-				ListView list = Ui.Get<ListView>(editor, "leftListView");
+				ListView list = Ui.Get<ListView>(editor, "primaryListView");
 				list.Items[0].Checked = true;
 				Ui.Get<Button>(editor, "removeButton").PerformClick();
 				Ui.Get<Button>(editor, "closeButton").PerformClick();
@@ -36,7 +36,7 @@ namespace App.Tests
 				Assert.DoesNotContain("C:\\one", Settings.Default.Favorites);
 				menuItem.PerformClick();
 				editor = Application.OpenForms.OfType<PictureBrowserForm>().Single();
-				Assert.Equal(new[] { "C:\\two" }, Texts(Ui.Get<ListView>(editor, "leftListView")));
+				Assert.Equal(new[] { "C:\\two" }, Texts(Ui.Get<ListView>(editor, "primaryListView")));
 			});
 		}
 

@@ -26,9 +26,9 @@ namespace App {
 
         private Button removeButton;
 
-        private ListView leftListView;
+        private ListView primaryListView;
 
-        private ListView rightListView;
+        private ListView secondaryListView;
 
         private Button closeButton;
 
@@ -40,7 +40,7 @@ namespace App {
         /// The cursor position is applied first and is overwritten when both saved coordinates are
         /// positive. A failure to set it is ignored.
         /// </summary>
-        private void PictureBrowserForm_Load(object d, EventArgs e) {
+        private void PictureBrowserForm_Load(object sender, EventArgs e) {
             try {
                 this.Location = Cursor.Position;
             }
@@ -54,15 +54,15 @@ namespace App {
             else {
                 this.StartPosition = FormStartPosition.WindowsDefaultLocation;
             }
-            // Favourites are loaded only when the in-memory list is empty, so reopening the form
+            // Library folders are loaded only when the in-memory list is empty, so reopening the form
             // keeps edits made earlier in the session.
             if ((CatalogScanner.FavoriteEntries.Count == 0)) {
                 CatalogScanner.LoadFavorites();
             }
             ColumnHeader columnHeader = new ColumnHeader();
             columnHeader.Text = ResourceLookup.GetString(27604);
-            columnHeader.Width = (this.leftListView.Width - PictureBrowserForm.ColumnWidthMargin);
-            int i = this.leftListView.Columns.Add(columnHeader);
+            columnHeader.Width = (this.primaryListView.Width - PictureBrowserForm.ColumnWidthMargin);
+            this.primaryListView.Columns.Add(columnHeader);
             int j = 0;
             for (
             ; (j < CatalogScanner.FavoriteEntries.Count); 
@@ -77,46 +77,45 @@ namespace App {
                 item.Tag = entry.Code;
                 item.ToolTipText = item.Tag.ToString();
                 if (entry.IsDrive) {
-                    ListViewItem item1 = this.leftListView.Items.Add(item);
+                    this.primaryListView.Items.Add(item);
                 }
                 else {
-                    // ShowRightList adds a column on every call, so it runs only while the right
-                    // list is hidden.
-                    if (!this.rightListView.Visible) {
-                        this.ShowRightList();
+                    // ShowSecondaryList adds a column on every call, so it runs only while the
+                    // secondary list is hidden.
+                    if (!this.secondaryListView.Visible) {
+                        this.ShowSecondaryList();
                     }
-                    System.Windows.Forms.ListViewItem item2 = this.rightListView.Items.Add(item);
+                    this.secondaryListView.Items.Add(item);
                 }
             }
             this.Activate();
         }
         
-        private void ShowRightList() {
-            // Left list height 118 leaves room for the right list at y=127 with height 90.
-            this.leftListView.Height = 118;
-            this.rightListView.Visible = true;
+        private void ShowSecondaryList() {
+            // Primary list height 118 leaves room for the secondary list at y=127 with height 90.
+            this.primaryListView.Height = 118;
+            this.secondaryListView.Visible = true;
             ColumnHeader columnHeader = new ColumnHeader();
             columnHeader.Text = ResourceLookup.GetString(27637);
-            columnHeader.Width = (this.rightListView.Width - PictureBrowserForm.ColumnWidthMargin);
-            int i = this.rightListView.Columns.Add(columnHeader);
+            columnHeader.Width = (this.secondaryListView.Width - PictureBrowserForm.ColumnWidthMargin);
+            this.secondaryListView.Columns.Add(columnHeader);
         }
         
         /// <summary>
         /// Position is stored as -1 when the form reaches the right or bottom edge of the primary
         /// working area. Load restores only values above 0, so -1 falls back to the default
         /// location. Example: a 1080-high working area and a 295-high form store -1 for any Top of
-        /// 785 or more. Settings are saved on every close, but Files is rebuilt only after the
+        /// 785 or more. Settings are saved on every close, but Favorites is rebuilt only after the
         /// Close button.
         /// </summary>
-        private void PictureBrowserForm_FormClosing(object d, FormClosingEventArgs e) {
-            int top = this.Top;
+        private void PictureBrowserForm_FormClosing(object sender, FormClosingEventArgs e) {
             Rectangle workingArea = Screen.PrimaryScreen.WorkingArea;
-            PictureBrowser.Properties.Settings.Default.Form2Top = ((top >= (workingArea.Height - this.Height))
+            PictureBrowser.Properties.Settings.Default.Form2Top = ((this.Top >= (workingArea.Height - this.Height))
                         ? -1
                         : this.Top);
 
-            int curWidth = (workingArea.Width - this.Width);
-            PictureBrowser.Properties.Settings.Default.Form2Left = ((this.Left < curWidth) 
+            int maxLeft = (workingArea.Width - this.Width);
+            PictureBrowser.Properties.Settings.Default.Form2Left = ((this.Left < maxLeft) 
                             ? this.Left
                             : -1);
             if (this.saveOnClose) {
@@ -134,33 +133,33 @@ namespace App {
 
         /// <summary>
         /// Each list loses at most its first checked item per call, together with the first
-        /// favourite whose Code equals that item's Tag, ignoring case. The favourite is removed
+        /// library folder whose Code equals that item's Tag, ignoring case. The folder is removed
         /// before the item, because the item's index is read from CheckedItems[0].
         /// </summary>
-        private void RemoveButton_Click(object d, EventArgs e) {
-            if ((this.leftListView.CheckedItems.Count > 0)) {
+        private void RemoveButton_Click(object sender, EventArgs e) {
+            if ((this.primaryListView.CheckedItems.Count > 0)) {
                 int i = 0;
                 while ((i < CatalogScanner.FavoriteEntries.Count)) {
-                    CatalogScanner.DriveEntry filesItem = CatalogScanner.FavoriteEntries[i];
-                    if (string.Equals(filesItem.Code, this.leftListView.CheckedItems[0].Tag.ToString(), StringComparison.OrdinalIgnoreCase)) {
+                    CatalogScanner.DriveEntry entry = CatalogScanner.FavoriteEntries[i];
+                    if (string.Equals(entry.Code, this.primaryListView.CheckedItems[0].Tag.ToString(), StringComparison.OrdinalIgnoreCase)) {
                         CatalogScanner.FavoriteEntries.RemoveAt(i);
                         break;
                     }
                     i = (i + 1);
                 }
-                this.leftListView.Items.RemoveAt(this.leftListView.CheckedItems[0].Index);
+                this.primaryListView.Items.RemoveAt(this.primaryListView.CheckedItems[0].Index);
             }
-            if ((this.rightListView.CheckedItems.Count > 0)) {
+            if ((this.secondaryListView.CheckedItems.Count > 0)) {
                 int i = 0;
                 while ((i < CatalogScanner.FavoriteEntries.Count)) {
-                    CatalogScanner.DriveEntry filesItem = CatalogScanner.FavoriteEntries[i];
-                    if (string.Equals(filesItem.Code, this.rightListView.CheckedItems[0].Tag.ToString(), StringComparison.OrdinalIgnoreCase)) {
+                    CatalogScanner.DriveEntry entry = CatalogScanner.FavoriteEntries[i];
+                    if (string.Equals(entry.Code, this.secondaryListView.CheckedItems[0].Tag.ToString(), StringComparison.OrdinalIgnoreCase)) {
                         CatalogScanner.FavoriteEntries.RemoveAt(i);
                         break;
                     }
                     i = (i + 1);
                 }
-                this.rightListView.Items.RemoveAt(this.rightListView.CheckedItems[0].Index);
+                this.secondaryListView.Items.RemoveAt(this.secondaryListView.CheckedItems[0].Index);
             }
         }
 
@@ -169,19 +168,19 @@ namespace App {
         /// it compares equal. Returns true, after a message, when they are equal or either starts
         /// with the other.
         /// </summary>
-        private bool IsOverlapping(string d, string e) {
-            d = !d.EndsWith(ResourceLookup.GetString(1586)) ? (d + ResourceLookup.GetString(1586)) : d;
-            e = !e.EndsWith(ResourceLookup.GetString(1586)) ? (e + ResourceLookup.GetString(1586)) : e;
-            if (string.Equals(d, e, StringComparison.OrdinalIgnoreCase)) {
-                DialogResult result2 = MessageBox.Show(ResourceLookup.GetString(27674), ResourceLookup.GetString(27747), MessageBoxButtons.OK, MessageBoxIcon.None);
+        private bool IsOverlapping(string first, string second) {
+            first = !first.EndsWith(ResourceLookup.GetString(1586)) ? (first + ResourceLookup.GetString(1586)) : first;
+            second = !second.EndsWith(ResourceLookup.GetString(1586)) ? (second + ResourceLookup.GetString(1586)) : second;
+            if (string.Equals(first, second, StringComparison.OrdinalIgnoreCase)) {
+                MessageBox.Show(ResourceLookup.GetString(27674), ResourceLookup.GetString(27747), MessageBoxButtons.OK, MessageBoxIcon.None);
                 return true;
             }
-            if (d.StartsWith(e, StringComparison.OrdinalIgnoreCase)) {
-                DialogResult ab = MessageBox.Show(ResourceLookup.GetString(27796), ResourceLookup.GetString(27747), MessageBoxButtons.OK, MessageBoxIcon.None);
+            if (first.StartsWith(second, StringComparison.OrdinalIgnoreCase)) {
+                MessageBox.Show(ResourceLookup.GetString(27796), ResourceLookup.GetString(27747), MessageBoxButtons.OK, MessageBoxIcon.None);
                 return true;
             }
-            if (e.StartsWith(d, StringComparison.OrdinalIgnoreCase)) {
-                DialogResult ac = MessageBox.Show(ResourceLookup.GetString(27893), ResourceLookup.GetString(27747), MessageBoxButtons.OK, MessageBoxIcon.None);
+            if (second.StartsWith(first, StringComparison.OrdinalIgnoreCase)) {
+                MessageBox.Show(ResourceLookup.GetString(27893), ResourceLookup.GetString(27747), MessageBoxButtons.OK, MessageBoxIcon.None);
                 return true;
             }
             return false;
@@ -189,34 +188,34 @@ namespace App {
         
         /// <summary>
         /// Cancel or an empty path leaves the list unchanged, and any overlap with an existing
-        /// favourite aborts. New entries are always IsDrive, so they go to the left list. Code and
+        /// library folder aborts. New entries are always IsDrive, so they go to the primary list. Code and
         /// Tag hold the same string so removal can match them.
         /// </summary>
-        private void AddButton_Click(object d, EventArgs e) {
+        private void AddButton_Click(object sender, EventArgs e) {
             this.folderBrowserDialog.Description = ResourceLookup.GetString(28067);
             if (((this.folderBrowserDialog.ShowDialog() == DialogResult.Cancel) || 
                  (this.folderBrowserDialog.SelectedPath == ""))) {
                 return;
             }
-            string startupDirName = (!this.folderBrowserDialog.SelectedPath.EndsWith(ResourceLookup.GetString(1586)) 
+            string suffix = (!this.folderBrowserDialog.SelectedPath.EndsWith(ResourceLookup.GetString(1586)) 
                                     ? ResourceLookup.GetString(1586) 
                                     : "");
-            foreach (CatalogScanner.DriveEntry filesItem in CatalogScanner.FavoriteEntries){
-                if (this.IsOverlapping(this.folderBrowserDialog.SelectedPath, filesItem.Code)) {
+            foreach (CatalogScanner.DriveEntry existing in CatalogScanner.FavoriteEntries){
+                if (this.IsOverlapping(this.folderBrowserDialog.SelectedPath, existing.Code)) {
                     return;
                 }
             }
             
-            CatalogScanner.DriveEntry fileListEntry = default(CatalogScanner.DriveEntry);
-            fileListEntry.Code = (this.folderBrowserDialog.SelectedPath + startupDirName);
-            fileListEntry.Name = CatalogScanner.GetDriveLabel(this.folderBrowserDialog.SelectedPath);
-            fileListEntry.IsDrive = true;
-            CatalogScanner.FavoriteEntries.Add(fileListEntry);
+            CatalogScanner.DriveEntry entry = default(CatalogScanner.DriveEntry);
+            entry.Code = (this.folderBrowserDialog.SelectedPath + suffix);
+            entry.Name = CatalogScanner.GetDriveLabel(this.folderBrowserDialog.SelectedPath);
+            entry.IsDrive = true;
+            CatalogScanner.FavoriteEntries.Add(entry);
             System.Windows.Forms.ListViewItem item = new System.Windows.Forms.ListViewItem(
-                        this.ShortenPath((this.folderBrowserDialog.SelectedPath + startupDirName)).Replace(ResourceLookup.GetString(1586), ResourceLookup.GetString(1586)));
-            item.Tag = (this.folderBrowserDialog.SelectedPath + startupDirName);
+                        this.ShortenPath((this.folderBrowserDialog.SelectedPath + suffix)).Replace(ResourceLookup.GetString(1586), ResourceLookup.GetString(1586)));
+            item.Tag = (this.folderBrowserDialog.SelectedPath + suffix);
             item.ToolTipText = item.Tag.ToString();
-            ListViewItem it = this.leftListView.Items.Add(item);
+            this.primaryListView.Items.Add(item);
         }
         
         /// <summary>
@@ -225,48 +224,48 @@ namespace App {
         /// The first and last segments are always kept. Example: five segments try indexes 3, 2,
         /// then 1.
         /// </summary>
-        private string ShortenPath(string d) {
-            if (d.Length <= PictureBrowserForm.MaxPathLength) {
-                return d;
+        private string ShortenPath(string path) {
+            if (path.Length <= PictureBrowserForm.MaxPathLength) {
+                return path;
             }
-            string[] parentPaths;
-            if (d.EndsWith(ResourceLookup.GetString(1586))) {
-                d = d.TrimEnd('\\');
+            string[] parts;
+            if (path.EndsWith(ResourceLookup.GetString(1586))) {
+                path = path.TrimEnd('\\');
             }
-            parentPaths = d.Split('\\');
-            if ((parentPaths.Length <= 2)) {
-                return (parentPaths[0] + ResourceLookup.GetString(28100));
+            parts = path.Split('\\');
+            if ((parts.Length <= 2)) {
+                return (parts[0] + ResourceLookup.GetString(28100));
             }
-            int i = (parentPaths.Length - 2);
+            int i = (parts.Length - 2);
             for (
             ; ((i > 0) 
-                        && (d.Length > PictureBrowserForm.MaxPathLength)); 
+                        && (path.Length > PictureBrowserForm.MaxPathLength)); 
             i = (i - 1)
             ) {
-                d = "";
-                parentPaths[i] = ResourceLookup.GetString(20595);
-                foreach (string parentPath in parentPaths) {
-                    d = (d + (parentPath + ResourceLookup.GetString(1586)));
+                path = "";
+                parts[i] = ResourceLookup.GetString(20595);
+                foreach (string part in parts) {
+                    path = (path + (part + ResourceLookup.GetString(1586)));
                 }
             }
-            return d;
+            return path;
         }
         
         /// <summary>
         /// Clears the other list's selection, which would stay visible because HideSelection is
         /// false.
         /// </summary>
-        private void RightListView_Click(object d, EventArgs e) {
-            this.leftListView.SelectedItems.Clear();
-            this.leftListView.Refresh();
+        private void SecondaryListView_Click(object sender, EventArgs e) {
+            this.primaryListView.SelectedItems.Clear();
+            this.primaryListView.Refresh();
         }
         
-        private void LeftListView_Click(object d, EventArgs e) {
-            this.rightListView.SelectedItems.Clear();
-            this.rightListView.Refresh();
+        private void PrimaryListView_Click(object sender, EventArgs e) {
+            this.secondaryListView.SelectedItems.Clear();
+            this.secondaryListView.Refresh();
         }
         
-        private void ListView_KeyDown(object d, KeyEventArgs e) {
+        private void ListView_KeyDown(object sender, KeyEventArgs e) {
             if ((e.KeyCode == Keys.Delete)) {
                 // The sender and args are not read by the remove handler, so null is passed.
                 this.RemoveButton_Click(null, null);
@@ -276,35 +275,35 @@ namespace App {
         /// <summary>
         /// Dragging the first column is blocked.
         /// </summary>
-        private void ListView_ColumnWidthChanging(object d, ColumnWidthChangingEventArgs e) {
+        private void ListView_ColumnWidthChanging(object sender, ColumnWidthChangingEventArgs e) {
             if ((e.ColumnIndex == 0)) {
                 e.Cancel = true;
             }
         }
         
-        private void LeftListView_ColumnWidthChanged(object d, ColumnWidthChangedEventArgs e) {
+        private void PrimaryListView_ColumnWidthChanged(object sender, ColumnWidthChangedEventArgs e) {
             if ((e.ColumnIndex == 0)) {
                 // Setting Width raises this event again, and this check stops the repeat.
-                if ((this.leftListView.Columns[e.ColumnIndex].Width
-                            != (this.leftListView.Width - PictureBrowserForm.ColumnWidthMargin))) {
-                    this.leftListView.Columns[e.ColumnIndex].Width = (this.leftListView.Width - PictureBrowserForm.ColumnWidthMargin);
+                if ((this.primaryListView.Columns[e.ColumnIndex].Width
+                            != (this.primaryListView.Width - PictureBrowserForm.ColumnWidthMargin))) {
+                    this.primaryListView.Columns[e.ColumnIndex].Width = (this.primaryListView.Width - PictureBrowserForm.ColumnWidthMargin);
                 }
             }
         }
         
-        private void RightListView_ColumnWidthChanged(object d, ColumnWidthChangedEventArgs e) {
+        private void SecondaryListView_ColumnWidthChanged(object sender, ColumnWidthChangedEventArgs e) {
             if ((e.ColumnIndex == 0)) {
-                if ((this.rightListView.Columns[e.ColumnIndex].Width 
-                            != (this.rightListView.Width - PictureBrowserForm.ColumnWidthMargin))) {
-                    this.rightListView.Columns[e.ColumnIndex]
-                                     .Width = (this.rightListView.Width - PictureBrowserForm.ColumnWidthMargin);
+                if ((this.secondaryListView.Columns[e.ColumnIndex].Width 
+                            != (this.secondaryListView.Width - PictureBrowserForm.ColumnWidthMargin))) {
+                    this.secondaryListView.Columns[e.ColumnIndex]
+                                     .Width = (this.secondaryListView.Width - PictureBrowserForm.ColumnWidthMargin);
                 }
             }
         }
         
-        private void CloseButton_Click(object d, EventArgs e) {
+        private void CloseButton_Click(object sender, EventArgs e) {
             // Only this path sets saveOnClose, so closing from the title bar keeps the position
-            // but not the favourites.
+            // but not the library folders.
             this.saveOnClose = true;
             this.Close();
         }
@@ -323,8 +322,8 @@ namespace App {
             this.addButton = new Button();
             this.folderBrowserDialog = new FolderBrowserDialog();
             this.removeButton = new Button();
-            this.leftListView = new ListView();
-            this.rightListView = new ListView();
+            this.primaryListView = new ListView();
+            this.secondaryListView = new ListView();
             this.closeButton = new Button();
             this.SuspendLayout();
             this.addButton.Anchor = ((AnchorStyles.Bottom | AnchorStyles.Left));
@@ -349,35 +348,35 @@ namespace App {
             this.removeButton.TextImageRelation = TextImageRelation.ImageBeforeText;
             this.removeButton.UseVisualStyleBackColor = true;
             this.removeButton.Click += new EventHandler(this.RemoveButton_Click);
-            this.leftListView.CheckBoxes = true;
-            this.leftListView.HideSelection = false;
-            this.leftListView.Location = new Point(6, 5);
-            this.leftListView.MultiSelect = false;
-            this.leftListView.Name = ResourceLookup.GetString(10163);
-            this.leftListView.ShowItemToolTips = true;
-            this.leftListView.Size = new Size(268, 212);
-            this.leftListView.TabIndex = 0;
-            this.leftListView.UseCompatibleStateImageBehavior = false;
-            this.leftListView.View = System.Windows.Forms.View.Details;
-            this.leftListView.ColumnWidthChanged += new ColumnWidthChangedEventHandler(this.LeftListView_ColumnWidthChanged);
-            this.leftListView.ColumnWidthChanging += new ColumnWidthChangingEventHandler(this.ListView_ColumnWidthChanging);
-            this.leftListView.Click += new EventHandler(this.LeftListView_Click);
-            this.leftListView.KeyDown += new KeyEventHandler(this.ListView_KeyDown);
-            this.rightListView.CheckBoxes = true;
-            this.rightListView.HideSelection = false;
-            this.rightListView.Location = new Point(6, 127);
-            this.rightListView.MultiSelect = false;
-            this.rightListView.Name = ResourceLookup.GetString(10180);
-            this.rightListView.ShowItemToolTips = true;
-            this.rightListView.Size = new Size(268, 90);
-            this.rightListView.TabIndex = 10;
-            this.rightListView.UseCompatibleStateImageBehavior = false;
-            this.rightListView.View = System.Windows.Forms.View.Details;
-            this.rightListView.Visible = false;
-            this.rightListView.ColumnWidthChanged += new ColumnWidthChangedEventHandler(this.RightListView_ColumnWidthChanged);
-            this.rightListView.ColumnWidthChanging += new ColumnWidthChangingEventHandler(this.ListView_ColumnWidthChanging);
-            this.rightListView.Click += new EventHandler(this.RightListView_Click);
-            this.rightListView.KeyDown += new KeyEventHandler(this.ListView_KeyDown);
+            this.primaryListView.CheckBoxes = true;
+            this.primaryListView.HideSelection = false;
+            this.primaryListView.Location = new Point(6, 5);
+            this.primaryListView.MultiSelect = false;
+            this.primaryListView.Name = ResourceLookup.GetString(10163);
+            this.primaryListView.ShowItemToolTips = true;
+            this.primaryListView.Size = new Size(268, 212);
+            this.primaryListView.TabIndex = 0;
+            this.primaryListView.UseCompatibleStateImageBehavior = false;
+            this.primaryListView.View = System.Windows.Forms.View.Details;
+            this.primaryListView.ColumnWidthChanged += new ColumnWidthChangedEventHandler(this.PrimaryListView_ColumnWidthChanged);
+            this.primaryListView.ColumnWidthChanging += new ColumnWidthChangingEventHandler(this.ListView_ColumnWidthChanging);
+            this.primaryListView.Click += new EventHandler(this.PrimaryListView_Click);
+            this.primaryListView.KeyDown += new KeyEventHandler(this.ListView_KeyDown);
+            this.secondaryListView.CheckBoxes = true;
+            this.secondaryListView.HideSelection = false;
+            this.secondaryListView.Location = new Point(6, 127);
+            this.secondaryListView.MultiSelect = false;
+            this.secondaryListView.Name = ResourceLookup.GetString(10180);
+            this.secondaryListView.ShowItemToolTips = true;
+            this.secondaryListView.Size = new Size(268, 90);
+            this.secondaryListView.TabIndex = 10;
+            this.secondaryListView.UseCompatibleStateImageBehavior = false;
+            this.secondaryListView.View = System.Windows.Forms.View.Details;
+            this.secondaryListView.Visible = false;
+            this.secondaryListView.ColumnWidthChanged += new ColumnWidthChangedEventHandler(this.SecondaryListView_ColumnWidthChanged);
+            this.secondaryListView.ColumnWidthChanging += new ColumnWidthChangingEventHandler(this.ListView_ColumnWidthChanging);
+            this.secondaryListView.Click += new EventHandler(this.SecondaryListView_Click);
+            this.secondaryListView.KeyDown += new KeyEventHandler(this.ListView_KeyDown);
             this.closeButton.Anchor = ((AnchorStyles.Bottom | AnchorStyles.Left));
             this.closeButton.Image = ((Image)(resources.GetObject(ResourceLookup.GetString(28179))));
             this.closeButton.Location = new Point(186, 223);
@@ -394,8 +393,8 @@ namespace App {
             this.AutoSize = true;
             this.ClientSize = new Size(280, 271);
             this.Controls.Add(this.closeButton);
-            this.Controls.Add(this.leftListView);
-            this.Controls.Add(this.rightListView);
+            this.Controls.Add(this.primaryListView);
+            this.Controls.Add(this.secondaryListView);
             this.Controls.Add(this.removeButton);
             this.Controls.Add(this.addButton);
             this.FormBorderStyle = FormBorderStyle.FixedToolWindow;
