@@ -156,7 +156,7 @@ namespace App
 		
 		#endregion
         
-        private void AboutForm_Load(object d, EventArgs e) {
+        private void AboutForm_Load(object sender, EventArgs e) {
             // If the product name cannot be read, the caption keeps its designer value and the
             // rest of the load still runs.
             try {
@@ -175,7 +175,7 @@ namespace App
             }
         }
         
-        private void cmdCancel_Click(object d, EventArgs e) {
+        private void cmdCancel_Click(object sender, EventArgs e) {
             Close();
         }
         
@@ -183,7 +183,7 @@ namespace App
         /// Each link handler swallows any failure to start the process, so a link that cannot open
         /// leaves the dialog open and unchanged.
         /// </summary>
-        private void urlLink_LinkClicked(object d, LinkLabelLinkClickedEventArgs e) {
+        private void urlLink_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e) {
             try {
                 Process.Start("www.microsoft.com/visualstudio");
             }
@@ -191,7 +191,7 @@ namespace App
             }
         }
         
-        private void cdnIconLink_LinkClicked(object d, LinkLabelLinkClickedEventArgs e) {
+        private void cdnIconLink_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e) {
             try {
                 Process.Start("http://www.cdnicons.com/about.html");
             }
@@ -199,7 +199,7 @@ namespace App
             }
         }
         
-        private void urlIconExpLink_LinkClicked(object d, LinkLabelLinkClickedEventArgs e) {
+        private void urlIconExpLink_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e) {
             try {
                 Process.Start("www.icon-experience.com");
             }
@@ -207,7 +207,7 @@ namespace App
             }
         }
         
-        private void urlIconEditorLink_LinkClicked(object d, LinkLabelLinkClickedEventArgs e) {
+        private void urlIconEditorLink_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e) {
             try {
                 Process.Start(ResourceLookup.GetString(8876));
             }
