@@ -99,12 +99,12 @@ namespace App
             }
 
             // The favorite is stored here only when exactly one exists, in the form the library
-            // folders editor writes and LoadFavorites reads.
-            if (CatalogScanner.FavoriteEntries.Count == 1)
+            // folders editor writes and LoadLibraryFolders reads.
+            if (CatalogScanner.LibraryFolders.Count == 1)
             {
                 Settings settings = Settings.Default;
-                CatalogScanner.DriveEntry entry = CatalogScanner.FavoriteEntries[0];
-                settings.Favorites = string.Concat(entry.Code, ResourceLookup.GetString(1807), CatalogScanner.FavoriteEntries[0].Name, ResourceLookup.GetString(21805));
+                CatalogScanner.DriveEntry entry = CatalogScanner.LibraryFolders[0];
+                settings.Favorites = string.Concat(entry.Code, ResourceLookup.GetString(1807), CatalogScanner.LibraryFolders[0].Name, ResourceLookup.GetString(21805));
             }
 
             //save checkbox settings

@@ -153,11 +153,11 @@ namespace App
             global::App.CatalogScanner.DriveEntry entry = default(global::App.CatalogScanner.DriveEntry);
             entry.Code = ServiceHolder117.Invoke(FolderPicker.Invoke(this.folderDialog), separator);
             entry.Name = global::App.CatalogScanner.GetDriveLabel(FolderPicker.Invoke(this.folderDialog));
-            entry.IsDrive = true;
+            entry.IsAvailable = true;
             // The list is cleared before the new entry is added, so the chosen folder replaces every
             // earlier one.
-            ServiceHolder022.Invoke(global::App.CatalogScanner.FavoriteEntries);
-            EntryListAdder.Invoke(global::App.CatalogScanner.FavoriteEntries, entry);
+            ServiceHolder022.Invoke(global::App.CatalogScanner.LibraryFolders);
+            EntryListAdder.Invoke(global::App.CatalogScanner.LibraryFolders, entry);
             ServiceHolder048.Invoke(this.labelStatus, ServiceHolder117.Invoke(FolderPicker.Invoke(this.folderDialog), separator));
         }
 
@@ -172,16 +172,16 @@ namespace App
             {
             }
             // The three count checks are mutually exclusive: none, exactly one, or more than one.
-            if (ServiceHolder001.Invoke(global::App.CatalogScanner.FavoriteEntries) == 0)
+            if (ServiceHolder001.Invoke(global::App.CatalogScanner.LibraryFolders) == 0)
             {
                 ServiceHolder048.Invoke(this.labelStatus, ResourceLookup.GetString(1424));
             }
-            if (ServiceHolder001.Invoke(global::App.CatalogScanner.FavoriteEntries) == 1)
+            if (ServiceHolder001.Invoke(global::App.CatalogScanner.LibraryFolders) == 1)
             {
-                global::App.CatalogScanner.DriveEntry firstEntry = ShortcutAccessor.Invoke(global::App.CatalogScanner.FavoriteEntries, 0);
+                global::App.CatalogScanner.DriveEntry firstEntry = ShortcutAccessor.Invoke(global::App.CatalogScanner.LibraryFolders, 0);
                 ServiceHolder048.Invoke(this.labelStatus, firstEntry.Code);
             }
-            if (ServiceHolder001.Invoke(global::App.CatalogScanner.FavoriteEntries) > 1)
+            if (ServiceHolder001.Invoke(global::App.CatalogScanner.LibraryFolders) > 1)
             {
                 ServiceHolder048.Invoke(this.labelStatus, ResourceLookup.GetString(1589));
                 ServiceHolder048.Invoke(this.browseLibraryButton, ResourceLookup.GetString(1660));

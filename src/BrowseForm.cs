@@ -294,9 +294,9 @@ namespace App {
                     // group name, to find the record, since the same Code may appear in several
                     // groups.
                     item.Tag = CatalogScanner.ScanRecords[x].Code;
-                    // Records with IsDrive false stay in the list but are greyed out and given a
+                    // Records with IsAvailable false stay in the list but are greyed out and given a
                     // tooltip.
-                    if (!record.IsDrive)
+                    if (!record.IsAvailable)
                     {
                         item.ForeColor = SystemColors.GrayText;
                         item.BackColor = SystemColors.Control;

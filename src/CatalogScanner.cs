@@ -21,7 +21,7 @@ namespace App {
         
         /// <summary>
         /// Code holds a full path whose first three characters are the drive root, and Name is the
-        /// drive label used to find that drive again. IsDrive is cleared whenever the location
+        /// drive label used to find that drive again. IsAvailable is cleared whenever the location
         /// can't be confirmed.
         /// </summary>
         public struct ScanRecord {
@@ -31,7 +31,7 @@ namespace App {
             public bool IsPrimary;
             public int Position;
             public int Size;
-            public bool IsDrive;
+            public bool IsAvailable;
         }
         
         public struct LabelPair {
@@ -42,7 +42,7 @@ namespace App {
         public struct DriveEntry {
             public string Code;
             public string Name;
-            public bool IsDrive;
+            public bool IsAvailable;
         }
         
         public const float Price = 14.99f;
@@ -79,9 +79,9 @@ namespace App {
         /// </summary>
         public static List<DriveEntry> DriveEntries = new List<DriveEntry>();
         
-        public static List<DriveEntry> FavoriteEntries = new List<DriveEntry>();
+        public static List<DriveEntry> LibraryFolders = new List<DriveEntry>();
         
-        public static List<DriveEntry> TagEntries = new List<DriveEntry>();
+        public static List<DriveEntry> ExcludedFolders = new List<DriveEntry>();
         
         public static List<ScanRecord> ScanRecords = new List<ScanRecord>();
         
@@ -209,7 +209,7 @@ namespace App {
                     // the Substring(0, 3) matches compare against.
                     entry.Code = drive.Name;
                     entry.Name = drive.VolumeLabel;
-                    entry.IsDrive = true;
+                    entry.IsAvailable = true;
                     DriveEntries.Add(entry);
                 }
             }
@@ -230,8 +230,8 @@ namespace App {
             }
         }
         
-        public static void LoadFavorites() {
-            FavoriteEntries.Clear();
+        public static void LoadLibraryFolders() {
+            LibraryFolders.Clear();
             string favorites = Properties.Settings.Default.Favorites;
             // RemoveEmptyEntries drops blank lines, so an empty setting gives no library folders.
             foreach (string line in favorites.Split(new string[] {
@@ -243,13 +243,13 @@ namespace App {
                 // fields after a second '|' are ignored.
                 entry.Code = parts[0];
                 entry.Name = parts[1];
-                entry.IsDrive = false;
-                FavoriteEntries.Add(entry);
+                entry.IsAvailable = false;
+                LibraryFolders.Add(entry);
             }
             // Relies on ScanDrives having filled DriveEntries first; if that list is empty, no
             // entry is relinked.
-            for (int index = 0; index < FavoriteEntries.Count; index++) {
-                DriveEntry folder = FavoriteEntries[index];
+            for (int index = 0; index < LibraryFolders.Count; index++) {
+                DriveEntry folder = LibraryFolders[index];
                 // A stored label is matched first because it survives a change of drive letter.
                 // Only entries without a label fall back to matching the letter. The first drive
                 // that matches wins, and an entry that matches no drive keeps its stored path.
@@ -263,10 +263,10 @@ namespace App {
                             // outside any catch.
                             folder.Code = drive.Code + folder.Code.Substring(3);
                             folder.Name = drive.Name;
-                            folder.IsDrive = drive.IsDrive;
+                            folder.IsAvailable = drive.IsAvailable;
                             // DriveEntry is a struct and the list indexer returns a copy, so the
                             // changed copy must be written back.
-                            FavoriteEntries[index] = folder;
+                            LibraryFolders[index] = folder;
                             break;
                         }
                     }
@@ -276,31 +276,31 @@ namespace App {
                         if (drive.Code.Equals(folder.Code.Substring(0, 3), IgnoreCase)) {
                             folder.Code = drive.Code + folder.Code.Substring(3);
                             folder.Name = drive.Name;
-                            folder.IsDrive = drive.IsDrive;
-                            FavoriteEntries[index] = folder;
+                            folder.IsAvailable = drive.IsAvailable;
+                            LibraryFolders[index] = folder;
                             break;
                         }
                     }
                 }
             }
-            // This pass only clears IsDrive for a folder that does not exist now. It never sets
+            // This pass only clears IsAvailable for a folder that does not exist now. It never sets
             // it.
-            for (int index = 0; index < FavoriteEntries.Count; index++) {
+            for (int index = 0; index < LibraryFolders.Count; index++) {
                 Application.DoEvents();
-                if ((Directory.Exists(FavoriteEntries[index].Code) == false)) {
-                    DriveEntry folder = FavoriteEntries[index];
-                    folder.IsDrive = false;
-                    FavoriteEntries[index] = folder;
+                if ((Directory.Exists(LibraryFolders[index].Code) == false)) {
+                    DriveEntry folder = LibraryFolders[index];
+                    folder.IsAvailable = false;
+                    LibraryFolders[index] = folder;
                 }
             }
         }
         
         /// <summary>
-        /// Follows the same rules as LoadFavorites. IsDrive is not set while parsing, so an excluded folder that
+        /// Follows the same rules as LoadLibraryFolders. IsAvailable is not set while parsing, so an excluded folder that
         /// matches no drive stays false.
         /// </summary>
-        public static void LoadTags() {
-            TagEntries.Clear();
+        public static void LoadExcludedFolders() {
+            ExcludedFolders.Clear();
             string exceptions = Properties.Settings.Default.Exceptions;
             foreach (string line in exceptions.Split(new string[] {
                             ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(21805)}, StringSplitOptions.RemoveEmptyEntries)) {
@@ -309,17 +309,17 @@ namespace App {
                 DriveEntry entry = default(DriveEntry);
                 entry.Code = parts[0];
                 entry.Name = parts[1];
-                TagEntries.Add(entry);
+                ExcludedFolders.Add(entry);
             }
-            for (int index = 0; index < TagEntries.Count; index++) {
-                DriveEntry excluded = TagEntries[index];
+            for (int index = 0; index < ExcludedFolders.Count; index++) {
+                DriveEntry excluded = ExcludedFolders[index];
                 if (excluded.Name != "") {
                     foreach (DriveEntry drive in DriveEntries) {
                         if (drive.Name.Equals(excluded.Name, IgnoreCase)) {
                             excluded.Code = drive.Code + excluded.Code.Substring(3);
                             excluded.Name = drive.Name;
-                            excluded.IsDrive = drive.IsDrive;
-                            TagEntries[index] = excluded;
+                            excluded.IsAvailable = drive.IsAvailable;
+                            ExcludedFolders[index] = excluded;
                             break;
                         }
                     }
@@ -329,19 +329,19 @@ namespace App {
                         if (drive.Code.Equals(excluded.Code.Substring(0, 3), IgnoreCase)) {
                             excluded.Code = drive.Code + excluded.Code.Substring(3);
                             excluded.Name = drive.Name;
-                            excluded.IsDrive = drive.IsDrive;
-                            TagEntries[index] = excluded;
+                            excluded.IsAvailable = drive.IsAvailable;
+                            ExcludedFolders[index] = excluded;
                             break;
                         }
                     }
                 }
             }
-            for (int index = 0; index < TagEntries.Count; index++) {
+            for (int index = 0; index < ExcludedFolders.Count; index++) {
                 Application.DoEvents();
-                if ((Directory.Exists(TagEntries[index].Code) == false)) {
-                    DriveEntry excluded = TagEntries[index];
-                    excluded.IsDrive = false;
-                    TagEntries[index] = excluded;
+                if ((Directory.Exists(ExcludedFolders[index].Code) == false)) {
+                    DriveEntry excluded = ExcludedFolders[index];
+                    excluded.IsAvailable = false;
+                    ExcludedFolders[index] = excluded;
                 }
             }
         }
@@ -400,7 +400,7 @@ namespace App {
                         if (drive.Name.Equals(record.Name, IgnoreCase)) {
                             record.Code = drive.Code + record.Code.Substring(3);
                             record.Name = drive.Name;
-                            record.IsDrive = drive.IsDrive;
+                            record.IsAvailable = drive.IsAvailable;
                             ScanRecords[index] = record;
                             break;
                         }
@@ -411,7 +411,7 @@ namespace App {
                         if (drive.Code.Equals(record.Code.Substring(0, 3), IgnoreCase)) {
                             record.Code = drive.Code + record.Code.Substring(3);
                             record.Name = drive.Name;
-                            record.IsDrive = drive.IsDrive;
+                            record.IsAvailable = drive.IsAvailable;
                             ScanRecords[index] = record;
                             break;
                         }
@@ -422,22 +422,22 @@ namespace App {
                 Application.DoEvents();
                 if ((Directory.Exists(ScanRecords[index].Code) == false)) {
                     ScanRecord record = ScanRecords[index];
-                    record.IsDrive = false;
+                    record.IsAvailable = false;
                     ScanRecords[index] = record;
                 }
             }
-            // A record keeps IsDrive only if its path starts with some library folder's path. The break
+            // A record keeps IsAvailable only if its path starts with some library folder's path. The break
             // skips the last-index test once a library folder matches. With no library folders the inner
-            // loop never runs and IsDrive is left as it was.
+            // loop never runs and IsAvailable is left as it was.
             for (int index = 0; index < ScanRecords.Count; index++) {
                 Application.DoEvents();
-                for (int folderIndex = 0; folderIndex < FavoriteEntries.Count; folderIndex++) {
-                    if (ScanRecords[index].Code.StartsWith(FavoriteEntries[folderIndex].Code, IgnoreCase)) {
+                for (int folderIndex = 0; folderIndex < LibraryFolders.Count; folderIndex++) {
+                    if (ScanRecords[index].Code.StartsWith(LibraryFolders[folderIndex].Code, IgnoreCase)) {
                         break;
                     }
-                    if ((folderIndex == (FavoriteEntries.Count - 1))) {
+                    if ((folderIndex == (LibraryFolders.Count - 1))) {
                         ScanRecord record = ScanRecords[index];
-                        record.IsDrive = false;
+                        record.IsAvailable = false;
                         ScanRecords[index] = record;
                     }
                 }
@@ -501,7 +501,7 @@ namespace App {
                         if (drive.Name.Equals(record.Name, IgnoreCase)) {
                             record.Code = drive.Code + record.Code.Substring(3);
                             record.Name = drive.Name;
-                            record.IsDrive = drive.IsDrive;
+                            record.IsAvailable = drive.IsAvailable;
                             TitleRecords[index] = record;
                             break;
                         }
@@ -512,7 +512,7 @@ namespace App {
                         if (drive.Code.Equals(record.Code.Substring(0, 3), IgnoreCase)) {
                             record.Code = drive.Code + record.Code.Substring(3);
                             record.Name = drive.Name;
-                            record.IsDrive = drive.IsDrive;
+                            record.IsAvailable = drive.IsAvailable;
                             TitleRecords[index] = record;
                             break;
                         }
@@ -527,14 +527,14 @@ namespace App {
                 if (((info.Attributes & FileAttributes.Directory) == FileAttributes.Directory)) {
                     if ((Directory.Exists(TitleRecords[index].Code) == false)) {
                         ScanRecord record = TitleRecords[index];
-                        record.IsDrive = false;
+                        record.IsAvailable = false;
                         TitleRecords[index] = record;
                     }
                 }
                 else {
                     if ((File.Exists(TitleRecords[index].Code) == false)) {
                         ScanRecord record = TitleRecords[index];
-                        record.IsDrive = false;
+                        record.IsAvailable = false;
                         TitleRecords[index] = record;
                     }
                 }
@@ -542,13 +542,13 @@ namespace App {
             // Same library-folder filter as in LoadData.
             for (int index = 0; index < TitleRecords.Count; index++) {
                 Application.DoEvents();
-                for (int folderIndex = 0; folderIndex < FavoriteEntries.Count; folderIndex++) {
-                    if (TitleRecords[index].Code.StartsWith(FavoriteEntries[folderIndex].Code, IgnoreCase)) {
+                for (int folderIndex = 0; folderIndex < LibraryFolders.Count; folderIndex++) {
+                    if (TitleRecords[index].Code.StartsWith(LibraryFolders[folderIndex].Code, IgnoreCase)) {
                         break;
                     }
-                    if ((folderIndex == (FavoriteEntries.Count - 1))) {
+                    if ((folderIndex == (LibraryFolders.Count - 1))) {
                         ScanRecord record = TitleRecords[index];
-                        record.IsDrive = false;
+                        record.IsAvailable = false;
                         TitleRecords[index] = record;
                     }
                 }
@@ -599,7 +599,7 @@ namespace App {
                             DriveEntry entry = default(DriveEntry);
                             entry.Code = path.Substring(0, 3);
                             entry.Name = label;
-                            entry.IsDrive = true;
+                            entry.IsAvailable = true;
                             DriveEntries.Add(entry);
                             break;
                         }
@@ -670,7 +670,7 @@ namespace App {
         /// pictureBox, kept at least one pixel inside the box's right and bottom edges. mode picks
         /// the width and height fractions; values other than 1 to 3 use 0.65 for both.
         /// </summary>
-        public static void FitImageToControl(PictureBox pictureBox, Control control, byte mode) {
+        public static void AlignToImageBottomRight(PictureBox pictureBox, Control control, byte mode) {
             if ((pictureBox.Image == null)) {
                 return;
             }
@@ -724,7 +724,7 @@ namespace App {
         
         /// <summary>
         /// Places control at the upper-left corner of the estimated area, clamped at 0. Here mode 2
-        /// uses 0.65 for both factors, unlike FitImageToControl, so for that mode the two methods
+        /// uses 0.65 for both factors, unlike AlignToImageBottomRight, so for that mode the two methods
         /// measure different areas.
         /// </summary>
         public static void AlignToImageTopLeft(PictureBox pictureBox, Control control, byte mode) {
@@ -754,7 +754,7 @@ namespace App {
             float imageRatio = ((float)pictureBox.Image.Width) / ((float)pictureBox.Image.Height);
             float boxRatio = pictureBox.Width / (pictureBox.Height * 1.45F);
             float imageWidth = imageRatio * pictureBox.Width / boxRatio * widthFactor;
-            // With the numbers from FitImageToControl, left is (800 - 754) / 2 = 23 and top is
+            // With the numbers from AlignToImageBottomRight, left is (800 - 754) / 2 = 23 and top is
             // (600 - 565.5) / 2, truncated to 17.
             int left = ((int)((pictureBox.Width - imageWidth) / 2F));
             if ((left < 0)) {

@@ -30,9 +30,9 @@ namespace App
                 StartPosition = System.Windows.Forms.FormStartPosition.WindowsDefaultLocation;
             }
             // An empty list triggers a reload every time the form loads.
-            if (CatalogScanner.TagEntries.Count == 0)
+            if (CatalogScanner.ExcludedFolders.Count == 0)
             {
-                CatalogScanner.LoadTags();
+                CatalogScanner.LoadExcludedFolders();
             }
             System.Windows.Forms.ColumnHeader column = new System.Windows.Forms.ColumnHeader();
             column.Text = ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(27604);
@@ -40,13 +40,13 @@ namespace App
             // keep it at this value.
             column.Width = primaryListView.Width - ColumnWidthMargin;
             primaryListView.Columns.Add(column);
-            for (int i = 0; i < CatalogScanner.TagEntries.Count; i++)
+            for (int i = 0; i < CatalogScanner.ExcludedFolders.Count; i++)
             {
-                CatalogScanner.DriveEntry entry = CatalogScanner.TagEntries[i];
+                CatalogScanner.DriveEntry entry = CatalogScanner.ExcludedFolders[i];
                 System.Windows.Forms.ListViewItem item = new System.Windows.Forms.ListViewItem(ShortenPath(entry.Code).Replace(ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(1586), ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(1586)));
                 item.Tag = entry.Code;
                 item.ToolTipText = item.Tag.ToString();
-                if (entry.IsDrive)
+                if (entry.IsAvailable)
                 {
                     primaryListView.Items.Add(item);
                 }
@@ -84,10 +84,10 @@ namespace App
             if (saveRequested)
             {
                 // Exceptions is rebuilt only after Save, but the window position is written on every
-                // close. Additions and removals change TagEntries in memory at once, whether or
+                // close. Additions and removals change ExcludedFolders in memory at once, whether or
                 // not Save is clicked.
                 settings.Exceptions = "";
-                foreach (CatalogScanner.DriveEntry entry in CatalogScanner.TagEntries)
+                foreach (CatalogScanner.DriveEntry entry in CatalogScanner.ExcludedFolders)
                 {
                     settings.Exceptions = settings.Exceptions + entry.Code + ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(1807) + entry.Name + ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(21805);
                 }
@@ -130,7 +130,7 @@ namespace App
                 return;
             }
             string suffix = !folderBrowserDialog.SelectedPath.EndsWith(ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(1586)) ? ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(1586) : "";
-            foreach (CatalogScanner.DriveEntry existing in CatalogScanner.TagEntries)
+            foreach (CatalogScanner.DriveEntry existing in CatalogScanner.ExcludedFolders)
             {
                 if (PathsOverlap(folderBrowserDialog.SelectedPath, existing.Code))
                 {
@@ -141,8 +141,8 @@ namespace App
             CatalogScanner.DriveEntry entry = default(CatalogScanner.DriveEntry);
             entry.Code = folderBrowserDialog.SelectedPath + suffix;
             entry.Name = CatalogScanner.GetDriveLabel(folderBrowserDialog.SelectedPath);
-            entry.IsDrive = true;
-            CatalogScanner.TagEntries.Add(entry);
+            entry.IsAvailable = true;
+            CatalogScanner.ExcludedFolders.Add(entry);
             System.Windows.Forms.ListViewItem item = new System.Windows.Forms.ListViewItem(ShortenPath(folderBrowserDialog.SelectedPath + suffix).Replace(ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(1586), ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(1586)));
             item.Tag = folderBrowserDialog.SelectedPath + suffix;
             item.ToolTipText = item.Tag.ToString();
@@ -159,12 +159,12 @@ namespace App
             {
                 // Only the first selected item is used; MultiSelect is off on both lists. The
                 // first entry whose Code matches its Tag, ignoring case, is removed.
-                for (int i = 0; i < CatalogScanner.TagEntries.Count; i++)
+                for (int i = 0; i < CatalogScanner.ExcludedFolders.Count; i++)
                 {
-                    CatalogScanner.DriveEntry entry = CatalogScanner.TagEntries[i];
+                    CatalogScanner.DriveEntry entry = CatalogScanner.ExcludedFolders[i];
                     if (string.Equals(entry.Code, listView.SelectedItems[0].Tag.ToString(), PathComparison))
                     {
-                        CatalogScanner.TagEntries.RemoveAt(i);
+                        CatalogScanner.ExcludedFolders.RemoveAt(i);
                         break;
                     }
                 }

@@ -119,7 +119,7 @@ namespace App
 	     if (itemName!="")
 	      {
 	        CatalogScanner.ScanRecord record = new CatalogScanner.ScanRecord();
-	        record.Code = selectedPath; record.IsDrive = true;
+	        record.Code = selectedPath; record.IsAvailable = true;
 	        record.Name = driveName;
 	        // The text after the last backslash is used, e.g. "a\b" gives "b"; with no backslash,
 	        // LastIndexOf gives -1 and the whole name is kept.
@@ -175,7 +175,7 @@ namespace App
 	    if (itemName!="")
 	      {
 	     record = new CatalogScanner.ScanRecord();
-	     record.Code = selectedPath; record.IsDrive = true;
+	     record.Code = selectedPath; record.IsAvailable = true;
 	     record.Name = driveName;
 	     record.Path = itemName.Substring(itemName.LastIndexOf('\\') + 1);
 	     CatalogScanner.TitleRecords.Add(record);

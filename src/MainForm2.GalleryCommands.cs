@@ -177,7 +177,7 @@ namespace App
             // Primary placement: the record keeps the entry's page number and offset, and Path
             // holds the gallery's menu text.
             var record = new CatalogScanner.ScanRecord {
-                IsDrive = true,
+                IsAvailable = true,
                 Code = entry.Name,
                 Name = driveName,
                 IsPrimary = true,
@@ -273,7 +273,7 @@ namespace App
             }
 
             var record = new CatalogScanner.ScanRecord {
-                IsDrive = true,
+                IsAvailable = true,
                 Code = path,
                 Name = driveName,
                 IsPrimary = false,

@@ -112,7 +112,7 @@ namespace App
 				albumPath = GetRelativePath(first.Name);
 				foreach (CatalogScanner.ScanRecord record in CatalogScanner.TitleRecords) {
 					Application.DoEvents();
-					if (record.IsDrive) {
+					if (record.IsAvailable) {
 						if (InstanceHolder095.Invoke(EnsureTrailingSeparator(record.Code), EnsureTrailingSeparator(albumPath), StringComparison.OrdinalIgnoreCase)) {
 							titleMatches.Add(record);
 						}
@@ -120,7 +120,7 @@ namespace App
 				}
 				foreach (CatalogScanner.ScanRecord record in CatalogScanner.ScanRecords) {
 					Application.DoEvents();
-					if (record.IsDrive) {
+					if (record.IsAvailable) {
 						if (InstanceHolder095.Invoke(EnsureTrailingSeparator(record.Code), EnsureTrailingSeparator(albumPath), StringComparison.OrdinalIgnoreCase)) {
 							scanMatches.Add(record);
 						}

@@ -105,7 +105,7 @@ public sealed partial class MainForm2
                 break;
             }
             CatalogScanner.ScanRecord record = InstanceHolder011.Invoke(CatalogScanner.ScanRecords, recordIndex);
-            if (record.IsDrive)
+            if (record.IsAvailable)
             {
                 // The placeholder makes the count nonzero, so the drive search loop below runs at
                 // least once. Without it, the first drive on an empty menu would never be added.

@@ -279,7 +279,7 @@ namespace App
                                         // Each child of the picture box is cast to Label, so any
                                         // other child type throws. The catch below then ends the
                                         // whole layout pass, not just this child.
-                                        CatalogScanner.FitImageToControl(((PictureBox)(child)), ((Label)(child.Controls[index])), 3);
+                                        CatalogScanner.AlignToImageBottomRight(((PictureBox)(child)), ((Label)(child.Controls[index])), 3);
                                         index = (index + 1);
                                     }
 
@@ -289,17 +289,17 @@ namespace App
                                 // child is skipped.
                                 if ((InstanceHolder058.Invoke(child.Controls, ResourceLookup.GetString(7460)) != -1))
                                 {
-                                    CatalogScanner.FitImageToControl(((PictureBox)(child)), ServiceHolder112.Invoke(child.Controls, ResourceLookup.GetString(7460)), 3);
+                                    CatalogScanner.AlignToImageBottomRight(((PictureBox)(child)), ServiceHolder112.Invoke(child.Controls, ResourceLookup.GetString(7460)), 3);
                                 }
 
                                 if ((InstanceHolder058.Invoke(child.Controls, ResourceLookup.GetString(7469)) != -1))
                                 {
-                                    CatalogScanner.FitImageToControl(((PictureBox)(child)), ServiceHolder112.Invoke(child.Controls, ResourceLookup.GetString(7469)), 3);
+                                    CatalogScanner.AlignToImageBottomRight(((PictureBox)(child)), ServiceHolder112.Invoke(child.Controls, ResourceLookup.GetString(7469)), 3);
                                 }
 
                                 if ((InstanceHolder058.Invoke(child.Controls, ResourceLookup.GetString(7476)) != -1))
                                 {
-                                    CatalogScanner.FitImageToControl(((PictureBox)(child)), ServiceHolder112.Invoke(child.Controls, ResourceLookup.GetString(7476)), 3);
+                                    CatalogScanner.AlignToImageBottomRight(((PictureBox)(child)), ServiceHolder112.Invoke(child.Controls, ResourceLookup.GetString(7476)), 3);
                                 }
 
                             }

@@ -150,8 +150,8 @@ namespace App
 		private void OnLoadWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
 		{
 			CatalogScanner.ScanDrives();
-			CatalogScanner.LoadFavorites();
-			CatalogScanner.LoadTags();
+			CatalogScanner.LoadLibraryFolders();
+			CatalogScanner.LoadExcludedFolders();
 			string indexPath = AppHost.Invoke().DatabasePath + ResourceLookup.GetString(2303);
 			if (File.Exists(indexPath))
 			{

@@ -73,7 +73,7 @@ namespace App
                             BuildMenu(ref subItems, folderEntry.Name);
                             Array.Sort(subItems, new Comparison<ToolStripItem>(CompareItems));
                             string text = "";
-                            foreach (CatalogScanner.DriveEntry favorite in CatalogScanner.FavoriteEntries)
+                            foreach (CatalogScanner.DriveEntry favorite in CatalogScanner.LibraryFolders)
                             {
                                 ImageEntry candidate = entries[index];
                                 // Both sides end in a separator, so favourite "C:\Pic" matches

@@ -67,7 +67,7 @@ namespace App
 		{
 			try
 			{
-				foreach (CatalogScanner.DriveEntry favorite in CatalogScanner.FavoriteEntries)
+				foreach (CatalogScanner.DriveEntry favorite in CatalogScanner.LibraryFolders)
 				{
 					if (InstanceHolder095.Invoke(EnsureTrailingSeparator(path),
 						EnsureTrailingSeparator(favorite.Code), System.StringComparison.OrdinalIgnoreCase))
@@ -136,7 +136,7 @@ namespace App
 
 		private void StartScan()
 		{
-			if (ServiceHolder001.Invoke(CatalogScanner.FavoriteEntries) == 0)
+			if (ServiceHolder001.Invoke(CatalogScanner.LibraryFolders) == 0)
 			{
 				SetStatusMessage(ResourceLookup.GetString(20143), errorIcon);
 				// Unlike the no-drive case below, this return leaves ParseAborted unchanged.
@@ -144,9 +144,9 @@ namespace App
 			}
 
 			bool hasDrive = false;
-			foreach (CatalogScanner.DriveEntry favorite in CatalogScanner.FavoriteEntries)
+			foreach (CatalogScanner.DriveEntry favorite in CatalogScanner.LibraryFolders)
 			{
-				if (favorite.IsDrive)
+				if (favorite.IsAvailable)
 				{
 					hasDrive = true;
 					break;
@@ -166,14 +166,14 @@ namespace App
 			{
 				SetStatusMessage(ResourceLookup.GetString(20267), LoadingIcon);
 				for (int tagIndex = 0;
-					tagIndex < ServiceHolder001.Invoke(CatalogScanner.TagEntries); tagIndex++)
+					tagIndex < ServiceHolder001.Invoke(CatalogScanner.ExcludedFolders); tagIndex++)
 				{
 					CatalogScanner.DriveEntry tagEntry = ShortcutAccessor.Invoke(
-						CatalogScanner.TagEntries, tagIndex);
-					if (tagEntry.IsDrive)
+						CatalogScanner.ExcludedFolders, tagIndex);
+					if (tagEntry.IsAvailable)
 					{
 						ItemAdder.Invoke(skipFolders,
-							ServiceHolder116.Invoke(CatalogScanner.TagEntries[tagIndex].Code));
+							ServiceHolder116.Invoke(CatalogScanner.ExcludedFolders[tagIndex].Code));
 					}
 				}
 				try
@@ -184,7 +184,7 @@ namespace App
 				catch
 				{
 				}
-				foreach (CatalogScanner.DriveEntry favorite in CatalogScanner.FavoriteEntries)
+				foreach (CatalogScanner.DriveEntry favorite in CatalogScanner.LibraryFolders)
 				{
 					InstanceHolder097.Call();
 					if (cancelRequested || ParseAborted)
@@ -192,7 +192,7 @@ namespace App
 						interrupted = true;
 						break;
 					}
-					if (true == favorite.IsDrive)
+					if (true == favorite.IsAvailable)
 					{
 						if (InternalHolder36.Call(favorite.Code))
 						{

@@ -65,7 +65,7 @@ namespace App
             foreach (CatalogScanner.ScanRecord record in CatalogScanner.TitleRecords)
             {
                 Application.DoEvents();
-                if (record.IsDrive)
+                if (record.IsAvailable)
                 {
                     // Both sides end in a separator, so a folder such as "C:\Pics" does not match
                     // "C:\Pictures".

@@ -46,12 +46,12 @@ namespace App
 					// given a click handler.
 					if (ServiceHolder115.Call(ButtonHeight.Invoke(ProtectedHolder38.Invoke(picture)), ButtonHeight.Invoke(this.rightPanel)))
 					{
-						CatalogScanner.FitImageToControl(picture, label, 2);
+						CatalogScanner.AlignToImageBottomRight(picture, label, 2);
 						MouseClickBinder.Invoke(label, new SWF.MouseEventHandler(this.OnLabelMouseDown));
 					}
 					else if (ServiceHolder115.Call(ButtonHeight.Invoke(ProtectedHolder38.Invoke(picture)), ButtonHeight.Invoke(this.thumbnailPanel)))
 					{
-						CatalogScanner.FitImageToControl(picture, label, 3);
+						CatalogScanner.AlignToImageBottomRight(picture, label, 3);
 						InstanceHolder033.Invoke(label, new SWF.MouseEventHandler(this.HandleThumbnailClick));
 					}
 					ServiceHolder090.Invoke(label);

@@ -23,7 +23,7 @@ public sealed partial class MainForm2 : Form
 					picture.Width = ComputePictureOffset(picture);
 					for (int j = 0; j < picture.Controls.Count; j++)
 					{
-						CatalogScanner.FitImageToControl(picture, (Label)picture.Controls[j], 3);
+						CatalogScanner.AlignToImageBottomRight(picture, (Label)picture.Controls[j], 3);
 					}
 				}
 			}
@@ -140,7 +140,7 @@ public sealed partial class MainForm2 : Form
 
 	private string FindCollectionRoot(string path)
 	{
-		foreach (CatalogScanner.DriveEntry entry in CatalogScanner.FavoriteEntries)
+		foreach (CatalogScanner.DriveEntry entry in CatalogScanner.LibraryFolders)
 		{
 			// Unlike IsInCollection, this match is case-sensitive; an empty string means no
 			// favourite contains the path.
@@ -157,7 +157,7 @@ public sealed partial class MainForm2 : Form
 		bool result = false;
 		// True only if the path lies under a favourite and under no tag entry; a tag match always
 		// overrides.
-		foreach (CatalogScanner.DriveEntry entry in CatalogScanner.FavoriteEntries)
+		foreach (CatalogScanner.DriveEntry entry in CatalogScanner.LibraryFolders)
 		{
 			// Both sides end in a separator, so a root does not match a sibling folder that merely
 			// shares its prefix.
@@ -166,7 +166,7 @@ public sealed partial class MainForm2 : Form
 				result = true;
 			}
 		}
-		foreach (CatalogScanner.DriveEntry entry in CatalogScanner.TagEntries)
+		foreach (CatalogScanner.DriveEntry entry in CatalogScanner.ExcludedFolders)
 		{
 			if (EnsureTrailingSeparator(targetPath).StartsWith(EnsureTrailingSeparator(entry.Code), StringComparison.OrdinalIgnoreCase))
 			{

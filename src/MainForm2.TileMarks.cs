@@ -112,7 +112,7 @@ namespace App {
                     App.LabelVisibilitySetter.Invoke(label, false);
                     App.ProtectedHolder114.Invoke(label, App.ProtectedHolder81.Invoke(this.LoadingPicture));
                     App.ToolTipBinder.Invoke(this.HoverTips, label, App.ResourceLookup.GetString(22749));
-                    App.CatalogScanner.FitImageToControl(picture, label, 3);
+                    App.CatalogScanner.AlignToImageBottomRight(picture, label, 3);
                     App.ServiceHolder090.Invoke(label);
                     // These run after the new label is added. The key-7469 and key-7476 children
                     // of picture are set to Size(0, 0), so only zero-area copies of them remain.

@@ -44,7 +44,7 @@ namespace App
 			foreach (CatalogScanner.ScanRecord record in CatalogScanner.TitleRecords)
 			{
 				InstanceHolder097.Invoke();
-				if (record.IsDrive)
+				if (record.IsAvailable)
 				{
 					if (this.EnsureTrailingSeparator(record.Code).StartsWith(current.Name, StringComparison.OrdinalIgnoreCase))
 					{
@@ -55,7 +55,7 @@ namespace App
 			foreach (CatalogScanner.ScanRecord record in CatalogScanner.ScanRecords)
 			{
 				InstanceHolder097.Invoke();
-				if (record.IsDrive)
+				if (record.IsAvailable)
 				{
 					if (this.EnsureTrailingSeparator(record.Code).StartsWith(current.Name, StringComparison.OrdinalIgnoreCase))
 					{

@@ -56,8 +56,8 @@ namespace App {
             }
             // Library folders are loaded only when the in-memory list is empty, so reopening the form
             // keeps edits made earlier in the session.
-            if ((CatalogScanner.FavoriteEntries.Count == 0)) {
-                CatalogScanner.LoadFavorites();
+            if ((CatalogScanner.LibraryFolders.Count == 0)) {
+                CatalogScanner.LoadLibraryFolders();
             }
             ColumnHeader columnHeader = new ColumnHeader();
             columnHeader.Text = ResourceLookup.GetString(27604);
@@ -65,18 +65,18 @@ namespace App {
             this.primaryListView.Columns.Add(columnHeader);
             int j = 0;
             for (
-            ; (j < CatalogScanner.FavoriteEntries.Count); 
+            ; (j < CatalogScanner.LibraryFolders.Count); 
             j = (j + 1)
             ) {
                 Application.DoEvents();
-                CatalogScanner.DriveEntry entry = CatalogScanner.FavoriteEntries[j];
+                CatalogScanner.DriveEntry entry = CatalogScanner.LibraryFolders[j];
                 // The text is shortened, but Tag keeps the full Code, which removal matches
                 // against.
                 System.Windows.Forms.ListViewItem item = new System.Windows.Forms.ListViewItem(
                             this.ShortenPath(entry.Code).Replace(ResourceLookup.GetString(1586), ResourceLookup.GetString(1586)));
                 item.Tag = entry.Code;
                 item.ToolTipText = item.Tag.ToString();
-                if (entry.IsDrive) {
+                if (entry.IsAvailable) {
                     this.primaryListView.Items.Add(item);
                 }
                 else {
@@ -120,7 +120,7 @@ namespace App {
                             : -1);
             if (this.saveOnClose) {
                 PictureBrowser.Properties.Settings.Default.Favorites = "";
-                foreach (CatalogScanner.DriveEntry entry in CatalogScanner.FavoriteEntries){
+                foreach (CatalogScanner.DriveEntry entry in CatalogScanner.LibraryFolders){
                     PictureBrowser.Properties.Settings.Default.Favorites = (PictureBrowser.Properties.Settings.Default.Favorites 
                                         + (entry.Code 
                                         + (ResourceLookup.GetString(1807) 
@@ -139,10 +139,10 @@ namespace App {
         private void RemoveButton_Click(object sender, EventArgs e) {
             if ((this.primaryListView.CheckedItems.Count > 0)) {
                 int i = 0;
-                while ((i < CatalogScanner.FavoriteEntries.Count)) {
-                    CatalogScanner.DriveEntry entry = CatalogScanner.FavoriteEntries[i];
+                while ((i < CatalogScanner.LibraryFolders.Count)) {
+                    CatalogScanner.DriveEntry entry = CatalogScanner.LibraryFolders[i];
                     if (string.Equals(entry.Code, this.primaryListView.CheckedItems[0].Tag.ToString(), StringComparison.OrdinalIgnoreCase)) {
-                        CatalogScanner.FavoriteEntries.RemoveAt(i);
+                        CatalogScanner.LibraryFolders.RemoveAt(i);
                         break;
                     }
                     i = (i + 1);
@@ -151,10 +151,10 @@ namespace App {
             }
             if ((this.secondaryListView.CheckedItems.Count > 0)) {
                 int i = 0;
-                while ((i < CatalogScanner.FavoriteEntries.Count)) {
-                    CatalogScanner.DriveEntry entry = CatalogScanner.FavoriteEntries[i];
+                while ((i < CatalogScanner.LibraryFolders.Count)) {
+                    CatalogScanner.DriveEntry entry = CatalogScanner.LibraryFolders[i];
                     if (string.Equals(entry.Code, this.secondaryListView.CheckedItems[0].Tag.ToString(), StringComparison.OrdinalIgnoreCase)) {
-                        CatalogScanner.FavoriteEntries.RemoveAt(i);
+                        CatalogScanner.LibraryFolders.RemoveAt(i);
                         break;
                     }
                     i = (i + 1);
@@ -188,7 +188,7 @@ namespace App {
         
         /// <summary>
         /// Cancel or an empty path leaves the list unchanged, and any overlap with an existing
-        /// library folder aborts. New entries are always IsDrive, so they go to the primary list. Code and
+        /// library folder aborts. New entries are always IsAvailable, so they go to the primary list. Code and
         /// Tag hold the same string so removal can match them.
         /// </summary>
         private void AddButton_Click(object sender, EventArgs e) {
@@ -200,7 +200,7 @@ namespace App {
             string suffix = (!this.folderBrowserDialog.SelectedPath.EndsWith(ResourceLookup.GetString(1586)) 
                                     ? ResourceLookup.GetString(1586) 
                                     : "");
-            foreach (CatalogScanner.DriveEntry existing in CatalogScanner.FavoriteEntries){
+            foreach (CatalogScanner.DriveEntry existing in CatalogScanner.LibraryFolders){
                 if (this.IsOverlapping(this.folderBrowserDialog.SelectedPath, existing.Code)) {
                     return;
                 }
@@ -209,8 +209,8 @@ namespace App {
             CatalogScanner.DriveEntry entry = default(CatalogScanner.DriveEntry);
             entry.Code = (this.folderBrowserDialog.SelectedPath + suffix);
             entry.Name = CatalogScanner.GetDriveLabel(this.folderBrowserDialog.SelectedPath);
-            entry.IsDrive = true;
-            CatalogScanner.FavoriteEntries.Add(entry);
+            entry.IsAvailable = true;
+            CatalogScanner.LibraryFolders.Add(entry);
             System.Windows.Forms.ListViewItem item = new System.Windows.Forms.ListViewItem(
                         this.ShortenPath((this.folderBrowserDialog.SelectedPath + suffix)).Replace(ResourceLookup.GetString(1586), ResourceLookup.GetString(1586)));
             item.Tag = (this.folderBrowserDialog.SelectedPath + suffix);

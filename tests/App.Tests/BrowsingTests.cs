@@ -27,7 +27,7 @@ namespace App.Tests
 				Ui.Reset();
 				Settings.Default.TitlesOnlyView = true;
 				MainForm2 form = Ui.StartMain();
-				CatalogScanner.FavoriteEntries.Add(new CatalogScanner.DriveEntry { Code = @"C:\lib\", Name = "", IsDrive = true });
+				CatalogScanner.LibraryFolders.Add(new CatalogScanner.DriveEntry { Code = @"C:\lib\", Name = "", IsAvailable = true });
 				List<string> files = Ui.Get<List<string>>(form, "filePaths");
 				List<MainForm2.ImageEntry> titleList = Ui.Get<List<MainForm2.ImageEntry>>(form, "entries2");
 				for (int t = 1; t <= titles; t++)

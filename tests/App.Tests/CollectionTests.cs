@@ -66,7 +66,7 @@ namespace App.Tests
 				Settings.Default.Locations = galleries;
 				Settings.Default.GraphicsLocation = "C:\\gfx\\";
 				Settings.Default.TitlesOnlyView = true;
-				CatalogScanner.DriveEntries.Add(new CatalogScanner.DriveEntry { Code = "C:\\", Name = "LIB", IsDrive = true });
+				CatalogScanner.DriveEntries.Add(new CatalogScanner.DriveEntry { Code = "C:\\", Name = "LIB", IsAvailable = true });
 			}
 			CatalogScanner.IsTitlesLoaded = false;
 			MainForm2 form = new MainForm2();
@@ -156,7 +156,7 @@ namespace App.Tests
 		}
 
 		private static string Records(List<CatalogScanner.ScanRecord> records) =>
-			string.Join(";", records.Select(r => r.Code + "|" + r.Name + "|" + r.Path + "|" + r.IsPrimary + "|" + r.IsDrive));
+			string.Join(";", records.Select(r => r.Code + "|" + r.Name + "|" + r.Path + "|" + r.IsPrimary + "|" + r.IsAvailable));
 
 		[Fact]
 		public void M16_NewGalleryIsNamedInTheDialogAndEmptyCancelOrKnownNamesMakeNone()

@@ -247,7 +247,7 @@ namespace App.Tests
 		{
 			WithLibrary(form =>
 			{
-				CatalogScanner.TitleRecords.Add(new CatalogScanner.ScanRecord { Code = G1, Path = "star.png", IsDrive = true });
+				CatalogScanner.TitleRecords.Add(new CatalogScanner.ScanRecord { Code = G1, Path = "star.png", IsAvailable = true });
 				RightClickTile(form, 0);
 				Ui.Get<FolderBrowserDialog>(form, "folderBrowser").SelectedPath = @"C:\lib\T2";
 				Click(form, "pageMenuDelete");
@@ -536,9 +536,9 @@ namespace App.Tests
 					Ui.Reset();
 					Settings.Default.Favorites = @"C:\lib\|L";
 					MainForm2 form = Ui.StartMain();
-					CatalogScanner.DriveEntry root = CatalogScanner.FavoriteEntries[0];
-					root.IsDrive = true;
-					CatalogScanner.FavoriteEntries[0] = root;
+					CatalogScanner.DriveEntry root = CatalogScanner.LibraryFolders[0];
+					root.IsAvailable = true;
+					CatalogScanner.LibraryFolders[0] = root;
 					Paths(form).AddRange(Pictures);
 					Ui.Get<List<MainForm2.ImageEntry>>(form, "entries2").AddRange(new[] { Entry(T1, 0, 4), Entry(@"C:\lib\T2", 5, 6) });
 					Ui.Call(form, "RenderPages", "", "");

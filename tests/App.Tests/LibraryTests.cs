@@ -66,7 +66,7 @@ namespace App.Tests
 
 		/// <summary>
 		/// The only drive here is "/", labelled "/". A folder saved as "C:\" + rest with that label
-		/// is moved by LoadFavorites/LoadTags to the drive's root, "/" + rest, as a saved folder is
+		/// is moved by LoadLibraryFolders/LoadExcludedFolders to the drive's root, "/" + rest, as a saved folder is
 		/// moved to its drive's new letter on Windows; so the start scans a real folder. The
 		/// picture's name holds a backslash, as every Windows path does, since the list builder
 		/// cuts paths at their last one.
@@ -87,9 +87,9 @@ namespace App.Tests
 
 				MainForm2 main = Ui.StartMain();
 
-				Assert.Contains(CatalogScanner.DriveEntries, d => d.Code == "/" && d.IsDrive);
-				Assert.Equal(dir + "/lib/", CatalogScanner.FavoriteEntries.Single().Code);
-				Assert.True(CatalogScanner.TagEntries.Single().IsDrive);
+				Assert.Contains(CatalogScanner.DriveEntries, d => d.Code == "/" && d.IsAvailable);
+				Assert.Equal(dir + "/lib/", CatalogScanner.LibraryFolders.Single().Code);
+				Assert.True(CatalogScanner.ExcludedFolders.Single().IsAvailable);
 				Assert.Equal(new[] { picture }, Ui.Get<List<string>>(main, "filePaths"));
 				Assert.True(Ui.Get<bool>(main, "isLoaded2"));
 			});
@@ -103,7 +103,7 @@ namespace App.Tests
 			InScratch(dir =>
 			{
 				MainForm2 main = Ui.StartMain();
-				CatalogScanner.FavoriteEntries.Add(new CatalogScanner.DriveEntry { Code = "C:\\lib\\", Name = "L", IsDrive = true });
+				CatalogScanner.LibraryFolders.Add(new CatalogScanner.DriveEntry { Code = "C:\\lib\\", Name = "L", IsAvailable = true });
 				string t1 = "C:\\lib\\A\\#1586T1\\", t2 = "C:\\lib\\A\\#1586T2\\";
 				Ui.Get<List<string>>(main, "filePaths").AddRange(new[] { t1 + "#1586G1\\a.png", t1 + "#1586G2\\b.png", t2 + "#1586G1\\c.png" });
 
@@ -122,7 +122,7 @@ namespace App.Tests
 			InScratch(dir =>
 			{
 				MainForm2 main = Ui.StartMain();
-				CatalogScanner.FavoriteEntries.Add(new CatalogScanner.DriveEntry { Code = "C:\\lib\\", Name = "L", IsDrive = true });
+				CatalogScanner.LibraryFolders.Add(new CatalogScanner.DriveEntry { Code = "C:\\lib\\", Name = "L", IsAvailable = true });
 				List<string> filePaths = Ui.Get<List<string>>(main, "filePaths");
 				// "x" is too short for a path.
 				filePaths.AddRange(new[] { "C:\\lib\\A\\#1586T1\\#1586G1\\a.png", "x" });
@@ -193,7 +193,7 @@ namespace App.Tests
 				MainForm2 main = Ui.StartMain();
 				string line = ResourceLookup.GetString(19638) + "Pictures\\lib\\A";
 				// The label is the text between the line's first character and its first backslash.
-				CatalogScanner.DriveEntries.Add(new CatalogScanner.DriveEntry { Code = "D:\\", Name = line.Substring(1, line.IndexOf('\\') - 1), IsDrive = true });
+				CatalogScanner.DriveEntries.Add(new CatalogScanner.DriveEntry { Code = "D:\\", Name = line.Substring(1, line.IndexOf('\\') - 1), IsAvailable = true });
 
 				ReadIndex(main, line);
 
@@ -211,7 +211,7 @@ namespace App.Tests
 				MainForm2 main = Ui.StartMain();
 				Settings.Default.TitlesOnlyView = titlesOnly;
 				string a = Listed(19638, "C:\\lib\\A"), b = Listed(19638, "C:\\lib\\B"), separator = ResourceLookup.GetString(1586);
-				CatalogScanner.FavoriteEntries.Add(new CatalogScanner.DriveEntry { Code = a.Substring(0, a.IndexOf('\\') + 1), Name = "L", IsDrive = true });
+				CatalogScanner.LibraryFolders.Add(new CatalogScanner.DriveEntry { Code = a.Substring(0, a.IndexOf('\\') + 1), Name = "L", IsAvailable = true });
 				string folder = ResourceLookup.GetString(19638), title = ResourceLookup.GetString(19641);
 
 				if (titlesOnly)
@@ -364,7 +364,7 @@ namespace App.Tests
 			foreach (string picture in pictures)
 				using (var image = new System.Drawing.Bitmap(40, 30))
 					image.Save(picture, System.Drawing.Imaging.ImageFormat.Png);
-			CatalogScanner.FavoriteEntries.Add(new CatalogScanner.DriveEntry { Code = "C:\\lib\\", Name = "L", IsDrive = true });
+			CatalogScanner.LibraryFolders.Add(new CatalogScanner.DriveEntry { Code = "C:\\lib\\", Name = "L", IsAvailable = true });
 			Ui.Get<List<string>>(main, "filePaths").AddRange(pictures);
 			List<MainForm2.ImageEntry> entries = Ui.Get<List<MainForm2.ImageEntry>>(main, "entries");
 			List<MainForm2.ImageEntry> entries2 = Ui.Get<List<MainForm2.ImageEntry>>(main, "entries2");

@@ -114,9 +114,9 @@ namespace App.Tests
 				C<FolderBrowserDialog>(b, "folderDialog").SelectedPath = @"C:\Pics";
 				Click(b, "browseLibraryButton");
 
-				CatalogScanner.DriveEntry root = CatalogScanner.FavoriteEntries.Single();
+				CatalogScanner.DriveEntry root = CatalogScanner.LibraryFolders.Single();
 				Assert.Equal(@"C:\Pics" + Sep, root.Code);
-				Assert.True(root.IsDrive);
+				Assert.True(root.IsAvailable);
 				Assert.Equal(File.ReadAllText(@"C:\" + ResourceLookup.GetString(29187)), root.Name);
 				Assert.Equal(root.Code, C<Label>(b, "labelStatus").Text);
 			});
@@ -134,7 +134,7 @@ namespace App.Tests
 				Click(b, "browseLibraryButton");
 				Click(b, "browseLibraryButton");
 				Assert.Single(Application.OpenForms.OfType<PictureBrowserForm>());
-				Assert.Equal(2, CatalogScanner.FavoriteEntries.Count);
+				Assert.Equal(2, CatalogScanner.LibraryFolders.Count);
 			});
 		}
 

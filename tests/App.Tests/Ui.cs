@@ -168,8 +168,8 @@ namespace App.Tests
 			Settings.Default.FirstTimeRun = false;
 			CatalogScanner.Drives = null;
 			CatalogScanner.DriveEntries.Clear();
-			CatalogScanner.FavoriteEntries.Clear();
-			CatalogScanner.TagEntries.Clear();
+			CatalogScanner.LibraryFolders.Clear();
+			CatalogScanner.ExcludedFolders.Clear();
 			CatalogScanner.ScanRecords.Clear();
 			CatalogScanner.TitleRecords.Clear();
 			CatalogScanner.ExcludedNames.Clear();
