@@ -82,7 +82,7 @@ namespace App
                         if (form is MainForm2)
                         {
                             ((MainForm2)form).RenameMatchingItem(sourcePath, newPath);
-                            ((MainForm2)form).AddEntry();
+                            ((MainForm2)form).SortEntries();
                         }
                     }
                 }
@@ -139,7 +139,7 @@ namespace App
                 {
                     if (form is MainForm2)
                     {
-                        ((MainForm2)form).SelectMatchingItem(selectedPath);
+                        ((MainForm2)form).RemoveMatchingItem(selectedPath);
                     }
                 }
             }

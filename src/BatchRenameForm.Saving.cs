@@ -202,7 +202,7 @@ namespace App
             {
                 if (openForm is MainForm2 frm)
                 {
-                    frm.AddEntry();
+                    frm.SortEntries();
                     frm.LeftTimer.Enabled = true;
                     frm.RightTimer.Enabled = true;
                     // Scrolling 1, 2 and 3 map to 700, 1000 and 1500 ms; any other value stops

@@ -587,7 +587,7 @@ namespace App {
             {
                 if (form is MainForm2)
                 {
-                    ((MainForm2)form).RefreshRecentMenu(false);
+                    ((MainForm2)form).RefreshGalleryMenus(false);
                     ((MainForm2)form).DisableMatchingControls(ref this.removedCodes);
                 }
             }

@@ -6,7 +6,7 @@ namespace App
 {
     /// <summary>
     /// Asks before the pictures of a gallery folder are renamed and renumbered on disk. OK runs
-    /// MainForm2.RefreshPages(false) on the open main window; Cancel only closes.
+    /// MainForm2.RenumberFolderPictures(false) on the open main window; Cancel only closes.
     /// </summary>
     public sealed class ExitConfirmationForm : Form
     {
@@ -44,7 +44,7 @@ namespace App
             {
                 if (form is MainForm2)
                 {
-                    ((MainForm2)form).RefreshPages(false);
+                    ((MainForm2)form).RenumberFolderPictures(false);
                     break;
                 }
             }

@@ -16,7 +16,7 @@ namespace App
     {
         private void FindAndSelectPage(object sender, EventArgs e)
         {
-            if (contextMenu.Tag is string)
+            if (galleryFolderContextMenu.Tag is string)
             {
                 int i = 0;
                 while (i < rightPanel.Controls.Count)
@@ -29,11 +29,11 @@ namespace App
                         // Ordinal, case-insensitive match, so paths differing only in letter case
                         // find the same entry. Hidden controls are skipped, and the first match
                         // wins.
-                        if (string.Equals(Convert.ToString(rightPanel.Controls[i].Tag), Convert.ToString(contextMenu.Tag), StringComparison.OrdinalIgnoreCase))
+                        if (string.Equals(Convert.ToString(rightPanel.Controls[i].Tag), Convert.ToString(galleryFolderContextMenu.Tag), StringComparison.OrdinalIgnoreCase))
                         {
                             // Assumes every matching control is an EntryControl. Any other control
                             // with a matching tag throws InvalidCastException.
-                            FillMiddlePanel((EntryControl)rightPanel.Controls[i]);
+                            SelectGalleryFolderTile((EntryControl)rightPanel.Controls[i]);
                             HandleNavigate((EntryControl)rightPanel.Controls[i], null);
                             return;
                         }
@@ -45,12 +45,12 @@ namespace App
 
         private void RevealInFolder(object sender, EventArgs e)
         {
-            if (contextMenu.Tag is string)
+            if (galleryFolderContextMenu.Tag is string)
             {
                 try
                 {
                     // Any failure to start the process shows a message instead of propagating.
-                    Process.Start(ResourceLookup.GetString(27193), ResourceLookup.GetString(27218) + Convert.ToString(contextMenu.Tag));
+                    Process.Start(ResourceLookup.GetString(27193), ResourceLookup.GetString(27218) + Convert.ToString(galleryFolderContextMenu.Tag));
                 }
                 catch
                 {
@@ -65,12 +65,12 @@ namespace App
             OnSplitterMoved(splitContainer, null);
         }
 
-        private void LoadPreview(object sender, EventArgs e)
+        private void SendPictureByMail(object sender, EventArgs e)
         {
-            if (contextMenu.Tag is string)
+            if (galleryFolderContextMenu.Tag is string)
             {
                 PageLoader mail = new PageLoader();
-                string path = Convert.ToString(contextMenu.Tag);
+                string path = Convert.ToString(galleryFolderContextMenu.Tag);
                 mail.SetSource(path);
                 // Keeps the text after the last occurrence of the separator string. When it is
                 // absent, -1 + 1 = 0 keeps the whole path.
@@ -125,8 +125,8 @@ namespace App
         internal struct ImageEntry
         {
             public string Name;
-            public int PageNumber;
-            public int Offset;
+            public int FirstIndex;
+            public int LastIndex;
         }
        
     }

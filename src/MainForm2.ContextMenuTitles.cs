@@ -6,12 +6,12 @@ namespace App
 {
 	 public sealed partial class MainForm2 : Form
 	 {
-	  void OnMenuOpening(object sender, System.ComponentModel.CancelEventArgs e)
+	  void OnContextMenuOpening(object sender, System.ComponentModel.CancelEventArgs e)
 	  {
 	   string selectedPath;
 	   DirectoryInfo directory; int i;
-	   // contextMenu.Tag must hold the clicked path before the menu opens; a null Tag throws.
-	   selectedPath = contextMenu.Tag.ToString();
+	   // galleryFolderContextMenu.Tag must hold the clicked path before the menu opens; a null Tag throws.
+	   selectedPath = galleryFolderContextMenu.Tag.ToString();
 	   directory = new DirectoryInfo(selectedPath);
 	   // A flag test: a folder that also carries another attribute, such as Hidden or ReadOnly,
 	   // still takes the folder branch.
@@ -21,18 +21,18 @@ namespace App
 
 
 	    if (currentRoot!=null && currentRoot.Visible){
-	     parentItem.Checked = true;
+	     mergeIntoMenuItem.Checked = true;
 
-	     }else parentItem.Checked = false;
+	     }else mergeIntoMenuItem.Checked = false;
 
-	     previewItem.Checked = false;
-	    exportItem.Checked = false;
-	    browseItem.Checked = true;
+	     openFolderMenuItem.Checked = false;
+	    sendByEmailMenuItem.Checked = false;
+	    showPicturesMenuItem.Checked = true;
 	    // The same four items serve both targets, and only their labels change.
 	    openMenuItem.Text = "حذف از مجموعه";
 	    renameMenuItem.Text = "بیلان عکس";
-	     copyMenuItem.Text = "نمایش اسلاید شو";
-	     deleteMenuItem.Text = "فیکس کردن پوشه عکس";
+	     moveToFirstMenuItem.Text = "نمایش اسلاید شو";
+	     moveToLastMenuItem.Text = "فیکس کردن پوشه عکس";
 
 	    for (i = 0; i < rightPanel.Controls.Count; ++i)
 
@@ -52,17 +52,17 @@ namespace App
 	        // throws.
 	        if (((EntryControl)(rightPanel.Controls[i])).HasState(ResourceLookup.GetString(7476)))
 	         {
-	         addPinItem.Checked = false;
-	         recentMenuItem.Checked = true;
+	         folderAddToGalleryMenu.Checked = false;
+	         folderRemoveFromGalleryMenuItem.Checked = true;
 	         return;
 	         }
 
-	        addPinItem.Checked = true;
-	        recentMenuItem.Checked = false;
+	        folderAddToGalleryMenu.Checked = true;
+	        folderRemoveFromGalleryMenuItem.Checked = false;
 	        return;
 	       }
 	     }
-	    // If no control matches, addPinItem and recentMenuItem keep whatever state the previous
+	    // If no control matches, folderAddToGalleryMenu and folderRemoveFromGalleryMenuItem keep whatever state the previous
 	    // opening left.
 	    return;
 	   }
@@ -70,16 +70,16 @@ namespace App
 
 	  {
 
-	   parentItem.Checked = false;
-	   addPinItem.Checked = false;
-	    recentMenuItem.Checked = false;
-	   browseItem.Checked = false;
-	   previewItem.Checked = true;
-	   exportItem.Checked = true;
+	   mergeIntoMenuItem.Checked = false;
+	   folderAddToGalleryMenu.Checked = false;
+	    folderRemoveFromGalleryMenuItem.Checked = false;
+	   showPicturesMenuItem.Checked = false;
+	   openFolderMenuItem.Checked = true;
+	   sendByEmailMenuItem.Checked = true;
 	   openMenuItem.Text = "حذف عکس از مجموعه";
 	   renameMenuItem.Text = "انتخاب به عنوان کاورآلبوم";
-	   copyMenuItem.Text = "حذف عکس از محل فیزیکی";
-	   deleteMenuItem.Text = "چرخش -90 درجه عکس";
+	   moveToFirstMenuItem.Text = "حذف عکس از محل فیزیکی";
+	   moveToLastMenuItem.Text = "چرخش -90 درجه عکس";
 
 	   for (i = 0; i < thumbnailPanel.Controls.Count; ++i)
 
@@ -98,8 +98,8 @@ namespace App
 	   {
 	     string selectedPath, itemName, driveName;
 	     int i;
-	     // The path comes from folderContextMenu, not from contextMenu as in the other handlers.
-	     selectedPath = folderContextMenu.Tag.ToString();
+	     // The path comes from titleContextMenu, not from galleryFolderContextMenu as in the other handlers.
+	     selectedPath = titleContextMenu.Tag.ToString();
 	     itemName = ((ToolStripMenuItem)sender).Tag.ToString();
 	     driveName = "";
 	     for (i = 0; i < CatalogScanner.DriveEntries.Count; ++i)
@@ -132,12 +132,12 @@ namespace App
 	      {
 	       Application.DoEvents();
 
-	       // Only visible controls count here, unlike the matching loops in OnMenuOpening.
+	       // Only visible controls count here, unlike the matching loops in OnContextMenuOpening.
 	       if (leftPanel.Controls[i].Visible && leftPanel.Controls[i].Tag != null && leftPanel.Controls[i].Tag.ToString().StartsWith(selectedPath, StringComparison.OrdinalIgnoreCase))
 
 	        {
 
-	         ShowTopItem((PageControl)(leftPanel.Controls[i]), itemName.Substring(itemName.LastIndexOf('\\')+1));
+	         ShowTitleLabel((PageControl)(leftPanel.Controls[i]), itemName.Substring(itemName.LastIndexOf('\\')+1));
 
 	         return;
 	        }
@@ -149,7 +149,7 @@ namespace App
 	     string selectedPath, itemName, driveName;
 	     DirectoryInfo directory; bool isFile;
 	     int i;
-	     selectedPath = contextMenu.Tag.ToString();
+	     selectedPath = galleryFolderContextMenu.Tag.ToString();
 	     itemName = ((ToolStripMenuItem)sender).Tag.ToString();
 
 	     driveName = "";
@@ -192,7 +192,7 @@ namespace App
 
 	           {
 
-	            ShowMiddleItem((EntryControl)(rightPanel.Controls[i]), itemName.Substring(itemName.LastIndexOf('\\')+1));
+	            ShowGalleryFolderLabel((EntryControl)(rightPanel.Controls[i]), itemName.Substring(itemName.LastIndexOf('\\')+1));
 
 
 	            return;
@@ -210,7 +210,7 @@ namespace App
 
 	     {
 
-	      BuildThumbnail((PictureBox)(thumbnailPanel.Controls[i]), itemName.Substring(itemName.LastIndexOf('\\')+1));
+	      ShowPictureLabel((PictureBox)(thumbnailPanel.Controls[i]), itemName.Substring(itemName.LastIndexOf('\\')+1));
 
 	      return;
 	     }

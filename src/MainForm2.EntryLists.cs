@@ -9,7 +9,7 @@ namespace App
 		{
 			entries.Clear();
 			entries2.Clear();
-			ArchiveSections.Clear();
+			galleryFolderEntries.Clear();
 			string lastFolder = "";
 			string driveCode = "";
 			string currentTitle = "";
@@ -72,7 +72,7 @@ namespace App
 					if (!string.Equals(titlePath, currentTitle, StringComparison.OrdinalIgnoreCase))
 					{
 						// Marks where the current folder run starts. Paths 0–2 in one folder give
-						// PageNumber 0 and Offset 2.
+						// FirstIndex 0 and LastIndex 2.
 						titleStart = index;
 						currentTitle = FindEntryPath(filePaths[index]);
 					}
@@ -88,8 +88,8 @@ namespace App
 						{
 							ImageEntry galleryFolderEntry = default(ImageEntry);
 							galleryFolderEntry.Name = galleryFolderPath;
-							galleryFolderEntry.PageNumber = galleryFolderStart;
-							galleryFolderEntry.Offset = index;
+							galleryFolderEntry.FirstIndex = galleryFolderStart;
+							galleryFolderEntry.LastIndex = index;
 							entries2.Add(galleryFolderEntry);
 							MergeSection(galleryFolderEntry);
 						}
@@ -99,8 +99,8 @@ namespace App
 					{
 						ImageEntry titleEntry = default(ImageEntry);
 						titleEntry.Name = titlePath;
-						titleEntry.PageNumber = titleStart;
-						titleEntry.Offset = index;
+						titleEntry.FirstIndex = titleStart;
+						titleEntry.LastIndex = index;
 						if (!AppHost.GetFlag())
 						{
 							entries2.Add(titleEntry);
@@ -125,7 +125,7 @@ namespace App
 				filePaths.Clear();
 				entries.Clear();
 				entries2.Clear();
-				ArchiveSections.Clear();
+				galleryFolderEntries.Clear();
 				SetStatusMessage(ResourceLookup.GetString(19597), errorIcon);
 			}
 			try

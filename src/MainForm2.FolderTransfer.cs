@@ -21,8 +21,8 @@ namespace App
             // isModeOne stays true only while the transfer runs. Every return after this point
             // clears it first, and any new exit path must do the same.
             isModeOne = true;
-            ImageEntry sourceSection = FindEntry(ref ArchiveSections, currentPath);
-            ImageEntry targetSection = FindEntry(ref ArchiveSections, targetPath);
+            ImageEntry sourceSection = FindEntry(ref galleryFolderEntries, currentPath);
+            ImageEntry targetSection = FindEntry(ref galleryFolderEntries, targetPath);
             ImageEntry sourceEntry = FindEntry(ref entries2, GetRelativePath(currentPath));
             ImageEntry targetEntry = FindEntry(ref entries2, GetRelativePath(targetPath));
             // Both folders must have an entry in entries2, looked up by relative path. Without
@@ -35,9 +35,9 @@ namespace App
             }
             List<CatalogScanner.LabelPair> sourceFiles = c9dbe3ddfa768ab995e1c22ce36c86b97.cdd042628ddbe738e68d5f3bb04b3f150();
             List<CatalogScanner.LabelPair> targetFiles = c9dbe3ddfa768ab995e1c22ce36c86b97.cdd042628ddbe738e68d5f3bb04b3f150();
-            // This has to be captured here, because ArchiveSections is rebuilt from targetEntry
+            // This has to be captured here, because galleryFolderEntries is rebuilt from targetEntry
             // near the end and would no longer show whether currentPath was the first section.
-            bool wasFirstSection = ((ProtectedHolder01.c377b1b8f3c1c28cfcc0d9a80458101e0(ArchiveSections) > 0) && StringMatcher.c377b1b8f3c1c28cfcc0d9a80458101e0(EntryAt.c377b1b8f3c1c28cfcc0d9a80458101e0(ArchiveSections, 0).Name, currentPath, System.StringComparison.OrdinalIgnoreCase));
+            bool wasFirstSection = ((ProtectedHolder01.c377b1b8f3c1c28cfcc0d9a80458101e0(galleryFolderEntries) > 0) && StringMatcher.c377b1b8f3c1c28cfcc0d9a80458101e0(EntryAt.c377b1b8f3c1c28cfcc0d9a80458101e0(galleryFolderEntries, 0).Name, currentPath, System.StringComparison.OrdinalIgnoreCase));
             // If the source is not a top-level section, it is looked up again in the list
             // FindRepeatedEntries builds for sourceEntry. If it is still missing, the transfer
             // stops.
@@ -53,9 +53,9 @@ namespace App
                     return;
                 }
             }
-            // The section range PageNumber..Offset is inclusive and indexes filePaths. The break
-            // clips an Offset that runs past the end of the list.
-            for (int sourceIndex = sourceSection.PageNumber; sourceIndex <= sourceSection.Offset; sourceIndex++)
+            // The section range FirstIndex..LastIndex is inclusive and indexes filePaths. The break
+            // clips an LastIndex that runs past the end of the list.
+            for (int sourceIndex = sourceSection.FirstIndex; sourceIndex <= sourceSection.LastIndex; sourceIndex++)
             {
                 InstanceHolder097.cdd042628ddbe738e68d5f3bb04b3f150();
                 if (sourceIndex >= ListCounter.c377b1b8f3c1c28cfcc0d9a80458101e0(filePaths)) break;
@@ -77,7 +77,7 @@ namespace App
                 }
             }
             DragStarter.c377b1b8f3c1c28cfcc0d9a80458101e0(rightPanel, InternalHolder52.cdd042628ddbe738e68d5f3bb04b3f150());
-            for (int targetIndex = targetSection.PageNumber; targetIndex <= targetSection.Offset; targetIndex++)
+            for (int targetIndex = targetSection.FirstIndex; targetIndex <= targetSection.LastIndex; targetIndex++)
             {
                 InstanceHolder097.cdd042628ddbe738e68d5f3bb04b3f150();
                 if (targetIndex >= ListCounter.c377b1b8f3c1c28cfcc0d9a80458101e0(filePaths)) break;
@@ -260,7 +260,7 @@ namespace App
             // currentPath or targetPath. Those two folders' files are already in mergedPaths under
             // their new names, and adding them again would duplicate them when the range is
             // replaced.
-            for (int pathIndex = targetEntry.PageNumber; pathIndex <= targetEntry.Offset; pathIndex++)
+            for (int pathIndex = targetEntry.FirstIndex; pathIndex <= targetEntry.LastIndex; pathIndex++)
             {
                 InstanceHolder097.cdd042628ddbe738e68d5f3bb04b3f150();
                 if (pathIndex >= ListCounter.c377b1b8f3c1c28cfcc0d9a80458101e0(filePaths)) break;
@@ -291,26 +291,26 @@ namespace App
             // other range valid. When target comes after source, the target range is replaced
             // before the source range is removed. When it comes before, the source range goes
             // first. Exceptions are swallowed, and isLoaded2 is set either way.
-            if (targetEntry.PageNumber > sourceEntry.PageNumber)
+            if (targetEntry.FirstIndex > sourceEntry.FirstIndex)
             {
                 try
                 {
-                    ServiceHolder135.c377b1b8f3c1c28cfcc0d9a80458101e0(filePaths, targetEntry.PageNumber, targetEntry.Offset - targetEntry.PageNumber + 1);
-                    RangeInserter.c377b1b8f3c1c28cfcc0d9a80458101e0(filePaths, targetEntry.PageNumber, mergedPaths);
-                    ServiceHolder135.c377b1b8f3c1c28cfcc0d9a80458101e0(filePaths, sourceSection.PageNumber, sourceSection.Offset - sourceSection.PageNumber + 1);
+                    ServiceHolder135.c377b1b8f3c1c28cfcc0d9a80458101e0(filePaths, targetEntry.FirstIndex, targetEntry.LastIndex - targetEntry.FirstIndex + 1);
+                    RangeInserter.c377b1b8f3c1c28cfcc0d9a80458101e0(filePaths, targetEntry.FirstIndex, mergedPaths);
+                    ServiceHolder135.c377b1b8f3c1c28cfcc0d9a80458101e0(filePaths, sourceSection.FirstIndex, sourceSection.LastIndex - sourceSection.FirstIndex + 1);
                 }
                 catch
                 {
                 }
                 isLoaded2 = true;
             }
-            else if (targetEntry.PageNumber < sourceEntry.PageNumber)
+            else if (targetEntry.FirstIndex < sourceEntry.FirstIndex)
             {
                 try
                 {
-                    ServiceHolder135.c377b1b8f3c1c28cfcc0d9a80458101e0(filePaths, sourceSection.PageNumber, sourceSection.Offset - sourceSection.PageNumber + 1);
-                    ServiceHolder135.c377b1b8f3c1c28cfcc0d9a80458101e0(filePaths, targetEntry.PageNumber, targetEntry.Offset - targetEntry.PageNumber + 1);
-                    RangeInserter.c377b1b8f3c1c28cfcc0d9a80458101e0(filePaths, targetEntry.PageNumber, mergedPaths);
+                    ServiceHolder135.c377b1b8f3c1c28cfcc0d9a80458101e0(filePaths, sourceSection.FirstIndex, sourceSection.LastIndex - sourceSection.FirstIndex + 1);
+                    ServiceHolder135.c377b1b8f3c1c28cfcc0d9a80458101e0(filePaths, targetEntry.FirstIndex, targetEntry.LastIndex - targetEntry.FirstIndex + 1);
+                    RangeInserter.c377b1b8f3c1c28cfcc0d9a80458101e0(filePaths, targetEntry.FirstIndex, mergedPaths);
                 }
                 catch
                 {
@@ -321,23 +321,23 @@ namespace App
             {
                 try
                 {
-                    ServiceHolder135.c377b1b8f3c1c28cfcc0d9a80458101e0(filePaths, targetEntry.PageNumber, targetEntry.Offset - targetEntry.PageNumber + 1);
-                    RangeInserter.c377b1b8f3c1c28cfcc0d9a80458101e0(filePaths, targetEntry.PageNumber, mergedPaths);
+                    ServiceHolder135.c377b1b8f3c1c28cfcc0d9a80458101e0(filePaths, targetEntry.FirstIndex, targetEntry.LastIndex - targetEntry.FirstIndex + 1);
+                    RangeInserter.c377b1b8f3c1c28cfcc0d9a80458101e0(filePaths, targetEntry.FirstIndex, mergedPaths);
                 }
                 catch
                 {
                 }
                 isLoaded2 = true;
             }
-            // n is the source section size, Offset - PageNumber + 1. Take source 10..14 (n = 5)
+            // n is the source section size, LastIndex - FirstIndex + 1. Take source 10..14 (n = 5)
             // and target 30..39 when moving down. The target becomes 25..39, its start moving up
-            // and its end staying put because it also gained n rows. The source entry's Offset
+            // and its end staying put because it also gained n rows. The source entry's LastIndex
             // drops by n. Entries in between, such as 20..29, shift to 15..24. Moving up works as
-            // the mirror image: the target's Offset grows by n, and the source's PageNumber and
+            // the mirror image: the target's LastIndex grows by n, and the source's FirstIndex and
             // the entries between shift by +n.
             if (!StringMatcher.c377b1b8f3c1c28cfcc0d9a80458101e0(sourceEntry.Name, targetEntry.Name, StringComparison.OrdinalIgnoreCase))
             {
-                bool movedDown = (targetEntry.PageNumber > sourceEntry.PageNumber);
+                bool movedDown = (targetEntry.FirstIndex > sourceEntry.FirstIndex);
                 for (int entryIndex = 0; entryIndex < ProtectedHolder01.c377b1b8f3c1c28cfcc0d9a80458101e0(entries2); entryIndex++)
                 {
                     InstanceHolder097.cdd042628ddbe738e68d5f3bb04b3f150();
@@ -345,19 +345,19 @@ namespace App
                     if (movedDown)
                     {
                         ImageEntry afterSource = EntryAt.c377b1b8f3c1c28cfcc0d9a80458101e0(entries2, entryIndex);
-                        if (afterSource.PageNumber > sourceEntry.PageNumber)
+                        if (afterSource.FirstIndex > sourceEntry.FirstIndex)
                         {
                             ImageEntry beforeTarget = EntryAt.c377b1b8f3c1c28cfcc0d9a80458101e0(entries2, entryIndex);
-                            if (beforeTarget.PageNumber < targetEntry.PageNumber) isBetween = true;
+                            if (beforeTarget.FirstIndex < targetEntry.FirstIndex) isBetween = true;
                         }
                     }
                     else
                     {
                         ImageEntry beforeSource = EntryAt.c377b1b8f3c1c28cfcc0d9a80458101e0(entries2, entryIndex);
-                        if (beforeSource.PageNumber < sourceEntry.PageNumber)
+                        if (beforeSource.FirstIndex < sourceEntry.FirstIndex)
                         {
                             ImageEntry afterTarget = EntryAt.c377b1b8f3c1c28cfcc0d9a80458101e0(entries2, entryIndex);
-                            if (afterTarget.PageNumber > targetEntry.PageNumber)
+                            if (afterTarget.FirstIndex > targetEntry.FirstIndex)
                             {
                                 isBetween = true;
                             }
@@ -368,8 +368,8 @@ namespace App
                     {
                         ImageEntry targetUpdate = new ImageEntry();
                         targetUpdate = EntryAt.c377b1b8f3c1c28cfcc0d9a80458101e0(entries2, entryIndex);
-                        if (movedDown) targetUpdate.PageNumber = targetUpdate.PageNumber - (sourceSection.Offset - sourceSection.PageNumber + 1);
-                        else targetUpdate.Offset = targetUpdate.Offset + (sourceSection.Offset - sourceSection.PageNumber + 1);
+                        if (movedDown) targetUpdate.FirstIndex = targetUpdate.FirstIndex - (sourceSection.LastIndex - sourceSection.FirstIndex + 1);
+                        else targetUpdate.LastIndex = targetUpdate.LastIndex + (sourceSection.LastIndex - sourceSection.FirstIndex + 1);
                         c369c048619401fb0b52a774f8639d6f3.c377b1b8f3c1c28cfcc0d9a80458101e0(entries2, entryIndex, targetUpdate);
                         targetEntry = EntryAt.c377b1b8f3c1c28cfcc0d9a80458101e0(entries2, entryIndex);
                         continue;
@@ -378,8 +378,8 @@ namespace App
                     if (StringMatcher.c377b1b8f3c1c28cfcc0d9a80458101e0(sourceCheck.Name, sourceEntry.Name, StringComparison.OrdinalIgnoreCase))
                     {
                         ImageEntry sourceUpdate = EntryAt.c377b1b8f3c1c28cfcc0d9a80458101e0(entries2, entryIndex);
-                        if (movedDown) sourceUpdate.Offset = sourceUpdate.Offset - (sourceSection.Offset - sourceSection.PageNumber + 1);
-                        else sourceUpdate.PageNumber = sourceUpdate.PageNumber + (sourceSection.Offset - sourceSection.PageNumber + 1);
+                        if (movedDown) sourceUpdate.LastIndex = sourceUpdate.LastIndex - (sourceSection.LastIndex - sourceSection.FirstIndex + 1);
+                        else sourceUpdate.FirstIndex = sourceUpdate.FirstIndex + (sourceSection.LastIndex - sourceSection.FirstIndex + 1);
                         c369c048619401fb0b52a774f8639d6f3.c377b1b8f3c1c28cfcc0d9a80458101e0(entries2, entryIndex, sourceUpdate);
                         sourceEntry = EntryAt.c377b1b8f3c1c28cfcc0d9a80458101e0(entries2, entryIndex);
                         continue;
@@ -389,22 +389,22 @@ namespace App
                         ImageEntry shiftedEntry = EntryAt.c377b1b8f3c1c28cfcc0d9a80458101e0(entries2, entryIndex);
                         if (movedDown)
                         {
-                            shiftedEntry.PageNumber = shiftedEntry.PageNumber - (sourceSection.Offset - sourceSection.PageNumber + 1);
-                            shiftedEntry.Offset = shiftedEntry.Offset - (sourceSection.Offset - sourceSection.PageNumber + 1);
+                            shiftedEntry.FirstIndex = shiftedEntry.FirstIndex - (sourceSection.LastIndex - sourceSection.FirstIndex + 1);
+                            shiftedEntry.LastIndex = shiftedEntry.LastIndex - (sourceSection.LastIndex - sourceSection.FirstIndex + 1);
                         }
                         else
                         {
-                            shiftedEntry.PageNumber = shiftedEntry.PageNumber + (sourceSection.Offset - sourceSection.PageNumber + 1);
-                            shiftedEntry.Offset = shiftedEntry.Offset + (sourceSection.Offset - sourceSection.PageNumber + 1);
+                            shiftedEntry.FirstIndex = shiftedEntry.FirstIndex + (sourceSection.LastIndex - sourceSection.FirstIndex + 1);
+                            shiftedEntry.LastIndex = shiftedEntry.LastIndex + (sourceSection.LastIndex - sourceSection.FirstIndex + 1);
                         }
                         c369c048619401fb0b52a774f8639d6f3.c377b1b8f3c1c28cfcc0d9a80458101e0(entries2, entryIndex, shiftedEntry);
                     }
                 }
             }
-            // ArchiveSections is rebuilt from targetEntry after its range has been updated above.
-            FindRepeatedEntries(out ArchiveSections, targetEntry);
+            // galleryFolderEntries is rebuilt from targetEntry after its range has been updated above.
+            FindRepeatedEntries(out galleryFolderEntries, targetEntry);
             deletedFileCount++;
-            pageHeight--;
+            galleryFolderPageEnd--;
             // One refresh is enough, so the loop stops at the first thumbnail whose tag text
             // matches currentPath.
             for (int controlIndex = 0; controlIndex < CountReader2.c377b1b8f3c1c28cfcc0d9a80458101e0(ServiceHolder075.c377b1b8f3c1c28cfcc0d9a80458101e0(thumbnailPanel)); controlIndex++)
@@ -416,7 +416,7 @@ namespace App
                     {
                         if (InstanceHolder095.c377b1b8f3c1c28cfcc0d9a80458101e0(TextAccessor.c377b1b8f3c1c28cfcc0d9a80458101e0(TagAccessor.c377b1b8f3c1c28cfcc0d9a80458101e0(ServiceHolder050.c377b1b8f3c1c28cfcc0d9a80458101e0(ServiceHolder075.c377b1b8f3c1c28cfcc0d9a80458101e0(thumbnailPanel), controlIndex))), EnsureTrailingSeparator(currentPath), StringComparison.OrdinalIgnoreCase))
                         {
-                            PopulateThumbnails(false);
+                            ClearPicturePanel(false);
                             break;
                         }
                     }
@@ -488,20 +488,20 @@ namespace App
             }
             // After a match the index steps back, so the same slot is checked again. This relies
             // on the call removing the matched item. Otherwise the loop would not advance.
-            for (int folderItem = 0; folderItem < CountReader2.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder149.c377b1b8f3c1c28cfcc0d9a80458101e0(FolderMenu)); folderItem++)
+            for (int folderItem = 0; folderItem < CountReader2.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder149.c377b1b8f3c1c28cfcc0d9a80458101e0(historyBackMenu)); folderItem++)
             {
-                if (StringMatcher.c377b1b8f3c1c28cfcc0d9a80458101e0(TextAccessor.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder145.c377b1b8f3c1c28cfcc0d9a80458101e0(ProtectedHolder48.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder149.c377b1b8f3c1c28cfcc0d9a80458101e0(FolderMenu), folderItem))), currentPath, StringComparison.OrdinalIgnoreCase))
+                if (StringMatcher.c377b1b8f3c1c28cfcc0d9a80458101e0(TextAccessor.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder145.c377b1b8f3c1c28cfcc0d9a80458101e0(ProtectedHolder48.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder149.c377b1b8f3c1c28cfcc0d9a80458101e0(historyBackMenu), folderItem))), currentPath, StringComparison.OrdinalIgnoreCase))
                 {
-                    SelectionSetter.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder149.c377b1b8f3c1c28cfcc0d9a80458101e0(FolderMenu), folderItem);
+                    SelectionSetter.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder149.c377b1b8f3c1c28cfcc0d9a80458101e0(historyBackMenu), folderItem);
                     folderItem--;
                 }
             }
-            // The same stepping back applies to RightMenu.
-            for (int rightItem = 0; rightItem < CountReader2.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder149.c377b1b8f3c1c28cfcc0d9a80458101e0(RightMenu)); rightItem++)
+            // The same stepping back applies to historyForwardMenu.
+            for (int rightItem = 0; rightItem < CountReader2.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder149.c377b1b8f3c1c28cfcc0d9a80458101e0(historyForwardMenu)); rightItem++)
             {
-                if (StringMatcher.c377b1b8f3c1c28cfcc0d9a80458101e0(TextAccessor.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder145.c377b1b8f3c1c28cfcc0d9a80458101e0(ProtectedHolder48.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder149.c377b1b8f3c1c28cfcc0d9a80458101e0(RightMenu), rightItem))), currentPath, StringComparison.OrdinalIgnoreCase))
+                if (StringMatcher.c377b1b8f3c1c28cfcc0d9a80458101e0(TextAccessor.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder145.c377b1b8f3c1c28cfcc0d9a80458101e0(ProtectedHolder48.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder149.c377b1b8f3c1c28cfcc0d9a80458101e0(historyForwardMenu), rightItem))), currentPath, StringComparison.OrdinalIgnoreCase))
                 {
-                    SelectionSetter.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder149.c377b1b8f3c1c28cfcc0d9a80458101e0(RightMenu), rightItem);
+                    SelectionSetter.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder149.c377b1b8f3c1c28cfcc0d9a80458101e0(historyForwardMenu), rightItem);
                     rightItem--;
                 }
             }

@@ -29,7 +29,7 @@ namespace App {
             bitmap.Dispose();
             return outline;
         }
-        private void HandleFormLoad2(System.Object sender, System.EventArgs e) {
+        private void OnFormLoad(System.Object sender, System.EventArgs e) {
             try {
                 // If the stored value cannot be converted, TopMost keeps its designer value.
                 this.TopMost = Convert.ToBoolean(InstanceHolder121.GetValue());
@@ -37,7 +37,7 @@ namespace App {
             }
             this.CenterLeftPanelContents(null, null);
             this.CenterRightPanelContents(null, null);
-            this.HandleLoad2(null, null);
+            this.OnFormResize(null, null);
             GraphicsPath loadingOutline;
             loadingOutline = BuildOutlinePath(loadingPicture.Image);
             loadingPicture.Region = new Region(loadingOutline);
@@ -67,19 +67,19 @@ namespace App {
             }
             switch (AppHost.Current().TN_Size) {
             case 1:
-                memoryTier1MenuItem.Checked = true;
+                smallSizeMenuItem.Checked = true;
                 break;
             case 2:
-                copyMenuItem2.Checked = true;
+                mediumSizeMenuItem.Checked = true;
                 break;
             case 3:
-                memoryTier3MenuItem.Checked = true;
+                largeSizeMenuItem.Checked = true;
                 break;
             case 4:
-                deleteMenuItem3.Checked = true;
+                extraLargeSizeMenuItem.Checked = true;
                 break;
             default:
-                bookmarkMenuItem.Checked = true;
+                customSizeMenuItem.Checked = true;
                 break;
             }
             try {
@@ -94,9 +94,9 @@ namespace App {
                     this.bufferSize = 512;
             } catch {
             }
-            this.BuildLargeThumbnails();
-            this.BuildSmallThumbnails();
-            this.BuildStrip();
+            this.BuildTitleTiles();
+            this.BuildGalleryFolderTiles();
+            this.BuildPictureStrip();
             this.thumbnailPanel.HorizontalScroll.Maximum = 0;
             this.thumbnailPanel.HorizontalScroll.Visible = false;
             this.thumbnailPanel.VerticalScroll.Visible = true;

@@ -13,7 +13,7 @@ namespace App
 {
     public sealed partial class MainForm2 : System.Windows.Forms.Form
     {
-        private void OnAddFolderClick(object sender, EventArgs e) {
+        private void OnNewGalleryClick(object sender, EventArgs e) {
             var galleryName = "";
             if (InputDialog.ShowInputDialog(ResourceLookup.GetString(10424), ResourceLookup.GetString(10465), ref galleryName) == DialogResult.Cancel)
             {
@@ -51,13 +51,13 @@ namespace App
             ClickBinder.Invoke(titleAddItem, OnAddTitleToGalleryClick);
             // The position is three less than the item count, so the last three entries of the
             // submenu always stay below the new gallery.
-            ItemMover.Invoke(InstanceHolder089.Invoke(addMenuItem), CountReader2.Invoke(InstanceHolder089.Invoke(addMenuItem)) - 3, titleAddItem);
+            ItemMover.Invoke(InstanceHolder089.Invoke(titleAddToGalleryMenu), CountReader2.Invoke(InstanceHolder089.Invoke(titleAddToGalleryMenu)) - 3, titleAddItem);
 
             System.Windows.Forms.ToolStripMenuItem folderAddItem = MenuItemFactory.Run(galleryName);
             ClickBinder.Invoke(folderAddItem, OnAddFolderToGalleryClick);
             // The same name is added to a second submenu, whose clicks go to OnAddFolderToGalleryClick
             // instead.
-            ItemMover.Invoke(InstanceHolder089.Invoke(addPinItem), CountReader2.Invoke(InstanceHolder089.Invoke(addPinItem)) - 3, folderAddItem);
+            ItemMover.Invoke(InstanceHolder089.Invoke(folderAddToGalleryMenu), CountReader2.Invoke(InstanceHolder089.Invoke(folderAddToGalleryMenu)) - 3, folderAddItem);
 
             var settings = AppHost.Run();
             // Settings are read again here and then written, so the change is built on their
@@ -66,7 +66,7 @@ namespace App
             InstanceHolder086.Invoke(AppHost.Run());
         }
 
-        private void OnShowSettingsClick(object sender, EventArgs e) {
+        private void OnOrganiseGalleriesClick(object sender, EventArgs e) {
             // Looks for an existing BrowseForm among the open forms, so that a second window is
             // never created while one is open.
             System.Collections.IEnumerator forms = Enumerators.Invoke(InternalHolder115.Run());
@@ -93,17 +93,17 @@ namespace App
         /// clicked item's text.
         /// </summary>
         private void OnAddTitleToGalleryClick(object sender, EventArgs e) {
-            var path = TextAccessor.Invoke(TagAccessor.Invoke(folderContextMenu));
+            var path = TextAccessor.Invoke(TagAccessor.Invoke(titleContextMenu));
 
             var entry = FindEntry(ref entries2, path);
 
             var newItem = ItemFactory.Run();
-            TagSetter.Invoke(newItem, TagAccessor.Invoke(folderContextMenu));
+            TagSetter.Invoke(newItem, TagAccessor.Invoke(titleContextMenu));
             // The item shows only the part of the name after the last '\\'. For example,
             // "C:\Pics\cat.jpg" gives "cat.jpg"; with no '\\' the start is -1 + 1 = 0 and the
             // whole name is kept.
             InstanceHolder120.Invoke(newItem, ProtectedHolder88.Invoke(entry.Name, ServiceHolder051.Invoke(entry.Name, '\\') + 1));
-            ClickBinder.Invoke(newItem, HandleItemClick);
+            ClickBinder.Invoke(newItem, ShowGalleryFolderPage);
 
             System.Windows.Forms.ToolStripMenuItem openMenu = null;
 
@@ -154,7 +154,7 @@ namespace App
                 if (TagAccessor.Invoke(ServiceHolder050.Invoke(ServiceHolder075.Invoke(leftPanel), i)) != null) {
                     var control = ServiceHolder050.Invoke(ServiceHolder075.Invoke(leftPanel), i);
                     if (StringMatcher.Invoke(TextAccessor.Invoke(TagAccessor.Invoke(control)), path, System.StringComparison.OrdinalIgnoreCase)) {
-                        ShowTopItem((PageControl) control, ResourceLookup.GetString(19270));
+                        ShowTitleLabel((PageControl) control, ResourceLookup.GetString(19270));
 
                         break;
                     }
@@ -181,8 +181,8 @@ namespace App
                 Code = entry.Name,
                 Name = driveName,
                 IsPrimary = true,
-                Position = entry.PageNumber,
-                Size = entry.Offset,
+                Position = entry.FirstIndex,
+                Size = entry.LastIndex,
                 Path = ServiceHolder071.Invoke(targetMenu)
             };
 
@@ -194,7 +194,7 @@ namespace App
         /// updates the right panel. It records a non-primary entry with no page or offset.
         /// </summary>
         private void OnAddFolderToGalleryClick(object sender, EventArgs e) {
-            var path = TextAccessor.Invoke(TagAccessor.Invoke(contextMenu));
+            var path = TextAccessor.Invoke(TagAccessor.Invoke(galleryFolderContextMenu));
 
             var newItem = ItemFactory.Run();
             var relative = GetRelativePath(path);
@@ -213,7 +213,7 @@ namespace App
             // then the portion of target that follows the 1586 marker.
             InstanceHolder120.Invoke(newItem, InstanceHolder109.Run(ProtectedHolder88.Invoke(relative, ServiceHolder051.Invoke(relative, '\\') + 1), ResourceLookup.GetString(10344), ProtectedHolder88.Invoke(target, StringIndexer.Invoke(target, ResourceLookup.GetString(1586)) + 1)));
             ClickBinder.Invoke(newItem, OnMenuItemClick);
-            TagSetter.Invoke(newItem, TagAccessor.Invoke(contextMenu));
+            TagSetter.Invoke(newItem, TagAccessor.Invoke(galleryFolderContextMenu));
 
             System.Windows.Forms.ToolStripMenuItem openMenu = null;
             for (var i = 0; i < CountReader2.Invoke(InstanceHolder149.Invoke(mainMenu)); i++) {
@@ -253,7 +253,7 @@ namespace App
                 if (TagAccessor.Invoke(ServiceHolder050.Invoke(ServiceHolder075.Invoke(rightPanel), i)) != null) {
                     var control = ServiceHolder050.Invoke(ServiceHolder075.Invoke(rightPanel), i);
                     if (StringMatcher.Invoke(TextAccessor.Invoke(TagAccessor.Invoke(control)), path, System.StringComparison.OrdinalIgnoreCase)) {
-                        ShowMiddleItem((EntryControl) control, ResourceLookup.GetString(19270));
+                        ShowGalleryFolderLabel((EntryControl) control, ResourceLookup.GetString(19270));
 
                         break;
                     }

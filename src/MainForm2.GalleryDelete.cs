@@ -13,24 +13,24 @@ namespace App {
         /// </summary>
         private void HandleDeleteClick(System.Object sender, System.EventArgs e) {
             string targetPath;
-            targetPath = TextAccessor.Invoke(TagAccessor.Invoke(contextMenu));
+            targetPath = TextAccessor.Invoke(TagAccessor.Invoke(galleryFolderContextMenu));
             DirectoryInfo targetInfo;
             targetInfo = new DirectoryInfo(targetPath);
             bool isFile;
             // A path counts as a folder when its attributes include Directory, also alongside
             // read-only, hidden or others; anything else takes the file branch.
             isFile = !((InstanceHolder012.Invoke(targetInfo) & FileAttributes.Directory) == FileAttributes.Directory);
-            // The user is asked only for the deleteMenuItem2 item and only when the confirm option
+            // The user is asked only for the folderDeleteMenuItem item and only when the confirm option
             // is on. No is the default button, so pressing Enter keeps the item.
-            if ((ServiceHolder115.InvokeStatic(InstanceHolder043.Invoke(((ToolStripMenuItem)sender)), InstanceHolder043.Invoke(deleteMenuItem2))) && (ConfirmOptionReader.Invoke(AppHost.InvokeStatic())) && (DialogResult.No == DialogResultCast.InvokeStatic(InstanceHolder109.InvokeStatic(ResourceLookup.GetString(24297), isFile ? ResourceLookup.GetString(24331) : ResourceLookup.GetString(24308), ResourceLookup.GetString(24342)), ResourceLookup.GetString(18125), MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2))) {
+            if ((ServiceHolder115.InvokeStatic(InstanceHolder043.Invoke(((ToolStripMenuItem)sender)), InstanceHolder043.Invoke(folderDeleteMenuItem))) && (ConfirmOptionReader.Invoke(AppHost.InvokeStatic())) && (DialogResult.No == DialogResultCast.InvokeStatic(InstanceHolder109.InvokeStatic(ResourceLookup.GetString(24297), isFile ? ResourceLookup.GetString(24331) : ResourceLookup.GetString(24308), ResourceLookup.GetString(24342)), ResourceLookup.GetString(18125), MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2))) {
                 ServiceHolder090.InvokeStatic(this);
                 return;
             }
             ImageEntry entry;
             entry = FindEntry(ref entries2, GetRelativePath(targetPath));
             ImageEntry section;
-            section = FindEntry(ref ArchiveSections, isFile ? ((GetParentFolder(targetPath))) : (targetPath));
-            // If the section is not among ArchiveSections, sections are rebuilt for this entry and
+            section = FindEntry(ref galleryFolderEntries, isFile ? ((GetParentFolder(targetPath))) : (targetPath));
+            // If the section is not among galleryFolderEntries, sections are rebuilt for this entry and
             // searched again. If entry or section is still blank, nothing has been deleted yet, so
             // the method just reports and stops.
             if ((IsBlankPath(section.Name))) {
@@ -59,11 +59,11 @@ namespace App {
                 }
                 bool isFirstSection;
                 isFirstSection = false;
-                if ((ProtectedHolder01.Invoke(ArchiveSections) > 0)) {
+                if ((ProtectedHolder01.Invoke(galleryFolderEntries) > 0)) {
                     string sectionName;
                     sectionName = section.Name;
                     ImageEntry firstSection;
-                    firstSection = EntryAt.Invoke(ArchiveSections, 0);
+                    firstSection = EntryAt.Invoke(galleryFolderEntries, 0);
                     isFirstSection = StringMatcher.Invoke(sectionName, firstSection.Name, StringComparison.OrdinalIgnoreCase);
                 }
                 // The rightPanel state set here is restored with ServiceHolder025 on both exits.
@@ -83,11 +83,11 @@ namespace App {
                 // Only once the folder is gone are its sections removed.
                 int sectionIndex;
                 sectionIndex = 0;
-                while ((sectionIndex < ProtectedHolder01.Invoke(ArchiveSections))) {
+                while ((sectionIndex < ProtectedHolder01.Invoke(galleryFolderEntries))) {
                     ImageEntry current;
-                    current = EntryAt.Invoke(ArchiveSections, sectionIndex);
+                    current = EntryAt.Invoke(galleryFolderEntries, sectionIndex);
                     if ((InstanceHolder095.Invoke(EnsureTrailingSeparator(current.Name), folderPath, StringComparison.OrdinalIgnoreCase))) {
-                        EntryRemover.Invoke(ArchiveSections, sectionIndex);
+                        EntryRemover.Invoke(galleryFolderEntries, sectionIndex);
                     }
                     sectionIndex = (sectionIndex + 1);
                 }
@@ -99,21 +99,21 @@ namespace App {
                     InstanceHolder097.InvokeStatic();
                     ImageEntry candidate;
                     candidate = EntryAt.Invoke(entries2, entryIndex);
-                    // Entries after the deleted one move back by the section's page count, Offset
-                    // - PageNumber + 1. The owning entry keeps its page number, but its Offset
+                    // Entries after the deleted one move back by the section's page count, LastIndex
+                    // - FirstIndex + 1. The owning entry keeps its page number, but its LastIndex
                     // shrinks by the same amount. Example: section pages 10..14 gives 5, so an
                     // entry on page 30 becomes 25.
-                    if ((candidate.PageNumber > entry.PageNumber)) {
+                    if ((candidate.FirstIndex > entry.FirstIndex)) {
                         shifted = EntryAt.Invoke(entries2, entryIndex);
-                        shifted.PageNumber = (shifted.PageNumber - (section.Offset - section.PageNumber + 1));
-                        shifted.Offset = (shifted.Offset - (section.Offset - section.PageNumber + 1));
+                        shifted.FirstIndex = (shifted.FirstIndex - (section.LastIndex - section.FirstIndex + 1));
+                        shifted.LastIndex = (shifted.LastIndex - (section.LastIndex - section.FirstIndex + 1));
                         EntrySetter.Invoke(entries2, entryIndex, shifted);
                     } else {
                         ImageEntry current;
                         current = EntryAt.Invoke(entries2, entryIndex);
-                        if ((current.PageNumber == entry.PageNumber)) {
+                        if ((current.FirstIndex == entry.FirstIndex)) {
                             shrunk = EntryAt.Invoke(entries2, entryIndex);
-                            shrunk.Offset = (shrunk.Offset - (section.Offset - section.PageNumber + 1));
+                            shrunk.LastIndex = (shrunk.LastIndex - (section.LastIndex - section.FirstIndex + 1));
                             EntrySetter.Invoke(entries2, entryIndex, shrunk);
                             entry = EntryAt.Invoke(entries2, entryIndex);
                         }
@@ -121,20 +121,20 @@ namespace App {
                     entryIndex = (entryIndex + 1);
                 }
                 try {
-                    // Removes the same page range from filePaths, starting at section.PageNumber.
+                    // Removes the same page range from filePaths, starting at section.FirstIndex.
                     // A failure here is ignored so the menus and records below are still updated.
-                    ServiceHolder135.Invoke(filePaths, section.PageNumber, ((section.Offset - section.PageNumber) + 1));
+                    ServiceHolder135.Invoke(filePaths, section.FirstIndex, ((section.LastIndex - section.FirstIndex) + 1));
                 } catch (Exception) {
                 }
                 isLoaded2 = true;
-                FindRepeatedEntries(out ArchiveSections, entry);
+                FindRepeatedEntries(out galleryFolderEntries, entry);
                 deletedFileCount++;
-                pageHeight--;
+                galleryFolderPageEnd--;
                 int folderIndex;
                 folderIndex = 0;
-                while ((folderIndex < CountReader2.Invoke(InstanceHolder149.Invoke(FolderMenu)))) {
-                    if ((InstanceHolder095.Invoke(EnsureTrailingSeparator(TextAccessor.Invoke(InstanceHolder145.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(FolderMenu), folderIndex)))), EnsureTrailingSeparator(folderPath), StringComparison.OrdinalIgnoreCase))) {
-                        SelectionSetter.Invoke(InstanceHolder149.Invoke(FolderMenu), folderIndex);
+                while ((folderIndex < CountReader2.Invoke(InstanceHolder149.Invoke(historyBackMenu)))) {
+                    if ((InstanceHolder095.Invoke(EnsureTrailingSeparator(TextAccessor.Invoke(InstanceHolder145.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(historyBackMenu), folderIndex)))), EnsureTrailingSeparator(folderPath), StringComparison.OrdinalIgnoreCase))) {
+                        SelectionSetter.Invoke(InstanceHolder149.Invoke(historyBackMenu), folderIndex);
                         // The index steps back after a match so the item that moves into this
                         // position is also tested.
                         folderIndex = (folderIndex - 1);
@@ -143,9 +143,9 @@ namespace App {
                 }
                 int rightIndex;
                 rightIndex = 0;
-                while ((rightIndex < CountReader2.Invoke(InstanceHolder149.Invoke(RightMenu)))) {
-                    if ((InstanceHolder095.Invoke(EnsureTrailingSeparator(TextAccessor.Invoke(InstanceHolder145.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(RightMenu), rightIndex)))), EnsureTrailingSeparator(folderPath), StringComparison.OrdinalIgnoreCase))) {
-                        SelectionSetter.Invoke(InstanceHolder149.Invoke(RightMenu), rightIndex);
+                while ((rightIndex < CountReader2.Invoke(InstanceHolder149.Invoke(historyForwardMenu)))) {
+                    if ((InstanceHolder095.Invoke(EnsureTrailingSeparator(TextAccessor.Invoke(InstanceHolder145.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(historyForwardMenu), rightIndex)))), EnsureTrailingSeparator(folderPath), StringComparison.OrdinalIgnoreCase))) {
+                        SelectionSetter.Invoke(InstanceHolder149.Invoke(historyForwardMenu), rightIndex);
                         rightIndex = (rightIndex - 1);
                     }
                     rightIndex = (rightIndex + 1);
@@ -164,9 +164,9 @@ namespace App {
                         code = matchRecord.Code;
                         CatalogScanner.ScanRecord pathRecord;
                         pathRecord = InstanceHolder011.Invoke(CatalogScanner.ScanRecords, scanIndex);
-                        // Each matching scan record is handed to SelectMenuItem with its code and
+                        // Each matching scan record is handed to RemoveMenuItem with its code and
                         // path.
-                        SelectMenuItem(code, pathRecord.Path);
+                        RemoveMenuItem(code, pathRecord.Path);
                         InstanceHolder004.Invoke(CatalogScanner.ScanRecords, scanIndex);
                         scanIndex = (scanIndex - 1);
                     }
@@ -228,18 +228,18 @@ namespace App {
                     ImageEntry candidate;
                     candidate = EntryAt.Invoke(entries2, entryIndex);
                     // One page is removed: later entries move back by 1, and the owning entry's
-                    // Offset shrinks by 1. Example: page 8 becomes 7.
-                    if ((candidate.PageNumber > entry.PageNumber)) {
+                    // LastIndex shrinks by 1. Example: page 8 becomes 7.
+                    if ((candidate.FirstIndex > entry.FirstIndex)) {
                         shifted = EntryAt.Invoke(entries2, entryIndex);
-                        shifted.PageNumber = (shifted.PageNumber - 1);
-                        shifted.Offset = (shifted.Offset - 1);
+                        shifted.FirstIndex = (shifted.FirstIndex - 1);
+                        shifted.LastIndex = (shifted.LastIndex - 1);
                         EntrySetter.Invoke(entries2, entryIndex, shifted);
                     } else {
                         ImageEntry current;
                         current = EntryAt.Invoke(entries2, entryIndex);
-                        if ((current.PageNumber == entry.PageNumber)) {
+                        if ((current.FirstIndex == entry.FirstIndex)) {
                             shrunk = EntryAt.Invoke(entries2, entryIndex);
-                            shrunk.Offset = (shrunk.Offset - 1);
+                            shrunk.LastIndex = (shrunk.LastIndex - 1);
                             EntrySetter.Invoke(entries2, entryIndex, shrunk);
                             entry = EntryAt.Invoke(entries2, entryIndex);
                         }
@@ -249,7 +249,7 @@ namespace App {
                 int pathIndex;
                 // Only the section's own range of filePaths is searched. The search stops at the
                 // end of the list, and only the first case-insensitive match is removed.
-                for (pathIndex = section.PageNumber; (pathIndex <= section.Offset); pathIndex = (pathIndex + 1)) {
+                for (pathIndex = section.FirstIndex; (pathIndex <= section.LastIndex); pathIndex = (pathIndex + 1)) {
                     InstanceHolder097.InvokeStatic();
                     if ((pathIndex >= ListCounter.Invoke(filePaths))) {
                         break;
@@ -260,7 +260,7 @@ namespace App {
                     }
                 }
                 isLoaded2 = true;
-                FindRepeatedEntries(out ArchiveSections, entry);
+                FindRepeatedEntries(out galleryFolderEntries, entry);
                 deletedFolderCount++;
                 int titleIndex;
                 titleIndex = 0;
@@ -277,16 +277,16 @@ namespace App {
                 }
                 int sectionIndex;
                 sectionIndex = 0;
-                while ((sectionIndex < ProtectedHolder01.Invoke(ArchiveSections))) {
+                while ((sectionIndex < ProtectedHolder01.Invoke(galleryFolderEntries))) {
                     string sectionName;
                     sectionName = section.Name;
                     ImageEntry current;
-                    current = EntryAt.Invoke(ArchiveSections, sectionIndex);
+                    current = EntryAt.Invoke(galleryFolderEntries, sectionIndex);
                     // The section is looked up again by name in the rebuilt list to refresh the
                     // secondary panel. If it is now the first section, the primary panel is
                     // refreshed too.
                     if ((StringMatcher.Invoke(sectionName, current.Name, StringComparison.OrdinalIgnoreCase))) {
-                        ApplyToSecondaryPanel(EntryAt.Invoke(ArchiveSections, sectionIndex), true);
+                        ApplyToSecondaryPanel(EntryAt.Invoke(galleryFolderEntries, sectionIndex), true);
                         if ((sectionIndex == 0)) {
                             ApplyToPrimaryPanel(entry, true);
                         }

@@ -12,13 +12,13 @@ namespace App
 		/// Handles clicks from album menu items, album tiles, tile labels and the page buttons. A
 		/// label lies on the tile that is really meant.
 		/// </summary>
-		private void HandleItemClick(object sender, EventArgs e)
+		private void ShowGalleryFolderPage(object sender, EventArgs e)
 		{
 			if (sender is Label) {
 				sender = ((Label)sender).Parent;
 			}
-			if (isActive) {
-				isActive = false;
+			if (isPictureLoading) {
+				isPictureLoading = false;
 			}
 			List<CatalogScanner.ScanRecord> titleMatches = new List<CatalogScanner.ScanRecord>();
 			List<CatalogScanner.ScanRecord> scanMatches = new List<CatalogScanner.ScanRecord>();
@@ -30,7 +30,7 @@ namespace App
 			startTicks = galleryFolderPageTicks;
 			int shownCount = 0;
 			bool superseded = false;
-			PopulateAlbums(false);
+			ClearGalleryFolderPanel(false);
 			FocusLeftPanel(leftPanel, null);
 			string albumPath = string.Empty;
 			UpRightButton.Enabled = false;
@@ -48,7 +48,7 @@ namespace App
 					SetMenuItemChecked(false, Conversions.ToString(((ToolStripMenuItem)sender).Tag));
 					PageControl page = new PageControl();
 					int index = 0;
-					// If no tile matches the menu item, FillTopPanel receives the new empty
+					// If no tile matches the menu item, SelectTitleTile receives the new empty
 					// PageControl.
 					while (index < leftPanel.Controls.Count) {
 						Application.DoEvents();
@@ -58,15 +58,15 @@ namespace App
 						}
 						index++;
 					}
-					FillTopPanel(page);
+					SelectTitleTile(page);
 				} else if (sender is PageControl) {
 					ClearMenuChecks();
 					SetMenuItemChecked(BooleanNegator.Invoke(AppHost.Invoke()), Conversions.ToString(TagAccessor.Invoke((PageControl)sender)));
 				}
 				ImageEntry entry = FindEntry(ref entries2, albumPath);
-				// A blank name, or a PageNumber above Offset, gets the same status message as an
+				// A blank name, or a FirstIndex above LastIndex, gets the same status message as an
 				// album with no entries.
-				if (IsBlankPath(entry.Name) || entry.PageNumber > entry.Offset) {
+				if (IsBlankPath(entry.Name) || entry.FirstIndex > entry.LastIndex) {
 					SetStatusMessage(ResourceLookup.GetString(22838), CursorState.Invoke());
 					return;
 				}
@@ -76,39 +76,39 @@ namespace App
 				}
 				SetStatusMessage(ResourceLookup.GetString(22965), LoadingIcon);
 				emptyPicture.Visible = true;
-				FindRepeatedEntries(out ArchiveSections, entry);
-				if (ArchiveSections.Count == 0) {
+				FindRepeatedEntries(out galleryFolderEntries, entry);
+				if (galleryFolderEntries.Count == 0) {
 					SetStatusMessage(ResourceLookup.GetString(22838), CursorState.Invoke());
 					return;
 				}
 				if (ProtectedHolder33.Invoke(AppHost.Invoke())) {
-					ArchiveSections = RandomizeOrder<ImageEntry>(ref ArchiveSections);
+					galleryFolderEntries = RandomizeOrder<ImageEntry>(ref galleryFolderEntries);
 				}
-				SetStatusMessage(string.Concat(entry.Name.Substring(entry.Name.LastIndexOf('\\') + 1), ResourceLookup.GetString(23022), string.Format(ResourceLookup.GetString(19679), ArchiveSections.Count), ResourceLookup.GetString(23027)), CursorState.Invoke());
+				SetStatusMessage(string.Concat(entry.Name.Substring(entry.Name.LastIndexOf('\\') + 1), ResourceLookup.GetString(23022), string.Format(ResourceLookup.GetString(19679), galleryFolderEntries.Count), ResourceLookup.GetString(23027)), CursorState.Invoke());
 				// Opening an album always starts at the first page.
-				pageWidth = 0;
+				galleryFolderPageStart = 0;
 			}
 			else {
 				// Any other sender is cast to Button, so a different control type throws here.
 				if (ServiceHolder115.Invoke(ButtonHeight.Invoke((Button)sender), ResourceLookup.GetString(11589))) {
-					pageWidth -= 100;
+					galleryFolderPageStart -= 100;
 				}
 				if (ServiceHolder115.Invoke(ButtonHeight.Invoke((Button)sender), ResourceLookup.GetString(11631))) {
 					// Next page steps forward by 100 minus deletedFileCount. For example, 200 with
 					// 3 deleted gives 297.
-					pageWidth += 100 - deletedFileCount;
+					galleryFolderPageStart += 100 - deletedFileCount;
 				}
 			}
 			deletedFileCount = 0;
 			// Previous from the first page gives -100, which is clamped to 0.
-			if (pageWidth < 0) {
-				pageWidth = 0;
+			if (galleryFolderPageStart < 0) {
+				galleryFolderPageStart = 0;
 			}
 			// The catalogue matches for the album's folder are collected once, so each thumbnail
 			// checks only these lists. Both sides get a trailing separator so they are compared in
 			// the same form.
-			if (ArchiveSections.Count > 0) {
-				ImageEntry first = ArchiveSections[0];
+			if (galleryFolderEntries.Count > 0) {
+				ImageEntry first = galleryFolderEntries[0];
 				albumPath = GetRelativePath(first.Name);
 				foreach (CatalogScanner.ScanRecord record in CatalogScanner.TitleRecords) {
 					Application.DoEvents();
@@ -127,22 +127,22 @@ namespace App
 					}
 				}
 			}
-			// pageHeight is an exclusive end. With pageWidth 200 and 250 entries, the page covers
+			// galleryFolderPageEnd is an exclusive end. With galleryFolderPageStart 200 and 250 entries, the page covers
 			// 200 to 249.
-			pageHeight = pageWidth + 100;
-			if (pageHeight > ArchiveSections.Count) {
-				pageHeight = ArchiveSections.Count;
+			galleryFolderPageEnd = galleryFolderPageStart + 100;
+			if (galleryFolderPageEnd > galleryFolderEntries.Count) {
+				galleryFolderPageEnd = galleryFolderEntries.Count;
 			}
-			firstLoad = true;
-			// A nested call clears firstLoad when it finishes, which also stops this loop.
-			for (int position = pageWidth; position < pageHeight; position++) {
+			isGalleryFolderLoading = true;
+			// A nested call clears isGalleryFolderLoading when it finishes, which also stops this loop.
+			for (int position = galleryFolderPageStart; position < galleryFolderPageEnd; position++) {
 				Application.DoEvents();
 				if (startTicks < galleryFolderPageTicks) {
 					superseded = true;
 					break;
 				}
 				// There are at most 100 thumbnail slots, and shownCount indexes them.
-				if (shownCount == 100 || cancelRequested || !firstLoad) {
+				if (shownCount == 100 || cancelRequested || !isGalleryFolderLoading) {
 					break;
 				}
 				if (position >= filePaths.Count) {
@@ -150,47 +150,47 @@ namespace App
 				}
 				try {
 					if (rightPanel.Controls.Count == 0) {
-						BuildSmallThumbnails();
+						BuildGalleryFolderTiles();
 					}
-					Image image = ImageValidator.Invoke(AppHost.Invoke()) ? PickRandomImage(ArchiveSections[position]) : LoadImageFrom(ArchiveSections[position]);
+					Image image = ImageValidator.Invoke(AppHost.Invoke()) ? PickRandomImage(galleryFolderEntries[position]) : LoadImageFrom(galleryFolderEntries[position]);
 					if (ImageValidator.Invoke(AppHost.Invoke())) {
 						int attempts = 0;
 						// Allows up to three extra random picks while the first measure is below
 						// the second.
 						while (image != null && ProtectedHolder108.Invoke(image) < InstanceHolder053.Invoke(image) && attempts < 3) {
 							image.Dispose();
-							image = PickRandomImage(ArchiveSections[position]);
+							image = PickRandomImage(galleryFolderEntries[position]);
 							attempts++;
 						}
 					}
 					if (image == null) {
 						// When a picture fails, the end moves one further so the page still tries
 						// to fill, but never past Count.
-						if (pageHeight < ArchiveSections.Count) {
-							pageHeight++;
+						if (galleryFolderPageEnd < galleryFolderEntries.Count) {
+							galleryFolderPageEnd++;
 						}
 						continue;
 					}
 					EntryControl item = (EntryControl)rightPanel.Controls[shownCount];
 					item.SetImage(ResizeImage(ref image, ClientHeightGetter.Invoke(item), ScaleToImageAspect(ref image, ClientHeightGetter.Invoke(item))));
 					item.SetCaption(Conversions.ToString(image.Tag));
-					item.Tag = ArchiveSections[position].Name;
-					string path = ArchiveSections[position].Name;
+					item.Tag = galleryFolderEntries[position].Name;
+					string path = galleryFolderEntries[position].Name;
 					ServiceHolder048.Invoke(item, path.Substring(path.LastIndexOf('\\') + 1));
-					ChildOrder.Invoke(item, ComputeNodeOffset(item));
+					ChildOrder.Invoke(item, ComputeAlbumItemWidth(item));
 					AppRunner.Invoke(item);
 					shownCount++;
 					foreach (CatalogScanner.ScanRecord record in titleMatches) {
 						Application.DoEvents();
-						if (string.Equals(record.Code, ArchiveSections[position].Name, StringComparison.OrdinalIgnoreCase)) {
-							ShowMiddleItem(item, record.Path);
+						if (string.Equals(record.Code, galleryFolderEntries[position].Name, StringComparison.OrdinalIgnoreCase)) {
+							ShowGalleryFolderLabel(item, record.Path);
 							break;
 						}
 					}
 					foreach (CatalogScanner.ScanRecord record in scanMatches) {
 						Application.DoEvents();
-						if (string.Equals(record.Code, ArchiveSections[position].Name, StringComparison.OrdinalIgnoreCase)) {
-							ShowMiddleItem(item, ResourceLookup.GetString(19270));
+						if (string.Equals(record.Code, galleryFolderEntries[position].Name, StringComparison.OrdinalIgnoreCase)) {
+							ShowGalleryFolderLabel(item, ResourceLookup.GetString(19270));
 							break;
 						}
 					}
@@ -200,7 +200,7 @@ namespace App
 			}
 			// A superseded call leaves the page buttons to the newer call.
 			if (!superseded) {
-				if (pageWidth > 0) {
+				if (galleryFolderPageStart > 0) {
 					if (ProtectedHolder12.Invoke(ServiceHolder121.Invoke(rightPanel))) {
 						InternalHolder34.Invoke(UpRightButton, ClientHeightGetter.Invoke(rightPanel) - 50);
 					} else {
@@ -208,26 +208,26 @@ namespace App
 					}
 					UpRightButton.Enabled = true;
 					UpRightButton.Visible = true;
-					// The tooltip shows the previous range. At pageWidth 100 that is 0 to 100 of
+					// The tooltip shows the previous range. At galleryFolderPageStart 100 that is 0 to 100 of
 					// the total.
-					HoverTips.SetToolTip(UpRightButton, ResourceLookup.GetString(23054) + Conversions.ToString((pageWidth - 100 >= 0 ? pageWidth - 100 : 0)) + ResourceLookup.GetString(10344) + Conversions.ToString(pageWidth) + ResourceLookup.GetString(22606) + Conversions.ToString(ArchiveSections.Count));
+					HoverTips.SetToolTip(UpRightButton, ResourceLookup.GetString(23054) + Conversions.ToString((galleryFolderPageStart - 100 >= 0 ? galleryFolderPageStart - 100 : 0)) + ResourceLookup.GetString(10344) + Conversions.ToString(galleryFolderPageStart) + ResourceLookup.GetString(22606) + Conversions.ToString(galleryFolderEntries.Count));
 				} else {
 					UpRightButton.Enabled = false;
 					UpRightButton.Visible = false;
 				}
-				// Next is offered only when entries remain past pageHeight and the loop was
+				// Next is offered only when entries remain past galleryFolderPageEnd and the loop was
 				// neither cancelled nor cut off by a nested call.
-				if (ArchiveSections.Count > pageHeight && !cancelRequested && firstLoad) {
+				if (galleryFolderEntries.Count > galleryFolderPageEnd && !cancelRequested && isGalleryFolderLoading) {
 					DownRightButton.Enabled = true;
 					DownRightButton.Visible = true;
-					HoverTips.SetToolTip(DownRightButton, ResourceLookup.GetString(23054) + Conversions.ToString(pageHeight) + ResourceLookup.GetString(10344) + Conversions.ToString((pageHeight + 100 < ArchiveSections.Count ? pageHeight + 100 : ArchiveSections.Count)) + ResourceLookup.GetString(22606) + Conversions.ToString(ArchiveSections.Count));
+					HoverTips.SetToolTip(DownRightButton, ResourceLookup.GetString(23054) + Conversions.ToString(galleryFolderPageEnd) + ResourceLookup.GetString(10344) + Conversions.ToString((galleryFolderPageEnd + 100 < galleryFolderEntries.Count ? galleryFolderPageEnd + 100 : galleryFolderEntries.Count)) + ResourceLookup.GetString(22606) + Conversions.ToString(galleryFolderEntries.Count));
 				} else {
 					DownRightButton.Enabled = false;
 					DownRightButton.Visible = false;
 				}
 			}
 			emptyPicture.Visible = false;
-			firstLoad = false;
+			isGalleryFolderLoading = false;
 			UpdateRightArrows();
 		}
 	}

@@ -6,7 +6,7 @@ public sealed partial class MainForm2
     /// Rebuilds the galleries menu and mirrors the same galleries into both add-to-gallery menus. When
     /// reload is true, the catalog data is loaded again before the menus are filled.
     /// </summary>
-    public void RefreshRecentMenu(bool reload)
+    public void RefreshGalleryMenus(bool reload)
     {
         // With no file paths, nothing is rebuilt and the menus keep their current entries.
         if (ListCounter.Invoke(filePaths) == 0)
@@ -32,22 +32,22 @@ public sealed partial class MainForm2
             index = index + 1;
         }
         System.Windows.Forms.ToolStripMenuItem galleriesMenu = MenuItemFactory.InvokeStatic(ResourceLookup.GetString(19249));
-        ServiceHolder130.Invoke(aboutMenuItem);
-        ServiceHolder130.Invoke(fileMenuBottomSeparator);
+        ServiceHolder130.Invoke(titlesMenuItem);
+        ServiceHolder130.Invoke(galleriesMenuItem);
         ItemMover.Invoke(InstanceHolder149.Invoke(mainMenu), galleriesIndex != -1 ? galleriesIndex : 0, galleriesMenu);
         int titleAddIndex = 0;
-        while (titleAddIndex < CountReader2.Invoke(InstanceHolder089.Invoke(addMenuItem)))
+        while (titleAddIndex < CountReader2.Invoke(InstanceHolder089.Invoke(titleAddToGalleryMenu)))
         {
-            // Separators and the entries matching openItem or exitItem stay put. Every other entry
+            // Separators and the entries matching titleNewGalleryMenuItem or titleOrganiseGalleriesMenuItem stay put. Every other entry
             // is handled, and the index steps back so the same position is checked again on the
             // next pass.
-            if (!(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(addMenuItem), titleAddIndex) is System.Windows.Forms.ToolStripSeparator))
+            if (!(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(titleAddToGalleryMenu), titleAddIndex) is System.Windows.Forms.ToolStripSeparator))
             {
-                if (!ServiceHolder115.InvokeStatic(InstanceHolder043.Invoke(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(addMenuItem), titleAddIndex)), InstanceHolder043.Invoke(openItem)))
+                if (!ServiceHolder115.InvokeStatic(InstanceHolder043.Invoke(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(titleAddToGalleryMenu), titleAddIndex)), InstanceHolder043.Invoke(titleNewGalleryMenuItem)))
                 {
-                    if (!ServiceHolder115.InvokeStatic(InstanceHolder043.Invoke(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(addMenuItem), titleAddIndex)), InstanceHolder043.Invoke(exitItem)))
+                    if (!ServiceHolder115.InvokeStatic(InstanceHolder043.Invoke(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(titleAddToGalleryMenu), titleAddIndex)), InstanceHolder043.Invoke(titleOrganiseGalleriesMenuItem)))
                     {
-                        ServiceHolder024.Invoke(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(addMenuItem), titleAddIndex));
+                        ServiceHolder024.Invoke(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(titleAddToGalleryMenu), titleAddIndex));
                         titleAddIndex = titleAddIndex - 1;
                     }
                 }
@@ -55,17 +55,17 @@ public sealed partial class MainForm2
             titleAddIndex = titleAddIndex + 1;
         }
         int folderAddIndex = 0;
-        while (folderAddIndex < CountReader2.Invoke(InstanceHolder089.Invoke(addPinItem)))
+        while (folderAddIndex < CountReader2.Invoke(InstanceHolder089.Invoke(folderAddToGalleryMenu)))
         {
-            // Same pass as above, but here the entries matching exitMenuItem and deleteItem are
+            // Same pass as above, but here the entries matching folderNewGalleryMenuItem and folderOrganiseGalleriesMenuItem are
             // the ones kept.
-            if (!(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(addPinItem), folderAddIndex) is System.Windows.Forms.ToolStripSeparator))
+            if (!(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(folderAddToGalleryMenu), folderAddIndex) is System.Windows.Forms.ToolStripSeparator))
             {
-                if (!ServiceHolder115.InvokeStatic(InstanceHolder043.Invoke(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(addPinItem), folderAddIndex)), InstanceHolder043.Invoke(exitMenuItem)))
+                if (!ServiceHolder115.InvokeStatic(InstanceHolder043.Invoke(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(folderAddToGalleryMenu), folderAddIndex)), InstanceHolder043.Invoke(folderNewGalleryMenuItem)))
                 {
-                    if (!ServiceHolder115.InvokeStatic(InstanceHolder043.Invoke(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(addPinItem), folderAddIndex)), InstanceHolder043.Invoke(deleteItem)))
+                    if (!ServiceHolder115.InvokeStatic(InstanceHolder043.Invoke(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(folderAddToGalleryMenu), folderAddIndex)), InstanceHolder043.Invoke(folderOrganiseGalleriesMenuItem)))
                     {
-                        ServiceHolder024.Invoke(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(addPinItem), folderAddIndex));
+                        ServiceHolder024.Invoke(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(folderAddToGalleryMenu), folderAddIndex));
                         folderAddIndex = folderAddIndex - 1;
                     }
                 }
@@ -87,10 +87,10 @@ public sealed partial class MainForm2
             ClickBinder.Invoke(titleAddItem, new System.EventHandler(OnAddTitleToGalleryClick));
             // The insert position is count minus three, which leaves the last three entries at the
             // bottom. With 5 entries, the folder goes in at index 2.
-            ItemMover.Invoke(InstanceHolder089.Invoke(addMenuItem), CountReader2.Invoke(InstanceHolder089.Invoke(addMenuItem)) - 3, titleAddItem);
+            ItemMover.Invoke(InstanceHolder089.Invoke(titleAddToGalleryMenu), CountReader2.Invoke(InstanceHolder089.Invoke(titleAddToGalleryMenu)) - 3, titleAddItem);
             System.Windows.Forms.ToolStripMenuItem folderAddItem = MenuItemFactory.InvokeStatic(ServiceHolder029.Invoke(savedFolders, folderIndex));
             ClickBinder.Invoke(folderAddItem, new System.EventHandler(OnAddFolderToGalleryClick));
-            ItemMover.Invoke(InstanceHolder089.Invoke(addPinItem), CountReader2.Invoke(InstanceHolder089.Invoke(addPinItem)) - 3, folderAddItem);
+            ItemMover.Invoke(InstanceHolder089.Invoke(folderAddToGalleryMenu), CountReader2.Invoke(InstanceHolder089.Invoke(folderAddToGalleryMenu)) - 3, folderAddItem);
             ServiceHolder049.Invoke(InstanceHolder089.Invoke(galleriesMenu), ServiceHolder029.Invoke(savedFolders, folderIndex));
             folderIndex = folderIndex + 1;
         }
@@ -130,10 +130,10 @@ public sealed partial class MainForm2
                         ServiceHolder031.Invoke(InstanceHolder089.Invoke(galleriesMenu), newDriveItem);
                         System.Windows.Forms.ToolStripMenuItem titleAddGalleryItem = MenuItemFactory.InvokeStatic(record.Path);
                         ClickBinder.Invoke(titleAddGalleryItem, new System.EventHandler(OnAddTitleToGalleryClick));
-                        ItemMover.Invoke(InstanceHolder089.Invoke(addMenuItem), CountReader2.Invoke(InstanceHolder089.Invoke(addMenuItem)) - 3, titleAddGalleryItem);
+                        ItemMover.Invoke(InstanceHolder089.Invoke(titleAddToGalleryMenu), CountReader2.Invoke(InstanceHolder089.Invoke(titleAddToGalleryMenu)) - 3, titleAddGalleryItem);
                         System.Windows.Forms.ToolStripMenuItem folderAddGalleryItem = MenuItemFactory.InvokeStatic(record.Path);
                         ClickBinder.Invoke(folderAddGalleryItem, new System.EventHandler(OnAddFolderToGalleryClick));
-                        ItemMover.Invoke(InstanceHolder089.Invoke(addPinItem), CountReader2.Invoke(InstanceHolder089.Invoke(addPinItem)) - 3, folderAddGalleryItem);
+                        ItemMover.Invoke(InstanceHolder089.Invoke(folderAddToGalleryMenu), CountReader2.Invoke(InstanceHolder089.Invoke(folderAddToGalleryMenu)) - 3, folderAddGalleryItem);
                         PictureBrowser.Properties.Settings settings = AppHost.InvokeStatic();
                         ServiceHolder060.Invoke(settings, InstanceHolder109.InvokeStatic(InstanceHolder010.Invoke(settings), ServiceHolder071.Invoke(newDriveItem), ResourceLookup.GetString(1807)));
                         // Relies on the new drive item having been appended at the end, so that
@@ -144,7 +144,7 @@ public sealed partial class MainForm2
                     if (record.IsPrimary)
                     {
                         ItemTextSetter(entryItem, record);
-                        ClickBinder.Invoke(entryItem, new System.EventHandler(HandleItemClick));
+                        ClickBinder.Invoke(entryItem, new System.EventHandler(ShowGalleryFolderPage));
                     }
                     else
                     {
@@ -183,7 +183,7 @@ public sealed partial class MainForm2
             }
         }
         InstanceHolder086.Invoke(AppHost.InvokeStatic());
-        ServiceHolder040.Invoke(autoLoadItem, true);
+        ServiceHolder040.Invoke(organiseGalleriesMenuItem, true);
     }
 
     /// <summary>

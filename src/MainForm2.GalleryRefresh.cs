@@ -29,10 +29,10 @@ namespace App
                 {
                     // The path goes onto the menu before it is shown, so the menu's handlers know
                     // which picture was clicked.
-                    LabelNameSetter.Invoke(contextMenu, path);
+                    LabelNameSetter.Invoke(galleryFolderContextMenu, path);
                     Point cursor = CursorLocator.Call();
                     Point cursorAgain = CursorLocator.Call();
-                    MenuPositioner.Invoke(contextMenu, InstanceHolder107.Call(ref cursor), PointConverter.Call(ref cursorAgain));
+                    MenuPositioner.Invoke(galleryFolderContextMenu, InstanceHolder107.Call(ref cursor), PointConverter.Call(ref cursorAgain));
                     return;
                 }
 
@@ -40,7 +40,7 @@ namespace App
 
             if (InstanceHolder049.Call(path))
             {
-                this.UpdateBottomPanel(((PictureBox)(sender)));
+                this.SelectPicture(((PictureBox)(sender)));
                 // Checked again after the bottom panel update. If it fails now, message 23316 is
                 // shown instead of launching.
                 if (InstanceHolder049.Call(path))
@@ -127,7 +127,7 @@ namespace App
                                     ((PageControl)(leftPanel.Controls[index])).SetImage(ResizeImage(ref image, ClientHeightGetter.Invoke(((PageControl)(leftPanel.Controls[index]))), ScaleToImageAspect(ref image, ClientHeightGetter.Invoke(((PageControl)(leftPanel.Controls[index]))))));
                                 }
 
-                                ChildOrder.Invoke(((PageControl)(leftPanel.Controls[index])), this.ComputeItemOffset(((PageControl)(leftPanel.Controls[index]))));
+                                ChildOrder.Invoke(((PageControl)(leftPanel.Controls[index])), this.ComputeTileWidth(((PageControl)(leftPanel.Controls[index]))));
                                 ((PageControl)(leftPanel.Controls[index])).MoveToFront();
                                 // The splitter layout is recomputed after every page control, not
                                 // once after the loop.
@@ -174,7 +174,7 @@ namespace App
                                     ((EntryControl)(rightPanel.Controls[entryIndex])).SetImage(ResizeImage(ref entryImage, ClientHeightGetter.Invoke(((EntryControl)(rightPanel.Controls[entryIndex]))), ScaleToImageAspect(ref entryImage, ClientHeightGetter.Invoke(((EntryControl)(rightPanel.Controls[entryIndex]))))));
                                 }
 
-                                ChildOrder.Invoke(((EntryControl)(rightPanel.Controls[entryIndex])), this.ComputeNodeOffset(((EntryControl)(rightPanel.Controls[entryIndex]))));
+                                ChildOrder.Invoke(((EntryControl)(rightPanel.Controls[entryIndex])), this.ComputeAlbumItemWidth(((EntryControl)(rightPanel.Controls[entryIndex]))));
                                 ((EntryControl)(rightPanel.Controls[entryIndex])).MoveToFront();
                             }
 
@@ -254,11 +254,11 @@ namespace App
                             if ((ServiceHolder098.Call(ref size) != 0))
                             {
                                 ProtectedHolder114.Invoke(((PictureBox)(child)), size);
-                                ChildOrder.Invoke(child, ComputePictureOffset(((PictureBox)(child))));
+                                ChildOrder.Invoke(child, ComputePictureWidth(((PictureBox)(child))));
                                 // The target height is the panel's client height less 25, so a
                                 // panel 200 high gives 175.
                                 height = (ClientHeightGetter.Invoke(thumbnailPanel) - 25);
-                                width = ComputePictureOffset(((PictureBox)(child)));
+                                width = ComputePictureWidth(((PictureBox)(child)));
                                 // Height and position are assigned only when they differ, so
                                 // unchanged thumbnails get no extra assignment.
                                 if ((ClientHeightGetter.Invoke(child) != height))
@@ -317,7 +317,7 @@ namespace App
             ControlClearer.Invoke(thumbnailPanel);
         }
 
-        private void HandleOtherFormsClosed(object sender, EventArgs e)
+        private void OnViewOneClick(object sender, EventArgs e)
         {
             // Only the first PageJumpForm found is handled.
             foreach (Form form in InternalHolder115.Call())
@@ -331,11 +331,11 @@ namespace App
             }
 
             // The first of these five menu items gets true and the other four get false.
-            ServiceHolder066.Invoke(memoryTier1MenuItem, true);
-            ServiceHolder066.Invoke(copyMenuItem2, false);
-            ServiceHolder066.Invoke(memoryTier3MenuItem, false);
-            ServiceHolder066.Invoke(deleteMenuItem3, false);
-            ServiceHolder066.Invoke(bookmarkMenuItem, false);
+            ServiceHolder066.Invoke(smallSizeMenuItem, true);
+            ServiceHolder066.Invoke(mediumSizeMenuItem, false);
+            ServiceHolder066.Invoke(largeSizeMenuItem, false);
+            ServiceHolder066.Invoke(extraLargeSizeMenuItem, false);
+            ServiceHolder066.Invoke(customSizeMenuItem, false);
             ControlOpacity.Invoke(AppHost.Call(), 1);
             InstanceHolder086.Invoke(AppHost.Call());
             // The gallery is refreshed last, after the menu items and the host have been reset.

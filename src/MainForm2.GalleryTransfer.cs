@@ -18,7 +18,7 @@ namespace App
 				// On first use the dialog starts at the folder found for the context menu's item.
 				if (folderBrowser.SelectedPath == "")
 				{
-					folderBrowser.SelectedPath = FindCollectionRoot(contextMenu.Tag.ToString());
+					folderBrowser.SelectedPath = FindCollectionRoot(galleryFolderContextMenu.Tag.ToString());
 				}
 				folderBrowser.Description = string.Concat(ResourceLookup.GetString(23633), folderBrowser.SelectedPath.Substring(folderBrowser.SelectedPath.LastIndexOf('\\') + 1));
 				if (folderBrowser.ShowDialog() != DialogResult.Cancel)
@@ -26,7 +26,7 @@ namespace App
 					if (folderBrowser.SelectedPath != "")
 					{
 						string separator = ResourceLookup.GetString(1586);
-						string sourcePath = contextMenu.Tag.ToString();
+						string sourcePath = galleryFolderContextMenu.Tag.ToString();
 						DirectoryInfo sourceInfo = new DirectoryInfo(sourcePath);
 						// A path counts as a folder when its attributes include Directory, also
 						// alongside read-only, hidden or others. Every other value takes the file
@@ -43,20 +43,20 @@ namespace App
 							return;
 						}
 						isLibraryLoading = false;
-						firstLoad = false;
-						isActive = false;
+						isGalleryFolderLoading = false;
+						isPictureLoading = false;
 						// When IsInCollection returns false, the disk operation still runs but
 						// the page lists are not touched.
 						bool skipEntries = !IsInCollection(sourcePath, targetFolder);
 						// Disabled while the work below pumps messages through
 						// Application.DoEvents, so these commands cannot be started again
 						// mid-operation. The finally block re-enables them.
-						titleMenuCopy.Enabled = false;
-						titleMenuPaste.Enabled = false;
-						saveMenuItem.Enabled = false;
-						deleteMenuItem2.Enabled = false;
-						pageMenuDelete.Enabled = false;
-						fileMenuItem.Enabled = false;
+						titleDeleteMenuItem.Enabled = false;
+						titleMoveToMenuItem.Enabled = false;
+						titleCopyToMenuItem.Enabled = false;
+						folderDeleteMenuItem.Enabled = false;
+						folderMoveToMenuItem.Enabled = false;
+						folderCopyToMenuItem.Enabled = false;
 						ImageEntry sourceEntry = FindEntry(ref entries2, GetRelativePath(sourcePath));
 						ImageEntry targetEntry = default(ImageEntry);
 						if (!skipEntries)
@@ -74,10 +74,10 @@ namespace App
 								skipEntries = true;
 							}
 						}
-						// The section comes from ArchiveSections, or else from the repeated
+						// The section comes from galleryFolderEntries, or else from the repeated
 						// entries of the source. If neither has it, the method returns before
 						// anything on disk changes.
-						ImageEntry section = FindEntry(ref ArchiveSections, isFile ? GetParentFolder(sourcePath) : sourcePath);
+						ImageEntry section = FindEntry(ref galleryFolderEntries, isFile ? GetParentFolder(sourcePath) : sourcePath);
 						if (IsBlankPath(section.Name))
 						{
 							List<ImageEntry> repeated;
@@ -183,21 +183,21 @@ namespace App
 							}
 							catch
 							{
-								// The sender's name decides the operation: pageMenuDelete moves
-								// and fileMenuItem copies. The handler must be raised by a
+								// The sender's name decides the operation: folderMoveToMenuItem moves
+								// and folderCopyToMenuItem copies. The handler must be raised by a
 								// ToolStripMenuItem or the cast throws.
-								string action = ((ToolStripMenuItem)sender).Name == pageMenuDelete.Name ? ResourceLookup.GetString(23796) : ResourceLookup.GetString(23787);
+								string action = ((ToolStripMenuItem)sender).Name == folderMoveToMenuItem.Name ? ResourceLookup.GetString(23796) : ResourceLookup.GetString(23787);
 								SetStatusMessage(string.Concat(ResourceLookup.GetString(23805), action, ResourceLookup.GetString(23826)), errorIcon);
 								return;
 							}
-							if (((ToolStripMenuItem)sender).Name == pageMenuDelete.Name)
+							if (((ToolStripMenuItem)sender).Name == folderMoveToMenuItem.Name)
 							{
 								SetStatusMessage(ResourceLookup.GetString(23901), LoadingIcon);
 								isModeOne = true;
-								// Captured before sections are removed and ArchiveSections is
+								// Captured before sections are removed and galleryFolderEntries is
 								// rebuilt, so the primary panel can still be refreshed when the
 								// moved section was first.
-								bool wasFirstSection = ArchiveSections.Count > 0 && string.Equals(section.Name, ArchiveSections[0].Name);
+								bool wasFirstSection = galleryFolderEntries.Count > 0 && string.Equals(section.Name, galleryFolderEntries[0].Name);
 								try
 								{
 									// With UIOption.AllDialogs, Windows shows progress and error
@@ -212,23 +212,23 @@ namespace App
 								}
 								// Only once the folder has moved are its sections removed, the index
 								// stepping back so the section that moves into its place is tested too.
-								for (int index = 0; index < ArchiveSections.Count; index++)
+								for (int index = 0; index < galleryFolderEntries.Count; index++)
 								{
-									if (EnsureTrailingSeparator(ArchiveSections[index].Name).StartsWith(EnsureTrailingSeparator(folderPath), StringComparison.OrdinalIgnoreCase))
+									if (EnsureTrailingSeparator(galleryFolderEntries[index].Name).StartsWith(EnsureTrailingSeparator(folderPath), StringComparison.OrdinalIgnoreCase))
 									{
-										ArchiveSections.RemoveAt(index);
+										galleryFolderEntries.RemoveAt(index);
 										index--;
 									}
 								}
 								deletedFileCount++;
-								pageHeight--;
+								galleryFolderPageEnd--;
 								if (!skipEntries)
 								{
-									bool movingForward = targetEntry.PageNumber > sourceEntry.PageNumber;
+									bool movingForward = targetEntry.FirstIndex > sourceEntry.FirstIndex;
 									// Inclusive page count, so pages 10 through 14 give 5.
-									int sectionLength = section.Offset - section.PageNumber + 1;
+									int sectionLength = section.LastIndex - section.FirstIndex + 1;
 									List<string> movedPaths = new List<string>();
-									for (int index = section.PageNumber; index <= section.Offset; index++)
+									for (int index = section.FirstIndex; index <= section.LastIndex; index++)
 									{
 										Application.DoEvents();
 										if (index >= filePaths.Count)
@@ -241,7 +241,7 @@ namespace App
 									{
 										// When the target range is out of bounds, the exception is
 										// swallowed and only the moved paths are inserted.
-										movedPaths.AddRange(filePaths.GetRange(targetEntry.PageNumber, targetEntry.Offset - targetEntry.PageNumber + 1));
+										movedPaths.AddRange(filePaths.GetRange(targetEntry.FirstIndex, targetEntry.LastIndex - targetEntry.FirstIndex + 1));
 									}
 									catch
 									{
@@ -257,9 +257,9 @@ namespace App
 									{
 										try
 										{
-											filePaths.RemoveRange(targetEntry.PageNumber, targetEntry.Offset - targetEntry.PageNumber + 1);
-											filePaths.InsertRange(targetEntry.PageNumber, movedPaths);
-											filePaths.RemoveRange(section.PageNumber, sectionLength);
+											filePaths.RemoveRange(targetEntry.FirstIndex, targetEntry.LastIndex - targetEntry.FirstIndex + 1);
+											filePaths.InsertRange(targetEntry.FirstIndex, movedPaths);
+											filePaths.RemoveRange(section.FirstIndex, sectionLength);
 										}
 										catch
 										{
@@ -270,9 +270,9 @@ namespace App
 									{
 										try
 										{
-											filePaths.RemoveRange(section.PageNumber, sectionLength);
-											filePaths.RemoveRange(targetEntry.PageNumber, targetEntry.Offset - targetEntry.PageNumber + 1);
-											filePaths.InsertRange(targetEntry.PageNumber, movedPaths);
+											filePaths.RemoveRange(section.FirstIndex, sectionLength);
+											filePaths.RemoveRange(targetEntry.FirstIndex, targetEntry.LastIndex - targetEntry.FirstIndex + 1);
+											filePaths.InsertRange(targetEntry.FirstIndex, movedPaths);
 										}
 										catch
 										{
@@ -292,12 +292,12 @@ namespace App
 											// entry at pages 20 to 24 into 15 to 19.
 											if (movingForward)
 											{
-												if (entries2[index].PageNumber > sourceEntry.PageNumber && entries2[index].PageNumber < targetEntry.PageNumber)
+												if (entries2[index].FirstIndex > sourceEntry.FirstIndex && entries2[index].FirstIndex < targetEntry.FirstIndex)
 												{
 													between = true;
 												}
 											}
-											else if (entries2[index].PageNumber < sourceEntry.PageNumber && entries2[index].PageNumber > targetEntry.PageNumber)
+											else if (entries2[index].FirstIndex < sourceEntry.FirstIndex && entries2[index].FirstIndex > targetEntry.FirstIndex)
 											{
 												between = true;
 											}
@@ -306,11 +306,11 @@ namespace App
 											{
 												if (movingForward)
 												{
-													entry.PageNumber = entry.PageNumber - sectionLength;
+													entry.FirstIndex = entry.FirstIndex - sectionLength;
 												}
 												else
 												{
-													entry.Offset = entry.Offset + sectionLength;
+													entry.LastIndex = entry.LastIndex + sectionLength;
 												}
 												entries2[index] = entry;
 												targetEntry = entries2[index];
@@ -319,11 +319,11 @@ namespace App
 											{
 												if (movingForward)
 												{
-													entry.Offset = entry.Offset - sectionLength;
+													entry.LastIndex = entry.LastIndex - sectionLength;
 												}
 												else
 												{
-													entry.PageNumber = entry.PageNumber + sectionLength;
+													entry.FirstIndex = entry.FirstIndex + sectionLength;
 												}
 												entries2[index] = entry;
 												sourceEntry = entries2[index];
@@ -332,20 +332,20 @@ namespace App
 											{
 												if (movingForward)
 												{
-													entry.PageNumber = entry.PageNumber - sectionLength;
-													entry.Offset = entry.Offset - sectionLength;
+													entry.FirstIndex = entry.FirstIndex - sectionLength;
+													entry.LastIndex = entry.LastIndex - sectionLength;
 												}
 												else
 												{
-													entry.PageNumber = entry.PageNumber + sectionLength;
-													entry.Offset = entry.Offset + sectionLength;
+													entry.FirstIndex = entry.FirstIndex + sectionLength;
+													entry.LastIndex = entry.LastIndex + sectionLength;
 												}
 												entries2[index] = entry;
 											}
 										}
-										// ArchiveSections is rebuilt from the shifted entries
+										// galleryFolderEntries is rebuilt from the shifted entries
 										// before thumbnails and panels use it.
-										FindRepeatedEntries(out ArchiveSections, sourceEntry);
+										FindRepeatedEntries(out galleryFolderEntries, sourceEntry);
 										for (int index = 0; index < thumbnailPanel.Controls.Count; index++)
 										{
 											Application.DoEvents();
@@ -391,20 +391,20 @@ namespace App
 												CatalogScanner.TitleRecords[index] = record;
 											}
 										}
-										for (int index = 0; index < FolderMenu.Items.Count; index++)
+										for (int index = 0; index < historyBackMenu.Items.Count; index++)
 										{
 											// Every item in these menus must carry a non-null Tag,
 											// since Tag.ToString() is called on each.
-											if (EnsureTrailingSeparator(FolderMenu.Items[index].Tag.ToString()).StartsWith(EnsureTrailingSeparator(folderPath), StringComparison.OrdinalIgnoreCase))
+											if (EnsureTrailingSeparator(historyBackMenu.Items[index].Tag.ToString()).StartsWith(EnsureTrailingSeparator(folderPath), StringComparison.OrdinalIgnoreCase))
 											{
-												FolderMenu.Items[index].Tag = FolderMenu.Items[index].Tag.ToString().Replace(folderPath, destination);
+												historyBackMenu.Items[index].Tag = historyBackMenu.Items[index].Tag.ToString().Replace(folderPath, destination);
 											}
 										}
-										for (int index = 0; index < RightMenu.Items.Count; index++)
+										for (int index = 0; index < historyForwardMenu.Items.Count; index++)
 										{
-											if (EnsureTrailingSeparator(RightMenu.Items[index].Tag.ToString()).StartsWith(EnsureTrailingSeparator(folderPath), StringComparison.OrdinalIgnoreCase))
+											if (EnsureTrailingSeparator(historyForwardMenu.Items[index].Tag.ToString()).StartsWith(EnsureTrailingSeparator(folderPath), StringComparison.OrdinalIgnoreCase))
 											{
-												RightMenu.Items[index].Tag = RightMenu.Items[index].Tag.ToString().Replace(folderPath, destination);
+												historyForwardMenu.Items[index].Tag = historyForwardMenu.Items[index].Tag.ToString().Replace(folderPath, destination);
 											}
 										}
 									}
@@ -418,7 +418,7 @@ namespace App
 								UpdateRightArrows();
 								SetStatusMessage(string.Concat(ResourceLookup.GetString(24003), sourcePath.Substring(sourcePath.LastIndexOf('\\') + 1), ResourceLookup.GetString(24044), targetFolder), doneIcon);
 							}
-							else if (((ToolStripMenuItem)sender).Name == fileMenuItem.Name)
+							else if (((ToolStripMenuItem)sender).Name == folderCopyToMenuItem.Name)
 							{
 								SetStatusMessage(ResourceLookup.GetString(24053), LoadingIcon);
 								isModeTwo = true;
@@ -436,9 +436,9 @@ namespace App
 								{
 									if (!IsBlankPath(targetEntry.Name))
 									{
-										int sectionLength = section.Offset - section.PageNumber + 1;
+										int sectionLength = section.LastIndex - section.FirstIndex + 1;
 										List<string> copiedPaths = new List<string>();
-										for (int index = section.PageNumber; index <= section.Offset; index++)
+										for (int index = section.FirstIndex; index <= section.LastIndex; index++)
 										{
 											Application.DoEvents();
 											if (index >= filePaths.Count)
@@ -449,7 +449,7 @@ namespace App
 										}
 										try
 										{
-											copiedPaths.AddRange(filePaths.GetRange(targetEntry.PageNumber, targetEntry.Offset - targetEntry.PageNumber + 1));
+											copiedPaths.AddRange(filePaths.GetRange(targetEntry.FirstIndex, targetEntry.LastIndex - targetEntry.FirstIndex + 1));
 										}
 										catch
 										{
@@ -457,8 +457,8 @@ namespace App
 										copiedPaths.Sort(new PathComparer());
 										try
 										{
-											filePaths.RemoveRange(targetEntry.PageNumber, targetEntry.Offset - targetEntry.PageNumber + 1);
-											filePaths.InsertRange(targetEntry.PageNumber, copiedPaths);
+											filePaths.RemoveRange(targetEntry.FirstIndex, targetEntry.LastIndex - targetEntry.FirstIndex + 1);
+											filePaths.InsertRange(targetEntry.FirstIndex, copiedPaths);
 										}
 										catch
 										{
@@ -470,18 +470,18 @@ namespace App
 											ImageEntry entry = entries2[index];
 											if (string.Equals(entry.Name, targetEntry.Name, StringComparison.OrdinalIgnoreCase))
 											{
-												entry.Offset = entry.Offset + sectionLength;
+												entry.LastIndex = entry.LastIndex + sectionLength;
 												entries2[index] = entry;
 												targetEntry = entries2[index];
 											}
-											else if (entry.PageNumber > targetEntry.PageNumber)
+											else if (entry.FirstIndex > targetEntry.FirstIndex)
 											{
-												entry.PageNumber = entry.PageNumber + sectionLength;
-												entry.Offset = entry.Offset + sectionLength;
+												entry.FirstIndex = entry.FirstIndex + sectionLength;
+												entry.LastIndex = entry.LastIndex + sectionLength;
 												entries2[index] = entry;
 											}
 										}
-										FindRepeatedEntries(out ArchiveSections, sourceEntry);
+										FindRepeatedEntries(out galleryFolderEntries, sourceEntry);
 									}
 								}
 								isModeTwo = false;
@@ -511,7 +511,7 @@ namespace App
 								}
 								destination = string.Concat(targetFolder, separator, string.Format(ResourceLookup.GetString(24200), number), extension);
 							}
-							if (((ToolStripMenuItem)sender).Name == pageMenuDelete.Name)
+							if (((ToolStripMenuItem)sender).Name == folderMoveToMenuItem.Name)
 							{
 								try
 								{
@@ -532,7 +532,7 @@ namespace App
 									bool atTarget = false;
 									// removeIndex is the source's position within its section, or
 									// -1 if it is not in that range.
-									for (int index = section.PageNumber; index <= section.Offset; index++)
+									for (int index = section.FirstIndex; index <= section.LastIndex; index++)
 									{
 										Application.DoEvents();
 										if (index >= filePaths.Count)
@@ -547,9 +547,9 @@ namespace App
 									}
 									// Scanning backwards from the target's last page finds the
 									// last contiguous run of paths in targetFolder. insertIndex
-									// becomes the first index of that run, or PageNumber if the
+									// becomes the first index of that run, or FirstIndex if the
 									// run reaches it, and stays -1 if no path matches.
-									for (int index = targetEntry.Offset; index >= targetEntry.PageNumber; index--)
+									for (int index = targetEntry.LastIndex; index >= targetEntry.FirstIndex; index--)
 									{
 										Application.DoEvents();
 										if (index >= filePaths.Count)
@@ -574,7 +574,7 @@ namespace App
 											insertIndex = index + 1;
 											break;
 										}
-										if (index == targetEntry.PageNumber)
+										if (index == targetEntry.FirstIndex)
 										{
 											if (atTarget || inTarget)
 											{
@@ -598,12 +598,12 @@ namespace App
 										bool between = false;
 										if (movingForward)
 										{
-											if (entries2[index].PageNumber > sourceEntry.PageNumber && entries2[index].PageNumber < targetEntry.PageNumber)
+											if (entries2[index].FirstIndex > sourceEntry.FirstIndex && entries2[index].FirstIndex < targetEntry.FirstIndex)
 											{
 												between = true;
 											}
 										}
-										else if (entries2[index].PageNumber < sourceEntry.PageNumber && entries2[index].PageNumber > targetEntry.PageNumber)
+										else if (entries2[index].FirstIndex < sourceEntry.FirstIndex && entries2[index].FirstIndex > targetEntry.FirstIndex)
 										{
 											between = true;
 										}
@@ -612,11 +612,11 @@ namespace App
 										{
 											if (movingForward)
 											{
-												entry.PageNumber = entry.PageNumber - 1;
+												entry.FirstIndex = entry.FirstIndex - 1;
 											}
 											else
 											{
-												entry.Offset = entry.Offset + 1;
+												entry.LastIndex = entry.LastIndex + 1;
 											}
 											entries2[index] = entry;
 										}
@@ -624,11 +624,11 @@ namespace App
 										{
 											if (movingForward)
 											{
-												entry.Offset = entry.Offset - 1;
+												entry.LastIndex = entry.LastIndex - 1;
 											}
 											else
 											{
-												entry.PageNumber = entry.PageNumber + 1;
+												entry.FirstIndex = entry.FirstIndex + 1;
 											}
 											entries2[index] = entry;
 											sourceEntry = entries2[index];
@@ -637,13 +637,13 @@ namespace App
 										{
 											if (movingForward)
 											{
-												entry.PageNumber = entry.PageNumber - 1;
-												entry.Offset = entry.Offset - 1;
+												entry.FirstIndex = entry.FirstIndex - 1;
+												entry.LastIndex = entry.LastIndex - 1;
 											}
 											else
 											{
-												entry.PageNumber = entry.PageNumber + 1;
-												entry.Offset = entry.Offset + 1;
+												entry.FirstIndex = entry.FirstIndex + 1;
+												entry.LastIndex = entry.LastIndex + 1;
 											}
 											entries2[index] = entry;
 										}
@@ -686,7 +686,7 @@ namespace App
 										}
 									}
 									isLoaded2 = true;
-									FindRepeatedEntries(out ArchiveSections, sourceEntry);
+									FindRepeatedEntries(out galleryFolderEntries, sourceEntry);
 									for (int index = 0; index < CatalogScanner.TitleRecords.Count; index++)
 									{
 										Application.DoEvents();
@@ -702,19 +702,19 @@ namespace App
 									// panels are redrawn. The primary panel is redrawn only if
 									// either one is the first section.
 									bool refreshPrimary = false;
-									for (int index = 0; index < ArchiveSections.Count; index++)
+									for (int index = 0; index < galleryFolderEntries.Count; index++)
 									{
-										if (string.Equals(section.Name, ArchiveSections[index].Name, StringComparison.OrdinalIgnoreCase))
+										if (string.Equals(section.Name, galleryFolderEntries[index].Name, StringComparison.OrdinalIgnoreCase))
 										{
-											ApplyToSecondaryPanel(ArchiveSections[index], true);
+											ApplyToSecondaryPanel(galleryFolderEntries[index], true);
 											if (index == 0)
 											{
 												refreshPrimary = true;
 											}
 										}
-										if (string.Equals(targetFolder, ArchiveSections[index].Name, StringComparison.OrdinalIgnoreCase))
+										if (string.Equals(targetFolder, galleryFolderEntries[index].Name, StringComparison.OrdinalIgnoreCase))
 										{
-											ApplyToSecondaryPanel(ArchiveSections[index], true);
+											ApplyToSecondaryPanel(galleryFolderEntries[index], true);
 											if (index == 0)
 											{
 												refreshPrimary = true;
@@ -728,7 +728,7 @@ namespace App
 								}
 								SetStatusMessage("", new PictureBox());
 							}
-							else if (((ToolStripMenuItem)sender).Name == fileMenuItem.Name)
+							else if (((ToolStripMenuItem)sender).Name == folderCopyToMenuItem.Name)
 							{
 								try
 								{
@@ -744,7 +744,7 @@ namespace App
 									int insertIndex = -1;
 									bool inTarget = false;
 									bool atTarget = false;
-									for (int index = targetEntry.Offset; index >= targetEntry.PageNumber; index--)
+									for (int index = targetEntry.LastIndex; index >= targetEntry.FirstIndex; index--)
 									{
 										Application.DoEvents();
 										if (index >= filePaths.Count)
@@ -769,7 +769,7 @@ namespace App
 											insertIndex = index + 1;
 											break;
 										}
-										if (index == targetEntry.PageNumber)
+										if (index == targetEntry.FirstIndex)
 										{
 											if (atTarget || inTarget)
 											{
@@ -791,13 +791,13 @@ namespace App
 										ImageEntry entry = entries2[index];
 										if (string.Equals(entry.Name, targetEntry.Name, StringComparison.OrdinalIgnoreCase))
 										{
-											entry.Offset = entry.Offset + 1;
+											entry.LastIndex = entry.LastIndex + 1;
 											entries2[index] = entry;
 										}
-										else if (entry.PageNumber > targetEntry.PageNumber)
+										else if (entry.FirstIndex > targetEntry.FirstIndex)
 										{
-											entry.PageNumber = entry.PageNumber + 1;
-											entry.Offset = entry.Offset + 1;
+											entry.FirstIndex = entry.FirstIndex + 1;
+											entry.LastIndex = entry.LastIndex + 1;
 											entries2[index] = entry;
 										}
 										if (string.Equals(sourceEntry.Name, entries2[index].Name, StringComparison.OrdinalIgnoreCase))
@@ -810,12 +810,12 @@ namespace App
 									// so the index still holds.
 									filePaths.Insert(insertIndex, destination);
 									isLoaded2 = true;
-									FindRepeatedEntries(out ArchiveSections, sourceEntry);
-									for (int index = 0; index < ArchiveSections.Count; index++)
+									FindRepeatedEntries(out galleryFolderEntries, sourceEntry);
+									for (int index = 0; index < galleryFolderEntries.Count; index++)
 									{
-										if (string.Equals(targetFolder, ArchiveSections[index].Name, StringComparison.OrdinalIgnoreCase))
+										if (string.Equals(targetFolder, galleryFolderEntries[index].Name, StringComparison.OrdinalIgnoreCase))
 										{
-											ApplyToSecondaryPanel(ArchiveSections[index], true);
+											ApplyToSecondaryPanel(galleryFolderEntries[index], true);
 											// Only the first section also drives the primary
 											// panel.
 											if (index != 0)
@@ -839,12 +839,12 @@ namespace App
 				{
 					isModeOne = false;
 					isModeTwo = false;
-					titleMenuCopy.Enabled = true;
-					titleMenuPaste.Enabled = true;
-					saveMenuItem.Enabled = true;
-					deleteMenuItem2.Enabled = true;
-					pageMenuDelete.Enabled = true;
-					fileMenuItem.Enabled = true;
+					titleDeleteMenuItem.Enabled = true;
+					titleMoveToMenuItem.Enabled = true;
+					titleCopyToMenuItem.Enabled = true;
+					folderDeleteMenuItem.Enabled = true;
+					folderMoveToMenuItem.Enabled = true;
+					folderCopyToMenuItem.Enabled = true;
 				}
 			}
 		}

@@ -93,7 +93,7 @@ namespace App
 			}
 		}
 
-		private void OpenInExplorer(object sender, System.EventArgs e)
+		private void OpenHelpFile(object sender, System.EventArgs e)
 		{
 			try
 			{
@@ -105,7 +105,7 @@ namespace App
 			}
 		}
 
-		private void OpenFeedbackLink(object sender, System.EventArgs e)
+		private void OpenProjectPage(object sender, System.EventArgs e)
 		{
 			try
 			{
@@ -116,7 +116,7 @@ namespace App
 			}
 		}
 
-		private void OpenAboutLink(object sender, System.EventArgs e)
+		private void OpenGroupPage(object sender, System.EventArgs e)
 		{
 			try
 			{
@@ -131,7 +131,7 @@ namespace App
 		/// This runs on a background worker. On failure, CatalogScanner.Drives keeps its previous
 		/// value.
 		/// </summary>
-		private void LoadSettingsInBackground(object sender, System.ComponentModel.DoWorkEventArgs e)
+		private void ReadDrivesInBackground(object sender, System.ComponentModel.DoWorkEventArgs e)
 		{
 			try
 			{
@@ -164,13 +164,13 @@ namespace App
 				StartScan();
 				RebuildLists();
 			}
-			RebuildMenu();
-			RefreshRecentMenu(true);
+			RebuildLibraryMenu();
+			RefreshGalleryMenus(true);
 			CatalogScanner.LoadTitles();
 			LoadFolder(AppHost.Invoke().GraphicsLocation);
 			if (AppHost.Invoke().FirstTimeRun)
 			{
-				ShowOrActivateSecondaryWindow(this, EventArgs.Empty);
+				ShowBatchRenameForm(this, EventArgs.Empty);
 			}
 		}
 
@@ -191,9 +191,9 @@ namespace App
 		/// Re-sorts one folder's pictures in place within filePaths, then refreshes the thumbnails
 		/// if they show that folder.
 		/// </summary>
-		private void NavigateToSelectedPath(object sender, System.EventArgs e)
+		private void SortSelectedFolder(object sender, System.EventArgs e)
 		{
-			string selectedPath = Convert.ToString(contextMenu.Tag);
+			string selectedPath = Convert.ToString(galleryFolderContextMenu.Tag);
 			// A blank path stands for the collection root, which has no single section to sort.
 			if (IsBlankPath(selectedPath))
 			{
@@ -205,9 +205,9 @@ namespace App
 			{
 				selectedPath = GetParentFolder(selectedPath);
 			}
-			MainForm2.ImageEntry entry = FindEntry(ref ArchiveSections, selectedPath);
+			MainForm2.ImageEntry entry = FindEntry(ref galleryFolderEntries, selectedPath);
 			System.Collections.Generic.List<MainForm2.ImageEntry> repeatedEntries;
-			// If the folder is not found among ArchiveSections, it is looked up among the entries
+			// If the folder is not found among galleryFolderEntries, it is looked up among the entries
 			// repeated for its relative path.
 			if (IsBlankPath(entry.Name))
 			{
@@ -222,10 +222,10 @@ namespace App
 			System.Collections.Generic.List<string> sectionPaths = new System.Collections.Generic.List<string>();
 			try
 			{
-				// The section spans PageNumber to Offset inclusive. For example, PageNumber 10 and
-				// Offset 14 give a count of 5. The copy is taken before removal, so a bad range
+				// The section spans FirstIndex to LastIndex inclusive. For example, FirstIndex 10 and
+				// LastIndex 14 give a count of 5. The copy is taken before removal, so a bad range
 				// returns with filePaths unchanged.
-				sectionPaths = filePaths.GetRange(entry.PageNumber, entry.Offset - entry.PageNumber + 1);
+				sectionPaths = filePaths.GetRange(entry.FirstIndex, entry.LastIndex - entry.FirstIndex + 1);
 			}
 			catch
 			{
@@ -233,7 +233,7 @@ namespace App
 			}
 			try
 			{
-				filePaths.RemoveRange(entry.PageNumber, entry.Offset - entry.PageNumber + 1);
+				filePaths.RemoveRange(entry.FirstIndex, entry.LastIndex - entry.FirstIndex + 1);
 			}
 			catch
 			{
@@ -242,7 +242,7 @@ namespace App
 			sectionPaths.Sort(new MainForm2.PathComparer());
 			// Inserting at the same start index keeps every path outside the section in its
 			// original position.
-			filePaths.InsertRange(entry.PageNumber, sectionPaths);
+			filePaths.InsertRange(entry.FirstIndex, sectionPaths);
 			ApplyToSecondaryPanel(entry, true);
 			int controlIndex = 0;
 			while (controlIndex < thumbnailPanel.Controls.Count)
@@ -252,7 +252,7 @@ namespace App
 				{
 					if (Convert.ToString(thumbnailPanel.Controls[controlIndex].Tag).StartsWith(EnsureTrailingSeparator(selectedPath), StringComparison.OrdinalIgnoreCase))
 					{
-						PopulateThumbnails(false);
+						ClearPicturePanel(false);
 						AlbumItem item = new AlbumItem();
 						LabelNameSetter.Invoke(item, selectedPath);
 						HandleNavigate(item, null);
@@ -268,7 +268,7 @@ namespace App
 		/// the side margin. For example, a 400x300 image on a 120-high tile with a 20 caption gives
 		/// (int)(100*1.333) = 133, plus SideMargin. With no image, the result is the tile height.
 		/// </summary>
-		private int ComputeItemOffset(FileTile tile)
+		private int ComputeTileWidth(FileTile tile)
 		{
 			if (tile.GetImage() != null)
 			{
@@ -278,7 +278,7 @@ namespace App
 			return tile.Height;
 		}
 
-		private int ComputeNodeOffset(AlbumItem item)
+		private int ComputeAlbumItemWidth(AlbumItem item)
 		{
 			if (item.GetImage() != null)
 			{
@@ -288,7 +288,7 @@ namespace App
 			return item.Height;
 		}
 
-		private int ComputePictureOffset(System.Windows.Forms.PictureBox picture)
+		private int ComputePictureWidth(System.Windows.Forms.PictureBox picture)
 		{
 			if (picture.Image != null)
 			{
@@ -298,9 +298,9 @@ namespace App
 			return picture.Height;
 		}
 
-		private void BeginDragFromMenu(object sender, System.EventArgs e)
+		private void ShowInSeparateWindow(object sender, System.EventArgs e)
 		{
-			if (contextMenu.Tag is string)
+			if (galleryFolderContextMenu.Tag is string)
 			{
 				int index = 0;
 				while (index < rightPanel.Controls.Count)
@@ -308,9 +308,9 @@ namespace App
 					Application.DoEvents();
 					if (rightPanel.Controls[index].Tag != null)
 					{
-						if (string.Compare(Convert.ToString(rightPanel.Controls[index].Tag), Convert.ToString(contextMenu.Tag), StringComparison.OrdinalIgnoreCase) == 0)
+						if (string.Compare(Convert.ToString(rightPanel.Controls[index].Tag), Convert.ToString(galleryFolderContextMenu.Tag), StringComparison.OrdinalIgnoreCase) == 0)
 						{
-							currentPath = Convert.ToString(contextMenu.Tag);
+							currentPath = Convert.ToString(galleryFolderContextMenu.Tag);
 							currentRoot = new CursorAvoidForm();
 							// The image is cloned so the separate window holds its own copy, apart
 							// from the thumbnail's image.
@@ -326,7 +326,7 @@ namespace App
 			}
 		}
 
-		private void FinishDrag(object sender, System.Windows.Forms.MouseEventArgs e)
+		private void ReshowSeparateWindow(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
 			try
 			{

@@ -6,8 +6,8 @@ namespace App
         {
             // The menus are reset before anything is added, so repeated calls do not stack entries
             // from earlier folders.
-            cc485d98d35b3c69a3c158dba1a38d959.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(leftMenu));
-            cc485d98d35b3c69a3c158dba1a38d959.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(newMenuItem));
+            cc485d98d35b3c69a3c158dba1a38d959.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(folderLabelMenu));
+            cc485d98d35b3c69a3c158dba1a38d959.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(titleLabelMenu));
             // Both fixed entries of each menu are added before the folder check, so the menus get
             // them even when the method returns early for a folder that fails that check.
             System.Windows.Forms.ToolStripMenuItem openHeader = c0c4875aeae1d15cf26ea34b23998ef5d.cdd042628ddbe738e68d5f3bb04b3f150(ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(25867));
@@ -15,20 +15,20 @@ namespace App
             // OnOpenClick with the items, so that handler also sees this value.
             c2f794bdf0960f7b61fb011e693837edf.c377b1b8f3c1c28cfcc0d9a80458101e0(openHeader, "");
             c228495c1e6cc60904e4e414af0be40d8.c377b1b8f3c1c28cfcc0d9a80458101e0(openHeader, new System.EventHandler(OnOpenClick));
-            ServiceHolder031.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(leftMenu), openHeader);
-            ServiceHolder031.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(leftMenu), c2c24704ba3482b46dc0e28456996c6fc.cdd042628ddbe738e68d5f3bb04b3f150());
+            ServiceHolder031.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(folderLabelMenu), openHeader);
+            ServiceHolder031.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(folderLabelMenu), c2c24704ba3482b46dc0e28456996c6fc.cdd042628ddbe738e68d5f3bb04b3f150());
             System.Windows.Forms.ToolStripMenuItem pinHeader = c0c4875aeae1d15cf26ea34b23998ef5d.cdd042628ddbe738e68d5f3bb04b3f150(ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(25867));
             c2f794bdf0960f7b61fb011e693837edf.c377b1b8f3c1c28cfcc0d9a80458101e0(pinHeader, "");
             c228495c1e6cc60904e4e414af0be40d8.c377b1b8f3c1c28cfcc0d9a80458101e0(pinHeader, new System.EventHandler(OnPinClick));
-            ServiceHolder031.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(newMenuItem), pinHeader);
-            ServiceHolder031.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(newMenuItem), c2c24704ba3482b46dc0e28456996c6fc.cdd042628ddbe738e68d5f3bb04b3f150());
+            ServiceHolder031.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(titleLabelMenu), pinHeader);
+            ServiceHolder031.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(titleLabelMenu), c2c24704ba3482b46dc0e28456996c6fc.cdd042628ddbe738e68d5f3bb04b3f150());
             if (!InternalHolder36.cdd042628ddbe738e68d5f3bb04b3f150(folder))
             {
                 return;
             }
 
             System.Drawing.Image image;
-            System.Windows.Forms.ToolStripMenuItem openItem, pinItem;
+            System.Windows.Forms.ToolStripMenuItem titleNewGalleryMenuItem, pinItem;
             // The excluded list is filled only while it is empty, so it is read once and reused by
             // later calls. If the stored text yields no names, it is read again on every call.
             if (ListCounter.c377b1b8f3c1c28cfcc0d9a80458101e0(CatalogScanner.ExcludedNames) == 0)
@@ -73,10 +73,10 @@ namespace App
                         // image instance.
                         try
                         {
-                            openItem = ServiceHolder063.cdd042628ddbe738e68d5f3bb04b3f150(CatalogScanner.GetFileStem(file), image);
-                            c228495c1e6cc60904e4e414af0be40d8.c377b1b8f3c1c28cfcc0d9a80458101e0(openItem, new System.EventHandler(OnOpenClick));
-                            c2f794bdf0960f7b61fb011e693837edf.c377b1b8f3c1c28cfcc0d9a80458101e0(openItem, file);
-                            ServiceHolder031.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(leftMenu), openItem);
+                            titleNewGalleryMenuItem = ServiceHolder063.cdd042628ddbe738e68d5f3bb04b3f150(CatalogScanner.GetFileStem(file), image);
+                            c228495c1e6cc60904e4e414af0be40d8.c377b1b8f3c1c28cfcc0d9a80458101e0(titleNewGalleryMenuItem, new System.EventHandler(OnOpenClick));
+                            c2f794bdf0960f7b61fb011e693837edf.c377b1b8f3c1c28cfcc0d9a80458101e0(titleNewGalleryMenuItem, file);
+                            ServiceHolder031.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(folderLabelMenu), titleNewGalleryMenuItem);
                         }
                         catch
                         {
@@ -87,7 +87,7 @@ namespace App
                             pinItem = ServiceHolder063.cdd042628ddbe738e68d5f3bb04b3f150(CatalogScanner.GetFileStem(file), image);
                             c228495c1e6cc60904e4e414af0be40d8.c377b1b8f3c1c28cfcc0d9a80458101e0(pinItem, new System.EventHandler(OnPinClick));
                             c2f794bdf0960f7b61fb011e693837edf.c377b1b8f3c1c28cfcc0d9a80458101e0(pinItem, file);
-                            ServiceHolder031.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(newMenuItem), pinItem);
+                            ServiceHolder031.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(titleLabelMenu), pinItem);
                         }
                         catch
                         {
@@ -97,7 +97,7 @@ namespace App
             }
         }
 
-        public void AddEntry()
+        public void SortEntries()
         {
             // Sorting happens only when this check is false. Any exception from the comparer or
             // the sort is swallowed, and the list is then left as the sort left it.
@@ -121,14 +121,14 @@ namespace App
         public void RenameMatchingItem(string oldPath, string newPath)
         {
             int leftIndex = 0;
-            while (leftIndex < CountReader2.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(leftMenu)))
+            while (leftIndex < CountReader2.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(folderLabelMenu)))
             {
-                if (InstanceHolder145.c377b1b8f3c1c28cfcc0d9a80458101e0(ProtectedHolder48.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(leftMenu), leftIndex)) != null)
+                if (InstanceHolder145.c377b1b8f3c1c28cfcc0d9a80458101e0(ProtectedHolder48.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(folderLabelMenu), leftIndex)) != null)
                 {
-                    if (StringMatcher.c377b1b8f3c1c28cfcc0d9a80458101e0(TextAccessor.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder145.c377b1b8f3c1c28cfcc0d9a80458101e0(ProtectedHolder48.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(leftMenu), leftIndex))), oldPath, System.StringComparison.OrdinalIgnoreCase))
+                    if (StringMatcher.c377b1b8f3c1c28cfcc0d9a80458101e0(TextAccessor.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder145.c377b1b8f3c1c28cfcc0d9a80458101e0(ProtectedHolder48.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(folderLabelMenu), leftIndex))), oldPath, System.StringComparison.OrdinalIgnoreCase))
                     {
-                        InstanceHolder120.c377b1b8f3c1c28cfcc0d9a80458101e0(ProtectedHolder48.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(leftMenu), leftIndex), CatalogScanner.GetFileStem(newPath));
-                        c2f794bdf0960f7b61fb011e693837edf.c377b1b8f3c1c28cfcc0d9a80458101e0(ProtectedHolder48.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(leftMenu), leftIndex), newPath);
+                        InstanceHolder120.c377b1b8f3c1c28cfcc0d9a80458101e0(ProtectedHolder48.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(folderLabelMenu), leftIndex), CatalogScanner.GetFileStem(newPath));
+                        c2f794bdf0960f7b61fb011e693837edf.c377b1b8f3c1c28cfcc0d9a80458101e0(ProtectedHolder48.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(folderLabelMenu), leftIndex), newPath);
                         // The break only ends the first menu's search, so the second menu is still
                         // searched.
                         break;
@@ -139,14 +139,14 @@ namespace App
             }
 
             int newIndex = 0;
-            while (newIndex < CountReader2.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(newMenuItem)))
+            while (newIndex < CountReader2.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(titleLabelMenu)))
             {
-                if (InstanceHolder145.c377b1b8f3c1c28cfcc0d9a80458101e0(ProtectedHolder48.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(newMenuItem), newIndex)) != null)
+                if (InstanceHolder145.c377b1b8f3c1c28cfcc0d9a80458101e0(ProtectedHolder48.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(titleLabelMenu), newIndex)) != null)
                 {
-                    if (StringMatcher.c377b1b8f3c1c28cfcc0d9a80458101e0(TextAccessor.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder145.c377b1b8f3c1c28cfcc0d9a80458101e0(ProtectedHolder48.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(newMenuItem), newIndex))), oldPath, System.StringComparison.OrdinalIgnoreCase))
+                    if (StringMatcher.c377b1b8f3c1c28cfcc0d9a80458101e0(TextAccessor.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder145.c377b1b8f3c1c28cfcc0d9a80458101e0(ProtectedHolder48.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(titleLabelMenu), newIndex))), oldPath, System.StringComparison.OrdinalIgnoreCase))
                     {
-                        InstanceHolder120.c377b1b8f3c1c28cfcc0d9a80458101e0(ProtectedHolder48.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(newMenuItem), newIndex), CatalogScanner.GetFileStem(newPath));
-                        c2f794bdf0960f7b61fb011e693837edf.c377b1b8f3c1c28cfcc0d9a80458101e0(ProtectedHolder48.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(newMenuItem), newIndex), newPath);
+                        InstanceHolder120.c377b1b8f3c1c28cfcc0d9a80458101e0(ProtectedHolder48.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(titleLabelMenu), newIndex), CatalogScanner.GetFileStem(newPath));
+                        c2f794bdf0960f7b61fb011e693837edf.c377b1b8f3c1c28cfcc0d9a80458101e0(ProtectedHolder48.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(titleLabelMenu), newIndex), newPath);
                         return;
                     }
                 }
@@ -159,16 +159,16 @@ namespace App
         /// This removes the first entry in each menu whose stored path matches, ignoring case. The
         /// break below moves on to the second menu rather than returning.
         /// </summary>
-        public void SelectMatchingItem(string path)
+        public void RemoveMatchingItem(string path)
         {
             int leftIndex = 0;
-            while (leftIndex < CountReader2.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(leftMenu)))
+            while (leftIndex < CountReader2.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(folderLabelMenu)))
             {
-                if (InstanceHolder145.c377b1b8f3c1c28cfcc0d9a80458101e0(ProtectedHolder48.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(leftMenu), leftIndex)) != null)
+                if (InstanceHolder145.c377b1b8f3c1c28cfcc0d9a80458101e0(ProtectedHolder48.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(folderLabelMenu), leftIndex)) != null)
                 {
-                    if (StringMatcher.c377b1b8f3c1c28cfcc0d9a80458101e0(TextAccessor.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder145.c377b1b8f3c1c28cfcc0d9a80458101e0(ProtectedHolder48.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(leftMenu), leftIndex))), path, System.StringComparison.OrdinalIgnoreCase))
+                    if (StringMatcher.c377b1b8f3c1c28cfcc0d9a80458101e0(TextAccessor.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder145.c377b1b8f3c1c28cfcc0d9a80458101e0(ProtectedHolder48.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(folderLabelMenu), leftIndex))), path, System.StringComparison.OrdinalIgnoreCase))
                     {
-                        SelectionSetter.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(leftMenu), leftIndex);
+                        SelectionSetter.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(folderLabelMenu), leftIndex);
                         break;
                     }
                 }
@@ -177,13 +177,13 @@ namespace App
             }
 
             int newIndex = 0;
-            while (newIndex < CountReader2.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(newMenuItem)))
+            while (newIndex < CountReader2.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(titleLabelMenu)))
             {
-                if (InstanceHolder145.c377b1b8f3c1c28cfcc0d9a80458101e0(ProtectedHolder48.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(newMenuItem), newIndex)) != null)
+                if (InstanceHolder145.c377b1b8f3c1c28cfcc0d9a80458101e0(ProtectedHolder48.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(titleLabelMenu), newIndex)) != null)
                 {
-                    if (StringMatcher.c377b1b8f3c1c28cfcc0d9a80458101e0(TextAccessor.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder145.c377b1b8f3c1c28cfcc0d9a80458101e0(ProtectedHolder48.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(newMenuItem), newIndex))), path, System.StringComparison.OrdinalIgnoreCase))
+                    if (StringMatcher.c377b1b8f3c1c28cfcc0d9a80458101e0(TextAccessor.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder145.c377b1b8f3c1c28cfcc0d9a80458101e0(ProtectedHolder48.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(titleLabelMenu), newIndex))), path, System.StringComparison.OrdinalIgnoreCase))
                     {
-                        SelectionSetter.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(newMenuItem), newIndex);
+                        SelectionSetter.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(titleLabelMenu), newIndex);
                         return;
                     }
                 }
@@ -200,14 +200,14 @@ namespace App
         {
             System.Drawing.Image image = null;
             CatalogScanner.TryLoadImage(out image, path);
-            System.Windows.Forms.ToolStripMenuItem openItem = ServiceHolder063.cdd042628ddbe738e68d5f3bb04b3f150(CatalogScanner.GetFileStem(path), image);
-            c228495c1e6cc60904e4e414af0be40d8.c377b1b8f3c1c28cfcc0d9a80458101e0(openItem, new System.EventHandler(OnOpenClick));
-            c2f794bdf0960f7b61fb011e693837edf.c377b1b8f3c1c28cfcc0d9a80458101e0(openItem, path);
-            ServiceHolder031.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(leftMenu), openItem);
+            System.Windows.Forms.ToolStripMenuItem titleNewGalleryMenuItem = ServiceHolder063.cdd042628ddbe738e68d5f3bb04b3f150(CatalogScanner.GetFileStem(path), image);
+            c228495c1e6cc60904e4e414af0be40d8.c377b1b8f3c1c28cfcc0d9a80458101e0(titleNewGalleryMenuItem, new System.EventHandler(OnOpenClick));
+            c2f794bdf0960f7b61fb011e693837edf.c377b1b8f3c1c28cfcc0d9a80458101e0(titleNewGalleryMenuItem, path);
+            ServiceHolder031.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(folderLabelMenu), titleNewGalleryMenuItem);
             System.Windows.Forms.ToolStripMenuItem pinItem = ServiceHolder063.cdd042628ddbe738e68d5f3bb04b3f150(CatalogScanner.GetFileStem(path), image);
             c228495c1e6cc60904e4e414af0be40d8.c377b1b8f3c1c28cfcc0d9a80458101e0(pinItem, new System.EventHandler(OnPinClick));
             c2f794bdf0960f7b61fb011e693837edf.c377b1b8f3c1c28cfcc0d9a80458101e0(pinItem, path);
-            ServiceHolder031.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(newMenuItem), pinItem);
+            ServiceHolder031.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(titleLabelMenu), pinItem);
         }
 
         /// <summary>
@@ -215,7 +215,7 @@ namespace App
         /// first submenu whose text equals menuName (ignoring case) is searched. Each level returns
         /// once its first match is handled, even if no item was removed.
         /// </summary>
-        private void SelectMenuItem(string path, string menuName)
+        private void RemoveMenuItem(string path, string menuName)
         {
             int menuIndex = 0;
             while (menuIndex < CountReader2.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder149.c377b1b8f3c1c28cfcc0d9a80458101e0(mainMenu)))

@@ -57,9 +57,9 @@ namespace App {
             return height;
         }
 
-        private void HandleButtonClick(object sender, System.EventArgs e) {
+        private void OnTitlePageButtonClick(object sender, System.EventArgs e) {
             // The sender must be a Button with a non-null Tag.
-            RenderPages(((Button) sender).Tag.ToString(), ((Button) sender).Text);
+            ShowTitlePage(((Button) sender).Tag.ToString(), ((Button) sender).Text);
         }
     }
 }

@@ -233,7 +233,7 @@ namespace App
         }
         /// <summary>
         /// Draws up to 10 random indexes in the entry's range, then falls back to a sequential scan
-        /// from PageNumber.
+        /// from FirstIndex.
         /// </summary>
         private Image PickRandomImage(ImageEntry entry)
         {
@@ -253,9 +253,9 @@ namespace App
                     && attempts < maxAttempts)
                 {
                     InstanceHolder097.Invoke();
-                    // The range runs from PageNumber to Offset. Offset + 1 as the upper bound lets
-                    // Offset itself be drawn if the bound is exclusive.
-                    index = ProtectedHolder125.Call(random, entry.PageNumber, entry.Offset + 1);
+                    // The range runs from FirstIndex to LastIndex. LastIndex + 1 as the upper bound lets
+                    // LastIndex itself be drawn if the bound is exclusive.
+                    index = ProtectedHolder125.Call(random, entry.FirstIndex, entry.LastIndex + 1);
                     attempts++;
                 }
                 // result is null only when the last draw failed, e.g. after 10 failed draws; then
@@ -291,7 +291,7 @@ namespace App
                     && attempts < maxAttempts)
                 {
                     InstanceHolder097.Invoke();
-                    index = ProtectedHolder125.Call(random, entry.PageNumber, entry.Offset + 1);
+                    index = ProtectedHolder125.Call(random, entry.FirstIndex, entry.LastIndex + 1);
                     attempts++;
                 }
                 // image is null only when the last draw failed; a loaded one is no longer needed.
@@ -309,24 +309,24 @@ namespace App
             return "";
         }
         /// <summary>
-        /// Scans forward from PageNumber, advancing entry.PageNumber in place, and stops at the first
-        /// path that passes all checks or at Offset.
+        /// Scans forward from FirstIndex, advancing entry.FirstIndex in place, and stops at the first
+        /// path that passes all checks or at LastIndex.
         /// </summary>
         private Image LoadImageFrom(ImageEntry entry)
         {
             Image result = null;
             try
             {
-                while (!(InstanceHolder047.Call(ServiceHolder029.Call(this.filePaths, entry.PageNumber), this.EnsureTrailingSeparator(entry.Name))
-                        && InstanceHolder049.Invoke(ServiceHolder029.Call(this.filePaths, entry.PageNumber))
-                        && CatalogScanner.TryLoadImage(out result, ServiceHolder029.Call(this.filePaths, entry.PageNumber)))
-                    && entry.PageNumber < entry.Offset)
+                while (!(InstanceHolder047.Call(ServiceHolder029.Call(this.filePaths, entry.FirstIndex), this.EnsureTrailingSeparator(entry.Name))
+                        && InstanceHolder049.Invoke(ServiceHolder029.Call(this.filePaths, entry.FirstIndex))
+                        && CatalogScanner.TryLoadImage(out result, ServiceHolder029.Call(this.filePaths, entry.FirstIndex)))
+                    && entry.FirstIndex < entry.LastIndex)
                 {
                     InstanceHolder097.Invoke();
-                    entry.PageNumber += 1;
+                    entry.FirstIndex += 1;
                 }
-                // Only reachable when the entry already started past its Offset.
-                if (entry.PageNumber > entry.Offset)
+                // Only reachable when the entry already started past its LastIndex.
+                if (entry.FirstIndex > entry.LastIndex)
                 {
                     return null;
                 }
@@ -339,32 +339,32 @@ namespace App
         }
         /// <summary>
         /// Path counterpart of LoadImageFrom, with the same forward scan and the same mutation of
-        /// entry.PageNumber.
+        /// entry.FirstIndex.
         /// </summary>
         private string FindNextPath(ImageEntry entry)
         {
             Image image = null;
             try
             {
-                while (!(InstanceHolder047.Call(ServiceHolder029.Call(this.filePaths, entry.PageNumber), this.EnsureTrailingSeparator(entry.Name))
-                        && InstanceHolder049.Invoke(ServiceHolder029.Call(this.filePaths, entry.PageNumber))
-                        && CatalogScanner.TryLoadImage(out image, ServiceHolder029.Call(this.filePaths, entry.PageNumber)))
-                    && entry.PageNumber < entry.Offset)
+                while (!(InstanceHolder047.Call(ServiceHolder029.Call(this.filePaths, entry.FirstIndex), this.EnsureTrailingSeparator(entry.Name))
+                        && InstanceHolder049.Invoke(ServiceHolder029.Call(this.filePaths, entry.FirstIndex))
+                        && CatalogScanner.TryLoadImage(out image, ServiceHolder029.Call(this.filePaths, entry.FirstIndex)))
+                    && entry.FirstIndex < entry.LastIndex)
                 {
                     InstanceHolder097.Invoke();
-                    entry.PageNumber += 1;
+                    entry.FirstIndex += 1;
                 }
-                // image is null when the last path checked failed, as at Offset when no path in the
+                // image is null when the last path checked failed, as at LastIndex when no path in the
                 // range passes; a loaded one is no longer needed.
                 if (image != null)
                 {
                     image.Dispose();
                 }
-                if (entry.PageNumber > entry.Offset || image == null)
+                if (entry.FirstIndex > entry.LastIndex || image == null)
                 {
                     return "";
                 }
-                return ServiceHolder029.Call(this.filePaths, entry.PageNumber);
+                return ServiceHolder029.Call(this.filePaths, entry.FirstIndex);
             }
             catch
             {

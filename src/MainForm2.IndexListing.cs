@@ -13,7 +13,7 @@ namespace App
 		{
 			entries.Clear();
 			entries2.Clear();
-			ArchiveSections.Clear();
+			galleryFolderEntries.Clear();
 			List<string> outputLines = new List<string>();
 			List<string> ungroupedLines = new List<string>();
 			MainForm2.ImageEntry currentEntry = default(MainForm2.ImageEntry);
@@ -83,13 +83,13 @@ namespace App
 						
 						// Held-back lines go in at the start of the section they belong to before
 						// it closes: the pending section's, or outside the host the current one's.
-						outputLines.InsertRange(AppHost.IsHosted() ? pendingEntry.PageNumber : currentEntry.PageNumber, ungroupedLines);
+						outputLines.InsertRange(AppHost.IsHosted() ? pendingEntry.FirstIndex : currentEntry.FirstIndex, ungroupedLines);
 						ungroupedLines = new List<string>();
 						if (currentEntry.Name != null)
 						{
-							// Offset is the index of the last output line in this section, or -1
+							// LastIndex is the index of the last output line in this section, or -1
 							// if no line has been written yet.
-							currentEntry.Offset = outputLines.Count - 1;
+							currentEntry.LastIndex = outputLines.Count - 1;
 							if (AppHost.IsHosted())
 							{
 								entries.Add(currentEntry);
@@ -105,7 +105,7 @@ namespace App
 						{
 							if (AppHost.IsHosted())
 							{
-								pendingEntry.Offset = outputLines.Count - 1;
+								pendingEntry.LastIndex = outputLines.Count - 1;
 								entries2.Add(pendingEntry);
 								MergeSection(pendingEntry);
 								pendingEntry = default(MainForm2.ImageEntry);
@@ -114,7 +114,7 @@ namespace App
 						
 						// start a new one
 						currentEntry = default(MainForm2.ImageEntry);
-						currentEntry.PageNumber = outputLines.Count;
+						currentEntry.FirstIndex = outputLines.Count;
 						currentEntry.Name = filePaths[index].Substring(1);
 						currentDirectory = filePaths[index].Substring(1) + ResourceLookup.GetString(1586);
 						if (IsBlankPath(FindEntryPath(currentDirectory)))
@@ -152,14 +152,14 @@ namespace App
 								{
 									// Held-back lines go in at the pending section's start, which
 									// shifts every later output line. With no pending entry,
-									// PageNumber is 0, so they go in at the front.
-									outputLines.InsertRange(pendingEntry.PageNumber, ungroupedLines);
+									// FirstIndex is 0, so they go in at the front.
+									outputLines.InsertRange(pendingEntry.FirstIndex, ungroupedLines);
 									ungroupedLines = new List<string>(); // ~ clear
 								}
 
 								if (pendingEntry.Name != null)
 								{
-									pendingEntry.Offset = outputLines.Count - 1;
+									pendingEntry.LastIndex = outputLines.Count - 1;
 									entries2.Add(pendingEntry);
 									MergeSection(pendingEntry);
 									pendingEntry = default(MainForm2.ImageEntry);
@@ -170,7 +170,7 @@ namespace App
 								if (currentDirectory != "")
 								{
 									pendingEntry = default(MainForm2.ImageEntry);
-									pendingEntry.PageNumber = outputLines.Count;
+									pendingEntry.FirstIndex = outputLines.Count;
 									pendingEntry.Name = currentDirectory + filePaths[index].Substring(1);
 									currentName = filePaths[index].Substring(1) + ResourceLookup.GetString(1586);
 									hasPending = true;
@@ -208,7 +208,7 @@ namespace App
 									if (AppHost.IsHosted())
 									{
 										pendingEntry = default(MainForm2.ImageEntry);
-										pendingEntry.PageNumber = currentEntry.PageNumber;
+										pendingEntry.FirstIndex = currentEntry.FirstIndex;
 										pendingEntry.Name = currentDirectory.TrimEnd('\\');
 										hasPending = true;
 									}
@@ -236,7 +236,7 @@ namespace App
 									if (AppHost.IsHosted())
 									{
 										pendingEntry = default(MainForm2.ImageEntry);
-										pendingEntry.PageNumber = currentEntry.PageNumber;
+										pendingEntry.FirstIndex = currentEntry.FirstIndex;
 										pendingEntry.Name = currentDirectory.TrimEnd('\\');
 										hasPending = true;
 									}
@@ -259,10 +259,10 @@ namespace App
 				}
 				
 				// store 
-				outputLines.InsertRange(AppHost.IsHosted() ? pendingEntry.PageNumber : currentEntry.PageNumber, ungroupedLines);
+				outputLines.InsertRange(AppHost.IsHosted() ? pendingEntry.FirstIndex : currentEntry.FirstIndex, ungroupedLines);
 				if (currentEntry.Name != null)
 				{
-					currentEntry.Offset = outputLines.Count - 1;
+					currentEntry.LastIndex = outputLines.Count - 1;
 					if (AppHost.IsHosted())
 					{
 						entries.Add(currentEntry);
@@ -277,7 +277,7 @@ namespace App
 				{
 					if (pendingEntry.Name != null)
 					{
-						pendingEntry.Offset = outputLines.Count - 1;
+						pendingEntry.LastIndex = outputLines.Count - 1;
 						entries2.Add(pendingEntry);
 						MergeSection(pendingEntry);
 					}
@@ -300,7 +300,7 @@ namespace App
 				filePaths.Clear();
 				entries.Clear();
 				entries2.Clear();
-				ArchiveSections.Clear();
+				galleryFolderEntries.Clear();
 				SetStatusMessage(ResourceLookup.GetString(19597), errorIcon);
 			}
 			if ((CatalogScanner.EnableScanning == true))
@@ -355,8 +355,8 @@ namespace App
 						
 						CatalogScanner.ScanRecord updated = CatalogScanner.ScanRecords[index];
 						
-						updated.Position =	section.PageNumber;
-						updated.Size =	section.Offset;
+						updated.Position =	section.FirstIndex;
+						updated.Size =	section.LastIndex;
 						// The modified copy is stored back by index so the list holds the new
 						// position and size.
 						CatalogScanner.ScanRecords[index] = updated;

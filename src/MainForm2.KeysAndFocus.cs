@@ -68,24 +68,24 @@ namespace App
                         {
                             if (isLibraryLoading)
                                 isLibraryLoading = false;
-                            if (firstLoad)
-                                firstLoad = false;
-                            if (isActive)
-                                isActive = false;
+                            if (isGalleryFolderLoading)
+                                isGalleryFolderLoading = false;
+                            if (isPictureLoading)
+                                isPictureLoading = false;
                             // Backspace from the left panel resets the loading and state flags
                             // before clearing.
                             OnClearClicked(null, null);
                         }
                         else if (sender.Equals(rightPanel))
                         {
-                            if (firstLoad)
-                                firstLoad = false;
-                            if (isActive)
-                                isActive = false;
+                            if (isGalleryFolderLoading)
+                                isGalleryFolderLoading = false;
+                            if (isPictureLoading)
+                                isPictureLoading = false;
                             // Backspace from the right panel rebuilds thumbnails and albums, then
                             // hands focus back to the left panel.
-                            PopulateThumbnails(true);
-                            PopulateAlbums(true);
+                            ClearPicturePanel(true);
+                            ClearGalleryFolderPanel(true);
                             FocusLeftPanel(leftPanel, null);
                         }
                     }
@@ -126,11 +126,11 @@ namespace App
                     {
                         if (sender.Equals(thumbnailPanel))
                         {
-                            if (isActive)
-                                isActive = false;
+                            if (isPictureLoading)
+                                isPictureLoading = false;
                             // Backspace from the strip rebuilds the thumbnails and steps back to
                             // the right panel.
-                            PopulateThumbnails(true);
+                            ClearPicturePanel(true);
                             FocusRightPanel(rightPanel, null);
                         }
                     }
@@ -271,13 +271,13 @@ namespace App
             panel.ScrollControlIntoView(panel.Controls[next]);
             if (isLeftPanel && panel.Controls[next] is PageControl title)
             {
-                FillTopPanel(title);
+                SelectTitleTile(title);
                 ClearLeftSelection(null, null);
-                HandleItemClick(title, null);
+                ShowGalleryFolderPage(title, null);
             }
             else if (panel.Controls[next] is EntryControl gallery)
             {
-                FillMiddlePanel(gallery);
+                SelectGalleryFolderTile(gallery);
                 ClearRightSelection(null, null);
                 HandleNavigate(gallery, "");
             }

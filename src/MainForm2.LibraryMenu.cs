@@ -8,7 +8,7 @@ namespace App
 {
     public sealed partial class MainForm2 : Form
     {
-        private void RebuildMenu()
+        private void RebuildLibraryMenu()
         {
             // Two slots more than entries. Only the first count slots are ever filled, and the
             // null rest are skipped when copied into menuItems.
@@ -151,13 +151,13 @@ namespace App
                 // rebuilds do not stack menus.
                 RemoveLibraryMenu();
                 ToolStripMenuItem libraryMenu = new ToolStripMenuItem(title, null, menuItems);
-                aboutMenuItem.HideDropDown();
-                fileMenuBottomSeparator.HideDropDown();
+                titlesMenuItem.HideDropDown();
+                galleriesMenuItem.HideDropDown();
                 if (menuItems.Length > 0)
                 {
                     mainMenu.Items.Insert(0, libraryMenu);
                 }
-                aboutMenuItem.Text = ResourceLookup.GetString(19383);
+                titlesMenuItem.Text = ResourceLookup.GetString(19383);
                 if (endsWithSeparator && menuItems.Length > 0)
                 {
                     // Only set when the list ended in a separator, which makes the root item the
@@ -224,15 +224,15 @@ namespace App
         }
 
         /// <summary>
-        /// Setting either flag stops a running RebuildMenu scan at its next check.
+        /// Setting either flag stops a running RebuildLibraryMenu scan at its next check.
         /// </summary>
         public void RefreshMenu()
         {
-            if (editMenuItem.Checked)
+            if (stopListBuildingMenuItem.Checked)
             {
                 listBuildingStopped = true;
             }
-            else if (cutMenuItem.Checked)
+            else if (stopScanMenuItem.Checked)
             {
                 ParseAborted = true;
             }
@@ -242,33 +242,33 @@ namespace App
             // Assumes mainMenu holds at least one item.
             mainMenu.Items[0].Text = ResourceLookup.GetString(14951);
             ClearTitlePanel(true);
-            PopulateAlbums(true);
-            PopulateThumbnails(true);
-            OnSecondFilterChanged(leftPanel, null);
-            OnFirstFilterChanged(rightPanel, null);
-            OnThirdFilterChanged(thumbnailPanel, null);
+            ClearGalleryFolderPanel(true);
+            ClearPicturePanel(true);
+            OnLeftPanelLeave(leftPanel, null);
+            OnRightPanelLeave(rightPanel, null);
+            OnThumbnailPanelLeave(thumbnailPanel, null);
             OnSplitterMoved(splitContainer, null);
             filePaths.Clear();
             entries2.Clear();
-            ArchiveSections.Clear();
+            galleryFolderEntries.Clear();
         }
 
         private void OnClearClicked(object sender, EventArgs e)
         {
             ClearTitlePanel(true);
-            PopulateAlbums(true);
-            PopulateThumbnails(true);
+            ClearGalleryFolderPanel(true);
+            ClearPicturePanel(true);
             SetStatusMessage("", CursorState.Get());
             ClearMenuChecks();
-            FolderMenu.Items.Clear();
-            RightMenu.Items.Clear();
+            historyBackMenu.Items.Clear();
+            historyForwardMenu.Items.Clear();
             UpdateRemoveButtons();
             keepOnTop = false;
             showGrid = false;
             allowDrop = false;
-            OnSecondFilterChanged(leftPanel, null);
-            OnFirstFilterChanged(rightPanel, null);
-            OnThirdFilterChanged(thumbnailPanel, null);
+            OnLeftPanelLeave(leftPanel, null);
+            OnRightPanelLeave(rightPanel, null);
+            OnThumbnailPanelLeave(thumbnailPanel, null);
         }
 
         private void OnItemClicked(object sender, EventArgs e)
@@ -280,17 +280,17 @@ namespace App
             {
                 if (!AppHost.GetFlag())
                 {
-                    // In this mode every item except the root goes to HandleItemClick. The root
+                    // In this mode every item except the root goes to ShowGalleryFolderPage. The root
                     // falls through and renders with its empty Tag.
                     if (((ToolStripMenuItem)sender).Text != ResourceLookup.GetString(19295))
                     {
-                        HandleItemClick(sender, e);
+                        ShowGalleryFolderPage(sender, e);
                         return;
                     }
                 }
                 ClearMenuChecks();
                 SetMenuItemChecked(true, ((ToolStripMenuItem)sender).Tag.ToString());
-                RenderPages(((ToolStripMenuItem)sender).Tag.ToString(), "");
+                ShowTitlePage(((ToolStripMenuItem)sender).Tag.ToString(), "");
             }
         }
     }

@@ -12,11 +12,11 @@ namespace App
 			string lastParent = "";
 			int groupStart = 0;
 			groups = EntryListFactory.Call();
-			for (int index = entry.PageNumber; index <= entry.Offset; index++)
+			for (int index = entry.FirstIndex; index <= entry.LastIndex; index++)
 			{
 				InstanceHolder097.Call();
 				if (cancelRequested) break;
-				// Offset may run past the list. Groups always close at the last index, so stopping
+				// LastIndex may run past the list. Groups always close at the last index, so stopping
 				// here loses no group.
 				if (index >= ListCounter.Invoke(filePaths)) return;
 				if (!StringChecker.Call
@@ -53,8 +53,8 @@ namespace App
 						MainForm2.ImageEntry group =
 							new MainForm2.ImageEntry();
 						group.Name = parent;
-						group.PageNumber = groupStart;
-						group.Offset = index;
+						group.FirstIndex = groupStart;
+						group.LastIndex = index;
 						ListAdder.Invoke(groups, group);
 					}
 				}

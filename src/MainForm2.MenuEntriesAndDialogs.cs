@@ -50,11 +50,11 @@ namespace App
         }
         private void OnFolderMenuClick(object sender, System.EventArgs e)
         {
-            ActivateLeftPanelItem(folderContextMenu.Tag.ToString());
+            ActivateLeftPanelItem(titleContextMenu.Tag.ToString());
         }
         private void OnFileMenuClick(object sender, System.EventArgs e)
         {
-            ActivateRightPanelItem(contextMenu.Tag.ToString());
+            ActivateRightPanelItem(galleryFolderContextMenu.Tag.ToString());
         }
         private void ActivateLeftPanelItem(string name)
         {
@@ -70,7 +70,7 @@ namespace App
                     CatalogScanner.ScanRecord codeRecord = CatalogScanner.ScanRecords[recordIndex];
                     string code = codeRecord.Code;
                     CatalogScanner.ScanRecord pathRecord = CatalogScanner.ScanRecords[recordIndex];
-                    SelectMenuItem(code, pathRecord.Path);
+                    RemoveMenuItem(code, pathRecord.Path);
                     CatalogScanner.ScanRecords.RemoveAt(recordIndex);
                     break;
                 }
@@ -110,7 +110,7 @@ namespace App
                     CatalogScanner.ScanRecord codeRecord = CatalogScanner.ScanRecords[recordIndex];
                     string code = codeRecord.Code;
                     CatalogScanner.ScanRecord pathRecord = CatalogScanner.ScanRecords[recordIndex];
-                    SelectMenuItem(code, pathRecord.Path);
+                    RemoveMenuItem(code, pathRecord.Path);
                     CatalogScanner.ScanRecords.RemoveAt(recordIndex);
                     break;
                 }
@@ -169,7 +169,7 @@ namespace App
                 ServiceHolder076.Call();
             }
         }
-        private void ShowFirstDialog(object sender, System.EventArgs e)
+        private void ShowAboutForm(object sender, System.EventArgs e)
         {
             // If the dialog is already open, that instance is handed on and no second copy is
             // created.
@@ -184,7 +184,7 @@ namespace App
             AboutForm dialog = new AboutForm();
             AppRunner.Invoke(dialog);
         }
-        private void ShowSecondDialog(object sender, System.EventArgs e)
+        private void ShowPasswordChangeForm(object sender, System.EventArgs e)
         {
             // If the dialog is already open, that instance is handed on and no second copy is
             // created.
@@ -207,7 +207,7 @@ namespace App
             CatalogScanner.EnableScanning = false;
             ServiceHolder005.Invoke(menuSeparator, false);
             ServiceHolder005.Invoke(saveMenuItem2, false);
-            ServiceHolder005.Invoke(helpIndexMenuItem, false);
+            ServiceHolder005.Invoke(webPageMenuItem, false);
             ServiceHolder040.Invoke(copyMenuItem3, true);
             copyMenuItem3.Text = ResourceLookup.GetString(15067);
             ServiceHolder040.Invoke(pasteMenuItem, true);

@@ -8,16 +8,16 @@ namespace App
 {
     public sealed partial class MainForm2 : Form
     {
-        private void OnPathEntered(object sender, EventArgs e)
+        private void MoveSelectedToEnd(object sender, EventArgs e)
         {
-            string path = this.contextMenu.Tag.ToString();
+            string path = this.galleryFolderContextMenu.Tag.ToString();
 
             var info = new DirectoryInfo(path);
 
             // Specified folder
             if ((info.Attributes & FileAttributes.Directory) == FileAttributes.Directory)
             {
-                var section = this.FindEntry(ref this.ArchiveSections, path);
+                var section = this.FindEntry(ref this.galleryFolderEntries, path);
                 var entry = this.FindEntry(ref this.entries2, this.GetRelativePath(path));
                 // Both the section and the catalogue entry must resolve; otherwise an error is
                 // shown and nothing is moved.
@@ -162,9 +162,9 @@ namespace App
                 }
 
                 var movedPaths = new List<string>();
-                // This copies the section's paths, PageNumber..Offset inclusive, rewritten to
+                // This copies the section's paths, FirstIndex..LastIndex inclusive, rewritten to
                 // newPath, and stops at the end of filePaths.
-                for (int j = section.PageNumber; j <= section.Offset; j += 1)
+                for (int j = section.FirstIndex; j <= section.LastIndex; j += 1)
                 {
                     Application.DoEvents();
                     if (j >= this.filePaths.Count)
@@ -178,10 +178,10 @@ namespace App
                 try
                 {
                     // The insert index is taken after the removal has shifted later items down.
-                    // For example, section 10..14 with entry.Offset 30 removes 5 paths and inserts
+                    // For example, section 10..14 with entry.LastIndex 30 removes 5 paths and inserts
                     // the copies at 26.
-                    this.filePaths.RemoveRange(section.PageNumber, section.Offset - section.PageNumber + 1);
-                    this.filePaths.InsertRange(entry.Offset - (section.Offset - section.PageNumber), movedPaths);
+                    this.filePaths.RemoveRange(section.FirstIndex, section.LastIndex - section.FirstIndex + 1);
+                    this.filePaths.InsertRange(entry.LastIndex - (section.LastIndex - section.FirstIndex), movedPaths);
                 }
                 catch (Exception)
                 {
@@ -190,7 +190,7 @@ namespace App
 
                 this.isLoaded2 = true;
 
-                this.FindRepeatedEntries(out this.ArchiveSections, entry);
+                this.FindRepeatedEntries(out this.galleryFolderEntries, entry);
                 this.deletedFileCount += 1;
 
                 int renamedIndex = -1, lastChildIndex = -1;
@@ -209,9 +209,9 @@ namespace App
                     }
                 }
 
-                // The control is renamed in place only for up to 100 sections or when pageHeight
+                // The control is renamed in place only for up to 100 sections or when galleryFolderPageEnd
                 // equals the section count; otherwise its tile is removed.
-                if (this.ArchiveSections.Count <= 100 || this.pageHeight == this.ArchiveSections.Count)
+                if (this.galleryFolderEntries.Count <= 100 || this.galleryFolderPageEnd == this.galleryFolderEntries.Count)
                 {
                     // If refreshing worked then rename directly
                     if (renamedIndex != -1 && lastChildIndex != -1)
@@ -253,17 +253,17 @@ namespace App
                     }
                 }
 
-                for (int i = 0; i <= this.FolderMenu.Items.Count - 1; i += 1)
+                for (int i = 0; i <= this.historyBackMenu.Items.Count - 1; i += 1)
                 {
                     // Every drop-down item must carry a Tag, since Tag.ToString() throws on null.
-                    if (this.EnsureTrailingSeparator(this.FolderMenu.Items[i].Tag.ToString()).StartsWith(this.EnsureTrailingSeparator(movedFolder), StringComparison.OrdinalIgnoreCase))
-                        this.FolderMenu.Items[i].Tag = this.FolderMenu.Items[i].Tag.ToString().Replace(movedFolder, targetFolder);
+                    if (this.EnsureTrailingSeparator(this.historyBackMenu.Items[i].Tag.ToString()).StartsWith(this.EnsureTrailingSeparator(movedFolder), StringComparison.OrdinalIgnoreCase))
+                        this.historyBackMenu.Items[i].Tag = this.historyBackMenu.Items[i].Tag.ToString().Replace(movedFolder, targetFolder);
                 }
 
-                for (int i = 0; i <= this.RightMenu.Items.Count - 1; i += 1)
+                for (int i = 0; i <= this.historyForwardMenu.Items.Count - 1; i += 1)
                 {
-                    if (this.EnsureTrailingSeparator(this.RightMenu.Items[i].Tag.ToString()).StartsWith(this.EnsureTrailingSeparator(movedFolder), StringComparison.OrdinalIgnoreCase))
-                        this.RightMenu.Items[i].Tag = this.RightMenu.Items[i].Tag.ToString().Replace(movedFolder, targetFolder);
+                    if (this.EnsureTrailingSeparator(this.historyForwardMenu.Items[i].Tag.ToString()).StartsWith(this.EnsureTrailingSeparator(movedFolder), StringComparison.OrdinalIgnoreCase))
+                        this.historyForwardMenu.Items[i].Tag = this.historyForwardMenu.Items[i].Tag.ToString().Replace(movedFolder, targetFolder);
                 }
 
                 // Select the renamed folder
@@ -275,8 +275,8 @@ namespace App
             string parent = this.GetParentFolder(path);
 
             // If the parent is not among the current sections, sections are rebuilt into a local
-            // list, leaving ArchiveSections unchanged.
-            var parentSection = this.FindEntry(ref this.ArchiveSections, parent);
+            // list, leaving galleryFolderEntries unchanged.
+            var parentSection = this.FindEntry(ref this.galleryFolderEntries, parent);
             if (this.IsBlankPath(parentSection.Name))
             {
                 List<ImageEntry> results;
@@ -404,7 +404,7 @@ namespace App
                 return;
             }
 
-            for (int i = parentSection.PageNumber; i <= parentSection.Offset; i += 1)
+            for (int i = parentSection.FirstIndex; i <= parentSection.LastIndex; i += 1)
             {
                 Application.DoEvents();
                 if (i >= this.filePaths.Count) break;
@@ -415,10 +415,10 @@ namespace App
                 }
             }
 
-            // After one path is removed from the section, parentSection.Offset is the slot just past
+            // After one path is removed from the section, parentSection.LastIndex is the slot just past
             // the section's last file, so the new file is listed last. For example, section 10..14
             // with path at 11 puts newFile at 14.
-            this.filePaths.Insert(parentSection.Offset, newFile);
+            this.filePaths.Insert(parentSection.LastIndex, newFile);
 
             this.isLoaded2 = true;
 
@@ -441,7 +441,7 @@ namespace App
 
             // The thumbnail is renamed in place only when the section has at most 50 files or
             // groupIndex * 50 covers them; otherwise it is removed.
-            if (this.groupIndex * 50 >= parentSection.Offset - parentSection.PageNumber + 1 || parentSection.Offset - parentSection.PageNumber + 1 <= 50)
+            if (this.groupIndex * 50 >= parentSection.LastIndex - parentSection.FirstIndex + 1 || parentSection.LastIndex - parentSection.FirstIndex + 1 <= 50)
             {
                 // If refreshing worked then rename directly
                 if (lastThumbIndex != -1 && renamedThumbIndex != -1)
@@ -474,11 +474,11 @@ namespace App
                 this.ApplyToSecondaryPanel(parentSection, true);
 
             // Select the renamed file
-            if (this.ArchiveSections.Count > 0)
+            if (this.galleryFolderEntries.Count > 0)
             {
                 // The primary panel is re-applied only when the file's folder is the first
                 // section.
-                if (string.Equals(parentSection.Name, this.ArchiveSections[0].Name, StringComparison.OrdinalIgnoreCase))
+                if (string.Equals(parentSection.Name, this.galleryFolderEntries[0].Name, StringComparison.OrdinalIgnoreCase))
                     this.ApplyToPrimaryPanel(this.FindEntry(ref this.entries2, this.GetRelativePath(parentSection.Name)), true);
             }
         }

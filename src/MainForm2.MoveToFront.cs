@@ -9,9 +9,9 @@ namespace App
         /// branch renames on disk first, then rewrites filePaths, the panels, the catalogue records
         /// and the menus.
         /// </summary>
-        private void OnCopyClick(object sender, System.EventArgs e)
+        private void MoveSelectedToFront(object sender, System.EventArgs e)
         {
-            string path = TextAccessor.Invoke(TagAccessor.Invoke(contextMenu));
+            string path = TextAccessor.Invoke(TagAccessor.Invoke(galleryFolderContextMenu));
             System.IO.DirectoryInfo selectedDir = DirectoryInfoFactory.Call(path);
             MainForm2.ImageEntry sourceEntry, targetEntry;
             string folderPath;
@@ -59,7 +59,7 @@ namespace App
                 // Both must have a non-blank Name, or the method reports the 25536 message and
                 // stops before anything on disk changes.
                 sourceEntry = FindEntry(
-                    ref ArchiveSections,
+                    ref galleryFolderEntries,
                     path
                 );
                 targetEntry = FindEntry(
@@ -432,13 +432,13 @@ namespace App
                     return;
                 }
                 movedPaths = InternalHolder64.Call();
-                // Collects the rewritten paths of the source section, PageNumber to Offset
+                // Collects the rewritten paths of the source section, FirstIndex to LastIndex
                 // inclusive, before anything is removed. The removal below shifts the indices, so
                 // the copies have to be taken first. The loop stops early if the section runs past
                 // the end of filePaths.
                 for (
-                    pathIndex = sourceEntry.PageNumber;
-                    pathIndex <= sourceEntry.Offset;
+                    pathIndex = sourceEntry.FirstIndex;
+                    pathIndex <= sourceEntry.LastIndex;
                     pathIndex++
                 )
                 {
@@ -463,22 +463,22 @@ namespace App
                         )
                     );
                 }
-                // Removes Offset - PageNumber + 1 items from the source section and inserts the
-                // collected paths at targetEntry.PageNumber. For example, PageNumber 4 and Offset
+                // Removes LastIndex - FirstIndex + 1 items from the source section and inserts the
+                // collected paths at targetEntry.FirstIndex. For example, FirstIndex 4 and LastIndex
                 // 9 remove 6 items. Any exception here is reported with the 26213 message, and the
                 // disk rename is not undone.
                 try
                 {
                     ServiceHolder135.Invoke(
                         filePaths,
-                        sourceEntry.PageNumber,
-                        sourceEntry.Offset -
-                        sourceEntry.PageNumber +
+                        sourceEntry.FirstIndex,
+                        sourceEntry.LastIndex -
+                        sourceEntry.FirstIndex +
                         1
                     );
                     RangeInserter.Invoke(
                         filePaths,
-                        targetEntry.PageNumber,
+                        targetEntry.FirstIndex,
                         movedPaths
                     );
                 }
@@ -490,10 +490,10 @@ namespace App
                     );
                 }
                 isLoaded2 = true;
-                // Rebuilds ArchiveSections from targetEntry. It runs after filePaths is reordered,
-                // and every later read of ArchiveSections sees the rebuilt list.
+                // Rebuilds galleryFolderEntries from targetEntry. It runs after filePaths is reordered,
+                // and every later read of galleryFolderEntries sees the rebuilt list.
                 FindRepeatedEntries(
-                    out ArchiveSections,
+                    out galleryFolderEntries,
                     targetEntry
                 );
                 controlIndex = 0;
@@ -569,11 +569,11 @@ namespace App
                                     ),
                                     newPath
                                 );
-                                // When pageWidth is 0, the renamed folder's tile is moved to the
+                                // When galleryFolderPageStart is 0, the renamed folder's tile is moved to the
                                 // front (child index 0). Otherwise the tile is removed through
                                 // RemoveFolderEntry.
                                 if (
-                                    pageWidth == 0
+                                    galleryFolderPageStart == 0
                                 )
                                 {
                                     ProtectedHolder82.Invoke(
@@ -706,14 +706,14 @@ namespace App
                     scanIndex++;
                 }
                 folderMenuIndex = 0;
-                // For each FolderMenu item that matches folderPath, the Tag receives the item's
+                // For each historyBackMenu item that matches folderPath, the Tag receives the item's
                 // text with folderPath swapped for newFolderPath. Nothing else on the item is
                 // changed here.
                 while (
                     folderMenuIndex <
                     CountReader2.Invoke(
                         InstanceHolder149.Invoke(
-                            FolderMenu
+                            historyBackMenu
                         )
                     )
                 )
@@ -725,7 +725,7 @@ namespace App
                                     InstanceHolder145.Invoke(
                                         ProtectedHolder48.Invoke(
                                             InstanceHolder149.Invoke(
-                                                FolderMenu
+                                                historyBackMenu
                                             ),
                                             folderMenuIndex
                                         )
@@ -740,7 +740,7 @@ namespace App
                         TagSetter.Invoke(
                             ProtectedHolder48.Invoke(
                                 InstanceHolder149.Invoke(
-                                    FolderMenu
+                                    historyBackMenu
                                 ),
                                 folderMenuIndex
                             ),
@@ -749,7 +749,7 @@ namespace App
                                     InstanceHolder145.Invoke(
                                         ProtectedHolder48.Invoke(
                                             InstanceHolder149.Invoke(
-                                                FolderMenu
+                                                historyBackMenu
                                             ),
                                             folderMenuIndex
                                         )
@@ -763,12 +763,12 @@ namespace App
                     folderMenuIndex++;
                 }
                 rightMenuIndex = 0;
-                // Same rewrite as for FolderMenu, applied to the RightMenu items.
+                // Same rewrite as for historyBackMenu, applied to the historyForwardMenu items.
                 while (
                     rightMenuIndex <
                     CountReader2.Invoke(
                         InstanceHolder149.Invoke(
-                            RightMenu
+                            historyForwardMenu
                         )
                     )
                 )
@@ -780,7 +780,7 @@ namespace App
                                     InstanceHolder145.Invoke(
                                         ProtectedHolder48.Invoke(
                                             InstanceHolder149.Invoke(
-                                                RightMenu
+                                                historyForwardMenu
                                             ),
                                             rightMenuIndex
                                         )
@@ -795,7 +795,7 @@ namespace App
                         TagSetter.Invoke(
                             ProtectedHolder48.Invoke(
                                 InstanceHolder149.Invoke(
-                                    RightMenu
+                                    historyForwardMenu
                                 ),
                                 rightMenuIndex
                             ),
@@ -804,7 +804,7 @@ namespace App
                                     InstanceHolder145.Invoke(
                                         ProtectedHolder48.Invoke(
                                             InstanceHolder149.Invoke(
-                                                RightMenu
+                                                historyForwardMenu
                                             ),
                                             rightMenuIndex
                                         )
@@ -822,12 +822,12 @@ namespace App
                 ApplyToPrimaryPanel(targetEntry, true);
                 return;
             }
-            // File branch. The parent folder's entry is looked up in ArchiveSections first. If it
+            // File branch. The parent folder's entry is looked up in galleryFolderEntries first. If it
             // is not found there, it is looked up in the entries repeated from the file's relative
             // entry in entries2.
             parentFolder = GetParentFolder(path);
             entry = FindEntry(
-                ref ArchiveSections,
+                ref galleryFolderEntries,
                 parentFolder
             );
             if (
@@ -1201,13 +1201,13 @@ namespace App
                 );
                 return;
             }
-            // Within the entry's range, PageNumber to Offset inclusive, only the first path equal
+            // Within the entry's range, FirstIndex to LastIndex inclusive, only the first path equal
             // to the old one, ignoring case, is removed. The new path then goes to
-            // entry.PageNumber, the start of the section, because its number was set below the
+            // entry.FirstIndex, the start of the section, because its number was set below the
             // first file's.
             for (
-                filePathIndex = entry.PageNumber;
-                filePathIndex <= entry.Offset;
+                filePathIndex = entry.FirstIndex;
+                filePathIndex <= entry.LastIndex;
                 filePathIndex++
             )
             {
@@ -1239,7 +1239,7 @@ namespace App
             }
             ItemInserter.Invoke(
                 filePaths,
-                entry.PageNumber,
+                entry.FirstIndex,
                 newFilePath
             );
             isLoaded2 = true;
@@ -1398,14 +1398,14 @@ namespace App
             // when the renamed file's folder is the first section, compared ignoring case.
             if (
                 ProtectedHolder01.Invoke(
-                    ArchiveSections
+                    galleryFolderEntries
                 ) > 0
             )
             {
                 string entryName = entry.Name;
                 MainForm2.ImageEntry firstSection =
                     EntryAt.Invoke(
-                        ArchiveSections,
+                        galleryFolderEntries,
                         0
                     );
                 if (

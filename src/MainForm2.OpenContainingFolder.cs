@@ -10,7 +10,7 @@ namespace App
         private void OpenContainingFolder(object sender, EventArgs e)
         {
             // The menu's Tag holds the path of the picture or folder it was opened on.
-            var path = Convert.ToString(contextMenu.Tag);
+            var path = Convert.ToString(galleryFolderContextMenu.Tag);
 
             var info = new DirectoryInfo(path);
 

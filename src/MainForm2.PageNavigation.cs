@@ -20,7 +20,7 @@ namespace App
             // one, and the newer call overwrites lastSaveTicks.
             lastSaveTicks = DateTime.UtcNow.Ticks;
             long startTicks = lastSaveTicks;
-            PopulateThumbnails(false);
+            ClearPicturePanel(false);
             int loadedCount = 0;
             int startShift = 0;
 
@@ -46,9 +46,9 @@ namespace App
                 sectionPath = Convert.ToString(((Button)sender).Tag);
             }
 
-            ImageEntry section = FindEntry(ref ArchiveSections, sectionPath);
+            ImageEntry section = FindEntry(ref galleryFolderEntries, sectionPath);
 
-            // If the name is not in ArchiveSections, look it up again among the repeated entries
+            // If the name is not in galleryFolderEntries, look it up again among the repeated entries
             // of entries2.
             if (IsBlankPath(section.Name))
             {
@@ -103,25 +103,25 @@ namespace App
 
             if (sender is EntryControl || sender is ToolStripMenuItem && ((ToolStripMenuItem)sender).OwnerItem != null)
             {
-                RightMenu.Items.Clear();
+                historyForwardMenu.Items.Clear();
             }
 
             UpdateRemoveButtons();
             currentSelection = section;
             deletedFolderCount = 0;
-            isActive = true;
-            // Offset is inclusive. Indexes past the end of filePaths stop the scan.
-            for (int i = section.PageNumber; i <= section.Offset; i++)
+            isPictureLoading = true;
+            // LastIndex is inclusive. Indexes past the end of filePaths stop the scan.
+            for (int i = section.FirstIndex; i <= section.LastIndex; i++)
             {
                 Application.DoEvents();
                 // A newer navigation has started since this one began, so this call stops without
                 // touching the page that call is building.
                 if (startTicks < lastSaveTicks)
                 {
-                    isActive = false;
+                    isPictureLoading = false;
                     return;
                 }
-                else if (cancelRequested || !isActive)
+                else if (cancelRequested || !isPictureLoading)
                 {
                     break;
                 }
@@ -131,9 +131,9 @@ namespace App
                 }
                 else if (VisualBasic.Strings.Left(filePaths[i], 2) != ResourceLookup.GetString(19592))
                 {
-                    // The first index kept is PageNumber + groupIndex*50 - startShift. For
-                    // example, PageNumber 100, groupIndex 2 and startShift 3 start at 197.
-                    if (EnsureTrailingSeparator(filePaths[i]).StartsWith(EnsureTrailingSeparator(sectionPath), StringComparison.OrdinalIgnoreCase) && i >= section.PageNumber + ((groupIndex * 50) - startShift))
+                    // The first index kept is FirstIndex + groupIndex*50 - startShift. For
+                    // example, FirstIndex 100, groupIndex 2 and startShift 3 start at 197.
+                    if (EnsureTrailingSeparator(filePaths[i]).StartsWith(EnsureTrailingSeparator(sectionPath), StringComparison.OrdinalIgnoreCase) && i >= section.FirstIndex + ((groupIndex * 50) - startShift))
                     {
                         if (paths.Count >= 50)
                         {
@@ -158,10 +158,10 @@ namespace App
                 // As above, a newer navigation owns the strip and the page buttons now.
                 if (startTicks < lastSaveTicks)
                 {
-                    isActive = false;
+                    isPictureLoading = false;
                     return;
                 }
-                else if (cancelRequested || !isActive || i >= 50)
+                else if (cancelRequested || !isPictureLoading || i >= 50)
                 {
                     break;
                 }
@@ -170,7 +170,7 @@ namespace App
                 {
                     if (thumbnailPanel.Controls.Count == 0)
                     {
-                        BuildStrip();
+                        BuildPictureStrip();
                     }
 
                     Image img = null;
@@ -184,11 +184,11 @@ namespace App
                     // empty boxes.
                     PictureBox pictureBox = (PictureBox)thumbnailPanel.Controls[loadedCount];
                     pictureBox.Image = ResizeImage(ref img, pictureBox.ClientSize.Height, ScaleToImageAspect(ref img, pictureBox.ClientSize.Height));
-                    pictureBox.Width = ComputePictureOffset(pictureBox);
+                    pictureBox.Width = ComputePictureWidth(pictureBox);
                     if (pictureBox.ClientSize.Height != thumbnailPanel.ClientSize.Height - 25)
                     {
                         pictureBox.Height = thumbnailPanel.ClientSize.Height - 25;
-                        pictureBox.Width = ComputePictureOffset(pictureBox);
+                        pictureBox.Width = ComputePictureWidth(pictureBox);
                     }
 
                     pictureBox.Tag = paths[i];
@@ -201,14 +201,14 @@ namespace App
                         Application.DoEvents();
                         if (startTicks < lastSaveTicks)
                         {
-                            isActive = false;
+                            isPictureLoading = false;
                             return;
                         }
                         if (string.Equals(titleRecord.Code, paths[i], StringComparison.OrdinalIgnoreCase))
                         {
                             // loadedCount was already incremented, so the box just filled is at
                             // loadedCount - 1.
-                            BuildThumbnail((PictureBox)thumbnailPanel.Controls[loadedCount - 1], titleRecord.Path);
+                            ShowPictureLabel((PictureBox)thumbnailPanel.Controls[loadedCount - 1], titleRecord.Path);
                             break;
                         }
                     }
@@ -220,8 +220,8 @@ namespace App
                 SetStatusMessage(string.Concat("Loading...Please wait..\r\n", loadedCount.ToString(), ResourceLookup.GetString(23155)), new PictureBox());
             }
 
-            // The count is inclusive. PageNumber 10 and Offset 129 give 120.
-            int total = section.Offset - section.PageNumber + 1;
+            // The count is inclusive. FirstIndex 10 and LastIndex 129 give 120.
+            int total = section.LastIndex - section.FirstIndex + 1;
             // The next button appears only when a full page of fifty was chosen, even if some of
             // them failed to load.
             if (paths.Count < 50)
@@ -282,7 +282,7 @@ namespace App
                 backButton.Visible = false;
             }
 
-            isActive = false;
+            isPictureLoading = false;
         }
     }
 }

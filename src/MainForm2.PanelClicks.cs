@@ -86,11 +86,11 @@ namespace App
                 {
                     // The menu's name comes from the caption's tag text, or from a menu item when
                     // the sender is not a CaptionLabel.
-                    LabelNameSetter.Invoke(contextMenu, sender is CaptionLabel ? TextAccessor.Invoke(TagAccessor.Invoke((CaptionLabel)sender)) : TextAccessor.Invoke(InstanceHolder145.Invoke((ToolStripMenuItem)sender)));
+                    LabelNameSetter.Invoke(galleryFolderContextMenu, sender is CaptionLabel ? TextAccessor.Invoke(TagAccessor.Invoke((CaptionLabel)sender)) : TextAccessor.Invoke(InstanceHolder145.Invoke((ToolStripMenuItem)sender)));
                     Point cursor = CursorLocator.Call();
                     int left = InstanceHolder107.Call(ref cursor);
                     Point cursorAgain = CursorLocator.Call();
-                    MenuPositioner.Invoke(contextMenu, left, PointConverter.Call(ref cursorAgain));
+                    MenuPositioner.Invoke(galleryFolderContextMenu, left, PointConverter.Call(ref cursorAgain));
                 }
                 catch
                 {
@@ -113,7 +113,7 @@ namespace App
                 }
             }
 
-            FillMiddlePanel((CaptionLabel)sender);
+            SelectGalleryFolderTile((CaptionLabel)sender);
             ClearRightSelection(null, null);
             HandleNavigate(sender, "");
         }
@@ -126,25 +126,25 @@ namespace App
             {
                 // Decides which list the clicked item belongs to by comparing names, ignoring
                 // case.
-                if (StringMatcher.Invoke(ProtectedHolder86.Invoke(ProtectedHolder14.Invoke((ToolStripMenuItem)sender)), ProtectedHolder86.Invoke(FolderMenu), StringComparison.OrdinalIgnoreCase))
+                if (StringMatcher.Invoke(ProtectedHolder86.Invoke(ProtectedHolder14.Invoke((ToolStripMenuItem)sender)), ProtectedHolder86.Invoke(historyBackMenu), StringComparison.OrdinalIgnoreCase))
                 {
                     AddRecentFileMenuItem(currentSelection, false);
                     // Moves leading entries into the other list at index 0, one at a time, as long
                     // as the loop condition on the clicked item holds. An entry named as the other
                     // list's first is dropped instead, so that name is not listed twice.
-                    while (StringChecker.Call(ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(FolderMenu), 0)), ServiceHolder071.Invoke((ToolStripMenuItem)sender)))
+                    while (StringChecker.Call(ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(historyBackMenu), 0)), ServiceHolder071.Invoke((ToolStripMenuItem)sender)))
                     {
-                        if (CountReader2.Invoke(InstanceHolder149.Invoke(RightMenu)) == 0 || StringChecker.Call(ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(RightMenu), 0)), ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(FolderMenu), 0))))
+                        if (CountReader2.Invoke(InstanceHolder149.Invoke(historyForwardMenu)) == 0 || StringChecker.Call(ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(historyForwardMenu), 0)), ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(historyBackMenu), 0))))
                         {
-                            ItemMover.Invoke(InstanceHolder149.Invoke(RightMenu), 0, ProtectedHolder48.Invoke(InstanceHolder149.Invoke(FolderMenu), 0));
+                            ItemMover.Invoke(InstanceHolder149.Invoke(historyForwardMenu), 0, ProtectedHolder48.Invoke(InstanceHolder149.Invoke(historyBackMenu), 0));
                         }
                         else
                         {
-                            SelectionSetter.Invoke(InstanceHolder149.Invoke(FolderMenu), 0);
+                            SelectionSetter.Invoke(InstanceHolder149.Invoke(historyBackMenu), 0);
                         }
                     }
 
-                    SelectionSetter.Invoke(InstanceHolder149.Invoke(FolderMenu), 0);
+                    SelectionSetter.Invoke(InstanceHolder149.Invoke(historyBackMenu), 0);
                     UpdateRemoveButtons();
                     // The selection is cleared so a later click does not move the same entry
                     // again.
@@ -152,22 +152,22 @@ namespace App
                 }
                 else
                 {
-                    if (StringMatcher.Invoke(ProtectedHolder86.Invoke(ProtectedHolder14.Invoke((ToolStripMenuItem)sender)), ProtectedHolder86.Invoke(RightMenu), StringComparison.OrdinalIgnoreCase))
+                    if (StringMatcher.Invoke(ProtectedHolder86.Invoke(ProtectedHolder14.Invoke((ToolStripMenuItem)sender)), ProtectedHolder86.Invoke(historyForwardMenu), StringComparison.OrdinalIgnoreCase))
                     {
                         AddRecentFileMenuItem(currentSelection, true);
-                        while (StringChecker.Call(ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(RightMenu), 0)), ServiceHolder071.Invoke((ToolStripMenuItem)sender)))
+                        while (StringChecker.Call(ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(historyForwardMenu), 0)), ServiceHolder071.Invoke((ToolStripMenuItem)sender)))
                         {
-                            if (CountReader2.Invoke(InstanceHolder149.Invoke(FolderMenu)) == 0 || StringChecker.Call(ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(FolderMenu), 0)), ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(RightMenu), 0))))
+                            if (CountReader2.Invoke(InstanceHolder149.Invoke(historyBackMenu)) == 0 || StringChecker.Call(ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(historyBackMenu), 0)), ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(historyForwardMenu), 0))))
                             {
-                                ItemMover.Invoke(InstanceHolder149.Invoke(FolderMenu), 0, ProtectedHolder48.Invoke(InstanceHolder149.Invoke(RightMenu), 0));
+                                ItemMover.Invoke(InstanceHolder149.Invoke(historyBackMenu), 0, ProtectedHolder48.Invoke(InstanceHolder149.Invoke(historyForwardMenu), 0));
                             }
                             else
                             {
-                                SelectionSetter.Invoke(InstanceHolder149.Invoke(RightMenu), 0);
+                                SelectionSetter.Invoke(InstanceHolder149.Invoke(historyForwardMenu), 0);
                             }
                         }
 
-                        SelectionSetter.Invoke(InstanceHolder149.Invoke(RightMenu), 0);
+                        SelectionSetter.Invoke(InstanceHolder149.Invoke(historyForwardMenu), 0);
                         UpdateRemoveButtons();
                         currentSelection = default(MainForm2.ImageEntry);
                     }
@@ -191,26 +191,26 @@ namespace App
         {
             // Remove and Clear follow each list's count, so an empty list disables both of its
             // buttons.
-            if (CountReader2.Invoke(InstanceHolder149.Invoke(FolderMenu)) > 0)
+            if (CountReader2.Invoke(InstanceHolder149.Invoke(historyBackMenu)) > 0)
             {
-                ControlEnabler2.Invoke(LeftRemoveButton, true);
-                ControlEnabler2.Invoke(LeftClearButton, true);
+                ControlEnabler2.Invoke(historyBackButton, true);
+                ControlEnabler2.Invoke(historyBackListButton, true);
             }
             else
             {
-                ControlEnabler2.Invoke(LeftRemoveButton, false);
-                ControlEnabler2.Invoke(LeftClearButton, false);
+                ControlEnabler2.Invoke(historyBackButton, false);
+                ControlEnabler2.Invoke(historyBackListButton, false);
             }
 
-            if (CountReader2.Invoke(InstanceHolder149.Invoke(RightMenu)) > 0)
+            if (CountReader2.Invoke(InstanceHolder149.Invoke(historyForwardMenu)) > 0)
             {
-                ControlEnabler2.Invoke(RightRemoveButton, true);
-                ControlEnabler2.Invoke(RightClearButton, true);
+                ControlEnabler2.Invoke(historyForwardButton, true);
+                ControlEnabler2.Invoke(historyForwardListButton, true);
             }
             else
             {
-                ControlEnabler2.Invoke(RightRemoveButton, false);
-                ControlEnabler2.Invoke(RightClearButton, false);
+                ControlEnabler2.Invoke(historyForwardButton, false);
+                ControlEnabler2.Invoke(historyForwardListButton, false);
             }
         }
 

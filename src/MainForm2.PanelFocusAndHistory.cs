@@ -7,54 +7,54 @@ public sealed partial class MainForm2 : System.Windows.Forms.Form {
 /// <summary>
 /// Nothing is focused unless at least one of the other two panels passes ControlStateReader.
 /// </summary>
-private void OnFirstFilterChanged(object sender, EventArgs e) {
+private void OnRightPanelLeave(object sender, EventArgs e) {
 if (allowDrop == true) {
 if (ControlStateReader.Invoke(leftPanel) || ControlStateReader.Invoke(thumbnailPanel)) ControlAttach.Invoke(rightPanel);
 }
 if (allowDrop == false) {
 LabelTextSetter.Invoke(rightPanel, EmptyValueProvider.Call());
-LabelTextSetter.Invoke(albumLabel, EmptyValueProvider.Call());}}private void OnSecondFilterChanged(object sender, EventArgs e) {
+LabelTextSetter.Invoke(galleryFoldersLabel, EmptyValueProvider.Call());}}private void OnLeftPanelLeave(object sender, EventArgs e) {
 if (showGrid == true) {
 if (ControlStateReader.Invoke(rightPanel) || ControlStateReader.Invoke(thumbnailPanel)) ControlAttach.Invoke(leftPanel);
 }
 if (showGrid == false) {
 LabelTextSetter.Invoke(leftPanel, EmptyValueProvider.Call());
-LabelTextSetter.Invoke(libraryLabel, EmptyValueProvider.Call());}}private void OnThirdFilterChanged(object sender, EventArgs e) {
+LabelTextSetter.Invoke(titlesLabel, EmptyValueProvider.Call());}}private void OnThumbnailPanelLeave(object sender, EventArgs e) {
 if (keepOnTop == true) {
 if (ControlStateReader.Invoke(leftPanel) || ControlStateReader.Invoke(rightPanel)) ControlAttach.Invoke(thumbnailPanel);
 }
 if (keepOnTop == false) {
 LabelTextSetter.Invoke(thumbnailPanel, EmptyValueProvider.Call());
-LabelTextSetter.Invoke(hintLabel, EmptyValueProvider.Call());}}private void SelectFirstMode(object sender, EventArgs e) {
+LabelTextSetter.Invoke(picturesLabel, EmptyValueProvider.Call());}}private void OnLeftPanelEnter(object sender, EventArgs e) {
 // Each mode sets exactly one of the three flags and clears the other two. The matching labels get
 // the other text, and the remaining labels are emptied.
 showGrid = true;
 allowDrop = false;
 keepOnTop = false;
 LabelTextSetter.Invoke(leftPanel, InstanceHolder068.Call());
-LabelTextSetter.Invoke(libraryLabel, InstanceHolder068.Call());
+LabelTextSetter.Invoke(titlesLabel, InstanceHolder068.Call());
 LabelTextSetter.Invoke(thumbnailPanel, EmptyValueProvider.Call());
-LabelTextSetter.Invoke(hintLabel, EmptyValueProvider.Call());
+LabelTextSetter.Invoke(picturesLabel, EmptyValueProvider.Call());
 LabelTextSetter.Invoke(rightPanel, EmptyValueProvider.Call());
-LabelTextSetter.Invoke(albumLabel, EmptyValueProvider.Call());}private void SelectSecondMode(object sender, EventArgs e) {
+LabelTextSetter.Invoke(galleryFoldersLabel, EmptyValueProvider.Call());}private void OnRightPanelEnter(object sender, EventArgs e) {
 allowDrop = true;
 showGrid = false;
 keepOnTop = false;
 LabelTextSetter.Invoke(rightPanel, InstanceHolder068.Call());
-LabelTextSetter.Invoke(albumLabel, InstanceHolder068.Call());
+LabelTextSetter.Invoke(galleryFoldersLabel, InstanceHolder068.Call());
 LabelTextSetter.Invoke(thumbnailPanel, EmptyValueProvider.Call());
-LabelTextSetter.Invoke(hintLabel, EmptyValueProvider.Call());
+LabelTextSetter.Invoke(picturesLabel, EmptyValueProvider.Call());
 LabelTextSetter.Invoke(leftPanel, EmptyValueProvider.Call());
-LabelTextSetter.Invoke(libraryLabel, EmptyValueProvider.Call());}private void SelectThirdMode(object sender, EventArgs e) {
+LabelTextSetter.Invoke(titlesLabel, EmptyValueProvider.Call());}private void OnThumbnailPanelEnter(object sender, EventArgs e) {
 keepOnTop = true;
 showGrid = false;
 allowDrop = false;
 LabelTextSetter.Invoke(thumbnailPanel, InstanceHolder068.Call());
-LabelTextSetter.Invoke(hintLabel, InstanceHolder068.Call());
+LabelTextSetter.Invoke(picturesLabel, InstanceHolder068.Call());
 LabelTextSetter.Invoke(leftPanel, EmptyValueProvider.Call());
-LabelTextSetter.Invoke(libraryLabel, EmptyValueProvider.Call());
+LabelTextSetter.Invoke(titlesLabel, EmptyValueProvider.Call());
 LabelTextSetter.Invoke(rightPanel, EmptyValueProvider.Call());
-LabelTextSetter.Invoke(albumLabel, EmptyValueProvider.Call());}private void RefreshModeIndicators(object sender, EventArgs e) {
+LabelTextSetter.Invoke(galleryFoldersLabel, EmptyValueProvider.Call());}private void RefocusActivePanel(object sender, EventArgs e) {
 if (showGrid == true) {
 ControlAttach.Invoke(leftPanel);
 }
@@ -63,18 +63,18 @@ ControlAttach.Invoke(rightPanel);
 }
 if (keepOnTop == true) {
 ControlAttach.Invoke(thumbnailPanel);
-}}private void ResetModes(object sender, EventArgs e) {
+}}private void OnSearchBoxEnter(object sender, EventArgs e) {
 // Clears all three flags, so after a reset no mode is active.
 showGrid = false;
 allowDrop = false;
 keepOnTop = false;
-ControlAttach.Invoke(searchTextBox);}private void OnReloadRequested(object sender, EventArgs e) {
+ControlAttach.Invoke(searchTextBox);}private void OnExportClick(object sender, EventArgs e) {
 ExportList();}private void CommitEditedPath(object sender, EventArgs e) {
 // Nothing is rendered when entries2 is empty or the trimmed path is blank.
 if (ProtectedHolder01.Invoke(entries2) == 0 || IsBlankPath(StringTrimmer.Invoke(ProtectedHolder86.Invoke(searchTextBox)))) {
 return;
 }InstanceHolder075.Invoke(searchTextBox);
-RenderPages(ProtectedHolder86.Invoke(searchTextBox), "");}private void OnEditKeyDown(object sender, KeyEventArgs e) {
+ShowTitlePage(ProtectedHolder86.Invoke(searchTextBox), "");}private void OnEditKeyDown(object sender, KeyEventArgs e) {
 if (ProtectedHolder123.Invoke(e) == Keys.Return) {
 // Both arguments are null here, which works because CommitEditedPath never reads them.
 CommitEditedPath(null, null);
@@ -84,12 +84,12 @@ ServiceHolder048.Invoke(searchTextBox, "");}}private void ToggleCollapsedPanel(o
 // moves to 25. Otherwise it restores the kept distance. A nonzero maxPages therefore means
 // "collapsed".
 if (ChildCounter.Invoke(ChildCollection.Invoke(splitContainer)) > 25) {
-ProtectedHolder114.Invoke(libraryLabel, new Size(0, 0));
+ProtectedHolder114.Invoke(titlesLabel, new Size(0, 0));
 maxPages = ChildCounter.Invoke(ChildCollection.Invoke(splitContainer));SplitterDistanceSetter.Invoke(splitContainer, 25);
 ButtonImageSetter.Invoke(loadAllButton, ProtectedHolder131.Invoke(footerBox));
 ToolTipBinder.Invoke(HoverTips, loadAllButton, ResourceLookup.GetString(25413));
 } else {
-ProtectedHolder114.Invoke(libraryLabel, new Size(128, 128));
+ProtectedHolder114.Invoke(titlesLabel, new Size(128, 128));
 SplitterDistanceSetter.Invoke(splitContainer, maxPages);
 ButtonImageSetter.Invoke(loadAllButton, ProtectedHolder131.Invoke(headerBox));
 ToolTipBinder.Invoke(HoverTips, loadAllButton, ResourceLookup.GetString(10652));
@@ -113,7 +113,7 @@ UpdateLeftArrows();}private void RestoreSplitterDistance(object sender, EventArg
 // While collapsed, the splitter is pinned back to 25 each time this runs.
 if (maxPages != 0) {
 SplitterDistanceSetter.Invoke(splitContainer, 25);
-}}private void ShowOrFocusPreviewForm(object sender, EventArgs e) {
+}}private void ShowFolderSelectionForm(object sender, EventArgs e) {
 // Only one window of this type is kept. The first one found gets the call, and a new one is
 // created only when none is open.
 foreach (Form openForm in InternalHolder115.Call()) {
@@ -123,7 +123,7 @@ return;
 }
 }
 FolderSelectionForm form = new FolderSelectionForm();
-AppRunner.Invoke(form);}private void ShowOrFocusOptionsForm(object sender, EventArgs e) {
+AppRunner.Invoke(form);}private void ShowPictureBrowserForm(object sender, EventArgs e) {
 foreach (Form openForm in InternalHolder115.Call()) {
 if (openForm is PictureBrowserForm) {
 ServiceHolder090.Invoke((PictureBrowserForm)openForm);
@@ -131,7 +131,7 @@ return;
 }
 }
 PictureBrowserForm form = new PictureBrowserForm();
-AppRunner.Invoke(form);}private void ShowHelp(object sender, EventArgs e) {
+AppRunner.Invoke(form);}private void ExitApplication(object sender, EventArgs e) {
 ServiceHolder014.Call();}private void AddRecentFileMenuItem(ImageEntry entry, bool toFolderMenu) {
 ToolStripMenuItem historyItem = MenuItemFactory.Call();
 
@@ -149,19 +149,19 @@ folderPath = entry.Name;
 InstanceHolder120.Invoke(historyItem, InstanceHolder109.Call(ProtectedHolder88.Invoke(relativePath, ServiceHolder051.Invoke(relativePath, '\\') + 1), ResourceLookup.GetString(10344), ProtectedHolder88.Invoke(folderPath, StringIndexer.Invoke(folderPath, ResourceLookup.GetString(1586)) + 1)));
 TagSetter.Invoke(historyItem, entry.Name);
 ClickHandlerAdder.Invoke(historyItem, new EventHandler(OnMenuItemClick));
-// The flag picks the menu: FolderMenu when true, RightMenu when false.
+// The flag picks the menu: historyBackMenu when true, historyForwardMenu when false.
 if (toFolderMenu) {
 // The item is inserted at the top only when the menu is empty or the check on the top item's text
 // and the new text returns true. Otherwise it is never added.
-if (CountReader2.Invoke(InstanceHolder149.Invoke(FolderMenu)) == 0 || StringChecker.Call(ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(FolderMenu), 0)), ServiceHolder071.Invoke(historyItem))) {
-ItemMover.Invoke(InstanceHolder149.Invoke(FolderMenu), 0, historyItem);
+if (CountReader2.Invoke(InstanceHolder149.Invoke(historyBackMenu)) == 0 || StringChecker.Call(ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(historyBackMenu), 0)), ServiceHolder071.Invoke(historyItem))) {
+ItemMover.Invoke(InstanceHolder149.Invoke(historyBackMenu), 0, historyItem);
 }
 } else {
-if (CountReader2.Invoke(InstanceHolder149.Invoke(RightMenu)) == 0 || StringChecker.Call(ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(RightMenu), 0)), ServiceHolder071.Invoke(historyItem))) {
-ItemMover.Invoke(InstanceHolder149.Invoke(RightMenu), 0, historyItem);
+if (CountReader2.Invoke(InstanceHolder149.Invoke(historyForwardMenu)) == 0 || StringChecker.Call(ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(historyForwardMenu), 0)), ServiceHolder071.Invoke(historyItem))) {
+ItemMover.Invoke(InstanceHolder149.Invoke(historyForwardMenu), 0, historyItem);
 }
 }
-UpdateRemoveButtons();}private void PositionContextMenu(object sender, EventArgs e) {
+UpdateRemoveButtons();}private void ShowLeftHistoryMenu(object sender, EventArgs e) {
 int formWidth = ScreenMetrics.Call(this);
 int border, titleBar;
 Size clientSize = InternalHolder19.Call(this);
@@ -172,12 +172,12 @@ int formHeight = ClientHeightGetter.Call(this);
 Size clientSizeForHeight = InternalHolder19.Call(this);
 titleBar = formHeight - ServiceHolder098.Call(ref clientSizeForHeight) - 2 * border;
 
-ContextMenuStrip menu = FolderMenu;
+ContextMenuStrip menu = historyBackMenu;
 int formLeft = InternalHolder21.Call(this);
-Point buttonLocation = ControlLocationGetter.Invoke(LeftClearButton);
+Point buttonLocation = ControlLocationGetter.Invoke(historyBackListButton);
 // The menu's right edge lines up with the button's right edge, and the menu opens just below the
 // button.
-MenuPositioner.Invoke(menu, formLeft + InstanceHolder107.Call(ref buttonLocation) + ScreenMetrics.Invoke(LeftClearButton) - ScreenMetrics.Invoke(FolderMenu) + border, FormHeightGetter.Call(this) + titleBar + ClientHeightGetter.Invoke(LeftClearButton) + border);
+MenuPositioner.Invoke(menu, formLeft + InstanceHolder107.Call(ref buttonLocation) + ScreenMetrics.Invoke(historyBackListButton) - ScreenMetrics.Invoke(historyBackMenu) + border, FormHeightGetter.Call(this) + titleBar + ClientHeightGetter.Invoke(historyBackListButton) + border);
 }
 }
 }

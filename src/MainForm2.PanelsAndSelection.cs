@@ -32,16 +32,16 @@ namespace App {
 			leftPanel.AutoScrollPosition = new Point(0, 0);
 			// Reruns the splitter handler once the panel is emptied and scrolled to the top.
 			OnSplitterMoved(splitContainer, null);
-			if (showLabel) libraryLabel.Visible = true;
-			else libraryLabel.Visible = false;
+			if (showLabel) titlesLabel.Visible = true;
+			else titlesLabel.Visible = false;
 			PrevLeftButton.Enabled = false;
 			PrevLeftButton.Visible = false;
 			NextLeftButton.Enabled = false;
 			NextLeftButton.Visible = false;
 		}
 
-		private void PopulateAlbums(bool showLabel) {
-			firstLoad = false;
+		private void ClearGalleryFolderPanel(bool showLabel) {
+			isGalleryFolderLoading = false;
 			rightPanel.SuspendLayout();
 			for (var index = rightPanel.Controls.Count - 1; index >= 0; index--) {
 				Application.DoEvents();
@@ -59,16 +59,16 @@ namespace App {
 			}
 			rightPanel.ResumeLayout();
 			rightPanel.AutoScrollPosition = new Point(0, 0);
-			if (showLabel) albumLabel.Visible = true;
-			else albumLabel.Visible = false;
+			if (showLabel) galleryFoldersLabel.Visible = true;
+			else galleryFoldersLabel.Visible = false;
 			UpRightButton.Enabled = false;
 			UpRightButton.Visible = false;
 			DownRightButton.Enabled = false;
 			DownRightButton.Visible = false;
 		}
 
-		private void PopulateThumbnails(bool showLabel) {
-			isActive = false;
+		private void ClearPicturePanel(bool showLabel) {
+			isPictureLoading = false;
 			// The current selection goes into the recent-files menu before its thumbnails are torn
 			// down, but only when it has a name.
 			if (currentSelection.Name != null) {
@@ -97,29 +97,29 @@ namespace App {
 			thumbnailPanel.HorizontalScroll.Visible = false;
 			thumbnailPanel.VerticalScroll.Visible = true;
 			thumbnailPanel.AutoScrollPosition = new Point(0, 0);
-			if (showLabel) hintLabel.Visible = true;
-			else hintLabel.Visible = false;
+			if (showLabel) picturesLabel.Visible = true;
+			else picturesLabel.Visible = false;
 			backButton.Enabled = false;
 			backButton.Visible = false;
 			nextButton.Enabled = false;
 			nextButton.Visible = false;
 		}
 
-		void OnItemMouseDown(object sender, MouseEventArgs e) {
+		void OnTitleTileMouseClick(object sender, MouseEventArgs e) {
 			if (e.Button == MouseButtons.Right) {
 				// Right-click keeps the sender's tag as a string on the menu; the sender may be a
 				// tile or a menu item.
-				folderContextMenu.Tag = sender is FileTile ? ((FileTile) sender).Tag.ToString() : ((ToolStripMenuItem) sender).Tag.ToString();
-				folderContextMenu.Show(Cursor.Position.X, Cursor.Position.Y);
+				titleContextMenu.Tag = sender is FileTile ? ((FileTile) sender).Tag.ToString() : ((ToolStripMenuItem) sender).Tag.ToString();
+				titleContextMenu.Show(Cursor.Position.X, Cursor.Position.Y);
 				return;
 			}
 			// Only a FileTile sender is accepted from here on.
-			FillTopPanel((FileTile) sender);
+			SelectTitleTile((FileTile) sender);
 			ClearLeftSelection(null, null);
-			HandleItemClick(sender, null);
+			ShowGalleryFolderPage(sender, null);
 		}
 
-		private void LoadLibraryItemInfo(FileTile tile) {
+		private void MarkTitleTile(FileTile tile) {
 			if (tile.GetThumbnail() == null) return;
 			tile.Select();
 			// Every control in leftPanel must be a FileTile; the old marker is removed from all,
@@ -141,7 +141,7 @@ namespace App {
 			} catch {}
 		}
 
-		private void LoadAlbumItemInfo(AlbumItem item) {
+		private void MarkGalleryFolderTile(AlbumItem item) {
 			if (item.GetThumbnail() == null) return;
 			item.Select();
 			for (var index = 0; index < rightPanel.Controls.Count; index++) {

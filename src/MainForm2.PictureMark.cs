@@ -6,7 +6,7 @@ namespace App
 {
 	public sealed partial class MainForm2 : SWF.Form
 	{
-		private void BuildThumbnail(SWF.PictureBox picture, string path)
+		private void ShowPictureLabel(SWF.PictureBox picture, string path)
 		{
 			// A blank path only removes the label with key 7469 from the picture, and no label
 			// is created.
@@ -27,7 +27,7 @@ namespace App
 					if (ServiceHolder115.Call(path, ResourceLookup.GetString(19270)))
 					{
 						ServiceHolder132.Invoke(label, ResourceLookup.GetString(7476));
-						ServiceHolder103.Invoke(label, ProtectedHolder131.Invoke(ErrorPicture));
+						ServiceHolder103.Invoke(label, ProtectedHolder131.Invoke(galleryMarkPicture));
 						ToolTipBinder.Invoke(this.HoverTips, label, ResourceLookup.GetString(22776));
 					}
 					else

@@ -5,10 +5,10 @@ using System.IO;
 using System.Windows.Forms;
 namespace App {
     public sealed partial class MainForm2:Form {
-        public void RefreshPages(bool moveLastToFront) {
-            if(contextMenu.Tag is string) {
+        public void RenumberFolderPictures(bool moveLastToFront) {
+            if(galleryFolderContextMenu.Tag is string) {
                 try {
-                    string folder = contextMenu.Tag as string;
+                    string folder = galleryFolderContextMenu.Tag as string;
                     ImageEntry entry=default;
                     var pairs=new List<CatalogScanner.LabelPair>();
                     bool isShown = false;
@@ -32,7 +32,7 @@ namespace App {
                             break;
                         }
                     }
-                    entry=FindEntry(ref ArchiveSections,folder);
+                    entry=FindEntry(ref galleryFolderEntries,folder);
                     List<ImageEntry> repeated;
                     if(IsBlankPath(entry.Name)) {
                         // If the archive sections have no entry, fall back to repeated entries
@@ -45,7 +45,7 @@ namespace App {
                             return;
                         }
                     }
-                    for(int page = entry.PageNumber; page<=entry.Offset; page++) {
+                    for(int page = entry.FirstIndex; page<=entry.LastIndex; page++) {
                         Application.DoEvents();
                         if(page>=filePaths.Count) {
                             break;
@@ -110,7 +110,7 @@ namespace App {
                     number=0;
                     // This walks the same inclusive, clipped range as the collection loop, so
                     // pairs[number] lines up with each slot.
-                    for(int page = entry.PageNumber; page<=entry.Offset; page++) {
+                    for(int page = entry.FirstIndex; page<=entry.LastIndex; page++) {
                         Application.DoEvents();
                         if(page>=filePaths.Count) {
                             break;
@@ -146,7 +146,7 @@ namespace App {
                     // Thumbnails are rebuilt and navigation happens only when this folder was
                     // shown.
                     if(isShown) {
-                        PopulateThumbnails(false);
+                        ClearPicturePanel(false);
                         control=new EntryControl();
                         control.Tag=folder;
                         HandleNavigate(control,null);
@@ -158,12 +158,12 @@ namespace App {
                 }
             }
         }
-        private void HandleLoad(object sender,EventArgs e) {
+        private void OnRenumberShuffledClick(object sender,EventArgs e) {
             // Loading always moves the last eight to the front.
-            RefreshPages(true);
+            RenumberFolderPictures(true);
         }
-        private void HandleMenuOpening(object sender,CancelEventArgs e) {
-            string folder=folderContextMenu.Tag as string;
+        private void OnFolderContextMenuOpening(object sender,CancelEventArgs e) {
+            string folder=titleContextMenu.Tag as string;
             for(int index = 0; index<leftPanel.Controls.Count; index++) {
                 Application.DoEvents();
                 if(leftPanel.Controls[index].Tag!=null) {
@@ -171,11 +171,11 @@ namespace App {
                     // unchanged.
                     if(((string)leftPanel.Controls[index].Tag).StartsWith(folder,StringComparison.OrdinalIgnoreCase)) {
                         if(((PageControl)leftPanel.Controls[index]).MatchesKey(ResourceLookup.GetString(7476))) {
-                            addMenuItem.Checked=false;
-                            clearItem.Checked=true;
+                            titleAddToGalleryMenu.Checked=false;
+                            titleRemoveFromGalleryMenuItem.Checked=true;
                         } else {
-                            addMenuItem.Checked=true;
-                            clearItem.Checked=false;
+                            titleAddToGalleryMenu.Checked=true;
+                            titleRemoveFromGalleryMenuItem.Checked=false;
                         }
                         break;
                     }

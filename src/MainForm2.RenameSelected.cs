@@ -11,9 +11,9 @@ namespace App
         /// Renames whatever the context menu's Tag points at: a folder takes the first branch,
         /// anything else is treated as a file.
         /// </summary>
-        private void OnImportClick(object sender, EventArgs e)
+        private void RenameSelected(object sender, EventArgs e)
         {
-            string path = contextMenu.Tag.ToString();
+            string path = galleryFolderContextMenu.Tag.ToString();
             string newName = "";
             if (IsBlankPath(path))
             {
@@ -54,9 +54,9 @@ namespace App
                 }
                 List<string> movedPaths = new List<string>();
                 int index;
-                // PageNumber..Offset is an inclusive range of filePaths that belongs to this
+                // FirstIndex..LastIndex is an inclusive range of filePaths that belongs to this
                 // entry. The loop stops early if the range runs past the list's end.
-                for (index = entry.PageNumber; index <= entry.Offset; index++)
+                for (index = entry.FirstIndex; index <= entry.LastIndex; index++)
                 {
                     // DoEvents in these loops lets the status message and the window repaint while
                     // long lists are walked.
@@ -70,11 +70,11 @@ namespace App
                 movedPaths.Sort(new PathComparer());
                 try
                 {
-                    // The count is inclusive. PageNumber 10 and Offset 14 replace 5 paths. If the
+                    // The count is inclusive. FirstIndex 10 and LastIndex 14 replace 5 paths. If the
                     // range exceeds the list, RemoveRange throws before removing anything, and the
                     // list keeps its old paths.
-                    filePaths.RemoveRange(entry.PageNumber, entry.Offset - entry.PageNumber + 1);
-                    filePaths.InsertRange(entry.PageNumber, movedPaths);
+                    filePaths.RemoveRange(entry.FirstIndex, entry.LastIndex - entry.FirstIndex + 1);
+                    filePaths.InsertRange(entry.FirstIndex, movedPaths);
                 }
                 catch
                 {
@@ -113,7 +113,7 @@ namespace App
                     }
                     thumbIndex++;
                 }
-                FindRepeatedEntries(out ArchiveSections, entry);
+                FindRepeatedEntries(out galleryFolderEntries, entry);
                 int scanIndex = 0;
                 CatalogScanner.ScanRecord scanRecord;
                 while (scanIndex < CatalogScanner.ScanRecords.Count)
@@ -149,21 +149,21 @@ namespace App
                     titleIndex++;
                 }
                 int folderIndex = 0;
-                while (folderIndex < FolderMenu.Items.Count)
+                while (folderIndex < historyBackMenu.Items.Count)
                 {
                     // Assumes every drop-down item carries a Tag; a null Tag here throws.
-                    if (EnsureTrailingSeparator(FolderMenu.Items[folderIndex].Tag.ToString()).StartsWith(EnsureTrailingSeparator(oldFolder), StringComparison.OrdinalIgnoreCase))
+                    if (EnsureTrailingSeparator(historyBackMenu.Items[folderIndex].Tag.ToString()).StartsWith(EnsureTrailingSeparator(oldFolder), StringComparison.OrdinalIgnoreCase))
                     {
-                        FolderMenu.Items[folderIndex].Tag = FolderMenu.Items[folderIndex].Tag.ToString().Replace(oldFolder, newFolder);
+                        historyBackMenu.Items[folderIndex].Tag = historyBackMenu.Items[folderIndex].Tag.ToString().Replace(oldFolder, newFolder);
                     }
                     folderIndex++;
                 }
                 int rightMenuIndex = 0;
-                while (rightMenuIndex < RightMenu.Items.Count)
+                while (rightMenuIndex < historyForwardMenu.Items.Count)
                 {
-                    if (EnsureTrailingSeparator(RightMenu.Items[rightMenuIndex].Tag.ToString()).StartsWith(EnsureTrailingSeparator(oldFolder), StringComparison.OrdinalIgnoreCase))
+                    if (EnsureTrailingSeparator(historyForwardMenu.Items[rightMenuIndex].Tag.ToString()).StartsWith(EnsureTrailingSeparator(oldFolder), StringComparison.OrdinalIgnoreCase))
                     {
-                        RightMenu.Items[rightMenuIndex].Tag = RightMenu.Items[rightMenuIndex].Tag.ToString().Replace(oldFolder, newFolder);
+                        historyForwardMenu.Items[rightMenuIndex].Tag = historyForwardMenu.Items[rightMenuIndex].Tag.ToString().Replace(oldFolder, newFolder);
                     }
                     rightMenuIndex++;
                 }
@@ -181,7 +181,7 @@ namespace App
                 }
                 // The top-level entry and its left-panel control are renamed only when exactly one
                 // archive section was found for the entry.
-                if (ArchiveSections.Count == 1)
+                if (galleryFolderEntries.Count == 1)
                 {
                     int entryIndex = 0;
                     while (entryIndex < entries2.Count)
@@ -259,7 +259,7 @@ namespace App
                 // The section that owns the file is looked up by its parent folder. If that fails,
                 // the entry's repeated entries are searched. Without a section the paths cannot be
                 // updated, so the method stops with a status message.
-                section = FindEntry(ref ArchiveSections, GetParentFolder(path));
+                section = FindEntry(ref galleryFolderEntries, GetParentFolder(path));
                 List<ImageEntry> repeated;
                 if (IsBlankPath(section.Name))
                 {
@@ -273,7 +273,7 @@ namespace App
                 }
                 List<string> sectionPaths = new List<string>();
                 int index;
-                for (index = section.PageNumber; index <= section.Offset; index++)
+                for (index = section.FirstIndex; index <= section.LastIndex; index++)
                 {
                     Application.DoEvents();
                     if (index >= filePaths.Count)
@@ -287,8 +287,8 @@ namespace App
                 sectionPaths.Sort(new PathComparer());
                 try
                 {
-                    filePaths.RemoveRange(section.PageNumber, section.Offset - section.PageNumber + 1);
-                    filePaths.InsertRange(section.PageNumber, sectionPaths);
+                    filePaths.RemoveRange(section.FirstIndex, section.LastIndex - section.FirstIndex + 1);
+                    filePaths.InsertRange(section.FirstIndex, sectionPaths);
                 }
                 catch
                 {

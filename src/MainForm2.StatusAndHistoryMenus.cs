@@ -1,7 +1,7 @@
 namespace App {
     public sealed partial class MainForm2 : System.Windows.Forms.Form {
 
-        private void PositionMenuNearButton(object sender, System.EventArgs e) {
+        private void ShowRightHistoryMenu(object sender, System.EventArgs e) {
             int formWidth = ScreenMetrics.Get(this);
             System.Drawing.Size clientSize = InternalHolder19.Get(this);
             // Half the difference between formWidth and the client width is taken as one side
@@ -13,35 +13,35 @@ namespace App {
             // title bar, e.g. 639 - 600 - 16 = 23.
             int titleBar = formHeight - ServiceHolder098.Get(ref clientSizeForHeight) - 2 * border;
             int formLeft = InternalHolder21.Get(this);
-            System.Drawing.Point buttonLocation = ControlLocationGetter.Invoke(RightClearButton);
+            System.Drawing.Point buttonLocation = ControlLocationGetter.Invoke(historyForwardListButton);
             
             // The menu goes at the button's x plus the form's left edge and border, and just below
             // the button's bottom edge.
             MenuPositioner.Invoke(
-                          RightMenu,
+                          historyForwardMenu,
                           formLeft + InstanceHolder107.Get(ref buttonLocation) + border,
-                          FormHeightGetter.Get(this) + titleBar + ClientHeightGetter.Invoke(RightClearButton) + border
+                          FormHeightGetter.Get(this) + titleBar + ClientHeightGetter.Invoke(historyForwardListButton) + border
                           );
         }
 
-        private void HandleFirstMenuClick(object sender, System.EventArgs e) {
+        private void OpenLatestLeftHistoryItem(object sender, System.EventArgs e) {
             // An empty menu returns here, so item 0 is never read from an empty list.
-            if (CountReader2.Invoke(InstanceHolder149.Invoke(FolderMenu)) == 0) {
+            if (CountReader2.Invoke(InstanceHolder149.Invoke(historyBackMenu)) == 0) {
                 return;
             }
             
-            OnMenuItemClick(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(FolderMenu), 0), e);
+            OnMenuItemClick(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(historyBackMenu), 0), e);
         }
 
-        private void HandleSecondMenuClick(object sender, System.EventArgs e) {
-            if (CountReader2.Invoke(InstanceHolder149.Invoke(RightMenu)) == 0) {
+        private void OpenLatestRightHistoryItem(object sender, System.EventArgs e) {
+            if (CountReader2.Invoke(InstanceHolder149.Invoke(historyForwardMenu)) == 0) {
                 return;
             }
             
-            OnMenuItemClick(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(RightMenu), 0), e);
+            OnMenuItemClick(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(historyForwardMenu), 0), e);
         }
 
-        private void ShowOrActivateSecondaryWindow(object sender, System.EventArgs e) {
+        private void ShowBatchRenameForm(object sender, System.EventArgs e) {
             // Any enumerator that is IDisposable is disposed in the finally block, including on
             // the early return.
             System.Collections.IEnumerator enumerator = Enumerators.Invoke(InternalHolder115.Get());
@@ -95,16 +95,16 @@ namespace App {
         private void UpdateMenuItemChecked(object sender, System.EventArgs e) {
             // This only clears the check and never sets it.
             if (!InstanceHolder049.Get(ServiceHolder117.Get(ServiceHolder041.Invoke(AppHost.Get()), ResourceLookup.GetString(2303)))) {
-                ServiceHolder040.Invoke(checkMenuItem, false);
+                ServiceHolder040.Invoke(useSavedIndexMenuItem, false);
             }
         }
 
-        private void ShowPreferencesOrToggle(object sender, System.EventArgs e) {
+        private void OnRenumberSortedClick(object sender, System.EventArgs e) {
             if (ProtectedHolder106.Invoke(AppHost.Get())) {
                 var confirmationForm = new ExitConfirmationForm();
                 AppRunner.Invoke(confirmationForm);
             } else {
-                RefreshPages(false);
+                RenumberFolderPictures(false);
             }
         }
     }

@@ -7,7 +7,7 @@ using System.Windows.Forms;
 
 public sealed partial class MainForm2 : Form
 {
-	private void HandleLoad2(object sender, EventArgs e)
+	private void OnFormResize(object sender, EventArgs e)
 	{
 		lastLoadTicks = DateTime.Now.Ticks;
 		// Keeps the refresh from starting until ResumeRefresh re-enables the timer.
@@ -20,7 +20,7 @@ public sealed partial class MainForm2 : Form
 				if (thumbnailPanel.Controls[i] is PictureBox picture && picture.Visible)
 				{
 					picture.Height = thumbnailPanel.Height - 25;
-					picture.Width = ComputePictureOffset(picture);
+					picture.Width = ComputePictureWidth(picture);
 					for (int j = 0; j < picture.Controls.Count; j++)
 					{
 						CatalogScanner.AlignToImageBottomRight(picture, (Label)picture.Controls[j], 3);
@@ -32,7 +32,7 @@ public sealed partial class MainForm2 : Form
 		{
 		}
 		thumbnailPanel.ResumeLayout();
-		hintLabel.Location = new Point(thumbnailPanel.Width / 2 - hintLabel.Width / 2, thumbnailPanel.Height / 2 - hintLabel.Height / 2);
+		picturesLabel.Location = new Point(thumbnailPanel.Width / 2 - picturesLabel.Width / 2, thumbnailPanel.Height / 2 - picturesLabel.Height / 2);
 		if (nextButton.Visible)
 		{
 			if (thumbnailPanel.VerticalScroll.Visible)
@@ -80,7 +80,7 @@ public sealed partial class MainForm2 : Form
 			for (int i = 0; i < thumbnailPanel.Controls.Count; i++)
 			{
 				Application.DoEvents();
-				// DoEvents lets a resize run mid-loop; HandleLoad2 then stamps a newer
+				// DoEvents lets a resize run mid-loop; OnFormResize then stamps a newer
 				// lastLoadTicks, so this stale pass stops instead of loading images at outdated
 				// sizes.
 				if (startTicks < lastLoadTicks)
@@ -106,13 +106,13 @@ public sealed partial class MainForm2 : Form
 
 	private void OpenSelectedFolder(object sender, EventArgs e)
 	{
-		if (contextMenu.Tag is string)
+		if (galleryFolderContextMenu.Tag is string)
 		{
-			string path = contextMenu.Tag.ToString();
+			string path = galleryFolderContextMenu.Tag.ToString();
 			DirectoryInfo info = new DirectoryInfo(path);
 			if ((info.Attributes & FileAttributes.Directory) == FileAttributes.Directory)
 			{
-				ImageEntry entry = FindEntry(ref ArchiveSections, path);
+				ImageEntry entry = FindEntry(ref galleryFolderEntries, path);
 				if (!string.Equals(entry.Name, ""))
 				{
 					path = FindNextPath(entry);

@@ -5,7 +5,7 @@ namespace App {
         /// Runs only when tile has an image. Every item in leftPanel first loses its key-7460 child,
         /// then tile gets a fresh one, so at most one item holds it.
         /// </summary>
-        private void FillTopPanel(PageControl tile) {
+        private void SelectTitleTile(PageControl tile) {
             if ((tile.GetImage() != null)) {
                 App.ItemSelector.Invoke(tile);
                 int count = App.CountReader2.Invoke(App.ServiceHolder075.Invoke(this.leftPanel));
@@ -27,8 +27,8 @@ namespace App {
                         App.ServiceHolder132.Invoke(label, App.ResourceLookup.GetString(7460));
                         App.LabelTextSetter.Invoke(label, App.InstanceHolder009.Call());
                         App.LabelVisibilitySetter.Invoke(label, false);
-                        App.ServiceHolder103.Invoke(label, App.ProtectedHolder131.Invoke(this.LoadingPicture));
-                        App.ProtectedHolder114.Invoke(label, App.ProtectedHolder81.Invoke(this.LoadingPicture));
+                        App.ServiceHolder103.Invoke(label, App.ProtectedHolder131.Invoke(this.selectionMarkPicture));
+                        App.ProtectedHolder114.Invoke(label, App.ProtectedHolder81.Invoke(this.selectionMarkPicture));
                         App.ToolTipBinder.Invoke(this.HoverTips, label, App.ServiceHolder117.Call(App.ResourceLookup.GetString(22689), App.ProtectedHolder86.Invoke(tile)));
                         tile.AddControl(label);
                     }
@@ -39,10 +39,10 @@ namespace App {
         }
 
         /// <summary>
-        /// Same steps as FillTopPanel, but over rightPanel, whose children must all be
+        /// Same steps as SelectTitleTile, but over rightPanel, whose children must all be
         /// EntryControl. The tip is a fixed string rather than one built from tile.
         /// </summary>
-        private void FillMiddlePanel(EntryControl tile) {
+        private void SelectGalleryFolderTile(EntryControl tile) {
             if ((tile.GetImage() != null)) {
                 App.ItemSelector.Invoke(tile);
                 int count = App.CountReader2.Invoke(App.ServiceHolder075.Invoke(this.rightPanel));
@@ -58,8 +58,8 @@ namespace App {
                         App.ServiceHolder132.Invoke(label, App.ResourceLookup.GetString(7460));
                         App.LabelTextSetter.Invoke(label, App.InstanceHolder009.Call());
                         App.LabelVisibilitySetter.Invoke(label, false);
-                        App.ServiceHolder103.Invoke(label, App.ProtectedHolder131.Invoke(this.LoadingPicture));
-                        App.ProtectedHolder114.Invoke(label, App.ProtectedHolder81.Invoke(this.LoadingPicture));
+                        App.ServiceHolder103.Invoke(label, App.ProtectedHolder131.Invoke(this.selectionMarkPicture));
+                        App.ProtectedHolder114.Invoke(label, App.ProtectedHolder81.Invoke(this.selectionMarkPicture));
                         App.ToolTipBinder.Invoke(this.HoverTips, label, App.ResourceLookup.GetString(22708));
                         tile.AddControl(label);
                     }
@@ -73,7 +73,7 @@ namespace App {
         /// The scan stops at the first thumbnail whose children include key 7460. Only that one is
         /// reset before picture gets its own key-7460 label.
         /// </summary>
-        private void UpdateBottomPanel(System.Windows.Forms.PictureBox picture) {
+        private void SelectPicture(System.Windows.Forms.PictureBox picture) {
             if ((App.ProtectedHolder131.Invoke(picture) != null)) {
                 App.ItemSelector.Invoke(picture);
                 int count = App.CountReader2.Invoke(App.ServiceHolder075.Invoke(this.thumbnailPanel));
@@ -108,9 +108,9 @@ namespace App {
                     App.ServiceHolder132.Invoke(label, App.ResourceLookup.GetString(7460));
                     App.LabelTextSetter.Invoke(label, App.InstanceHolder009.Call());
                     App.ControlNameWriter.Invoke(App.ServiceHolder075.Invoke(picture), label);
-                    App.ServiceHolder103.Invoke(label, App.ProtectedHolder131.Invoke(this.LoadingPicture));
+                    App.ServiceHolder103.Invoke(label, App.ProtectedHolder131.Invoke(this.selectionMarkPicture));
                     App.LabelVisibilitySetter.Invoke(label, false);
-                    App.ProtectedHolder114.Invoke(label, App.ProtectedHolder81.Invoke(this.LoadingPicture));
+                    App.ProtectedHolder114.Invoke(label, App.ProtectedHolder81.Invoke(this.selectionMarkPicture));
                     App.ToolTipBinder.Invoke(this.HoverTips, label, App.ResourceLookup.GetString(22749));
                     App.CatalogScanner.AlignToImageBottomRight(picture, label, 3);
                     App.ServiceHolder090.Invoke(label);
@@ -131,7 +131,7 @@ namespace App {
         /// <summary>
         /// A blank path only drops the key-7469 child and adds nothing.
         /// </summary>
-        private void ShowTopItem(PageControl tile, string labelPath) {
+        private void ShowTitleLabel(PageControl tile, string labelPath) {
             if (this.IsBlankPath(labelPath)) {
                 tile.RemoveByKey(App.ResourceLookup.GetString(7469));
             }
@@ -141,11 +141,11 @@ namespace App {
                     App.LabelTextSetter.Invoke(label, App.InstanceHolder009.Call());
                     App.LabelVisibilitySetter.Invoke(label, false);
                     App.LabelNameSetter.Invoke(label, labelPath);
-                    // When this test is true, the label uses key 7476 and ErrorPicture and never
+                    // When this test is true, the label uses key 7476 and galleryMarkPicture and never
                     // reaches TryLoadImage.
                     if (App.ServiceHolder115.Call(labelPath, App.ResourceLookup.GetString(19270))) {
                         App.ServiceHolder132.Invoke(label, App.ResourceLookup.GetString(7476));
-                        App.ServiceHolder103.Invoke(label, App.ProtectedHolder131.Invoke(this.ErrorPicture));
+                        App.ServiceHolder103.Invoke(label, App.ProtectedHolder131.Invoke(this.galleryMarkPicture));
                         App.ToolTipBinder.Invoke(this.HoverTips, label, App.ResourceLookup.GetString(22776));
                     }
                     else {
@@ -158,7 +158,7 @@ namespace App {
                         App.ToolTipBinder.Invoke(this.HoverTips, label, App.ServiceHolder117.Call(App.ResourceLookup.GetString(22813), App.CatalogScanner.GetFileStem(labelPath)));
                     }
                     App.ProtectedHolder114.Invoke(label, App.ControlCollection2.Invoke(App.ControlParentLookup.Invoke(label)));
-                    App.MouseClickBinder.Invoke(label, new System.Windows.Forms.MouseEventHandler(this.HandleItemClick));
+                    App.MouseClickBinder.Invoke(label, new System.Windows.Forms.MouseEventHandler(this.ShowGalleryFolderPage));
                     // Key 7469 is removed before the add whichever key the new label has, so the
                     // new label takes the place of any earlier key-7469 child.
                     tile.RemoveByKey(App.ResourceLookup.GetString(7469));
@@ -172,7 +172,7 @@ namespace App {
         /// <summary>
         /// A blank path removes the label with key 7469 from tile through ControlTagWriter.
         /// </summary>
-        private void ShowMiddleItem(EntryControl tile, string labelPath) {
+        private void ShowGalleryFolderLabel(EntryControl tile, string labelPath) {
             if (this.IsBlankPath(labelPath)) {
                 App.ControlTagWriter.Invoke(App.ServiceHolder075.Invoke(tile), App.ResourceLookup.GetString(7469));
             }
@@ -184,7 +184,7 @@ namespace App {
                     App.LabelNameSetter.Invoke(label, labelPath);
                     if (App.ServiceHolder115.Call(labelPath, App.ResourceLookup.GetString(19270))) {
                         App.ServiceHolder132.Invoke(label, App.ResourceLookup.GetString(7476));
-                        App.ServiceHolder103.Invoke(label, App.ProtectedHolder131.Invoke(this.ErrorPicture));
+                        App.ServiceHolder103.Invoke(label, App.ProtectedHolder131.Invoke(this.galleryMarkPicture));
                         App.ToolTipBinder.Invoke(this.HoverTips, label, App.ResourceLookup.GetString(22776));
                     }
                     else {

@@ -33,9 +33,9 @@ namespace App
 								// The selection is reset before the panels are repopulated, so the
 								// populate calls run with no current selection.
 								this.currentSelection = default(ImageEntry);
-								PopulateAlbums(true);
-								PopulateThumbnails(true);
-								OnSecondFilterChanged(this.leftPanel, null);
+								ClearGalleryFolderPanel(true);
+								ClearPicturePanel(true);
+								OnLeftPanelLeave(this.leftPanel, null);
 								ControlTagWriter.Invoke(ServiceHolder075.Invoke(tile), ResourceLookup.GetString(7460));
 								ControlTagWriter.Invoke(ServiceHolder075.Invoke(tile), ResourceLookup.GetString(7469));
 								ControlTagWriter.Invoke(ServiceHolder075.Invoke(tile), ResourceLookup.GetString(7476));
@@ -85,8 +85,8 @@ namespace App
 							if (entry.HasChild(ResourceLookup.GetString(7460)))
 							{
 								this.currentSelection = default(ImageEntry);
-								PopulateThumbnails(true);
-								OnThirdFilterChanged(this.thumbnailPanel, null);
+								ClearPicturePanel(true);
+								OnThumbnailPanelLeave(this.thumbnailPanel, null);
 								ControlTagWriter.Invoke(ServiceHolder075.Invoke(entry), ResourceLookup.GetString(7460));
 								ControlTagWriter.Invoke(ServiceHolder075.Invoke(entry), ResourceLookup.GetString(7469));
 								ControlTagWriter.Invoke(ServiceHolder075.Invoke(entry), ResourceLookup.GetString(7476));

@@ -9,7 +9,7 @@ namespace App
     {
         private void LeftPictureClicked(object sender, MouseEventArgs e)
         {
-            FinishDrag(sender, e);
+            ReshowSeparateWindow(sender, e);
         
             if (ArgumentIndexReader.Invoke(AppHost.Call()) == 0 || ((FileTile)ProtectedHolder38.Invoke((PictureBox)sender)).Matches(ResourceLookup.GetString(7460)))
             {
@@ -63,8 +63,8 @@ namespace App
                 }
             }
         
-            // FinishDrag runs before the early returns, so it runs on every click.
-            FinishDrag(sender, e);
+            // ReshowSeparateWindow runs before the early returns, so it runs on every click.
+            ReshowSeparateWindow(sender, e);
         
             if (ArgumentIndexReader.Invoke(AppHost.Call()) == 0 || ((AlbumItem)ProtectedHolder38.Invoke((PictureBox)sender)).Matches(ResourceLookup.GetString(7460)))
             {
@@ -134,7 +134,7 @@ namespace App
             // RightTimer keeps its state.
             try
             {
-                LoadLibraryItemInfo((FileTile)ServiceHolder050.Invoke(ServiceHolder075.Invoke(leftPanel), lastClickIndex));
+                MarkTitleTile((FileTile)ServiceHolder050.Invoke(ServiceHolder075.Invoke(leftPanel), lastClickIndex));
 
                 ImageEntry entry = FindEntry(ref entries2, TextAccessor.Invoke(TagAccessor.Invoke(ServiceHolder050.Invoke(ServiceHolder075.Invoke(leftPanel), lastClickIndex))));
                 // An empty name means no entry matched the tile's tag, so the selection is
@@ -183,7 +183,7 @@ namespace App
                 ((FileTile)ServiceHolder050.Invoke(ServiceHolder075.Invoke(leftPanel), lastClickIndex)).SetImage(ResizeImage(ref image, ClientHeightGetter.Invoke((FileTile)ServiceHolder050.Invoke(ServiceHolder075.Invoke(leftPanel), lastClickIndex)), ScaleToImageAspect(ref image, ClientHeightGetter.Invoke((FileTile)ServiceHolder050.Invoke(ServiceHolder075.Invoke(leftPanel), lastClickIndex)))));
                 // This runs after SetImage, so the width is worked out with the resized image in
                 // place.
-                ChildOrder.Invoke((FileTile)ServiceHolder050.Invoke(ServiceHolder075.Invoke(leftPanel), lastClickIndex), ComputeItemOffset((FileTile)ServiceHolder050.Invoke(ServiceHolder075.Invoke(leftPanel), lastClickIndex)));
+                ChildOrder.Invoke((FileTile)ServiceHolder050.Invoke(ServiceHolder075.Invoke(leftPanel), lastClickIndex), ComputeTileWidth((FileTile)ServiceHolder050.Invoke(ServiceHolder075.Invoke(leftPanel), lastClickIndex)));
                 ((FileTile)ServiceHolder050.Invoke(ServiceHolder075.Invoke(leftPanel), lastClickIndex)).SetCaption(TextAccessor.Invoke(InstanceHolder133.Invoke(image)));
                 // Passing false to ApplyToPrimaryPanel is fixed for every tick.
                 ApplyToPrimaryPanel(entry, false);
@@ -204,11 +204,11 @@ namespace App
             // As on the left, a failing tick is dropped silently.
             try
             {
-                LoadAlbumItemInfo((AlbumItem)ServiceHolder050.Invoke(ServiceHolder075.Invoke(rightPanel), lastHoverIndex));
+                MarkGalleryFolderTile((AlbumItem)ServiceHolder050.Invoke(ServiceHolder075.Invoke(rightPanel), lastHoverIndex));
         
-                ImageEntry entry = FindEntry(ref ArchiveSections, TextAccessor.Invoke(TagAccessor.Invoke(ServiceHolder050.Invoke(ServiceHolder075.Invoke(rightPanel), lastHoverIndex))));
-                // The selection is also cleared when PageNumber equals Offset.
-                if (ServiceHolder115.Call(entry.Name, "") || entry.PageNumber == entry.Offset)
+                ImageEntry entry = FindEntry(ref galleryFolderEntries, TextAccessor.Invoke(TagAccessor.Invoke(ServiceHolder050.Invoke(ServiceHolder075.Invoke(rightPanel), lastHoverIndex))));
+                // The selection is also cleared when FirstIndex equals LastIndex.
+                if (ServiceHolder115.Call(entry.Name, "") || entry.FirstIndex == entry.LastIndex)
                 {
                     ClearRightSelection(null, null);
                     return;
@@ -231,7 +231,7 @@ namespace App
                     }
                 }
                 ((AlbumItem)ServiceHolder050.Invoke(ServiceHolder075.Invoke(rightPanel), lastHoverIndex)).SetImage(ResizeImage(ref image, ClientHeightGetter.Invoke((AlbumItem)ServiceHolder050.Invoke(ServiceHolder075.Invoke(rightPanel), lastHoverIndex)), ScaleToImageAspect(ref image, ClientHeightGetter.Invoke((AlbumItem)ServiceHolder050.Invoke(ServiceHolder075.Invoke(rightPanel), lastHoverIndex)))));
-                ChildOrder.Invoke((AlbumItem)ServiceHolder050.Invoke(ServiceHolder075.Invoke(rightPanel), lastHoverIndex), ComputeNodeOffset((AlbumItem)ServiceHolder050.Invoke(ServiceHolder075.Invoke(rightPanel), lastHoverIndex)));
+                ChildOrder.Invoke((AlbumItem)ServiceHolder050.Invoke(ServiceHolder075.Invoke(rightPanel), lastHoverIndex), ComputeAlbumItemWidth((AlbumItem)ServiceHolder050.Invoke(ServiceHolder075.Invoke(rightPanel), lastHoverIndex)));
                 ((AlbumItem)ServiceHolder050.Invoke(ServiceHolder075.Invoke(rightPanel), lastHoverIndex)).SetCaption(TextAccessor.Invoke(InstanceHolder133.Invoke(image)));
                 ApplyToSecondaryPanel(entry, false);
             }

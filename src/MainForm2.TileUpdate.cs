@@ -66,7 +66,7 @@ namespace App
                             tile.SetImage(ResizeImage(ref image, ClientHeightGetter.Invoke(tile), ScaleToImageAspect(ref image, ClientHeightGetter.Invoke(tile))));
                             tile.SetImageText(Convert.ToString(InstanceHolder133.Invoke(image)));
                             // The offset is computed only after the new image is set on the tile.
-                            ChildOrder.Invoke(tile, ComputeItemOffset(tile));
+                            ChildOrder.Invoke(tile, ComputeTileWidth(tile));
                         }
                         if (tile.GetItems() != null)
                         {
@@ -76,7 +76,7 @@ namespace App
                                 // looked up once it is removed.
                                 var caption = Convert.ToString(tile.GetItem(ResourceLookup.GetString(7469)).Tag);
                                 tile.RemoveItem(ResourceLookup.GetString(7469));
-                                ShowTopItem(tile, caption);
+                                ShowTitleLabel(tile, caption);
                             }
                         }
                         if (tile.GetItems() != null)
@@ -85,14 +85,14 @@ namespace App
                             {
                                 var caption = Convert.ToString(tile.GetItem(ResourceLookup.GetString(7476)).Tag);
                                 tile.RemoveItem(ResourceLookup.GetString(7476));
-                                ShowTopItem(tile, caption);
+                                ShowTitleLabel(tile, caption);
                             }
                         }
                         if (tile.GetItems() != null)
                         {
                             if (tile.ContainsItem(ResourceLookup.GetString(7460)))
                             {
-                                FillTopPanel(tile);
+                                SelectTitleTile(tile);
                             }
                         }
                         EventBinder.Invoke(tile.ClickTarget, new EventHandler(ClearLeftSelection));
@@ -126,7 +126,7 @@ namespace App
                             }
                             item.SetImage(ResizeImage(ref image, ClientHeightGetter.Invoke(item), ScaleToImageAspect(ref image, ClientHeightGetter.Invoke(item))));
                             item.SetImageText(Convert.ToString(InstanceHolder133.Invoke(image)));
-                            ChildOrder.Invoke(item, ComputeNodeOffset(item));
+                            ChildOrder.Invoke(item, ComputeAlbumItemWidth(item));
                         }
                         if (rightPanel.Controls[index].Controls.Count != 0)
                         {
@@ -134,7 +134,7 @@ namespace App
                             {
                                 var caption = Convert.ToString(item.GetItem(ResourceLookup.GetString(7469)).Tag);
                                 item.RemoveItem(ResourceLookup.GetString(7469));
-                                ShowMiddleItem(item, caption);
+                                ShowGalleryFolderLabel(item, caption);
                             }
                         }
                         if (rightPanel.Controls[index].Controls.Count != 0)
@@ -143,14 +143,14 @@ namespace App
                             {
                                 var caption = Convert.ToString(item.GetItem(ResourceLookup.GetString(7476)).Tag);
                                 item.RemoveItem(ResourceLookup.GetString(7476));
-                                ShowMiddleItem(item, caption);
+                                ShowGalleryFolderLabel(item, caption);
                             }
                         }
                         if (item.GetItems() != null)
                         {
                             if (item.ContainsItem(ResourceLookup.GetString(7460)))
                             {
-                                FillMiddlePanel(item);
+                                SelectGalleryFolderTile(item);
                             }
                         }
                         EventBinder.Invoke(item.ClickTarget, new EventHandler(ClearRightSelection));

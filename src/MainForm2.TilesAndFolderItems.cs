@@ -1,10 +1,10 @@
 namespace App {
     public sealed partial class MainForm2 : System.Windows.Forms.Form {
 
-        private void BuildLargeThumbnails() {
+        private void BuildTitleTiles() {
             for (System.Byte index = 0; index < 100; ++index) {
                 PageControl tile = new PageControl();
-                tile.MouseClick += new System.Windows.Forms.MouseEventHandler(this.OnItemMouseDown);
+                tile.MouseClick += new System.Windows.Forms.MouseEventHandler(this.OnTitleTileMouseClick);
                 tile.Picture.MouseUp += new System.Windows.Forms.MouseEventHandler(this.LeftPictureClicked);
                 tile.Picture.DoubleClick += new System.EventHandler(this.ClearLeftSelection);
                 System.Drawing.Size size = this.GetThumbnailSize();
@@ -23,7 +23,7 @@ namespace App {
             }
         }
 
-        private void BuildSmallThumbnails() {
+        private void BuildGalleryFolderTiles() {
             for (System.Byte index = 0; index < 100; ++index) {
                 EntryControl tile = new EntryControl();
                 tile.MouseClick += new System.Windows.Forms.MouseEventHandler(this.OnLabelMouseDown);
@@ -42,11 +42,11 @@ namespace App {
             }
         }
 
-        private void BuildStrip() {
+        private void BuildPictureStrip() {
             for (System.Byte index = 0; index < 50; ++index) {
                 System.Windows.Forms.PictureBox picture = new System.Windows.Forms.PictureBox();
                 picture.MouseDown += new System.Windows.Forms.MouseEventHandler(this.HandleThumbnailClick);
-                picture.MouseUp += new System.Windows.Forms.MouseEventHandler(this.FinishDrag);
+                picture.MouseUp += new System.Windows.Forms.MouseEventHandler(this.ReshowSeparateWindow);
                 picture.SizeMode = System.Windows.Forms.PictureBoxSizeMode.Zoom;
                 picture.Height = this.thumbnailPanel.ClientSize.Height - 25;
                 // The picture is made square, with the panel height less 25 as its side.
@@ -93,7 +93,7 @@ namespace App {
                     if (AppHost.IsRootView()) {
                         item.Click += new System.EventHandler(this.OnItemClicked);
                     } else {
-                        item.Click += new System.EventHandler(this.HandleItemClick);
+                        item.Click += new System.EventHandler(this.ShowGalleryFolderPage);
                     }
                     System.Array.Resize(ref found, count + 1);
                     found[count] = item;

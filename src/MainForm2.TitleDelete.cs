@@ -9,7 +9,7 @@ namespace App
 	{
 		private void OnDeleteClick(object sender, EventArgs e)
 		{
-			string tagPath = Convert.ToString(folderContextMenu.Tag);
+			string tagPath = Convert.ToString(titleContextMenu.Tag);
 			ImageEntry entry = FindEntry(ref entries2, tagPath);
 			string leafName = entry.Name.Substring(entry.Name.LastIndexOf('\\') + 1);
 			// This is the parent folder name. For C:\a\b\c.jpg, leafName is c.jpg and parentName
@@ -47,15 +47,15 @@ namespace App
 				// Lets the window repaint the wait cursor and status while long lists are walked.
 				Application.DoEvents();
 				ImageEntry candidate = entries2[index];
-				if (candidate.PageNumber > entry.PageNumber)
+				if (candidate.FirstIndex > entry.FirstIndex)
 				{
 					{
 						var shifted = entries2[index];
-						// Later entries move down by the deleted entry's span, PageNumber through
-						// Offset inclusive. With PageNumber 10 and Offset 14 the span is 5, so an
+						// Later entries move down by the deleted entry's span, FirstIndex through
+						// LastIndex inclusive. With FirstIndex 10 and LastIndex 14 the span is 5, so an
 						// entry at page 20 becomes page 15.
-						shifted.PageNumber -= entry.Offset - entry.PageNumber + 1;
-						shifted.Offset -= entry.Offset - entry.PageNumber + 1;
+						shifted.FirstIndex -= entry.LastIndex - entry.FirstIndex + 1;
+						shifted.LastIndex -= entry.LastIndex - entry.FirstIndex + 1;
 						entries2[index] = shifted;
 					}
 				}
@@ -78,7 +78,7 @@ namespace App
 					string code = matchRecord.Code;
 					CatalogScanner.ScanRecord pathRecord = CatalogScanner.ScanRecords[index];
 					// This runs before RemoveAt, while record index still holds the values passed.
-					SelectMenuItem(code, pathRecord.Path);
+					RemoveMenuItem(code, pathRecord.Path);
 					CatalogScanner.ScanRecords.RemoveAt(index);
 					index--;
 				}
@@ -86,8 +86,8 @@ namespace App
 			try
 			{
 				// The same span is cut from filePaths, so its indices stay in step with the
-				// shifted PageNumber values.
-				filePaths.RemoveRange(entry.PageNumber, entry.Offset - entry.PageNumber + 1);
+				// shifted FirstIndex values.
+				filePaths.RemoveRange(entry.FirstIndex, entry.LastIndex - entry.FirstIndex + 1);
 			}
 			catch
 			{
@@ -104,19 +104,19 @@ namespace App
 					index--;
 				}
 			}
-			for (var index = 0; index <= FolderMenu.Items.Count - 1; index++)
+			for (var index = 0; index <= historyBackMenu.Items.Count - 1; index++)
 			{
-				if (string.Equals(EnsureTrailingSeparator(Convert.ToString(FolderMenu.Items[index].Tag)), EnsureTrailingSeparator(entry.Name), StringComparison.OrdinalIgnoreCase))
+				if (string.Equals(EnsureTrailingSeparator(Convert.ToString(historyBackMenu.Items[index].Tag)), EnsureTrailingSeparator(entry.Name), StringComparison.OrdinalIgnoreCase))
 				{
-					FolderMenu.Items.RemoveAt(index);
+					historyBackMenu.Items.RemoveAt(index);
 					index--;
 				}
 			}
-			for (var index = 0; index <= RightMenu.Items.Count - 1; index++)
+			for (var index = 0; index <= historyForwardMenu.Items.Count - 1; index++)
 			{
-				if (string.Equals(EnsureTrailingSeparator(Convert.ToString(RightMenu.Items[index].Tag)), EnsureTrailingSeparator(entry.Name), StringComparison.OrdinalIgnoreCase))
+				if (string.Equals(EnsureTrailingSeparator(Convert.ToString(historyForwardMenu.Items[index].Tag)), EnsureTrailingSeparator(entry.Name), StringComparison.OrdinalIgnoreCase))
 				{
-					RightMenu.Items.RemoveAt(index);
+					historyForwardMenu.Items.RemoveAt(index);
 					index--;
 				}
 			}

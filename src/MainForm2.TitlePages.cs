@@ -7,11 +7,11 @@ namespace App
 {
 	public sealed partial class MainForm2 : Form
 	{
-		private void RenderPages(string selection, string direction)
+		private void ShowTitlePage(string selection, string direction)
 		{
-			if (this.firstLoad)
+			if (this.isGalleryFolderLoading)
 			{
-				this.firstLoad = false;
+				this.isGalleryFolderLoading = false;
 			}
 			List<CatalogScanner.ScanRecord> titleMatches = new List<CatalogScanner.ScanRecord>();
 			List<CatalogScanner.ScanRecord> scanMatches = new List<CatalogScanner.ScanRecord>();
@@ -21,11 +21,11 @@ namespace App
 			this.titlePageTicks = now.Ticks;
 			long startTicks = this.titlePageTicks;
 			this.ClearTitlePanel(false);
-			this.PopulateAlbums(true);
-			this.PopulateThumbnails(true);
-			this.OnSecondFilterChanged(this.leftPanel, null);
-			this.OnFirstFilterChanged(this.rightPanel, null);
-			this.OnThirdFilterChanged(this.thumbnailPanel, null);
+			this.ClearGalleryFolderPanel(true);
+			this.ClearPicturePanel(true);
+			this.OnLeftPanelLeave(this.leftPanel, null);
+			this.OnRightPanelLeave(this.rightPanel, null);
+			this.OnThumbnailPanelLeave(this.thumbnailPanel, null);
 			int shown = 0;
 			int offset = 0;
 			string searchText = "";
@@ -136,7 +136,7 @@ namespace App
 						{
 							if (this.leftPanel.Controls.Count == 0)
 							{
-								this.BuildLargeThumbnails();
+								this.BuildTitleTiles();
 							}
 							Image image = null;
 							if (ImageValidator.Invoke(AppHost.Invoke()))
@@ -186,7 +186,7 @@ namespace App
 							string entryName = titledEntry.Name;
 							MainForm2.ImageEntry separatorEntry = this.entries2[i];
 							ServiceHolder048.Invoke(pageControl, entryName.Substring(ServiceHolder051.Invoke(separatorEntry.Name, '\\') + 1));
-							ChildOrder.Invoke((PageControl)this.leftPanel.Controls[shown], this.ComputeItemOffset((PageControl)this.leftPanel.Controls[shown]));
+							ChildOrder.Invoke((PageControl)this.leftPanel.Controls[shown], this.ComputeTileWidth((PageControl)this.leftPanel.Controls[shown]));
 							AppRunner.Invoke((PageControl)this.leftPanel.Controls[shown]);
 							shown++;
 							foreach (CatalogScanner.ScanRecord titleRecord in titleMatches)
@@ -198,7 +198,7 @@ namespace App
 								{
 									// shown was already incremented, so the tile just filled is at
 									// shown - 1.
-									this.ShowTopItem((PageControl)this.leftPanel.Controls[shown - 1], titleRecord.Path);
+									this.ShowTitleLabel((PageControl)this.leftPanel.Controls[shown - 1], titleRecord.Path);
 									break;
 								}
 							}
@@ -209,7 +209,7 @@ namespace App
 								MainForm2.ImageEntry scanEntry = this.entries2[i];
 								if (StringMatcher.Invoke(code, scanEntry.Name, StringComparison.OrdinalIgnoreCase))
 								{
-									this.ShowTopItem((PageControl)this.leftPanel.Controls[shown - 1], ResourceLookup.GetString(19270));
+									this.ShowTitleLabel((PageControl)this.leftPanel.Controls[shown - 1], ResourceLookup.GetString(19270));
 									break;
 								}
 							}

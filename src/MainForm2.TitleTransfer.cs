@@ -18,7 +18,7 @@ namespace App
             // On first use the dialog starts at the collection folder that holds the entry.
             if (exportDialog.SelectedPath == "")
             {
-                exportDialog.SelectedPath = FindCollectionRoot(folderContextMenu.Tag.ToString());
+                exportDialog.SelectedPath = FindCollectionRoot(titleContextMenu.Tag.ToString());
             }
             // The caption ends with the leaf of the selected path, e.g. "D:\Pics\Trips" shows
             // "Trips".
@@ -27,7 +27,7 @@ namespace App
             {
                 if (exportDialog.SelectedPath != "")
                 {
-                    string folder = folderContextMenu.Tag.ToString();
+                    string folder = titleContextMenu.Tag.ToString();
                     string target = exportDialog.SelectedPath;
                     if (FolderNameExists(folder, target))
                     {
@@ -45,14 +45,14 @@ namespace App
                     // handled meanwhile. Every path from here on reaches the re-enable block at
                     // the end.
                     isLibraryLoading = false;
-                    firstLoad = false;
-                    isActive = false;
-                    titleMenuCopy.Enabled = false;
-                    titleMenuPaste.Enabled = false;
-                    saveMenuItem.Enabled = false;
-                    deleteMenuItem2.Enabled = false;
-                    pageMenuDelete.Enabled = false;
-                    fileMenuItem.Enabled = false;
+                    isGalleryFolderLoading = false;
+                    isPictureLoading = false;
+                    titleDeleteMenuItem.Enabled = false;
+                    titleMoveToMenuItem.Enabled = false;
+                    titleCopyToMenuItem.Enabled = false;
+                    folderDeleteMenuItem.Enabled = false;
+                    folderMoveToMenuItem.Enabled = false;
+                    folderCopyToMenuItem.Enabled = false;
                     ImageEntry entry = FindEntry(ref entries2, folder);
                     // IsInCollection must run before folder is overwritten on the next line,
                     // because it takes the full source path.
@@ -71,22 +71,22 @@ namespace App
             isModeOne = false;
             isModeTwo = false;
             UpdateLeftArrows();
-            titleMenuCopy.Enabled = true;
-            titleMenuPaste.Enabled = true;
-            saveMenuItem.Enabled = true;
-            deleteMenuItem2.Enabled = true;
-            pageMenuDelete.Enabled = true;
-            fileMenuItem.Enabled = true;
+            titleDeleteMenuItem.Enabled = true;
+            titleMoveToMenuItem.Enabled = true;
+            titleCopyToMenuItem.Enabled = true;
+            folderDeleteMenuItem.Enabled = true;
+            folderMoveToMenuItem.Enabled = true;
+            folderCopyToMenuItem.Enabled = true;
         }
 
         /// <summary>
-        /// The menu item's Text chooses the action: titleMenuPaste moves and saveMenuItem copies. A
+        /// The menu item's Text chooses the action: titleMoveToMenuItem moves and titleCopyToMenuItem copies. A
         /// true result lets the caller update the folder menus. If the text matches neither,
         /// nothing is transferred and true is still returned.
         /// </summary>
         private bool TransferFolder(object sender, ImageEntry entry, string folder, string target, string newPath, bool skipEntries)
         {
-            if (((ToolStripMenuItem)sender).Text == titleMenuPaste.Text)
+            if (((ToolStripMenuItem)sender).Text == titleMoveToMenuItem.Text)
             {
                 SetStatusMessage(ResourceLookup.GetString(23901), LoadingIcon);
                 isModeOne = true;
@@ -108,9 +108,9 @@ namespace App
                 columnCount++;
                 if (!skipEntries)
                 {
-                    // The entry covers filePaths indices PageNumber through Offset, inclusive. The
+                    // The entry covers filePaths indices FirstIndex through LastIndex, inclusive. The
                     // Count check stops early if the list is shorter than the range.
-                    for (int index = entry.PageNumber; index <= entry.Offset; index++)
+                    for (int index = entry.FirstIndex; index <= entry.LastIndex; index++)
                     {
                         Application.DoEvents();
                         if (index >= filePaths.Count)
@@ -167,24 +167,24 @@ namespace App
                 }
                 // Folder and right-hand menu tags are re-pointed on every successful move,
                 // whatever skipEntries holds.
-                for (int index = 0; index < FolderMenu.Items.Count; index++)
+                for (int index = 0; index < historyBackMenu.Items.Count; index++)
                 {
-                    if (FolderMenu.Items[index].Tag.ToString().StartsWith(EnsureTrailingSeparator(entry.Name), StringComparison.OrdinalIgnoreCase))
+                    if (historyBackMenu.Items[index].Tag.ToString().StartsWith(EnsureTrailingSeparator(entry.Name), StringComparison.OrdinalIgnoreCase))
                     {
-                        FolderMenu.Items[index].Tag = newPath + FolderMenu.Items[index].Tag.ToString().Substring(entry.Name.Length);
+                        historyBackMenu.Items[index].Tag = newPath + historyBackMenu.Items[index].Tag.ToString().Substring(entry.Name.Length);
                     }
                 }
-                for (int index = 0; index < RightMenu.Items.Count; index++)
+                for (int index = 0; index < historyForwardMenu.Items.Count; index++)
                 {
-                    if (RightMenu.Items[index].Tag.ToString().StartsWith(EnsureTrailingSeparator(entry.Name), StringComparison.OrdinalIgnoreCase))
+                    if (historyForwardMenu.Items[index].Tag.ToString().StartsWith(EnsureTrailingSeparator(entry.Name), StringComparison.OrdinalIgnoreCase))
                     {
-                        RightMenu.Items[index].Tag = newPath + RightMenu.Items[index].Tag.ToString().Substring(entry.Name.Length);
+                        historyForwardMenu.Items[index].Tag = newPath + historyForwardMenu.Items[index].Tag.ToString().Substring(entry.Name.Length);
                     }
                 }
                 isModeOne = false;
                 SetStatusMessage(string.Concat(ResourceLookup.GetString(24003), folder, ResourceLookup.GetString(24044), target), doneIcon);
             }
-            else if (((ToolStripMenuItem)sender).Text == saveMenuItem.Text)
+            else if (((ToolStripMenuItem)sender).Text == titleCopyToMenuItem.Text)
             {
                 SetStatusMessage(ResourceLookup.GetString(24053), LoadingIcon);
                 isModeTwo = true;
@@ -209,7 +209,7 @@ namespace App
                 // Copied paths are appended, not inserted, so existing entries keep their index
                 // ranges.
                 List<string> copiedPaths = new List<string>();
-                for (int index = entry.PageNumber; index <= entry.Offset; index++)
+                for (int index = entry.FirstIndex; index <= entry.LastIndex; index++)
                 {
                     Application.DoEvents();
                     if (index >= filePaths.Count)
@@ -222,14 +222,14 @@ namespace App
                     }
                 }
                 // Example: with 100 paths and 5 copied, the new entry spans 100 to 104. If nothing
-                // was copied, Offset is firstIndex - 1, which is an empty range.
+                // was copied, LastIndex is firstIndex - 1, which is an empty range.
                 int firstIndex = filePaths.Count;
                 filePaths.AddRange(copiedPaths);
                 isLoaded2 = true;
                 hasRecentItems = true;
                 ImageEntry copy = default(ImageEntry);
-                copy.PageNumber = firstIndex;
-                copy.Offset = filePaths.Count - 1;
+                copy.FirstIndex = firstIndex;
+                copy.LastIndex = filePaths.Count - 1;
                 copy.Name = newPath;
                 entries2.Add(copy);
                 isModeTwo = false;
@@ -248,7 +248,7 @@ namespace App
         {
             ToolStripMenuItem menuItem = null;
             // isMove follows the same text test that TransferFolder used.
-            bool isMove = ((ToolStripMenuItem)sender).Text == titleMenuPaste.Text;
+            bool isMove = ((ToolStripMenuItem)sender).Text == titleMoveToMenuItem.Text;
             // The source folder is looked up under the menu entry named after its parent folder's
             // leaf.
             string parentName = FindEntryPath(entry.Name);
@@ -311,7 +311,7 @@ namespace App
                                         menuItem = new ToolStripMenuItem();
                                         menuItem.Text = parent.DropDownItems[childIndex].Text;
                                         menuItem.Tag = newPath;
-                                        menuItem.Click += new EventHandler(HandleItemClick);
+                                        menuItem.Click += new EventHandler(ShowGalleryFolderPage);
                                         break;
                                     }
                                     ToolStripMenuItem sub = (ToolStripMenuItem)parent.DropDownItems[childIndex];
@@ -336,7 +336,7 @@ namespace App
                                                 menuItem = new ToolStripMenuItem();
                                                 menuItem.Text = sub.DropDownItems[grandchildIndex].Text;
                                                 menuItem.Tag = newPath;
-                                                menuItem.Click += new EventHandler(HandleItemClick);
+                                                menuItem.Click += new EventHandler(ShowGalleryFolderPage);
                                                 break;
                                             }
                                         }
@@ -468,7 +468,7 @@ namespace App
                                     menuItem = new ToolStripMenuItem();
                                     menuItem.Text = group.DropDownItems[itemIndex].Text;
                                     menuItem.Tag = newPath;
-                                    menuItem.Click += new EventHandler(HandleItemClick);
+                                    menuItem.Click += new EventHandler(ShowGalleryFolderPage);
                                     break;
                                 }
                                 ToolStripMenuItem sub = (ToolStripMenuItem)group.DropDownItems[itemIndex];
@@ -493,7 +493,7 @@ namespace App
                                             menuItem = new ToolStripMenuItem();
                                             menuItem.Text = sub.DropDownItems[subIndex].Text;
                                             menuItem.Tag = newPath;
-                                            menuItem.Click += new EventHandler(HandleItemClick);
+                                            menuItem.Click += new EventHandler(ShowGalleryFolderPage);
                                             break;
                                         }
                                     }

@@ -17,11 +17,11 @@ namespace App
                 }
 
             // Exactly one of the five menu items gets true in each view handler.
-            ServiceHolder066.Invoke(memoryTier1MenuItem, false);
-            ServiceHolder066.Invoke(copyMenuItem2, true);
-            ServiceHolder066.Invoke(memoryTier3MenuItem, false);
-            ServiceHolder066.Invoke(deleteMenuItem3, false);
-            ServiceHolder066.Invoke(bookmarkMenuItem, false);
+            ServiceHolder066.Invoke(smallSizeMenuItem, false);
+            ServiceHolder066.Invoke(mediumSizeMenuItem, true);
+            ServiceHolder066.Invoke(largeSizeMenuItem, false);
+            ServiceHolder066.Invoke(extraLargeSizeMenuItem, false);
+            ServiceHolder066.Invoke(customSizeMenuItem, false);
             ControlOpacity.Invoke(AppHost.Get(), 2);
             InstanceHolder086.Invoke(AppHost.Get());
             RefreshGallery();
@@ -36,11 +36,11 @@ namespace App
                     break;
                 }
 
-            ServiceHolder066.Invoke(memoryTier1MenuItem, false);
-            ServiceHolder066.Invoke(copyMenuItem2, false);
-            ServiceHolder066.Invoke(memoryTier3MenuItem, true);
-            ServiceHolder066.Invoke(deleteMenuItem3, false);
-            ServiceHolder066.Invoke(bookmarkMenuItem, false);
+            ServiceHolder066.Invoke(smallSizeMenuItem, false);
+            ServiceHolder066.Invoke(mediumSizeMenuItem, false);
+            ServiceHolder066.Invoke(largeSizeMenuItem, true);
+            ServiceHolder066.Invoke(extraLargeSizeMenuItem, false);
+            ServiceHolder066.Invoke(customSizeMenuItem, false);
             ControlOpacity.Invoke(AppHost.Get(), 3);
             InstanceHolder086.Invoke(AppHost.Get());
             RefreshGallery();
@@ -55,11 +55,11 @@ namespace App
                     break;
                 }
 
-            ServiceHolder066.Invoke(memoryTier1MenuItem, false);
-            ServiceHolder066.Invoke(copyMenuItem2, false);
-            ServiceHolder066.Invoke(memoryTier3MenuItem, false);
-            ServiceHolder066.Invoke(deleteMenuItem3, true);
-            ServiceHolder066.Invoke(bookmarkMenuItem, false);
+            ServiceHolder066.Invoke(smallSizeMenuItem, false);
+            ServiceHolder066.Invoke(mediumSizeMenuItem, false);
+            ServiceHolder066.Invoke(largeSizeMenuItem, false);
+            ServiceHolder066.Invoke(extraLargeSizeMenuItem, true);
+            ServiceHolder066.Invoke(customSizeMenuItem, false);
             ControlOpacity.Invoke(AppHost.Get(), 4);
             InstanceHolder086.Invoke(AppHost.Get());
             RefreshGallery();
@@ -67,11 +67,11 @@ namespace App
 
         void OnViewFiveClick(object sender, EventArgs e)
         {
-            ServiceHolder066.Invoke(memoryTier1MenuItem, false);
-            ServiceHolder066.Invoke(copyMenuItem2, false);
-            ServiceHolder066.Invoke(memoryTier3MenuItem, false);
-            ServiceHolder066.Invoke(deleteMenuItem3, false);
-            ServiceHolder066.Invoke(bookmarkMenuItem, true);
+            ServiceHolder066.Invoke(smallSizeMenuItem, false);
+            ServiceHolder066.Invoke(mediumSizeMenuItem, false);
+            ServiceHolder066.Invoke(largeSizeMenuItem, false);
+            ServiceHolder066.Invoke(extraLargeSizeMenuItem, false);
+            ServiceHolder066.Invoke(customSizeMenuItem, true);
 
             // Unlike the other views, this passes every PageJumpForm on, not only the first,
             // before opening a new one.
@@ -195,10 +195,10 @@ namespace App
             // Integer halves truncate. Example: panel 300 wide, picture 64 wide gives x = 150 - 32
             // = 118.
             InstanceHolder066.Invoke(loadingPicture, new Point(ScreenMetrics.Invoke(leftPanel) / 2 - ScreenMetrics.Invoke(loadingPicture) / 2, ClientHeightGetter.Invoke(leftPanel) / 2 - ClientHeightGetter.Invoke(loadingPicture) / 2));
-            InstanceHolder066.Invoke(libraryLabel, new Point(ScreenMetrics.Invoke(leftPanel) / 2 - ScreenMetrics.Invoke(libraryLabel) / 2, ClientHeightGetter.Invoke(leftPanel) / 2 - ClientHeightGetter.Invoke(libraryLabel) / 2));
+            InstanceHolder066.Invoke(titlesLabel, new Point(ScreenMetrics.Invoke(leftPanel) / 2 - ScreenMetrics.Invoke(titlesLabel) / 2, ClientHeightGetter.Invoke(leftPanel) / 2 - ClientHeightGetter.Invoke(titlesLabel) / 2));
         }
 
-        void OnSplitterReset(object sender, EventArgs e)
+        void OnMainSplitterMoved(object sender, EventArgs e)
         {
             // Passes null event args, so OnSplitterMoved must not read them.
             OnSplitterMoved(splitContainer, null);
@@ -207,7 +207,7 @@ namespace App
         void CenterRightPanelContents(object sender, EventArgs e)
         {
             InstanceHolder066.Invoke(emptyPicture, new Point(ScreenMetrics.Invoke(rightPanel) / 2 - ScreenMetrics.Invoke(emptyPicture) / 2, ClientHeightGetter.Invoke(rightPanel) / 2 - ClientHeightGetter.Invoke(emptyPicture) / 2));
-            InstanceHolder066.Invoke(albumLabel, new Point(ScreenMetrics.Invoke(rightPanel) / 2 - ScreenMetrics.Invoke(albumLabel) / 2, ClientHeightGetter.Invoke(rightPanel) / 2 - ClientHeightGetter.Invoke(albumLabel) / 2));
+            InstanceHolder066.Invoke(galleryFoldersLabel, new Point(ScreenMetrics.Invoke(rightPanel) / 2 - ScreenMetrics.Invoke(galleryFoldersLabel) / 2, ClientHeightGetter.Invoke(rightPanel) / 2 - ClientHeightGetter.Invoke(galleryFoldersLabel) / 2));
         }
     }
 }

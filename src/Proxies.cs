@@ -447,7 +447,7 @@ namespace App
 		internal static IEnumerator Invoke(IEnumerable c) => c.GetEnumerator();
 	}
 
-	// Same event as the tile picture's DoubleClick wiring in BuildLargeThumbnails/BuildSmallThumbnails.
+	// Same event as the tile picture's DoubleClick wiring in BuildTitleTiles/BuildGalleryFolderTiles.
 	internal static class EventBinder
 	{
 		internal static void Invoke(Control c, EventHandler h) => c.DoubleClick += h;
@@ -584,7 +584,7 @@ namespace App
 		internal static void c377b1b8f3c1c28cfcc0d9a80458101e0(List<CatalogScanner.LabelPair> l, int i, CatalogScanner.LabelPair p) => l[i] = p;
 	}
 
-	// Same event as the thumbnail PictureBox's own HandleThumbnailClick wiring (BuildStrip).
+	// Same event as the thumbnail PictureBox's own HandleThumbnailClick wiring (BuildPictureStrip).
 	internal static class InstanceHolder033
 	{
 		internal static void Invoke(Control c, MouseEventHandler h) => c.MouseDown += h;
@@ -836,7 +836,7 @@ namespace App
 		internal static string[] Invoke(string path) => Directory.GetFiles(path);
 	}
 
-	// Whether the main form holds the focus when a drag from the menu ends (FinishDrag).
+	// Whether the main form holds the focus when a drag from the menu ends (ReshowSeparateWindow).
 	internal static class InternalHolder127
 	{
 		internal static bool Invoke(Form f) => f.ContainsFocus;
@@ -1326,7 +1326,7 @@ namespace App
 		public static string[] cdd042628ddbe738e68d5f3bb04b3f150(string p) => Directory.GetDirectories(p);
 	}
 
-	// The one call of ShowHelp, the handler of the Tools menu's Exit item: ends the program.
+	// The one call of ExitApplication, the handler of the Tools menu's Exit item: ends the program.
 	internal static class ServiceHolder014
 	{
 		public static void Call() => Application.Exit();

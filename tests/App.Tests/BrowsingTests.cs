@@ -46,9 +46,9 @@ namespace App.Tests
 						}
 					}
 					Directory.CreateDirectory(title);
-					titleList.Add(new MainForm2.ImageEntry { Name = title, PageNumber = first, Offset = files.Count - 1 });
+					titleList.Add(new MainForm2.ImageEntry { Name = title, FirstIndex = first, LastIndex = files.Count - 1 });
 				}
-				Ui.Call(form, "RebuildMenu");
+				Ui.Call(form, "RebuildLibraryMenu");
 				Ui.Get<MenuStrip>(form, "mainMenu").Items.OfType<ToolStripMenuItem>().Single(i => i.Text == ResourceLookup.GetString(19334))
 					.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == ResourceLookup.GetString(19295)).PerformClick();
 				body(form);
@@ -74,11 +74,11 @@ namespace App.Tests
 				if (!folder.StartsWith(title + @"\"))
 					continue;
 				if (list.Count > 0 && list[list.Count - 1].Name == folder)
-					list[list.Count - 1] = new MainForm2.ImageEntry { Name = folder, PageNumber = list[list.Count - 1].PageNumber, Offset = i };
+					list[list.Count - 1] = new MainForm2.ImageEntry { Name = folder, FirstIndex = list[list.Count - 1].FirstIndex, LastIndex = i };
 				else
-					list.Add(new MainForm2.ImageEntry { Name = folder, PageNumber = i, Offset = i });
+					list.Add(new MainForm2.ImageEntry { Name = folder, FirstIndex = i, LastIndex = i });
 			}
-			Ui.Set(form, "ArchiveSections", list);
+			Ui.Set(form, "galleryFolderEntries", list);
 			Ui.Call(Ui.Get<Button>(form, "UpRightButton"), "OnClick", EventArgs.Empty);
 		}
 
@@ -105,7 +105,7 @@ namespace App.Tests
 				Ui.Call(target, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0));
 			else
 				Click(target, MouseButtons.Right);
-			Ui.Get<ContextMenuStrip>(form, "contextMenu").Close();
+			Ui.Get<ContextMenuStrip>(form, "galleryFolderContextMenu").Close();
 		}
 
 		[Fact]
@@ -225,14 +225,14 @@ namespace App.Tests
 				Button next = Ui.Get<Button>(form, "nextButton");
 				Click(galleries[0]);
 				Click(galleries[1]);
-				Ui.Get<Button>(form, "LeftRemoveButton").PerformClick();
+				Ui.Get<Button>(form, "historyBackButton").PerformClick();
 				// Once G001's second page has begun to load, G002 is picked from the forward list.
 				FlowLayoutPanel strip = Panel(form, "thumbnailPanel");
 				ControlEventHandler pickForward = null;
 				pickForward = (s, e) =>
 				{
 					strip.ControlAdded -= pickForward;
-					form.BeginInvoke(new Action(() => Ui.Get<ContextMenuStrip>(form, "RightMenu").Items[0].PerformClick()));
+					form.BeginInvoke(new Action(() => Ui.Get<ContextMenuStrip>(form, "historyForwardMenu").Items[0].PerformClick()));
 				};
 				strip.ControlAdded += pickForward;
 				next.PerformClick();
@@ -276,7 +276,7 @@ namespace App.Tests
 				// "Open folder" hands the picture's folder to the shell and ignores its failure:
 				// the status is left as it was.
 				ContextMenuOn(form, Shown(form, "thumbnailPanel")[1]);
-				Item(form, "previewItem");
+				Item(form, "openFolderMenuItem");
 				Assert.Equal("#23493", Ui.Status(form));
 			});
 		}
@@ -303,7 +303,7 @@ namespace App.Tests
 				OpenTitle(form, 0);
 				Click(Shown(form, "rightPanel")[0]);
 				ContextMenuOn(form, Shown(form, "thumbnailPanel")[0]);
-				string[] boxes = Ui.Answer(DialogResult.OK, () => Item(form, "copyMenuItem4"));
+				string[] boxes = Ui.Answer(DialogResult.OK, () => Item(form, "showInFolderMenuItem"));
 				Assert.Single(boxes);
 			});
 		}
@@ -316,7 +316,7 @@ namespace App.Tests
 				OpenTitle(form, 0);
 				Click(Shown(form, "rightPanel")[0]);
 				ContextMenuOn(form, Shown(form, "thumbnailPanel")[0]);
-				Item(form, "exportItem");
+				Item(form, "sendByEmailMenuItem");
 				Assert.Equal("#27419", Ui.Status(form));
 			});
 		}
@@ -328,8 +328,8 @@ namespace App.Tests
 			{
 				OpenTitle(form, 0);
 				Control[] galleries = Shown(form, "rightPanel");
-				ContextMenuStrip backList = Ui.Get<ContextMenuStrip>(form, "FolderMenu");
-				ContextMenuStrip forwardList = Ui.Get<ContextMenuStrip>(form, "RightMenu");
+				ContextMenuStrip backList = Ui.Get<ContextMenuStrip>(form, "historyBackMenu");
+				ContextMenuStrip forwardList = Ui.Get<ContextMenuStrip>(form, "historyForwardMenu");
 				Func<ContextMenuStrip, object[]> listed = list => list.Items.Cast<ToolStripItem>().Select(i => i.Tag).ToArray();
 				Func<object> strip = () => Shown(form, "thumbnailPanel")[0].Tag;
 				Click(galleries[0]);
@@ -338,15 +338,15 @@ namespace App.Tests
 				Click(galleries[2]);
 				Assert.Equal(new[] { galleries[1].Tag, galleries[0].Tag }, listed(backList));
 
-				Ui.Get<Button>(form, "LeftRemoveButton").PerformClick();
+				Ui.Get<Button>(form, "historyBackButton").PerformClick();
 				Assert.Equal(@"C:\lib\T001\G002\p001.png", strip());
 				Assert.Equal(new[] { galleries[2].Tag }, listed(forwardList));
 
-				Ui.Get<Button>(form, "RightRemoveButton").PerformClick();
+				Ui.Get<Button>(form, "historyForwardButton").PerformClick();
 				Assert.Equal(@"C:\lib\T001\G003\p001.png", strip());
 				Assert.Empty(listed(forwardList));
 
-				Ui.Get<Button>(form, "LeftClearButton").PerformClick();
+				Ui.Get<Button>(form, "historyBackListButton").PerformClick();
 				Assert.True(backList.Visible);
 				backList.Items[1].PerformClick();
 				Assert.Equal(@"C:\lib\T001\G001\p001.png", strip());
@@ -362,8 +362,8 @@ namespace App.Tests
 			{
 				OpenTitle(form, 0);
 				Control[] galleries = Shown(form, "rightPanel");
-				ContextMenuStrip backList = Ui.Get<ContextMenuStrip>(form, "FolderMenu");
-				ContextMenuStrip forwardList = Ui.Get<ContextMenuStrip>(form, "RightMenu");
+				ContextMenuStrip backList = Ui.Get<ContextMenuStrip>(form, "historyBackMenu");
+				ContextMenuStrip forwardList = Ui.Get<ContextMenuStrip>(form, "historyForwardMenu");
 				Func<object> strip = () => Shown(form, "thumbnailPanel")[0].Tag;
 				// G002 opened twice: the gallery shown also tops the back list.
 				Click(galleries[0]);
@@ -375,7 +375,7 @@ namespace App.Tests
 
 				// A next page and back again: the gallery shown also tops the forward list.
 				Ui.Get<Button>(form, "nextButton").PerformClick();
-				Ui.Get<Button>(form, "LeftRemoveButton").PerformClick();
+				Ui.Get<Button>(form, "historyBackButton").PerformClick();
 				forwardList.Items[1].PerformClick();
 				Assert.Equal(@"C:\lib\T001\G002\p001.png", strip());
 				Assert.Empty(forwardList.Items);
@@ -436,14 +436,14 @@ namespace App.Tests
 			Browse(1, 1, 1, form =>
 			{
 				Control title = Panel(form, "leftPanel").Controls[0];
-				Item(form, "memoryTier3MenuItem");
+				Item(form, "largeSizeMenuItem");
 				Assert.Equal(260, title.Height);
-				Assert.True(Ui.Get<ToolStripMenuItem>(form, "memoryTier3MenuItem").Checked);
-				Assert.False(Ui.Get<ToolStripMenuItem>(form, "memoryTier1MenuItem").Checked);
+				Assert.True(Ui.Get<ToolStripMenuItem>(form, "largeSizeMenuItem").Checked);
+				Assert.False(Ui.Get<ToolStripMenuItem>(form, "smallSizeMenuItem").Checked);
 				Settings.Default.Reload();
 				Assert.Equal(3, Settings.Default.TN_Size);
 
-				Item(form, "bookmarkMenuItem");
+				Item(form, "customSizeMenuItem");
 				PageJumpForm custom = Application.OpenForms.OfType<PageJumpForm>().Single();
 				custom.Controls.OfType<NumericUpDown>().Single().Value = 50;
 				custom.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();

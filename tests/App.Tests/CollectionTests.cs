@@ -97,8 +97,8 @@ namespace App.Tests
 			Type type = typeof(MainForm2).GetNestedType("ImageEntry", BindingFlags.NonPublic);
 			object entry = Activator.CreateInstance(type);
 			type.GetField("Name").SetValue(entry, name);
-			type.GetField("PageNumber").SetValue(entry, first);
-			type.GetField("Offset").SetValue(entry, last);
+			type.GetField("FirstIndex").SetValue(entry, first);
+			type.GetField("LastIndex").SetValue(entry, last);
 			return entry;
 		}
 
@@ -125,9 +125,9 @@ namespace App.Tests
 		/// </summary>
 		private static void OnTitle(MainForm2 form, string title, string item, string entry = null)
 		{
-			Ui.Call(form, "OnItemMouseDown", Tile(form, "leftPanel", title), new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0));
+			Ui.Call(form, "OnTitleTileMouseClick", Tile(form, "leftPanel", title), new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0));
 			Click(form, item, entry);
-			Ui.Get<ContextMenuStrip>(form, "folderContextMenu").Close();
+			Ui.Get<ContextMenuStrip>(form, "titleContextMenu").Close();
 		}
 
 		private static void Click(MainForm2 form, string item, string entry)
@@ -139,8 +139,8 @@ namespace App.Tests
 		/// <summary>Shows gallery folder G1 in the right panel, as browsing title T1 would.</summary>
 		private static Control ShowGalleryFolder(MainForm2 form)
 		{
-			Ui.Get<IList>(form, "ArchiveSections").Add(Entry(G1, 0, 1));
-			Ui.Call(form, "BuildSmallThumbnails");
+			Ui.Get<IList>(form, "galleryFolderEntries").Add(Entry(G1, 0, 1));
+			Ui.Call(form, "BuildGalleryFolderTiles");
 			Control tile = Ui.Get<FlowLayoutPanel>(form, "rightPanel").Controls[0];
 			tile.Tag = G1;
 			tile.Text = "G1";
@@ -152,7 +152,7 @@ namespace App.Tests
 		{
 			Ui.Call(form, "OnLabelMouseDown", tile, new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0));
 			Click(form, item, entry);
-			Ui.Get<ContextMenuStrip>(form, "contextMenu").Close();
+			Ui.Get<ContextMenuStrip>(form, "galleryFolderContextMenu").Close();
 		}
 
 		private static string Records(List<CatalogScanner.ScanRecord> records) =>
@@ -164,20 +164,20 @@ namespace App.Tests
 			InLibrary(() =>
 			{
 				MainForm2 form = Start("Trips|");
-				ToolStripMenuItem newItem = Ui.Get<ToolStripMenuItem>(form, "openItem");
+				ToolStripMenuItem newItem = Ui.Get<ToolStripMenuItem>(form, "titleNewGalleryMenuItem");
 				Ui.Answer(DialogResult.OK, newItem.PerformClick, "Pets|Cats");
 
 				// '|' separates the saved names, so it becomes '_'.
 				Assert.Equal("Trips|Pets_Cats#1807", Settings.Default.Locations);
 				Assert.NotNull(Item(Ui.Get<MenuStrip>(form, "mainMenu").Items, ResourceLookup.GetString(19249), "Pets_Cats"));
-				Assert.NotNull(Item(Ui.Get<ToolStripMenuItem>(form, "addMenuItem").DropDownItems, "Pets_Cats"));
-				Assert.NotNull(Item(Ui.Get<ToolStripMenuItem>(form, "addPinItem").DropDownItems, "Pets_Cats"));
+				Assert.NotNull(Item(Ui.Get<ToolStripMenuItem>(form, "titleAddToGalleryMenu").DropDownItems, "Pets_Cats"));
+				Assert.NotNull(Item(Ui.Get<ToolStripMenuItem>(form, "folderAddToGalleryMenu").DropDownItems, "Pets_Cats"));
 
 				Ui.Answer(DialogResult.OK, newItem.PerformClick, "");
 				Ui.Answer(DialogResult.Cancel, newItem.PerformClick, "Birds");
 				Ui.Answer(DialogResult.OK, newItem.PerformClick, "Trips");
 				Assert.Equal("Trips|Pets_Cats#1807", Settings.Default.Locations);
-				Assert.Equal(5, Ui.Get<ToolStripMenuItem>(form, "addMenuItem").DropDownItems.Count);
+				Assert.Equal(5, Ui.Get<ToolStripMenuItem>(form, "titleAddToGalleryMenu").DropDownItems.Count);
 			});
 		}
 
@@ -187,9 +187,9 @@ namespace App.Tests
 			InLibrary(() =>
 			{
 				MainForm2 form = Start("Trips|");
-				OnTitle(form, T1, "addMenuItem", "Trips");
+				OnTitle(form, T1, "titleAddToGalleryMenu", "Trips");
 				Control folder = ShowGalleryFolder(form);
-				OnGalleryFolder(form, folder, "addPinItem", "Trips");
+				OnGalleryFolder(form, folder, "folderAddToGalleryMenu", "Trips");
 
 				Assert.Equal(T1 + "|LIB|Trips|True|True;" + G1 + "|LIB|Trips|False|True", Records(CatalogScanner.ScanRecords));
 				// The mark is sized to its icon before it is added to the tile.
@@ -206,11 +206,11 @@ namespace App.Tests
 			InLibrary(() =>
 			{
 				MainForm2 form = Start("Trips|");
-				OnTitle(form, T1, "addMenuItem", "Trips");
-				OnTitle(form, T1, "clearItem");
+				OnTitle(form, T1, "titleAddToGalleryMenu", "Trips");
+				OnTitle(form, T1, "titleRemoveFromGalleryMenuItem");
 
 				// The menu opening ticked "remove", since the tile carried the mark.
-				Assert.True(Ui.Get<ToolStripMenuItem>(form, "clearItem").Checked);
+				Assert.True(Ui.Get<ToolStripMenuItem>(form, "titleRemoveFromGalleryMenuItem").Checked);
 				Assert.Empty(CatalogScanner.ScanRecords);
 				Assert.Equal(0, Marks(Tile(form, "leftPanel", T1), 7476));
 				Assert.Empty(((ToolStripMenuItem)Item(Ui.Get<MenuStrip>(form, "mainMenu").Items, ResourceLookup.GetString(19249), "Trips")).DropDownItems);
@@ -223,8 +223,8 @@ namespace App.Tests
 			InLibrary(() =>
 			{
 				MainForm2 form = Start("Trips|");
-				OnTitle(form, T1, "addMenuItem", "Trips");
-				OnGalleryFolder(form, ShowGalleryFolder(form), "addPinItem", "Trips");
+				OnTitle(form, T1, "titleAddToGalleryMenu", "Trips");
+				OnGalleryFolder(form, ShowGalleryFolder(form), "folderAddToGalleryMenu", "Trips");
 				ToolStripMenuItem trips = (ToolStripMenuItem)Item(Ui.Get<MenuStrip>(form, "mainMenu").Items, ResourceLookup.GetString(19249), "Trips");
 
 				trips.DropDownItems.Cast<ToolStripItem>().First(i => Equals(i.Tag, G1)).PerformClick();
@@ -242,10 +242,10 @@ namespace App.Tests
 			InLibrary(() =>
 			{
 				MainForm2 form = Start("Trips|Pets|");
-				OnTitle(form, T1, "addMenuItem", "Trips");
-				OnTitle(form, T2, "addMenuItem", "Trips");
-				OnTitle(form, T2, "addMenuItem", "Pets");
-				Ui.Get<ToolStripMenuItem>(form, "autoLoadItem").PerformClick();
+				OnTitle(form, T1, "titleAddToGalleryMenu", "Trips");
+				OnTitle(form, T2, "titleAddToGalleryMenu", "Trips");
+				OnTitle(form, T2, "titleAddToGalleryMenu", "Pets");
+				Ui.Get<ToolStripMenuItem>(form, "organiseGalleriesMenuItem").PerformClick();
 				BrowseForm browse = Application.OpenForms.OfType<BrowseForm>().Single();
 				ListView groups = Ui.Get<ListView>(browse, "groupList"), items = Ui.Get<ListView>(browse, "itemList");
 				Func<ListView, string> texts = list => string.Join(",", list.Items.Cast<ListViewItem>().Select(i => i.Text));
@@ -286,22 +286,22 @@ namespace App.Tests
 			InLibrary(() =>
 			{
 				MainForm2 form = Start("");
-				ToolStripItem star = Ui.Get<ToolStripMenuItem>(form, "newMenuItem").DropDownItems[2];
-				OnTitle(form, T1, "newMenuItem", star.Text);
+				ToolStripItem star = Ui.Get<ToolStripMenuItem>(form, "titleLabelMenu").DropDownItems[2];
+				OnTitle(form, T1, "titleLabelMenu", star.Text);
 
 				Assert.Equal(T1 + "|LIB|/star#2804#1810|False|True", Records(CatalogScanner.TitleRecords));
 				Control badge = Tile(form, "leftPanel", T1).Controls["#7469"];
 				Assert.Equal(new Size(12, 12), ((Label)badge).Image.Size);
 				// A click on the badge opens its title as a click on the tile does; listing the
 				// title's gallery folders then stops at hidden string 19592 here (#22838).
-				Ui.Call(form, "HandleItemClick", badge, new MouseEventArgs(MouseButtons.Left, 1, 2, 2, 0));
+				Ui.Call(form, "ShowGalleryFolderPage", badge, new MouseEventArgs(MouseButtons.Left, 1, 2, 2, 0));
 				Assert.Equal("#22838", Ui.Status(form));
 
 				form = Restart(form);
 				Assert.Equal(T1 + "|LIB|/star#2804#1810|False|True", Records(CatalogScanner.TitleRecords));
 				Assert.Equal(1, Marks(Tile(form, "leftPanel", T1), 7469));
 
-				OnTitle(form, T1, "newMenuItem", ResourceLookup.GetString(25867));
+				OnTitle(form, T1, "titleLabelMenu", ResourceLookup.GetString(25867));
 				Assert.Empty(CatalogScanner.TitleRecords);
 			});
 		}
@@ -313,8 +313,8 @@ namespace App.Tests
 			{
 				MainForm2 form = Start("");
 				Control folder = ShowGalleryFolder(form);
-				ToolStripItem star = Ui.Get<ToolStripMenuItem>(form, "leftMenu").DropDownItems[2];
-				OnGalleryFolder(form, folder, "leftMenu", star.Text);
+				ToolStripItem star = Ui.Get<ToolStripMenuItem>(form, "folderLabelMenu").DropDownItems[2];
+				OnGalleryFolder(form, folder, "folderLabelMenu", star.Text);
 				Ui.Call(form, "HandleNavigate", folder, "");
 				Control picture = Tile(form, "thumbnailPanel", Pictures[1]);
 				Ui.Call(form, "HandleThumbnailClick", picture, new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0));
@@ -335,12 +335,12 @@ namespace App.Tests
 				Control folder = ShowGalleryFolder(form);
 				Ui.Call(form, "HandleNavigate", folder, "");
 				File.SetAttributes(G1, FileAttributes.Directory | FileAttributes.ReadOnly);
-				ToolStripItem star = Ui.Get<ToolStripMenuItem>(form, "leftMenu").DropDownItems[2];
-				OnGalleryFolder(form, folder, "leftMenu", star.Text);
+				ToolStripItem star = Ui.Get<ToolStripMenuItem>(form, "folderLabelMenu").DropDownItems[2];
+				OnGalleryFolder(form, folder, "folderLabelMenu", star.Text);
 
 				// The menu opening set it up for a folder, not for a picture.
-				Assert.True(Ui.Get<ToolStripMenuItem>(form, "browseItem").Checked);
-				Assert.False(Ui.Get<ToolStripMenuItem>(form, "previewItem").Checked);
+				Assert.True(Ui.Get<ToolStripMenuItem>(form, "showPicturesMenuItem").Checked);
+				Assert.False(Ui.Get<ToolStripMenuItem>(form, "openFolderMenuItem").Checked);
 				Assert.Equal(1, Marks(folder, 7469));
 				Assert.Equal(0, Marks(Tile(form, "thumbnailPanel", Pictures[0]), 7469));
 			});
@@ -352,8 +352,8 @@ namespace App.Tests
 			InLibrary(() =>
 			{
 				MainForm2 form = Start("Trips|");
-				OnTitle(form, T1, "addMenuItem", "Trips");
-				OnGalleryFolder(form, ShowGalleryFolder(form), "addPinItem", "Trips");
+				OnTitle(form, T1, "titleAddToGalleryMenu", "Trips");
+				OnGalleryFolder(form, ShowGalleryFolder(form), "folderAddToGalleryMenu", "Trips");
 				string saved = Records(CatalogScanner.ScanRecords);
 				form = Restart(form);
 				Assert.Equal(saved, Records(CatalogScanner.ScanRecords));

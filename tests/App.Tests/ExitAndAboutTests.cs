@@ -28,7 +28,7 @@ namespace App.Tests
 			{
 				Ui.Reset();
 				MainForm2 form = Ui.StartMain();
-				Click(form, "closeMenuItem");
+				Click(form, "showAboutMenuItem");
 				AboutForm about = Find<AboutForm>();
 
 				Assert.Equal("#8518" + "0" + "#8581", Ui.Get<Label>(about, "versionLabel").Text);
@@ -89,11 +89,11 @@ namespace App.Tests
 			{
 				Ui.Reset();
 				MainForm2 form = Ui.StartMain();
-				Click(form, "closeMenuItem");
+				Click(form, "showAboutMenuItem");
 				Click(form, "saveMenuItem2");
 				AboutForm about = Find<AboutForm>();
 				PasswordChangeForm register = Find<PasswordChangeForm>();
-				Click(form, "closeMenuItem");
+				Click(form, "showAboutMenuItem");
 				Click(form, "saveMenuItem2");
 				Assert.Equal(3, Application.OpenForms.Count);
 				Assert.Same(about, Find<AboutForm>());
@@ -109,10 +109,10 @@ namespace App.Tests
 				Ui.Reset();
 				MainForm2 form = Ui.StartMain();
 				// Help file: the failure shows the "could not be found" box (no caption).
-				Assert.Equal(new[] { "" }, Ui.Answer(DialogResult.OK, () => Click(form, "recentClearMenuItem")));
+				Assert.Equal(new[] { "" }, Ui.Answer(DialogResult.OK, () => Click(form, "helpFileMenuItem")));
 				// The two web links swallow the failure.
-				Assert.Empty(Ui.Answer(DialogResult.OK, () => Click(form, "checkUpdateMenuItem")));
-				Assert.Empty(Ui.Answer(DialogResult.OK, () => Click(form, "helpIndexMenuItem")));
+				Assert.Empty(Ui.Answer(DialogResult.OK, () => Click(form, "discussionGroupMenuItem")));
+				Assert.Empty(Ui.Answer(DialogResult.OK, () => Click(form, "webPageMenuItem")));
 			});
 		}
 
@@ -167,7 +167,7 @@ namespace App.Tests
 					Ui.Reset();
 					Settings.Default.DatabasePath = dir;
 					MainForm2 form = Ui.StartMain();
-					Click(form, "closeMenuItem");
+					Click(form, "showAboutMenuItem");
 					Click(form, "saveMenuItem2");
 					// The state a Windows start and some work would leave: files changed.
 					Ui.Get<List<string>>(form, "filePaths").Add("C:\\lib\\T1\\G1\\a.png");

@@ -18,7 +18,7 @@ namespace App.Tests
 	/// the current directory. The start-up scan finds no drive here, so after the program's own
 	/// start the catalogue is set as the scan gives it on Windows: the pictures in filePaths, the
 	/// titles T1 (gallery folders G1, G2) and T2 (G3) in entries2, and the gallery folders of T1 in
-	/// ArchiveSections (their grouping rests on the hidden string 19592).
+	/// galleryFolderEntries (their grouping rests on the hidden string 19592).
 	/// </summary>
 	public class FileOperationTests
 	{
@@ -31,9 +31,9 @@ namespace App.Tests
 		{
 			WithLibrary(form =>
 			{
-				Ui.Call(form, "OnItemMouseDown", Tile(form, "leftPanel", 0), Mouse(MouseButtons.Right));
+				Ui.Call(form, "OnTitleTileMouseClick", Tile(form, "leftPanel", 0), Mouse(MouseButtons.Right));
 				Ui.Get<FolderBrowserDialog>(form, "exportDialog").SelectedPath = Dest;
-				Click(form, "titleMenuPaste");
+				Click(form, "titleMoveToMenuItem");
 
 				Assert.False(Directory.Exists(T1));
 				Assert.True(Directory.Exists(Dest + Separator + "T1"));
@@ -48,7 +48,7 @@ namespace App.Tests
 			{
 				RightClickPicture(form, 1);
 				Ui.Get<FolderBrowserDialog>(form, "folderBrowser").SelectedPath = G2;
-				Click(form, "pageMenuDelete");
+				Click(form, "folderMoveToMenuItem");
 
 				// The file name is cut at the hidden separator, so it keeps its whole path here.
 				Assert.False(File.Exists(G1 + @"\02.png"));
@@ -62,12 +62,12 @@ namespace App.Tests
 		{
 			WithLibrary(form =>
 			{
-				Ui.Call(form, "OnItemMouseDown", Tile(form, "leftPanel", 1), Mouse(MouseButtons.Right));
+				Ui.Call(form, "OnTitleTileMouseClick", Tile(form, "leftPanel", 1), Mouse(MouseButtons.Right));
 				Ui.Get<FolderBrowserDialog>(form, "exportDialog").SelectedPath = Dest;
-				Click(form, "saveMenuItem");
+				Click(form, "titleCopyToMenuItem");
 				RightClickTile(form, 0);
 				Ui.Get<FolderBrowserDialog>(form, "folderBrowser").SelectedPath = Dest;
-				Click(form, "fileMenuItem");
+				Click(form, "folderCopyToMenuItem");
 
 				Assert.True(Directory.Exists(@"C:\lib\T2") && Directory.Exists(Dest + Separator + "T2"));
 				Assert.True(Directory.Exists(G1) && Directory.Exists(Dest + Separator + G1));
@@ -76,8 +76,8 @@ namespace App.Tests
 		}
 
 		[Theory]
-		[InlineData("saveMenuItem")]
-		[InlineData("titleMenuPaste")]
+		[InlineData("titleCopyToMenuItem")]
+		[InlineData("titleMoveToMenuItem")]
 		public void CopyingOrMovingATitleInTitlesOnlyViewPointsItsTitlesMenuItemAtTheNewFolder(string item)
 		{
 			WithLibrary(form =>
@@ -85,13 +85,13 @@ namespace App.Tests
 				Settings.Default.TitlesOnlyView = true;
 				ToolStripMenuItem titles = TitlesMenu(form);
 				Directory.CreateDirectory(@"C:\lib\Z");
-				Ui.Call(form, "OnItemMouseDown", Tile(form, "leftPanel", 0), Mouse(MouseButtons.Right));
+				Ui.Call(form, "OnTitleTileMouseClick", Tile(form, "leftPanel", 0), Mouse(MouseButtons.Right));
 				Ui.Get<FolderBrowserDialog>(form, "exportDialog").SelectedPath = @"C:\lib\Z";
 				Click(form, item);
 
 				object[] tags = titles.DropDownItems.Cast<ToolStripItem>().Where(i => i.Text == "T1").Select(i => i.Tag).ToArray();
 				Assert.Contains(@"C:\lib\Z" + Separator + "T1", tags);
-				Assert.Equal(item == "saveMenuItem", tags.Contains(T1));
+				Assert.Equal(item == "titleCopyToMenuItem", tags.Contains(T1));
 			});
 		}
 
@@ -115,11 +115,11 @@ namespace App.Tests
 				}
 				Ui.Get<List<MainForm2.ImageEntry>>(form, "entries").AddRange(new[] { Entry(@"C:\lib\B", 7, 8), Entry(@"C:\lib\X", 9, 9) });
 				ToolStripMenuItem menu = TitlesMenu(form);
-				Ui.Call(form, "RenderPages", "", "");
+				Ui.Call(form, "ShowTitlePage", "", "");
 				Assert.Equal(titles[2], Tile(form, "leftPanel", 4).Tag);
-				Ui.Call(form, "OnItemMouseDown", Tile(form, "leftPanel", 4), Mouse(MouseButtons.Right));
+				Ui.Call(form, "OnTitleTileMouseClick", Tile(form, "leftPanel", 4), Mouse(MouseButtons.Right));
 				Ui.Get<FolderBrowserDialog>(form, "exportDialog").SelectedPath = @"C:\lib\B";
-				Click(form, "saveMenuItem");
+				Click(form, "titleCopyToMenuItem");
 
 				ToolStripMenuItem b = menu.DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == "B");
 				Assert.Equal(new[] { "A1", "X", "Z1" }, b.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text));
@@ -134,7 +134,7 @@ namespace App.Tests
 			{
 				RightClickPicture(form, 1);
 				Ui.Get<FolderBrowserDialog>(form, "folderBrowser").SelectedPath = G1;
-				Click(form, "pageMenuDelete");
+				Click(form, "folderMoveToMenuItem");
 
 				Assert.StartsWith(ResourceLookup.GetString(23684), Ui.Status(form));
 				Assert.True(File.Exists(G1 + @"\02.png"));
@@ -148,22 +148,22 @@ namespace App.Tests
 			WithLibrary(form =>
 			{
 				RightClickTile(form, 1);
-				Assert.Single(Click(form, "deleteMenuItem2", DialogResult.No));
+				Assert.Single(Click(form, "folderDeleteMenuItem", DialogResult.No));
 				Assert.True(Directory.Exists(G2));
 				Assert.Contains(G2, Tags(form, "rightPanel"));
 
 				// In two galleries, it leaves both. The galleries menu is built as a start with a
 				// library builds it.
-				Ui.Call(form, "RefreshRecentMenu", false);
+				Ui.Call(form, "RefreshGalleryMenus", false);
 				foreach (string gallery in new[] { "Trips", "Pets" })
 				{
-					Ui.Answer(DialogResult.OK, Ui.Get<ToolStripMenuItem>(form, "openItem").PerformClick, gallery);
+					Ui.Answer(DialogResult.OK, Ui.Get<ToolStripMenuItem>(form, "titleNewGalleryMenuItem").PerformClick, gallery);
 					RightClickTile(form, 1);
-					Ui.Get<ToolStripMenuItem>(form, "addPinItem").DropDownItems.Cast<ToolStripItem>().First(i => i.Text == gallery).PerformClick();
+					Ui.Get<ToolStripMenuItem>(form, "folderAddToGalleryMenu").DropDownItems.Cast<ToolStripItem>().First(i => i.Text == gallery).PerformClick();
 				}
 				Assert.Equal(2, CatalogScanner.ScanRecords.Count);
 
-				Assert.Single(Click(form, "deleteMenuItem2", DialogResult.Yes));
+				Assert.Single(Click(form, "folderDeleteMenuItem", DialogResult.Yes));
 				Assert.False(Directory.Exists(G2));
 				Assert.DoesNotContain(G2, Tags(form, "rightPanel"));
 				Assert.Equal(Pictures.Where(p => !p.StartsWith(G2)), Paths(form));
@@ -183,9 +183,9 @@ namespace App.Tests
 				try
 				{
 					RightClickTile(form, 1);
-					Click(form, "deleteMenuItem2", DialogResult.Yes);
+					Click(form, "folderDeleteMenuItem", DialogResult.Yes);
 					Assert.Equal(ResourceLookup.GetString(24523), Ui.Status(form));
-					Assert.Equal(new[] { G1, G2 }, Ui.Get<List<MainForm2.ImageEntry>>(form, "ArchiveSections").Select(s => s.Name));
+					Assert.Equal(new[] { G1, G2 }, Ui.Get<List<MainForm2.ImageEntry>>(form, "galleryFolderEntries").Select(s => s.Name));
 				}
 				finally
 				{
@@ -203,11 +203,11 @@ namespace App.Tests
 					File.SetAttributes(folder, FileAttributes.Directory | FileAttributes.ReadOnly);
 				RightClickTile(form, 0);
 				Ui.Get<FolderBrowserDialog>(form, "folderBrowser").SelectedPath = Dest;
-				Click(form, "fileMenuItem");
+				Click(form, "folderCopyToMenuItem");
 				Assert.True(Directory.Exists(Dest + Separator + G1));
 
 				RightClickTile(form, 1);
-				Click(form, "deleteMenuItem2", DialogResult.Yes);
+				Click(form, "folderDeleteMenuItem", DialogResult.Yes);
 				Assert.False(Directory.Exists(G2));
 				Assert.DoesNotContain(G2, Tags(form, "rightPanel"));
 			});
@@ -220,7 +220,7 @@ namespace App.Tests
 			{
 				Settings.Default.DeleteConfirmation = false;
 				RightClickTile(form, 1);
-				Assert.Empty(Click(form, "deleteMenuItem2", DialogResult.No));
+				Assert.Empty(Click(form, "folderDeleteMenuItem", DialogResult.No));
 				Assert.False(Directory.Exists(G2));
 			});
 		}
@@ -230,13 +230,13 @@ namespace App.Tests
 		{
 			WithLibrary(form =>
 			{
-				Ui.Call(form, "OnItemMouseDown", Tile(form, "leftPanel", 0), Mouse(MouseButtons.Right));
-				Click(form, "titleMenuCopy", DialogResult.No);
+				Ui.Call(form, "OnTitleTileMouseClick", Tile(form, "leftPanel", 0), Mouse(MouseButtons.Right));
+				Click(form, "titleDeleteMenuItem", DialogResult.No);
 				Assert.Equal(2, Ui.Get<List<MainForm2.ImageEntry>>(form, "entries2").Count);
 
-				Assert.Single(Click(form, "titleMenuCopy", DialogResult.Yes));
+				Assert.Single(Click(form, "titleDeleteMenuItem", DialogResult.Yes));
 				MainForm2.ImageEntry title = Assert.Single(Ui.Get<List<MainForm2.ImageEntry>>(form, "entries2"));
-				Assert.Equal((@"C:\lib\T2", 0, 1), (title.Name, title.PageNumber, title.Offset));
+				Assert.Equal((@"C:\lib\T2", 0, 1), (title.Name, title.FirstIndex, title.LastIndex));
 				Assert.Equal(Pictures.Skip(5), Paths(form));
 				Assert.DoesNotContain(T1, Tags(form, "leftPanel"));
 			});
@@ -250,7 +250,7 @@ namespace App.Tests
 				CatalogScanner.TitleRecords.Add(new CatalogScanner.ScanRecord { Code = G1, Path = "star.png", IsAvailable = true });
 				RightClickTile(form, 0);
 				Ui.Get<FolderBrowserDialog>(form, "folderBrowser").SelectedPath = @"C:\lib\T2";
-				Click(form, "pageMenuDelete");
+				Click(form, "folderMoveToMenuItem");
 
 				string moved = @"C:\lib\T2" + Separator + G1;
 				Assert.True(Directory.Exists(moved) && !Directory.Exists(G1));
@@ -289,8 +289,8 @@ namespace App.Tests
 				Paths(form).Insert(5, sub + @"\01.png");
 				Ui.Get<List<MainForm2.ImageEntry>>(form, "entries2")[0] = Entry(T1, 0, 5);
 				Ui.Get<List<MainForm2.ImageEntry>>(form, "entries2")[1] = Entry(@"C:\lib\T2", 6, 7);
-				Ui.Get<List<MainForm2.ImageEntry>>(form, "ArchiveSections").Add(Entry(sub, 5, 5));
-				Ui.Call(form, "HandleItemClick", Ui.Get<Button>(form, "UpRightButton"), EventArgs.Empty);
+				Ui.Get<List<MainForm2.ImageEntry>>(form, "galleryFolderEntries").Add(Entry(sub, 5, 5));
+				Ui.Call(form, "ShowGalleryFolderPage", Ui.Get<Button>(form, "UpRightButton"), EventArgs.Empty);
 
 				RightClickTile(form, 1);
 				Ui.Answer(DialogResult.OK, Ui.Get<ToolStripMenuItem>(form, "renameMenuItem").PerformClick, "Trip");
@@ -319,7 +319,7 @@ namespace App.Tests
 			// The collection root has a blank path.
 			WithLibrary(form =>
 			{
-				Ui.Get<ContextMenuStrip>(form, "contextMenu").Tag = "";
+				Ui.Get<ContextMenuStrip>(form, "galleryFolderContextMenu").Tag = "";
 				Click(form, "renameMenuItem");
 				Assert.Equal(ResourceLookup.GetString(26315), Ui.Status(form));
 				Click(form, "sortAscMenuItem");
@@ -335,7 +335,7 @@ namespace App.Tests
 			WithLibrary(form =>
 			{
 				RightClickTile(form, 1);
-				Click(form, "copyMenuItem");
+				Click(form, "moveToFirstMenuItem");
 				Assert.Equal(ResourceLookup.GetString(25536), Ui.Status(form));
 				Assert.True(Directory.Exists(G2));
 			});
@@ -347,7 +347,7 @@ namespace App.Tests
 			WithLibrary(form =>
 			{
 				RightClickTile(form, 0);
-				Click(form, "deleteMenuItem");
+				Click(form, "moveToLastMenuItem");
 				Assert.Equal(ResourceLookup.GetString(25536), Ui.Status(form));
 				Assert.True(Directory.Exists(G1));
 			});
@@ -361,7 +361,7 @@ namespace App.Tests
 				Settings.Default.ShufflingConfirm = false;
 				CatalogScanner.TitleRecords.Add(new CatalogScanner.ScanRecord { Code = Pictures[1], Path = "star.png" });
 				RightClickTile(form, 0);
-				Click(form, "deleteMenuItem4");
+				Click(form, "renumberMenuItem");
 				AssertRenumbered(form);
 				// A picture's label graphic goes with it to its new name.
 				Assert.Equal(Paths(form).Take(3).Single(p => p.EndsWith("02.png")), CatalogScanner.TitleRecords.Single().Code);
@@ -376,7 +376,7 @@ namespace App.Tests
 				Settings.Default.ShufflingConfirm = false;
 				File.SetAttributes(G1, FileAttributes.Directory | FileAttributes.ReadOnly);
 				RightClickTile(form, 0);
-				Click(form, "deleteMenuItem4");
+				Click(form, "renumberMenuItem");
 				AssertRenumbered(form);
 				Assert.Equal(Pictures.Skip(3), Paths(form).Skip(3));
 			});
@@ -395,13 +395,13 @@ namespace App.Tests
 					Directory.CreateDirectory(folder);
 					using (Bitmap bitmap = new Bitmap(20, 16))
 						bitmap.Save(folder + @"\01.png", ImageFormat.Png);
-					Ui.Get<List<MainForm2.ImageEntry>>(form, "ArchiveSections").Add(Entry(folder, Paths(form).Count, Paths(form).Count));
+					Ui.Get<List<MainForm2.ImageEntry>>(form, "galleryFolderEntries").Add(Entry(folder, Paths(form).Count, Paths(form).Count));
 					Paths(form).Add(folder + @"\01.png");
 				}
-				Ui.Call(form, "HandleItemClick", Ui.Get<Button>(form, "DownRightButton"), EventArgs.Empty);
+				Ui.Call(form, "ShowGalleryFolderPage", Ui.Get<Button>(form, "DownRightButton"), EventArgs.Empty);
 				Settings.Default.ShufflingConfirm = false;
 				RightClickPicture(form, 0);
-				Click(form, "deleteMenuItem4");
+				Click(form, "renumberMenuItem");
 
 				for (int n = 0; n < 3; n++)
 					Assert.StartsWith(G1 + @"\Sample" + (n + 1) + ".png", Paths(form)[n]);
@@ -415,7 +415,7 @@ namespace App.Tests
 			WithLibrary(form =>
 			{
 				RightClickTile(form, 0);
-				Click(form, "printMenuItem");
+				Click(form, "renumberLastFirstMenuItem");
 				Assert.Equal(Pictures.Take(3), Files(G1));
 				Assert.Equal(Pictures, Paths(form));
 				Assert.Equal("", Ui.Status(form));
@@ -429,11 +429,11 @@ namespace App.Tests
 			{
 				Settings.Default.ShufflingConfirm = true;
 				RightClickTile(form, 0);
-				Ui.Get<ToolStripMenuItem>(form, "deleteMenuItem4").PerformClick();
+				Ui.Get<ToolStripMenuItem>(form, "renumberMenuItem").PerformClick();
 				((Button)Application.OpenForms.OfType<ExitConfirmationForm>().Single().CancelButton).PerformClick();
 				Assert.Equal(Pictures.Take(3), Tags(form, "thumbnailPanel"));
 
-				Ui.Get<ToolStripMenuItem>(form, "deleteMenuItem4").PerformClick();
+				Ui.Get<ToolStripMenuItem>(form, "renumberMenuItem").PerformClick();
 				((Button)Application.OpenForms.OfType<ExitConfirmationForm>().Single().AcceptButton).PerformClick();
 				Assert.Empty(Application.OpenForms.OfType<ExitConfirmationForm>());
 				AssertRenumbered(form);
@@ -446,10 +446,10 @@ namespace App.Tests
 			WithLibrary(form =>
 			{
 				RightClickTile(form, 1);
-				Click(form, "parentItem");
+				Click(form, "mergeIntoMenuItem");
 				CursorAvoidForm window = Ui.Get<CursorAvoidForm>(form, "currentRoot");
 				Assert.NotNull(window.Picture.Image);
-				Ui.Call(form, "FinishDrag", form, Mouse(MouseButtons.Left));
+				Ui.Call(form, "ReshowSeparateWindow", form, Mouse(MouseButtons.Left));
 				Assert.True(window.Visible);
 
 				// TransferTo then stops at the title lookup that rests on the hidden separator.
@@ -466,7 +466,7 @@ namespace App.Tests
 			WithLibrary(form =>
 			{
 				RightClickTile(form, 1);
-				Click(form, "parentItem");
+				Click(form, "mergeIntoMenuItem");
 				Ui.Call(form, "OnKeyDown", new KeyEventArgs(Keys.Escape));
 				Assert.Null(Ui.Get<CursorAvoidForm>(form, "currentRoot"));
 
@@ -489,7 +489,7 @@ namespace App.Tests
 		}
 
 		/// <summary>
-		/// RefreshPages renames each picture to a dated name and that again to "Sample{n}.png" plus
+		/// RenumberFolderPictures renames each picture to a dated name and that again to "Sample{n}.png" plus
 		/// the dated name, and shows the renamed pictures; no other file is left in the folder.
 		/// </summary>
 		private static void AssertRenumbered(MainForm2 form)
@@ -513,14 +513,14 @@ namespace App.Tests
 		private static ToolStripMenuItem TitlesMenu(MainForm2 form)
 		{
 			Ui.Set(form, "ParseAborted", false);
-			Ui.Call(form, "RebuildMenu");
+			Ui.Call(form, "RebuildLibraryMenu");
 			return Ui.Get<MenuStrip>(form, "mainMenu").Items.OfType<ToolStripMenuItem>().Single(i => i.Text == ResourceLookup.GetString(Settings.Default.TitlesOnlyView ? 19334 : 19349));
 		}
 
 		/// <summary>
 		/// Runs body on the main window, opened as the program opens it, with the catalogue set,
 		/// the titles shown in the left panel, the gallery folders of T1 in the right panel (shown
-		/// by the page button, which keeps ArchiveSections) and G1 opened in the strip.
+		/// by the page button, which keeps galleryFolderEntries) and G1 opened in the strip.
 		/// </summary>
 		private static void WithLibrary(Action<MainForm2> body)
 		{
@@ -541,9 +541,9 @@ namespace App.Tests
 					CatalogScanner.LibraryFolders[0] = root;
 					Paths(form).AddRange(Pictures);
 					Ui.Get<List<MainForm2.ImageEntry>>(form, "entries2").AddRange(new[] { Entry(T1, 0, 4), Entry(@"C:\lib\T2", 5, 6) });
-					Ui.Call(form, "RenderPages", "", "");
-					Ui.Get<List<MainForm2.ImageEntry>>(form, "ArchiveSections").AddRange(new[] { Entry(G1, 0, 2), Entry(G2, 3, 4) });
-					Ui.Call(form, "HandleItemClick", Ui.Get<Button>(form, "UpRightButton"), EventArgs.Empty);
+					Ui.Call(form, "ShowTitlePage", "", "");
+					Ui.Get<List<MainForm2.ImageEntry>>(form, "galleryFolderEntries").AddRange(new[] { Entry(G1, 0, 2), Entry(G2, 3, 4) });
+					Ui.Call(form, "ShowGalleryFolderPage", Ui.Get<Button>(form, "UpRightButton"), EventArgs.Empty);
 					Ui.Call(form, "OnLabelMouseDown", Tile(form, "rightPanel", 0), Mouse(MouseButtons.Left));
 					Assert.Equal(Pictures.Take(3), Tags(form, "thumbnailPanel"));
 					body(form);
@@ -579,6 +579,6 @@ namespace App.Tests
 		private static MouseEventArgs Mouse(MouseButtons button) => new MouseEventArgs(button, 1, 5, 5, 0);
 
 		private static MainForm2.ImageEntry Entry(string name, int first, int last) =>
-			new MainForm2.ImageEntry { Name = name, PageNumber = first, Offset = last };
+			new MainForm2.ImageEntry { Name = name, FirstIndex = first, LastIndex = last };
 	}
 }

@@ -22,7 +22,7 @@ namespace App.Tests
 			InScratch(dir =>
 			{
 				MainForm2 main = Ui.StartMain();
-				ToolStripMenuItem menuItem = Ui.Get<ToolStripMenuItem>(main, "backupMenuItem");
+				ToolStripMenuItem menuItem = Ui.Get<ToolStripMenuItem>(main, "libraryFoldersMenuItem");
 				menuItem.PerformClick();
 				PictureBrowserForm editor = Application.OpenForms.OfType<PictureBrowserForm>().Single();
 				AddFolder(editor, "C:\\one");
@@ -46,7 +46,7 @@ namespace App.Tests
 			InScratch(dir =>
 			{
 				MainForm2 main = Ui.StartMain();
-				ToolStripMenuItem menuItem = Ui.Get<ToolStripMenuItem>(main, "restoreMenuItem");
+				ToolStripMenuItem menuItem = Ui.Get<ToolStripMenuItem>(main, "excludedFoldersMenuItem");
 				menuItem.PerformClick();
 				FolderSelectionForm editor = Application.OpenForms.OfType<FolderSelectionForm>().Single();
 				AddFolder(editor, "C:\\one");
@@ -110,7 +110,7 @@ namespace App.Tests
 				Ui.Call(main, "RebuildLists");
 
 				Func<string, IEnumerable<(string, int, int)>> list = name =>
-					Ui.Get<List<MainForm2.ImageEntry>>(main, name).Select(e => (e.Name, e.PageNumber, e.Offset));
+					Ui.Get<List<MainForm2.ImageEntry>>(main, name).Select(e => (e.Name, e.FirstIndex, e.LastIndex));
 				Assert.Equal(new[] { ("C:\\lib\\A", 0, 2) }, list("entries"));
 				Assert.Equal(new[] { (t1, 0, 1), (t2, 2, 2) }, list("entries2"));
 			});
@@ -183,7 +183,7 @@ namespace App.Tests
 		}
 
 		private static (string, int, int)[] List(MainForm2 main, string name) =>
-			Ui.Get<List<MainForm2.ImageEntry>>(main, name).Select(e => (e.Name, e.PageNumber, e.Offset)).ToArray();
+			Ui.Get<List<MainForm2.ImageEntry>>(main, name).Select(e => (e.Name, e.FirstIndex, e.LastIndex)).ToArray();
 
 		[Fact]
 		public void M02_AnIndexFolderOnAKnownDriveLabelIsReadOnceUnderTheDrivesLetter()
@@ -273,7 +273,7 @@ namespace App.Tests
 			{
 				MainForm2 main = Ui.StartMain();
 				Library(main, false);
-				Ui.Call(main, "RebuildMenu");
+				Ui.Call(main, "RebuildLibraryMenu");
 				ToolStripMenuItem root = (ToolStripMenuItem)TitlesMenu(main, 19349).DropDownItems[0];
 				Assert.Equal(new[] { "T1", "T2" }, root.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text));
 
@@ -298,7 +298,7 @@ namespace App.Tests
 				MainForm2 main = Ui.StartMain();
 				Settings.Default.TitlesOnlyView = true;
 				Library(main, true);
-				Ui.Call(main, "RebuildMenu");
+				Ui.Call(main, "RebuildLibraryMenu");
 				ToolStripItemCollection items = TitlesMenu(main, 19334).DropDownItems;
 				Assert.Equal("C:\\lib\\A", items[2].Tag);
 
@@ -316,8 +316,8 @@ namespace App.Tests
 				File.WriteAllText(index, "");
 				MainForm2 main = Ui.StartMain();
 				Assert.False(Ui.Get<bool>(main, "isLoaded2"));
-				ToolStripMenuItem tools = Ui.Get<ToolStripMenuItem>(main, "macroMenuItem");
-				ToolStripMenuItem tick = Ui.Get<ToolStripMenuItem>(main, "checkMenuItem");
+				ToolStripMenuItem tools = Ui.Get<ToolStripMenuItem>(main, "toolsMenu");
+				ToolStripMenuItem tick = Ui.Get<ToolStripMenuItem>(main, "useSavedIndexMenuItem");
 
 				tools.ShowDropDown();
 				tools.HideDropDown();
@@ -370,12 +370,12 @@ namespace App.Tests
 			List<MainForm2.ImageEntry> entries2 = Ui.Get<List<MainForm2.ImageEntry>>(main, "entries2");
 			if (titlesOnly)
 			{
-				entries2.Add(new MainForm2.ImageEntry { Name = "C:\\lib\\A", PageNumber = 0, Offset = 2 });
+				entries2.Add(new MainForm2.ImageEntry { Name = "C:\\lib\\A", FirstIndex = 0, LastIndex = 2 });
 				return;
 			}
-			entries.Add(new MainForm2.ImageEntry { Name = "C:\\lib\\A", PageNumber = 0, Offset = 2 });
-			entries2.Add(new MainForm2.ImageEntry { Name = "C:\\lib\\A\\T1", PageNumber = 0, Offset = 1 });
-			entries2.Add(new MainForm2.ImageEntry { Name = "C:\\lib\\A\\T2", PageNumber = 2, Offset = 2 });
+			entries.Add(new MainForm2.ImageEntry { Name = "C:\\lib\\A", FirstIndex = 0, LastIndex = 2 });
+			entries2.Add(new MainForm2.ImageEntry { Name = "C:\\lib\\A\\T1", FirstIndex = 0, LastIndex = 1 });
+			entries2.Add(new MainForm2.ImageEntry { Name = "C:\\lib\\A\\T2", FirstIndex = 2, LastIndex = 2 });
 		}
 
 		private static ToolStripMenuItem TitlesMenu(MainForm2 main, int title)

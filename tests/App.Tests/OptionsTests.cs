@@ -36,7 +36,7 @@ namespace App.Tests
 		/// <summary>Tools > Options..., as the user opens it; returns the one Options window.</summary>
 		private static BatchRenameForm Open(MainForm2 main)
 		{
-			Ui.Get<ToolStripMenuItem>(main, "importMenuItem").PerformClick();
+			Ui.Get<ToolStripMenuItem>(main, "optionsMenuItem").PerformClick();
 			return Application.OpenForms.OfType<BatchRenameForm>().Single();
 		}
 
@@ -76,7 +76,7 @@ namespace App.Tests
 			C<ListView>(b, "fileList").Items.Cast<ListViewItem>().Single(i => i.Text.EndsWith(stem));
 
 		private static bool InMenu(MainForm2 main, string path) =>
-			Ui.Get<ToolStripMenuItem>(main, "leftMenu").DropDownItems.Cast<ToolStripItem>().Any(i => (string)i.Tag == path);
+			Ui.Get<ToolStripMenuItem>(main, "folderLabelMenu").DropDownItems.Cast<ToolStripItem>().Any(i => (string)i.Tag == path);
 
 		[Fact]
 		public void O1_OptionsOpensOnItsOptionsPageShowingTheSavedChoices()
