@@ -50,7 +50,7 @@ namespace App
 	        rightPanel.Controls[i].Focus();
 	        // Every right-panel control whose tag matches must be an EntryControl, or the cast
 	        // throws.
-	        if (((EntryControl)(rightPanel.Controls[i])).HasState(ResourceLookup.GetString(7476)))
+	        if (((EntryControl)(rightPanel.Controls[i])).HasOverlay(ResourceLookup.GetString(7476)))
 	         {
 	         folderAddToGalleryMenu.Checked = false;
 	         folderRemoveFromGalleryMenuItem.Checked = true;

@@ -173,7 +173,7 @@ namespace App
 					}
 					EntryControl item = (EntryControl)rightPanel.Controls[shownCount];
 					item.SetImage(ResizeImage(ref image, ClientHeightGetter.Invoke(item), ScaleToImageAspect(ref image, ClientHeightGetter.Invoke(item))));
-					item.SetCaption(Conversions.ToString(image.Tag));
+					item.SetImagePath(Conversions.ToString(image.Tag));
 					item.Tag = galleryFolderEntries[position].Name;
 					string path = galleryFolderEntries[position].Name;
 					ServiceHolder048.Invoke(item, path.Substring(path.LastIndexOf('\\') + 1));

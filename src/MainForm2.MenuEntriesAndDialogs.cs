@@ -87,7 +87,7 @@ namespace App
                     {
                         if (string.Equals(leftPanel.Controls[controlIndex].Tag.ToString(), name, System.StringComparison.OrdinalIgnoreCase))
                         {
-                            ((PageControl)leftPanel.Controls[controlIndex]).ApplyAction(ResourceLookup.GetString(7476));
+                            ((PageControl)leftPanel.Controls[controlIndex]).RemoveOverlay(ResourceLookup.GetString(7476));
                             // Only the first matching control receives the action.
                             return;
                         }
@@ -126,7 +126,7 @@ namespace App
                     {
                         if (string.Equals(rightPanel.Controls[controlIndex].Tag.ToString(), name, System.StringComparison.OrdinalIgnoreCase))
                         {
-                            ((EntryControl)rightPanel.Controls[controlIndex]).ApplyAction(ResourceLookup.GetString(7476));
+                            ((EntryControl)rightPanel.Controls[controlIndex]).RemoveOverlay(ResourceLookup.GetString(7476));
                             // Only the first matching control receives the action.
                             return;
                         }

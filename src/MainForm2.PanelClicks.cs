@@ -180,7 +180,7 @@ namespace App
             while (index < CountReader2.Invoke(ServiceHolder075.Invoke(rightPanel)))
             {
                 InstanceHolder097.Call();
-                ((CaptionLabel)ServiceHolder050.Invoke(ServiceHolder075.Invoke(rightPanel), index)).SetStatus(ResourceLookup.GetString(7460));
+                ((CaptionLabel)ServiceHolder050.Invoke(ServiceHolder075.Invoke(rightPanel), index)).RemoveOverlay(ResourceLookup.GetString(7460));
                 index = checked(index + 1);
             }
 

@@ -21,9 +21,9 @@ namespace App {
 					((FileTile) leftPanel.Controls[index]).RemoveOverlay(ResourceLookup.GetString(7476));
 					// The thumbnail is disposed and cleared before the tile itself, so its image
 					// is released and the tile keeps no reference to it.
-					if (((FileTile) leftPanel.Controls[index]).GetThumbnail() != null) {
-						((FileTile) leftPanel.Controls[index]).GetThumbnail().Dispose();
-						((FileTile) leftPanel.Controls[index]).SetThumbnail(null);
+					if (((FileTile) leftPanel.Controls[index]).GetImage() != null) {
+						((FileTile) leftPanel.Controls[index]).GetImage().Dispose();
+						((FileTile) leftPanel.Controls[index]).SetImage(null);
 					}
 					((FileTile) leftPanel.Controls[index]).Dispose();
 				}
@@ -50,9 +50,9 @@ namespace App {
 					((AlbumItem) rightPanel.Controls[index]).RemoveOverlay(ResourceLookup.GetString(7460));
 					((AlbumItem) rightPanel.Controls[index]).RemoveOverlay(ResourceLookup.GetString(7469));
 					((AlbumItem) rightPanel.Controls[index]).RemoveOverlay(ResourceLookup.GetString(7476));
-					if (((AlbumItem) rightPanel.Controls[index]).GetThumbnail() != null) {
-						((AlbumItem) rightPanel.Controls[index]).GetThumbnail().Dispose();
-						((AlbumItem) rightPanel.Controls[index]).SetThumbnail(null);
+					if (((AlbumItem) rightPanel.Controls[index]).GetImage() != null) {
+						((AlbumItem) rightPanel.Controls[index]).GetImage().Dispose();
+						((AlbumItem) rightPanel.Controls[index]).SetImage(null);
 					}
 					((AlbumItem) rightPanel.Controls[index]).Dispose();
 				}
@@ -120,7 +120,7 @@ namespace App {
 		}
 
 		private void MarkTitleTile(FileTile tile) {
-			if (tile.GetThumbnail() == null) return;
+			if (tile.GetImage() == null) return;
 			tile.Select();
 			// Every control in leftPanel must be a FileTile; the old marker is removed from all,
 			// so only one tile shows it.
@@ -142,7 +142,7 @@ namespace App {
 		}
 
 		private void MarkGalleryFolderTile(AlbumItem item) {
-			if (item.GetThumbnail() == null) return;
+			if (item.GetImage() == null) return;
 			item.Select();
 			for (var index = 0; index < rightPanel.Controls.Count; index++) {
 				((AlbumItem) rightPanel.Controls[index]).RemoveOverlay(ResourceLookup.GetString(7483));

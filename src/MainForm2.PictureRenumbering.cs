@@ -26,7 +26,7 @@ namespace App {
                         if(rightPanel.Controls[index].Tag!=null && (rightPanel.Controls[index].Tag as string).StartsWith(folder,StringComparison.OrdinalIgnoreCase)) {
                             // Only the first control whose tag begins with the folder decides
                             // isShown. The loop stops there either way.
-                            if(!((EntryControl)rightPanel.Controls[index]).MatchesKey(ResourceLookup.GetString(7460)))
+                            if(!((EntryControl)rightPanel.Controls[index]).HasOverlay(ResourceLookup.GetString(7460)))
                                 break;
                             isShown=true;
                             break;
@@ -170,7 +170,7 @@ namespace App {
                     // The first matching control sets the checks. Without a match they stay
                     // unchanged.
                     if(((string)leftPanel.Controls[index].Tag).StartsWith(folder,StringComparison.OrdinalIgnoreCase)) {
-                        if(((PageControl)leftPanel.Controls[index]).MatchesKey(ResourceLookup.GetString(7476))) {
+                        if(((PageControl)leftPanel.Controls[index]).HasOverlay(ResourceLookup.GetString(7476))) {
                             titleAddToGalleryMenu.Checked=false;
                             titleRemoveFromGalleryMenuItem.Checked=true;
                         } else {

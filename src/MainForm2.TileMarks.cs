@@ -14,7 +14,7 @@ namespace App {
                 // throw outside the try below. An empty panel (count = 0) skips the loop.
                 while ((index < count)) {
                     App.InstanceHolder097.Call();
-                    ((PageControl)(App.ServiceHolder050.Invoke(App.ServiceHolder075.Invoke(this.leftPanel), index))).RemoveByKey(App.ResourceLookup.GetString(7460));
+                    ((PageControl)(App.ServiceHolder050.Invoke(App.ServiceHolder075.Invoke(this.leftPanel), index))).RemoveOverlay(App.ResourceLookup.GetString(7460));
                     index = (index + 1);
                 }
                 // Checked again because ItemSelector and the removal loop run between the first
@@ -30,7 +30,7 @@ namespace App {
                         App.ServiceHolder103.Invoke(label, App.ProtectedHolder131.Invoke(this.selectionMarkPicture));
                         App.ProtectedHolder114.Invoke(label, App.ProtectedHolder81.Invoke(this.selectionMarkPicture));
                         App.ToolTipBinder.Invoke(this.HoverTips, label, App.ServiceHolder117.Call(App.ResourceLookup.GetString(22689), App.ProtectedHolder86.Invoke(tile)));
-                        tile.AddControl(label);
+                        tile.AddOverlay(label);
                     }
                     catch {
                     }
@@ -49,7 +49,7 @@ namespace App {
                 int index = 0;
                 while ((index < count)) {
                     App.InstanceHolder097.Call();
-                    ((EntryControl)(App.ServiceHolder050.Invoke(App.ServiceHolder075.Invoke(this.rightPanel), index))).RemoveByKey(App.ResourceLookup.GetString(7460));
+                    ((EntryControl)(App.ServiceHolder050.Invoke(App.ServiceHolder075.Invoke(this.rightPanel), index))).RemoveOverlay(App.ResourceLookup.GetString(7460));
                     index = (index + 1);
                 }
                 if ((tile.GetImage() != null)) {
@@ -61,7 +61,7 @@ namespace App {
                         App.ServiceHolder103.Invoke(label, App.ProtectedHolder131.Invoke(this.selectionMarkPicture));
                         App.ProtectedHolder114.Invoke(label, App.ProtectedHolder81.Invoke(this.selectionMarkPicture));
                         App.ToolTipBinder.Invoke(this.HoverTips, label, App.ResourceLookup.GetString(22708));
-                        tile.AddControl(label);
+                        tile.AddOverlay(label);
                     }
                     catch {
                     }
@@ -133,7 +133,7 @@ namespace App {
         /// </summary>
         private void ShowTitleLabel(PageControl tile, string labelPath) {
             if (this.IsBlankPath(labelPath)) {
-                tile.RemoveByKey(App.ResourceLookup.GetString(7469));
+                tile.RemoveOverlay(App.ResourceLookup.GetString(7469));
             }
             else {
                 System.Windows.Forms.Label label = App.LabelFactory.Call();
@@ -161,8 +161,8 @@ namespace App {
                     App.MouseClickBinder.Invoke(label, new System.Windows.Forms.MouseEventHandler(this.ShowGalleryFolderPage));
                     // Key 7469 is removed before the add whichever key the new label has, so the
                     // new label takes the place of any earlier key-7469 child.
-                    tile.RemoveByKey(App.ResourceLookup.GetString(7469));
-                    tile.AddControl(label);
+                    tile.RemoveOverlay(App.ResourceLookup.GetString(7469));
+                    tile.AddOverlay(label);
                 }
                 catch {
                 }
@@ -195,8 +195,8 @@ namespace App {
                         App.ToolTipBinder.Invoke(this.HoverTips, label, App.ServiceHolder117.Call(App.ResourceLookup.GetString(22813), App.CatalogScanner.GetFileStem(labelPath)));
                     }
                     App.ProtectedHolder114.Invoke(label, App.ControlCollection2.Invoke(App.ControlParentLookup.Invoke(label)));
-                    tile.RemoveByKey(App.ResourceLookup.GetString(7469));
-                    tile.AddControl(label);
+                    tile.RemoveOverlay(App.ResourceLookup.GetString(7469));
+                    tile.AddOverlay(label);
                     // The click handler depends on which panel's ButtonHeight matches tile's
                     // ProtectedHolder38 result: rightPanel is tested first, then thumbnailPanel.
                     // If neither matches, no handler is bound.

@@ -28,7 +28,7 @@ namespace App
 						{
 							PageControl tile = (PageControl)ServiceHolder050.Invoke(ServiceHolder075.Invoke(this.leftPanel), index);
 
-							if (tile.HasChild(ResourceLookup.GetString(7460)))
+							if (tile.HasOverlay(ResourceLookup.GetString(7460)))
 							{
 								// The selection is reset before the panels are repopulated, so the
 								// populate calls run with no current selection.
@@ -82,7 +82,7 @@ namespace App
 						{
 							EntryControl entry = (EntryControl)ServiceHolder050.Invoke(ServiceHolder075.Invoke(this.rightPanel), index);
 
-							if (entry.HasChild(ResourceLookup.GetString(7460)))
+							if (entry.HasOverlay(ResourceLookup.GetString(7460)))
 							{
 								this.currentSelection = default(ImageEntry);
 								ClearPicturePanel(true);

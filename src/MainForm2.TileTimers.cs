@@ -11,7 +11,7 @@ namespace App
         {
             ReshowSeparateWindow(sender, e);
         
-            if (ArgumentIndexReader.Invoke(AppHost.Call()) == 0 || ((FileTile)ProtectedHolder38.Invoke((PictureBox)sender)).Matches(ResourceLookup.GetString(7460)))
+            if (ArgumentIndexReader.Invoke(AppHost.Call()) == 0 || ((FileTile)ProtectedHolder38.Invoke((PictureBox)sender)).HasOverlay(ResourceLookup.GetString(7460)))
             {
                 return;
             }
@@ -66,7 +66,7 @@ namespace App
             // ReshowSeparateWindow runs before the early returns, so it runs on every click.
             ReshowSeparateWindow(sender, e);
         
-            if (ArgumentIndexReader.Invoke(AppHost.Call()) == 0 || ((AlbumItem)ProtectedHolder38.Invoke((PictureBox)sender)).Matches(ResourceLookup.GetString(7460)))
+            if (ArgumentIndexReader.Invoke(AppHost.Call()) == 0 || ((AlbumItem)ProtectedHolder38.Invoke((PictureBox)sender)).HasOverlay(ResourceLookup.GetString(7460)))
             {
                 return;
             }
@@ -106,7 +106,7 @@ namespace App
             ServiceHolder134.Invoke(LeftTimer, false);
             for (int i = 0; i < CountReader2.Invoke(ServiceHolder075.Invoke(leftPanel)); i++)
             {
-                ((FileTile)ServiceHolder050.Invoke(ServiceHolder075.Invoke(leftPanel), i)).SetStatus(ResourceLookup.GetString(7483));
+                ((FileTile)ServiceHolder050.Invoke(ServiceHolder075.Invoke(leftPanel), i)).RemoveOverlay(ResourceLookup.GetString(7483));
             }
             // -1 is the value OnLeftTimerTick checks for before doing any work.
             lastClickIndex = -1;
@@ -117,7 +117,7 @@ namespace App
             ServiceHolder134.Invoke(RightTimer, false);
             for (int i = 0; i < CountReader2.Invoke(ServiceHolder075.Invoke(rightPanel)); i++)
             {
-                ((AlbumItem)ServiceHolder050.Invoke(ServiceHolder075.Invoke(rightPanel), i)).SetStatus(ResourceLookup.GetString(7483));
+                ((AlbumItem)ServiceHolder050.Invoke(ServiceHolder075.Invoke(rightPanel), i)).RemoveOverlay(ResourceLookup.GetString(7483));
             }
             // -1 is the value OnRightTimerTick checks for before doing any work.
             lastHoverIndex = -1;
@@ -184,7 +184,7 @@ namespace App
                 // This runs after SetImage, so the width is worked out with the resized image in
                 // place.
                 ChildOrder.Invoke((FileTile)ServiceHolder050.Invoke(ServiceHolder075.Invoke(leftPanel), lastClickIndex), ComputeTileWidth((FileTile)ServiceHolder050.Invoke(ServiceHolder075.Invoke(leftPanel), lastClickIndex)));
-                ((FileTile)ServiceHolder050.Invoke(ServiceHolder075.Invoke(leftPanel), lastClickIndex)).SetCaption(TextAccessor.Invoke(InstanceHolder133.Invoke(image)));
+                ((FileTile)ServiceHolder050.Invoke(ServiceHolder075.Invoke(leftPanel), lastClickIndex)).SetImagePath(TextAccessor.Invoke(InstanceHolder133.Invoke(image)));
                 // Passing false to ApplyToPrimaryPanel is fixed for every tick.
                 ApplyToPrimaryPanel(entry, false);
             }
@@ -232,7 +232,7 @@ namespace App
                 }
                 ((AlbumItem)ServiceHolder050.Invoke(ServiceHolder075.Invoke(rightPanel), lastHoverIndex)).SetImage(ResizeImage(ref image, ClientHeightGetter.Invoke((AlbumItem)ServiceHolder050.Invoke(ServiceHolder075.Invoke(rightPanel), lastHoverIndex)), ScaleToImageAspect(ref image, ClientHeightGetter.Invoke((AlbumItem)ServiceHolder050.Invoke(ServiceHolder075.Invoke(rightPanel), lastHoverIndex)))));
                 ChildOrder.Invoke((AlbumItem)ServiceHolder050.Invoke(ServiceHolder075.Invoke(rightPanel), lastHoverIndex), ComputeAlbumItemWidth((AlbumItem)ServiceHolder050.Invoke(ServiceHolder075.Invoke(rightPanel), lastHoverIndex)));
-                ((AlbumItem)ServiceHolder050.Invoke(ServiceHolder075.Invoke(rightPanel), lastHoverIndex)).SetCaption(TextAccessor.Invoke(InstanceHolder133.Invoke(image)));
+                ((AlbumItem)ServiceHolder050.Invoke(ServiceHolder075.Invoke(rightPanel), lastHoverIndex)).SetImagePath(TextAccessor.Invoke(InstanceHolder133.Invoke(image)));
                 ApplyToSecondaryPanel(entry, false);
             }
             catch

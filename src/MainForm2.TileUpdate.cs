@@ -64,33 +64,33 @@ namespace App
                             // The arguments run first, so ScaleToImageAspect gets the image before
                             // ResizeImage does. Both take it by ref and may replace it.
                             tile.SetImage(ResizeImage(ref image, ClientHeightGetter.Invoke(tile), ScaleToImageAspect(ref image, ClientHeightGetter.Invoke(tile))));
-                            tile.SetImageText(Convert.ToString(InstanceHolder133.Invoke(image)));
+                            tile.SetImagePath(Convert.ToString(InstanceHolder133.Invoke(image)));
                             // The offset is computed only after the new image is set on the tile.
                             ChildOrder.Invoke(tile, ComputeTileWidth(tile));
                         }
                         if (tile.GetItems() != null)
                         {
-                            if (tile.ContainsItem(ResourceLookup.GetString(7469)))
+                            if (tile.HasOverlay(ResourceLookup.GetString(7469)))
                             {
                                 // The Tag is read before RemoveItem, because the item can't be
                                 // looked up once it is removed.
-                                var caption = Convert.ToString(tile.GetItem(ResourceLookup.GetString(7469)).Tag);
-                                tile.RemoveItem(ResourceLookup.GetString(7469));
+                                var caption = Convert.ToString(tile.GetOverlay(ResourceLookup.GetString(7469)).Tag);
+                                tile.RemoveOverlay(ResourceLookup.GetString(7469));
                                 ShowTitleLabel(tile, caption);
                             }
                         }
                         if (tile.GetItems() != null)
                         {
-                            if (tile.ContainsItem(ResourceLookup.GetString(7476)))
+                            if (tile.HasOverlay(ResourceLookup.GetString(7476)))
                             {
-                                var caption = Convert.ToString(tile.GetItem(ResourceLookup.GetString(7476)).Tag);
-                                tile.RemoveItem(ResourceLookup.GetString(7476));
+                                var caption = Convert.ToString(tile.GetOverlay(ResourceLookup.GetString(7476)).Tag);
+                                tile.RemoveOverlay(ResourceLookup.GetString(7476));
                                 ShowTitleLabel(tile, caption);
                             }
                         }
                         if (tile.GetItems() != null)
                         {
-                            if (tile.ContainsItem(ResourceLookup.GetString(7460)))
+                            if (tile.HasOverlay(ResourceLookup.GetString(7460)))
                             {
                                 SelectTitleTile(tile);
                             }
@@ -125,30 +125,30 @@ namespace App
                                 break;
                             }
                             item.SetImage(ResizeImage(ref image, ClientHeightGetter.Invoke(item), ScaleToImageAspect(ref image, ClientHeightGetter.Invoke(item))));
-                            item.SetImageText(Convert.ToString(InstanceHolder133.Invoke(image)));
+                            item.SetImagePath(Convert.ToString(InstanceHolder133.Invoke(image)));
                             ChildOrder.Invoke(item, ComputeAlbumItemWidth(item));
                         }
                         if (rightPanel.Controls[index].Controls.Count != 0)
                         {
-                            if (item.ContainsItem(ResourceLookup.GetString(7469)))
+                            if (item.HasOverlay(ResourceLookup.GetString(7469)))
                             {
-                                var caption = Convert.ToString(item.GetItem(ResourceLookup.GetString(7469)).Tag);
-                                item.RemoveItem(ResourceLookup.GetString(7469));
+                                var caption = Convert.ToString(item.GetOverlay(ResourceLookup.GetString(7469)).Tag);
+                                item.RemoveOverlay(ResourceLookup.GetString(7469));
                                 ShowGalleryFolderLabel(item, caption);
                             }
                         }
                         if (rightPanel.Controls[index].Controls.Count != 0)
                         {
-                            if (item.ContainsItem(ResourceLookup.GetString(7476)))
+                            if (item.HasOverlay(ResourceLookup.GetString(7476)))
                             {
-                                var caption = Convert.ToString(item.GetItem(ResourceLookup.GetString(7476)).Tag);
-                                item.RemoveItem(ResourceLookup.GetString(7476));
+                                var caption = Convert.ToString(item.GetOverlay(ResourceLookup.GetString(7476)).Tag);
+                                item.RemoveOverlay(ResourceLookup.GetString(7476));
                                 ShowGalleryFolderLabel(item, caption);
                             }
                         }
                         if (item.GetItems() != null)
                         {
-                            if (item.ContainsItem(ResourceLookup.GetString(7460)))
+                            if (item.HasOverlay(ResourceLookup.GetString(7460)))
                             {
                                 SelectGalleryFolderTile(item);
                             }

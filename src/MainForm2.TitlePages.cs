@@ -176,8 +176,8 @@ namespace App
 							{
 								continue;
 							}
-							((PageControl)this.leftPanel.Controls[shown]).SetPicture(this.ResizeImage(ref image, ClientHeightGetter.Invoke((PageControl)this.leftPanel.Controls[shown]), this.ScaleToImageAspect(ref image, ClientHeightGetter.Invoke((PageControl)this.leftPanel.Controls[shown]))));
-							((PageControl)this.leftPanel.Controls[shown]).SetDescription(TextAccessor.Invoke(InstanceHolder133.Invoke(image)));
+							((PageControl)this.leftPanel.Controls[shown]).SetImage(this.ResizeImage(ref image, ClientHeightGetter.Invoke((PageControl)this.leftPanel.Controls[shown]), this.ScaleToImageAspect(ref image, ClientHeightGetter.Invoke((PageControl)this.leftPanel.Controls[shown]))));
+							((PageControl)this.leftPanel.Controls[shown]).SetImagePath(TextAccessor.Invoke(InstanceHolder133.Invoke(image)));
 							Control control = this.leftPanel.Controls[shown];
 							MainForm2.ImageEntry namedEntry = this.entries2[i];
 							LabelNameSetter.Invoke(control, namedEntry.Name);

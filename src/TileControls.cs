@@ -47,36 +47,20 @@ namespace App
         }
 
         public void SetImage(Image image) => Picture.Image = image;
-        public void SetPicture(Image image) => Picture.Image = image;
-        public void SetThumbnail(Image image) => Picture.Image = image;
         public Image GetImage() => Picture.Image;
-        public Image GetThumbnail() => Picture.Image;
 
-        public void SetDescription(string path) => imagePath = path;
-        public void SetCaption(string path) => imagePath = path;
-        public void SetImageText(string path) => imagePath = path;
+        public void SetImagePath(string path) => imagePath = path;
         public string GetImagePath() => imagePath;
 
-        public void AddControl(Control overlay) => AddOverlay(overlay);
         public void AddOverlay(Control overlay)
         {
             Controls.Add(overlay);
             overlay.BringToFront();
         }
 
-        public void RemoveByKey(string key) => Controls.RemoveByKey(key);
         public void RemoveOverlay(string key) => Controls.RemoveByKey(key);
-        public void RemoveItem(string key) => Controls.RemoveByKey(key);
-        public void ApplyAction(string key) => Controls.RemoveByKey(key);
-        public void SetStatus(string key) => Controls.RemoveByKey(key);
-
-        public bool HasChild(string key) => Controls.ContainsKey(key);
-        public bool MatchesKey(string key) => Controls.ContainsKey(key);
-        public bool HasState(string key) => Controls.ContainsKey(key);
-        public bool ContainsItem(string key) => Controls.ContainsKey(key);
-        public bool Matches(string key) => Controls.ContainsKey(key);
-
-        public Control GetItem(string key) => Controls[key];
+        public bool HasOverlay(string key) => Controls.ContainsKey(key);
+        public Control GetOverlay(string key) => Controls[key];
         public Control.ControlCollection GetItems() => Controls;
 
         /// <summary>Keeps the marker labels above the picture after a resize.</summary>
