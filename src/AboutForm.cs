@@ -166,12 +166,12 @@ namespace App
             }
             label1.Text = String.Concat(ResourceLookup.GetString(8362), Application.ProductVersion, ResourceLookup.GetString(8437));
             // While scanning is enabled, the version label shows scan progress in place of
-            // AppHost.Current's text; only one of the two is ever shown.
+            // SettingsDefault.Invoke's text; only one of the two is ever shown.
             if (CatalogScanner.EnableScanning) {
                 versionLabel.Text = String.Concat(ResourceLookup.GetString(8518), CatalogScanner.ScanProgress.ToString(), ResourceLookup.GetString(8581));
             }
             else {
-                versionLabel.Text = String.Concat(ResourceLookup.GetString(8638), AppHost.Current().RegisteredName);
+                versionLabel.Text = String.Concat(ResourceLookup.GetString(8638), SettingsDefault.Invoke().RegisteredName);
             }
         }
         

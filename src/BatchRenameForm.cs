@@ -75,29 +75,29 @@ namespace App
         {
             // Both link labels share this handler, and the sender is told apart by comparing it
             // with each label. The cast means only a Label may be wired to it.
-            if (ServiceHolder115.Invoke(ButtonHeight.Invoke((global::System.Windows.Forms.Label)sender), ButtonHeight.Invoke(this.fullViewLabel)))
+            if (StringCompareEqual.Invoke(ControlName.Invoke((global::System.Windows.Forms.Label)sender), ControlName.Invoke(this.fullViewLabel)))
             {
-                CheckedSetter.Invoke(this.fullViewRadio, true);
+                SetRadioButtonChecked.Invoke(this.fullViewRadio, true);
                 return;
             }
-            if (ServiceHolder115.Invoke(ButtonHeight.Invoke((global::System.Windows.Forms.Label)sender), ButtonHeight.Invoke(this.titlesOnlyLabel)))
+            if (StringCompareEqual.Invoke(ControlName.Invoke((global::System.Windows.Forms.Label)sender), ControlName.Invoke(this.titlesOnlyLabel)))
             {
-                CheckedSetter.Invoke(this.titlesOnlyRadio, true);
+                SetRadioButtonChecked.Invoke(this.titlesOnlyRadio, true);
             }
         }
 
         private void OnCloseClick(object sender, global::System.EventArgs e)
         {
-            ServiceHolder123.Invoke(this);
+            FormClose.Invoke(this);
         }
 
         private void OnStatusCheck(object sender, global::System.EventArgs e)
         {
             // This fills an empty status with the same text OnFormLoad uses when there are no
             // favourites.
-            if (ServiceHolder115.Invoke(ProtectedHolder86.Invoke(this.labelStatus), ""))
+            if (StringCompareEqual.Invoke(ControlText.Invoke(this.labelStatus), ""))
             {
-                ServiceHolder048.Invoke(this.labelStatus, ResourceLookup.GetString(1424));
+                SetControlText.Invoke(this.labelStatus, ResourceLookup.GetString(1424));
             }
         }
 
@@ -108,15 +108,15 @@ namespace App
             // viewer only when none is open.
             if (this.severalFavorites)
             {
-                global::System.Collections.IEnumerator openForms = Enumerators.Invoke(InternalHolder115.Invoke());
+                global::System.Collections.IEnumerator openForms = EnumerableGetEnumerator.Invoke(ApplicationOpenForms.Invoke());
                 try
                 {
-                    while (EnumeratorMoveNextChecker.Invoke(openForms))
+                    while (EnumeratorMoveNext.Invoke(openForms))
                     {
                         global::System.Windows.Forms.Form form = (global::System.Windows.Forms.Form)EnumeratorCurrent.Invoke(openForms);
                         if (form is global::App.PictureBrowserForm)
                         {
-                            ServiceHolder090.Invoke((global::App.PictureBrowserForm)form);
+                            ControlBringToFront.Invoke((global::App.PictureBrowserForm)form);
                             return;
                         }
                     }
@@ -128,18 +128,18 @@ namespace App
                     global::System.IDisposable disposable = openForms as global::System.IDisposable;
                     if (disposable != null)
                     {
-                        ContainerDisposer.Invoke(disposable);
+                        DisposableDispose.Invoke(disposable);
                     }
                 }
                 global::App.PictureBrowserForm browser = new global::App.PictureBrowserForm();
-                AppRunner.Invoke(browser);
+                ControlShow.Invoke(browser);
                 return;
             }
 
-            DialogText.Invoke(this.folderDialog, ResourceLookup.GetString(1549));
+            SetFolderBrowserDialogDescription.Invoke(this.folderDialog, ResourceLookup.GetString(1549));
             // A cancelled dialog or an empty selection leaves the favourites and the status text
             // unchanged.
-            if (FolderDialogPrompt.Invoke(this.folderDialog) == global::System.Windows.Forms.DialogResult.Cancel || ServiceHolder115.Invoke(FolderPicker.Invoke(this.folderDialog), ""))
+            if (FolderBrowserDialogShowDialog.Invoke(this.folderDialog) == global::System.Windows.Forms.DialogResult.Cancel || StringCompareEqual.Invoke(FolderBrowserDialogSelectedPath.Invoke(this.folderDialog), ""))
             {
                 return;
             }
@@ -147,18 +147,18 @@ namespace App
             // The same separator goes into entry.Code and into the status text, so the two always
             // match. It is empty when the chosen path already ends with
             // string 1586.
-            string separator = !InstanceHolder059.Invoke(FolderPicker.Invoke(this.folderDialog), ResourceLookup.GetString(1586)) ? ResourceLookup.GetString(1586) : "";
+            string separator = !StringEndsWith.Invoke(FolderBrowserDialogSelectedPath.Invoke(this.folderDialog), ResourceLookup.GetString(1586)) ? ResourceLookup.GetString(1586) : "";
             // The fields are assigned right after default, so DriveEntry must be a value type; a
             // null reference would throw here.
             global::App.CatalogScanner.DriveEntry entry = default(global::App.CatalogScanner.DriveEntry);
-            entry.Code = ServiceHolder117.Invoke(FolderPicker.Invoke(this.folderDialog), separator);
-            entry.Name = global::App.CatalogScanner.GetDriveLabel(FolderPicker.Invoke(this.folderDialog));
+            entry.Code = StringConcat.Invoke(FolderBrowserDialogSelectedPath.Invoke(this.folderDialog), separator);
+            entry.Name = global::App.CatalogScanner.GetDriveLabel(FolderBrowserDialogSelectedPath.Invoke(this.folderDialog));
             entry.IsAvailable = true;
             // The list is cleared before the new entry is added, so the chosen folder replaces every
             // earlier one.
-            ServiceHolder022.Invoke(global::App.CatalogScanner.LibraryFolders);
-            EntryListAdder.Invoke(global::App.CatalogScanner.LibraryFolders, entry);
-            ServiceHolder048.Invoke(this.labelStatus, ServiceHolder117.Invoke(FolderPicker.Invoke(this.folderDialog), separator));
+            ListClear.Invoke(global::App.CatalogScanner.LibraryFolders);
+            ListAdd.Invoke(global::App.CatalogScanner.LibraryFolders, entry);
+            SetControlText.Invoke(this.labelStatus, StringConcat.Invoke(FolderBrowserDialogSelectedPath.Invoke(this.folderDialog), separator));
         }
 
         private void OnFormLoad(object sender, global::System.EventArgs e)
@@ -166,99 +166,99 @@ namespace App
             // Any failure is swallowed so the dialog still opens.
             try
             {
-                InternalHolder113.Invoke(this, InstanceHolder121.Invoke());
+                SetFormIcon.Invoke(this, ResourcesAppIcon.Invoke());
             }
             catch
             {
             }
             // The three count checks are mutually exclusive: none, exactly one, or more than one.
-            if (ServiceHolder001.Invoke(global::App.CatalogScanner.LibraryFolders) == 0)
+            if (ListCount.Invoke(global::App.CatalogScanner.LibraryFolders) == 0)
             {
-                ServiceHolder048.Invoke(this.labelStatus, ResourceLookup.GetString(1424));
+                SetControlText.Invoke(this.labelStatus, ResourceLookup.GetString(1424));
             }
-            if (ServiceHolder001.Invoke(global::App.CatalogScanner.LibraryFolders) == 1)
+            if (ListCount.Invoke(global::App.CatalogScanner.LibraryFolders) == 1)
             {
-                global::App.CatalogScanner.DriveEntry firstEntry = ShortcutAccessor.Invoke(global::App.CatalogScanner.LibraryFolders, 0);
-                ServiceHolder048.Invoke(this.labelStatus, firstEntry.Code);
+                global::App.CatalogScanner.DriveEntry firstEntry = ListItem.Invoke(global::App.CatalogScanner.LibraryFolders, 0);
+                SetControlText.Invoke(this.labelStatus, firstEntry.Code);
             }
-            if (ServiceHolder001.Invoke(global::App.CatalogScanner.LibraryFolders) > 1)
+            if (ListCount.Invoke(global::App.CatalogScanner.LibraryFolders) > 1)
             {
-                ServiceHolder048.Invoke(this.labelStatus, ResourceLookup.GetString(1589));
-                ServiceHolder048.Invoke(this.browseLibraryButton, ResourceLookup.GetString(1660));
+                SetControlText.Invoke(this.labelStatus, ResourceLookup.GetString(1589));
+                SetControlText.Invoke(this.browseLibraryButton, ResourceLookup.GetString(1660));
                 this.severalFavorites = true;
             }
             // This must come before indexFolderLabel is filled, so the label shows the replaced
             // value.
-            if (!InternalHolder36.Invoke(ServiceHolder041.Invoke(AppHost.Invoke())))
+            if (!DirectoryExists.Invoke(SettingsDatabasePath.Invoke(SettingsDefault.Invoke())))
             {
-                ProtectedHolder75.Invoke(AppHost.Invoke(), ServiceHolder117.Invoke(InternalHolder129.Invoke(), ResourceLookup.GetString(1586)));
+                SetSettingsDatabasePath.Invoke(SettingsDefault.Invoke(), StringConcat.Invoke(ApplicationStartupPath.Invoke(), ResourceLookup.GetString(1586)));
             }
-            ServiceHolder048.Invoke(this.indexFolderLabel, ServiceHolder041.Invoke(AppHost.Invoke()));
+            SetControlText.Invoke(this.indexFolderLabel, SettingsDatabasePath.Invoke(SettingsDefault.Invoke()));
             string workFolder;
             // When no folder is stored, one is built from the program folder and string 1695,
             // created if the check fails, and stored before graphicsFolderLabel reads it back.
-            if (ServiceHolder115.Invoke(ControlRoot.Invoke(AppHost.Invoke()), ""))
+            if (StringCompareEqual.Invoke(SettingsGraphicsLocation.Invoke(SettingsDefault.Invoke()), ""))
             {
-                workFolder = ServiceHolder117.Invoke(InternalHolder129.Invoke(), ResourceLookup.GetString(1695));
-                if (!InternalHolder36.Invoke(workFolder))
+                workFolder = StringConcat.Invoke(ApplicationStartupPath.Invoke(), ResourceLookup.GetString(1695));
+                if (!DirectoryExists.Invoke(workFolder))
                 {
-                    InternalHolder117.Invoke(workFolder);
+                    DirectoryCreateDirectory.Invoke(workFolder);
                 }
-                ServiceHolder057.Invoke(AppHost.Invoke(), workFolder);
+                SetSettingsGraphicsLocation.Invoke(SettingsDefault.Invoke(), workFolder);
             }
-            ServiceHolder048.Invoke(this.graphicsFolderLabel, ControlRoot.Invoke(AppHost.Invoke()));
+            SetControlText.Invoke(this.graphicsFolderLabel, SettingsGraphicsLocation.Invoke(SettingsDefault.Invoke()));
             // The settings are saved here, before the options below are read.
-            InstanceHolder086.Invoke(AppHost.Invoke());
+            SettingsSave.Invoke(SettingsDefault.Invoke());
             // previousTitlesOnly and the radio choice come from the same value: true checks
             // titlesOnlyRadio, false checks fullViewRadio.
-            this.previousTitlesOnly = BooleanNegator.Invoke(AppHost.Invoke());
-            if (BooleanNegator.Invoke(AppHost.Invoke()))
+            this.previousTitlesOnly = SettingsTitlesOnlyView.Invoke(SettingsDefault.Invoke());
+            if (SettingsTitlesOnlyView.Invoke(SettingsDefault.Invoke()))
             {
-                CheckedSetter.Invoke(this.titlesOnlyRadio, true);
+                SetRadioButtonChecked.Invoke(this.titlesOnlyRadio, true);
             }
             else
             {
-                CheckedSetter.Invoke(this.fullViewRadio, true);
+                SetRadioButtonChecked.Invoke(this.fullViewRadio, true);
             }
-            CheckBoxSetter.Invoke(this.shuffleTitlesCheck, ServiceHolder082.Invoke(AppHost.Invoke()));
-            CheckBoxSetter.Invoke(this.shuffleGalleriesCheck, ProtectedHolder33.Invoke(AppHost.Invoke()));
-            CheckBoxSetter.Invoke(this.confirmShuffleCheck, InstanceHolder073.Invoke(AppHost.Invoke()));
-            CheckBoxSetter.Invoke(this.randomPictureCheck, ImageValidator.Invoke(AppHost.Invoke()));
-            CheckBoxSetter.Invoke(this.confirmDeleteCheck, ServiceHolder119.Invoke(AppHost.Invoke()));
-            CheckBoxSetter.Invoke(this.openAtStartCheck, LaunchOnExitReader.Invoke(AppHost.Invoke()));
+            SetCheckBoxChecked.Invoke(this.shuffleTitlesCheck, SettingsRandomizeTitles.Invoke(SettingsDefault.Invoke()));
+            SetCheckBoxChecked.Invoke(this.shuffleGalleriesCheck, SettingsRandomizeGalleries.Invoke(SettingsDefault.Invoke()));
+            SetCheckBoxChecked.Invoke(this.confirmShuffleCheck, SettingsShufflingConfirm.Invoke(SettingsDefault.Invoke()));
+            SetCheckBoxChecked.Invoke(this.randomPictureCheck, SettingsShowRandomImage.Invoke(SettingsDefault.Invoke()));
+            SetCheckBoxChecked.Invoke(this.confirmDeleteCheck, SettingsDeleteConfirmation.Invoke(SettingsDefault.Invoke()));
+            SetCheckBoxChecked.Invoke(this.openAtStartCheck, SettingsOpenStart.Invoke(SettingsDefault.Invoke()));
             // One stored value drives four controls. Zero leaves cyclePreviewsCheck unchecked and no
             // speed radio set. One to three check cyclePreviewsCheck and the matching radio; for
             // example, 2 checks mediumRadio. Any other nonzero value checks cyclePreviewsCheck but no
             // radio.
-            CheckBoxSetter.Invoke(this.cyclePreviewsCheck, !(ArgumentIndexReader.Invoke(AppHost.Invoke()) == 0));
-            CheckedSetter.Invoke(this.fastRadio, ArgumentIndexReader.Invoke(AppHost.Invoke()) == 1);
-            CheckedSetter.Invoke(this.mediumRadio, ArgumentIndexReader.Invoke(AppHost.Invoke()) == 2);
-            CheckedSetter.Invoke(this.slowRadio, ArgumentIndexReader.Invoke(AppHost.Invoke()) == 3);
-            global::System.Windows.Forms.ColumnHeader column = ColumnHeaderFactory.Invoke();
-            ProtectedHolder76.Invoke(column, ResourceLookup.GetString(1716));
+            SetCheckBoxChecked.Invoke(this.cyclePreviewsCheck, !(SettingsScrolling.Invoke(SettingsDefault.Invoke()) == 0));
+            SetRadioButtonChecked.Invoke(this.fastRadio, SettingsScrolling.Invoke(SettingsDefault.Invoke()) == 1);
+            SetRadioButtonChecked.Invoke(this.mediumRadio, SettingsScrolling.Invoke(SettingsDefault.Invoke()) == 2);
+            SetRadioButtonChecked.Invoke(this.slowRadio, SettingsScrolling.Invoke(SettingsDefault.Invoke()) == 3);
+            global::System.Windows.Forms.ColumnHeader column = NewColumnHeader.Invoke();
+            SetColumnHeaderText.Invoke(column, ResourceLookup.GetString(1716));
             // The column is 21 narrower than the measured value; for example, 300 gives 279.
-            InstanceHolder065.Invoke(column, ScreenMetrics.Invoke(this.fileList) - 21);
-            ColumnAdder.Invoke(ColumnsAccessor.Invoke(this.fileList), column);
+            SetColumnHeaderWidth.Invoke(column, ControlWidth.Invoke(this.fileList) - 21);
+            ColumnHeaderCollectionAdd.Invoke(ListViewColumns.Invoke(this.fileList), column);
             // The images are loaded from the label's value, so the label must be set first.
-            this.LoadImages(ProtectedHolder86.Invoke(this.graphicsFolderLabel));
+            this.LoadImages(ControlText.Invoke(this.graphicsFolderLabel));
             // The button is only ever enabled here, never disabled.
-            if (ListCounter.Invoke(global::App.CatalogScanner.ExcludedNames) > 0)
+            if (ListCount.Invoke(global::App.CatalogScanner.ExcludedNames) > 0)
             {
-                ControlEnabler2.Invoke(this.restoreButton, true);
+                SetControlEnabled.Invoke(this.restoreButton, true);
             }
             // On the first run the Options tab is removed and the method returns, leaving the tab
             // index untouched. Otherwise the first-run Setup tab is removed and the index is set to 1.
-            if (LicenseChecker.Invoke(AppHost.Invoke()))
+            if (SettingsFirstTimeRun.Invoke(SettingsDefault.Invoke()))
             {
-                ServiceHolder048.Invoke(this.runButton, ResourceLookup.GetString(1743));
-                ControlEnabler2.Invoke(this.closeOptionsButton, false);
-                ControlVisibility.Invoke(this.closeOptionsButton, false);
-                ServiceHolder048.Invoke(this, ResourceLookup.GetString(1758));
-                ServiceHolder024.Invoke(this.pageOptions);
+                SetControlText.Invoke(this.runButton, ResourceLookup.GetString(1743));
+                SetControlEnabled.Invoke(this.closeOptionsButton, false);
+                SetControlVisible.Invoke(this.closeOptionsButton, false);
+                SetControlText.Invoke(this, ResourceLookup.GetString(1758));
+                DisposableDispose.Invoke(this.pageOptions);
                 return;
             }
-            ServiceHolder024.Invoke(this.pageSetup);
-            ProtectedHolder109.Invoke(this.mainTabs, 1);
+            DisposableDispose.Invoke(this.pageSetup);
+            SetTabControlSelectedIndex.Invoke(this.mainTabs, 1);
         }
     }
 }

@@ -76,7 +76,7 @@ namespace App
 						titleStart = index;
 						currentTitle = FindEntryPath(filePaths[index]);
 					}
-					if (AppHost.GetFlag())
+					if (SettingsNotTitlesOnlyView.Invoke())
 					{
 						string galleryFolderPath = GetRelativePath(filePaths[index]);
 						if (!string.Equals(galleryFolderPath, currentGalleryFolder, StringComparison.OrdinalIgnoreCase))
@@ -101,7 +101,7 @@ namespace App
 						titleEntry.Name = titlePath;
 						titleEntry.FirstIndex = titleStart;
 						titleEntry.LastIndex = index;
-						if (!AppHost.GetFlag())
+						if (!SettingsNotTitlesOnlyView.Invoke())
 						{
 							entries2.Add(titleEntry);
 						}

@@ -6,30 +6,30 @@ namespace App {
     public sealed partial class MainForm2 : Form {
         public static void CopyDirectory (string source, string destination) {
             // Ensures the destination ends with a separator before child names are joined onto it.
-            if (StringChars.Call(destination, StringLength.Call(destination) - 1) != Path.DirectorySeparatorChar) {
-                destination = PathSeparatorAppender.Invoke(destination, Path.DirectorySeparatorChar);
+            if (StringChars.Invoke(destination, StringLength.Invoke(destination) - 1) != Path.DirectorySeparatorChar) {
+                destination = StringConcat.Invoke(destination, Path.DirectorySeparatorChar);
             }
-            if (!InternalHolder36.Invoke(destination)) {
-                InternalHolder117.Invoke(destination);
+            if (!DirectoryExists.Invoke(destination)) {
+                DirectoryCreateDirectory.Invoke(destination);
             }
-            string[] children = InternalHolder121.Invoke(source);
+            string[] children = DirectoryGetFiles.Invoke(source);
             foreach (string child in children) {
-                InstanceHolder097.Invoke();
-                if (InternalHolder36.Invoke(child)) {
+                ApplicationDoEvents.Invoke();
+                if (DirectoryExists.Invoke(child)) {
                     // Subfolders recurse and are recreated under the same name inside the
                     // destination.
-                    CopyDirectory (child, ServiceHolder117.Invoke(destination, FileNameReader.Invoke(child)));
+                    CopyDirectory (child, StringConcat.Invoke(destination, PathGetFileName.Invoke(child)));
                 } else {
                     // Files already at the target are overwritten.
-                    FileCopier.Invoke(child, ServiceHolder117.Invoke(destination, FileNameReader.Invoke(child)), true);
+                    FileCopy.Invoke(child, StringConcat.Invoke(destination, PathGetFileName.Invoke(child)), true);
                 }
             }
         }
         private bool FolderNameExists(string path, string folder) {
-            foreach (string folderPath in ServiceHolder013.Invoke(folder)) {
-                InstanceHolder097.Invoke();
+            foreach (string folderPath in DirectoryGetDirectories.Invoke(folder)) {
+                ApplicationDoEvents.Invoke();
                 // Only the text after the last '\\' in each path is compared, ignoring case.
-                if (StringMatcher.Call(ProtectedHolder88.Call(folderPath, ServiceHolder051.Call(folderPath, '\\') + 1), ProtectedHolder88.Call(path, ServiceHolder051.Call(path, '\\') + 1), StringComparison.OrdinalIgnoreCase)) {
+                if (StringEquals.Invoke(StringSubstring.Invoke(folderPath, StringLastIndexOf.Invoke(folderPath, '\\') + 1), StringSubstring.Invoke(path, StringLastIndexOf.Invoke(path, '\\') + 1), StringComparison.OrdinalIgnoreCase)) {
                     return true;
                 }
             }

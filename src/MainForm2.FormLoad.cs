@@ -32,7 +32,7 @@ namespace App {
         private void OnFormLoad(System.Object sender, System.EventArgs e) {
             try {
                 // If the stored value cannot be converted, TopMost keeps its designer value.
-                this.TopMost = Convert.ToBoolean(InstanceHolder121.GetValue());
+                this.TopMost = Convert.ToBoolean(ResourcesAppIcon.Invoke());
             } catch {
             }
             this.CenterLeftPanelContents(null, null);
@@ -53,19 +53,19 @@ namespace App {
             loadWorker.RunWorkerAsync();
             // Position is restored only when both saved coordinates are positive. Otherwise
             // Windows picks the location.
-            if (AppHost.Current().Form1Top > 0 && AppHost.Current().Form1Left > 0) {
-                this.Top = AppHost.Current().Form1Top;
-                this.Left = AppHost.Current().Form1Left;
+            if (SettingsDefault.Invoke().Form1Top > 0 && SettingsDefault.Invoke().Form1Left > 0) {
+                this.Top = SettingsDefault.Invoke().Form1Top;
+                this.Left = SettingsDefault.Invoke().Form1Left;
             } else {
                 this.StartPosition = FormStartPosition.WindowsDefaultLocation;
             }
-            if (AppHost.Current().Form1Width > 0) {
-                this.Width = AppHost.Current().Form1Width;
+            if (SettingsDefault.Invoke().Form1Width > 0) {
+                this.Width = SettingsDefault.Invoke().Form1Width;
             }
-            if (AppHost.Current().Form1Height > 0) {
-                this.Height = AppHost.Current().Form1Height;
+            if (SettingsDefault.Invoke().Form1Height > 0) {
+                this.Height = SettingsDefault.Invoke().Form1Height;
             }
-            switch (AppHost.Current().TN_Size) {
+            switch (SettingsDefault.Invoke().TN_Size) {
             case 1:
                 smallSizeMenuItem.Checked = true;
                 break;
@@ -102,7 +102,7 @@ namespace App {
             this.thumbnailPanel.VerticalScroll.Visible = true;
             emptyPicture.Location = new Point((this.rightPanel.Width / 2 - emptyPicture.Width / 2), this.rightPanel.Height / 2 - emptyPicture.Height / 2);
             // Intervals are in milliseconds. Any speed other than 1 to 3 stops both timers.
-            switch (AppHost.Current().Scrolling) {
+            switch (SettingsDefault.Invoke().Scrolling) {
             case 1:
                 LeftTimer.Interval = 700;
                 RightTimer.Interval = 700;

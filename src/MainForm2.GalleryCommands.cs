@@ -22,69 +22,69 @@ namespace App
 
             // '|' is the separator the saved gallery list is split on below, so it must not
             // survive inside a new name; this call is given '|' and '_'.
-            galleryName = InstanceHolder105.Invoke(galleryName, '|', '_');
+            galleryName = StringReplace.Invoke(galleryName, '|', '_');
 
             if (IsBlankPath(galleryName)) {
                 return;
             }
 
-            var saved = InstanceHolder010.Invoke(AppHost.Run());
-            var names = ProtectedHolder70.Invoke(saved, new[] { '|' } , System.StringSplitOptions.RemoveEmptyEntries);
+            var saved = SettingsLocations.Invoke(SettingsDefault.Invoke());
+            var names = StringSplit.Invoke(saved, new[] { '|' } , System.StringSplitOptions.RemoveEmptyEntries);
             // Letter case is ignored, as the gallery menus are searched by name ignoring case, so
             // a name differing only in letter case is not added again.
             if (System.Array.FindIndex(names, name => string.Equals(name, galleryName, System.StringComparison.OrdinalIgnoreCase)) != -1) { return; }
 
-            var galleryItem = MenuItemFactory.Run(galleryName);
+            var galleryItem = NewToolStripMenuItem.Invoke(galleryName);
 
             int i = 0;
-            while (i < CountReader2.Invoke(InstanceHolder149.Invoke(mainMenu))) {
-                if (ServiceHolder115.Run(ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(mainMenu), i)), ResourceLookup.GetString(19249))) {
-                    System.Windows.Forms.ToolStripMenuItem parent = (System.Windows.Forms.ToolStripMenuItem) ProtectedHolder48.Invoke(InstanceHolder149.Invoke(mainMenu), i);
-                    ServiceHolder031.Invoke(InstanceHolder089.Invoke(parent), galleryItem);
+            while (i < CollectionCount.Invoke(ToolStripItems.Invoke(mainMenu))) {
+                if (StringCompareEqual.Invoke(ToolStripItemText.Invoke(ToolStripItemCollectionItem.Invoke(ToolStripItems.Invoke(mainMenu), i)), ResourceLookup.GetString(19249))) {
+                    System.Windows.Forms.ToolStripMenuItem parent = (System.Windows.Forms.ToolStripMenuItem) ToolStripItemCollectionItem.Invoke(ToolStripItems.Invoke(mainMenu), i);
+                    ToolStripItemCollectionAdd.Invoke(ToolStripMenuItemDropDownItems.Invoke(parent), galleryItem);
                     break;
                 }
 
                 i++;
             }
 
-            System.Windows.Forms.ToolStripMenuItem titleAddItem = MenuItemFactory.Run(galleryName);
-            ClickBinder.Invoke(titleAddItem, OnAddTitleToGalleryClick);
+            System.Windows.Forms.ToolStripMenuItem titleAddItem = NewToolStripMenuItem.Invoke(galleryName);
+            AddClickHandler.Invoke(titleAddItem, OnAddTitleToGalleryClick);
             // The position is three less than the item count, so the last three entries of the
             // submenu always stay below the new gallery.
-            ItemMover.Invoke(InstanceHolder089.Invoke(titleAddToGalleryMenu), CountReader2.Invoke(InstanceHolder089.Invoke(titleAddToGalleryMenu)) - 3, titleAddItem);
+            ToolStripItemCollectionInsert.Invoke(ToolStripMenuItemDropDownItems.Invoke(titleAddToGalleryMenu), CollectionCount.Invoke(ToolStripMenuItemDropDownItems.Invoke(titleAddToGalleryMenu)) - 3, titleAddItem);
 
-            System.Windows.Forms.ToolStripMenuItem folderAddItem = MenuItemFactory.Run(galleryName);
-            ClickBinder.Invoke(folderAddItem, OnAddFolderToGalleryClick);
+            System.Windows.Forms.ToolStripMenuItem folderAddItem = NewToolStripMenuItem.Invoke(galleryName);
+            AddClickHandler.Invoke(folderAddItem, OnAddFolderToGalleryClick);
             // The same name is added to a second submenu, whose clicks go to OnAddFolderToGalleryClick
             // instead.
-            ItemMover.Invoke(InstanceHolder089.Invoke(folderAddToGalleryMenu), CountReader2.Invoke(InstanceHolder089.Invoke(folderAddToGalleryMenu)) - 3, folderAddItem);
+            ToolStripItemCollectionInsert.Invoke(ToolStripMenuItemDropDownItems.Invoke(folderAddToGalleryMenu), CollectionCount.Invoke(ToolStripMenuItemDropDownItems.Invoke(folderAddToGalleryMenu)) - 3, folderAddItem);
 
-            var settings = AppHost.Run();
+            var settings = SettingsDefault.Invoke();
             // Settings are read again here and then written, so the change is built on their
             // current value rather than on the copy split above.
-            ServiceHolder060.Invoke(settings, InstanceHolder109.Run(InstanceHolder010.Invoke(settings), galleryName, ResourceLookup.GetString(1807)));
-            InstanceHolder086.Invoke(AppHost.Run());
+            SetSettingsLocations.Invoke(settings, StringConcat.Invoke(SettingsLocations.Invoke(settings), galleryName, ResourceLookup.GetString(1807)));
+            SettingsSave.Invoke(SettingsDefault.Invoke());
         }
 
         private void OnOrganiseGalleriesClick(object sender, EventArgs e) {
             // Looks for an existing BrowseForm among the open forms, so that a second window is
             // never created while one is open.
-            System.Collections.IEnumerator forms = Enumerators.Invoke(InternalHolder115.Run());
+            System.Collections.IEnumerator forms = EnumerableGetEnumerator.Invoke(ApplicationOpenForms.Invoke());
             try {
-                while (EnumeratorMoveNextChecker.Invoke(forms)) {
+                while (EnumeratorMoveNext.Invoke(forms)) {
                     var form = (System.Windows.Forms.Form) EnumeratorCurrent.Invoke(forms);
                     if (form is BrowseForm) {
-                        ServiceHolder090.Invoke((BrowseForm) form);
+                        ControlBringToFront.Invoke((BrowseForm) form);
                         return;
                     }
                 }
             } finally {
                 var disposable = forms as System.IDisposable;
-                if (disposable != null) { ContainerDisposer.Invoke(disposable); }
+                if (disposable != null) { DisposableDispose.Invoke(disposable); }
             }
 
             var browseForm = new BrowseForm();
-            AppRunner.Invoke(browseForm);
+            ControlShow.Invoke(browseForm);
         }
 
 
@@ -93,24 +93,24 @@ namespace App
         /// clicked item's text.
         /// </summary>
         private void OnAddTitleToGalleryClick(object sender, EventArgs e) {
-            var path = TextAccessor.Invoke(TagAccessor.Invoke(titleContextMenu));
+            var path = ConversionsToString.Invoke(ControlTag.Invoke(titleContextMenu));
 
             var entry = FindEntry(ref entries2, path);
 
-            var newItem = ItemFactory.Run();
-            TagSetter.Invoke(newItem, TagAccessor.Invoke(titleContextMenu));
+            var newItem = NewToolStripMenuItem.Invoke();
+            SetToolStripItemTag.Invoke(newItem, ControlTag.Invoke(titleContextMenu));
             // The item shows only the part of the name after the last '\\'. For example,
             // "C:\Pics\cat.jpg" gives "cat.jpg"; with no '\\' the start is -1 + 1 = 0 and the
             // whole name is kept.
-            InstanceHolder120.Invoke(newItem, ProtectedHolder88.Invoke(entry.Name, ServiceHolder051.Invoke(entry.Name, '\\') + 1));
-            ClickBinder.Invoke(newItem, ShowGalleryFolderPage);
+            SetToolStripItemText.Invoke(newItem, StringSubstring.Invoke(entry.Name, StringLastIndexOf.Invoke(entry.Name, '\\') + 1));
+            AddClickHandler.Invoke(newItem, ShowGalleryFolderPage);
 
             System.Windows.Forms.ToolStripMenuItem openMenu = null;
 
             int i = 0;
-            while (i < CountReader2.Invoke(InstanceHolder149.Invoke(mainMenu))) {
-                if (ServiceHolder115.Run(ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(mainMenu), i)), ResourceLookup.GetString(19249))) {
-                    openMenu = (System.Windows.Forms.ToolStripMenuItem) ProtectedHolder48.Invoke(InstanceHolder149.Invoke(mainMenu), i);
+            while (i < CollectionCount.Invoke(ToolStripItems.Invoke(mainMenu))) {
+                if (StringCompareEqual.Invoke(ToolStripItemText.Invoke(ToolStripItemCollectionItem.Invoke(ToolStripItems.Invoke(mainMenu), i)), ResourceLookup.GetString(19249))) {
+                    openMenu = (System.Windows.Forms.ToolStripMenuItem) ToolStripItemCollectionItem.Invoke(ToolStripItems.Invoke(mainMenu), i);
                     break;
                 }
                 i++;
@@ -125,9 +125,9 @@ namespace App
             System.Windows.Forms.ToolStripMenuItem targetMenu = null;
 
             i = 0;
-            while (i < CountReader2.Invoke(InstanceHolder089.Invoke(openMenu))) {
-                if (StringMatcher.Invoke(ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(openMenu), i)), ServiceHolder071.Invoke((System.Windows.Forms.ToolStripMenuItem)sender), System.StringComparison.OrdinalIgnoreCase)) {
-                    targetMenu = (System.Windows.Forms.ToolStripMenuItem) ProtectedHolder48.Invoke(InstanceHolder089.Invoke(openMenu), i);
+            while (i < CollectionCount.Invoke(ToolStripMenuItemDropDownItems.Invoke(openMenu))) {
+                if (StringEquals.Invoke(ToolStripItemText.Invoke(ToolStripItemCollectionItem.Invoke(ToolStripMenuItemDropDownItems.Invoke(openMenu), i)), ToolStripItemText.Invoke((System.Windows.Forms.ToolStripMenuItem)sender), System.StringComparison.OrdinalIgnoreCase)) {
+                    targetMenu = (System.Windows.Forms.ToolStripMenuItem) ToolStripItemCollectionItem.Invoke(ToolStripMenuItemDropDownItems.Invoke(openMenu), i);
                     break;
                 }
                 i++;
@@ -139,21 +139,21 @@ namespace App
 
             // If the gallery already holds an item with this text, the method returns before
             // recording, so a placement is not cataloged twice.
-            for (i = 0; i < CountReader2.Invoke(InstanceHolder089.Invoke(targetMenu)); i++) {
-                if (InstanceHolder113.Invoke(ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(targetMenu), i)), ServiceHolder071.Invoke(newItem))) {
+            for (i = 0; i < CollectionCount.Invoke(ToolStripMenuItemDropDownItems.Invoke(targetMenu)); i++) {
+                if (StringEqualsOperator.Invoke(ToolStripItemText.Invoke(ToolStripItemCollectionItem.Invoke(ToolStripMenuItemDropDownItems.Invoke(targetMenu), i)), ToolStripItemText.Invoke(newItem))) {
                     return;
                 }
             }
 
-            ServiceHolder031.Invoke(InstanceHolder089.Invoke(targetMenu), newItem);
+            ToolStripItemCollectionAdd.Invoke(ToolStripMenuItemDropDownItems.Invoke(targetMenu), newItem);
 
             // Only the first panel control whose tag text matches the path, ignoring case, is
             // updated.
-            for (i = 0; i < CountReader2.Invoke(ServiceHolder075.Invoke(leftPanel)); i++) {
-                InstanceHolder097.Run();
-                if (TagAccessor.Invoke(ServiceHolder050.Invoke(ServiceHolder075.Invoke(leftPanel), i)) != null) {
-                    var control = ServiceHolder050.Invoke(ServiceHolder075.Invoke(leftPanel), i);
-                    if (StringMatcher.Invoke(TextAccessor.Invoke(TagAccessor.Invoke(control)), path, System.StringComparison.OrdinalIgnoreCase)) {
+            for (i = 0; i < CollectionCount.Invoke(ControlControls.Invoke(leftPanel)); i++) {
+                ApplicationDoEvents.Invoke();
+                if (ControlTag.Invoke(ControlCollectionItem.Invoke(ControlControls.Invoke(leftPanel), i)) != null) {
+                    var control = ControlCollectionItem.Invoke(ControlControls.Invoke(leftPanel), i);
+                    if (StringEquals.Invoke(ConversionsToString.Invoke(ControlTag.Invoke(control)), path, System.StringComparison.OrdinalIgnoreCase)) {
                         ShowTitleLabel((PageControl) control, ResourceLookup.GetString(19270));
 
                         break;
@@ -162,12 +162,12 @@ namespace App
             }
 
             var driveName = "";
-            for (i = 0; i < ServiceHolder001.Invoke(CatalogScanner.DriveEntries); i++) {
-                var drive = ShortcutAccessor.Invoke(CatalogScanner.DriveEntries, i);
+            for (i = 0; i < ListCount.Invoke(CatalogScanner.DriveEntries); i++) {
+                var drive = ListItem.Invoke(CatalogScanner.DriveEntries, i);
                 // The first three characters of the name are compared with each drive code, so the
                 // name must be at least three long. If no drive matches, the name stays empty.
-                if (StringMatcher.Invoke(drive.Code, ProtectedHolder20.Invoke(entry.Name, 0, 3), System.StringComparison.OrdinalIgnoreCase)) {
-                    var match = ShortcutAccessor.Invoke(CatalogScanner.DriveEntries, i);
+                if (StringEquals.Invoke(drive.Code, StringSubstring.Invoke(entry.Name, 0, 3), System.StringComparison.OrdinalIgnoreCase)) {
+                    var match = ListItem.Invoke(CatalogScanner.DriveEntries, i);
                     driveName = match.Name;
 
                     break;
@@ -183,10 +183,10 @@ namespace App
                 IsPrimary = true,
                 Position = entry.FirstIndex,
                 Size = entry.LastIndex,
-                Path = ServiceHolder071.Invoke(targetMenu)
+                Path = ToolStripItemText.Invoke(targetMenu)
             };
 
-            InstanceHolder100.Invoke(CatalogScanner.ScanRecords, record);
+            ListAdd.Invoke(CatalogScanner.ScanRecords, record);
         }
 
         /// <summary>
@@ -194,31 +194,31 @@ namespace App
         /// updates the right panel. It records a non-primary entry with no page or offset.
         /// </summary>
         private void OnAddFolderToGalleryClick(object sender, EventArgs e) {
-            var path = TextAccessor.Invoke(TagAccessor.Invoke(galleryFolderContextMenu));
+            var path = ConversionsToString.Invoke(ControlTag.Invoke(galleryFolderContextMenu));
 
-            var newItem = ItemFactory.Run();
+            var newItem = NewToolStripMenuItem.Invoke();
             var relative = GetRelativePath(path);
             // target is the path with the relative part and its trailing separator removed.
-            var target = StringRemover.Invoke(path, EnsureTrailingSeparator(relative), "");
+            var target = StringReplace.Invoke(path, EnsureTrailingSeparator(relative), "");
 
             // If resource string 1586 occurs in target, target is cut just before it and the
             // relative part is put back in front. Otherwise the full path is used.
-            if (ServiceHolder043.Invoke(target, ResourceLookup.GetString(1586))) {
-                target = ServiceHolder117.Run(EnsureTrailingSeparator(relative), ProtectedHolder20.Invoke(target, 0, StringLocator.Invoke(target, ResourceLookup.GetString(1586))));
+            if (StringContains.Invoke(target, ResourceLookup.GetString(1586))) {
+                target = StringConcat.Invoke(EnsureTrailingSeparator(relative), StringSubstring.Invoke(target, 0, StringIndexOf.Invoke(target, ResourceLookup.GetString(1586))));
             } else {
                 target = path;
             }
 
             // The item text is the last segment of the relative part, then resource string 10344,
             // then the portion of target that follows the 1586 marker.
-            InstanceHolder120.Invoke(newItem, InstanceHolder109.Run(ProtectedHolder88.Invoke(relative, ServiceHolder051.Invoke(relative, '\\') + 1), ResourceLookup.GetString(10344), ProtectedHolder88.Invoke(target, StringIndexer.Invoke(target, ResourceLookup.GetString(1586)) + 1)));
-            ClickBinder.Invoke(newItem, OnMenuItemClick);
-            TagSetter.Invoke(newItem, TagAccessor.Invoke(galleryFolderContextMenu));
+            SetToolStripItemText.Invoke(newItem, StringConcat.Invoke(StringSubstring.Invoke(relative, StringLastIndexOf.Invoke(relative, '\\') + 1), ResourceLookup.GetString(10344), StringSubstring.Invoke(target, StringLastIndexOf.Invoke(target, ResourceLookup.GetString(1586)) + 1)));
+            AddClickHandler.Invoke(newItem, OnMenuItemClick);
+            SetToolStripItemTag.Invoke(newItem, ControlTag.Invoke(galleryFolderContextMenu));
 
             System.Windows.Forms.ToolStripMenuItem openMenu = null;
-            for (var i = 0; i < CountReader2.Invoke(InstanceHolder149.Invoke(mainMenu)); i++) {
-                if (ServiceHolder115.Run(ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(mainMenu), i)), ResourceLookup.GetString(19249))) {
-                    openMenu = (System.Windows.Forms.ToolStripMenuItem) ProtectedHolder48.Invoke(InstanceHolder149.Invoke(mainMenu), i);
+            for (var i = 0; i < CollectionCount.Invoke(ToolStripItems.Invoke(mainMenu)); i++) {
+                if (StringCompareEqual.Invoke(ToolStripItemText.Invoke(ToolStripItemCollectionItem.Invoke(ToolStripItems.Invoke(mainMenu), i)), ResourceLookup.GetString(19249))) {
+                    openMenu = (System.Windows.Forms.ToolStripMenuItem) ToolStripItemCollectionItem.Invoke(ToolStripItems.Invoke(mainMenu), i);
                     break;
                 }
             }
@@ -228,9 +228,9 @@ namespace App
             }
 
             System.Windows.Forms.ToolStripMenuItem targetMenu = null;
-            for (var i = 0; i < CountReader2.Invoke(InstanceHolder089.Invoke(openMenu)); i++) {
-                if (StringMatcher.Invoke(ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(openMenu), i)), ServiceHolder071.Invoke((System.Windows.Forms.ToolStripMenuItem) sender), System.StringComparison.OrdinalIgnoreCase)) {
-                    targetMenu = (System.Windows.Forms.ToolStripMenuItem) ProtectedHolder48.Invoke(InstanceHolder089.Invoke(openMenu), i);
+            for (var i = 0; i < CollectionCount.Invoke(ToolStripMenuItemDropDownItems.Invoke(openMenu)); i++) {
+                if (StringEquals.Invoke(ToolStripItemText.Invoke(ToolStripItemCollectionItem.Invoke(ToolStripMenuItemDropDownItems.Invoke(openMenu), i)), ToolStripItemText.Invoke((System.Windows.Forms.ToolStripMenuItem) sender), System.StringComparison.OrdinalIgnoreCase)) {
+                    targetMenu = (System.Windows.Forms.ToolStripMenuItem) ToolStripItemCollectionItem.Invoke(ToolStripMenuItemDropDownItems.Invoke(openMenu), i);
                     break;
                 }
             }
@@ -239,20 +239,20 @@ namespace App
                 return;
             }
 
-            for (var i = 0; i < CountReader2.Invoke(InstanceHolder089.Invoke(targetMenu)); i++) {
-                if (InstanceHolder113.Invoke(ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(targetMenu), i)), ServiceHolder071.Invoke(newItem))) {
+            for (var i = 0; i < CollectionCount.Invoke(ToolStripMenuItemDropDownItems.Invoke(targetMenu)); i++) {
+                if (StringEqualsOperator.Invoke(ToolStripItemText.Invoke(ToolStripItemCollectionItem.Invoke(ToolStripMenuItemDropDownItems.Invoke(targetMenu), i)), ToolStripItemText.Invoke(newItem))) {
                     return;
                 }
             }
 
-            ServiceHolder031.Invoke(InstanceHolder089.Invoke(targetMenu), newItem);
+            ToolStripItemCollectionAdd.Invoke(ToolStripMenuItemDropDownItems.Invoke(targetMenu), newItem);
 
-            for (var i = 0; i < CountReader2.Invoke(ServiceHolder075.Invoke(rightPanel)); i++) {
-                InstanceHolder097.Run();
+            for (var i = 0; i < CollectionCount.Invoke(ControlControls.Invoke(rightPanel)); i++) {
+                ApplicationDoEvents.Invoke();
 
-                if (TagAccessor.Invoke(ServiceHolder050.Invoke(ServiceHolder075.Invoke(rightPanel), i)) != null) {
-                    var control = ServiceHolder050.Invoke(ServiceHolder075.Invoke(rightPanel), i);
-                    if (StringMatcher.Invoke(TextAccessor.Invoke(TagAccessor.Invoke(control)), path, System.StringComparison.OrdinalIgnoreCase)) {
+                if (ControlTag.Invoke(ControlCollectionItem.Invoke(ControlControls.Invoke(rightPanel), i)) != null) {
+                    var control = ControlCollectionItem.Invoke(ControlControls.Invoke(rightPanel), i);
+                    if (StringEquals.Invoke(ConversionsToString.Invoke(ControlTag.Invoke(control)), path, System.StringComparison.OrdinalIgnoreCase)) {
                         ShowGalleryFolderLabel((EntryControl) control, ResourceLookup.GetString(19270));
 
                         break;
@@ -261,12 +261,12 @@ namespace App
             }
 
             var driveName = "";
-            for (var i = 0; i < ServiceHolder001.Invoke(CatalogScanner.DriveEntries); i++) {
-                var drive = ShortcutAccessor.Invoke(CatalogScanner.DriveEntries, i);
+            for (var i = 0; i < ListCount.Invoke(CatalogScanner.DriveEntries); i++) {
+                var drive = ListItem.Invoke(CatalogScanner.DriveEntries, i);
                 // The drive is matched on the first three characters of the path itself, so the
                 // path must be at least three long.
-                if (StringMatcher.Invoke(drive.Code, ProtectedHolder20.Invoke(path, 0, 3), System.StringComparison.OrdinalIgnoreCase)) {
-                    var match = ShortcutAccessor.Invoke(CatalogScanner.DriveEntries, i);
+                if (StringEquals.Invoke(drive.Code, StringSubstring.Invoke(path, 0, 3), System.StringComparison.OrdinalIgnoreCase)) {
+                    var match = ListItem.Invoke(CatalogScanner.DriveEntries, i);
                     driveName = match.Name;
                     break;
                 }
@@ -277,10 +277,10 @@ namespace App
                 Code = path,
                 Name = driveName,
                 IsPrimary = false,
-                Path = ServiceHolder071.Invoke(targetMenu)
+                Path = ToolStripItemText.Invoke(targetMenu)
             };
 
-            InstanceHolder100.Invoke(CatalogScanner.ScanRecords, record);
+            ListAdd.Invoke(CatalogScanner.ScanRecords, record);
         }
 
     }

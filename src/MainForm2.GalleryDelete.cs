@@ -13,17 +13,17 @@ namespace App {
         /// </summary>
         private void HandleDeleteClick(System.Object sender, System.EventArgs e) {
             string targetPath;
-            targetPath = TextAccessor.Invoke(TagAccessor.Invoke(galleryFolderContextMenu));
+            targetPath = ConversionsToString.Invoke(ControlTag.Invoke(galleryFolderContextMenu));
             DirectoryInfo targetInfo;
             targetInfo = new DirectoryInfo(targetPath);
             bool isFile;
             // A path counts as a folder when its attributes include Directory, also alongside
             // read-only, hidden or others; anything else takes the file branch.
-            isFile = !((InstanceHolder012.Invoke(targetInfo) & FileAttributes.Directory) == FileAttributes.Directory);
+            isFile = !((FileSystemInfoAttributes.Invoke(targetInfo) & FileAttributes.Directory) == FileAttributes.Directory);
             // The user is asked only for the folderDeleteMenuItem item and only when the confirm option
             // is on. No is the default button, so pressing Enter keeps the item.
-            if ((ServiceHolder115.InvokeStatic(InstanceHolder043.Invoke(((ToolStripMenuItem)sender)), InstanceHolder043.Invoke(folderDeleteMenuItem))) && (ConfirmOptionReader.Invoke(AppHost.InvokeStatic())) && (DialogResult.No == DialogResultCast.InvokeStatic(InstanceHolder109.InvokeStatic(ResourceLookup.GetString(24297), isFile ? ResourceLookup.GetString(24331) : ResourceLookup.GetString(24308), ResourceLookup.GetString(24342)), ResourceLookup.GetString(18125), MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2))) {
-                ServiceHolder090.InvokeStatic(this);
+            if ((StringCompareEqual.Invoke(ToolStripItemName.Invoke(((ToolStripMenuItem)sender)), ToolStripItemName.Invoke(folderDeleteMenuItem))) && (SettingsDeleteConfirmation.Invoke(SettingsDefault.Invoke())) && (DialogResult.No == MessageBoxShow.Invoke(StringConcat.Invoke(ResourceLookup.GetString(24297), isFile ? ResourceLookup.GetString(24331) : ResourceLookup.GetString(24308), ResourceLookup.GetString(24342)), ResourceLookup.GetString(18125), MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2))) {
+                ControlBringToFront.Invoke(this);
                 return;
             }
             ImageEntry entry;
@@ -51,30 +51,30 @@ namespace App {
                 // The folder to delete comes from the section name with the entry name removed. If
                 // the remainder still holds the resource-1586 marker, only the part before it is
                 // kept and re-joined to the entry name. Otherwise the whole section name is used.
-                folderPath = (StringRemover.Invoke(section.Name, EnsureTrailingSeparator(entry.Name), ""));
-                if ((ServiceHolder043.Invoke(folderPath, ResourceLookup.GetString(1586)))) {
-                    folderPath = ServiceHolder117.InvokeStatic(EnsureTrailingSeparator(entry.Name), ProtectedHolder20.Invoke(folderPath, 0, IndexFinder.Invoke(folderPath, ResourceLookup.GetString(1586))));
+                folderPath = (StringReplace.Invoke(section.Name, EnsureTrailingSeparator(entry.Name), ""));
+                if ((StringContains.Invoke(folderPath, ResourceLookup.GetString(1586)))) {
+                    folderPath = StringConcat.Invoke(EnsureTrailingSeparator(entry.Name), StringSubstring.Invoke(folderPath, 0, StringIndexOf.Invoke(folderPath, ResourceLookup.GetString(1586))));
                 } else {
                     folderPath = section.Name;
                 }
                 bool isFirstSection;
                 isFirstSection = false;
-                if ((ProtectedHolder01.Invoke(galleryFolderEntries) > 0)) {
+                if ((ListCount.Invoke(galleryFolderEntries) > 0)) {
                     string sectionName;
                     sectionName = section.Name;
                     ImageEntry firstSection;
-                    firstSection = EntryAt.Invoke(galleryFolderEntries, 0);
-                    isFirstSection = StringMatcher.Invoke(sectionName, firstSection.Name, StringComparison.OrdinalIgnoreCase);
+                    firstSection = ListItem.Invoke(galleryFolderEntries, 0);
+                    isFirstSection = StringEquals.Invoke(sectionName, firstSection.Name, StringComparison.OrdinalIgnoreCase);
                 }
-                // The rightPanel state set here is restored with ServiceHolder025 on both exits.
-                DragStarter.Invoke(rightPanel, InternalHolder52.InvokeStatic());
-                if ((InternalHolder36.InvokeStatic(folderPath))) {
+                // The rightPanel state set here is restored with CursorsDefault on both exits.
+                SetControlCursor.Invoke(rightPanel, CursorsWaitCursor.Invoke());
+                if ((DirectoryExists.Invoke(folderPath))) {
                     try {
                         // With AllDialogs, a cancel in the shell dialog also throws under the
                         // default cancel option, so it leaves through the same error exit.
-                        ProtectedHolder17.Invoke(FileSystemAccessor.InvokeStatic(InternalHolder07.InvokeStatic()), folderPath, Microsoft.VisualBasic.FileIO.UIOption.AllDialogs, Microsoft.VisualBasic.FileIO.RecycleOption.SendToRecycleBin);
+                        FileSystemDeleteDirectory.Invoke(ComputerFileSystem.Invoke(NewComputer.Invoke()), folderPath, Microsoft.VisualBasic.FileIO.UIOption.AllDialogs, Microsoft.VisualBasic.FileIO.RecycleOption.SendToRecycleBin);
                     } catch (Exception) {
-                        DragStarter.Invoke(rightPanel, ServiceHolder025.InvokeStatic());
+                        SetControlCursor.Invoke(rightPanel, CursorsDefault.Invoke());
                         confirmDelete = false;
                         SetStatusMessage(ResourceLookup.GetString(24523), errorIcon);
                         return;
@@ -83,11 +83,11 @@ namespace App {
                 // Only once the folder is gone are its sections removed.
                 int sectionIndex;
                 sectionIndex = 0;
-                while ((sectionIndex < ProtectedHolder01.Invoke(galleryFolderEntries))) {
+                while ((sectionIndex < ListCount.Invoke(galleryFolderEntries))) {
                     ImageEntry current;
-                    current = EntryAt.Invoke(galleryFolderEntries, sectionIndex);
-                    if ((InstanceHolder095.Invoke(EnsureTrailingSeparator(current.Name), folderPath, StringComparison.OrdinalIgnoreCase))) {
-                        EntryRemover.Invoke(galleryFolderEntries, sectionIndex);
+                    current = ListItem.Invoke(galleryFolderEntries, sectionIndex);
+                    if ((StringStartsWith.Invoke(EnsureTrailingSeparator(current.Name), folderPath, StringComparison.OrdinalIgnoreCase))) {
+                        ListRemoveAt.Invoke(galleryFolderEntries, sectionIndex);
                     }
                     sectionIndex = (sectionIndex + 1);
                 }
@@ -95,27 +95,27 @@ namespace App {
                 entryIndex = 0;
                 ImageEntry shifted;
                 ImageEntry shrunk;
-                while ((entryIndex < ProtectedHolder01.Invoke(entries2))) {
-                    InstanceHolder097.InvokeStatic();
+                while ((entryIndex < ListCount.Invoke(entries2))) {
+                    ApplicationDoEvents.Invoke();
                     ImageEntry candidate;
-                    candidate = EntryAt.Invoke(entries2, entryIndex);
+                    candidate = ListItem.Invoke(entries2, entryIndex);
                     // Entries after the deleted one move back by the section's page count, LastIndex
                     // - FirstIndex + 1. The owning entry keeps its page number, but its LastIndex
                     // shrinks by the same amount. Example: section pages 10..14 gives 5, so an
                     // entry on page 30 becomes 25.
                     if ((candidate.FirstIndex > entry.FirstIndex)) {
-                        shifted = EntryAt.Invoke(entries2, entryIndex);
+                        shifted = ListItem.Invoke(entries2, entryIndex);
                         shifted.FirstIndex = (shifted.FirstIndex - (section.LastIndex - section.FirstIndex + 1));
                         shifted.LastIndex = (shifted.LastIndex - (section.LastIndex - section.FirstIndex + 1));
-                        EntrySetter.Invoke(entries2, entryIndex, shifted);
+                        SetListItem.Invoke(entries2, entryIndex, shifted);
                     } else {
                         ImageEntry current;
-                        current = EntryAt.Invoke(entries2, entryIndex);
+                        current = ListItem.Invoke(entries2, entryIndex);
                         if ((current.FirstIndex == entry.FirstIndex)) {
-                            shrunk = EntryAt.Invoke(entries2, entryIndex);
+                            shrunk = ListItem.Invoke(entries2, entryIndex);
                             shrunk.LastIndex = (shrunk.LastIndex - (section.LastIndex - section.FirstIndex + 1));
-                            EntrySetter.Invoke(entries2, entryIndex, shrunk);
-                            entry = EntryAt.Invoke(entries2, entryIndex);
+                            SetListItem.Invoke(entries2, entryIndex, shrunk);
+                            entry = ListItem.Invoke(entries2, entryIndex);
                         }
                     }
                     entryIndex = (entryIndex + 1);
@@ -123,7 +123,7 @@ namespace App {
                 try {
                     // Removes the same page range from filePaths, starting at section.FirstIndex.
                     // A failure here is ignored so the menus and records below are still updated.
-                    ServiceHolder135.Invoke(filePaths, section.FirstIndex, ((section.LastIndex - section.FirstIndex) + 1));
+                    ListRemoveRange.Invoke(filePaths, section.FirstIndex, ((section.LastIndex - section.FirstIndex) + 1));
                 } catch (Exception) {
                 }
                 isLoaded2 = true;
@@ -132,9 +132,9 @@ namespace App {
                 galleryFolderPageEnd--;
                 int folderIndex;
                 folderIndex = 0;
-                while ((folderIndex < CountReader2.Invoke(InstanceHolder149.Invoke(historyBackMenu)))) {
-                    if ((InstanceHolder095.Invoke(EnsureTrailingSeparator(TextAccessor.Invoke(InstanceHolder145.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(historyBackMenu), folderIndex)))), EnsureTrailingSeparator(folderPath), StringComparison.OrdinalIgnoreCase))) {
-                        SelectionSetter.Invoke(InstanceHolder149.Invoke(historyBackMenu), folderIndex);
+                while ((folderIndex < CollectionCount.Invoke(ToolStripItems.Invoke(historyBackMenu)))) {
+                    if ((StringStartsWith.Invoke(EnsureTrailingSeparator(ConversionsToString.Invoke(ToolStripItemTag.Invoke(ToolStripItemCollectionItem.Invoke(ToolStripItems.Invoke(historyBackMenu), folderIndex)))), EnsureTrailingSeparator(folderPath), StringComparison.OrdinalIgnoreCase))) {
+                        ToolStripItemCollectionRemoveAt.Invoke(ToolStripItems.Invoke(historyBackMenu), folderIndex);
                         // The index steps back after a match so the item that moves into this
                         // position is also tested.
                         folderIndex = (folderIndex - 1);
@@ -143,9 +143,9 @@ namespace App {
                 }
                 int rightIndex;
                 rightIndex = 0;
-                while ((rightIndex < CountReader2.Invoke(InstanceHolder149.Invoke(historyForwardMenu)))) {
-                    if ((InstanceHolder095.Invoke(EnsureTrailingSeparator(TextAccessor.Invoke(InstanceHolder145.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(historyForwardMenu), rightIndex)))), EnsureTrailingSeparator(folderPath), StringComparison.OrdinalIgnoreCase))) {
-                        SelectionSetter.Invoke(InstanceHolder149.Invoke(historyForwardMenu), rightIndex);
+                while ((rightIndex < CollectionCount.Invoke(ToolStripItems.Invoke(historyForwardMenu)))) {
+                    if ((StringStartsWith.Invoke(EnsureTrailingSeparator(ConversionsToString.Invoke(ToolStripItemTag.Invoke(ToolStripItemCollectionItem.Invoke(ToolStripItems.Invoke(historyForwardMenu), rightIndex)))), EnsureTrailingSeparator(folderPath), StringComparison.OrdinalIgnoreCase))) {
+                        ToolStripItemCollectionRemoveAt.Invoke(ToolStripItems.Invoke(historyForwardMenu), rightIndex);
                         rightIndex = (rightIndex - 1);
                     }
                     rightIndex = (rightIndex + 1);
@@ -153,33 +153,33 @@ namespace App {
                 UpdateRemoveButtons();
                 int scanIndex;
                 scanIndex = 0;
-                while ((scanIndex < ServiceHolder118.Invoke(CatalogScanner.ScanRecords))) {
-                    InstanceHolder097.InvokeStatic();
+                while ((scanIndex < ListCount.Invoke(CatalogScanner.ScanRecords))) {
+                    ApplicationDoEvents.Invoke();
                     CatalogScanner.ScanRecord scanRecord;
-                    scanRecord = InstanceHolder011.Invoke(CatalogScanner.ScanRecords, scanIndex);
-                    if ((InstanceHolder095.Invoke(EnsureTrailingSeparator(scanRecord.Code), EnsureTrailingSeparator(folderPath), StringComparison.OrdinalIgnoreCase))) {
+                    scanRecord = ListItem.Invoke(CatalogScanner.ScanRecords, scanIndex);
+                    if ((StringStartsWith.Invoke(EnsureTrailingSeparator(scanRecord.Code), EnsureTrailingSeparator(folderPath), StringComparison.OrdinalIgnoreCase))) {
                         CatalogScanner.ScanRecord matchRecord;
-                        matchRecord = InstanceHolder011.Invoke(CatalogScanner.ScanRecords, scanIndex);
+                        matchRecord = ListItem.Invoke(CatalogScanner.ScanRecords, scanIndex);
                         string code;
                         code = matchRecord.Code;
                         CatalogScanner.ScanRecord pathRecord;
-                        pathRecord = InstanceHolder011.Invoke(CatalogScanner.ScanRecords, scanIndex);
+                        pathRecord = ListItem.Invoke(CatalogScanner.ScanRecords, scanIndex);
                         // Each matching scan record is handed to RemoveMenuItem with its code and
                         // path.
                         RemoveMenuItem(code, pathRecord.Path);
-                        InstanceHolder004.Invoke(CatalogScanner.ScanRecords, scanIndex);
+                        ListRemoveAt.Invoke(CatalogScanner.ScanRecords, scanIndex);
                         scanIndex = (scanIndex - 1);
                     }
                     scanIndex = (scanIndex + 1);
                 }
                 int titleIndex;
                 titleIndex = 0;
-                while ((titleIndex < ServiceHolder118.Invoke(CatalogScanner.TitleRecords))) {
-                    InstanceHolder097.InvokeStatic();
+                while ((titleIndex < ListCount.Invoke(CatalogScanner.TitleRecords))) {
+                    ApplicationDoEvents.Invoke();
                     CatalogScanner.ScanRecord titleRecord;
-                    titleRecord = InstanceHolder011.Invoke(CatalogScanner.TitleRecords, titleIndex);
-                    if ((InstanceHolder095.Invoke(EnsureTrailingSeparator(titleRecord.Code), EnsureTrailingSeparator(folderPath), StringComparison.OrdinalIgnoreCase))) {
-                        InstanceHolder004.Invoke(CatalogScanner.TitleRecords, titleIndex);
+                    titleRecord = ListItem.Invoke(CatalogScanner.TitleRecords, titleIndex);
+                    if ((StringStartsWith.Invoke(EnsureTrailingSeparator(titleRecord.Code), EnsureTrailingSeparator(folderPath), StringComparison.OrdinalIgnoreCase))) {
+                        ListRemoveAt.Invoke(CatalogScanner.TitleRecords, titleIndex);
                         titleIndex = (titleIndex - 1);
                     }
                     titleIndex = (titleIndex + 1);
@@ -193,13 +193,13 @@ namespace App {
                 confirmDelete = false;
                 // The status shows the text after the last backslash, e.g. C:\Pics\Trip gives
                 // Trip.
-                SetStatusMessage(InstanceHolder109.InvokeStatic(ResourceLookup.GetString(24570), ProtectedHolder88.Invoke(folderPath, ServiceHolder051.Invoke(folderPath, '\\') + 1), ResourceLookup.GetString(24617)), doneIcon);
-                DragStarter.Invoke(rightPanel, ServiceHolder025.InvokeStatic());
+                SetStatusMessage(StringConcat.Invoke(ResourceLookup.GetString(24570), StringSubstring.Invoke(folderPath, StringLastIndexOf.Invoke(folderPath, '\\') + 1), ResourceLookup.GetString(24617)), doneIcon);
+                SetControlCursor.Invoke(rightPanel, CursorsDefault.Invoke());
             } else {
                 try {
                     // If the delete fails or is cancelled, the method returns before any list is
                     // touched.
-                    FileDeleter.Invoke(FileSystemAccessor.InvokeStatic(InternalHolder07.InvokeStatic()), targetPath, Microsoft.VisualBasic.FileIO.UIOption.AllDialogs, Microsoft.VisualBasic.FileIO.RecycleOption.SendToRecycleBin);
+                    FileSystemDeleteFile.Invoke(ComputerFileSystem.Invoke(NewComputer.Invoke()), targetPath, Microsoft.VisualBasic.FileIO.UIOption.AllDialogs, Microsoft.VisualBasic.FileIO.RecycleOption.SendToRecycleBin);
                 } catch (Exception) {
                     SetStatusMessage(ResourceLookup.GetString(24620), errorIcon);
                     return;
@@ -209,39 +209,39 @@ namespace App {
                 usedCount = 0;
                 int controlIndex;
                 controlIndex = 0;
-                while ((controlIndex < CountReader2.Invoke(ServiceHolder075.Invoke(thumbnailPanel)))) {
-                    InstanceHolder097.InvokeStatic();
-                    if ((InternalHolder39.Invoke(ServiceHolder050.Invoke(ServiceHolder075.Invoke(thumbnailPanel), controlIndex)))) {
+                while ((controlIndex < CollectionCount.Invoke(ControlControls.Invoke(thumbnailPanel)))) {
+                    ApplicationDoEvents.Invoke();
+                    if ((ControlVisible.Invoke(ControlCollectionItem.Invoke(ControlControls.Invoke(thumbnailPanel), controlIndex)))) {
                         usedCount = (usedCount + 1);
                     }
                     controlIndex = (controlIndex + 1);
                 }
-                // The status shows how many thumbnail controls pass the InternalHolder39 test
+                // The status shows how many thumbnail controls pass the ControlVisible test
                 // after the thumbnail is removed.
-                SetStatusMessage(InstanceHolder109.InvokeStatic(ResourceLookup.GetString(23132), InstanceHolder044.InvokeStatic(ref usedCount), ResourceLookup.GetString(23155)), CursorState.InvokeStatic());
+                SetStatusMessage(StringConcat.Invoke(ResourceLookup.GetString(23132), Int32ToString.Invoke(ref usedCount), ResourceLookup.GetString(23155)), NewPictureBox.Invoke());
                 int entryIndex;
                 entryIndex = 0;
                 ImageEntry shifted;
                 ImageEntry shrunk;
-                while ((entryIndex < ProtectedHolder01.Invoke(entries2))) {
-                    InstanceHolder097.InvokeStatic();
+                while ((entryIndex < ListCount.Invoke(entries2))) {
+                    ApplicationDoEvents.Invoke();
                     ImageEntry candidate;
-                    candidate = EntryAt.Invoke(entries2, entryIndex);
+                    candidate = ListItem.Invoke(entries2, entryIndex);
                     // One page is removed: later entries move back by 1, and the owning entry's
                     // LastIndex shrinks by 1. Example: page 8 becomes 7.
                     if ((candidate.FirstIndex > entry.FirstIndex)) {
-                        shifted = EntryAt.Invoke(entries2, entryIndex);
+                        shifted = ListItem.Invoke(entries2, entryIndex);
                         shifted.FirstIndex = (shifted.FirstIndex - 1);
                         shifted.LastIndex = (shifted.LastIndex - 1);
-                        EntrySetter.Invoke(entries2, entryIndex, shifted);
+                        SetListItem.Invoke(entries2, entryIndex, shifted);
                     } else {
                         ImageEntry current;
-                        current = EntryAt.Invoke(entries2, entryIndex);
+                        current = ListItem.Invoke(entries2, entryIndex);
                         if ((current.FirstIndex == entry.FirstIndex)) {
-                            shrunk = EntryAt.Invoke(entries2, entryIndex);
+                            shrunk = ListItem.Invoke(entries2, entryIndex);
                             shrunk.LastIndex = (shrunk.LastIndex - 1);
-                            EntrySetter.Invoke(entries2, entryIndex, shrunk);
-                            entry = EntryAt.Invoke(entries2, entryIndex);
+                            SetListItem.Invoke(entries2, entryIndex, shrunk);
+                            entry = ListItem.Invoke(entries2, entryIndex);
                         }
                     }
                     entryIndex = (entryIndex + 1);
@@ -250,12 +250,12 @@ namespace App {
                 // Only the section's own range of filePaths is searched. The search stops at the
                 // end of the list, and only the first case-insensitive match is removed.
                 for (pathIndex = section.FirstIndex; (pathIndex <= section.LastIndex); pathIndex = (pathIndex + 1)) {
-                    InstanceHolder097.InvokeStatic();
-                    if ((pathIndex >= ListCounter.Invoke(filePaths))) {
+                    ApplicationDoEvents.Invoke();
+                    if ((pathIndex >= ListCount.Invoke(filePaths))) {
                         break;
                     }
-                    if ((StringMatcher.Invoke(ServiceHolder029.Invoke(filePaths, pathIndex), targetPath, StringComparison.OrdinalIgnoreCase))) {
-                        InstanceHolder092.Invoke(filePaths, pathIndex);
+                    if ((StringEquals.Invoke(ListItem.Invoke(filePaths, pathIndex), targetPath, StringComparison.OrdinalIgnoreCase))) {
+                        ListRemoveAt.Invoke(filePaths, pathIndex);
                         break;
                     }
                 }
@@ -264,29 +264,29 @@ namespace App {
                 deletedFolderCount++;
                 int titleIndex;
                 titleIndex = 0;
-                while ((titleIndex < ServiceHolder118.Invoke(CatalogScanner.TitleRecords))) {
-                    InstanceHolder097.InvokeStatic();
+                while ((titleIndex < ListCount.Invoke(CatalogScanner.TitleRecords))) {
+                    ApplicationDoEvents.Invoke();
                     CatalogScanner.ScanRecord titleRecord;
-                    titleRecord = InstanceHolder011.Invoke(CatalogScanner.TitleRecords, titleIndex);
+                    titleRecord = ListItem.Invoke(CatalogScanner.TitleRecords, titleIndex);
                     // Only the first title record whose code equals the file path is removed.
-                    if ((StringMatcher.Invoke(titleRecord.Code, targetPath, StringComparison.OrdinalIgnoreCase))) {
-                        InstanceHolder004.Invoke(CatalogScanner.TitleRecords, titleIndex);
+                    if ((StringEquals.Invoke(titleRecord.Code, targetPath, StringComparison.OrdinalIgnoreCase))) {
+                        ListRemoveAt.Invoke(CatalogScanner.TitleRecords, titleIndex);
                         break;
                     }
                     titleIndex = (titleIndex + 1);
                 }
                 int sectionIndex;
                 sectionIndex = 0;
-                while ((sectionIndex < ProtectedHolder01.Invoke(galleryFolderEntries))) {
+                while ((sectionIndex < ListCount.Invoke(galleryFolderEntries))) {
                     string sectionName;
                     sectionName = section.Name;
                     ImageEntry current;
-                    current = EntryAt.Invoke(galleryFolderEntries, sectionIndex);
+                    current = ListItem.Invoke(galleryFolderEntries, sectionIndex);
                     // The section is looked up again by name in the rebuilt list to refresh the
                     // secondary panel. If it is now the first section, the primary panel is
                     // refreshed too.
-                    if ((StringMatcher.Invoke(sectionName, current.Name, StringComparison.OrdinalIgnoreCase))) {
-                        ApplyToSecondaryPanel(EntryAt.Invoke(galleryFolderEntries, sectionIndex), true);
+                    if ((StringEquals.Invoke(sectionName, current.Name, StringComparison.OrdinalIgnoreCase))) {
+                        ApplyToSecondaryPanel(ListItem.Invoke(galleryFolderEntries, sectionIndex), true);
                         if ((sectionIndex == 0)) {
                             ApplyToPrimaryPanel(entry, true);
                         }

@@ -38,10 +38,10 @@ namespace App
 			DownRightButton.Enabled = false;
 			DownRightButton.Visible = false;
 			if (sender is PageControl || sender is ToolStripMenuItem) {
-				albumPath = sender is PageControl ? Conversions.ToString(TagAccessor.Invoke((PageControl)sender)) : Conversions.ToString(((ToolStripMenuItem)sender).Tag);
-				SetStatusMessage(albumPath.Substring(albumPath.LastIndexOf('\\') + 1), CursorState.Invoke());
+				albumPath = sender is PageControl ? Conversions.ToString(ControlTag.Invoke((PageControl)sender)) : Conversions.ToString(((ToolStripMenuItem)sender).Tag);
+				SetStatusMessage(albumPath.Substring(albumPath.LastIndexOf('\\') + 1), NewPictureBox.Invoke());
 				if (sender is ToolStripMenuItem) {
-					if (ChildCounter.Invoke(ChildCollection.Invoke(splitContainer)) > 25) {
+					if (SplitterPanelWidth.Invoke(SplitContainerPanel1.Invoke(splitContainer)) > 25) {
 						ToggleCollapsedPanel(loadAllButton, null);
 					}
 					ClearMenuChecks();
@@ -52,7 +52,7 @@ namespace App
 					// PageControl.
 					while (index < leftPanel.Controls.Count) {
 						Application.DoEvents();
-						if (string.Equals(ProtectedHolder86.Invoke(leftPanel.Controls[index]), ServiceHolder071.Invoke((ToolStripMenuItem)sender), StringComparison.OrdinalIgnoreCase)) {
+						if (string.Equals(ControlText.Invoke(leftPanel.Controls[index]), ToolStripItemText.Invoke((ToolStripMenuItem)sender), StringComparison.OrdinalIgnoreCase)) {
 							page = (PageControl)leftPanel.Controls[index];
 							break;
 						}
@@ -61,16 +61,16 @@ namespace App
 					SelectTitleTile(page);
 				} else if (sender is PageControl) {
 					ClearMenuChecks();
-					SetMenuItemChecked(BooleanNegator.Invoke(AppHost.Invoke()), Conversions.ToString(TagAccessor.Invoke((PageControl)sender)));
+					SetMenuItemChecked(SettingsTitlesOnlyView.Invoke(SettingsDefault.Invoke()), Conversions.ToString(ControlTag.Invoke((PageControl)sender)));
 				}
 				ImageEntry entry = FindEntry(ref entries2, albumPath);
 				// A blank name, or a FirstIndex above LastIndex, gets the same status message as an
 				// album with no entries.
 				if (IsBlankPath(entry.Name) || entry.FirstIndex > entry.LastIndex) {
-					SetStatusMessage(ResourceLookup.GetString(22838), CursorState.Invoke());
+					SetStatusMessage(ResourceLookup.GetString(22838), NewPictureBox.Invoke());
 					return;
 				}
-				if (!InternalHolder36.Invoke(entry.Name)) {
+				if (!DirectoryExists.Invoke(entry.Name)) {
 					SetStatusMessage(string.Concat(ResourceLookup.GetString(22891), entry.Name.Substring(entry.Name.LastIndexOf('\\') + 1), ResourceLookup.GetString(22908)), errorIcon);
 					return;
 				}
@@ -78,22 +78,22 @@ namespace App
 				emptyPicture.Visible = true;
 				FindRepeatedEntries(out galleryFolderEntries, entry);
 				if (galleryFolderEntries.Count == 0) {
-					SetStatusMessage(ResourceLookup.GetString(22838), CursorState.Invoke());
+					SetStatusMessage(ResourceLookup.GetString(22838), NewPictureBox.Invoke());
 					return;
 				}
-				if (ProtectedHolder33.Invoke(AppHost.Invoke())) {
+				if (SettingsRandomizeGalleries.Invoke(SettingsDefault.Invoke())) {
 					galleryFolderEntries = RandomizeOrder<ImageEntry>(ref galleryFolderEntries);
 				}
-				SetStatusMessage(string.Concat(entry.Name.Substring(entry.Name.LastIndexOf('\\') + 1), ResourceLookup.GetString(23022), string.Format(ResourceLookup.GetString(19679), galleryFolderEntries.Count), ResourceLookup.GetString(23027)), CursorState.Invoke());
+				SetStatusMessage(string.Concat(entry.Name.Substring(entry.Name.LastIndexOf('\\') + 1), ResourceLookup.GetString(23022), string.Format(ResourceLookup.GetString(19679), galleryFolderEntries.Count), ResourceLookup.GetString(23027)), NewPictureBox.Invoke());
 				// Opening an album always starts at the first page.
 				galleryFolderPageStart = 0;
 			}
 			else {
 				// Any other sender is cast to Button, so a different control type throws here.
-				if (ServiceHolder115.Invoke(ButtonHeight.Invoke((Button)sender), ResourceLookup.GetString(11589))) {
+				if (StringCompareEqual.Invoke(ControlName.Invoke((Button)sender), ResourceLookup.GetString(11589))) {
 					galleryFolderPageStart -= 100;
 				}
-				if (ServiceHolder115.Invoke(ButtonHeight.Invoke((Button)sender), ResourceLookup.GetString(11631))) {
+				if (StringCompareEqual.Invoke(ControlName.Invoke((Button)sender), ResourceLookup.GetString(11631))) {
 					// Next page steps forward by 100 minus deletedFileCount. For example, 200 with
 					// 3 deleted gives 297.
 					galleryFolderPageStart += 100 - deletedFileCount;
@@ -113,7 +113,7 @@ namespace App
 				foreach (CatalogScanner.ScanRecord record in CatalogScanner.TitleRecords) {
 					Application.DoEvents();
 					if (record.IsAvailable) {
-						if (InstanceHolder095.Invoke(EnsureTrailingSeparator(record.Code), EnsureTrailingSeparator(albumPath), StringComparison.OrdinalIgnoreCase)) {
+						if (StringStartsWith.Invoke(EnsureTrailingSeparator(record.Code), EnsureTrailingSeparator(albumPath), StringComparison.OrdinalIgnoreCase)) {
 							titleMatches.Add(record);
 						}
 					}
@@ -121,7 +121,7 @@ namespace App
 				foreach (CatalogScanner.ScanRecord record in CatalogScanner.ScanRecords) {
 					Application.DoEvents();
 					if (record.IsAvailable) {
-						if (InstanceHolder095.Invoke(EnsureTrailingSeparator(record.Code), EnsureTrailingSeparator(albumPath), StringComparison.OrdinalIgnoreCase)) {
+						if (StringStartsWith.Invoke(EnsureTrailingSeparator(record.Code), EnsureTrailingSeparator(albumPath), StringComparison.OrdinalIgnoreCase)) {
 							scanMatches.Add(record);
 						}
 					}
@@ -152,12 +152,12 @@ namespace App
 					if (rightPanel.Controls.Count == 0) {
 						BuildGalleryFolderTiles();
 					}
-					Image image = ImageValidator.Invoke(AppHost.Invoke()) ? PickRandomImage(galleryFolderEntries[position]) : LoadImageFrom(galleryFolderEntries[position]);
-					if (ImageValidator.Invoke(AppHost.Invoke())) {
+					Image image = SettingsShowRandomImage.Invoke(SettingsDefault.Invoke()) ? PickRandomImage(galleryFolderEntries[position]) : LoadImageFrom(galleryFolderEntries[position]);
+					if (SettingsShowRandomImage.Invoke(SettingsDefault.Invoke())) {
 						int attempts = 0;
 						// Allows up to three extra random picks while the first measure is below
 						// the second.
-						while (image != null && ProtectedHolder108.Invoke(image) < InstanceHolder053.Invoke(image) && attempts < 3) {
+						while (image != null && ImageWidth.Invoke(image) < ImageHeight.Invoke(image) && attempts < 3) {
 							image.Dispose();
 							image = PickRandomImage(galleryFolderEntries[position]);
 							attempts++;
@@ -172,13 +172,13 @@ namespace App
 						continue;
 					}
 					EntryControl item = (EntryControl)rightPanel.Controls[shownCount];
-					item.SetImage(ResizeImage(ref image, ClientHeightGetter.Invoke(item), ScaleToImageAspect(ref image, ClientHeightGetter.Invoke(item))));
+					item.SetImage(ResizeImage(ref image, ControlHeight.Invoke(item), ScaleToImageAspect(ref image, ControlHeight.Invoke(item))));
 					item.SetImagePath(Conversions.ToString(image.Tag));
 					item.Tag = galleryFolderEntries[position].Name;
 					string path = galleryFolderEntries[position].Name;
-					ServiceHolder048.Invoke(item, path.Substring(path.LastIndexOf('\\') + 1));
-					ChildOrder.Invoke(item, ComputeAlbumItemWidth(item));
-					AppRunner.Invoke(item);
+					SetControlText.Invoke(item, path.Substring(path.LastIndexOf('\\') + 1));
+					SetControlWidth.Invoke(item, ComputeAlbumItemWidth(item));
+					ControlShow.Invoke(item);
 					shownCount++;
 					foreach (CatalogScanner.ScanRecord record in titleMatches) {
 						Application.DoEvents();
@@ -201,10 +201,10 @@ namespace App
 			// A superseded call leaves the page buttons to the newer call.
 			if (!superseded) {
 				if (galleryFolderPageStart > 0) {
-					if (ProtectedHolder12.Invoke(ServiceHolder121.Invoke(rightPanel))) {
-						InternalHolder34.Invoke(UpRightButton, ClientHeightGetter.Invoke(rightPanel) - 50);
+					if (ScrollPropertiesVisible.Invoke(ScrollableControlHorizontalScroll.Invoke(rightPanel))) {
+						SetControlTop.Invoke(UpRightButton, ControlHeight.Invoke(rightPanel) - 50);
 					} else {
-						InternalHolder34.Invoke(UpRightButton, ClientHeightGetter.Invoke(rightPanel) - 32);
+						SetControlTop.Invoke(UpRightButton, ControlHeight.Invoke(rightPanel) - 32);
 					}
 					UpRightButton.Enabled = true;
 					UpRightButton.Visible = true;

@@ -9,7 +9,7 @@ public sealed partial class MainForm2
     public void RefreshGalleryMenus(bool reload)
     {
         // With no file paths, nothing is rebuilt and the menus keep their current entries.
-        if (ListCounter.Invoke(filePaths) == 0)
+        if (ListCount.Invoke(filePaths) == 0)
         {
             return;
         }
@@ -19,11 +19,11 @@ public sealed partial class MainForm2
         }
         int galleriesIndex = -1;
         int index = 0;
-        while (index < CountReader2.Invoke(InstanceHolder149.Invoke(mainMenu)))
+        while (index < CollectionCount.Invoke(ToolStripItems.Invoke(mainMenu)))
         {
-            if (ServiceHolder115.InvokeStatic(ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(mainMenu), index)), ResourceLookup.GetString(19249)))
+            if (StringCompareEqual.Invoke(ToolStripItemText.Invoke(ToolStripItemCollectionItem.Invoke(ToolStripItems.Invoke(mainMenu), index)), ResourceLookup.GetString(19249)))
             {
-                ServiceHolder024.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(mainMenu), index));
+                DisposableDispose.Invoke(ToolStripItemCollectionItem.Invoke(ToolStripItems.Invoke(mainMenu), index));
                 // Remembers where the old galleries menu sat, so the new one goes back into the same
                 // slot. If it is not found, the new menu goes in at position 0.
                 galleriesIndex = index;
@@ -31,23 +31,23 @@ public sealed partial class MainForm2
             }
             index = index + 1;
         }
-        System.Windows.Forms.ToolStripMenuItem galleriesMenu = MenuItemFactory.InvokeStatic(ResourceLookup.GetString(19249));
-        ServiceHolder130.Invoke(titlesMenuItem);
-        ServiceHolder130.Invoke(galleriesMenuItem);
-        ItemMover.Invoke(InstanceHolder149.Invoke(mainMenu), galleriesIndex != -1 ? galleriesIndex : 0, galleriesMenu);
+        System.Windows.Forms.ToolStripMenuItem galleriesMenu = NewToolStripMenuItem.Invoke(ResourceLookup.GetString(19249));
+        ToolStripDropDownItemHideDropDown.Invoke(titlesMenuItem);
+        ToolStripDropDownItemHideDropDown.Invoke(galleriesMenuItem);
+        ToolStripItemCollectionInsert.Invoke(ToolStripItems.Invoke(mainMenu), galleriesIndex != -1 ? galleriesIndex : 0, galleriesMenu);
         int titleAddIndex = 0;
-        while (titleAddIndex < CountReader2.Invoke(InstanceHolder089.Invoke(titleAddToGalleryMenu)))
+        while (titleAddIndex < CollectionCount.Invoke(ToolStripMenuItemDropDownItems.Invoke(titleAddToGalleryMenu)))
         {
             // Separators and the entries matching titleNewGalleryMenuItem or titleOrganiseGalleriesMenuItem stay put. Every other entry
             // is handled, and the index steps back so the same position is checked again on the
             // next pass.
-            if (!(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(titleAddToGalleryMenu), titleAddIndex) is System.Windows.Forms.ToolStripSeparator))
+            if (!(ToolStripItemCollectionItem.Invoke(ToolStripMenuItemDropDownItems.Invoke(titleAddToGalleryMenu), titleAddIndex) is System.Windows.Forms.ToolStripSeparator))
             {
-                if (!ServiceHolder115.InvokeStatic(InstanceHolder043.Invoke(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(titleAddToGalleryMenu), titleAddIndex)), InstanceHolder043.Invoke(titleNewGalleryMenuItem)))
+                if (!StringCompareEqual.Invoke(ToolStripItemName.Invoke(ToolStripItemCollectionItem.Invoke(ToolStripMenuItemDropDownItems.Invoke(titleAddToGalleryMenu), titleAddIndex)), ToolStripItemName.Invoke(titleNewGalleryMenuItem)))
                 {
-                    if (!ServiceHolder115.InvokeStatic(InstanceHolder043.Invoke(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(titleAddToGalleryMenu), titleAddIndex)), InstanceHolder043.Invoke(titleOrganiseGalleriesMenuItem)))
+                    if (!StringCompareEqual.Invoke(ToolStripItemName.Invoke(ToolStripItemCollectionItem.Invoke(ToolStripMenuItemDropDownItems.Invoke(titleAddToGalleryMenu), titleAddIndex)), ToolStripItemName.Invoke(titleOrganiseGalleriesMenuItem)))
                     {
-                        ServiceHolder024.Invoke(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(titleAddToGalleryMenu), titleAddIndex));
+                        DisposableDispose.Invoke(ToolStripItemCollectionItem.Invoke(ToolStripMenuItemDropDownItems.Invoke(titleAddToGalleryMenu), titleAddIndex));
                         titleAddIndex = titleAddIndex - 1;
                     }
                 }
@@ -55,135 +55,135 @@ public sealed partial class MainForm2
             titleAddIndex = titleAddIndex + 1;
         }
         int folderAddIndex = 0;
-        while (folderAddIndex < CountReader2.Invoke(InstanceHolder089.Invoke(folderAddToGalleryMenu)))
+        while (folderAddIndex < CollectionCount.Invoke(ToolStripMenuItemDropDownItems.Invoke(folderAddToGalleryMenu)))
         {
             // Same pass as above, but here the entries matching folderNewGalleryMenuItem and folderOrganiseGalleriesMenuItem are
             // the ones kept.
-            if (!(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(folderAddToGalleryMenu), folderAddIndex) is System.Windows.Forms.ToolStripSeparator))
+            if (!(ToolStripItemCollectionItem.Invoke(ToolStripMenuItemDropDownItems.Invoke(folderAddToGalleryMenu), folderAddIndex) is System.Windows.Forms.ToolStripSeparator))
             {
-                if (!ServiceHolder115.InvokeStatic(InstanceHolder043.Invoke(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(folderAddToGalleryMenu), folderAddIndex)), InstanceHolder043.Invoke(folderNewGalleryMenuItem)))
+                if (!StringCompareEqual.Invoke(ToolStripItemName.Invoke(ToolStripItemCollectionItem.Invoke(ToolStripMenuItemDropDownItems.Invoke(folderAddToGalleryMenu), folderAddIndex)), ToolStripItemName.Invoke(folderNewGalleryMenuItem)))
                 {
-                    if (!ServiceHolder115.InvokeStatic(InstanceHolder043.Invoke(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(folderAddToGalleryMenu), folderAddIndex)), InstanceHolder043.Invoke(folderOrganiseGalleriesMenuItem)))
+                    if (!StringCompareEqual.Invoke(ToolStripItemName.Invoke(ToolStripItemCollectionItem.Invoke(ToolStripMenuItemDropDownItems.Invoke(folderAddToGalleryMenu), folderAddIndex)), ToolStripItemName.Invoke(folderOrganiseGalleriesMenuItem)))
                     {
-                        ServiceHolder024.Invoke(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(folderAddToGalleryMenu), folderAddIndex));
+                        DisposableDispose.Invoke(ToolStripItemCollectionItem.Invoke(ToolStripMenuItemDropDownItems.Invoke(folderAddToGalleryMenu), folderAddIndex));
                         folderAddIndex = folderAddIndex - 1;
                     }
                 }
             }
             folderAddIndex = folderAddIndex + 1;
         }
-        System.Collections.Generic.List<string> savedFolders = InternalHolder64.InvokeStatic();
-        string savedText = InstanceHolder010.Invoke(AppHost.InvokeStatic());
+        System.Collections.Generic.List<string> savedFolders = NewStringList.Invoke();
+        string savedText = SettingsLocations.Invoke(SettingsDefault.Invoke());
         // Saved folders are one string split on '|'. RemoveEmptyEntries drops gaps, so "a||b|"
         // yields two folders.
         char[] separators = new char[1];
         separators[0] = '|';
-        RangeAdder.Invoke(savedFolders, ProtectedHolder70.Invoke(savedText, separators, System.StringSplitOptions.RemoveEmptyEntries));
+        ListAddRange.Invoke(savedFolders, StringSplit.Invoke(savedText, separators, System.StringSplitOptions.RemoveEmptyEntries));
         int folderIndex = 0;
-        while (folderIndex < ListCounter.Invoke(savedFolders))
+        while (folderIndex < ListCount.Invoke(savedFolders))
         {
-            InstanceHolder097.InvokeStatic();
-            System.Windows.Forms.ToolStripMenuItem titleAddItem = MenuItemFactory.InvokeStatic(ServiceHolder029.Invoke(savedFolders, folderIndex));
-            ClickBinder.Invoke(titleAddItem, new System.EventHandler(OnAddTitleToGalleryClick));
+            ApplicationDoEvents.Invoke();
+            System.Windows.Forms.ToolStripMenuItem titleAddItem = NewToolStripMenuItem.Invoke(ListItem.Invoke(savedFolders, folderIndex));
+            AddClickHandler.Invoke(titleAddItem, new System.EventHandler(OnAddTitleToGalleryClick));
             // The insert position is count minus three, which leaves the last three entries at the
             // bottom. With 5 entries, the folder goes in at index 2.
-            ItemMover.Invoke(InstanceHolder089.Invoke(titleAddToGalleryMenu), CountReader2.Invoke(InstanceHolder089.Invoke(titleAddToGalleryMenu)) - 3, titleAddItem);
-            System.Windows.Forms.ToolStripMenuItem folderAddItem = MenuItemFactory.InvokeStatic(ServiceHolder029.Invoke(savedFolders, folderIndex));
-            ClickBinder.Invoke(folderAddItem, new System.EventHandler(OnAddFolderToGalleryClick));
-            ItemMover.Invoke(InstanceHolder089.Invoke(folderAddToGalleryMenu), CountReader2.Invoke(InstanceHolder089.Invoke(folderAddToGalleryMenu)) - 3, folderAddItem);
-            ServiceHolder049.Invoke(InstanceHolder089.Invoke(galleriesMenu), ServiceHolder029.Invoke(savedFolders, folderIndex));
+            ToolStripItemCollectionInsert.Invoke(ToolStripMenuItemDropDownItems.Invoke(titleAddToGalleryMenu), CollectionCount.Invoke(ToolStripMenuItemDropDownItems.Invoke(titleAddToGalleryMenu)) - 3, titleAddItem);
+            System.Windows.Forms.ToolStripMenuItem folderAddItem = NewToolStripMenuItem.Invoke(ListItem.Invoke(savedFolders, folderIndex));
+            AddClickHandler.Invoke(folderAddItem, new System.EventHandler(OnAddFolderToGalleryClick));
+            ToolStripItemCollectionInsert.Invoke(ToolStripMenuItemDropDownItems.Invoke(folderAddToGalleryMenu), CollectionCount.Invoke(ToolStripMenuItemDropDownItems.Invoke(folderAddToGalleryMenu)) - 3, folderAddItem);
+            ToolStripItemCollectionAdd.Invoke(ToolStripMenuItemDropDownItems.Invoke(galleriesMenu), ListItem.Invoke(savedFolders, folderIndex));
             folderIndex = folderIndex + 1;
         }
         int recordIndex = 0;
-        while (recordIndex < ServiceHolder118.Invoke(CatalogScanner.ScanRecords))
+        while (recordIndex < ListCount.Invoke(CatalogScanner.ScanRecords))
         {
-            InstanceHolder097.InvokeStatic();
+            ApplicationDoEvents.Invoke();
             // The cancel and stop flags are checked on every record, so a long scan stops
             // partway and keeps the entries built so far.
             if (cancelRequested || listBuildingStopped || ParseAborted)
             {
                 break;
             }
-            CatalogScanner.ScanRecord record = InstanceHolder011.Invoke(CatalogScanner.ScanRecords, recordIndex);
+            CatalogScanner.ScanRecord record = ListItem.Invoke(CatalogScanner.ScanRecords, recordIndex);
             if (record.IsAvailable)
             {
                 // The placeholder makes the count nonzero, so the drive search loop below runs at
                 // least once. Without it, the first drive on an empty menu would never be added.
-                if (CountReader2.Invoke(InstanceHolder089.Invoke(galleriesMenu)) == 0)
+                if (CollectionCount.Invoke(ToolStripMenuItemDropDownItems.Invoke(galleriesMenu)) == 0)
                 {
-                    ServiceHolder031.Invoke(InstanceHolder089.Invoke(galleriesMenu), SeparatorFactory.InvokeStatic());
+                    ToolStripItemCollectionAdd.Invoke(ToolStripMenuItemDropDownItems.Invoke(galleriesMenu), NewToolStripSeparator.Invoke());
                 }
                 int driveIndex = 0;
-                while (driveIndex < CountReader2.Invoke(InstanceHolder089.Invoke(galleriesMenu)))
+                while (driveIndex < CollectionCount.Invoke(ToolStripMenuItemDropDownItems.Invoke(galleriesMenu)))
                 {
-                    string driveText = ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(galleriesMenu), driveIndex));
-                    if (!StringMatcher.Invoke(driveText, record.Path, System.StringComparison.OrdinalIgnoreCase))
+                    string driveText = ToolStripItemText.Invoke(ToolStripItemCollectionItem.Invoke(ToolStripMenuItemDropDownItems.Invoke(galleriesMenu), driveIndex));
+                    if (!StringEquals.Invoke(driveText, record.Path, System.StringComparison.OrdinalIgnoreCase))
                     {
                         // A new drive entry is only created once the last existing entry has been
                         // checked and none matched record.Path, ignoring case.
-                        if (driveIndex != CountReader2.Invoke(InstanceHolder089.Invoke(galleriesMenu)) - 1)
+                        if (driveIndex != CollectionCount.Invoke(ToolStripMenuItemDropDownItems.Invoke(galleriesMenu)) - 1)
                         {
                             driveIndex = driveIndex + 1;
                             continue;
                         }
-                        System.Windows.Forms.ToolStripMenuItem newDriveItem = MenuItemFactory.InvokeStatic(record.Path);
-                        ServiceHolder031.Invoke(InstanceHolder089.Invoke(galleriesMenu), newDriveItem);
-                        System.Windows.Forms.ToolStripMenuItem titleAddGalleryItem = MenuItemFactory.InvokeStatic(record.Path);
-                        ClickBinder.Invoke(titleAddGalleryItem, new System.EventHandler(OnAddTitleToGalleryClick));
-                        ItemMover.Invoke(InstanceHolder089.Invoke(titleAddToGalleryMenu), CountReader2.Invoke(InstanceHolder089.Invoke(titleAddToGalleryMenu)) - 3, titleAddGalleryItem);
-                        System.Windows.Forms.ToolStripMenuItem folderAddGalleryItem = MenuItemFactory.InvokeStatic(record.Path);
-                        ClickBinder.Invoke(folderAddGalleryItem, new System.EventHandler(OnAddFolderToGalleryClick));
-                        ItemMover.Invoke(InstanceHolder089.Invoke(folderAddToGalleryMenu), CountReader2.Invoke(InstanceHolder089.Invoke(folderAddToGalleryMenu)) - 3, folderAddGalleryItem);
-                        PictureBrowser.Properties.Settings settings = AppHost.InvokeStatic();
-                        ServiceHolder060.Invoke(settings, InstanceHolder109.InvokeStatic(InstanceHolder010.Invoke(settings), ServiceHolder071.Invoke(newDriveItem), ResourceLookup.GetString(1807)));
+                        System.Windows.Forms.ToolStripMenuItem newDriveItem = NewToolStripMenuItem.Invoke(record.Path);
+                        ToolStripItemCollectionAdd.Invoke(ToolStripMenuItemDropDownItems.Invoke(galleriesMenu), newDriveItem);
+                        System.Windows.Forms.ToolStripMenuItem titleAddGalleryItem = NewToolStripMenuItem.Invoke(record.Path);
+                        AddClickHandler.Invoke(titleAddGalleryItem, new System.EventHandler(OnAddTitleToGalleryClick));
+                        ToolStripItemCollectionInsert.Invoke(ToolStripMenuItemDropDownItems.Invoke(titleAddToGalleryMenu), CollectionCount.Invoke(ToolStripMenuItemDropDownItems.Invoke(titleAddToGalleryMenu)) - 3, titleAddGalleryItem);
+                        System.Windows.Forms.ToolStripMenuItem folderAddGalleryItem = NewToolStripMenuItem.Invoke(record.Path);
+                        AddClickHandler.Invoke(folderAddGalleryItem, new System.EventHandler(OnAddFolderToGalleryClick));
+                        ToolStripItemCollectionInsert.Invoke(ToolStripMenuItemDropDownItems.Invoke(folderAddToGalleryMenu), CollectionCount.Invoke(ToolStripMenuItemDropDownItems.Invoke(folderAddToGalleryMenu)) - 3, folderAddGalleryItem);
+                        PictureBrowser.Properties.Settings settings = SettingsDefault.Invoke();
+                        SetSettingsLocations.Invoke(settings, StringConcat.Invoke(SettingsLocations.Invoke(settings), ToolStripItemText.Invoke(newDriveItem), ResourceLookup.GetString(1807)));
                         // Relies on the new drive item having been appended at the end, so that
                         // driveIndex now points at it for the child insert below.
                         driveIndex = driveIndex + 1;
                     }
-                    System.Windows.Forms.ToolStripMenuItem entryItem = EmptyMenuItemFactory.InvokeStatic();
+                    System.Windows.Forms.ToolStripMenuItem entryItem = NewToolStripMenuItem.Invoke();
                     if (record.IsPrimary)
                     {
                         ItemTextSetter(entryItem, record);
-                        ClickBinder.Invoke(entryItem, new System.EventHandler(ShowGalleryFolderPage));
+                        AddClickHandler.Invoke(entryItem, new System.EventHandler(ShowGalleryFolderPage));
                     }
                     else
                     {
                         string relativePath = GetRelativePath(record.Code);
-                        string displayPath = StringRemover.Invoke(record.Code, EnsureTrailingSeparator(relativePath), "");
+                        string displayPath = StringReplace.Invoke(record.Code, EnsureTrailingSeparator(relativePath), "");
                         // When the marker text is missing from displayPath, the full record.Code
                         // is shown instead.
-                        if (ServiceHolder043.Invoke(displayPath, ResourceLookup.GetString(1586)))
+                        if (StringContains.Invoke(displayPath, ResourceLookup.GetString(1586)))
                         {
-                            displayPath = ServiceHolder117.InvokeStatic(EnsureTrailingSeparator(relativePath), ProtectedHolder20.Invoke(displayPath, 0, StringLocator.Invoke(displayPath, ResourceLookup.GetString(1586))));
+                            displayPath = StringConcat.Invoke(EnsureTrailingSeparator(relativePath), StringSubstring.Invoke(displayPath, 0, StringIndexOf.Invoke(displayPath, ResourceLookup.GetString(1586))));
                         }
                         else
                         {
                             displayPath = record.Code;
                         }
-                        InstanceHolder120.Invoke(entryItem, InstanceHolder109.InvokeStatic(ProtectedHolder88.Invoke(relativePath, ServiceHolder051.Invoke(relativePath, '\\') + 1), ResourceLookup.GetString(10344), ProtectedHolder88.Invoke(displayPath, StringIndexer.Invoke(displayPath, ResourceLookup.GetString(1586)) + 1)));
-                        ItemValueSetter.Invoke(entryItem, record.Code);
-                        ClickBinder.Invoke(entryItem, new System.EventHandler(OnMenuItemClick));
+                        SetToolStripItemText.Invoke(entryItem, StringConcat.Invoke(StringSubstring.Invoke(relativePath, StringLastIndexOf.Invoke(relativePath, '\\') + 1), ResourceLookup.GetString(10344), StringSubstring.Invoke(displayPath, StringLastIndexOf.Invoke(displayPath, ResourceLookup.GetString(1586)) + 1)));
+                        SetToolStripItemTag.Invoke(entryItem, record.Code);
+                        AddClickHandler.Invoke(entryItem, new System.EventHandler(OnMenuItemClick));
                     }
                     // The entry goes under the matched or newly added drive. The break ensures
                     // each record is added exactly once.
-                    System.Windows.Forms.ToolStripMenuItem driveItem = (System.Windows.Forms.ToolStripMenuItem)ProtectedHolder48.Invoke(InstanceHolder089.Invoke(galleriesMenu), driveIndex);
-                    ServiceHolder031.Invoke(InstanceHolder089.Invoke(driveItem), entryItem);
+                    System.Windows.Forms.ToolStripMenuItem driveItem = (System.Windows.Forms.ToolStripMenuItem)ToolStripItemCollectionItem.Invoke(ToolStripMenuItemDropDownItems.Invoke(galleriesMenu), driveIndex);
+                    ToolStripItemCollectionAdd.Invoke(ToolStripMenuItemDropDownItems.Invoke(driveItem), entryItem);
                     break;
                 }
             }
             recordIndex = recordIndex + 1;
         }
-        if (CountReader2.Invoke(InstanceHolder089.Invoke(galleriesMenu)) > 0)
+        if (CollectionCount.Invoke(ToolStripMenuItemDropDownItems.Invoke(galleriesMenu)) > 0)
         {
             // A leading separator is the placeholder added for the first drive, and it is selected
             // here.
-            if (ProtectedHolder48.Invoke(InstanceHolder089.Invoke(galleriesMenu), 0) is System.Windows.Forms.ToolStripSeparator)
+            if (ToolStripItemCollectionItem.Invoke(ToolStripMenuItemDropDownItems.Invoke(galleriesMenu), 0) is System.Windows.Forms.ToolStripSeparator)
             {
-                SelectionSetter.Invoke(InstanceHolder089.Invoke(galleriesMenu), 0);
+                ToolStripItemCollectionRemoveAt.Invoke(ToolStripMenuItemDropDownItems.Invoke(galleriesMenu), 0);
             }
         }
-        InstanceHolder086.Invoke(AppHost.InvokeStatic());
-        ServiceHolder040.Invoke(organiseGalleriesMenuItem, true);
+        SettingsSave.Invoke(SettingsDefault.Invoke());
+        SetToolStripItemEnabled.Invoke(organiseGalleriesMenuItem, true);
     }
 
     /// <summary>
@@ -192,7 +192,7 @@ public sealed partial class MainForm2
     /// </summary>
     private static void ItemTextSetter(System.Windows.Forms.ToolStripMenuItem entryItem, CatalogScanner.ScanRecord record)
     {
-        InstanceHolder120.Invoke(entryItem, ProtectedHolder88.Invoke(record.Code, ServiceHolder051.Invoke(record.Code, '\\') + 1));
-        ItemValueSetter.Invoke(entryItem, record.Code);
+        SetToolStripItemText.Invoke(entryItem, StringSubstring.Invoke(record.Code, StringLastIndexOf.Invoke(record.Code, '\\') + 1));
+        SetToolStripItemTag.Invoke(entryItem, record.Code);
     }
 }

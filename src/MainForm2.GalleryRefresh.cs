@@ -13,41 +13,41 @@ namespace App
     {
         private void HandleThumbnailClick(object sender, MouseEventArgs e)
         {
-            // A label click is redirected through ProtectedHolder38, because the cast below throws
+            // A label click is redirected through ControlParent, because the cast below throws
             // unless sender is a PictureBox by then.
             if (sender is Label)
             {
-                sender = ProtectedHolder38.Invoke(((Label)(sender)));
+                sender = ControlParent.Invoke(((Label)(sender)));
             }
 
-            string path = TextAccessor.Invoke(TagAccessor.Invoke(((PictureBox)(sender))));
+            string path = ConversionsToString.Invoke(ControlTag.Invoke(((PictureBox)(sender))));
             // e can be null when this is called directly. The right-button check is then skipped
             // and the picture is opened.
             if ((e != null))
             {
-                if ((ServiceHolder142.Invoke(e) == MouseButtons.Right))
+                if ((MouseEventArgsButton.Invoke(e) == MouseButtons.Right))
                 {
                     // The path goes onto the menu before it is shown, so the menu's handlers know
                     // which picture was clicked.
-                    LabelNameSetter.Invoke(galleryFolderContextMenu, path);
-                    Point cursor = CursorLocator.Call();
-                    Point cursorAgain = CursorLocator.Call();
-                    MenuPositioner.Invoke(galleryFolderContextMenu, InstanceHolder107.Call(ref cursor), PointConverter.Call(ref cursorAgain));
+                    SetControlTag.Invoke(galleryFolderContextMenu, path);
+                    Point cursor = CursorPosition.Invoke();
+                    Point cursorAgain = CursorPosition.Invoke();
+                    ContextMenuStripShow.Invoke(galleryFolderContextMenu, PointX.Invoke(ref cursor), PointY.Invoke(ref cursorAgain));
                     return;
                 }
 
             }
 
-            if (InstanceHolder049.Call(path))
+            if (FileExists.Invoke(path))
             {
                 this.SelectPicture(((PictureBox)(sender)));
                 // Checked again after the bottom panel update. If it fails now, message 23316 is
                 // shown instead of launching.
-                if (InstanceHolder049.Call(path))
+                if (FileExists.Invoke(path))
                 {
                     try
                     {
-                        ProcessLauncher.Call(path);
+                        ProcessStart.Invoke(path);
                     }
                     catch (Exception)
                     {
@@ -73,11 +73,11 @@ namespace App
         private List<T> RandomizeOrder<T>(ref List<T> items)
         {
             List<T> result = new List<T>();
-            Random random = RandomSource.Call();
+            Random random = NewRandom.Invoke();
             int index = 0;
             while ((items.Count > 0))
             {
-                InstanceHolder097.Call();
+                ApplicationDoEvents.Invoke();
                 if (this.cancelRequested)
                 {
                     break;
@@ -96,15 +96,15 @@ namespace App
         {
             // The catch swallows any failure, so this indicator is always hidden again below, even
             // when the pass stops partway.
-            ControlVisibility.Invoke(loadingPicture, true);
+            SetControlVisible.Invoke(loadingPicture, true);
             try
             {
                 int index = 0;
                 // The count is read again on every pass, and a cancel leaves the remaining
                 // controls unsized.
-                while ((index < CountReader2.Invoke(leftPanel.Controls)))
+                while ((index < CollectionCount.Invoke(leftPanel.Controls)))
                 {
-                    InstanceHolder097.Call();
+                    ApplicationDoEvents.Invoke();
                     if (this.cancelRequested)
                     {
                         break;
@@ -115,19 +115,19 @@ namespace App
                         // A size with zero width or height leaves the control untouched: it is not
                         // resized, loaded or reordered.
                         Size size = GetThumbnailSize();
-                        if ((SizeWidth.Call(ref size) != 0))
+                        if ((SizeWidth.Invoke(ref size) != 0))
                         {
-                            if ((ServiceHolder098.Call(ref size) != 0))
+                            if ((SizeHeight.Invoke(ref size) != 0))
                             {
-                                ProtectedHolder114.Invoke(((PageControl)(leftPanel.Controls[index])), size);
-                                if (StringChecker.Call(((PageControl)(leftPanel.Controls[index])).GetImagePath(), ""))
+                                SetControlSize.Invoke(((PageControl)(leftPanel.Controls[index])), size);
+                                if (StringCompareNotEqual.Invoke(((PageControl)(leftPanel.Controls[index])).GetImagePath(), ""))
                                 {
                                     System.Drawing.Image image;
                                     CatalogScanner.TryLoadImage(out image, ((PageControl)(leftPanel.Controls[index])).GetImagePath());
-                                    ((PageControl)(leftPanel.Controls[index])).SetImage(ResizeImage(ref image, ClientHeightGetter.Invoke(((PageControl)(leftPanel.Controls[index]))), ScaleToImageAspect(ref image, ClientHeightGetter.Invoke(((PageControl)(leftPanel.Controls[index]))))));
+                                    ((PageControl)(leftPanel.Controls[index])).SetImage(ResizeImage(ref image, ControlHeight.Invoke(((PageControl)(leftPanel.Controls[index]))), ScaleToImageAspect(ref image, ControlHeight.Invoke(((PageControl)(leftPanel.Controls[index]))))));
                                 }
 
-                                ChildOrder.Invoke(((PageControl)(leftPanel.Controls[index])), this.ComputeTileWidth(((PageControl)(leftPanel.Controls[index]))));
+                                SetControlWidth.Invoke(((PageControl)(leftPanel.Controls[index])), this.ComputeTileWidth(((PageControl)(leftPanel.Controls[index]))));
                                 ((PageControl)(leftPanel.Controls[index])).MoveToFront();
                                 // The splitter layout is recomputed after every page control, not
                                 // once after the loop.
@@ -144,16 +144,16 @@ namespace App
             catch (Exception)
             {
             }
-            ControlVisibility.Invoke(loadingPicture, false);
+            SetControlVisible.Invoke(loadingPicture, false);
             // Shown only while the right panel is processed, and hidden again after its
             // swallowed-exception block.
-            ControlVisibility.Invoke(emptyPicture, true);
+            SetControlVisible.Invoke(emptyPicture, true);
             try
             {
                 int entryIndex = 0;
-                while ((entryIndex < CountReader2.Invoke(rightPanel.Controls)))
+                while ((entryIndex < CollectionCount.Invoke(rightPanel.Controls)))
                 {
-                    InstanceHolder097.Call();
+                    ApplicationDoEvents.Invoke();
                     if (this.cancelRequested)
                     {
                         break;
@@ -162,19 +162,19 @@ namespace App
                     if ((rightPanel.Controls[entryIndex] is EntryControl))
                     {
                         Size entrySize = GetThumbnailSize();
-                        if ((SizeWidth.Call(ref entrySize) != 0))
+                        if ((SizeWidth.Invoke(ref entrySize) != 0))
                         {
-                            if ((ServiceHolder098.Call(ref entrySize) != 0))
+                            if ((SizeHeight.Invoke(ref entrySize) != 0))
                             {
-                                ProtectedHolder114.Invoke(((EntryControl)(rightPanel.Controls[entryIndex])), entrySize);
-                                if (StringChecker.Call(((EntryControl)(rightPanel.Controls[entryIndex])).GetImagePath(), ""))
+                                SetControlSize.Invoke(((EntryControl)(rightPanel.Controls[entryIndex])), entrySize);
+                                if (StringCompareNotEqual.Invoke(((EntryControl)(rightPanel.Controls[entryIndex])).GetImagePath(), ""))
                                 {
                                     System.Drawing.Image entryImage;
                                     CatalogScanner.TryLoadImage(out entryImage, ((EntryControl)(rightPanel.Controls[entryIndex])).GetImagePath());
-                                    ((EntryControl)(rightPanel.Controls[entryIndex])).SetImage(ResizeImage(ref entryImage, ClientHeightGetter.Invoke(((EntryControl)(rightPanel.Controls[entryIndex]))), ScaleToImageAspect(ref entryImage, ClientHeightGetter.Invoke(((EntryControl)(rightPanel.Controls[entryIndex]))))));
+                                    ((EntryControl)(rightPanel.Controls[entryIndex])).SetImage(ResizeImage(ref entryImage, ControlHeight.Invoke(((EntryControl)(rightPanel.Controls[entryIndex]))), ScaleToImageAspect(ref entryImage, ControlHeight.Invoke(((EntryControl)(rightPanel.Controls[entryIndex]))))));
                                 }
 
-                                ChildOrder.Invoke(((EntryControl)(rightPanel.Controls[entryIndex])), this.ComputeAlbumItemWidth(((EntryControl)(rightPanel.Controls[entryIndex]))));
+                                SetControlWidth.Invoke(((EntryControl)(rightPanel.Controls[entryIndex])), this.ComputeAlbumItemWidth(((EntryControl)(rightPanel.Controls[entryIndex]))));
                                 ((EntryControl)(rightPanel.Controls[entryIndex])).MoveToFront();
                             }
 
@@ -188,50 +188,50 @@ namespace App
             catch (Exception)
             {
             }
-            ControlVisibility.Invoke(emptyPicture, false);
-            if (InternalHolder39.Invoke(this.nextButton))
+            SetControlVisible.Invoke(emptyPicture, false);
+            if (ControlVisible.Invoke(this.nextButton))
             {
-                if (ProtectedHolder12.Invoke(ChildrenAccessor.Invoke(this.thumbnailPanel)))
+                if (ScrollPropertiesVisible.Invoke(ScrollableControlVerticalScroll.Invoke(this.thumbnailPanel)))
                 {
                     // The left edge is the panel value minus the button value, less a further 17
                     // when the children check holds. For example, 600 - 40 - 17 = 543.
-                    LeftSetter.Invoke(nextButton, (ScreenMetrics.Invoke(thumbnailPanel) - ScreenMetrics.Invoke(nextButton) - 17));
+                    SetControlLeft.Invoke(nextButton, (ControlWidth.Invoke(thumbnailPanel) - ControlWidth.Invoke(nextButton) - 17));
                 }
                 else
                 {
-                    LeftSetter.Invoke(nextButton, (ScreenMetrics.Invoke(thumbnailPanel) - ScreenMetrics.Invoke(nextButton)));
+                    SetControlLeft.Invoke(nextButton, (ControlWidth.Invoke(thumbnailPanel) - ControlWidth.Invoke(nextButton)));
                 }
 
-                if (ProtectedHolder12.Invoke(ServiceHolder121.Invoke(thumbnailPanel)))
+                if (ScrollPropertiesVisible.Invoke(ScrollableControlHorizontalScroll.Invoke(thumbnailPanel)))
                 {
                     // The two tops differ by 16. With a client height of 500, the button's top is
                     // 390 or 406.
-                    InternalHolder34.Invoke(nextButton, ClientHeightGetter.Call(this) - 110);
+                    SetControlTop.Invoke(nextButton, ControlHeight.Invoke(this) - 110);
                 }
                 else
                 {
-                    InternalHolder34.Invoke(nextButton, ClientHeightGetter.Call(this) - 94);
+                    SetControlTop.Invoke(nextButton, ControlHeight.Invoke(this) - 94);
                 }
 
             }
 
             // Only the back button's top is set here; its left edge is left as it is.
-            if (InternalHolder39.Invoke(this.backButton))
+            if (ControlVisible.Invoke(this.backButton))
             {
-                if (ProtectedHolder12.Invoke(ServiceHolder121.Invoke(thumbnailPanel)))
+                if (ScrollPropertiesVisible.Invoke(ScrollableControlHorizontalScroll.Invoke(thumbnailPanel)))
                 {
-                    InternalHolder34.Invoke(backButton, ClientHeightGetter.Call(this) - 110);
+                    SetControlTop.Invoke(backButton, ControlHeight.Invoke(this) - 110);
                     return;
                 }
 
-                InternalHolder34.Invoke(backButton, ClientHeightGetter.Call(this) - 94);
+                SetControlTop.Invoke(backButton, ControlHeight.Invoke(this) - 94);
             }
 
         }
 
         public void LayoutThumbnails()
         {
-            ContentPanel.Invoke(thumbnailPanel);
+            ControlSuspendLayout.Invoke(thumbnailPanel);
             try
             {
                 Size size;
@@ -240,7 +240,7 @@ namespace App
                 int index;
                 foreach (Control child in thumbnailPanel.Controls)
                 {
-                    InstanceHolder097.Call();
+                    ApplicationDoEvents.Invoke();
                     if (this.cancelRequested)
                     {
                         break;
@@ -249,32 +249,32 @@ namespace App
                     if ((child is PictureBox))
                     {
                         size = GetThumbnailSize();
-                        if ((SizeWidth.Call(ref size) != 0))
+                        if ((SizeWidth.Invoke(ref size) != 0))
                         {
-                            if ((ServiceHolder098.Call(ref size) != 0))
+                            if ((SizeHeight.Invoke(ref size) != 0))
                             {
-                                ProtectedHolder114.Invoke(((PictureBox)(child)), size);
-                                ChildOrder.Invoke(child, ComputePictureWidth(((PictureBox)(child))));
+                                SetControlSize.Invoke(((PictureBox)(child)), size);
+                                SetControlWidth.Invoke(child, ComputePictureWidth(((PictureBox)(child))));
                                 // The target height is the panel's client height less 25, so a
                                 // panel 200 high gives 175.
-                                height = (ClientHeightGetter.Invoke(thumbnailPanel) - 25);
+                                height = (ControlHeight.Invoke(thumbnailPanel) - 25);
                                 width = ComputePictureWidth(((PictureBox)(child)));
                                 // Height and position are assigned only when they differ, so
                                 // unchanged thumbnails get no extra assignment.
-                                if ((ClientHeightGetter.Invoke(child) != height))
+                                if ((ControlHeight.Invoke(child) != height))
                                 {
-                                    InstanceHolder106.Invoke(child, height);
+                                    SetControlHeight.Invoke(child, height);
                                 }
 
-                                if ((ScreenMetrics.Invoke(child) != width))
+                                if ((ControlWidth.Invoke(child) != width))
                                 {
-                                    ChildOrder.Invoke(child, width);
+                                    SetControlWidth.Invoke(child, width);
                                 }
 
-                                if ((CountReader2.Invoke(child.Controls) != 0))
+                                if ((CollectionCount.Invoke(child.Controls) != 0))
                                 {
                                     index = 0;
-                                    while ((index < CountReader2.Invoke(child.Controls)))
+                                    while ((index < CollectionCount.Invoke(child.Controls)))
                                     {
                                         // Each child of the picture box is cast to Label, so any
                                         // other child type throws. The catch below then ends the
@@ -287,19 +287,19 @@ namespace App
 
                                 // A lookup result of -1 means no child has that name, so that
                                 // child is skipped.
-                                if ((InstanceHolder058.Invoke(child.Controls, ResourceLookup.GetString(7460)) != -1))
+                                if ((ControlCollectionIndexOfKey.Invoke(child.Controls, ResourceLookup.GetString(7460)) != -1))
                                 {
-                                    CatalogScanner.AlignToImageBottomRight(((PictureBox)(child)), ServiceHolder112.Invoke(child.Controls, ResourceLookup.GetString(7460)), 3);
+                                    CatalogScanner.AlignToImageBottomRight(((PictureBox)(child)), ControlCollectionItem.Invoke(child.Controls, ResourceLookup.GetString(7460)), 3);
                                 }
 
-                                if ((InstanceHolder058.Invoke(child.Controls, ResourceLookup.GetString(7469)) != -1))
+                                if ((ControlCollectionIndexOfKey.Invoke(child.Controls, ResourceLookup.GetString(7469)) != -1))
                                 {
-                                    CatalogScanner.AlignToImageBottomRight(((PictureBox)(child)), ServiceHolder112.Invoke(child.Controls, ResourceLookup.GetString(7469)), 3);
+                                    CatalogScanner.AlignToImageBottomRight(((PictureBox)(child)), ControlCollectionItem.Invoke(child.Controls, ResourceLookup.GetString(7469)), 3);
                                 }
 
-                                if ((InstanceHolder058.Invoke(child.Controls, ResourceLookup.GetString(7476)) != -1))
+                                if ((ControlCollectionIndexOfKey.Invoke(child.Controls, ResourceLookup.GetString(7476)) != -1))
                                 {
-                                    CatalogScanner.AlignToImageBottomRight(((PictureBox)(child)), ServiceHolder112.Invoke(child.Controls, ResourceLookup.GetString(7476)), 3);
+                                    CatalogScanner.AlignToImageBottomRight(((PictureBox)(child)), ControlCollectionItem.Invoke(child.Controls, ResourceLookup.GetString(7476)), 3);
                                 }
 
                             }
@@ -314,30 +314,30 @@ namespace App
             {
             }
             // Reached after a cancel or a caught exception as well.
-            ControlClearer.Invoke(thumbnailPanel);
+            ControlResumeLayout.Invoke(thumbnailPanel);
         }
 
         private void OnViewOneClick(object sender, EventArgs e)
         {
             // Only the first PageJumpForm found is handled.
-            foreach (Form form in InternalHolder115.Call())
+            foreach (Form form in ApplicationOpenForms.Invoke())
             {
                 if ((form is PageJumpForm))
                 {
-                    ServiceHolder123.Invoke(form);
+                    FormClose.Invoke(form);
                     break;
                 }
 
             }
 
             // The first of these five menu items gets true and the other four get false.
-            ServiceHolder066.Invoke(smallSizeMenuItem, true);
-            ServiceHolder066.Invoke(mediumSizeMenuItem, false);
-            ServiceHolder066.Invoke(largeSizeMenuItem, false);
-            ServiceHolder066.Invoke(extraLargeSizeMenuItem, false);
-            ServiceHolder066.Invoke(customSizeMenuItem, false);
-            ControlOpacity.Invoke(AppHost.Call(), 1);
-            InstanceHolder086.Invoke(AppHost.Call());
+            SetToolStripMenuItemChecked.Invoke(smallSizeMenuItem, true);
+            SetToolStripMenuItemChecked.Invoke(mediumSizeMenuItem, false);
+            SetToolStripMenuItemChecked.Invoke(largeSizeMenuItem, false);
+            SetToolStripMenuItemChecked.Invoke(extraLargeSizeMenuItem, false);
+            SetToolStripMenuItemChecked.Invoke(customSizeMenuItem, false);
+            SetSettingsTN_Size.Invoke(SettingsDefault.Invoke(), 1);
+            SettingsSave.Invoke(SettingsDefault.Invoke());
             // The gallery is refreshed last, after the menu items and the host have been reset.
             this.RefreshGallery();
         }

@@ -152,7 +152,7 @@ namespace App
 			CatalogScanner.ScanDrives();
 			CatalogScanner.LoadLibraryFolders();
 			CatalogScanner.LoadExcludedFolders();
-			string indexPath = AppHost.Invoke().DatabasePath + ResourceLookup.GetString(2303);
+			string indexPath = SettingsDefault.Invoke().DatabasePath + ResourceLookup.GetString(2303);
 			if (File.Exists(indexPath))
 			{
 				filePaths.AddRange(File.ReadAllText(indexPath).Split(new string[] { ResourceLookup.GetString(1807) }, StringSplitOptions.RemoveEmptyEntries));
@@ -167,8 +167,8 @@ namespace App
 			RebuildLibraryMenu();
 			RefreshGalleryMenus(true);
 			CatalogScanner.LoadTitles();
-			LoadFolder(AppHost.Invoke().GraphicsLocation);
-			if (AppHost.Invoke().FirstTimeRun)
+			LoadFolder(SettingsDefault.Invoke().GraphicsLocation);
+			if (SettingsDefault.Invoke().FirstTimeRun)
 			{
 				ShowBatchRenameForm(this, EventArgs.Empty);
 			}
@@ -197,7 +197,7 @@ namespace App
 			// A blank path stands for the collection root, which has no single section to sort.
 			if (IsBlankPath(selectedPath))
 			{
-				SetStatusMessage("Picture Collection Root Directory.  Cannot show names.", CursorState.Invoke());
+				SetStatusMessage("Picture Collection Root Directory.  Cannot show names.", NewPictureBox.Invoke());
 				return;
 			}
 			System.IO.DirectoryInfo info = new System.IO.DirectoryInfo(selectedPath);
@@ -215,7 +215,7 @@ namespace App
 				entry = FindEntry(ref repeatedEntries, selectedPath);
 				if (IsBlankPath(entry.Name))
 				{
-					SetStatusMessage("Cannot Show Directory Names.", CursorState.Invoke());
+					SetStatusMessage("Cannot Show Directory Names.", NewPictureBox.Invoke());
 					return;
 				}
 			}
@@ -248,13 +248,13 @@ namespace App
 			while (controlIndex < thumbnailPanel.Controls.Count)
 			{
 				Application.DoEvents();
-				if (InternalHolder39.Invoke(thumbnailPanel.Controls[controlIndex]))
+				if (ControlVisible.Invoke(thumbnailPanel.Controls[controlIndex]))
 				{
 					if (Convert.ToString(thumbnailPanel.Controls[controlIndex].Tag).StartsWith(EnsureTrailingSeparator(selectedPath), StringComparison.OrdinalIgnoreCase))
 					{
 						ClearPicturePanel(false);
 						AlbumItem item = new AlbumItem();
-						LabelNameSetter.Invoke(item, selectedPath);
+						SetControlTag.Invoke(item, selectedPath);
 						HandleNavigate(item, null);
 						return;
 					}
@@ -315,9 +315,9 @@ namespace App
 							// The image is cloned so the separate window holds its own copy, apart
 							// from the thumbnail's image.
 							currentRoot.Picture.Image = (System.Drawing.Image) ((AlbumItem) rightPanel.Controls[index]).GetImage().Clone();
-							ProtectedHolder114.Invoke(currentRoot.Picture, ProtectedHolder81.Invoke((AlbumItem) rightPanel.Controls[index]));
-							SetStatusMessage("Now Viewing The Image In A Separate Window.  Right Click To Remove. ", CursorState.Invoke());
-							ControlAttach.Invoke(rightPanel);
+							SetControlSize.Invoke(currentRoot.Picture, ControlSize.Invoke((AlbumItem) rightPanel.Controls[index]));
+							SetStatusMessage("Now Viewing The Image In A Separate Window.  Right Click To Remove. ", NewPictureBox.Invoke());
+							ControlFocus.Invoke(rightPanel);
 							return;
 						}
 					}
@@ -332,11 +332,11 @@ namespace App
 			{
 				if (currentRoot != null)
 				{
-					if (!InternalHolder39.Invoke(currentRoot))
+					if (!ControlVisible.Invoke(currentRoot))
 					{
-						if (InternalHolder127.Invoke(this))
+						if (FormContainsFocus.Invoke(this))
 						{
-							AppRunner.Invoke(currentRoot);
+							ControlShow.Invoke(currentRoot);
 						}
 					}
 				}

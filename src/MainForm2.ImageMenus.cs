@@ -6,23 +6,23 @@ namespace App
         {
             // The menus are reset before anything is added, so repeated calls do not stack entries
             // from earlier folders.
-            cc485d98d35b3c69a3c158dba1a38d959.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(folderLabelMenu));
-            cc485d98d35b3c69a3c158dba1a38d959.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(titleLabelMenu));
+            ToolStripItemCollectionClear.Invoke(ToolStripMenuItemDropDownItems.Invoke(folderLabelMenu));
+            ToolStripItemCollectionClear.Invoke(ToolStripMenuItemDropDownItems.Invoke(titleLabelMenu));
             // Both fixed entries of each menu are added before the folder check, so the menus get
             // them even when the method returns early for a folder that fails that check.
-            System.Windows.Forms.ToolStripMenuItem openHeader = c0c4875aeae1d15cf26ea34b23998ef5d.cdd042628ddbe738e68d5f3bb04b3f150(ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(25867));
+            System.Windows.Forms.ToolStripMenuItem openHeader = NewToolStripMenuItem.Invoke(ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(25867));
             // The header gets an empty string where image items get their file path. It shares
             // OnOpenClick with the items, so that handler also sees this value.
-            c2f794bdf0960f7b61fb011e693837edf.c377b1b8f3c1c28cfcc0d9a80458101e0(openHeader, "");
-            c228495c1e6cc60904e4e414af0be40d8.c377b1b8f3c1c28cfcc0d9a80458101e0(openHeader, new System.EventHandler(OnOpenClick));
-            ServiceHolder031.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(folderLabelMenu), openHeader);
-            ServiceHolder031.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(folderLabelMenu), c2c24704ba3482b46dc0e28456996c6fc.cdd042628ddbe738e68d5f3bb04b3f150());
-            System.Windows.Forms.ToolStripMenuItem pinHeader = c0c4875aeae1d15cf26ea34b23998ef5d.cdd042628ddbe738e68d5f3bb04b3f150(ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(25867));
-            c2f794bdf0960f7b61fb011e693837edf.c377b1b8f3c1c28cfcc0d9a80458101e0(pinHeader, "");
-            c228495c1e6cc60904e4e414af0be40d8.c377b1b8f3c1c28cfcc0d9a80458101e0(pinHeader, new System.EventHandler(OnPinClick));
-            ServiceHolder031.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(titleLabelMenu), pinHeader);
-            ServiceHolder031.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(titleLabelMenu), c2c24704ba3482b46dc0e28456996c6fc.cdd042628ddbe738e68d5f3bb04b3f150());
-            if (!InternalHolder36.cdd042628ddbe738e68d5f3bb04b3f150(folder))
+            SetToolStripItemTag.Invoke(openHeader, "");
+            AddClickHandler.Invoke(openHeader, new System.EventHandler(OnOpenClick));
+            ToolStripItemCollectionAdd.Invoke(ToolStripMenuItemDropDownItems.Invoke(folderLabelMenu), openHeader);
+            ToolStripItemCollectionAdd.Invoke(ToolStripMenuItemDropDownItems.Invoke(folderLabelMenu), NewToolStripSeparator.Invoke());
+            System.Windows.Forms.ToolStripMenuItem pinHeader = NewToolStripMenuItem.Invoke(ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(25867));
+            SetToolStripItemTag.Invoke(pinHeader, "");
+            AddClickHandler.Invoke(pinHeader, new System.EventHandler(OnPinClick));
+            ToolStripItemCollectionAdd.Invoke(ToolStripMenuItemDropDownItems.Invoke(titleLabelMenu), pinHeader);
+            ToolStripItemCollectionAdd.Invoke(ToolStripMenuItemDropDownItems.Invoke(titleLabelMenu), NewToolStripSeparator.Invoke());
+            if (!DirectoryExists.Invoke(folder))
             {
                 return;
             }
@@ -31,10 +31,10 @@ namespace App
             System.Windows.Forms.ToolStripMenuItem titleNewGalleryMenuItem, pinItem;
             // The excluded list is filled only while it is empty, so it is read once and reused by
             // later calls. If the stored text yields no names, it is read again on every call.
-            if (ListCounter.c377b1b8f3c1c28cfcc0d9a80458101e0(CatalogScanner.ExcludedNames) == 0)
+            if (ListCount.Invoke(CatalogScanner.ExcludedNames) == 0)
             {
                 System.Collections.Generic.List<string> excludedNames = CatalogScanner.ExcludedNames;
-                string excludedText = c1dce7124eb385cd08c3702941566fac9.c377b1b8f3c1c28cfcc0d9a80458101e0(AppHost.cdd042628ddbe738e68d5f3bb04b3f150());
+                string excludedText = SettingsDelSysTags.Invoke(SettingsDefault.Invoke());
                 string[] separators =
                 {
                     ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(1807)
@@ -42,22 +42,22 @@ namespace App
 
                 // RemoveEmptyEntries drops the empty pieces left by doubled or trailing
                 // separators, so an empty name never ends up in the excluded list.
-                c98f092b76f5dd1cc76e5ed0350729045.c377b1b8f3c1c28cfcc0d9a80458101e0(excludedNames, ServiceHolder034.c377b1b8f3c1c28cfcc0d9a80458101e0(excludedText, separators, System.StringSplitOptions.RemoveEmptyEntries));
+                ListAddRange.Invoke(excludedNames, StringSplit.Invoke(excludedText, separators, System.StringSplitOptions.RemoveEmptyEntries));
             }
 
-            foreach (string file in c18e708c9a36516d039ba29ff43877cf6.cdd042628ddbe738e68d5f3bb04b3f150(folder))
+            foreach (string file in DirectoryGetFiles.Invoke(folder))
             {
-                InstanceHolder097.cdd042628ddbe738e68d5f3bb04b3f150();
+                ApplicationDoEvents.Invoke();
                 // The + 1 starts the name just past the separator. If the search returns -1 for no
                 // match, the start becomes 0 and the whole path is checked against the excluded
                 // list.
-                if (!c2d79fc53f07d6cc2088741b846a71ab7.c377b1b8f3c1c28cfcc0d9a80458101e0(CatalogScanner.ExcludedNames, ProtectedHolder88.c377b1b8f3c1c28cfcc0d9a80458101e0(file, StringIndexer.c377b1b8f3c1c28cfcc0d9a80458101e0(file, ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(1586)) + 1)))
+                if (!ListContains.Invoke(CatalogScanner.ExcludedNames, StringSubstring.Invoke(file, StringLastIndexOf.Invoke(file, ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(1586)) + 1)))
                 {
                     // A file must pass one of these two checks or it is skipped. The second check
                     // runs only when the first fails.
-                    if (!InstanceHolder059.c377b1b8f3c1c28cfcc0d9a80458101e0(file, ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(1810)))
+                    if (!StringEndsWith.Invoke(file, ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(1810)))
                     {
-                        if (!InstanceHolder059.c377b1b8f3c1c28cfcc0d9a80458101e0(file, ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(1819)))
+                        if (!StringEndsWith.Invoke(file, ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(1819)))
                         {
                             continue;
                         }
@@ -73,10 +73,10 @@ namespace App
                         // image instance.
                         try
                         {
-                            titleNewGalleryMenuItem = ServiceHolder063.cdd042628ddbe738e68d5f3bb04b3f150(CatalogScanner.GetFileStem(file), image);
-                            c228495c1e6cc60904e4e414af0be40d8.c377b1b8f3c1c28cfcc0d9a80458101e0(titleNewGalleryMenuItem, new System.EventHandler(OnOpenClick));
-                            c2f794bdf0960f7b61fb011e693837edf.c377b1b8f3c1c28cfcc0d9a80458101e0(titleNewGalleryMenuItem, file);
-                            ServiceHolder031.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(folderLabelMenu), titleNewGalleryMenuItem);
+                            titleNewGalleryMenuItem = NewToolStripMenuItem.Invoke(CatalogScanner.GetFileStem(file), image);
+                            AddClickHandler.Invoke(titleNewGalleryMenuItem, new System.EventHandler(OnOpenClick));
+                            SetToolStripItemTag.Invoke(titleNewGalleryMenuItem, file);
+                            ToolStripItemCollectionAdd.Invoke(ToolStripMenuItemDropDownItems.Invoke(folderLabelMenu), titleNewGalleryMenuItem);
                         }
                         catch
                         {
@@ -84,10 +84,10 @@ namespace App
 
                         try
                         {
-                            pinItem = ServiceHolder063.cdd042628ddbe738e68d5f3bb04b3f150(CatalogScanner.GetFileStem(file), image);
-                            c228495c1e6cc60904e4e414af0be40d8.c377b1b8f3c1c28cfcc0d9a80458101e0(pinItem, new System.EventHandler(OnPinClick));
-                            c2f794bdf0960f7b61fb011e693837edf.c377b1b8f3c1c28cfcc0d9a80458101e0(pinItem, file);
-                            ServiceHolder031.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(titleLabelMenu), pinItem);
+                            pinItem = NewToolStripMenuItem.Invoke(CatalogScanner.GetFileStem(file), image);
+                            AddClickHandler.Invoke(pinItem, new System.EventHandler(OnPinClick));
+                            SetToolStripItemTag.Invoke(pinItem, file);
+                            ToolStripItemCollectionAdd.Invoke(ToolStripMenuItemDropDownItems.Invoke(titleLabelMenu), pinItem);
                         }
                         catch
                         {
@@ -101,11 +101,11 @@ namespace App
         {
             // Sorting happens only when this check is false. Any exception from the comparer or
             // the sort is swallowed, and the list is then left as the sort left it.
-            if (!ServiceHolder082.c377b1b8f3c1c28cfcc0d9a80458101e0(AppHost.cdd042628ddbe738e68d5f3bb04b3f150()))
+            if (!SettingsRandomizeTitles.Invoke(SettingsDefault.Invoke()))
             {
                 try
                 {
-                    ListSorter.c377b1b8f3c1c28cfcc0d9a80458101e0(entries2, new EntryComparer());
+                    ListSort.Invoke(entries2, new EntryComparer());
                 }
                 catch
                 {
@@ -121,14 +121,14 @@ namespace App
         public void RenameMatchingItem(string oldPath, string newPath)
         {
             int leftIndex = 0;
-            while (leftIndex < CountReader2.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(folderLabelMenu)))
+            while (leftIndex < CollectionCount.Invoke(ToolStripMenuItemDropDownItems.Invoke(folderLabelMenu)))
             {
-                if (InstanceHolder145.c377b1b8f3c1c28cfcc0d9a80458101e0(ProtectedHolder48.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(folderLabelMenu), leftIndex)) != null)
+                if (ToolStripItemTag.Invoke(ToolStripItemCollectionItem.Invoke(ToolStripMenuItemDropDownItems.Invoke(folderLabelMenu), leftIndex)) != null)
                 {
-                    if (StringMatcher.c377b1b8f3c1c28cfcc0d9a80458101e0(TextAccessor.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder145.c377b1b8f3c1c28cfcc0d9a80458101e0(ProtectedHolder48.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(folderLabelMenu), leftIndex))), oldPath, System.StringComparison.OrdinalIgnoreCase))
+                    if (StringEquals.Invoke(ConversionsToString.Invoke(ToolStripItemTag.Invoke(ToolStripItemCollectionItem.Invoke(ToolStripMenuItemDropDownItems.Invoke(folderLabelMenu), leftIndex))), oldPath, System.StringComparison.OrdinalIgnoreCase))
                     {
-                        InstanceHolder120.c377b1b8f3c1c28cfcc0d9a80458101e0(ProtectedHolder48.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(folderLabelMenu), leftIndex), CatalogScanner.GetFileStem(newPath));
-                        c2f794bdf0960f7b61fb011e693837edf.c377b1b8f3c1c28cfcc0d9a80458101e0(ProtectedHolder48.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(folderLabelMenu), leftIndex), newPath);
+                        SetToolStripItemText.Invoke(ToolStripItemCollectionItem.Invoke(ToolStripMenuItemDropDownItems.Invoke(folderLabelMenu), leftIndex), CatalogScanner.GetFileStem(newPath));
+                        SetToolStripItemTag.Invoke(ToolStripItemCollectionItem.Invoke(ToolStripMenuItemDropDownItems.Invoke(folderLabelMenu), leftIndex), newPath);
                         // The break only ends the first menu's search, so the second menu is still
                         // searched.
                         break;
@@ -139,14 +139,14 @@ namespace App
             }
 
             int newIndex = 0;
-            while (newIndex < CountReader2.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(titleLabelMenu)))
+            while (newIndex < CollectionCount.Invoke(ToolStripMenuItemDropDownItems.Invoke(titleLabelMenu)))
             {
-                if (InstanceHolder145.c377b1b8f3c1c28cfcc0d9a80458101e0(ProtectedHolder48.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(titleLabelMenu), newIndex)) != null)
+                if (ToolStripItemTag.Invoke(ToolStripItemCollectionItem.Invoke(ToolStripMenuItemDropDownItems.Invoke(titleLabelMenu), newIndex)) != null)
                 {
-                    if (StringMatcher.c377b1b8f3c1c28cfcc0d9a80458101e0(TextAccessor.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder145.c377b1b8f3c1c28cfcc0d9a80458101e0(ProtectedHolder48.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(titleLabelMenu), newIndex))), oldPath, System.StringComparison.OrdinalIgnoreCase))
+                    if (StringEquals.Invoke(ConversionsToString.Invoke(ToolStripItemTag.Invoke(ToolStripItemCollectionItem.Invoke(ToolStripMenuItemDropDownItems.Invoke(titleLabelMenu), newIndex))), oldPath, System.StringComparison.OrdinalIgnoreCase))
                     {
-                        InstanceHolder120.c377b1b8f3c1c28cfcc0d9a80458101e0(ProtectedHolder48.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(titleLabelMenu), newIndex), CatalogScanner.GetFileStem(newPath));
-                        c2f794bdf0960f7b61fb011e693837edf.c377b1b8f3c1c28cfcc0d9a80458101e0(ProtectedHolder48.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(titleLabelMenu), newIndex), newPath);
+                        SetToolStripItemText.Invoke(ToolStripItemCollectionItem.Invoke(ToolStripMenuItemDropDownItems.Invoke(titleLabelMenu), newIndex), CatalogScanner.GetFileStem(newPath));
+                        SetToolStripItemTag.Invoke(ToolStripItemCollectionItem.Invoke(ToolStripMenuItemDropDownItems.Invoke(titleLabelMenu), newIndex), newPath);
                         return;
                     }
                 }
@@ -162,13 +162,13 @@ namespace App
         public void RemoveMatchingItem(string path)
         {
             int leftIndex = 0;
-            while (leftIndex < CountReader2.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(folderLabelMenu)))
+            while (leftIndex < CollectionCount.Invoke(ToolStripMenuItemDropDownItems.Invoke(folderLabelMenu)))
             {
-                if (InstanceHolder145.c377b1b8f3c1c28cfcc0d9a80458101e0(ProtectedHolder48.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(folderLabelMenu), leftIndex)) != null)
+                if (ToolStripItemTag.Invoke(ToolStripItemCollectionItem.Invoke(ToolStripMenuItemDropDownItems.Invoke(folderLabelMenu), leftIndex)) != null)
                 {
-                    if (StringMatcher.c377b1b8f3c1c28cfcc0d9a80458101e0(TextAccessor.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder145.c377b1b8f3c1c28cfcc0d9a80458101e0(ProtectedHolder48.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(folderLabelMenu), leftIndex))), path, System.StringComparison.OrdinalIgnoreCase))
+                    if (StringEquals.Invoke(ConversionsToString.Invoke(ToolStripItemTag.Invoke(ToolStripItemCollectionItem.Invoke(ToolStripMenuItemDropDownItems.Invoke(folderLabelMenu), leftIndex))), path, System.StringComparison.OrdinalIgnoreCase))
                     {
-                        SelectionSetter.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(folderLabelMenu), leftIndex);
+                        ToolStripItemCollectionRemoveAt.Invoke(ToolStripMenuItemDropDownItems.Invoke(folderLabelMenu), leftIndex);
                         break;
                     }
                 }
@@ -177,13 +177,13 @@ namespace App
             }
 
             int newIndex = 0;
-            while (newIndex < CountReader2.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(titleLabelMenu)))
+            while (newIndex < CollectionCount.Invoke(ToolStripMenuItemDropDownItems.Invoke(titleLabelMenu)))
             {
-                if (InstanceHolder145.c377b1b8f3c1c28cfcc0d9a80458101e0(ProtectedHolder48.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(titleLabelMenu), newIndex)) != null)
+                if (ToolStripItemTag.Invoke(ToolStripItemCollectionItem.Invoke(ToolStripMenuItemDropDownItems.Invoke(titleLabelMenu), newIndex)) != null)
                 {
-                    if (StringMatcher.c377b1b8f3c1c28cfcc0d9a80458101e0(TextAccessor.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder145.c377b1b8f3c1c28cfcc0d9a80458101e0(ProtectedHolder48.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(titleLabelMenu), newIndex))), path, System.StringComparison.OrdinalIgnoreCase))
+                    if (StringEquals.Invoke(ConversionsToString.Invoke(ToolStripItemTag.Invoke(ToolStripItemCollectionItem.Invoke(ToolStripMenuItemDropDownItems.Invoke(titleLabelMenu), newIndex))), path, System.StringComparison.OrdinalIgnoreCase))
                     {
-                        SelectionSetter.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(titleLabelMenu), newIndex);
+                        ToolStripItemCollectionRemoveAt.Invoke(ToolStripMenuItemDropDownItems.Invoke(titleLabelMenu), newIndex);
                         return;
                     }
                 }
@@ -200,14 +200,14 @@ namespace App
         {
             System.Drawing.Image image = null;
             CatalogScanner.TryLoadImage(out image, path);
-            System.Windows.Forms.ToolStripMenuItem titleNewGalleryMenuItem = ServiceHolder063.cdd042628ddbe738e68d5f3bb04b3f150(CatalogScanner.GetFileStem(path), image);
-            c228495c1e6cc60904e4e414af0be40d8.c377b1b8f3c1c28cfcc0d9a80458101e0(titleNewGalleryMenuItem, new System.EventHandler(OnOpenClick));
-            c2f794bdf0960f7b61fb011e693837edf.c377b1b8f3c1c28cfcc0d9a80458101e0(titleNewGalleryMenuItem, path);
-            ServiceHolder031.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(folderLabelMenu), titleNewGalleryMenuItem);
-            System.Windows.Forms.ToolStripMenuItem pinItem = ServiceHolder063.cdd042628ddbe738e68d5f3bb04b3f150(CatalogScanner.GetFileStem(path), image);
-            c228495c1e6cc60904e4e414af0be40d8.c377b1b8f3c1c28cfcc0d9a80458101e0(pinItem, new System.EventHandler(OnPinClick));
-            c2f794bdf0960f7b61fb011e693837edf.c377b1b8f3c1c28cfcc0d9a80458101e0(pinItem, path);
-            ServiceHolder031.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(titleLabelMenu), pinItem);
+            System.Windows.Forms.ToolStripMenuItem titleNewGalleryMenuItem = NewToolStripMenuItem.Invoke(CatalogScanner.GetFileStem(path), image);
+            AddClickHandler.Invoke(titleNewGalleryMenuItem, new System.EventHandler(OnOpenClick));
+            SetToolStripItemTag.Invoke(titleNewGalleryMenuItem, path);
+            ToolStripItemCollectionAdd.Invoke(ToolStripMenuItemDropDownItems.Invoke(folderLabelMenu), titleNewGalleryMenuItem);
+            System.Windows.Forms.ToolStripMenuItem pinItem = NewToolStripMenuItem.Invoke(CatalogScanner.GetFileStem(path), image);
+            AddClickHandler.Invoke(pinItem, new System.EventHandler(OnPinClick));
+            SetToolStripItemTag.Invoke(pinItem, path);
+            ToolStripItemCollectionAdd.Invoke(ToolStripMenuItemDropDownItems.Invoke(titleLabelMenu), pinItem);
         }
 
         /// <summary>
@@ -218,28 +218,28 @@ namespace App
         private void RemoveMenuItem(string path, string menuName)
         {
             int menuIndex = 0;
-            while (menuIndex < CountReader2.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder149.c377b1b8f3c1c28cfcc0d9a80458101e0(mainMenu)))
+            while (menuIndex < CollectionCount.Invoke(ToolStripItems.Invoke(mainMenu)))
             {
-                if (ServiceHolder115.cdd042628ddbe738e68d5f3bb04b3f150(ServiceHolder071.c377b1b8f3c1c28cfcc0d9a80458101e0(ProtectedHolder48.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder149.c377b1b8f3c1c28cfcc0d9a80458101e0(mainMenu), menuIndex)), ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(19249)))
+                if (StringCompareEqual.Invoke(ToolStripItemText.Invoke(ToolStripItemCollectionItem.Invoke(ToolStripItems.Invoke(mainMenu), menuIndex)), ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(19249)))
                 {
                     // An explicit cast throws InvalidCastException if the matched entry is not a
                     // ToolStripMenuItem.
-                    System.Windows.Forms.ToolStripMenuItem menu = (System.Windows.Forms.ToolStripMenuItem)ProtectedHolder48.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder149.c377b1b8f3c1c28cfcc0d9a80458101e0(mainMenu), menuIndex);
+                    System.Windows.Forms.ToolStripMenuItem menu = (System.Windows.Forms.ToolStripMenuItem)ToolStripItemCollectionItem.Invoke(ToolStripItems.Invoke(mainMenu), menuIndex);
                     int subIndex = 0;
-                    while (subIndex < CountReader2.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(menu)))
+                    while (subIndex < CollectionCount.Invoke(ToolStripMenuItemDropDownItems.Invoke(menu)))
                     {
-                        if (StringMatcher.c377b1b8f3c1c28cfcc0d9a80458101e0(ServiceHolder071.c377b1b8f3c1c28cfcc0d9a80458101e0(ProtectedHolder48.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(menu), subIndex)), menuName, System.StringComparison.OrdinalIgnoreCase))
+                        if (StringEquals.Invoke(ToolStripItemText.Invoke(ToolStripItemCollectionItem.Invoke(ToolStripMenuItemDropDownItems.Invoke(menu), subIndex)), menuName, System.StringComparison.OrdinalIgnoreCase))
                         {
-                            System.Windows.Forms.ToolStripMenuItem subMenu = (System.Windows.Forms.ToolStripMenuItem)ProtectedHolder48.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(menu), subIndex);
+                            System.Windows.Forms.ToolStripMenuItem subMenu = (System.Windows.Forms.ToolStripMenuItem)ToolStripItemCollectionItem.Invoke(ToolStripMenuItemDropDownItems.Invoke(menu), subIndex);
                             int itemIndex = 0;
-                            while (itemIndex < CountReader2.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(subMenu)))
+                            while (itemIndex < CollectionCount.Invoke(ToolStripMenuItemDropDownItems.Invoke(subMenu)))
                             {
                                 // Both sides go through EnsureTrailingSeparator, so a path with a
                                 // trailing separator and one without it are normalized the same
                                 // way before the comparison.
-                                if (InstanceHolder095.c377b1b8f3c1c28cfcc0d9a80458101e0(EnsureTrailingSeparator(TextAccessor.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder145.c377b1b8f3c1c28cfcc0d9a80458101e0(ProtectedHolder48.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(subMenu), itemIndex)))), EnsureTrailingSeparator(path), System.StringComparison.OrdinalIgnoreCase))
+                                if (StringStartsWith.Invoke(EnsureTrailingSeparator(ConversionsToString.Invoke(ToolStripItemTag.Invoke(ToolStripItemCollectionItem.Invoke(ToolStripMenuItemDropDownItems.Invoke(subMenu), itemIndex)))), EnsureTrailingSeparator(path), System.StringComparison.OrdinalIgnoreCase))
                                 {
-                                    SelectionSetter.c377b1b8f3c1c28cfcc0d9a80458101e0(InstanceHolder089.c377b1b8f3c1c28cfcc0d9a80458101e0(subMenu), itemIndex);
+                                    ToolStripItemCollectionRemoveAt.Invoke(ToolStripMenuItemDropDownItems.Invoke(subMenu), itemIndex);
                                     return;
                                 }
 

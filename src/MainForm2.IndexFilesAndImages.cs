@@ -16,31 +16,31 @@ namespace App
         /// </summary>
         private void BuildIndex()
         {
-            if (!InternalHolder36.Invoke(ServiceHolder041.Call(AppHost.Invoke())))
+            if (!DirectoryExists.Invoke(SettingsDatabasePath.Invoke(SettingsDefault.Invoke())))
             {
-                ProtectedHolder75.Call(AppHost.Invoke(), ServiceHolder117.Invoke(InternalHolder129.Invoke(), ResourceLookup.GetString(1586)));
-                InstanceHolder086.Call(AppHost.Invoke());
+                SetSettingsDatabasePath.Invoke(SettingsDefault.Invoke(), StringConcat.Invoke(ApplicationStartupPath.Invoke(), ResourceLookup.GetString(1586)));
+                SettingsSave.Invoke(SettingsDefault.Invoke());
             }
             else
             {
-                SetStatusMessage(ServiceHolder117.Invoke((!InvokeRequiredCheck.Invoke(this)) ? ResourceLookup.GetString(21926) : "", ResourceLookup.GetString(21975)), this.LoadingIcon);
+                SetStatusMessage(StringConcat.Invoke((!ControlInvokeRequired.Invoke(this)) ? ResourceLookup.GetString(21926) : "", ResourceLookup.GetString(21975)), this.LoadingIcon);
             }
             StreamWriter writer = null;
             FileStream stream = null;
             string currentDrive = "";
             string driveLabel = "";
             SetStatusMessage(ResourceLookup.GetString(22038), this.LoadingIcon);
-            stream = FileStreamFactory.Invoke(ServiceHolder117.Invoke(ServiceHolder041.Call(AppHost.Invoke()), ResourceLookup.GetString(2303)), FileMode.Create, FileAccess.Write);
-            writer = InternalHolder142.Invoke(stream);
-            StringBuilder stringBuilder = InstanceHolder034.Invoke();
+            stream = NewFileStream.Invoke(StringConcat.Invoke(SettingsDatabasePath.Invoke(SettingsDefault.Invoke()), ResourceLookup.GetString(2303)), FileMode.Create, FileAccess.Write);
+            writer = NewStreamWriter.Invoke(stream);
+            StringBuilder stringBuilder = NewStringBuilder.Invoke();
             string lastFolder = "";
             string lastRelative = "";
             string lastParent = "";
             // Headers are written only when a value differs from the previous path's, so paths of
             // one folder must be adjacent in filePaths or their headers repeat.
-            for (int i = 0; i < ListCounter.Call(this.filePaths); i++)
+            for (int i = 0; i < ListCount.Invoke(this.filePaths); i++)
             {
-                InstanceHolder097.Invoke();
+                ApplicationDoEvents.Invoke();
                 if (this.cancelRequested || this.ParseAborted)
                 {
                     break;
@@ -49,33 +49,33 @@ namespace App
                 // with the next one.
                 try
                 {
-                    string folder = this.FindEntryPath(ServiceHolder029.Call(this.filePaths, i));
-                    string relative = this.GetRelativePath(ServiceHolder029.Call(this.filePaths, i));
-                    string parent = this.GetParentFolder(ServiceHolder029.Call(this.filePaths, i));
+                    string folder = this.FindEntryPath(ListItem.Invoke(this.filePaths, i));
+                    string relative = this.GetRelativePath(ListItem.Invoke(this.filePaths, i));
+                    string parent = this.GetParentFolder(ListItem.Invoke(this.filePaths, i));
                     string displayFolder = "";
                     // The drive label applies only when this substring check on the path passes.
                     // Otherwise displayFolder stays empty.
-                    if (ServiceHolder115.Invoke(ProtectedHolder20.Call(ServiceHolder029.Call(this.filePaths, i), 1, 2), ResourceLookup.GetString(19592)))
+                    if (StringCompareEqual.Invoke(StringSubstring.Invoke(ListItem.Invoke(this.filePaths, i), 1, 2), ResourceLookup.GetString(19592)))
                     {
                         // The drive list is searched only when the first three characters change,
                         // so a run of paths on one drive costs one lookup.
-                        if (!StringMatcher.Call(currentDrive, ProtectedHolder20.Call(ServiceHolder029.Call(this.filePaths, i), 0, 3), StringComparison.OrdinalIgnoreCase))
+                        if (!StringEquals.Invoke(currentDrive, StringSubstring.Invoke(ListItem.Invoke(this.filePaths, i), 0, 3), StringComparison.OrdinalIgnoreCase))
                         {
-                            currentDrive = ProtectedHolder20.Call(ServiceHolder029.Call(this.filePaths, i), 0, 3);
+                            currentDrive = StringSubstring.Invoke(ListItem.Invoke(this.filePaths, i), 0, 3);
                             // Cleared before the search so a drive with no matching entry does not
                             // keep the previous drive's label.
                             driveLabel = "";
-                            List<CatalogScanner.DriveEntry>.Enumerator enumerator = ServiceHolder083.Call(CatalogScanner.DriveEntries);
+                            List<CatalogScanner.DriveEntry>.Enumerator enumerator = ListGetEnumerator.Invoke(CatalogScanner.DriveEntries);
                             try
                             {
                                 CatalogScanner.DriveEntry drive;
-                                while (InternalHolder138.Invoke(ref enumerator))
+                                while (ListEnumeratorMoveNext.Invoke(ref enumerator))
                                 {
-                                    drive = InstanceHolder115.Invoke(ref enumerator);
-                                    if (StringMatcher.Call(drive.Code, currentDrive, StringComparison.OrdinalIgnoreCase))
+                                    drive = ListEnumeratorCurrent.Invoke(ref enumerator);
+                                    if (StringEquals.Invoke(drive.Code, currentDrive, StringComparison.OrdinalIgnoreCase))
                                     {
                                         // A drive entry with an empty Name falls back to its Code.
-                                        driveLabel = (StringChecker.Invoke(drive.Name, "")) ? drive.Name : drive.Code;
+                                        driveLabel = (StringCompareNotEqual.Invoke(drive.Name, "")) ? drive.Name : drive.Code;
                                         break;
                                     }
                                 }
@@ -85,49 +85,49 @@ namespace App
                                 enumerator.Dispose();
                             }
                         }
-                        displayFolder = (StringChecker.Invoke(driveLabel, "")) ? ServiceHolder117.Invoke(driveLabel, ProtectedHolder88.Call(folder, ProtectedHolder141.Call(folder, '\\'))) : folder;
+                        displayFolder = (StringCompareNotEqual.Invoke(driveLabel, "")) ? StringConcat.Invoke(driveLabel, StringSubstring.Invoke(folder, StringIndexOf.Invoke(folder, '\\'))) : folder;
                     }
                     // All comparisons ignore case, so paths differing only in letter case group
                     // under one header.
-                    if (!StringMatcher.Call(lastFolder, folder, StringComparison.OrdinalIgnoreCase))
+                    if (!StringEquals.Invoke(lastFolder, folder, StringComparison.OrdinalIgnoreCase))
                     {
-                        InstanceHolder136.Call(stringBuilder, InstanceHolder109.Invoke(ResourceLookup.GetString(19638), displayFolder, ResourceLookup.GetString(1807)));
+                        StringBuilderAppend.Invoke(stringBuilder, StringConcat.Invoke(ResourceLookup.GetString(19638), displayFolder, ResourceLookup.GetString(1807)));
                         lastFolder = folder;
                         // Clearing the lower levels forces their headers to be written again under
                         // the new folder, even if the names repeat.
                         lastRelative = "";
                         lastParent = "";
                     }
-                    if (!BooleanNegator.Call(AppHost.Invoke()))
+                    if (!SettingsTitlesOnlyView.Invoke(SettingsDefault.Invoke()))
                     {
-                        if (!StringMatcher.Call(lastRelative, relative, StringComparison.OrdinalIgnoreCase))
+                        if (!StringEquals.Invoke(lastRelative, relative, StringComparison.OrdinalIgnoreCase))
                         {
                             // A relative path equal to the folder itself gets no subfolder header.
-                            if (!StringMatcher.Call(relative, folder, StringComparison.OrdinalIgnoreCase))
+                            if (!StringEquals.Invoke(relative, folder, StringComparison.OrdinalIgnoreCase))
                             {
-                                InstanceHolder136.Call(stringBuilder, InstanceHolder109.Invoke(ResourceLookup.GetString(19641), StringRemover.Call(relative, ServiceHolder117.Invoke(folder, ResourceLookup.GetString(1586)), ""), ResourceLookup.GetString(1807)));
+                                StringBuilderAppend.Invoke(stringBuilder, StringConcat.Invoke(ResourceLookup.GetString(19641), StringReplace.Invoke(relative, StringConcat.Invoke(folder, ResourceLookup.GetString(1586)), ""), ResourceLookup.GetString(1807)));
                                 lastRelative = relative;
                                 lastParent = "";
                             }
                         }
                     }
-                    if (!StringMatcher.Call(lastParent, parent, StringComparison.OrdinalIgnoreCase))
+                    if (!StringEquals.Invoke(lastParent, parent, StringComparison.OrdinalIgnoreCase))
                     {
                         // When the parent is the relative folder itself, a fixed line is written
                         // instead of a stripped name.
-                        if (StringMatcher.Call(parent, relative, StringComparison.OrdinalIgnoreCase))
+                        if (StringEquals.Invoke(parent, relative, StringComparison.OrdinalIgnoreCase))
                         {
-                            InstanceHolder136.Call(stringBuilder, ResourceLookup.GetString(22111));
+                            StringBuilderAppend.Invoke(stringBuilder, ResourceLookup.GetString(22111));
                         }
                         else
                         {
-                            InstanceHolder136.Call(stringBuilder, InstanceHolder109.Invoke(ResourceLookup.GetString(19644), StringRemover.Call(parent, ServiceHolder117.Invoke(relative, ResourceLookup.GetString(1586)), ""), ResourceLookup.GetString(1807)));
+                            StringBuilderAppend.Invoke(stringBuilder, StringConcat.Invoke(ResourceLookup.GetString(19644), StringReplace.Invoke(parent, StringConcat.Invoke(relative, ResourceLookup.GetString(1586)), ""), ResourceLookup.GetString(1807)));
                         }
                         lastParent = parent;
                     }
                     // Each file line drops the parent prefix, so only the part below the last
                     // header is stored.
-                    InstanceHolder136.Call(stringBuilder, ServiceHolder117.Invoke(StringRemover.Call(ServiceHolder029.Call(this.filePaths, i), ServiceHolder117.Invoke(parent, ResourceLookup.GetString(1586)), ""), ResourceLookup.GetString(1807)));
+                    StringBuilderAppend.Invoke(stringBuilder, StringConcat.Invoke(StringReplace.Invoke(ListItem.Invoke(this.filePaths, i), StringConcat.Invoke(parent, ResourceLookup.GetString(1586)), ""), ResourceLookup.GetString(1807)));
                 }
                 catch
                 {
@@ -137,7 +137,7 @@ namespace App
             {
                 // A failed write sets ParseAborted, which also stops later runs of this loop until
                 // it is reset.
-                WriterHelper.Call(writer, stringBuilder);
+                TextWriterWrite.Invoke(writer, stringBuilder);
             }
             catch
             {
@@ -150,17 +150,17 @@ namespace App
                 // The writer is closed before its underlying stream.
                 if (writer != null)
                 {
-                    InstanceHolder007.Call(writer);
+                    StreamWriterClose.Invoke(writer);
                 }
                 if (stream != null)
                 {
-                    StreamCloser.Call(stream);
+                    StreamClose.Invoke(stream);
                 }
                 stream = null;
                 writer = null;
             }
             // Only a write that succeeded reports done; a failed one keeps its error status.
-            SetStatusMessage(InstanceHolder109.Invoke(ResourceLookup.GetString(22201), FormatHelper.Invoke(ResourceLookup.GetString(19679), this.filePaths.Count), ResourceLookup.GetString(22234)), this.doneIcon);
+            SetStatusMessage(StringConcat.Invoke(ResourceLookup.GetString(22201), StringFormat.Invoke(ResourceLookup.GetString(19679), this.filePaths.Count), ResourceLookup.GetString(22234)), this.doneIcon);
         }
         /// <summary>
         /// Exports only entries whose Name is not empty. count reports those, not the size of
@@ -175,12 +175,12 @@ namespace App
             StringBuilder stringBuilder;
             try
             {
-                stream = FileStreamFactory.Invoke(ServiceHolder117.Invoke(InternalHolder129.Invoke(), ResourceLookup.GetString(22332)), FileMode.Create, FileAccess.Write);
-                writer = InternalHolder142.Invoke(stream);
-                stringBuilder = InstanceHolder034.Invoke();
-                for (int i = 0; i < ProtectedHolder01.Call(this.entries2); i++)
+                stream = NewFileStream.Invoke(StringConcat.Invoke(ApplicationStartupPath.Invoke(), ResourceLookup.GetString(22332)), FileMode.Create, FileAccess.Write);
+                writer = NewStreamWriter.Invoke(stream);
+                stringBuilder = NewStringBuilder.Invoke();
+                for (int i = 0; i < ListCount.Invoke(this.entries2); i++)
                 {
-                    InstanceHolder097.Invoke();
+                    ApplicationDoEvents.Invoke();
                     if (this.cancelRequested)
                     {
                         break;
@@ -191,15 +191,15 @@ namespace App
                     {
                         break;
                     }
-                    ImageEntry entry = EntryAt.Call(this.entries2, i);
-                    if (StringChecker.Invoke(entry.Name, ""))
+                    ImageEntry entry = ListItem.Invoke(this.entries2, i);
+                    if (StringCompareNotEqual.Invoke(entry.Name, ""))
                     {
-                        ImageEntry current = EntryAt.Call(this.entries2, i);
-                        InstanceHolder136.Call(stringBuilder, ServiceHolder117.Invoke(current.Name, ResourceLookup.GetString(21805)));
+                        ImageEntry current = ListItem.Invoke(this.entries2, i);
+                        StringBuilderAppend.Invoke(stringBuilder, StringConcat.Invoke(current.Name, ResourceLookup.GetString(21805)));
                         count++;
                     }
                 }
-                WriterHelper.Call(writer, stringBuilder);
+                TextWriterWrite.Invoke(writer, stringBuilder);
             }
             catch
             {
@@ -210,11 +210,11 @@ namespace App
             {
                 if (writer != null)
                 {
-                    InstanceHolder007.Call(writer);
+                    StreamWriterClose.Invoke(writer);
                 }
                 if (stream != null)
                 {
-                    StreamCloser.Call(stream);
+                    StreamClose.Invoke(stream);
                 }
                 stream = null;
                 writer = null;
@@ -224,12 +224,12 @@ namespace App
             // The finished message shows the export count and the output location.
             string[] parts = new string[5];
             parts[0] = ResourceLookup.GetString(22473);
-            parts[1] = FormatHelper.Invoke(ResourceLookup.GetString(19679), count);
+            parts[1] = StringFormat.Invoke(ResourceLookup.GetString(19679), count);
             parts[2] = ResourceLookup.GetString(22488);
-            parts[3] = InternalHolder129.Invoke();
+            parts[3] = ApplicationStartupPath.Invoke();
             parts[4] = ResourceLookup.GetString(22547);
-            ServiceHolder011.Invoke(InstanceHolder084.Invoke(parts), ResourceLookup.GetString(22572), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-            ServiceHolder090.Invoke(this);
+            MessageBoxShow.Invoke(StringConcat.Invoke(parts), ResourceLookup.GetString(22572), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            ControlBringToFront.Invoke(this);
         }
         /// <summary>
         /// Draws up to 10 random indexes in the entry's range, then falls back to a sequential scan
@@ -237,7 +237,7 @@ namespace App
         /// </summary>
         private Image PickRandomImage(ImageEntry entry)
         {
-            Random random = RandomSource.Invoke();
+            Random random = NewRandom.Invoke();
             int index = -1;
             int attempts = 0;
             int maxAttempts = 10;
@@ -247,15 +247,15 @@ namespace App
                 // index starts at -1 so at least one draw happens. The && chain runs the two path
                 // checks before the costly image load, and a load is tried only when both pass.
                 while ((index == -1
-                    || !(InstanceHolder047.Call(ServiceHolder029.Call(this.filePaths, index), this.EnsureTrailingSeparator(entry.Name))
-                        && InstanceHolder049.Invoke(ServiceHolder029.Call(this.filePaths, index))
-                        && CatalogScanner.TryLoadImage(out result, ServiceHolder029.Call(this.filePaths, index))))
+                    || !(StringStartsWith.Invoke(ListItem.Invoke(this.filePaths, index), this.EnsureTrailingSeparator(entry.Name))
+                        && FileExists.Invoke(ListItem.Invoke(this.filePaths, index))
+                        && CatalogScanner.TryLoadImage(out result, ListItem.Invoke(this.filePaths, index))))
                     && attempts < maxAttempts)
                 {
-                    InstanceHolder097.Invoke();
+                    ApplicationDoEvents.Invoke();
                     // The range runs from FirstIndex to LastIndex. LastIndex + 1 as the upper bound lets
                     // LastIndex itself be drawn if the bound is exclusive.
-                    index = ProtectedHolder125.Call(random, entry.FirstIndex, entry.LastIndex + 1);
+                    index = RandomNext.Invoke(random, entry.FirstIndex, entry.LastIndex + 1);
                     attempts++;
                 }
                 // result is null only when the last draw failed, e.g. after 10 failed draws; then
@@ -277,7 +277,7 @@ namespace App
         /// </summary>
         private string PickRandomPath(ImageEntry entry)
         {
-            Random random = RandomSource.Invoke();
+            Random random = NewRandom.Invoke();
             int index = -1;
             int attempts = 0;
             int maxAttempts = 10;
@@ -285,13 +285,13 @@ namespace App
             try
             {
                 while ((index == -1
-                    || !(InstanceHolder047.Call(ServiceHolder029.Call(this.filePaths, index), this.EnsureTrailingSeparator(entry.Name))
-                        && InstanceHolder049.Invoke(ServiceHolder029.Call(this.filePaths, index))
-                        && CatalogScanner.TryLoadImage(out image, ServiceHolder029.Call(this.filePaths, index))))
+                    || !(StringStartsWith.Invoke(ListItem.Invoke(this.filePaths, index), this.EnsureTrailingSeparator(entry.Name))
+                        && FileExists.Invoke(ListItem.Invoke(this.filePaths, index))
+                        && CatalogScanner.TryLoadImage(out image, ListItem.Invoke(this.filePaths, index))))
                     && attempts < maxAttempts)
                 {
-                    InstanceHolder097.Invoke();
-                    index = ProtectedHolder125.Call(random, entry.FirstIndex, entry.LastIndex + 1);
+                    ApplicationDoEvents.Invoke();
+                    index = RandomNext.Invoke(random, entry.FirstIndex, entry.LastIndex + 1);
                     attempts++;
                 }
                 // image is null only when the last draw failed; a loaded one is no longer needed.
@@ -300,7 +300,7 @@ namespace App
                     return this.FindNextPath(entry);
                 }
                 image.Dispose();
-                return ServiceHolder029.Call(this.filePaths, index);
+                return ListItem.Invoke(this.filePaths, index);
             }
             catch
             {
@@ -317,12 +317,12 @@ namespace App
             Image result = null;
             try
             {
-                while (!(InstanceHolder047.Call(ServiceHolder029.Call(this.filePaths, entry.FirstIndex), this.EnsureTrailingSeparator(entry.Name))
-                        && InstanceHolder049.Invoke(ServiceHolder029.Call(this.filePaths, entry.FirstIndex))
-                        && CatalogScanner.TryLoadImage(out result, ServiceHolder029.Call(this.filePaths, entry.FirstIndex)))
+                while (!(StringStartsWith.Invoke(ListItem.Invoke(this.filePaths, entry.FirstIndex), this.EnsureTrailingSeparator(entry.Name))
+                        && FileExists.Invoke(ListItem.Invoke(this.filePaths, entry.FirstIndex))
+                        && CatalogScanner.TryLoadImage(out result, ListItem.Invoke(this.filePaths, entry.FirstIndex)))
                     && entry.FirstIndex < entry.LastIndex)
                 {
-                    InstanceHolder097.Invoke();
+                    ApplicationDoEvents.Invoke();
                     entry.FirstIndex += 1;
                 }
                 // Only reachable when the entry already started past its LastIndex.
@@ -346,12 +346,12 @@ namespace App
             Image image = null;
             try
             {
-                while (!(InstanceHolder047.Call(ServiceHolder029.Call(this.filePaths, entry.FirstIndex), this.EnsureTrailingSeparator(entry.Name))
-                        && InstanceHolder049.Invoke(ServiceHolder029.Call(this.filePaths, entry.FirstIndex))
-                        && CatalogScanner.TryLoadImage(out image, ServiceHolder029.Call(this.filePaths, entry.FirstIndex)))
+                while (!(StringStartsWith.Invoke(ListItem.Invoke(this.filePaths, entry.FirstIndex), this.EnsureTrailingSeparator(entry.Name))
+                        && FileExists.Invoke(ListItem.Invoke(this.filePaths, entry.FirstIndex))
+                        && CatalogScanner.TryLoadImage(out image, ListItem.Invoke(this.filePaths, entry.FirstIndex)))
                     && entry.FirstIndex < entry.LastIndex)
                 {
-                    InstanceHolder097.Invoke();
+                    ApplicationDoEvents.Invoke();
                     entry.FirstIndex += 1;
                 }
                 // image is null when the last path checked failed, as at LastIndex when no path in the
@@ -364,7 +364,7 @@ namespace App
                 {
                     return "";
                 }
-                return ServiceHolder029.Call(this.filePaths, entry.FirstIndex);
+                return ListItem.Invoke(this.filePaths, entry.FirstIndex);
             }
             catch
             {
@@ -378,12 +378,12 @@ namespace App
         {
             // The whole source is stretched onto the whole target, so the aspect ratio changes
             // unless the caller passes proportional sizes.
-            Image image = BitmapFactory.Invoke(newWidth, newHeight);
-            Graphics graphics = InternalHolder56.Invoke(image);
+            Image image = NewBitmap.Invoke(newWidth, newHeight);
+            Graphics graphics = GraphicsFromImage.Invoke(image);
             try
             {
-                InstanceHolder060.Call(graphics, InterpolationMode.HighQualityBicubic);
-                InstanceHolder103.Call(graphics, source, new Rectangle(Point.Empty, ControlCollection2.Call(image)), new Rectangle(Point.Empty, ControlCollection2.Call(source)), GraphicsUnit.Pixel);
+                SetGraphicsInterpolationMode.Invoke(graphics, InterpolationMode.HighQualityBicubic);
+                GraphicsDrawImage.Invoke(graphics, source, new Rectangle(Point.Empty, ImageSize.Invoke(image)), new Rectangle(Point.Empty, ImageSize.Invoke(source)), GraphicsUnit.Pixel);
             }
             finally
             {
@@ -391,7 +391,7 @@ namespace App
                 // and the caller owns the returned image.
                 if (graphics != null)
                 {
-                    ContainerDisposer.Call(graphics);
+                    DisposableDispose.Invoke(graphics);
                 }
             }
             return image;

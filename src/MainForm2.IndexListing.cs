@@ -83,14 +83,14 @@ namespace App
 						
 						// Held-back lines go in at the start of the section they belong to before
 						// it closes: the pending section's, or outside the host the current one's.
-						outputLines.InsertRange(AppHost.IsHosted() ? pendingEntry.FirstIndex : currentEntry.FirstIndex, ungroupedLines);
+						outputLines.InsertRange(SettingsNotTitlesOnlyView.Invoke() ? pendingEntry.FirstIndex : currentEntry.FirstIndex, ungroupedLines);
 						ungroupedLines = new List<string>();
 						if (currentEntry.Name != null)
 						{
 							// LastIndex is the index of the last output line in this section, or -1
 							// if no line has been written yet.
 							currentEntry.LastIndex = outputLines.Count - 1;
-							if (AppHost.IsHosted())
+							if (SettingsNotTitlesOnlyView.Invoke())
 							{
 								entries.Add(currentEntry);
 							}
@@ -103,7 +103,7 @@ namespace App
 						
 						if (pendingEntry.Name != null)
 						{
-							if (AppHost.IsHosted())
+							if (SettingsNotTitlesOnlyView.Invoke())
 							{
 								pendingEntry.LastIndex = outputLines.Count - 1;
 								entries2.Add(pendingEntry);
@@ -124,7 +124,7 @@ namespace App
 						currentName = "";
 						currentDetail = "";
 						hasPending = false;
-						if (!AppHost.IsHosted())
+						if (!SettingsNotTitlesOnlyView.Invoke())
 						{
 							// run it now - might miss more than one
 							try
@@ -145,7 +145,7 @@ namespace App
 						if (filePaths[index].StartsWith(ResourceLookup.GetString(19641)))
 						{
 							// if no directory loaded
-							if (AppHost.IsHosted())
+							if (SettingsNotTitlesOnlyView.Invoke())
 							{
 								// if ungrouped can add
 								if (ungroupedLines.Count > 0)
@@ -205,7 +205,7 @@ namespace App
 								// if there are no currently loaded then add this
 								if (hasPending == false)
 								{
-									if (AppHost.IsHosted())
+									if (SettingsNotTitlesOnlyView.Invoke())
 									{
 										pendingEntry = default(MainForm2.ImageEntry);
 										pendingEntry.FirstIndex = currentEntry.FirstIndex;
@@ -233,7 +233,7 @@ namespace App
 							{
 								if (hasPending == false)
 								{
-									if (AppHost.IsHosted())
+									if (SettingsNotTitlesOnlyView.Invoke())
 									{
 										pendingEntry = default(MainForm2.ImageEntry);
 										pendingEntry.FirstIndex = currentEntry.FirstIndex;
@@ -259,11 +259,11 @@ namespace App
 				}
 				
 				// store 
-				outputLines.InsertRange(AppHost.IsHosted() ? pendingEntry.FirstIndex : currentEntry.FirstIndex, ungroupedLines);
+				outputLines.InsertRange(SettingsNotTitlesOnlyView.Invoke() ? pendingEntry.FirstIndex : currentEntry.FirstIndex, ungroupedLines);
 				if (currentEntry.Name != null)
 				{
 					currentEntry.LastIndex = outputLines.Count - 1;
-					if (AppHost.IsHosted())
+					if (SettingsNotTitlesOnlyView.Invoke())
 					{
 						entries.Add(currentEntry);
 					}
@@ -273,7 +273,7 @@ namespace App
 						MergeSection(currentEntry);
 					}
 				}
-				if (AppHost.IsHosted())
+				if (SettingsNotTitlesOnlyView.Invoke())
 				{
 					if (pendingEntry.Name != null)
 					{

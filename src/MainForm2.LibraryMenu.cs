@@ -20,7 +20,7 @@ namespace App
             bool endsWithSeparator = false;
             try
             {
-                if (!AppHost.GetFlag())
+                if (!SettingsNotTitlesOnlyView.Invoke())
                 {
                     List<ToolStripItem> list = new List<ToolStripItem>();
                     ToolStripMenuItem rootItem = new ToolStripMenuItem();
@@ -236,7 +236,7 @@ namespace App
             {
                 ParseAborted = true;
             }
-            SetStatusMessage(ResourceLookup.GetString(19400), CursorState.Get());
+            SetStatusMessage(ResourceLookup.GetString(19400), NewPictureBox.Invoke());
             RemoveLibraryMenu();
             RemoveGalleriesMenu();
             // Assumes mainMenu holds at least one item.
@@ -258,7 +258,7 @@ namespace App
             ClearTitlePanel(true);
             ClearGalleryFolderPanel(true);
             ClearPicturePanel(true);
-            SetStatusMessage("", CursorState.Get());
+            SetStatusMessage("", NewPictureBox.Invoke());
             ClearMenuChecks();
             historyBackMenu.Items.Clear();
             historyForwardMenu.Items.Clear();
@@ -273,12 +273,12 @@ namespace App
 
         private void OnItemClicked(object sender, EventArgs e)
         {
-            SetStatusMessage("", CursorState.Get());
+            SetStatusMessage("", NewPictureBox.Invoke());
             ((ToolStripMenuItem)mainMenu.Items[0]).HideDropDown();
             // Items without a Tag are ignored here.
             if (((ToolStripMenuItem)sender).Tag != null)
             {
-                if (!AppHost.GetFlag())
+                if (!SettingsNotTitlesOnlyView.Invoke())
                 {
                     // In this mode every item except the root goes to ShowGalleryFolderPage. The root
                     // falls through and renders with its empty Tag.

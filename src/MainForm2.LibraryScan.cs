@@ -11,43 +11,43 @@ namespace App
 		{
 			string lastParent = "";
 			int groupStart = 0;
-			groups = EntryListFactory.Call();
+			groups = NewImageEntryList.Invoke();
 			for (int index = entry.FirstIndex; index <= entry.LastIndex; index++)
 			{
-				InstanceHolder097.Call();
+				ApplicationDoEvents.Invoke();
 				if (cancelRequested) break;
 				// LastIndex may run past the list. Groups always close at the last index, so stopping
 				// here loses no group.
-				if (index >= ListCounter.Invoke(filePaths)) return;
-				if (!StringChecker.Call
-						(ProtectedHolder20.Invoke
-							(ServiceHolder029.Invoke(
+				if (index >= ListCount.Invoke(filePaths)) return;
+				if (!StringCompareNotEqual.Invoke
+						(StringSubstring.Invoke
+							(ListItem.Invoke(
 							filePaths, index), 1, 2), ResourceLookup.GetString(19592)))
 				{
 					string parent = GetParentFolder(
-						ServiceHolder029.Invoke(filePaths, index));
+						ListItem.Invoke(filePaths, index));
 					// Both paths get a trailing separator, so whole folder names are compared.
-					if (InstanceHolder095.Invoke(EnsureTrailingSeparator(parent),
+					if (StringStartsWith.Invoke(EnsureTrailingSeparator(parent),
 						EnsureTrailingSeparator(entry.Name),
 						System.StringComparison.OrdinalIgnoreCase))
 					{
-						if (!StringMatcher.Invoke(parent, lastParent,
+						if (!StringEquals.Invoke(parent, lastParent,
 							System.StringComparison.OrdinalIgnoreCase))
 						{
 							// A change of parent folder starts a new group at that index.
 							groupStart = index;
 							lastParent = GetParentFolder(
-								ServiceHolder029.Invoke(filePaths, index));
+								ListItem.Invoke(filePaths, index));
 						}
 						// The last file in the list always closes its group. Any other file keeps
 						// the group open while the next file has the same parent folder. For
 						// example, folders A, A, B, B, B at indexes 0–4 give (A, 0, 1) and (B, 2,
 						// 4).
-						if (index != ListCounter.Invoke(filePaths) - 1)
+						if (index != ListCount.Invoke(filePaths) - 1)
 						{
-							if (StringMatcher.Invoke(
+							if (StringEquals.Invoke(
 								GetParentFolder(
-								ServiceHolder029.Invoke(filePaths, index + 1)), parent,
+								ListItem.Invoke(filePaths, index + 1)), parent,
 								System.StringComparison.OrdinalIgnoreCase)) continue;
 						}
 						MainForm2.ImageEntry group =
@@ -55,7 +55,7 @@ namespace App
 						group.Name = parent;
 						group.FirstIndex = groupStart;
 						group.LastIndex = index;
-						ListAdder.Invoke(groups, group);
+						ListAdd.Invoke(groups, group);
 					}
 				}
 			}
@@ -69,15 +69,15 @@ namespace App
 			{
 				foreach (CatalogScanner.DriveEntry favorite in CatalogScanner.LibraryFolders)
 				{
-					if (InstanceHolder095.Invoke(EnsureTrailingSeparator(path),
+					if (StringStartsWith.Invoke(EnsureTrailingSeparator(path),
 						EnsureTrailingSeparator(favorite.Code), System.StringComparison.OrdinalIgnoreCase))
 					{
-						path = StringRemover.Invoke(path, favorite.Code, "");
-						if (ServiceHolder043.Invoke(path, ResourceLookup.GetString(1586)))
+						path = StringReplace.Invoke(path, favorite.Code, "");
+						if (StringContains.Invoke(path, ResourceLookup.GetString(1586)))
 						{
-							path = ProtectedHolder20.Invoke(path, 0, ProtectedHolder141.Invoke(path, '\\'));
+							path = StringSubstring.Invoke(path, 0, StringIndexOf.Invoke(path, '\\'));
 						}
-						return ServiceHolder117.Call(favorite.Code, path);
+						return StringConcat.Invoke(favorite.Code, path);
 					}
 				}
 				// An empty result means the path lies under no favourite entry; an exception also
@@ -92,21 +92,21 @@ namespace App
 
 		private string GetRelativePath(string path)
 		{
-			if (BooleanNegator.Invoke(AppHost.Call()))
+			if (SettingsTitlesOnlyView.Invoke(SettingsDefault.Invoke()))
 			{
 				return FindEntryPath(path);
 			}
 			string titleFolder;
 			try
 			{
-				titleFolder = ServiceHolder117.Call(FindEntryPath(path), ResourceLookup.GetString(1586));
-				path = ProtectedHolder20.Invoke(path, 0, ServiceHolder051.Invoke(path, '\\') + 1);
-				if (StringMatcher.Invoke(path, titleFolder, System.StringComparison.OrdinalIgnoreCase))
+				titleFolder = StringConcat.Invoke(FindEntryPath(path), ResourceLookup.GetString(1586));
+				path = StringSubstring.Invoke(path, 0, StringLastIndexOf.Invoke(path, '\\') + 1);
+				if (StringEquals.Invoke(path, titleFolder, System.StringComparison.OrdinalIgnoreCase))
 				{
-					return InstanceHolder024.Invoke(path, new char[]{'\\'});
+					return StringTrim.Invoke(path, new char[]{'\\'});
 				}
-				return ProtectedHolder20.Invoke(path, 0,
-					IndexFinder.Invoke(path, ResourceLookup.GetString(1586), StringLength.Invoke(titleFolder)));
+				return StringSubstring.Invoke(path, 0,
+					StringIndexOf.Invoke(path, ResourceLookup.GetString(1586), StringLength.Invoke(titleFolder)));
 			}
 			catch
 			{
@@ -124,7 +124,7 @@ namespace App
 			}
 			try
 			{
-				return ProtectedHolder20.Invoke(path, 0, ServiceHolder051.Invoke(path, '\\'));
+				return StringSubstring.Invoke(path, 0, StringLastIndexOf.Invoke(path, '\\'));
 			}
 			catch
 			{
@@ -136,7 +136,7 @@ namespace App
 
 		private void StartScan()
 		{
-			if (ServiceHolder001.Invoke(CatalogScanner.LibraryFolders) == 0)
+			if (ListCount.Invoke(CatalogScanner.LibraryFolders) == 0)
 			{
 				SetStatusMessage(ResourceLookup.GetString(20143), errorIcon);
 				// Unlike the no-drive case below, this return leaves ParseAborted unchanged.
@@ -160,33 +160,33 @@ namespace App
 			}
 			// filePaths is cleared before every scan. skipFolders collects the tag entries' drive codes and
 			// is passed down as the set of folders to skip.
-			ListFinalizer.Invoke(filePaths); System.Collections.Generic.List<string> skipFolders = InternalHolder64.Call();
+			ListClear.Invoke(filePaths); System.Collections.Generic.List<string> skipFolders = NewStringList.Invoke();
 			bool interrupted = false;
 			try
 			{
 				SetStatusMessage(ResourceLookup.GetString(20267), LoadingIcon);
 				for (int tagIndex = 0;
-					tagIndex < ServiceHolder001.Invoke(CatalogScanner.ExcludedFolders); tagIndex++)
+					tagIndex < ListCount.Invoke(CatalogScanner.ExcludedFolders); tagIndex++)
 				{
-					CatalogScanner.DriveEntry tagEntry = ShortcutAccessor.Invoke(
+					CatalogScanner.DriveEntry tagEntry = ListItem.Invoke(
 						CatalogScanner.ExcludedFolders, tagIndex);
 					if (tagEntry.IsAvailable)
 					{
-						ItemAdder.Invoke(skipFolders,
-							ServiceHolder116.Invoke(CatalogScanner.ExcludedFolders[tagIndex].Code));
+						ListAdd.Invoke(skipFolders,
+							StringToLower.Invoke(CatalogScanner.ExcludedFolders[tagIndex].Code));
 					}
 				}
 				try
 				{
 					// A failed sort is ignored, and the scan goes on with skipFolders unsorted.
-					ListSorter.Invoke(skipFolders, new MainForm2.PathComparer());
+					ListSort.Invoke(skipFolders, new MainForm2.PathComparer());
 				}
 				catch
 				{
 				}
 				foreach (CatalogScanner.DriveEntry favorite in CatalogScanner.LibraryFolders)
 				{
-					InstanceHolder097.Call();
+					ApplicationDoEvents.Invoke();
 					if (cancelRequested || ParseAborted)
 					{
 						interrupted = true;
@@ -194,7 +194,7 @@ namespace App
 					}
 					if (true == favorite.IsAvailable)
 					{
-						if (InternalHolder36.Call(favorite.Code))
+						if (DirectoryExists.Invoke(favorite.Code))
 						{
 							ScanDirectoryRecursive(favorite.Code, ref skipFolders);
 						}
@@ -206,7 +206,7 @@ namespace App
 					SetStatusMessage(ResourceLookup.GetString(20332), LoadingIcon);
 					try
 					{
-						ListSorter.Invoke(filePaths,
+						ListSort.Invoke(filePaths,
 							new MainForm2.PathComparer());
 					}
 					catch
@@ -217,8 +217,8 @@ namespace App
 			catch (System.Exception ce)
 			{
 				SetStatusMessage(
-					InstanceHolder109.Call(ResourceLookup.GetString(20395), FormatHelper.Call(
-						ResourceLookup.GetString(19679), ListCounter.Invoke(filePaths)),
+					StringConcat.Invoke(ResourceLookup.GetString(20395), StringFormat.Invoke(
+						ResourceLookup.GetString(19679), ListCount.Invoke(filePaths)),
 					ResourceLookup.GetString(20462)), errorIcon);
 				// Any exception marks the scan as aborted. The status shows how many files were
 				// collected up to that point.
@@ -237,8 +237,8 @@ namespace App
 			else
 			{
 				SetStatusMessage(
-						InstanceHolder109.Call(ResourceLookup.GetString(20489), FormatHelper.Call(
-						ResourceLookup.GetString(19679), ListCounter.Invoke(filePaths)),
+						StringConcat.Invoke(ResourceLookup.GetString(20489), StringFormat.Invoke(
+						ResourceLookup.GetString(19679), ListCount.Invoke(filePaths)),
 						ResourceLookup.GetString(20462)), doneIcon);
 			}
 
@@ -247,12 +247,12 @@ namespace App
 
 			if (CatalogScanner.EnableScanning)
 			{
-				if (ListCounter.Invoke(filePaths) >= 50000)
+				if (ListCount.Invoke(filePaths) >= 50000)
 				{
-					ServiceHolder069.Call(InstanceHolder109.Call(ResourceLookup.GetString(19668),
-						FormatHelper.Call(ResourceLookup.GetString(19679), 50000), ResourceLookup.GetString(19694)),
+					MessageBoxShow.Invoke(StringConcat.Invoke(ResourceLookup.GetString(19668),
+						StringFormat.Invoke(ResourceLookup.GetString(19679), 50000), ResourceLookup.GetString(19694)),
 						ResourceLookup.GetString(20078), System.Windows.Forms.MessageBoxButtons.OK);
-					ServiceHolder090.Call(this);
+					ControlBringToFront.Invoke(this);
 				}
 			}
 		}
@@ -266,36 +266,36 @@ namespace App
 			// filePaths.
 			try
 			{
-				string[] subfolders = ServiceHolder013.Call(folder);
+				string[] subfolders = DirectoryGetDirectories.Invoke(folder);
 				// Subfolders are visited in PathComparer order, and a folder's own files are added
 				// before its subfolders are scanned.
 				System.Array.Sort<string>(subfolders, new MainForm2.PathComparer());
 				foreach (string subfolder in subfolders)
 				{
-					InstanceHolder097.Call();
+					ApplicationDoEvents.Invoke();
 					if (cancelRequested || ParseAborted ||
 						(CatalogScanner.EnableScanning &&
-						ListCounter.Invoke(filePaths) >= 50000)) return;
-					SetStatusMessage(InstanceHolder109.Call(ResourceLookup.GetString(20558), folder,
+						ListCount.Invoke(filePaths) >= 50000)) return;
+					SetStatusMessage(StringConcat.Invoke(ResourceLookup.GetString(20558), folder,
 						ResourceLookup.GetString(20595)), LoadingIcon);
-					System.IO.DirectoryInfo info = DirectoryInfoFactory.Call(subfolder);
+					System.IO.DirectoryInfo info = NewDirectoryInfo.Invoke(subfolder);
 					// A folder is scanned unless it has the System, Hidden or Temporary flag;
 					// other flags, such as read-only, do not matter. A folder whose key is already
 					// in skipFolders, the tag-entry list built in StartScan, is skipped along with its
 					// subfolders.
-					if ((InstanceHolder012.Invoke(info) & System.IO.FileAttributes.Directory) == System.IO.FileAttributes.Directory &&
-						(InstanceHolder012.Invoke(info) & System.IO.FileAttributes.System) != System.IO.FileAttributes.System &&
-						(InstanceHolder012.Invoke(info) & System.IO.FileAttributes.Hidden) != System.IO.FileAttributes.Hidden &&
-						(InstanceHolder012.Invoke(info) & System.IO.FileAttributes.Temporary) != System.IO.FileAttributes.Temporary &&
-						!ListChecker.Invoke(skipFolders,
-						ServiceHolder117.Call(ServiceHolder116.Invoke(subfolder), ResourceLookup.GetString(1586))))
+					if ((FileSystemInfoAttributes.Invoke(info) & System.IO.FileAttributes.Directory) == System.IO.FileAttributes.Directory &&
+						(FileSystemInfoAttributes.Invoke(info) & System.IO.FileAttributes.System) != System.IO.FileAttributes.System &&
+						(FileSystemInfoAttributes.Invoke(info) & System.IO.FileAttributes.Hidden) != System.IO.FileAttributes.Hidden &&
+						(FileSystemInfoAttributes.Invoke(info) & System.IO.FileAttributes.Temporary) != System.IO.FileAttributes.Temporary &&
+						!ListContains.Invoke(skipFolders,
+						StringConcat.Invoke(StringToLower.Invoke(subfolder), ResourceLookup.GetString(1586))))
 					{
 						// A subfolder whose files cannot be listed is skipped, and its siblings are
 						// still scanned.
 						string[] files;
 						try
 						{
-							files = FileLister.Call(subfolder);
+							files = DirectoryGetFiles.Invoke(subfolder);
 						}
 						catch
 						{
@@ -303,17 +303,17 @@ namespace App
 						}
 						foreach (string file in files)
 						{
-							InstanceHolder097.Call();
+							ApplicationDoEvents.Invoke();
 							// The 50,000 cap applies only while EnableScanning is set. Because it
 							// is checked before each add, filePaths never grows past 50,000 here.
 							if (cancelRequested || ParseAborted ||
 								(CatalogScanner.EnableScanning &&
-								ListCounter.Invoke(filePaths) >= 50000)) return;
+								ListCount.Invoke(filePaths) >= 50000)) return;
 							// Files for which IsPictureFile returns true are the ones added to
 							// filePaths.
 							if (IsPictureFile(file))
 							{
-								ItemAdder.Invoke(filePaths, file);
+								ListAdd.Invoke(filePaths, file);
 							}
 						}
 						ScanDirectoryRecursive(subfolder, ref skipFolders);
@@ -327,13 +327,13 @@ namespace App
 
 		private bool IsPictureFile(string path)
 		{
-			if (ProtectedHolder47.Invoke(path, ResourceLookup.GetString(20602), System.StringComparison.OrdinalIgnoreCase) ||
-				ProtectedHolder47.Invoke(path, ResourceLookup.GetString(20611), System.StringComparison.OrdinalIgnoreCase) ||
-				ProtectedHolder47.Invoke(path, ResourceLookup.GetString(20622), System.StringComparison.OrdinalIgnoreCase) ||
-				ProtectedHolder47.Invoke(path, ResourceLookup.GetString(20631), System.StringComparison.OrdinalIgnoreCase) ||
-				ProtectedHolder47.Invoke(path, ResourceLookup.GetString(1810), System.StringComparison.OrdinalIgnoreCase) ||
-				ProtectedHolder47.Invoke(path, ResourceLookup.GetString(20640), System.StringComparison.OrdinalIgnoreCase) ||
-				ProtectedHolder47.Invoke(path, ResourceLookup.GetString(20649), System.StringComparison.OrdinalIgnoreCase))
+			if (StringEndsWith.Invoke(path, ResourceLookup.GetString(20602), System.StringComparison.OrdinalIgnoreCase) ||
+				StringEndsWith.Invoke(path, ResourceLookup.GetString(20611), System.StringComparison.OrdinalIgnoreCase) ||
+				StringEndsWith.Invoke(path, ResourceLookup.GetString(20622), System.StringComparison.OrdinalIgnoreCase) ||
+				StringEndsWith.Invoke(path, ResourceLookup.GetString(20631), System.StringComparison.OrdinalIgnoreCase) ||
+				StringEndsWith.Invoke(path, ResourceLookup.GetString(1810), System.StringComparison.OrdinalIgnoreCase) ||
+				StringEndsWith.Invoke(path, ResourceLookup.GetString(20640), System.StringComparison.OrdinalIgnoreCase) ||
+				StringEndsWith.Invoke(path, ResourceLookup.GetString(20649), System.StringComparison.OrdinalIgnoreCase))
 			{
 				return true;
 			}

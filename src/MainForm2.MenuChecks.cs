@@ -15,50 +15,50 @@ namespace App
 {
 	// The mode test picks which top-level menu is walked: the one labelled with string 19349 in
 	// the first branch, the one labelled with string 19334 in the other.
-	if(!BooleanNegator.Invoke(AppHost.Execute()))
+	if(!SettingsTitlesOnlyView.Invoke(SettingsDefault.Invoke()))
 	{
 		int i;
-		for(i = 0; i < CountReader2.Invoke(InstanceHolder149.Invoke(mainMenu)); i++)
+		for(i = 0; i < CollectionCount.Invoke(ToolStripItems.Invoke(mainMenu)); i++)
 		{
-			if (ServiceHolder115.Execute(ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(mainMenu), i)), ResourceLookup.GetString(19349)))
+			if (StringCompareEqual.Invoke(ToolStripItemText.Invoke(ToolStripItemCollectionItem.Invoke(ToolStripItems.Invoke(mainMenu), i)), ResourceLookup.GetString(19349)))
 			{
-				ToolStripMenuItem viewMenu = (ToolStripMenuItem) ProtectedHolder48.Invoke(InstanceHolder149.Invoke(mainMenu), i);
-				if(!DropDownCheck.Invoke(viewMenu))
+				ToolStripMenuItem viewMenu = (ToolStripMenuItem) ToolStripItemCollectionItem.Invoke(ToolStripItems.Invoke(mainMenu), i);
+				if(!ToolStripMenuItemHasDropDownItems.Invoke(viewMenu))
 					return;
-				for(int j = 0; j < CountReader2.Invoke(InstanceHolder089.Invoke(viewMenu)); j++)
+				for(int j = 0; j < CollectionCount.Invoke(ToolStripMenuItemDropDownItems.Invoke(viewMenu)); j++)
 				{
 					// Separators are skipped because the cast below would throw on them. Deeper
 					// levels have no such test, so every entry below this level must be a
 					// ToolStripMenuItem.
-					if(!(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(viewMenu), j) is ToolStripSeparator))
+					if(!(ToolStripItemCollectionItem.Invoke(ToolStripMenuItemDropDownItems.Invoke(viewMenu), j) is ToolStripSeparator))
 					{
 						// An entry whose label matches string 19372 ends the scan, so entries
 						// after it are never cleared.
-						if (ServiceHolder115.Execute(ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(viewMenu), j)), ResourceLookup.GetString(19372)))
+						if (StringCompareEqual.Invoke(ToolStripItemText.Invoke(ToolStripItemCollectionItem.Invoke(ToolStripMenuItemDropDownItems.Invoke(viewMenu), j)), ResourceLookup.GetString(19372)))
 							return;
-						ToolStripMenuItem viewSubMenu = (ToolStripMenuItem) ProtectedHolder48.Invoke(InstanceHolder089.Invoke(viewMenu), j);
-						if (ProtectedHolder128.Invoke(viewSubMenu))
+						ToolStripMenuItem viewSubMenu = (ToolStripMenuItem) ToolStripItemCollectionItem.Invoke(ToolStripMenuItemDropDownItems.Invoke(viewMenu), j);
+						if (ToolStripMenuItemChecked.Invoke(viewSubMenu))
 						{
-							ServiceHolder066.Invoke(viewSubMenu, false);
+							SetToolStripMenuItemChecked.Invoke(viewSubMenu, false);
 							// A checked entry without a drop-down ends the method, since it has
 							// nothing below it to clear.
-							if(!DropDownCheck.Invoke(viewSubMenu))
+							if(!ToolStripMenuItemHasDropDownItems.Invoke(viewSubMenu))
 								return;
-							for(int k = 0; k < CountReader2.Invoke(InstanceHolder089.Invoke(viewSubMenu)); k++)
+							for(int k = 0; k < CollectionCount.Invoke(ToolStripMenuItemDropDownItems.Invoke(viewSubMenu)); k++)
 							{
-								InstanceHolder097.Execute();
-								ToolStripMenuItem viewChildMenu = (ToolStripMenuItem) ProtectedHolder48.Invoke(InstanceHolder089.Invoke(viewSubMenu), k);
-								if (ProtectedHolder128.Invoke(viewChildMenu))
+								ApplicationDoEvents.Invoke();
+								ToolStripMenuItem viewChildMenu = (ToolStripMenuItem) ToolStripItemCollectionItem.Invoke(ToolStripMenuItemDropDownItems.Invoke(viewSubMenu), k);
+								if (ToolStripMenuItemChecked.Invoke(viewChildMenu))
 								{
-									ServiceHolder066.Invoke(viewChildMenu, false);
-									if(!DropDownCheck.Invoke(viewChildMenu))
+									SetToolStripMenuItemChecked.Invoke(viewChildMenu, false);
+									if(!ToolStripMenuItemHasDropDownItems.Invoke(viewChildMenu))
 										return;
-									for(int l = 0; l < CountReader2.Invoke(InstanceHolder089.Invoke(viewChildMenu)); l++)
+									for(int l = 0; l < CollectionCount.Invoke(ToolStripMenuItemDropDownItems.Invoke(viewChildMenu)); l++)
 									{
-										ToolStripMenuItem viewGrandchildMenu = (ToolStripMenuItem) ProtectedHolder48.Invoke(InstanceHolder089.Invoke(viewChildMenu), l);
-										if (ProtectedHolder128.Invoke(viewGrandchildMenu))
+										ToolStripMenuItem viewGrandchildMenu = (ToolStripMenuItem) ToolStripItemCollectionItem.Invoke(ToolStripMenuItemDropDownItems.Invoke(viewChildMenu), l);
+										if (ToolStripMenuItemChecked.Invoke(viewGrandchildMenu))
 										{
-											ServiceHolder066.Invoke(viewGrandchildMenu, false);
+											SetToolStripMenuItemChecked.Invoke(viewGrandchildMenu, false);
 											return;
 										}
 									}
@@ -76,33 +76,33 @@ namespace App
 	else
 	{
 		int i;
-		for(i = 0; i < CountReader2.Invoke(InstanceHolder149.Invoke(mainMenu)); i++)
+		for(i = 0; i < CollectionCount.Invoke(ToolStripItems.Invoke(mainMenu)); i++)
 		{
-			if (ServiceHolder115.Execute(ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(mainMenu), i)), ResourceLookup.GetString(19334)))
+			if (StringCompareEqual.Invoke(ToolStripItemText.Invoke(ToolStripItemCollectionItem.Invoke(ToolStripItems.Invoke(mainMenu), i)), ResourceLookup.GetString(19334)))
 			{
-				ToolStripMenuItem taskMenu = (ToolStripMenuItem) ProtectedHolder48.Invoke(InstanceHolder149.Invoke(mainMenu), i);
+				ToolStripMenuItem taskMenu = (ToolStripMenuItem) ToolStripItemCollectionItem.Invoke(ToolStripItems.Invoke(mainMenu), i);
 				// Break has the same effect as return here, because nothing follows the loop.
-				if(!DropDownCheck.Invoke(taskMenu))
+				if(!ToolStripMenuItemHasDropDownItems.Invoke(taskMenu))
 					break;
-				for(int j = 0; j < CountReader2.Invoke(InstanceHolder089.Invoke(taskMenu)); j++)
+				for(int j = 0; j < CollectionCount.Invoke(ToolStripMenuItemDropDownItems.Invoke(taskMenu)); j++)
 				{
-					InstanceHolder097.Execute();
-					if(!(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(taskMenu), j) is ToolStripSeparator))
+					ApplicationDoEvents.Invoke();
+					if(!(ToolStripItemCollectionItem.Invoke(ToolStripMenuItemDropDownItems.Invoke(taskMenu), j) is ToolStripSeparator))
 					{
-						if (ServiceHolder115.Execute(ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(taskMenu), j)), ResourceLookup.GetString(19372)))
+						if (StringCompareEqual.Invoke(ToolStripItemText.Invoke(ToolStripItemCollectionItem.Invoke(ToolStripMenuItemDropDownItems.Invoke(taskMenu), j)), ResourceLookup.GetString(19372)))
 							return;
-						ToolStripMenuItem taskSubMenu = (ToolStripMenuItem) ProtectedHolder48.Invoke(InstanceHolder089.Invoke(taskMenu), j);
-						if (ProtectedHolder128.Invoke(taskSubMenu))
+						ToolStripMenuItem taskSubMenu = (ToolStripMenuItem) ToolStripItemCollectionItem.Invoke(ToolStripMenuItemDropDownItems.Invoke(taskMenu), j);
+						if (ToolStripMenuItemChecked.Invoke(taskSubMenu))
 						{
-							ServiceHolder066.Invoke(taskSubMenu, false);
-							if(!DropDownCheck.Invoke(taskSubMenu))
+							SetToolStripMenuItemChecked.Invoke(taskSubMenu, false);
+							if(!ToolStripMenuItemHasDropDownItems.Invoke(taskSubMenu))
 								return;
-							for(int k = 0; k < CountReader2.Invoke(InstanceHolder089.Invoke(taskSubMenu)); k++)
+							for(int k = 0; k < CollectionCount.Invoke(ToolStripMenuItemDropDownItems.Invoke(taskSubMenu)); k++)
 							{
-								ToolStripMenuItem taskChildMenu = (ToolStripMenuItem) ProtectedHolder48.Invoke(InstanceHolder089.Invoke(taskSubMenu), k);
-								if (ProtectedHolder128.Invoke(taskChildMenu))
+								ToolStripMenuItem taskChildMenu = (ToolStripMenuItem) ToolStripItemCollectionItem.Invoke(ToolStripMenuItemDropDownItems.Invoke(taskSubMenu), k);
+								if (ToolStripMenuItemChecked.Invoke(taskChildMenu))
 								{
-									ServiceHolder066.Invoke(taskChildMenu, false);
+									SetToolStripMenuItemChecked.Invoke(taskChildMenu, false);
 									return;
 								}
 							}
@@ -125,56 +125,56 @@ namespace App
 private void SetMenuItemChecked(bool directOnly, string tag)
 {
 	bool isFound = false;
-	if(!BooleanNegator.Invoke(AppHost.Execute()))
+	if(!SettingsTitlesOnlyView.Invoke(SettingsDefault.Invoke()))
 	{
 		int i;
-		for(i = 0; i < CountReader2.Invoke(InstanceHolder149.Invoke(mainMenu)); i++)
+		for(i = 0; i < CollectionCount.Invoke(ToolStripItems.Invoke(mainMenu)); i++)
 		{
-			if (ServiceHolder115.Execute(ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(mainMenu), i)), ResourceLookup.GetString(19349)))
+			if (StringCompareEqual.Invoke(ToolStripItemText.Invoke(ToolStripItemCollectionItem.Invoke(ToolStripItems.Invoke(mainMenu), i)), ResourceLookup.GetString(19349)))
 			{
-				ToolStripMenuItem viewMenu = (ToolStripMenuItem) ProtectedHolder48.Invoke(InstanceHolder149.Invoke(mainMenu), i);
-				if(!DropDownCheck.Invoke(viewMenu))
+				ToolStripMenuItem viewMenu = (ToolStripMenuItem) ToolStripItemCollectionItem.Invoke(ToolStripItems.Invoke(mainMenu), i);
+				if(!ToolStripMenuItemHasDropDownItems.Invoke(viewMenu))
 					return;
-				for(int j = 0; j < CountReader2.Invoke(InstanceHolder089.Invoke(viewMenu)); j++)
+				for(int j = 0; j < CollectionCount.Invoke(ToolStripMenuItemDropDownItems.Invoke(viewMenu)); j++)
 				{
-					if(!(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(viewMenu), j) is ToolStripSeparator))
+					if(!(ToolStripItemCollectionItem.Invoke(ToolStripMenuItemDropDownItems.Invoke(viewMenu), j) is ToolStripSeparator))
 					{
-						if (ServiceHolder115.Execute(ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(viewMenu), j)), ResourceLookup.GetString(19372)))
+						if (StringCompareEqual.Invoke(ToolStripItemText.Invoke(ToolStripItemCollectionItem.Invoke(ToolStripMenuItemDropDownItems.Invoke(viewMenu), j)), ResourceLookup.GetString(19372)))
 							return;
-						ToolStripMenuItem viewSubMenu = (ToolStripMenuItem) ProtectedHolder48.Invoke(InstanceHolder089.Invoke(viewMenu), j);
+						ToolStripMenuItem viewSubMenu = (ToolStripMenuItem) ToolStripItemCollectionItem.Invoke(ToolStripMenuItemDropDownItems.Invoke(viewMenu), j);
 						if (directOnly)
 						{
-							if (StringMatcher.Invoke(TextAccessor.Invoke(InstanceHolder145.Invoke(viewSubMenu)), tag, StringComparison.OrdinalIgnoreCase))
+							if (StringEquals.Invoke(ConversionsToString.Invoke(ToolStripItemTag.Invoke(viewSubMenu)), tag, StringComparison.OrdinalIgnoreCase))
 							{
-								ServiceHolder066.Invoke(viewSubMenu, true);
+								SetToolStripMenuItemChecked.Invoke(viewSubMenu, true);
 								return;
 							}
 						}
 						else
 						{
-							if (DropDownCheck.Invoke(viewSubMenu))
+							if (ToolStripMenuItemHasDropDownItems.Invoke(viewSubMenu))
 							{
 								//Search for sub item first
-								for(int k = 0; k < CountReader2.Invoke(InstanceHolder089.Invoke(viewSubMenu)); k++)
+								for(int k = 0; k < CollectionCount.Invoke(ToolStripMenuItemDropDownItems.Invoke(viewSubMenu)); k++)
 								{
-									InstanceHolder097.Execute();
-									ToolStripMenuItem viewChildMenu = (ToolStripMenuItem) ProtectedHolder48.Invoke(InstanceHolder089.Invoke(viewSubMenu), k);
-									if (DropDownCheck.Invoke(viewChildMenu))
+									ApplicationDoEvents.Invoke();
+									ToolStripMenuItem viewChildMenu = (ToolStripMenuItem) ToolStripItemCollectionItem.Invoke(ToolStripMenuItemDropDownItems.Invoke(viewSubMenu), k);
+									if (ToolStripMenuItemHasDropDownItems.Invoke(viewChildMenu))
 									{
-										for(int l = 0; l < CountReader2.Invoke(InstanceHolder089.Invoke(viewChildMenu)); l++)
+										for(int l = 0; l < CollectionCount.Invoke(ToolStripMenuItemDropDownItems.Invoke(viewChildMenu)); l++)
 										{
-											ToolStripMenuItem viewGrandchildMenu = (ToolStripMenuItem) ProtectedHolder48.Invoke(InstanceHolder089.Invoke(viewChildMenu), l);
-											if (StringMatcher.Invoke(TextAccessor.Invoke(InstanceHolder145.Invoke(viewGrandchildMenu)), tag, StringComparison.OrdinalIgnoreCase))
+											ToolStripMenuItem viewGrandchildMenu = (ToolStripMenuItem) ToolStripItemCollectionItem.Invoke(ToolStripMenuItemDropDownItems.Invoke(viewChildMenu), l);
+											if (StringEquals.Invoke(ConversionsToString.Invoke(ToolStripItemTag.Invoke(viewGrandchildMenu)), tag, StringComparison.OrdinalIgnoreCase))
 											{
-												ServiceHolder066.Invoke(viewGrandchildMenu, true);
+												SetToolStripMenuItemChecked.Invoke(viewGrandchildMenu, true);
 												isFound = true;
 												break;
 											}
 										}
 									}
-									else if (StringMatcher.Invoke(TextAccessor.Invoke(InstanceHolder145.Invoke(viewChildMenu)), tag, StringComparison.OrdinalIgnoreCase))
+									else if (StringEquals.Invoke(ConversionsToString.Invoke(ToolStripItemTag.Invoke(viewChildMenu)), tag, StringComparison.OrdinalIgnoreCase))
 									{
-										ServiceHolder066.Invoke(viewChildMenu, true);
+										SetToolStripMenuItemChecked.Invoke(viewChildMenu, true);
 										isFound = true;
 										break;
 									}
@@ -182,7 +182,7 @@ private void SetMenuItemChecked(bool directOnly, string tag)
 									// leaving the loop.
 									if (isFound)
 									{
-										ServiceHolder066.Invoke(viewChildMenu, true);
+										SetToolStripMenuItemChecked.Invoke(viewChildMenu, true);
 										break;
 									}
 								}
@@ -192,7 +192,7 @@ private void SetMenuItemChecked(bool directOnly, string tag)
 						// entry makes the whole path show as checked.
 						if (isFound)
 						{
-							ServiceHolder066.Invoke(viewSubMenu, true);
+							SetToolStripMenuItemChecked.Invoke(viewSubMenu, true);
 							return;
 						}
 					}
@@ -204,46 +204,46 @@ private void SetMenuItemChecked(bool directOnly, string tag)
 	else
 	{
 		int i;
-		for(i = 0; i < CountReader2.Invoke(InstanceHolder149.Invoke(mainMenu)); i++)
+		for(i = 0; i < CollectionCount.Invoke(ToolStripItems.Invoke(mainMenu)); i++)
 		{
-			if (ServiceHolder115.Execute(ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(mainMenu), i)), ResourceLookup.GetString(19334)))
+			if (StringCompareEqual.Invoke(ToolStripItemText.Invoke(ToolStripItemCollectionItem.Invoke(ToolStripItems.Invoke(mainMenu), i)), ResourceLookup.GetString(19334)))
 			{
-				ToolStripMenuItem taskMenu = (ToolStripMenuItem) ProtectedHolder48.Invoke(InstanceHolder149.Invoke(mainMenu), i);
-				if(!DropDownCheck.Invoke(taskMenu))
+				ToolStripMenuItem taskMenu = (ToolStripMenuItem) ToolStripItemCollectionItem.Invoke(ToolStripItems.Invoke(mainMenu), i);
+				if(!ToolStripMenuItemHasDropDownItems.Invoke(taskMenu))
 					break;
-				for(int j = 0; j < CountReader2.Invoke(InstanceHolder089.Invoke(taskMenu)); j++)
+				for(int j = 0; j < CollectionCount.Invoke(ToolStripMenuItemDropDownItems.Invoke(taskMenu)); j++)
 				{
-					InstanceHolder097.Execute();
-					if(!(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(taskMenu), j) is ToolStripSeparator))
+					ApplicationDoEvents.Invoke();
+					if(!(ToolStripItemCollectionItem.Invoke(ToolStripMenuItemDropDownItems.Invoke(taskMenu), j) is ToolStripSeparator))
 					{
-						if (ServiceHolder115.Execute(ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder089.Invoke(taskMenu), j)), ResourceLookup.GetString(19372)))
+						if (StringCompareEqual.Invoke(ToolStripItemText.Invoke(ToolStripItemCollectionItem.Invoke(ToolStripMenuItemDropDownItems.Invoke(taskMenu), j)), ResourceLookup.GetString(19372)))
 							return;
-						ToolStripMenuItem taskSubMenu = (ToolStripMenuItem) ProtectedHolder48.Invoke(InstanceHolder089.Invoke(taskMenu), j);
+						ToolStripMenuItem taskSubMenu = (ToolStripMenuItem) ToolStripItemCollectionItem.Invoke(ToolStripMenuItemDropDownItems.Invoke(taskMenu), j);
 						// This menu is searched only two levels deep. A drop-down's children are
 						// compared; otherwise the entry itself is.
-						if (DropDownCheck.Invoke(taskSubMenu))
+						if (ToolStripMenuItemHasDropDownItems.Invoke(taskSubMenu))
 						{
-							for(int k = 0; k < CountReader2.Invoke(InstanceHolder089.Invoke(taskSubMenu)); k++)
+							for(int k = 0; k < CollectionCount.Invoke(ToolStripMenuItemDropDownItems.Invoke(taskSubMenu)); k++)
 							{
-								ToolStripMenuItem taskChildMenu = (ToolStripMenuItem) ProtectedHolder48.Invoke(InstanceHolder089.Invoke(taskSubMenu), k);
-								if (StringMatcher.Invoke(TextAccessor.Invoke(InstanceHolder145.Invoke(taskChildMenu)), tag, StringComparison.OrdinalIgnoreCase))
+								ToolStripMenuItem taskChildMenu = (ToolStripMenuItem) ToolStripItemCollectionItem.Invoke(ToolStripMenuItemDropDownItems.Invoke(taskSubMenu), k);
+								if (StringEquals.Invoke(ConversionsToString.Invoke(ToolStripItemTag.Invoke(taskChildMenu)), tag, StringComparison.OrdinalIgnoreCase))
 								{
-									ServiceHolder066.Invoke(taskChildMenu, true);
+									SetToolStripMenuItemChecked.Invoke(taskChildMenu, true);
 									isFound = true;
 									break;
 								}
 							}
 						}
-						else if (StringMatcher.Invoke(TextAccessor.Invoke(InstanceHolder145.Invoke(taskSubMenu)), tag, StringComparison.OrdinalIgnoreCase))
+						else if (StringEquals.Invoke(ConversionsToString.Invoke(ToolStripItemTag.Invoke(taskSubMenu)), tag, StringComparison.OrdinalIgnoreCase))
 						{
-							ServiceHolder066.Invoke(taskSubMenu, true);
+							SetToolStripMenuItemChecked.Invoke(taskSubMenu, true);
 							return;
 						}
 						// This checks the parent of a child hit; a hit on the entry itself has
 						// already returned.
 						if (isFound)
 						{
-							ServiceHolder066.Invoke(taskSubMenu, true);
+							SetToolStripMenuItemChecked.Invoke(taskSubMenu, true);
 							return;
 						}
 					}

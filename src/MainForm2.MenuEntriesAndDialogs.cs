@@ -19,7 +19,7 @@ namespace App
                         int entryIndex = 0;
                         while (entryIndex < groupItem.DropDownItems.Count)
                         {
-                            InstanceHolder097.Call();
+                            ApplicationDoEvents.Invoke();
                             // Every entry must have a non-null Tag; ToString() on a null Tag
                             // throws.
                             if (string.Equals(groupItem.DropDownItems[entryIndex].Tag.ToString(), oldPath, System.StringComparison.OrdinalIgnoreCase))
@@ -29,7 +29,7 @@ namespace App
                                 // kept. "C:\Pics\Cats" yields "Cats".
                                 string oldName = oldPath.Substring(oldPath.LastIndexOf('\\') + 1);
                                 string newName = newPath.Substring(newPath.LastIndexOf('\\') + 1);
-                                if (InstanceHolder059.Invoke(groupItem.DropDownItems[entryIndex].Text, ResourceLookup.GetString(10344) + oldName))
+                                if (StringEndsWith.Invoke(groupItem.DropDownItems[entryIndex].Text, ResourceLookup.GetString(10344) + oldName))
                                 {
                                     groupItem.DropDownItems[entryIndex].Text = groupItem.DropDownItems[entryIndex].Text.Replace(ResourceLookup.GetString(10344) + oldName, ResourceLookup.GetString(10344) + newName);
                                 }
@@ -61,7 +61,7 @@ namespace App
             int recordIndex = 0;
             while (recordIndex < CatalogScanner.ScanRecords.Count)
             {
-                InstanceHolder097.Call();
+                ApplicationDoEvents.Invoke();
                 CatalogScanner.ScanRecord record = CatalogScanner.ScanRecords[recordIndex];
                 // Only the first matching record loses its menu item and is then removed, so a later call for
                 // the same name finds no record.
@@ -79,8 +79,8 @@ namespace App
             int controlIndex = 0;
             while (controlIndex < leftPanel.Controls.Count)
             {
-                InstanceHolder097.Call();
-                if (InternalHolder39.Invoke(leftPanel.Controls[controlIndex]))
+                ApplicationDoEvents.Invoke();
+                if (ControlVisible.Invoke(leftPanel.Controls[controlIndex]))
                 {
                     // Controls without a Tag cannot match and are skipped.
                     if (leftPanel.Controls[controlIndex].Tag != null)
@@ -101,7 +101,7 @@ namespace App
             int recordIndex = 0;
             while (recordIndex < CatalogScanner.ScanRecords.Count)
             {
-                InstanceHolder097.Call();
+                ApplicationDoEvents.Invoke();
                 CatalogScanner.ScanRecord record = CatalogScanner.ScanRecords[recordIndex];
                 // Only the first matching record loses its menu item and is then removed, so a later call for
                 // the same name finds no record.
@@ -119,8 +119,8 @@ namespace App
             int controlIndex = 0;
             while (controlIndex < rightPanel.Controls.Count)
             {
-                InstanceHolder097.Call();
-                if (InternalHolder39.Invoke(rightPanel.Controls[controlIndex]))
+                ApplicationDoEvents.Invoke();
+                if (ControlVisible.Invoke(rightPanel.Controls[controlIndex]))
                 {
                     if (rightPanel.Controls[controlIndex].Tag != null)
                     {
@@ -166,7 +166,7 @@ namespace App
             if (e.KeyChar == '|' || (e.KeyChar == '\\' || (e.KeyChar == '/' || (e.KeyChar == ':' || (e.KeyChar == '"' || (e.KeyChar == '*' || (e.KeyChar == '?' || (e.KeyChar == '<' || e.KeyChar == '>'))))))))
             {
                 e.Handled = true;
-                ServiceHolder076.Call();
+                SystemSoundsBeepPlay.Invoke();
             }
         }
         private void ShowAboutForm(object sender, System.EventArgs e)
@@ -177,12 +177,12 @@ namespace App
             {
                 if (form is AboutForm)
                 {
-                    ServiceHolder090.Invoke((AboutForm)form);
+                    ControlBringToFront.Invoke((AboutForm)form);
                     return;
                 }
             }
             AboutForm dialog = new AboutForm();
-            AppRunner.Invoke(dialog);
+            ControlShow.Invoke(dialog);
         }
         private void ShowPasswordChangeForm(object sender, System.EventArgs e)
         {
@@ -192,12 +192,12 @@ namespace App
             {
                 if (form is PasswordChangeForm)
                 {
-                    ServiceHolder090.Invoke((PasswordChangeForm)form);
+                    ControlBringToFront.Invoke((PasswordChangeForm)form);
                     return;
                 }
             }
             PasswordChangeForm dialog = new PasswordChangeForm();
-            AppRunner.Invoke(dialog);
+            ControlShow.Invoke(dialog);
         }
         public void InitializeMenuState()
         {
@@ -205,12 +205,12 @@ namespace App
             autoSaveTimer.Enabled = false;
             // With scanning off, OnReminderTick leaves the timer stopped and shows nothing.
             CatalogScanner.EnableScanning = false;
-            ServiceHolder005.Invoke(menuSeparator, false);
-            ServiceHolder005.Invoke(saveMenuItem2, false);
-            ServiceHolder005.Invoke(webPageMenuItem, false);
-            ServiceHolder040.Invoke(copyMenuItem3, true);
+            SetToolStripItemVisible.Invoke(menuSeparator, false);
+            SetToolStripItemVisible.Invoke(saveMenuItem2, false);
+            SetToolStripItemVisible.Invoke(webPageMenuItem, false);
+            SetToolStripItemEnabled.Invoke(copyMenuItem3, true);
             copyMenuItem3.Text = ResourceLookup.GetString(15067);
-            ServiceHolder040.Invoke(pasteMenuItem, true);
+            SetToolStripItemEnabled.Invoke(pasteMenuItem, true);
             pasteMenuItem.Text = ResourceLookup.GetString(15569);
         }
         private void OnReminderTick(object sender, System.EventArgs e)
@@ -224,7 +224,7 @@ namespace App
                 float amount = 14.99f;
                 // amount.ToString() uses the current culture, so 14.99 may appear as "14,99".
                 System.Windows.Forms.DialogResult result = System.Windows.Forms.MessageBox.Show(message + amount.ToString(), ResourceLookup.GetString(26155), System.Windows.Forms.MessageBoxButtons.OK);
-                ServiceHolder090.Call(this);
+                ControlBringToFront.Invoke(this);
                 autoSaveTimer.Enabled = true;
             }
         }

@@ -470,7 +470,7 @@ namespace App
                 }
             }
 
-            if (!ImageValidator.IsValid(AppHost.Current()))
+            if (!SettingsShowRandomImage.Invoke(SettingsDefault.Invoke()))
                 this.ApplyToSecondaryPanel(parentSection, true);
 
             // Select the renamed file

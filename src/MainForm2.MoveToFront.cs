@@ -11,8 +11,8 @@ namespace App
         /// </summary>
         private void MoveSelectedToFront(object sender, System.EventArgs e)
         {
-            string path = TextAccessor.Invoke(TagAccessor.Invoke(galleryFolderContextMenu));
-            System.IO.DirectoryInfo selectedDir = DirectoryInfoFactory.Call(path);
+            string path = ConversionsToString.Invoke(ControlTag.Invoke(galleryFolderContextMenu));
+            System.IO.DirectoryInfo selectedDir = NewDirectoryInfo.Invoke(path);
             MainForm2.ImageEntry sourceEntry, targetEntry;
             string folderPath;
             System.Collections.Generic.List<string> subFolders;
@@ -53,7 +53,7 @@ namespace App
 
             // Only a path whose attributes include FileAttributes.Directory takes the folder
             // branch. Everything else falls through to the file handling further down.
-            if ((InstanceHolder012.Invoke(selectedDir) & System.IO.FileAttributes.Directory) == System.IO.FileAttributes.Directory)
+            if ((FileSystemInfoAttributes.Invoke(selectedDir) & System.IO.FileAttributes.Directory) == System.IO.FileAttributes.Directory)
             {
                 // sourceEntry is looked up by the full path and targetEntry by the relative path.
                 // Both must have a non-blank Name, or the method reports the 25536 message and
@@ -83,7 +83,7 @@ namespace App
                 }
                 // Removes targetEntry.Name and its trailing separator from path, so folderPath now
                 // holds whatever lies below the target.
-                folderPath = StringRemover.Invoke(
+                folderPath = StringReplace.Invoke(
                     path,
                     EnsureTrailingSeparator(
                         targetEntry.Name
@@ -95,19 +95,19 @@ namespace App
                 // renamed is then the one directly under targetEntry.Name, not path itself.
                 // Otherwise path is renamed as it is.
                 if (
-                    ServiceHolder043.Invoke(
+                    StringContains.Invoke(
                         folderPath,
                         ResourceLookup.GetString(1586)
                     )
                 )
                 {
-                    folderPath = InstanceHolder109.Call(
+                    folderPath = StringConcat.Invoke(
                         targetEntry.Name,
                         ResourceLookup.GetString(1586),
-                        ProtectedHolder20.Invoke(
+                        StringSubstring.Invoke(
                             folderPath,
                             0,
-                            SeparatorFinder.Invoke(
+                            StringIndexOf.Invoke(
                                 folderPath,
                                 ResourceLookup.GetString(1586)
                             )
@@ -121,14 +121,14 @@ namespace App
                 // The sibling folders of targetEntry.Name are sorted with PathComparer, so the
                 // first one left after filtering is the neighbour whose number the new name must
                 // come before.
-                subFolders = InternalHolder64.Call();
-                RangeAdder.Invoke(
+                subFolders = NewStringList.Invoke();
+                ListAddRange.Invoke(
                     subFolders,
-                    ServiceHolder013.Call(
+                    DirectoryGetDirectories.Invoke(
                         targetEntry.Name
                     )
                 );
-                ListSorter.Invoke(
+                ListSort.Invoke(
                     subFolders,
                     new MainForm2.PathComparer()
                 );
@@ -139,32 +139,32 @@ namespace App
                 // stays 0.
                 while (
                     folderIndex <
-                    ListCounter.Invoke(
+                    ListCount.Invoke(
                         subFolders
                     )
                 )
                 {
-                    folderInfo = DirectoryInfoFactory.Call(
-                        ServiceHolder029.Invoke(
+                    folderInfo = NewDirectoryInfo.Invoke(
+                        ListItem.Invoke(
                             subFolders,
                             folderIndex
                         )
                     );
                     if (
-                        (InstanceHolder012.Invoke(
+                        (FileSystemInfoAttributes.Invoke(
                             folderInfo
                         ) & System.IO.FileAttributes.Directory) !=
                         System.IO.FileAttributes.Directory ||
-                        (InstanceHolder012.Invoke(
+                        (FileSystemInfoAttributes.Invoke(
                             folderInfo
                         ) & System.IO.FileAttributes.System) ==
                         System.IO.FileAttributes.System ||
-                        (InstanceHolder012.Invoke(
+                        (FileSystemInfoAttributes.Invoke(
                             folderInfo
                         ) & System.IO.FileAttributes.Hidden) == System.IO.FileAttributes.Hidden
                     )
                     {
-                        InstanceHolder092.Invoke(
+                        ListRemoveAt.Invoke(
                             subFolders,
                             folderIndex
                         );
@@ -182,17 +182,17 @@ namespace App
                 // With no folder left, chars is empty and number stays "". The fallback further
                 // down then applies.
                 chars =
-                    ListCounter.Invoke(
+                    ListCount.Invoke(
                         subFolders
                     ) > 0
-                        ? CharArrayConverter.Invoke(
-                            ProtectedHolder88.Invoke(
-                                ServiceHolder029.Invoke(
+                        ? StringToCharArray.Invoke(
+                            StringSubstring.Invoke(
+                                ListItem.Invoke(
                                     subFolders,
                                     firstFolderIndex
                                 ),
-                                StringIndexer.Invoke(
-                                    ServiceHolder029.Invoke(
+                                StringLastIndexOf.Invoke(
+                                    ListItem.Invoke(
                                         subFolders,
                                         firstFolderIndex
                                     ),
@@ -210,7 +210,7 @@ namespace App
                 for (charIndex = 0; charIndex < chars.Length; charIndex++)
                 {
                     if (
-                        !InstanceHolder138.Call(
+                        !CharIsDigit.Invoke(
                             chars[charIndex]
                         )
                     )
@@ -218,7 +218,7 @@ namespace App
                         if (chars[charIndex] != '.')
                             break;
                         if (
-                            ServiceHolder043.Invoke(
+                            StringContains.Invoke(
                                 number,
                                 ResourceLookup.GetString(2804)
                             )
@@ -226,7 +226,7 @@ namespace App
                             break;
                     }
                     number =
-                        PathSeparatorAppender.Call(
+                        StringConcat.Invoke(
                             number,
                             (object)chars[charIndex]
                         );
@@ -234,15 +234,15 @@ namespace App
                 // Number and name come from different places. The number is read from the
                 // neighbour, while prefix and suffix are read from the folder being renamed, which
                 // is cut at the position returned for '\\'.
-                folderName = ProtectedHolder88.Invoke(
+                folderName = StringSubstring.Invoke(
                     folderPath,
-                    ServiceHolder051.Invoke(
+                    StringLastIndexOf.Invoke(
                         folderPath,
                         '\\'
                     ) + 1
                 );
                 prefix = "";
-                chars = CharArrayConverter.Invoke(
+                chars = StringToCharArray.Invoke(
                     folderName
                 );
                 // Splits the folder's own name. Leading digits and dots are skipped and clear any
@@ -257,13 +257,13 @@ namespace App
                     if (!suffixStarted)
                     {
                         if (
-                            InstanceHolder138.Call(
+                            CharIsDigit.Invoke(
                                 chars[nameIndex]
                             ) ||
                             chars[nameIndex] == '.'
                         )
                         {
-                            InstanceHolder097.Call(
+                            ApplicationDoEvents.Invoke(
                             );
                             prefix = "";
                             continue;
@@ -272,7 +272,7 @@ namespace App
                     if (!suffixStarted && chars[nameIndex] == 'z')
                     {
                         prefix =
-                            PathSeparatorAppender.Call(
+                            StringConcat.Invoke(
                                 prefix,
                                 (object)chars[nameIndex]
                             );
@@ -281,7 +281,7 @@ namespace App
                     {
                         suffixStarted = true;
                         suffix =
-                            PathSeparatorAppender.Call(
+                            StringConcat.Invoke(
                                 suffix,
                                 (object)chars[nameIndex]
                             );
@@ -290,9 +290,9 @@ namespace App
                 // Leading '_' characters are trimmed from the suffix before it is combined with
                 // the prefix.
                 suffix =
-                    ServiceHolder117.Call(
+                    StringConcat.Invoke(
                         prefix,
-                        StartTrimmer.Invoke(
+                        StringTrimStart.Invoke(
                             suffix,
                             new char[] { '_' }
                         )
@@ -307,7 +307,7 @@ namespace App
                 }
                 // Without the 2804 text the width is the length plus 3, so "12" gives a width of
                 // 5. With it, the width is the length alone.
-                padWidth = !ServiceHolder043.Invoke(
+                padWidth = !StringContains.Invoke(
                     number,
                     ResourceLookup.GetString(2804)
                 )
@@ -321,8 +321,8 @@ namespace App
                 // lowered by 0.01, and the width grows by one. "0" therefore ends with a width of
                 // 4.
                 if (
-                    NumberParser.Call(
-                        EndTrimmer.Invoke(
+                    DoubleParse.Invoke(
+                        StringTrimEnd.Invoke(
                             number,
                             new char[] { '.' }
                         )
@@ -332,7 +332,7 @@ namespace App
                 {
                     numericValue = 0.99;
                     number =
-                        InstanceHolder020.Call(
+                        DoubleToString.Invoke(
                             ref numericValue
                         );
                     padWidth++;
@@ -342,14 +342,14 @@ namespace App
                     // Any other value is lowered by 0.01, so "12" becomes 11.99 and "7." becomes
                     // 6.99 once the trailing '.' has been trimmed.
                     double lowered =
-                        NumberParser.Call(
-                            EndTrimmer.Invoke(
+                        DoubleParse.Invoke(
+                            StringTrimEnd.Invoke(
                                 number,
                                 new char[] { '.' }
                             )
                         ) - 0.01;
                     number =
-                        InstanceHolder020.Call(
+                        DoubleToString.Invoke(
                             ref lowered
                         );
                 }
@@ -358,13 +358,13 @@ namespace App
                 // like newFolderPath below, or the path that was checked would not be the one
                 // used.
                 while (
-                    InternalHolder36.Call(
-                        InstanceHolder109.Call(
+                    DirectoryExists.Invoke(
+                        StringConcat.Invoke(
                             targetEntry.Name,
                             ResourceLookup.GetString(1586),
-                            InstanceHolder024.Invoke(
-                                InstanceHolder109.Call(
-                                    ProtectedHolder140.Invoke(
+                            StringTrim.Invoke(
+                                StringConcat.Invoke(
+                                    StringPadLeft.Invoke(
                                         number,
                                         padWidth,
                                         '0'
@@ -379,23 +379,23 @@ namespace App
                 )
                 {
                     double decremented =
-                        NumberParser.Call(
+                        DoubleParse.Invoke(
                             number
                         ) - 0.01;
                     number =
-                        InstanceHolder020.Call(
+                        DoubleToString.Invoke(
                             ref decremented
                         );
                 }
                 // Same construction as the loop condition: the padded number, the 26210 text and
                 // the suffix, with trailing '_' trimmed, placed under targetEntry.Name.
                 newFolderPath =
-                    InstanceHolder109.Call(
+                    StringConcat.Invoke(
                         targetEntry.Name,
                         ResourceLookup.GetString(1586),
-                        InstanceHolder024.Invoke(
-                            InstanceHolder109.Call(
-                                ProtectedHolder140.Invoke(
+                        StringTrim.Invoke(
+                            StringConcat.Invoke(
+                                StringPadLeft.Invoke(
                                     number,
                                     padWidth,
                                     '0'
@@ -408,7 +408,7 @@ namespace App
                     );
                 // newPath is the selected path with folderPath swapped for newFolderPath. When
                 // path itself was renamed, the two are the same.
-                newPath = StringRemover.Invoke(
+                newPath = StringReplace.Invoke(
                     path,
                     folderPath,
                     newFolderPath
@@ -418,7 +418,7 @@ namespace App
                 // unchanged.
                 try
                 {
-                    InternalHolder28.Call(
+                    DirectoryMove.Invoke(
                         folderPath,
                         newFolderPath
                     );
@@ -431,7 +431,7 @@ namespace App
                     );
                     return;
                 }
-                movedPaths = InternalHolder64.Call();
+                movedPaths = NewStringList.Invoke();
                 // Collects the rewritten paths of the source section, FirstIndex to LastIndex
                 // inclusive, before anything is removed. The removal below shifts the indices, so
                 // the copies have to be taken first. The loop stops early if the section runs past
@@ -442,19 +442,19 @@ namespace App
                     pathIndex++
                 )
                 {
-                    InstanceHolder097.Call(
+                    ApplicationDoEvents.Invoke(
                     );
                     if (
                         pathIndex >=
-                        ListCounter.Invoke(
+                        ListCount.Invoke(
                             filePaths
                         )
                     )
                         break;
-                    ItemAdder.Invoke(
+                    ListAdd.Invoke(
                         movedPaths,
-                        StringRemover.Invoke(
-                            ServiceHolder029.Invoke(
+                        StringReplace.Invoke(
+                            ListItem.Invoke(
                                 filePaths,
                                 pathIndex
                             ),
@@ -469,14 +469,14 @@ namespace App
                 // disk rename is not undone.
                 try
                 {
-                    ServiceHolder135.Invoke(
+                    ListRemoveRange.Invoke(
                         filePaths,
                         sourceEntry.FirstIndex,
                         sourceEntry.LastIndex -
                         sourceEntry.FirstIndex +
                         1
                     );
-                    RangeInserter.Invoke(
+                    ListInsertRange.Invoke(
                         filePaths,
                         targetEntry.FirstIndex,
                         movedPaths
@@ -501,19 +501,19 @@ namespace App
                 // case, is relabelled and given the new tooltip. The loop breaks after it.
                 while (
                     controlIndex <
-                    CountReader2.Invoke(
-                        ServiceHolder075.Invoke(
+                    CollectionCount.Invoke(
+                        ControlControls.Invoke(
                             rightPanel
                         )
                     )
                 )
                 {
-                    InstanceHolder097.Call(
+                    ApplicationDoEvents.Invoke(
                     );
                     if (
-                        InternalHolder39.Invoke(
-                            ServiceHolder050.Invoke(
-                                ServiceHolder075.Invoke(
+                        ControlVisible.Invoke(
+                            ControlCollectionItem.Invoke(
+                                ControlControls.Invoke(
                                     rightPanel
                                 ),
                                 controlIndex
@@ -522,9 +522,9 @@ namespace App
                     )
                     {
                         if (
-                            TagAccessor.Invoke(
-                                ServiceHolder050.Invoke(
-                                    ServiceHolder075.Invoke(
+                            ControlTag.Invoke(
+                                ControlCollectionItem.Invoke(
+                                    ControlControls.Invoke(
                                         rightPanel
                                     ),
                                     controlIndex
@@ -534,11 +534,11 @@ namespace App
                         )
                         {
                             if (
-                                StringMatcher.Invoke(
-                                    TextAccessor.Invoke(
-                                        TagAccessor.Invoke(
-                                            ServiceHolder050.Invoke(
-                                                ServiceHolder075.Invoke(
+                                StringEquals.Invoke(
+                                    ConversionsToString.Invoke(
+                                        ControlTag.Invoke(
+                                            ControlCollectionItem.Invoke(
+                                                ControlControls.Invoke(
                                                     rightPanel
                                                 ),
                                                 controlIndex
@@ -550,19 +550,19 @@ namespace App
                                 )
                             )
                             {
-                                LabelNameSetter.Invoke(
-                                    ServiceHolder050.Invoke(
-                                        ServiceHolder075.Invoke(
+                                SetControlTag.Invoke(
+                                    ControlCollectionItem.Invoke(
+                                        ControlControls.Invoke(
                                             rightPanel
                                         ),
                                         controlIndex
                                     ),
                                     newPath
                                 );
-                                ToolTipBinder.Invoke(
+                                ToolTipSetToolTip.Invoke(
                                     HoverTips,
-                                    ServiceHolder050.Invoke(
-                                        ServiceHolder075.Invoke(
+                                    ControlCollectionItem.Invoke(
+                                        ControlControls.Invoke(
                                             rightPanel
                                         ),
                                         controlIndex
@@ -576,12 +576,12 @@ namespace App
                                     galleryFolderPageStart == 0
                                 )
                                 {
-                                    ProtectedHolder82.Invoke(
-                                        ServiceHolder075.Invoke(
+                                    ControlCollectionSetChildIndex.Invoke(
+                                        ControlControls.Invoke(
                                             rightPanel
                                         ),
-                                        ServiceHolder050.Invoke(
-                                            ServiceHolder075.Invoke(
+                                        ControlCollectionItem.Invoke(
+                                            ControlControls.Invoke(
                                                 rightPanel
                                             ),
                                             controlIndex
@@ -603,24 +603,24 @@ namespace App
                 UpdateRightArrows();
                 titleIndex = 0;
                 // Every title record whose Code compares against folderPath through
-                // InstanceHolder095 gets folderPath in its Code swapped for newFolderPath. Each
+                // StringStartsWith gets folderPath in its Code swapped for newFolderPath. Each
                 // record is read, changed and written back at the same index.
                 while (
                     titleIndex <
-                    ServiceHolder118.Invoke(
+                    ListCount.Invoke(
                         CatalogScanner.TitleRecords
                     )
                 )
                 {
-                    InstanceHolder097.Call(
+                    ApplicationDoEvents.Invoke(
                     );
                     CatalogScanner.ScanRecord titleCandidate =
-                        InstanceHolder011.Invoke(
+                        ListItem.Invoke(
                             CatalogScanner.TitleRecords,
                             titleIndex
                         );
                     if (
-                        InstanceHolder095.Invoke(
+                        StringStartsWith.Invoke(
                             EnsureTrailingSeparator(
                                 titleCandidate.Code
                             ),
@@ -630,17 +630,17 @@ namespace App
                     )
                     {
                         titleRecord =
-                            InstanceHolder011.Invoke(
+                            ListItem.Invoke(
                                 CatalogScanner.TitleRecords,
                                 titleIndex
                             );
                         titleRecord.Code =
-                            StringRemover.Invoke(
+                            StringReplace.Invoke(
                                 titleRecord.Code,
                                 folderPath,
                                 newFolderPath
                             );
-                        ListSetter.Invoke(
+                        SetListItem.Invoke(
                             CatalogScanner.TitleRecords,
                             titleIndex,
                             titleRecord
@@ -653,20 +653,20 @@ namespace App
                 // rewritten.
                 while (
                     scanIndex <
-                    ServiceHolder118.Invoke(
+                    ListCount.Invoke(
                         CatalogScanner.ScanRecords
                     )
                 )
                 {
-                    InstanceHolder097.Call(
+                    ApplicationDoEvents.Invoke(
                     );
                     CatalogScanner.ScanRecord scanCandidate =
-                        InstanceHolder011.Invoke(
+                        ListItem.Invoke(
                             CatalogScanner.ScanRecords,
                             scanIndex
                         );
                     if (
-                        InstanceHolder095.Invoke(
+                        StringStartsWith.Invoke(
                             EnsureTrailingSeparator(
                                 scanCandidate.Code
                             ),
@@ -676,12 +676,12 @@ namespace App
                     )
                     {
                         scanRecord =
-                            InstanceHolder011.Invoke(
+                            ListItem.Invoke(
                                 CatalogScanner.ScanRecords,
                                 scanIndex
                             );
                         scanRecord.Code =
-                            StringRemover.Invoke(
+                            StringReplace.Invoke(
                                 scanRecord.Code,
                                 folderPath,
                                 newFolderPath
@@ -690,12 +690,12 @@ namespace App
                         // then removed. The updated record ends up at scanIndex and the count is
                         // unchanged, so scanIndex++ moves past it without skipping or repeating a
                         // record.
-                        InstanceHolder026.Invoke(
+                        ListInsert.Invoke(
                             CatalogScanner.ScanRecords,
                             scanIndex + 1,
                             scanRecord
                         );
-                        InstanceHolder004.Invoke(
+                        ListRemoveAt.Invoke(
                             CatalogScanner.ScanRecords,
                             scanIndex
                         );
@@ -711,20 +711,20 @@ namespace App
                 // changed here.
                 while (
                     folderMenuIndex <
-                    CountReader2.Invoke(
-                        InstanceHolder149.Invoke(
+                    CollectionCount.Invoke(
+                        ToolStripItems.Invoke(
                             historyBackMenu
                         )
                     )
                 )
                 {
                     if (
-                        InstanceHolder095.Invoke(
+                        StringStartsWith.Invoke(
                             EnsureTrailingSeparator(
-                                TextAccessor.Invoke(
-                                    InstanceHolder145.Invoke(
-                                        ProtectedHolder48.Invoke(
-                                            InstanceHolder149.Invoke(
+                                ConversionsToString.Invoke(
+                                    ToolStripItemTag.Invoke(
+                                        ToolStripItemCollectionItem.Invoke(
+                                            ToolStripItems.Invoke(
                                                 historyBackMenu
                                             ),
                                             folderMenuIndex
@@ -737,18 +737,18 @@ namespace App
                         )
                     )
                     {
-                        TagSetter.Invoke(
-                            ProtectedHolder48.Invoke(
-                                InstanceHolder149.Invoke(
+                        SetToolStripItemTag.Invoke(
+                            ToolStripItemCollectionItem.Invoke(
+                                ToolStripItems.Invoke(
                                     historyBackMenu
                                 ),
                                 folderMenuIndex
                             ),
-                            StringRemover.Invoke(
-                                TextAccessor.Invoke(
-                                    InstanceHolder145.Invoke(
-                                        ProtectedHolder48.Invoke(
-                                            InstanceHolder149.Invoke(
+                            StringReplace.Invoke(
+                                ConversionsToString.Invoke(
+                                    ToolStripItemTag.Invoke(
+                                        ToolStripItemCollectionItem.Invoke(
+                                            ToolStripItems.Invoke(
                                                 historyBackMenu
                                             ),
                                             folderMenuIndex
@@ -766,20 +766,20 @@ namespace App
                 // Same rewrite as for historyBackMenu, applied to the historyForwardMenu items.
                 while (
                     rightMenuIndex <
-                    CountReader2.Invoke(
-                        InstanceHolder149.Invoke(
+                    CollectionCount.Invoke(
+                        ToolStripItems.Invoke(
                             historyForwardMenu
                         )
                     )
                 )
                 {
                     if (
-                        InstanceHolder095.Invoke(
+                        StringStartsWith.Invoke(
                             EnsureTrailingSeparator(
-                                TextAccessor.Invoke(
-                                    InstanceHolder145.Invoke(
-                                        ProtectedHolder48.Invoke(
-                                            InstanceHolder149.Invoke(
+                                ConversionsToString.Invoke(
+                                    ToolStripItemTag.Invoke(
+                                        ToolStripItemCollectionItem.Invoke(
+                                            ToolStripItems.Invoke(
                                                 historyForwardMenu
                                             ),
                                             rightMenuIndex
@@ -792,18 +792,18 @@ namespace App
                         )
                     )
                     {
-                        TagSetter.Invoke(
-                            ProtectedHolder48.Invoke(
-                                InstanceHolder149.Invoke(
+                        SetToolStripItemTag.Invoke(
+                            ToolStripItemCollectionItem.Invoke(
+                                ToolStripItems.Invoke(
                                     historyForwardMenu
                                 ),
                                 rightMenuIndex
                             ),
-                            StringRemover.Invoke(
-                                TextAccessor.Invoke(
-                                    InstanceHolder145.Invoke(
-                                        ProtectedHolder48.Invoke(
-                                            InstanceHolder149.Invoke(
+                            StringReplace.Invoke(
+                                ConversionsToString.Invoke(
+                                    ToolStripItemTag.Invoke(
+                                        ToolStripItemCollectionItem.Invoke(
+                                            ToolStripItems.Invoke(
                                                 historyForwardMenu
                                             ),
                                             rightMenuIndex
@@ -865,14 +865,14 @@ namespace App
             // The folder's files are sorted with PathComparer. Leading directories and system or
             // hidden entries are dropped, and the first file left is the neighbour the new name
             // must sort before.
-            files = InternalHolder64.Call();
-            RangeAdder.Invoke(
+            files = NewStringList.Invoke();
+            ListAddRange.Invoke(
                 files,
-                FileLister.Call(
+                DirectoryGetFiles.Invoke(
                     entry.Name
                 )
             );
-            ListSorter.Invoke(
+            ListSort.Invoke(
                 files,
                 new MainForm2.PathComparer()
             );
@@ -880,32 +880,32 @@ namespace App
             fileIndex = 0;
             while (
                 fileIndex <
-                ListCounter.Invoke(
+                ListCount.Invoke(
                     files
                 )
             )
             {
-                fileInfo = FileInfoFactory.Call(
-                    ServiceHolder029.Invoke(
+                fileInfo = NewFileInfo.Invoke(
+                    ListItem.Invoke(
                         files,
                         fileIndex
                     )
                 );
                 if (
-                    (InstanceHolder012.Invoke(
+                    (FileSystemInfoAttributes.Invoke(
                         fileInfo
                     ) & System.IO.FileAttributes.Directory) ==
                     System.IO.FileAttributes.Directory ||
-                    (InstanceHolder012.Invoke(
+                    (FileSystemInfoAttributes.Invoke(
                         fileInfo
                     ) & System.IO.FileAttributes.System) ==
                     System.IO.FileAttributes.System ||
-                    (InstanceHolder012.Invoke(
+                    (FileSystemInfoAttributes.Invoke(
                         fileInfo
                     ) & System.IO.FileAttributes.Hidden) == System.IO.FileAttributes.Hidden
                 )
                 {
-                    InstanceHolder092.Invoke(
+                    ListRemoveAt.Invoke(
                         files,
                         fileIndex
                     );
@@ -922,16 +922,16 @@ namespace App
             // With no file left, this falls back to path. fileChars is then empty anyway, so
             // fileNumber starts blank.
             firstFileName =
-                ListCounter.Invoke(
+                ListCount.Invoke(
                     files
                 ) > 0
-                    ? ProtectedHolder88.Invoke(
-                        ServiceHolder029.Invoke(
+                    ? StringSubstring.Invoke(
+                        ListItem.Invoke(
                             files,
                             firstFileIndex
                         ),
-                        StringIndexer.Invoke(
-                            ServiceHolder029.Invoke(
+                        StringLastIndexOf.Invoke(
+                            ListItem.Invoke(
                                 files,
                                 firstFileIndex
                             ),
@@ -942,20 +942,20 @@ namespace App
             // The part from the last '.' is taken as the extension (none without a '.') and cut off
             // the end of the name by its length.
             firstExtension =
-                ServiceHolder043.Invoke(
+                StringContains.Invoke(
                     firstFileName,
                     "."
                 )
-                    ? ProtectedHolder88.Invoke(
+                    ? StringSubstring.Invoke(
                         firstFileName,
-                        ServiceHolder051.Invoke(
+                        StringLastIndexOf.Invoke(
                             firstFileName,
                             '.'
                         )
                     )
                     : "";
             firstFileName =
-                ProtectedHolder20.Invoke(
+                StringSubstring.Invoke(
                     firstFileName,
                     0,
                     StringLength.Invoke(
@@ -966,10 +966,10 @@ namespace App
                     )
                 );
             fileChars =
-                ListCounter.Invoke(
+                ListCount.Invoke(
                     files
                 ) > 0
-                    ? CharArrayConverter.Invoke(
+                    ? StringToCharArray.Invoke(
                         firstFileName
                     )
                     : new char[0];
@@ -979,49 +979,49 @@ namespace App
             for (fileCharIndex = 0; fileCharIndex < fileChars.Length; fileCharIndex++)
             {
                 if (
-                    !InstanceHolder138.Call(
+                    !CharIsDigit.Invoke(
                         fileChars[fileCharIndex]
                     )
                 )
                 {
                     if (fileChars[fileCharIndex] != '.') break;
                     if (
-                        ServiceHolder043.Invoke(
+                        StringContains.Invoke(
                             fileNumber,
                             ResourceLookup.GetString(2804)
                         )
                     ) break;
                 }
                 fileNumber =
-                    PathSeparatorAppender.Call(
+                    StringConcat.Invoke(
                         fileNumber,
                         (object)fileChars[fileCharIndex]
                     );
             }
             // Prefix and suffix come from the picture being renamed. Only the number comes from
             // the neighbour, and the file's own extension is kept for the new name.
-            fileName = ProtectedHolder88.Invoke(
+            fileName = StringSubstring.Invoke(
                 path,
-                StringIndexer.Invoke(
+                StringLastIndexOf.Invoke(
                     path,
                     ResourceLookup.GetString(1586)
                 ) + 1
             );
             extension =
-                ServiceHolder043.Invoke(
+                StringContains.Invoke(
                     fileName,
                     "."
                 )
-                    ? ProtectedHolder88.Invoke(
+                    ? StringSubstring.Invoke(
                         fileName,
-                        ServiceHolder051.Invoke(
+                        StringLastIndexOf.Invoke(
                             fileName,
                             '.'
                         )
                     )
                     : "";
             fileName =
-                ProtectedHolder20.Invoke(
+                StringSubstring.Invoke(
                     fileName,
                     0,
                     StringLength.Invoke(
@@ -1032,7 +1032,7 @@ namespace App
                     )
                 );
             nameChars =
-                CharArrayConverter.Invoke(
+                StringToCharArray.Invoke(
                     fileName
                 );
             fileSuffix = "";
@@ -1045,13 +1045,13 @@ namespace App
                 if (!fileSuffixStarted)
                 {
                     if (
-                        InstanceHolder138.Call(
+                        CharIsDigit.Invoke(
                             nameChars[fileNameIndex]
                         ) ||
                         nameChars[fileNameIndex] == '.'
                     )
                     {
-                        InstanceHolder097.Call(
+                        ApplicationDoEvents.Invoke(
                         );
                         filePrefix = "";
                         continue;
@@ -1060,7 +1060,7 @@ namespace App
                 if (!fileSuffixStarted && nameChars[fileNameIndex] == 'z')
                 {
                     filePrefix =
-                        PathSeparatorAppender.Call(
+                        StringConcat.Invoke(
                             filePrefix,
                             (object)nameChars[fileNameIndex]
                         );
@@ -1069,16 +1069,16 @@ namespace App
                 {
                     fileSuffixStarted = true;
                     fileSuffix =
-                        PathSeparatorAppender.Call(
+                        StringConcat.Invoke(
                             fileSuffix,
                             (object)nameChars[fileNameIndex]
                         );
                 }
             }
             fileSuffix =
-                ServiceHolder117.Call(
+                StringConcat.Invoke(
                     filePrefix,
-                    StartTrimmer.Invoke(
+                    StringTrimStart.Invoke(
                         fileSuffix,
                         new char[] { '_' }
                     )
@@ -1092,7 +1092,7 @@ namespace App
                 fileNumber = ResourceLookup.GetString(26254);
             }
             // The same width rule as for folders applies, so "0005" gives a width of 7.
-            filePadWidth = !ServiceHolder043.Invoke(
+            filePadWidth = !StringContains.Invoke(
                 fileNumber,
                 ResourceLookup.GetString(2804)
             )
@@ -1105,8 +1105,8 @@ namespace App
             // Zero becomes 0.99 and any other value is lowered by 0.01, so "0005" becomes 4.99.
             // Unlike the folder branch, the width is not raised for zero.
             if (
-                NumberParser.Call(
-                    EndTrimmer.Invoke(
+                DoubleParse.Invoke(
+                    StringTrimEnd.Invoke(
                         fileNumber,
                         new char[] { '.' }
                     )
@@ -1115,34 +1115,34 @@ namespace App
             {
                 numericValue = 0.99;
                 fileNumber =
-                    InstanceHolder020.Call(
+                    DoubleToString.Invoke(
                         ref numericValue
                     );
             }
             else
             {
                 double lowered =
-                    NumberParser.Call(
-                        EndTrimmer.Invoke(
+                    DoubleParse.Invoke(
+                        StringTrimEnd.Invoke(
                             fileNumber,
                             new char[] { '.' }
                         )
                     ) - 0.01;
                 fileNumber =
-                    InstanceHolder020.Call(
+                    DoubleToString.Invoke(
                         ref lowered
                     );
             }
             // While the check on the candidate path holds, the number drops by 0.01 at a time. The
             // candidate must match newFilePath below exactly, including the extension.
             while (
-                InstanceHolder049.Call(
-                    ServiceHolder006.Call(
+                FileExists.Invoke(
+                    StringConcat.Invoke(
                         entry.Name,
                         ResourceLookup.GetString(1586),
-                        InstanceHolder024.Invoke(
-                            InstanceHolder109.Call(
-                                ProtectedHolder140.Invoke(
+                        StringTrim.Invoke(
+                            StringConcat.Invoke(
+                                StringPadLeft.Invoke(
                                     fileNumber,
                                     filePadWidth,
                                     '0'
@@ -1158,21 +1158,21 @@ namespace App
             )
             {
                 double decremented =
-                    NumberParser.Call(
+                    DoubleParse.Invoke(
                         fileNumber
                     ) - 0.01;
                 fileNumber =
-                    InstanceHolder020.Call(
+                    DoubleToString.Invoke(
                         ref decremented
                     );
             }
             newFilePath =
-                ServiceHolder006.Call(
+                StringConcat.Invoke(
                     entry.Name,
                     ResourceLookup.GetString(1586),
-                    InstanceHolder024.Invoke(
-                        InstanceHolder109.Call(
-                            ProtectedHolder140.Invoke(
+                    StringTrim.Invoke(
+                        StringConcat.Invoke(
+                            StringPadLeft.Invoke(
                                 fileNumber,
                                 filePadWidth,
                                 '0'
@@ -1188,7 +1188,7 @@ namespace App
             // method reports the 26259 message and returns with nothing else touched.
             try
             {
-                FileMover.Call(
+                FileMove.Invoke(
                     path,
                     newFilePath
                 );
@@ -1211,17 +1211,17 @@ namespace App
                 filePathIndex++
             )
             {
-                InstanceHolder097.Call(
+                ApplicationDoEvents.Invoke(
                 );
                 if (
                     filePathIndex >=
-                    ListCounter.Invoke(
+                    ListCount.Invoke(
                         filePaths
                     )
                 ) break;
                 if (
-                    StringMatcher.Invoke(
-                        ServiceHolder029.Invoke(
+                    StringEquals.Invoke(
+                        ListItem.Invoke(
                             filePaths,
                             filePathIndex
                         ),
@@ -1230,14 +1230,14 @@ namespace App
                     )
                 )
                 {
-                    InstanceHolder092.Invoke(
+                    ListRemoveAt.Invoke(
                         filePaths,
                         filePathIndex
                     );
                     break;
                 }
             }
-            ItemInserter.Invoke(
+            ListInsert.Invoke(
                 filePaths,
                 entry.FirstIndex,
                 newFilePath
@@ -1245,23 +1245,23 @@ namespace App
             isLoaded2 = true;
             thumbnailIndex = 0;
             // Only the first thumbnail whose Tag text equals the old path is relabelled and
-            // retipped. When groupIndex is 0, the thumbnail is passed to ProtectedHolder82 with 0
+            // retipped. When groupIndex is 0, the thumbnail is passed to ControlCollectionSetChildIndex with 0
             // and no image is shown. Otherwise the renamed picture is shown.
             while (
                 thumbnailIndex <
-                CountReader2.Invoke(
-                    ServiceHolder075.Invoke(
+                CollectionCount.Invoke(
+                    ControlControls.Invoke(
                         thumbnailPanel
                     )
                 )
             )
             {
-                InstanceHolder097.Call(
+                ApplicationDoEvents.Invoke(
                 );
                 if (
-                    InternalHolder39.Invoke(
-                        ServiceHolder050.Invoke(
-                            ServiceHolder075.Invoke(
+                    ControlVisible.Invoke(
+                        ControlCollectionItem.Invoke(
+                            ControlControls.Invoke(
                                 thumbnailPanel
                             ),
                             thumbnailIndex
@@ -1270,9 +1270,9 @@ namespace App
                 )
                 {
                     if (
-                        TagAccessor.Invoke(
-                            ServiceHolder050.Invoke(
-                                ServiceHolder075.Invoke(
+                        ControlTag.Invoke(
+                            ControlCollectionItem.Invoke(
+                                ControlControls.Invoke(
                                     thumbnailPanel
                                 ),
                                 thumbnailIndex
@@ -1282,11 +1282,11 @@ namespace App
                     )
                     {
                         if (
-                            StringMatcher.Invoke(
-                                TextAccessor.Invoke(
-                                    TagAccessor.Invoke(
-                                        ServiceHolder050.Invoke(
-                                            ServiceHolder075.Invoke(
+                            StringEquals.Invoke(
+                                ConversionsToString.Invoke(
+                                    ControlTag.Invoke(
+                                        ControlCollectionItem.Invoke(
+                                            ControlControls.Invoke(
                                                 thumbnailPanel
                                             ),
                                             thumbnailIndex
@@ -1298,19 +1298,19 @@ namespace App
                             )
                         )
                         {
-                            LabelNameSetter.Invoke(
-                                ServiceHolder050.Invoke(
-                                    ServiceHolder075.Invoke(
+                            SetControlTag.Invoke(
+                                ControlCollectionItem.Invoke(
+                                    ControlControls.Invoke(
                                         thumbnailPanel
                                     ),
                                     thumbnailIndex
                                 ),
                                 newFilePath
                             );
-                            ToolTipBinder.Invoke(
+                            ToolTipSetToolTip.Invoke(
                                 HoverTips,
-                                ServiceHolder050.Invoke(
-                                    ServiceHolder075.Invoke(
+                                ControlCollectionItem.Invoke(
+                                    ControlControls.Invoke(
                                         thumbnailPanel
                                     ),
                                     thumbnailIndex
@@ -1321,12 +1321,12 @@ namespace App
                                 groupIndex == 0
                             )
                             {
-                                ProtectedHolder82.Invoke(
-                                    ServiceHolder075.Invoke(
+                                ControlCollectionSetChildIndex.Invoke(
+                                    ControlControls.Invoke(
                                         thumbnailPanel
                                     ),
-                                    ServiceHolder050.Invoke(
-                                        ServiceHolder075.Invoke(
+                                    ControlCollectionItem.Invoke(
+                                        ControlControls.Invoke(
                                             thumbnailPanel
                                         ),
                                         thumbnailIndex
@@ -1349,32 +1349,32 @@ namespace App
             // Code becomes newFilePath, and the record is written back at the same index.
             while (
                 titleRecordIndex <
-                ServiceHolder118.Invoke(
+                ListCount.Invoke(
                     CatalogScanner.TitleRecords
                 )
             )
             {
-                InstanceHolder097.Call(
+                ApplicationDoEvents.Invoke(
                 );
                 CatalogScanner.ScanRecord fileTitleCandidate =
-                    InstanceHolder011.Invoke(
+                    ListItem.Invoke(
                         CatalogScanner.TitleRecords,
                         titleRecordIndex
                     );
                 if (
-                    StringMatcher.Invoke(
+                    StringEquals.Invoke(
                         fileTitleCandidate.Code,
                         path,
                         System.StringComparison.OrdinalIgnoreCase
                     )
                 )
                 {
-                    renamedRecord = InstanceHolder011.Invoke(
+                    renamedRecord = ListItem.Invoke(
                         CatalogScanner.TitleRecords,
                         titleRecordIndex
                     );
                     renamedRecord.Code = newFilePath;
-                    ListSetter.Invoke(
+                    SetListItem.Invoke(
                         CatalogScanner.TitleRecords,
                         titleRecordIndex,
                         renamedRecord
@@ -1384,8 +1384,8 @@ namespace App
                 titleRecordIndex++;
             }
             if (
-                !ImageValidator.Invoke(
-                    AppHost.Call()
+                !SettingsShowRandomImage.Invoke(
+                    SettingsDefault.Invoke()
                 )
             )
             {
@@ -1397,19 +1397,19 @@ namespace App
             // The count check guards the read of element 0. The primary panel is refreshed only
             // when the renamed file's folder is the first section, compared ignoring case.
             if (
-                ProtectedHolder01.Invoke(
+                ListCount.Invoke(
                     galleryFolderEntries
                 ) > 0
             )
             {
                 string entryName = entry.Name;
                 MainForm2.ImageEntry firstSection =
-                    EntryAt.Invoke(
+                    ListItem.Invoke(
                         galleryFolderEntries,
                         0
                     );
                 if (
-                    StringMatcher.Invoke(
+                    StringEquals.Invoke(
                         entryName,
                         firstSection.Name,
                         System.StringComparison.OrdinalIgnoreCase

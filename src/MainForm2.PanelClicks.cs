@@ -13,26 +13,26 @@ namespace App
         /// </summary>
         private void UpdateLeftArrows()
         {
-            if (InternalHolder39.Invoke(PrevLeftButton))
+            if (ControlVisible.Invoke(PrevLeftButton))
             {
-                if (ProtectedHolder12.Invoke(ServiceHolder121.Invoke(leftPanel)))
+                if (ScrollPropertiesVisible.Invoke(ScrollableControlHorizontalScroll.Invoke(leftPanel)))
                 {
-                    InternalHolder34.Invoke(PrevLeftButton, ClientHeightGetter.Invoke(leftPanel) - 48);
+                    SetControlTop.Invoke(PrevLeftButton, ControlHeight.Invoke(leftPanel) - 48);
                 }
                 else
                 {
-                    InternalHolder34.Invoke(PrevLeftButton, ClientHeightGetter.Invoke(leftPanel) - 32);
+                    SetControlTop.Invoke(PrevLeftButton, ControlHeight.Invoke(leftPanel) - 32);
                 }
             }
-            if (InternalHolder39.Invoke(NextLeftButton))
+            if (ControlVisible.Invoke(NextLeftButton))
             {
-                if (ProtectedHolder12.Invoke(ServiceHolder121.Invoke(leftPanel)))
+                if (ScrollPropertiesVisible.Invoke(ScrollableControlHorizontalScroll.Invoke(leftPanel)))
                 {
-                    InternalHolder34.Invoke(NextLeftButton, ClientHeightGetter.Invoke(leftPanel) - 48);
+                    SetControlTop.Invoke(NextLeftButton, ControlHeight.Invoke(leftPanel) - 48);
                 }
                 else
                 {
-                    InternalHolder34.Invoke(NextLeftButton, ClientHeightGetter.Invoke(leftPanel) - 32);
+                    SetControlTop.Invoke(NextLeftButton, ControlHeight.Invoke(leftPanel) - 32);
                 }
             }
         }
@@ -43,26 +43,26 @@ namespace App
         /// </summary>
         private void UpdateRightArrows()
         {
-            if (InternalHolder39.Invoke(UpRightButton))
+            if (ControlVisible.Invoke(UpRightButton))
             {
-                if (ProtectedHolder12.Invoke(ServiceHolder121.Invoke(rightPanel)))
+                if (ScrollPropertiesVisible.Invoke(ScrollableControlHorizontalScroll.Invoke(rightPanel)))
                 {
-                    InternalHolder34.Invoke(UpRightButton, ClientHeightGetter.Invoke(rightPanel) - 48);
+                    SetControlTop.Invoke(UpRightButton, ControlHeight.Invoke(rightPanel) - 48);
                 }
                 else
                 {
-                    InternalHolder34.Invoke(UpRightButton, ClientHeightGetter.Invoke(rightPanel) - 32);
+                    SetControlTop.Invoke(UpRightButton, ControlHeight.Invoke(rightPanel) - 32);
                 }
             }
-            if (InternalHolder39.Invoke(DownRightButton))
+            if (ControlVisible.Invoke(DownRightButton))
             {
-                if (ProtectedHolder12.Invoke(ServiceHolder121.Invoke(rightPanel)))
+                if (ScrollPropertiesVisible.Invoke(ScrollableControlHorizontalScroll.Invoke(rightPanel)))
                 {
-                    InternalHolder34.Invoke(DownRightButton, ClientHeightGetter.Invoke(rightPanel) - 48);
+                    SetControlTop.Invoke(DownRightButton, ControlHeight.Invoke(rightPanel) - 48);
                 }
                 else
                 {
-                    InternalHolder34.Invoke(DownRightButton, ClientHeightGetter.Invoke(rightPanel) - 32);
+                    SetControlTop.Invoke(DownRightButton, ControlHeight.Invoke(rightPanel) - 32);
                 }
             }
         }
@@ -73,12 +73,12 @@ namespace App
             // sender to CaptionLabel.
             if (sender is Label)
             {
-                sender = ProtectedHolder38.Invoke((Label)sender);
+                sender = ControlParent.Invoke((Label)sender);
             }
 
             // A right click only shows the context menu and returns, so it never navigates or
             // changes the middle panel.
-            if (ServiceHolder142.Invoke(e) == MouseButtons.Right)
+            if (MouseEventArgsButton.Invoke(e) == MouseButtons.Right)
             {
                 // Any failure while naming or placing the menu is swallowed, so the menu just does
                 // not appear.
@@ -86,11 +86,11 @@ namespace App
                 {
                     // The menu's name comes from the caption's tag text, or from a menu item when
                     // the sender is not a CaptionLabel.
-                    LabelNameSetter.Invoke(galleryFolderContextMenu, sender is CaptionLabel ? TextAccessor.Invoke(TagAccessor.Invoke((CaptionLabel)sender)) : TextAccessor.Invoke(InstanceHolder145.Invoke((ToolStripMenuItem)sender)));
-                    Point cursor = CursorLocator.Call();
-                    int left = InstanceHolder107.Call(ref cursor);
-                    Point cursorAgain = CursorLocator.Call();
-                    MenuPositioner.Invoke(galleryFolderContextMenu, left, PointConverter.Call(ref cursorAgain));
+                    SetControlTag.Invoke(galleryFolderContextMenu, sender is CaptionLabel ? ConversionsToString.Invoke(ControlTag.Invoke((CaptionLabel)sender)) : ConversionsToString.Invoke(ToolStripItemTag.Invoke((ToolStripMenuItem)sender)));
+                    Point cursor = CursorPosition.Invoke();
+                    int left = PointX.Invoke(ref cursor);
+                    Point cursorAgain = CursorPosition.Invoke();
+                    ContextMenuStripShow.Invoke(galleryFolderContextMenu, left, PointY.Invoke(ref cursorAgain));
                 }
                 catch
                 {
@@ -99,16 +99,16 @@ namespace App
                 return;
             }
 
-            if (StringChecker.Call(currentPath, ""))
+            if (StringCompareNotEqual.Invoke(currentPath, ""))
             {
-                if (TagAccessor.Invoke((CaptionLabel)sender) != null)
+                if (ControlTag.Invoke((CaptionLabel)sender) != null)
                 {
                     // The current root control is removed and released before TransferTo runs, and
                     // currentPath is reset afterwards.
-                    ControlRemover.Invoke(currentRoot);
-                    ServiceHolder024.Invoke(currentRoot);
+                    ControlDispose.Invoke(currentRoot);
+                    DisposableDispose.Invoke(currentRoot);
                     currentRoot = null;
-                    TransferTo(TextAccessor.Invoke(TagAccessor.Invoke((CaptionLabel)sender)));
+                    TransferTo(ConversionsToString.Invoke(ControlTag.Invoke((CaptionLabel)sender)));
                     currentPath = "";
                 }
             }
@@ -126,25 +126,25 @@ namespace App
             {
                 // Decides which list the clicked item belongs to by comparing names, ignoring
                 // case.
-                if (StringMatcher.Invoke(ProtectedHolder86.Invoke(ProtectedHolder14.Invoke((ToolStripMenuItem)sender)), ProtectedHolder86.Invoke(historyBackMenu), StringComparison.OrdinalIgnoreCase))
+                if (StringEquals.Invoke(ControlText.Invoke(ToolStripItemOwner.Invoke((ToolStripMenuItem)sender)), ControlText.Invoke(historyBackMenu), StringComparison.OrdinalIgnoreCase))
                 {
                     AddRecentFileMenuItem(currentSelection, false);
                     // Moves leading entries into the other list at index 0, one at a time, as long
                     // as the loop condition on the clicked item holds. An entry named as the other
                     // list's first is dropped instead, so that name is not listed twice.
-                    while (StringChecker.Call(ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(historyBackMenu), 0)), ServiceHolder071.Invoke((ToolStripMenuItem)sender)))
+                    while (StringCompareNotEqual.Invoke(ToolStripItemText.Invoke(ToolStripItemCollectionItem.Invoke(ToolStripItems.Invoke(historyBackMenu), 0)), ToolStripItemText.Invoke((ToolStripMenuItem)sender)))
                     {
-                        if (CountReader2.Invoke(InstanceHolder149.Invoke(historyForwardMenu)) == 0 || StringChecker.Call(ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(historyForwardMenu), 0)), ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(historyBackMenu), 0))))
+                        if (CollectionCount.Invoke(ToolStripItems.Invoke(historyForwardMenu)) == 0 || StringCompareNotEqual.Invoke(ToolStripItemText.Invoke(ToolStripItemCollectionItem.Invoke(ToolStripItems.Invoke(historyForwardMenu), 0)), ToolStripItemText.Invoke(ToolStripItemCollectionItem.Invoke(ToolStripItems.Invoke(historyBackMenu), 0))))
                         {
-                            ItemMover.Invoke(InstanceHolder149.Invoke(historyForwardMenu), 0, ProtectedHolder48.Invoke(InstanceHolder149.Invoke(historyBackMenu), 0));
+                            ToolStripItemCollectionInsert.Invoke(ToolStripItems.Invoke(historyForwardMenu), 0, ToolStripItemCollectionItem.Invoke(ToolStripItems.Invoke(historyBackMenu), 0));
                         }
                         else
                         {
-                            SelectionSetter.Invoke(InstanceHolder149.Invoke(historyBackMenu), 0);
+                            ToolStripItemCollectionRemoveAt.Invoke(ToolStripItems.Invoke(historyBackMenu), 0);
                         }
                     }
 
-                    SelectionSetter.Invoke(InstanceHolder149.Invoke(historyBackMenu), 0);
+                    ToolStripItemCollectionRemoveAt.Invoke(ToolStripItems.Invoke(historyBackMenu), 0);
                     UpdateRemoveButtons();
                     // The selection is cleared so a later click does not move the same entry
                     // again.
@@ -152,22 +152,22 @@ namespace App
                 }
                 else
                 {
-                    if (StringMatcher.Invoke(ProtectedHolder86.Invoke(ProtectedHolder14.Invoke((ToolStripMenuItem)sender)), ProtectedHolder86.Invoke(historyForwardMenu), StringComparison.OrdinalIgnoreCase))
+                    if (StringEquals.Invoke(ControlText.Invoke(ToolStripItemOwner.Invoke((ToolStripMenuItem)sender)), ControlText.Invoke(historyForwardMenu), StringComparison.OrdinalIgnoreCase))
                     {
                         AddRecentFileMenuItem(currentSelection, true);
-                        while (StringChecker.Call(ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(historyForwardMenu), 0)), ServiceHolder071.Invoke((ToolStripMenuItem)sender)))
+                        while (StringCompareNotEqual.Invoke(ToolStripItemText.Invoke(ToolStripItemCollectionItem.Invoke(ToolStripItems.Invoke(historyForwardMenu), 0)), ToolStripItemText.Invoke((ToolStripMenuItem)sender)))
                         {
-                            if (CountReader2.Invoke(InstanceHolder149.Invoke(historyBackMenu)) == 0 || StringChecker.Call(ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(historyBackMenu), 0)), ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(historyForwardMenu), 0))))
+                            if (CollectionCount.Invoke(ToolStripItems.Invoke(historyBackMenu)) == 0 || StringCompareNotEqual.Invoke(ToolStripItemText.Invoke(ToolStripItemCollectionItem.Invoke(ToolStripItems.Invoke(historyBackMenu), 0)), ToolStripItemText.Invoke(ToolStripItemCollectionItem.Invoke(ToolStripItems.Invoke(historyForwardMenu), 0))))
                             {
-                                ItemMover.Invoke(InstanceHolder149.Invoke(historyBackMenu), 0, ProtectedHolder48.Invoke(InstanceHolder149.Invoke(historyForwardMenu), 0));
+                                ToolStripItemCollectionInsert.Invoke(ToolStripItems.Invoke(historyBackMenu), 0, ToolStripItemCollectionItem.Invoke(ToolStripItems.Invoke(historyForwardMenu), 0));
                             }
                             else
                             {
-                                SelectionSetter.Invoke(InstanceHolder149.Invoke(historyForwardMenu), 0);
+                                ToolStripItemCollectionRemoveAt.Invoke(ToolStripItems.Invoke(historyForwardMenu), 0);
                             }
                         }
 
-                        SelectionSetter.Invoke(InstanceHolder149.Invoke(historyForwardMenu), 0);
+                        ToolStripItemCollectionRemoveAt.Invoke(ToolStripItems.Invoke(historyForwardMenu), 0);
                         UpdateRemoveButtons();
                         currentSelection = default(MainForm2.ImageEntry);
                     }
@@ -177,10 +177,10 @@ namespace App
             int index = 0;
             // The count is read again on every pass, and every right-panel child must be a
             // CaptionLabel or the cast throws.
-            while (index < CountReader2.Invoke(ServiceHolder075.Invoke(rightPanel)))
+            while (index < CollectionCount.Invoke(ControlControls.Invoke(rightPanel)))
             {
-                InstanceHolder097.Call();
-                ((CaptionLabel)ServiceHolder050.Invoke(ServiceHolder075.Invoke(rightPanel), index)).RemoveOverlay(ResourceLookup.GetString(7460));
+                ApplicationDoEvents.Invoke();
+                ((CaptionLabel)ControlCollectionItem.Invoke(ControlControls.Invoke(rightPanel), index)).RemoveOverlay(ResourceLookup.GetString(7460));
                 index = checked(index + 1);
             }
 
@@ -191,34 +191,34 @@ namespace App
         {
             // Remove and Clear follow each list's count, so an empty list disables both of its
             // buttons.
-            if (CountReader2.Invoke(InstanceHolder149.Invoke(historyBackMenu)) > 0)
+            if (CollectionCount.Invoke(ToolStripItems.Invoke(historyBackMenu)) > 0)
             {
-                ControlEnabler2.Invoke(historyBackButton, true);
-                ControlEnabler2.Invoke(historyBackListButton, true);
+                SetControlEnabled.Invoke(historyBackButton, true);
+                SetControlEnabled.Invoke(historyBackListButton, true);
             }
             else
             {
-                ControlEnabler2.Invoke(historyBackButton, false);
-                ControlEnabler2.Invoke(historyBackListButton, false);
+                SetControlEnabled.Invoke(historyBackButton, false);
+                SetControlEnabled.Invoke(historyBackListButton, false);
             }
 
-            if (CountReader2.Invoke(InstanceHolder149.Invoke(historyForwardMenu)) > 0)
+            if (CollectionCount.Invoke(ToolStripItems.Invoke(historyForwardMenu)) > 0)
             {
-                ControlEnabler2.Invoke(historyForwardButton, true);
-                ControlEnabler2.Invoke(historyForwardListButton, true);
+                SetControlEnabled.Invoke(historyForwardButton, true);
+                SetControlEnabled.Invoke(historyForwardListButton, true);
             }
             else
             {
-                ControlEnabler2.Invoke(historyForwardButton, false);
-                ControlEnabler2.Invoke(historyForwardListButton, false);
+                SetControlEnabled.Invoke(historyForwardButton, false);
+                SetControlEnabled.Invoke(historyForwardListButton, false);
             }
         }
 
         private void OnButtonClick(object sender, EventArgs e)
         {
-            // Buttons pass the ButtonHeight value as the second argument, where the label and menu
+            // Buttons pass the ControlName value as the second argument, where the label and menu
             // handlers pass an empty string.
-            HandleNavigate(sender, ButtonHeight.Invoke((Button)sender));
+            HandleNavigate(sender, ControlName.Invoke((Button)sender));
         }
     }
 }

@@ -5,179 +5,179 @@ using System.Drawing;
 namespace App {
 public sealed partial class MainForm2 : System.Windows.Forms.Form {
 /// <summary>
-/// Nothing is focused unless at least one of the other two panels passes ControlStateReader.
+/// Nothing is focused unless at least one of the other two panels passes ControlFocused.
 /// </summary>
 private void OnRightPanelLeave(object sender, EventArgs e) {
 if (allowDrop == true) {
-if (ControlStateReader.Invoke(leftPanel) || ControlStateReader.Invoke(thumbnailPanel)) ControlAttach.Invoke(rightPanel);
+if (ControlFocused.Invoke(leftPanel) || ControlFocused.Invoke(thumbnailPanel)) ControlFocus.Invoke(rightPanel);
 }
 if (allowDrop == false) {
-LabelTextSetter.Invoke(rightPanel, EmptyValueProvider.Call());
-LabelTextSetter.Invoke(galleryFoldersLabel, EmptyValueProvider.Call());}}private void OnLeftPanelLeave(object sender, EventArgs e) {
+SetControlBackColor.Invoke(rightPanel, ColorEmpty.Invoke());
+SetControlBackColor.Invoke(galleryFoldersLabel, ColorEmpty.Invoke());}}private void OnLeftPanelLeave(object sender, EventArgs e) {
 if (showGrid == true) {
-if (ControlStateReader.Invoke(rightPanel) || ControlStateReader.Invoke(thumbnailPanel)) ControlAttach.Invoke(leftPanel);
+if (ControlFocused.Invoke(rightPanel) || ControlFocused.Invoke(thumbnailPanel)) ControlFocus.Invoke(leftPanel);
 }
 if (showGrid == false) {
-LabelTextSetter.Invoke(leftPanel, EmptyValueProvider.Call());
-LabelTextSetter.Invoke(titlesLabel, EmptyValueProvider.Call());}}private void OnThumbnailPanelLeave(object sender, EventArgs e) {
+SetControlBackColor.Invoke(leftPanel, ColorEmpty.Invoke());
+SetControlBackColor.Invoke(titlesLabel, ColorEmpty.Invoke());}}private void OnThumbnailPanelLeave(object sender, EventArgs e) {
 if (keepOnTop == true) {
-if (ControlStateReader.Invoke(leftPanel) || ControlStateReader.Invoke(rightPanel)) ControlAttach.Invoke(thumbnailPanel);
+if (ControlFocused.Invoke(leftPanel) || ControlFocused.Invoke(rightPanel)) ControlFocus.Invoke(thumbnailPanel);
 }
 if (keepOnTop == false) {
-LabelTextSetter.Invoke(thumbnailPanel, EmptyValueProvider.Call());
-LabelTextSetter.Invoke(picturesLabel, EmptyValueProvider.Call());}}private void OnLeftPanelEnter(object sender, EventArgs e) {
+SetControlBackColor.Invoke(thumbnailPanel, ColorEmpty.Invoke());
+SetControlBackColor.Invoke(picturesLabel, ColorEmpty.Invoke());}}private void OnLeftPanelEnter(object sender, EventArgs e) {
 // Each mode sets exactly one of the three flags and clears the other two. The matching labels get
 // the other text, and the remaining labels are emptied.
 showGrid = true;
 allowDrop = false;
 keepOnTop = false;
-LabelTextSetter.Invoke(leftPanel, InstanceHolder068.Call());
-LabelTextSetter.Invoke(titlesLabel, InstanceHolder068.Call());
-LabelTextSetter.Invoke(thumbnailPanel, EmptyValueProvider.Call());
-LabelTextSetter.Invoke(picturesLabel, EmptyValueProvider.Call());
-LabelTextSetter.Invoke(rightPanel, EmptyValueProvider.Call());
-LabelTextSetter.Invoke(galleryFoldersLabel, EmptyValueProvider.Call());}private void OnRightPanelEnter(object sender, EventArgs e) {
+SetControlBackColor.Invoke(leftPanel, SystemColorsGradientActiveCaption.Invoke());
+SetControlBackColor.Invoke(titlesLabel, SystemColorsGradientActiveCaption.Invoke());
+SetControlBackColor.Invoke(thumbnailPanel, ColorEmpty.Invoke());
+SetControlBackColor.Invoke(picturesLabel, ColorEmpty.Invoke());
+SetControlBackColor.Invoke(rightPanel, ColorEmpty.Invoke());
+SetControlBackColor.Invoke(galleryFoldersLabel, ColorEmpty.Invoke());}private void OnRightPanelEnter(object sender, EventArgs e) {
 allowDrop = true;
 showGrid = false;
 keepOnTop = false;
-LabelTextSetter.Invoke(rightPanel, InstanceHolder068.Call());
-LabelTextSetter.Invoke(galleryFoldersLabel, InstanceHolder068.Call());
-LabelTextSetter.Invoke(thumbnailPanel, EmptyValueProvider.Call());
-LabelTextSetter.Invoke(picturesLabel, EmptyValueProvider.Call());
-LabelTextSetter.Invoke(leftPanel, EmptyValueProvider.Call());
-LabelTextSetter.Invoke(titlesLabel, EmptyValueProvider.Call());}private void OnThumbnailPanelEnter(object sender, EventArgs e) {
+SetControlBackColor.Invoke(rightPanel, SystemColorsGradientActiveCaption.Invoke());
+SetControlBackColor.Invoke(galleryFoldersLabel, SystemColorsGradientActiveCaption.Invoke());
+SetControlBackColor.Invoke(thumbnailPanel, ColorEmpty.Invoke());
+SetControlBackColor.Invoke(picturesLabel, ColorEmpty.Invoke());
+SetControlBackColor.Invoke(leftPanel, ColorEmpty.Invoke());
+SetControlBackColor.Invoke(titlesLabel, ColorEmpty.Invoke());}private void OnThumbnailPanelEnter(object sender, EventArgs e) {
 keepOnTop = true;
 showGrid = false;
 allowDrop = false;
-LabelTextSetter.Invoke(thumbnailPanel, InstanceHolder068.Call());
-LabelTextSetter.Invoke(picturesLabel, InstanceHolder068.Call());
-LabelTextSetter.Invoke(leftPanel, EmptyValueProvider.Call());
-LabelTextSetter.Invoke(titlesLabel, EmptyValueProvider.Call());
-LabelTextSetter.Invoke(rightPanel, EmptyValueProvider.Call());
-LabelTextSetter.Invoke(galleryFoldersLabel, EmptyValueProvider.Call());}private void RefocusActivePanel(object sender, EventArgs e) {
+SetControlBackColor.Invoke(thumbnailPanel, SystemColorsGradientActiveCaption.Invoke());
+SetControlBackColor.Invoke(picturesLabel, SystemColorsGradientActiveCaption.Invoke());
+SetControlBackColor.Invoke(leftPanel, ColorEmpty.Invoke());
+SetControlBackColor.Invoke(titlesLabel, ColorEmpty.Invoke());
+SetControlBackColor.Invoke(rightPanel, ColorEmpty.Invoke());
+SetControlBackColor.Invoke(galleryFoldersLabel, ColorEmpty.Invoke());}private void RefocusActivePanel(object sender, EventArgs e) {
 if (showGrid == true) {
-ControlAttach.Invoke(leftPanel);
+ControlFocus.Invoke(leftPanel);
 }
 if (allowDrop == true) {
-ControlAttach.Invoke(rightPanel);
+ControlFocus.Invoke(rightPanel);
 }
 if (keepOnTop == true) {
-ControlAttach.Invoke(thumbnailPanel);
+ControlFocus.Invoke(thumbnailPanel);
 }}private void OnSearchBoxEnter(object sender, EventArgs e) {
 // Clears all three flags, so after a reset no mode is active.
 showGrid = false;
 allowDrop = false;
 keepOnTop = false;
-ControlAttach.Invoke(searchTextBox);}private void OnExportClick(object sender, EventArgs e) {
+ControlFocus.Invoke(searchTextBox);}private void OnExportClick(object sender, EventArgs e) {
 ExportList();}private void CommitEditedPath(object sender, EventArgs e) {
 // Nothing is rendered when entries2 is empty or the trimmed path is blank.
-if (ProtectedHolder01.Invoke(entries2) == 0 || IsBlankPath(StringTrimmer.Invoke(ProtectedHolder86.Invoke(searchTextBox)))) {
+if (ListCount.Invoke(entries2) == 0 || IsBlankPath(StringTrim.Invoke(ControlText.Invoke(searchTextBox)))) {
 return;
-}InstanceHolder075.Invoke(searchTextBox);
-ShowTitlePage(ProtectedHolder86.Invoke(searchTextBox), "");}private void OnEditKeyDown(object sender, KeyEventArgs e) {
-if (ProtectedHolder123.Invoke(e) == Keys.Return) {
+}TextBoxSelectAll.Invoke(searchTextBox);
+ShowTitlePage(ControlText.Invoke(searchTextBox), "");}private void OnEditKeyDown(object sender, KeyEventArgs e) {
+if (KeyEventArgsKeyCode.Invoke(e) == Keys.Return) {
 // Both arguments are null here, which works because CommitEditedPath never reads them.
 CommitEditedPath(null, null);
-} else if (ProtectedHolder123.Invoke(e) == Keys.Escape) {
-ServiceHolder048.Invoke(searchTextBox, "");}}private void ToggleCollapsedPanel(object sender, EventArgs e) {
+} else if (KeyEventArgsKeyCode.Invoke(e) == Keys.Escape) {
+SetControlText.Invoke(searchTextBox, "");}}private void ToggleCollapsedPanel(object sender, EventArgs e) {
 // Above 25 this collapses the panel: the current distance is kept in maxPages and the splitter
 // moves to 25. Otherwise it restores the kept distance. A nonzero maxPages therefore means
 // "collapsed".
-if (ChildCounter.Invoke(ChildCollection.Invoke(splitContainer)) > 25) {
-ProtectedHolder114.Invoke(titlesLabel, new Size(0, 0));
-maxPages = ChildCounter.Invoke(ChildCollection.Invoke(splitContainer));SplitterDistanceSetter.Invoke(splitContainer, 25);
-ButtonImageSetter.Invoke(loadAllButton, ProtectedHolder131.Invoke(footerBox));
-ToolTipBinder.Invoke(HoverTips, loadAllButton, ResourceLookup.GetString(25413));
+if (SplitterPanelWidth.Invoke(SplitContainerPanel1.Invoke(splitContainer)) > 25) {
+SetControlSize.Invoke(titlesLabel, new Size(0, 0));
+maxPages = SplitterPanelWidth.Invoke(SplitContainerPanel1.Invoke(splitContainer));SetSplitContainerSplitterDistance.Invoke(splitContainer, 25);
+SetButtonImage.Invoke(loadAllButton, PictureBoxImage.Invoke(footerBox));
+ToolTipSetToolTip.Invoke(HoverTips, loadAllButton, ResourceLookup.GetString(25413));
 } else {
-ProtectedHolder114.Invoke(titlesLabel, new Size(128, 128));
-SplitterDistanceSetter.Invoke(splitContainer, maxPages);
-ButtonImageSetter.Invoke(loadAllButton, ProtectedHolder131.Invoke(headerBox));
-ToolTipBinder.Invoke(HoverTips, loadAllButton, ResourceLookup.GetString(10652));
+SetControlSize.Invoke(titlesLabel, new Size(128, 128));
+SetSplitContainerSplitterDistance.Invoke(splitContainer, maxPages);
+SetButtonImage.Invoke(loadAllButton, PictureBoxImage.Invoke(headerBox));
+ToolTipSetToolTip.Invoke(HoverTips, loadAllButton, ResourceLookup.GetString(10652));
 maxPages = 0;
 // These two calls cancel out, a net change of zero, so they must stay as a pair.
-ChildOrder.Invoke(leftPanel, ScreenMetrics.Invoke(leftPanel) - 1);
-ChildOrder.Invoke(leftPanel, ScreenMetrics.Invoke(leftPanel) + 1);
+SetControlWidth.Invoke(leftPanel, ControlWidth.Invoke(leftPanel) - 1);
+SetControlWidth.Invoke(leftPanel, ControlWidth.Invoke(leftPanel) + 1);
 }
 // Both arguments are null here, which works because OnSplitterMoved never reads them.
 OnSplitterMoved(splitContainer, null);}private void OnSplitterMoved(object sender, SplitterEventArgs e) {
-if (ProtectedHolder12.Invoke(ChildrenAccessor.Invoke(leftPanel))) {
-if (ChildCounter.Invoke(ChildCollection.Invoke(splitContainer)) > 25) {
+if (ScrollPropertiesVisible.Invoke(ScrollableControlVerticalScroll.Invoke(leftPanel))) {
+if (SplitterPanelWidth.Invoke(SplitContainerPanel1.Invoke(splitContainer)) > 25) {
 // When collapsed and the condition holds, the button sits 17 pixels in from the edge instead of 1.
-LeftSetter.Invoke(loadAllButton, InternalHolder21.Invoke(splitContainer) + InstanceHolder137.Invoke(splitContainer) - ScreenMetrics.Invoke(loadAllButton) - 17);
+SetControlLeft.Invoke(loadAllButton, ControlLeft.Invoke(splitContainer) + SplitContainerSplitterDistance.Invoke(splitContainer) - ControlWidth.Invoke(loadAllButton) - 17);
 } else {
-LeftSetter.Invoke(loadAllButton, InternalHolder21.Invoke(splitContainer) + InstanceHolder137.Invoke(splitContainer) - ScreenMetrics.Invoke(loadAllButton) - 1);}} else {
-LeftSetter.Invoke(loadAllButton, InternalHolder21.Invoke(splitContainer) + InstanceHolder137.Invoke(splitContainer) - ScreenMetrics.Invoke(loadAllButton) - 1);
+SetControlLeft.Invoke(loadAllButton, ControlLeft.Invoke(splitContainer) + SplitContainerSplitterDistance.Invoke(splitContainer) - ControlWidth.Invoke(loadAllButton) - 1);}} else {
+SetControlLeft.Invoke(loadAllButton, ControlLeft.Invoke(splitContainer) + SplitContainerSplitterDistance.Invoke(splitContainer) - ControlWidth.Invoke(loadAllButton) - 1);
 }
 UpdateRightArrows();
 UpdateLeftArrows();}private void RestoreSplitterDistance(object sender, EventArgs e) {
 // While collapsed, the splitter is pinned back to 25 each time this runs.
 if (maxPages != 0) {
-SplitterDistanceSetter.Invoke(splitContainer, 25);
+SetSplitContainerSplitterDistance.Invoke(splitContainer, 25);
 }}private void ShowFolderSelectionForm(object sender, EventArgs e) {
 // Only one window of this type is kept. The first one found gets the call, and a new one is
 // created only when none is open.
-foreach (Form openForm in InternalHolder115.Call()) {
+foreach (Form openForm in ApplicationOpenForms.Invoke()) {
 if (openForm is FolderSelectionForm) {
-ServiceHolder090.Invoke((FolderSelectionForm)openForm);
+ControlBringToFront.Invoke((FolderSelectionForm)openForm);
 return;
 }
 }
 FolderSelectionForm form = new FolderSelectionForm();
-AppRunner.Invoke(form);}private void ShowPictureBrowserForm(object sender, EventArgs e) {
-foreach (Form openForm in InternalHolder115.Call()) {
+ControlShow.Invoke(form);}private void ShowPictureBrowserForm(object sender, EventArgs e) {
+foreach (Form openForm in ApplicationOpenForms.Invoke()) {
 if (openForm is PictureBrowserForm) {
-ServiceHolder090.Invoke((PictureBrowserForm)openForm);
+ControlBringToFront.Invoke((PictureBrowserForm)openForm);
 return;
 }
 }
 PictureBrowserForm form = new PictureBrowserForm();
-AppRunner.Invoke(form);}private void ExitApplication(object sender, EventArgs e) {
-ServiceHolder014.Call();}private void AddRecentFileMenuItem(ImageEntry entry, bool toFolderMenu) {
-ToolStripMenuItem historyItem = MenuItemFactory.Call();
+ControlShow.Invoke(form);}private void ExitApplication(object sender, EventArgs e) {
+ApplicationExit.Invoke();}private void AddRecentFileMenuItem(ImageEntry entry, bool toFolderMenu) {
+ToolStripMenuItem historyItem = NewToolStripMenuItem.Invoke();
 
 //skip the imageroot
 string relativePath = GetRelativePath(entry.Name);
 // The part of the name before the relative path is stripped first. If the marker string occurs,
 // everything from the marker on is cut off and the path is rebuilt.
-string folderPath = StringRemover.Invoke(entry.Name, EnsureTrailingSeparator(relativePath), "");
-if (ServiceHolder043.Invoke(folderPath, ResourceLookup.GetString(1586))) {
-folderPath = ServiceHolder117.Call(EnsureTrailingSeparator(relativePath), ProtectedHolder20.Invoke(folderPath, 0, IndexFinder.Invoke(folderPath, ResourceLookup.GetString(1586))));
+string folderPath = StringReplace.Invoke(entry.Name, EnsureTrailingSeparator(relativePath), "");
+if (StringContains.Invoke(folderPath, ResourceLookup.GetString(1586))) {
+folderPath = StringConcat.Invoke(EnsureTrailingSeparator(relativePath), StringSubstring.Invoke(folderPath, 0, StringIndexOf.Invoke(folderPath, ResourceLookup.GetString(1586))));
 } else {
 folderPath = entry.Name;
 }
 
-InstanceHolder120.Invoke(historyItem, InstanceHolder109.Call(ProtectedHolder88.Invoke(relativePath, ServiceHolder051.Invoke(relativePath, '\\') + 1), ResourceLookup.GetString(10344), ProtectedHolder88.Invoke(folderPath, StringIndexer.Invoke(folderPath, ResourceLookup.GetString(1586)) + 1)));
-TagSetter.Invoke(historyItem, entry.Name);
-ClickHandlerAdder.Invoke(historyItem, new EventHandler(OnMenuItemClick));
+SetToolStripItemText.Invoke(historyItem, StringConcat.Invoke(StringSubstring.Invoke(relativePath, StringLastIndexOf.Invoke(relativePath, '\\') + 1), ResourceLookup.GetString(10344), StringSubstring.Invoke(folderPath, StringLastIndexOf.Invoke(folderPath, ResourceLookup.GetString(1586)) + 1)));
+SetToolStripItemTag.Invoke(historyItem, entry.Name);
+AddClickHandler.Invoke(historyItem, new EventHandler(OnMenuItemClick));
 // The flag picks the menu: historyBackMenu when true, historyForwardMenu when false.
 if (toFolderMenu) {
 // The item is inserted at the top only when the menu is empty or the check on the top item's text
 // and the new text returns true. Otherwise it is never added.
-if (CountReader2.Invoke(InstanceHolder149.Invoke(historyBackMenu)) == 0 || StringChecker.Call(ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(historyBackMenu), 0)), ServiceHolder071.Invoke(historyItem))) {
-ItemMover.Invoke(InstanceHolder149.Invoke(historyBackMenu), 0, historyItem);
+if (CollectionCount.Invoke(ToolStripItems.Invoke(historyBackMenu)) == 0 || StringCompareNotEqual.Invoke(ToolStripItemText.Invoke(ToolStripItemCollectionItem.Invoke(ToolStripItems.Invoke(historyBackMenu), 0)), ToolStripItemText.Invoke(historyItem))) {
+ToolStripItemCollectionInsert.Invoke(ToolStripItems.Invoke(historyBackMenu), 0, historyItem);
 }
 } else {
-if (CountReader2.Invoke(InstanceHolder149.Invoke(historyForwardMenu)) == 0 || StringChecker.Call(ServiceHolder071.Invoke(ProtectedHolder48.Invoke(InstanceHolder149.Invoke(historyForwardMenu), 0)), ServiceHolder071.Invoke(historyItem))) {
-ItemMover.Invoke(InstanceHolder149.Invoke(historyForwardMenu), 0, historyItem);
+if (CollectionCount.Invoke(ToolStripItems.Invoke(historyForwardMenu)) == 0 || StringCompareNotEqual.Invoke(ToolStripItemText.Invoke(ToolStripItemCollectionItem.Invoke(ToolStripItems.Invoke(historyForwardMenu), 0)), ToolStripItemText.Invoke(historyItem))) {
+ToolStripItemCollectionInsert.Invoke(ToolStripItems.Invoke(historyForwardMenu), 0, historyItem);
 }
 }
 UpdateRemoveButtons();}private void ShowLeftHistoryMenu(object sender, EventArgs e) {
-int formWidth = ScreenMetrics.Call(this);
+int formWidth = ControlWidth.Invoke(this);
 int border, titleBar;
-Size clientSize = InternalHolder19.Call(this);
+Size clientSize = ControlClientSize.Invoke(this);
 // For example, widths 816 and 800 give border = 8. Heights 639 and 600 then give titleBar = 639
 // - 600 - 16 = 23.
-border = (formWidth - SizeWidth.Call(ref clientSize)) / 2;
-int formHeight = ClientHeightGetter.Call(this);
-Size clientSizeForHeight = InternalHolder19.Call(this);
-titleBar = formHeight - ServiceHolder098.Call(ref clientSizeForHeight) - 2 * border;
+border = (formWidth - SizeWidth.Invoke(ref clientSize)) / 2;
+int formHeight = ControlHeight.Invoke(this);
+Size clientSizeForHeight = ControlClientSize.Invoke(this);
+titleBar = formHeight - SizeHeight.Invoke(ref clientSizeForHeight) - 2 * border;
 
 ContextMenuStrip menu = historyBackMenu;
-int formLeft = InternalHolder21.Call(this);
-Point buttonLocation = ControlLocationGetter.Invoke(historyBackListButton);
+int formLeft = ControlLeft.Invoke(this);
+Point buttonLocation = ControlLocation.Invoke(historyBackListButton);
 // The menu's right edge lines up with the button's right edge, and the menu opens just below the
 // button.
-MenuPositioner.Invoke(menu, formLeft + InstanceHolder107.Call(ref buttonLocation) + ScreenMetrics.Invoke(historyBackListButton) - ScreenMetrics.Invoke(historyBackMenu) + border, FormHeightGetter.Call(this) + titleBar + ClientHeightGetter.Invoke(historyBackListButton) + border);
+ContextMenuStripShow.Invoke(menu, formLeft + PointX.Invoke(ref buttonLocation) + ControlWidth.Invoke(historyBackListButton) - ControlWidth.Invoke(historyBackMenu) + border, ControlTop.Invoke(this) + titleBar + ControlHeight.Invoke(historyBackListButton) + border);
 }
 }
 }

@@ -12,49 +12,49 @@ namespace App
 			// is created.
 			if (IsBlankPath(path))
 			{
-				ControlTagWriter.Invoke(ServiceHolder075.Invoke(picture), ResourceLookup.GetString(7469));
+				ControlCollectionRemoveByKey.Invoke(ControlControls.Invoke(picture), ResourceLookup.GetString(7469));
 			}
 			else
 			{
-				SWF.Label label = LabelFactory.Call();
+				SWF.Label label = NewLabel.Invoke();
 				try
 				{
-					LabelTextSetter.Invoke(label, InstanceHolder009.Call());
-					LabelVisibilitySetter.Invoke(label, false);
-					LabelNameSetter.Invoke(label, path);
+					SetControlBackColor.Invoke(label, ColorTransparent.Invoke());
+					SetLabelAutoSize.Invoke(label, false);
+					SetControlTag.Invoke(label, path);
 					// When the path matches this resource string, the error picture and its
 					// tooltip are used and nothing is loaded from disk.
-					if (ServiceHolder115.Call(path, ResourceLookup.GetString(19270)))
+					if (StringCompareEqual.Invoke(path, ResourceLookup.GetString(19270)))
 					{
-						ServiceHolder132.Invoke(label, ResourceLookup.GetString(7476));
-						ServiceHolder103.Invoke(label, ProtectedHolder131.Invoke(galleryMarkPicture));
-						ToolTipBinder.Invoke(this.HoverTips, label, ResourceLookup.GetString(22776));
+						SetControlName.Invoke(label, ResourceLookup.GetString(7476));
+						SetLabelImage.Invoke(label, PictureBoxImage.Invoke(galleryMarkPicture));
+						ToolTipSetToolTip.Invoke(this.HoverTips, label, ResourceLookup.GetString(22776));
 					}
 					else
 					{
-						ServiceHolder132.Invoke(label, ResourceLookup.GetString(7469));
+						SetControlName.Invoke(label, ResourceLookup.GetString(7469));
 						Image image = null;
-						CatalogScanner.TryLoadImage(out image, ServiceHolder117.Call(ControlRoot.Invoke(AppHost.Call()), path));
-						ServiceHolder103.Invoke(label, image);
-						ToolTipBinder.Invoke(this.HoverTips, label, ServiceHolder117.Call(ResourceLookup.GetString(22813), CatalogScanner.GetFileStem(path)));
+						CatalogScanner.TryLoadImage(out image, StringConcat.Invoke(SettingsGraphicsLocation.Invoke(SettingsDefault.Invoke()), path));
+						SetLabelImage.Invoke(label, image);
+						ToolTipSetToolTip.Invoke(this.HoverTips, label, StringConcat.Invoke(ResourceLookup.GetString(22813), CatalogScanner.GetFileStem(path)));
 					}
-					ProtectedHolder114.Invoke(label, ControlCollection2.Invoke(ControlParentLookup.Invoke(label)));
-					ControlTagWriter.Invoke(ServiceHolder075.Invoke(picture), ResourceLookup.GetString(7469));
-					ControlNameWriter.Invoke(ServiceHolder075.Invoke(picture), label);
+					SetControlSize.Invoke(label, ImageSize.Invoke(LabelImage.Invoke(label)));
+					ControlCollectionRemoveByKey.Invoke(ControlControls.Invoke(picture), ResourceLookup.GetString(7469));
+					ControlCollectionAdd.Invoke(ControlControls.Invoke(picture), label);
 					// Fitting and click handling depend on which panel's height the picture's
 					// container matches. When neither matches, the label is neither fitted nor
 					// given a click handler.
-					if (ServiceHolder115.Call(ButtonHeight.Invoke(ProtectedHolder38.Invoke(picture)), ButtonHeight.Invoke(this.rightPanel)))
+					if (StringCompareEqual.Invoke(ControlName.Invoke(ControlParent.Invoke(picture)), ControlName.Invoke(this.rightPanel)))
 					{
 						CatalogScanner.AlignToImageBottomRight(picture, label, 2);
-						MouseClickBinder.Invoke(label, new SWF.MouseEventHandler(this.OnLabelMouseDown));
+						AddMouseClickHandler.Invoke(label, new SWF.MouseEventHandler(this.OnLabelMouseDown));
 					}
-					else if (ServiceHolder115.Call(ButtonHeight.Invoke(ProtectedHolder38.Invoke(picture)), ButtonHeight.Invoke(this.thumbnailPanel)))
+					else if (StringCompareEqual.Invoke(ControlName.Invoke(ControlParent.Invoke(picture)), ControlName.Invoke(this.thumbnailPanel)))
 					{
 						CatalogScanner.AlignToImageBottomRight(picture, label, 3);
-						InstanceHolder033.Invoke(label, new SWF.MouseEventHandler(this.HandleThumbnailClick));
+						AddMouseDownHandler.Invoke(label, new SWF.MouseEventHandler(this.HandleThumbnailClick));
 					}
-					ServiceHolder090.Invoke(label);
+					ControlBringToFront.Invoke(label);
 				}
 				catch
 				{

@@ -17,7 +17,7 @@ namespace App
             string newName = "";
             if (IsBlankPath(path))
             {
-                SetStatusMessage(ResourceLookup.GetString(26315), CursorState.Idle());
+                SetStatusMessage(ResourceLookup.GetString(26315), NewPictureBox.Invoke());
                 return;
             }
             // FileSystemInfo.Attributes reads whatever exists at the path, so a DirectoryInfo also
@@ -175,7 +175,7 @@ namespace App
                     found.Name = newFolder;
                     if (IsBlankPath(found.Name))
                     {
-                        SetStatusMessage(ResourceLookup.GetString(25536), CursorState.Idle());
+                        SetStatusMessage(ResourceLookup.GetString(25536), NewPictureBox.Invoke());
                         return;
                     }
                 }
@@ -217,7 +217,7 @@ namespace App
                         entryIndex++;
                     }
                 }
-                SetStatusMessage(ResourceLookup.GetString(26568), CursorState.Idle());
+                SetStatusMessage(ResourceLookup.GetString(26568), NewPictureBox.Invoke());
                 return;
             }
             else
@@ -267,7 +267,7 @@ namespace App
                     section = FindEntry(ref repeated, path);
                     if (IsBlankPath(section.Name))
                     {
-                        SetStatusMessage(ResourceLookup.GetString(25536), CursorState.Idle());
+                        SetStatusMessage(ResourceLookup.GetString(25536), NewPictureBox.Invoke());
                         return;
                     }
                 }

@@ -11,34 +11,34 @@ namespace App
         {
             ReshowSeparateWindow(sender, e);
         
-            if (ArgumentIndexReader.Invoke(AppHost.Call()) == 0 || ((FileTile)ProtectedHolder38.Invoke((PictureBox)sender)).HasOverlay(ResourceLookup.GetString(7460)))
+            if (SettingsScrolling.Invoke(SettingsDefault.Invoke()) == 0 || ((FileTile)ControlParent.Invoke((PictureBox)sender)).HasOverlay(ResourceLookup.GetString(7460)))
             {
                 return;
             }
             
             // LeftTimer is passed true here, before the tag checks, and false in
             // ClearLeftSelection.
-            ServiceHolder134.Invoke(LeftTimer, true);
-            string tagText = TextAccessor.Invoke(TagAccessor.Invoke(ProtectedHolder38.Invoke((PictureBox)sender)));
+            SetTimerEnabled.Invoke(LeftTimer, true);
+            string tagText = ConversionsToString.Invoke(ControlTag.Invoke(ControlParent.Invoke((PictureBox)sender)));
             
-            if (tagText == null || ServiceHolder115.Call(tagText, ""))
+            if (tagText == null || StringCompareEqual.Invoke(tagText, ""))
             {
                 return;
             }
 
-            for (int i = 0; i < CountReader2.Invoke(ServiceHolder075.Invoke(leftPanel)); i++)
+            for (int i = 0; i < CollectionCount.Invoke(ControlControls.Invoke(leftPanel)); i++)
             {
-                InstanceHolder097.Call();
-                if (TagAccessor.Invoke(ServiceHolder050.Invoke(ServiceHolder075.Invoke(leftPanel), i)) != null)
+                ApplicationDoEvents.Invoke();
+                if (ControlTag.Invoke(ControlCollectionItem.Invoke(ControlControls.Invoke(leftPanel), i)) != null)
                 {
-                    if (StringMatcher.Invoke(TextAccessor.Invoke(TagAccessor.Invoke(ServiceHolder050.Invoke(ServiceHolder075.Invoke(leftPanel), i))), tagText, System.StringComparison.OrdinalIgnoreCase))
+                    if (StringEquals.Invoke(ConversionsToString.Invoke(ControlTag.Invoke(ControlCollectionItem.Invoke(ControlControls.Invoke(leftPanel), i))), tagText, System.StringComparison.OrdinalIgnoreCase))
                     {
                         // Only the first tile whose tag matches case-insensitively is used; the
                         // method returns right after it.
                         lastClickIndex = i;
                         // Records which side of the comparison this tile's image falls on, for
                         // OnLeftTimerTick to match. A tie counts as false.
-                        if (ProtectedHolder108.Invoke(((FileTile)ServiceHolder050.Invoke(ServiceHolder075.Invoke(leftPanel), i)).GetImage()) > InstanceHolder053.Invoke(((FileTile)ServiceHolder050.Invoke(ServiceHolder075.Invoke(leftPanel), i)).GetImage()))
+                        if (ImageWidth.Invoke(((FileTile)ControlCollectionItem.Invoke(ControlControls.Invoke(leftPanel), i)).GetImage()) > ImageHeight.Invoke(((FileTile)ControlCollectionItem.Invoke(ControlControls.Invoke(leftPanel), i)).GetImage()))
                         {
                             isLoaded = true;
                             return;
@@ -53,43 +53,43 @@ namespace App
 
         private void RightPictureClicked(object sender, MouseEventArgs e)
         {
-            // The cursor is set only for an AlbumItem sender, and only when StringChecker accepts
+            // The cursor is set only for an AlbumItem sender, and only when StringCompareNotEqual accepts
             // currentPath against an empty string.
-            if (StringChecker.Call(currentPath, ""))
+            if (StringCompareNotEqual.Invoke(currentPath, ""))
             {
                 if (sender is AlbumItem)
                 {
-                    DragStarter.Invoke((AlbumItem)sender, DragEffectDefault.Call());
+                    SetControlCursor.Invoke((AlbumItem)sender, CursorsDefault.Invoke());
                 }
             }
         
             // ReshowSeparateWindow runs before the early returns, so it runs on every click.
             ReshowSeparateWindow(sender, e);
         
-            if (ArgumentIndexReader.Invoke(AppHost.Call()) == 0 || ((AlbumItem)ProtectedHolder38.Invoke((PictureBox)sender)).HasOverlay(ResourceLookup.GetString(7460)))
+            if (SettingsScrolling.Invoke(SettingsDefault.Invoke()) == 0 || ((AlbumItem)ControlParent.Invoke((PictureBox)sender)).HasOverlay(ResourceLookup.GetString(7460)))
             {
                 return;
             }
             
-            ServiceHolder134.Invoke(RightTimer, true);
-            string tagText = TextAccessor.Invoke(TagAccessor.Invoke(ProtectedHolder38.Invoke((PictureBox)sender)));
+            SetTimerEnabled.Invoke(RightTimer, true);
+            string tagText = ConversionsToString.Invoke(ControlTag.Invoke(ControlParent.Invoke((PictureBox)sender)));
             
-            if (tagText == null || ServiceHolder115.Call(tagText, ""))
+            if (tagText == null || StringCompareEqual.Invoke(tagText, ""))
             {
                 return;
             }
             
-            for (int i = 0; i < CountReader2.Invoke(ServiceHolder075.Invoke(rightPanel)); i++)
+            for (int i = 0; i < CollectionCount.Invoke(ControlControls.Invoke(rightPanel)); i++)
             {
-                InstanceHolder097.Call();
-                if (TagAccessor.Invoke(ServiceHolder050.Invoke(ServiceHolder075.Invoke(rightPanel), i)) != null)
+                ApplicationDoEvents.Invoke();
+                if (ControlTag.Invoke(ControlCollectionItem.Invoke(ControlControls.Invoke(rightPanel), i)) != null)
                 {
-                    if (StringMatcher.Invoke(TextAccessor.Invoke(TagAccessor.Invoke(ServiceHolder050.Invoke(ServiceHolder075.Invoke(rightPanel), i))), tagText, System.StringComparison.OrdinalIgnoreCase))
+                    if (StringEquals.Invoke(ConversionsToString.Invoke(ControlTag.Invoke(ControlCollectionItem.Invoke(ControlControls.Invoke(rightPanel), i))), tagText, System.StringComparison.OrdinalIgnoreCase))
                     {
                         lastHoverIndex = i;
                         // Records which side of the comparison this tile's image falls on, for
                         // OnRightTimerTick to match. A tie counts as false.
-                        if (ProtectedHolder108.Invoke(((AlbumItem)ServiceHolder050.Invoke(ServiceHolder075.Invoke(rightPanel), i)).GetImage()) > InstanceHolder053.Invoke(((AlbumItem)ServiceHolder050.Invoke(ServiceHolder075.Invoke(rightPanel), i)).GetImage()))
+                        if (ImageWidth.Invoke(((AlbumItem)ControlCollectionItem.Invoke(ControlControls.Invoke(rightPanel), i)).GetImage()) > ImageHeight.Invoke(((AlbumItem)ControlCollectionItem.Invoke(ControlControls.Invoke(rightPanel), i)).GetImage()))
                         {
                             autoScroll = true;
                             return;
@@ -103,10 +103,10 @@ namespace App
 
         private void ClearLeftSelection(object sender, EventArgs e)
         {
-            ServiceHolder134.Invoke(LeftTimer, false);
-            for (int i = 0; i < CountReader2.Invoke(ServiceHolder075.Invoke(leftPanel)); i++)
+            SetTimerEnabled.Invoke(LeftTimer, false);
+            for (int i = 0; i < CollectionCount.Invoke(ControlControls.Invoke(leftPanel)); i++)
             {
-                ((FileTile)ServiceHolder050.Invoke(ServiceHolder075.Invoke(leftPanel), i)).RemoveOverlay(ResourceLookup.GetString(7483));
+                ((FileTile)ControlCollectionItem.Invoke(ControlControls.Invoke(leftPanel), i)).RemoveOverlay(ResourceLookup.GetString(7483));
             }
             // -1 is the value OnLeftTimerTick checks for before doing any work.
             lastClickIndex = -1;
@@ -114,10 +114,10 @@ namespace App
 
         private void ClearRightSelection(object sender, EventArgs e)
         {
-            ServiceHolder134.Invoke(RightTimer, false);
-            for (int i = 0; i < CountReader2.Invoke(ServiceHolder075.Invoke(rightPanel)); i++)
+            SetTimerEnabled.Invoke(RightTimer, false);
+            for (int i = 0; i < CollectionCount.Invoke(ControlControls.Invoke(rightPanel)); i++)
             {
-                ((AlbumItem)ServiceHolder050.Invoke(ServiceHolder075.Invoke(rightPanel), i)).RemoveOverlay(ResourceLookup.GetString(7483));
+                ((AlbumItem)ControlCollectionItem.Invoke(ControlControls.Invoke(rightPanel), i)).RemoveOverlay(ResourceLookup.GetString(7483));
             }
             // -1 is the value OnRightTimerTick checks for before doing any work.
             lastHoverIndex = -1;
@@ -134,12 +134,12 @@ namespace App
             // RightTimer keeps its state.
             try
             {
-                MarkTitleTile((FileTile)ServiceHolder050.Invoke(ServiceHolder075.Invoke(leftPanel), lastClickIndex));
+                MarkTitleTile((FileTile)ControlCollectionItem.Invoke(ControlControls.Invoke(leftPanel), lastClickIndex));
 
-                ImageEntry entry = FindEntry(ref entries2, TextAccessor.Invoke(TagAccessor.Invoke(ServiceHolder050.Invoke(ServiceHolder075.Invoke(leftPanel), lastClickIndex))));
+                ImageEntry entry = FindEntry(ref entries2, ConversionsToString.Invoke(ControlTag.Invoke(ControlCollectionItem.Invoke(ControlControls.Invoke(leftPanel), lastClickIndex))));
                 // An empty name means no entry matched the tile's tag, so the selection is
                 // cleared.
-                if (ServiceHolder115.Call(entry.Name, ""))
+                if (StringCompareEqual.Invoke(entry.Name, ""))
                 {
                     // Both arguments are unused by ClearLeftSelection, so passing nulls is
                     // allowed.
@@ -152,39 +152,39 @@ namespace App
 
                 // With fewer than two related entries there is nothing to swap in, so the
                 // selection is cleared.
-                if (ProtectedHolder01.Invoke(relatedEntries) <= 1)
+                if (ListCount.Invoke(relatedEntries) <= 1)
                 {
                     ClearLeftSelection(null, null);
                     return;
                 }
 
-                Random random = RandomSource.Call();
+                Random random = NewRandom.Invoke();
 
-                int i = RandomIndex.Invoke(random, ProtectedHolder01.Invoke(relatedEntries));
-                Image image = LoadImageFrom(EntryAt.Invoke(relatedEntries, i));
+                int i = RandomNext.Invoke(random, ListCount.Invoke(relatedEntries));
+                Image image = LoadImageFrom(ListItem.Invoke(relatedEntries, i));
                 if (isLoaded)
                 {
                     // The candidate must fall on the same side of the
-                    // ProtectedHolder108/InstanceHolder053 comparison as the clicked tile, so
+                    // ImageWidth/ImageHeight comparison as the clicked tile, so
                     // redraw until it does. A tie passes both loops because neither comparison is
                     // strict.
-                    while (ProtectedHolder108.Invoke(image) < InstanceHolder053.Invoke(image))
+                    while (ImageWidth.Invoke(image) < ImageHeight.Invoke(image))
                     {
-                        i = RandomIndex.Invoke(random, ProtectedHolder01.Invoke(relatedEntries)); image = LoadImageFrom(EntryAt.Invoke(relatedEntries, i));
+                        i = RandomNext.Invoke(random, ListCount.Invoke(relatedEntries)); image = LoadImageFrom(ListItem.Invoke(relatedEntries, i));
                     }
                 }
                 else
                 {
-                    while (ProtectedHolder108.Invoke(image) > InstanceHolder053.Invoke(image))
+                    while (ImageWidth.Invoke(image) > ImageHeight.Invoke(image))
                     {
-                        i = RandomIndex.Invoke(random, ProtectedHolder01.Invoke(relatedEntries)); image = LoadImageFrom(EntryAt.Invoke(relatedEntries, i));
+                        i = RandomNext.Invoke(random, ListCount.Invoke(relatedEntries)); image = LoadImageFrom(ListItem.Invoke(relatedEntries, i));
                     }
                 }
-                ((FileTile)ServiceHolder050.Invoke(ServiceHolder075.Invoke(leftPanel), lastClickIndex)).SetImage(ResizeImage(ref image, ClientHeightGetter.Invoke((FileTile)ServiceHolder050.Invoke(ServiceHolder075.Invoke(leftPanel), lastClickIndex)), ScaleToImageAspect(ref image, ClientHeightGetter.Invoke((FileTile)ServiceHolder050.Invoke(ServiceHolder075.Invoke(leftPanel), lastClickIndex)))));
+                ((FileTile)ControlCollectionItem.Invoke(ControlControls.Invoke(leftPanel), lastClickIndex)).SetImage(ResizeImage(ref image, ControlHeight.Invoke((FileTile)ControlCollectionItem.Invoke(ControlControls.Invoke(leftPanel), lastClickIndex)), ScaleToImageAspect(ref image, ControlHeight.Invoke((FileTile)ControlCollectionItem.Invoke(ControlControls.Invoke(leftPanel), lastClickIndex)))));
                 // This runs after SetImage, so the width is worked out with the resized image in
                 // place.
-                ChildOrder.Invoke((FileTile)ServiceHolder050.Invoke(ServiceHolder075.Invoke(leftPanel), lastClickIndex), ComputeTileWidth((FileTile)ServiceHolder050.Invoke(ServiceHolder075.Invoke(leftPanel), lastClickIndex)));
-                ((FileTile)ServiceHolder050.Invoke(ServiceHolder075.Invoke(leftPanel), lastClickIndex)).SetImagePath(TextAccessor.Invoke(InstanceHolder133.Invoke(image)));
+                SetControlWidth.Invoke((FileTile)ControlCollectionItem.Invoke(ControlControls.Invoke(leftPanel), lastClickIndex), ComputeTileWidth((FileTile)ControlCollectionItem.Invoke(ControlControls.Invoke(leftPanel), lastClickIndex)));
+                ((FileTile)ControlCollectionItem.Invoke(ControlControls.Invoke(leftPanel), lastClickIndex)).SetImagePath(ConversionsToString.Invoke(ImageTag.Invoke(image)));
                 // Passing false to ApplyToPrimaryPanel is fixed for every tick.
                 ApplyToPrimaryPanel(entry, false);
             }
@@ -204,11 +204,11 @@ namespace App
             // As on the left, a failing tick is dropped silently.
             try
             {
-                MarkGalleryFolderTile((AlbumItem)ServiceHolder050.Invoke(ServiceHolder075.Invoke(rightPanel), lastHoverIndex));
+                MarkGalleryFolderTile((AlbumItem)ControlCollectionItem.Invoke(ControlControls.Invoke(rightPanel), lastHoverIndex));
         
-                ImageEntry entry = FindEntry(ref galleryFolderEntries, TextAccessor.Invoke(TagAccessor.Invoke(ServiceHolder050.Invoke(ServiceHolder075.Invoke(rightPanel), lastHoverIndex))));
+                ImageEntry entry = FindEntry(ref galleryFolderEntries, ConversionsToString.Invoke(ControlTag.Invoke(ControlCollectionItem.Invoke(ControlControls.Invoke(rightPanel), lastHoverIndex))));
                 // The selection is also cleared when FirstIndex equals LastIndex.
-                if (ServiceHolder115.Call(entry.Name, "") || entry.FirstIndex == entry.LastIndex)
+                if (StringCompareEqual.Invoke(entry.Name, "") || entry.FirstIndex == entry.LastIndex)
                 {
                     ClearRightSelection(null, null);
                     return;
@@ -218,21 +218,21 @@ namespace App
                 {
                     // The same rule as the left tick, with autoScroll in place of isLoaded and
                     // PickRandomImage drawing each candidate.
-                    while (ProtectedHolder108.Invoke(image) < InstanceHolder053.Invoke(image))
+                    while (ImageWidth.Invoke(image) < ImageHeight.Invoke(image))
                     {
                         image = PickRandomImage(entry);
                     }
                 }
                 else
                 {
-                    while (ProtectedHolder108.Invoke(image) > InstanceHolder053.Invoke(image))
+                    while (ImageWidth.Invoke(image) > ImageHeight.Invoke(image))
                     {
                         image = PickRandomImage(entry);
                     }
                 }
-                ((AlbumItem)ServiceHolder050.Invoke(ServiceHolder075.Invoke(rightPanel), lastHoverIndex)).SetImage(ResizeImage(ref image, ClientHeightGetter.Invoke((AlbumItem)ServiceHolder050.Invoke(ServiceHolder075.Invoke(rightPanel), lastHoverIndex)), ScaleToImageAspect(ref image, ClientHeightGetter.Invoke((AlbumItem)ServiceHolder050.Invoke(ServiceHolder075.Invoke(rightPanel), lastHoverIndex)))));
-                ChildOrder.Invoke((AlbumItem)ServiceHolder050.Invoke(ServiceHolder075.Invoke(rightPanel), lastHoverIndex), ComputeAlbumItemWidth((AlbumItem)ServiceHolder050.Invoke(ServiceHolder075.Invoke(rightPanel), lastHoverIndex)));
-                ((AlbumItem)ServiceHolder050.Invoke(ServiceHolder075.Invoke(rightPanel), lastHoverIndex)).SetImagePath(TextAccessor.Invoke(InstanceHolder133.Invoke(image)));
+                ((AlbumItem)ControlCollectionItem.Invoke(ControlControls.Invoke(rightPanel), lastHoverIndex)).SetImage(ResizeImage(ref image, ControlHeight.Invoke((AlbumItem)ControlCollectionItem.Invoke(ControlControls.Invoke(rightPanel), lastHoverIndex)), ScaleToImageAspect(ref image, ControlHeight.Invoke((AlbumItem)ControlCollectionItem.Invoke(ControlControls.Invoke(rightPanel), lastHoverIndex)))));
+                SetControlWidth.Invoke((AlbumItem)ControlCollectionItem.Invoke(ControlControls.Invoke(rightPanel), lastHoverIndex), ComputeAlbumItemWidth((AlbumItem)ControlCollectionItem.Invoke(ControlControls.Invoke(rightPanel), lastHoverIndex)));
+                ((AlbumItem)ControlCollectionItem.Invoke(ControlControls.Invoke(rightPanel), lastHoverIndex)).SetImagePath(ConversionsToString.Invoke(ImageTag.Invoke(image)));
                 ApplyToSecondaryPanel(entry, false);
             }
             catch
@@ -242,11 +242,11 @@ namespace App
 
 
         /// <summary>
-        /// True for null as well as for any string ServiceHolder115 matches against "".
+        /// True for null as well as for any string StringCompareEqual matches against "".
         /// </summary>
         private bool IsBlankPath(string path)
         {
-            return path == null || ServiceHolder115.Call(path, "");
+            return path == null || StringCompareEqual.Invoke(path, "");
         }
     }
 }

@@ -18,8 +18,8 @@ namespace App
         {
             for (var index = 0; index < leftPanel.Controls.Count; index++)
             {
-                InstanceHolder097.Invoke();
-                if (InternalHolder39.Invoke(leftPanel.Controls[index]))
+                ApplicationDoEvents.Invoke();
+                if (ControlVisible.Invoke(leftPanel.Controls[index]))
                 {
                     if (string.Equals(Convert.ToString(leftPanel.Controls[index].Tag), entry.Name, StringComparison.OrdinalIgnoreCase))
                     {
@@ -27,7 +27,7 @@ namespace App
                         if (loadImage)
                         {
                             Image image = null;
-                            if (ImageValidator.Invoke(AppHost.Invoke()))
+                            if (SettingsShowRandomImage.Invoke(SettingsDefault.Invoke()))
                             {
                                 List<ImageEntry> repeated;
                                 FindRepeatedEntries(out repeated, entry);
@@ -49,7 +49,7 @@ namespace App
                                     var pick = random.Next(repeated.Count);
                                     image = LoadImageFrom(repeated[pick]);
                                 }
-                                while (image != null && ProtectedHolder108.Invoke(image) < InstanceHolder053.Invoke(image) && attempts++ < 3);
+                                while (image != null && ImageWidth.Invoke(image) < ImageHeight.Invoke(image) && attempts++ < 3);
                             }
                             else
                             {
@@ -63,10 +63,10 @@ namespace App
                             }
                             // The arguments run first, so ScaleToImageAspect gets the image before
                             // ResizeImage does. Both take it by ref and may replace it.
-                            tile.SetImage(ResizeImage(ref image, ClientHeightGetter.Invoke(tile), ScaleToImageAspect(ref image, ClientHeightGetter.Invoke(tile))));
-                            tile.SetImagePath(Convert.ToString(InstanceHolder133.Invoke(image)));
+                            tile.SetImage(ResizeImage(ref image, ControlHeight.Invoke(tile), ScaleToImageAspect(ref image, ControlHeight.Invoke(tile))));
+                            tile.SetImagePath(Convert.ToString(ImageTag.Invoke(image)));
                             // The offset is computed only after the new image is set on the tile.
-                            ChildOrder.Invoke(tile, ComputeTileWidth(tile));
+                            SetControlWidth.Invoke(tile, ComputeTileWidth(tile));
                         }
                         if (tile.GetItems() != null)
                         {
@@ -95,7 +95,7 @@ namespace App
                                 SelectTitleTile(tile);
                             }
                         }
-                        EventBinder.Invoke(tile.ClickTarget, new EventHandler(ClearLeftSelection));
+                        AddDoubleClickHandler.Invoke(tile.ClickTarget, new EventHandler(ClearLeftSelection));
                         return;
                     }
                 }
@@ -109,24 +109,24 @@ namespace App
         {
             for (var index = 0; index < rightPanel.Controls.Count; index++)
             {
-                InstanceHolder097.Invoke();
-                if (InternalHolder39.Invoke(rightPanel.Controls[index]))
+                ApplicationDoEvents.Invoke();
+                if (ControlVisible.Invoke(rightPanel.Controls[index]))
                 {
                     if (string.Equals(Convert.ToString(rightPanel.Controls[index].Tag), entry.Name, StringComparison.OrdinalIgnoreCase))
                     {
                         var item = (CaptionLabel)rightPanel.Controls[index];
                         if (loadImage)
                         {
-                            var image = ImageValidator.Invoke(AppHost.Invoke()) ? PickRandomImage(entry) : LoadImageFrom(entry);
+                            var image = SettingsShowRandomImage.Invoke(SettingsDefault.Invoke()) ? PickRandomImage(entry) : LoadImageFrom(entry);
                             if (image == null)
                             {
                                 // Skips the caption updates and click binding for this tile, but
                                 // still reaches UpdateRightArrows.
                                 break;
                             }
-                            item.SetImage(ResizeImage(ref image, ClientHeightGetter.Invoke(item), ScaleToImageAspect(ref image, ClientHeightGetter.Invoke(item))));
-                            item.SetImagePath(Convert.ToString(InstanceHolder133.Invoke(image)));
-                            ChildOrder.Invoke(item, ComputeAlbumItemWidth(item));
+                            item.SetImage(ResizeImage(ref image, ControlHeight.Invoke(item), ScaleToImageAspect(ref image, ControlHeight.Invoke(item))));
+                            item.SetImagePath(Convert.ToString(ImageTag.Invoke(image)));
+                            SetControlWidth.Invoke(item, ComputeAlbumItemWidth(item));
                         }
                         if (rightPanel.Controls[index].Controls.Count != 0)
                         {
@@ -153,7 +153,7 @@ namespace App
                                 SelectGalleryFolderTile(item);
                             }
                         }
-                        EventBinder.Invoke(item.ClickTarget, new EventHandler(ClearRightSelection));
+                        AddDoubleClickHandler.Invoke(item.ClickTarget, new EventHandler(ClearRightSelection));
                         break;
                     }
                 }

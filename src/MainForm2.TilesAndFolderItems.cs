@@ -65,7 +65,7 @@ namespace App {
                 // Each pass checks the file system, and in root view also scans every entry, so
                 // DoEvents keeps the form responsive.
                 System.Windows.Forms.Application.DoEvents();
-                if (!AppHost.IsRootView()) {
+                if (!SettingsTitlesOnlyView.Invoke()) {
                     // Both sides end with a separator, so a path like "C:\Photo" does not match
                     // entries under "C:\Photos". A blank path skips every entry.
                     if (this.IsBlankPath(path) || !this.EnsureTrailingSeparator(entry.Name).StartsWith(this.EnsureTrailingSeparator(path), System.StringComparison.OrdinalIgnoreCase)) {
@@ -74,7 +74,7 @@ namespace App {
                 }
                 if (System.IO.Directory.Exists(entry.Name)) {
                     System.String suffix = "";
-                    if (AppHost.IsRootView()) {
+                    if (SettingsTitlesOnlyView.Invoke()) {
                         foreach (ImageEntry other in this.entries2) {
                             System.Windows.Forms.Application.DoEvents();
                             System.String entryPath = entry.Name;
@@ -90,7 +90,7 @@ namespace App {
                     System.Windows.Forms.ToolStripMenuItem item = new System.Windows.Forms.ToolStripMenuItem();
                     item.Tag = entry.Name;
                     item.Text = System.String.Concat(entry.Name.Substring(entry.Name.LastIndexOf('\\') + 1), suffix);
-                    if (AppHost.IsRootView()) {
+                    if (SettingsTitlesOnlyView.Invoke()) {
                         item.Click += new System.EventHandler(this.OnItemClicked);
                     } else {
                         item.Click += new System.EventHandler(this.ShowGalleryFolderPage);

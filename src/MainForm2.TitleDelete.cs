@@ -18,7 +18,7 @@ namespace App
 			// No is the default button, so pressing Enter does not delete.
 			if (MessageBox.Show(string.Concat("Do you want to delete two files with the same name?", leafName, " The bigger file will be deleted."), "Delete big file?", MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2) == DialogResult.No)
 			{
-				ServiceHolder090.Invoke(this);
+				ControlBringToFront.Invoke(this);
 				return;
 			}
 			SetStatusMessage("Big File " + leafName + "will be deleted.", LoadingIcon);
@@ -121,7 +121,7 @@ namespace App
 				}
 			}
 			UpdateRemoveButtons();
-			if (!BooleanNegator.Invoke(AppHost.Invoke()))
+			if (!SettingsTitlesOnlyView.Invoke(SettingsDefault.Invoke()))
 			{
 				for (var menuIndex = 0; menuIndex <= mainMenu.Items.Count - 1; menuIndex++)
 				{

@@ -29,7 +29,7 @@ namespace App
 			int shown = 0;
 			int offset = 0;
 			string searchText = "";
-			if (ChildCounter.Invoke(ChildCollection.Invoke(this.splitContainer)) <= 25)
+			if (SplitterPanelWidth.Invoke(SplitContainerPanel1.Invoke(this.splitContainer)) <= 25)
 			{
 				this.ToggleCollapsedPanel(this.loadAllButton, null);
 			}
@@ -43,7 +43,7 @@ namespace App
 			}
 			foreach (CatalogScanner.ScanRecord record in CatalogScanner.TitleRecords)
 			{
-				InstanceHolder097.Invoke();
+				ApplicationDoEvents.Invoke();
 				if (record.IsAvailable)
 				{
 					if (this.EnsureTrailingSeparator(record.Code).StartsWith(current.Name, StringComparison.OrdinalIgnoreCase))
@@ -54,7 +54,7 @@ namespace App
 			}
 			foreach (CatalogScanner.ScanRecord record in CatalogScanner.ScanRecords)
 			{
-				InstanceHolder097.Invoke();
+				ApplicationDoEvents.Invoke();
 				if (record.IsAvailable)
 				{
 					if (this.EnsureTrailingSeparator(record.Code).StartsWith(current.Name, StringComparison.OrdinalIgnoreCase))
@@ -81,7 +81,7 @@ namespace App
 					// Any other direction starts again at the first page. Only here is the order
 					// shuffled, so paging back and forth keeps a stable order.
 					this.titlePage = 0;
-					if (ServiceHolder082.Invoke(AppHost.Invoke()))
+					if (SettingsRandomizeTitles.Invoke(SettingsDefault.Invoke()))
 					{
 						this.entries2 = this.RandomizeOrder<MainForm2.ImageEntry>(ref this.entries2);
 					}
@@ -89,7 +89,7 @@ namespace App
 			}
 			this.columnCount = 0;
 			this.FocusLeftPanel(this.leftPanel, null);
-			ControlVisibility.Invoke(this.loadingPicture, true);
+			SetControlVisible.Invoke(this.loadingPicture, true);
 			this.isLibraryLoading = true;
 			int position = -1;
 			bool superseded = false;
@@ -97,7 +97,7 @@ namespace App
 			// match for the tooltips and the status line.
 			for (int i = 0; i < this.entries2.Count; i++)
 			{
-				InstanceHolder097.Invoke();
+				ApplicationDoEvents.Invoke();
 				if (startTicks < this.titlePageTicks)
 				{
 					superseded = true;
@@ -139,7 +139,7 @@ namespace App
 								this.BuildTitleTiles();
 							}
 							Image image = null;
-							if (ImageValidator.Invoke(AppHost.Invoke()))
+							if (SettingsShowRandomImage.Invoke(SettingsDefault.Invoke()))
 							{
 								List<MainForm2.ImageEntry> repeated;
 								this.FindRepeatedEntries(out repeated, this.entries2[i]);
@@ -159,7 +159,7 @@ namespace App
 								{
 									int index = random.Next(repeated.Count);
 									image = this.LoadImageFrom(repeated[index]);
-									if (!(ProtectedHolder108.Invoke(image) < InstanceHolder053.Invoke(image) && attempts < maxAttempts))
+									if (!(ImageWidth.Invoke(image) < ImageHeight.Invoke(image) && attempts < maxAttempts))
 									{
 										break;
 									}
@@ -176,25 +176,25 @@ namespace App
 							{
 								continue;
 							}
-							((PageControl)this.leftPanel.Controls[shown]).SetImage(this.ResizeImage(ref image, ClientHeightGetter.Invoke((PageControl)this.leftPanel.Controls[shown]), this.ScaleToImageAspect(ref image, ClientHeightGetter.Invoke((PageControl)this.leftPanel.Controls[shown]))));
-							((PageControl)this.leftPanel.Controls[shown]).SetImagePath(TextAccessor.Invoke(InstanceHolder133.Invoke(image)));
+							((PageControl)this.leftPanel.Controls[shown]).SetImage(this.ResizeImage(ref image, ControlHeight.Invoke((PageControl)this.leftPanel.Controls[shown]), this.ScaleToImageAspect(ref image, ControlHeight.Invoke((PageControl)this.leftPanel.Controls[shown]))));
+							((PageControl)this.leftPanel.Controls[shown]).SetImagePath(ConversionsToString.Invoke(ImageTag.Invoke(image)));
 							Control control = this.leftPanel.Controls[shown];
 							MainForm2.ImageEntry namedEntry = this.entries2[i];
-							LabelNameSetter.Invoke(control, namedEntry.Name);
+							SetControlTag.Invoke(control, namedEntry.Name);
 							PageControl pageControl = (PageControl)this.leftPanel.Controls[shown];
 							MainForm2.ImageEntry titledEntry = this.entries2[i];
 							string entryName = titledEntry.Name;
 							MainForm2.ImageEntry separatorEntry = this.entries2[i];
-							ServiceHolder048.Invoke(pageControl, entryName.Substring(ServiceHolder051.Invoke(separatorEntry.Name, '\\') + 1));
-							ChildOrder.Invoke((PageControl)this.leftPanel.Controls[shown], this.ComputeTileWidth((PageControl)this.leftPanel.Controls[shown]));
-							AppRunner.Invoke((PageControl)this.leftPanel.Controls[shown]);
+							SetControlText.Invoke(pageControl, entryName.Substring(StringLastIndexOf.Invoke(separatorEntry.Name, '\\') + 1));
+							SetControlWidth.Invoke((PageControl)this.leftPanel.Controls[shown], this.ComputeTileWidth((PageControl)this.leftPanel.Controls[shown]));
+							ControlShow.Invoke((PageControl)this.leftPanel.Controls[shown]);
 							shown++;
 							foreach (CatalogScanner.ScanRecord titleRecord in titleMatches)
 							{
-								InstanceHolder097.Invoke();
+								ApplicationDoEvents.Invoke();
 								string code = titleRecord.Code;
 								MainForm2.ImageEntry titleEntry = this.entries2[i];
-								if (StringMatcher.Invoke(code, titleEntry.Name, StringComparison.OrdinalIgnoreCase))
+								if (StringEquals.Invoke(code, titleEntry.Name, StringComparison.OrdinalIgnoreCase))
 								{
 									// shown was already incremented, so the tile just filled is at
 									// shown - 1.
@@ -204,10 +204,10 @@ namespace App
 							}
 							foreach (CatalogScanner.ScanRecord scanRecord in scanMatches)
 							{
-								InstanceHolder097.Invoke();
+								ApplicationDoEvents.Invoke();
 								string code = scanRecord.Code;
 								MainForm2.ImageEntry scanEntry = this.entries2[i];
-								if (StringMatcher.Invoke(code, scanEntry.Name, StringComparison.OrdinalIgnoreCase))
+								if (StringEquals.Invoke(code, scanEntry.Name, StringComparison.OrdinalIgnoreCase))
 								{
 									this.ShowTitleLabel((PageControl)this.leftPanel.Controls[shown - 1], ResourceLookup.GetString(19270));
 									break;
@@ -230,14 +230,14 @@ namespace App
 				// Fewer than 100 tiles means this is the last page.
 				if (shown < 100)
 				{
-					ControlEnabler2.Invoke(this.NextLeftButton, false);
-					ControlVisibility.Invoke(this.NextLeftButton, false);
+					SetControlEnabled.Invoke(this.NextLeftButton, false);
+					SetControlVisible.Invoke(this.NextLeftButton, false);
 				}
 				else
 				{
-					ControlEnabler2.Invoke(this.NextLeftButton, true);
-					ControlVisibility.Invoke(this.NextLeftButton, true);
-					LabelNameSetter.Invoke(this.NextLeftButton, selection);
+					SetControlEnabled.Invoke(this.NextLeftButton, true);
+					SetControlVisible.Invoke(this.NextLeftButton, true);
+					SetControlTag.Invoke(this.NextLeftButton, selection);
 					// The end of the range is capped at the total. With page 0 and 150 matches the
 					// tooltip shows 100 to 150; with 350 matches it shows 100 to 200.
 					this.HoverTips.SetToolTip(this.NextLeftButton, string.Concat(new string[]
@@ -252,9 +252,9 @@ namespace App
 				}
 				if (this.titlePage > 0)
 				{
-					ControlEnabler2.Invoke(this.PrevLeftButton, true);
-					ControlVisibility.Invoke(this.PrevLeftButton, true);
-					LabelNameSetter.Invoke(this.PrevLeftButton, selection);
+					SetControlEnabled.Invoke(this.PrevLeftButton, true);
+					SetControlVisible.Invoke(this.PrevLeftButton, true);
+					SetControlTag.Invoke(this.PrevLeftButton, selection);
 					this.HoverTips.SetToolTip(this.PrevLeftButton, string.Concat(new string[]
 					{
 						ResourceLookup.GetString(22589),
@@ -267,15 +267,15 @@ namespace App
 				}
 				else
 				{
-					ControlEnabler2.Invoke(this.PrevLeftButton, false);
-					ControlVisibility.Invoke(this.PrevLeftButton, false);
+					SetControlEnabled.Invoke(this.PrevLeftButton, false);
+					SetControlVisible.Invoke(this.PrevLeftButton, false);
 				}
 				if (!this.cancelRequested && this.isLibraryLoading)
 				{
-					this.SetStatusMessage(string.Concat(ResourceLookup.GetString(22473), position.ToString(), ResourceLookup.GetString(22615)), CursorState.Invoke());
+					this.SetStatusMessage(string.Concat(ResourceLookup.GetString(22473), position.ToString(), ResourceLookup.GetString(22615)), NewPictureBox.Invoke());
 				}
 			}
-			ControlVisibility.Invoke(this.loadingPicture, false);
+			SetControlVisible.Invoke(this.loadingPicture, false);
 			this.isLibraryLoading = false;
 			this.UpdateLeftArrows();
 		}
@@ -290,7 +290,7 @@ namespace App
 			Size result = default(Size);
 			try
 			{
-				int sizeSetting = ArgumentSelector.Invoke(AppHost.Invoke());
+				int sizeSetting = SettingsTN_Size.Invoke(SettingsDefault.Invoke());
 				if (sizeSetting != 1)
 				{
 					if (sizeSetting != 2)
@@ -299,7 +299,7 @@ namespace App
 						{
 							if (sizeSetting != 4)
 							{
-								result = new Size((int)((byte)ThumbnailScaleReader.Invoke(AppHost.Invoke())) * 434 / 100, (int)((byte)ThumbnailScaleReader.Invoke(AppHost.Invoke())) * 434 / 100);
+								result = new Size((int)((byte)SettingsResolution.Invoke(SettingsDefault.Invoke())) * 434 / 100, (int)((byte)SettingsResolution.Invoke(SettingsDefault.Invoke())) * 434 / 100);
 							}
 							else
 							{

@@ -240,7 +240,7 @@ namespace App
 
         /// <summary>
         /// Finds the menu item for the transferred folder, then places it or a copy in sorted
-        /// position under the destination. The branch chosen by BooleanNegator/AppHost decides the
+        /// position under the destination. The branch chosen by the view mode (SettingsTitlesOnlyView) decides the
         /// layout searched. The first layout nests folders under the item named 19349, by parent
         /// name. The second lists them directly under the item named 19334.
         /// </summary>
@@ -253,7 +253,7 @@ namespace App
             // leaf.
             string parentName = FindEntryPath(entry.Name);
             parentName = parentName.Substring(parentName.LastIndexOf('\\') + 1);
-            if (!BooleanNegator.Invoke(AppHost.Invoke()))
+            if (!SettingsTitlesOnlyView.Invoke(SettingsDefault.Invoke()))
             {
                 for (int menuIndex = 0; menuIndex < mainMenu.Items.Count; menuIndex++)
                 {

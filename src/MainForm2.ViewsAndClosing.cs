@@ -9,84 +9,84 @@ namespace App
         void OnViewTwoClick(object sender, EventArgs e)
         {
             // Only the first PageJumpForm found is passed on.
-            foreach (Form form in InternalHolder115.Get())
+            foreach (Form form in ApplicationOpenForms.Invoke())
                 if (form is PageJumpForm)
                 {
-                    ServiceHolder123.Invoke(form);
+                    FormClose.Invoke(form);
                     break;
                 }
 
             // Exactly one of the five menu items gets true in each view handler.
-            ServiceHolder066.Invoke(smallSizeMenuItem, false);
-            ServiceHolder066.Invoke(mediumSizeMenuItem, true);
-            ServiceHolder066.Invoke(largeSizeMenuItem, false);
-            ServiceHolder066.Invoke(extraLargeSizeMenuItem, false);
-            ServiceHolder066.Invoke(customSizeMenuItem, false);
-            ControlOpacity.Invoke(AppHost.Get(), 2);
-            InstanceHolder086.Invoke(AppHost.Get());
+            SetToolStripMenuItemChecked.Invoke(smallSizeMenuItem, false);
+            SetToolStripMenuItemChecked.Invoke(mediumSizeMenuItem, true);
+            SetToolStripMenuItemChecked.Invoke(largeSizeMenuItem, false);
+            SetToolStripMenuItemChecked.Invoke(extraLargeSizeMenuItem, false);
+            SetToolStripMenuItemChecked.Invoke(customSizeMenuItem, false);
+            SetSettingsTN_Size.Invoke(SettingsDefault.Invoke(), 2);
+            SettingsSave.Invoke(SettingsDefault.Invoke());
             RefreshGallery();
         }
 
         void OnViewThreeClick(object sender, EventArgs e)
         {
-            foreach (Form form in InternalHolder115.Get())
+            foreach (Form form in ApplicationOpenForms.Invoke())
                 if (form is PageJumpForm)
                 {
-                    ServiceHolder123.Invoke(form);
+                    FormClose.Invoke(form);
                     break;
                 }
 
-            ServiceHolder066.Invoke(smallSizeMenuItem, false);
-            ServiceHolder066.Invoke(mediumSizeMenuItem, false);
-            ServiceHolder066.Invoke(largeSizeMenuItem, true);
-            ServiceHolder066.Invoke(extraLargeSizeMenuItem, false);
-            ServiceHolder066.Invoke(customSizeMenuItem, false);
-            ControlOpacity.Invoke(AppHost.Get(), 3);
-            InstanceHolder086.Invoke(AppHost.Get());
+            SetToolStripMenuItemChecked.Invoke(smallSizeMenuItem, false);
+            SetToolStripMenuItemChecked.Invoke(mediumSizeMenuItem, false);
+            SetToolStripMenuItemChecked.Invoke(largeSizeMenuItem, true);
+            SetToolStripMenuItemChecked.Invoke(extraLargeSizeMenuItem, false);
+            SetToolStripMenuItemChecked.Invoke(customSizeMenuItem, false);
+            SetSettingsTN_Size.Invoke(SettingsDefault.Invoke(), 3);
+            SettingsSave.Invoke(SettingsDefault.Invoke());
             RefreshGallery();
         }
 
         void OnViewFourClick(object sender, EventArgs e)
         {
-            foreach (Form form in InternalHolder115.Get())
+            foreach (Form form in ApplicationOpenForms.Invoke())
                 if (form is PageJumpForm)
                 {
-                    ServiceHolder123.Invoke(form);
+                    FormClose.Invoke(form);
                     break;
                 }
 
-            ServiceHolder066.Invoke(smallSizeMenuItem, false);
-            ServiceHolder066.Invoke(mediumSizeMenuItem, false);
-            ServiceHolder066.Invoke(largeSizeMenuItem, false);
-            ServiceHolder066.Invoke(extraLargeSizeMenuItem, true);
-            ServiceHolder066.Invoke(customSizeMenuItem, false);
-            ControlOpacity.Invoke(AppHost.Get(), 4);
-            InstanceHolder086.Invoke(AppHost.Get());
+            SetToolStripMenuItemChecked.Invoke(smallSizeMenuItem, false);
+            SetToolStripMenuItemChecked.Invoke(mediumSizeMenuItem, false);
+            SetToolStripMenuItemChecked.Invoke(largeSizeMenuItem, false);
+            SetToolStripMenuItemChecked.Invoke(extraLargeSizeMenuItem, true);
+            SetToolStripMenuItemChecked.Invoke(customSizeMenuItem, false);
+            SetSettingsTN_Size.Invoke(SettingsDefault.Invoke(), 4);
+            SettingsSave.Invoke(SettingsDefault.Invoke());
             RefreshGallery();
         }
 
         void OnViewFiveClick(object sender, EventArgs e)
         {
-            ServiceHolder066.Invoke(smallSizeMenuItem, false);
-            ServiceHolder066.Invoke(mediumSizeMenuItem, false);
-            ServiceHolder066.Invoke(largeSizeMenuItem, false);
-            ServiceHolder066.Invoke(extraLargeSizeMenuItem, false);
-            ServiceHolder066.Invoke(customSizeMenuItem, true);
+            SetToolStripMenuItemChecked.Invoke(smallSizeMenuItem, false);
+            SetToolStripMenuItemChecked.Invoke(mediumSizeMenuItem, false);
+            SetToolStripMenuItemChecked.Invoke(largeSizeMenuItem, false);
+            SetToolStripMenuItemChecked.Invoke(extraLargeSizeMenuItem, false);
+            SetToolStripMenuItemChecked.Invoke(customSizeMenuItem, true);
 
             // Unlike the other views, this passes every PageJumpForm on, not only the first,
             // before opening a new one.
-            foreach (Form form in InternalHolder115.Get())
+            foreach (Form form in ApplicationOpenForms.Invoke())
                 if (form is PageJumpForm)
-                    ServiceHolder123.Invoke(form);
+                    FormClose.Invoke(form);
 
             var jumpForm = new PageJumpForm();
-            AppRunner.Invoke(jumpForm);
+            ControlShow.Invoke(jumpForm);
         }
 
         public void ResetView()
         {
-            ControlOpacity.Invoke(AppHost.Get(), 5);
-            InstanceHolder086.Invoke(AppHost.Get());
+            SetSettingsTN_Size.Invoke(SettingsDefault.Invoke(), 5);
+            SettingsSave.Invoke(SettingsDefault.Invoke());
             RefreshGallery();
         }
 
@@ -103,10 +103,10 @@ namespace App
             {
                 // Skips only the main window itself; every other open form is passed on, with no
                 // early exit.
-                foreach (Form form in new System.Collections.ArrayList(InternalHolder115.Get()))
+                foreach (Form form in new System.Collections.ArrayList(ApplicationOpenForms.Invoke()))
                 {
                     if (form is MainForm2) continue;
-                    ServiceHolder123.Invoke(form);
+                    FormClose.Invoke(form);
                 }
             }
             catch { }
@@ -114,26 +114,26 @@ namespace App
             // A coordinate is stored only when it is below the working-area extent minus this
             // window's extent, otherwise -1. Example: extent 1920, window 1200 gives values up to
             // 719 stored and 720 or more stored as -1. Negative values pass the test.
-            var settingsForTop = AppHost.Get();
-            int formTop = FormHeightGetter.Get(this);
-            var areaForTop = WorkingAreaGetter.Invoke(PrimaryScreenGetter.Get());
-            ProtectedHolder147.Invoke(settingsForTop, formTop < (InstanceHolder078.Get(ref areaForTop) - ClientHeightGetter.Get(this)) ? FormHeightGetter.Get(this) : -1);
+            var settingsForTop = SettingsDefault.Invoke();
+            int formTop = ControlTop.Invoke(this);
+            var areaForTop = ScreenWorkingArea.Invoke(ScreenPrimaryScreen.Invoke());
+            SetSettingsForm1Top.Invoke(settingsForTop, formTop < (RectangleHeight.Invoke(ref areaForTop) - ControlHeight.Invoke(this)) ? ControlTop.Invoke(this) : -1);
 
-            var settingsForLeft = AppHost.Get();
-            int formLeft = InternalHolder21.Get(this);
-            var areaForLeft = WorkingAreaGetter.Invoke(PrimaryScreenGetter.Get());
-            ServiceHolder003.Invoke(settingsForLeft, formLeft < (ServiceHolder008.Get(ref areaForLeft) - ScreenMetrics.Get(this)) ? InternalHolder21.Get(this) : -1);
+            var settingsForLeft = SettingsDefault.Invoke();
+            int formLeft = ControlLeft.Invoke(this);
+            var areaForLeft = ScreenWorkingArea.Invoke(ScreenPrimaryScreen.Invoke());
+            SetSettingsForm1Left.Invoke(settingsForLeft, formLeft < (RectangleWidth.Invoke(ref areaForLeft) - ControlWidth.Invoke(this)) ? ControlLeft.Invoke(this) : -1);
 
             // Sizes are stored only above 50 and in the Normal state, so a maximised or minimised
             // size is never recorded.
-            if (ScreenMetrics.Get(this) > 50 && WindowStateGetter.Get(this) == FormWindowState.Normal)
-                SizeSettingWriter.Invoke(AppHost.Get(), ScreenMetrics.Get(this));
-            if (ClientHeightGetter.Get(this) > 50 && WindowStateGetter.Get(this) == FormWindowState.Normal)
-                ProtectedHolder72.Invoke(AppHost.Get(), ClientHeightGetter.Get(this));
+            if (ControlWidth.Invoke(this) > 50 && GetFormWindowState.Invoke(this) == FormWindowState.Normal)
+                SetSettingsForm1Width.Invoke(SettingsDefault.Invoke(), ControlWidth.Invoke(this));
+            if (ControlHeight.Invoke(this) > 50 && GetFormWindowState.Invoke(this) == FormWindowState.Normal)
+                SetSettingsForm1Height.Invoke(SettingsDefault.Invoke(), ControlHeight.Invoke(this));
 
-            InstanceHolder086.Invoke(AppHost.Get());
+            SettingsSave.Invoke(SettingsDefault.Invoke());
 
-            ControlRemover.Get(this);
+            FormHide.Invoke(this);
 
             SaveRecords();
 
@@ -144,7 +144,7 @@ namespace App
                 if (hasRecentItems)
                 {
                     SetStatusMessage(ResourceLookup.GetString(23436), LoadingIcon);
-                    ListSorter.Invoke(filePaths, new PathComparer());
+                    ListSort.Invoke(filePaths, new PathComparer());
                 }
                 // Both flags are cleared after the cancel set above, so the rebuild is not treated
                 // as aborted.
@@ -194,8 +194,8 @@ namespace App
         {
             // Integer halves truncate. Example: panel 300 wide, picture 64 wide gives x = 150 - 32
             // = 118.
-            InstanceHolder066.Invoke(loadingPicture, new Point(ScreenMetrics.Invoke(leftPanel) / 2 - ScreenMetrics.Invoke(loadingPicture) / 2, ClientHeightGetter.Invoke(leftPanel) / 2 - ClientHeightGetter.Invoke(loadingPicture) / 2));
-            InstanceHolder066.Invoke(titlesLabel, new Point(ScreenMetrics.Invoke(leftPanel) / 2 - ScreenMetrics.Invoke(titlesLabel) / 2, ClientHeightGetter.Invoke(leftPanel) / 2 - ClientHeightGetter.Invoke(titlesLabel) / 2));
+            SetControlLocation.Invoke(loadingPicture, new Point(ControlWidth.Invoke(leftPanel) / 2 - ControlWidth.Invoke(loadingPicture) / 2, ControlHeight.Invoke(leftPanel) / 2 - ControlHeight.Invoke(loadingPicture) / 2));
+            SetControlLocation.Invoke(titlesLabel, new Point(ControlWidth.Invoke(leftPanel) / 2 - ControlWidth.Invoke(titlesLabel) / 2, ControlHeight.Invoke(leftPanel) / 2 - ControlHeight.Invoke(titlesLabel) / 2));
         }
 
         void OnMainSplitterMoved(object sender, EventArgs e)
@@ -206,8 +206,8 @@ namespace App
 
         void CenterRightPanelContents(object sender, EventArgs e)
         {
-            InstanceHolder066.Invoke(emptyPicture, new Point(ScreenMetrics.Invoke(rightPanel) / 2 - ScreenMetrics.Invoke(emptyPicture) / 2, ClientHeightGetter.Invoke(rightPanel) / 2 - ClientHeightGetter.Invoke(emptyPicture) / 2));
-            InstanceHolder066.Invoke(galleryFoldersLabel, new Point(ScreenMetrics.Invoke(rightPanel) / 2 - ScreenMetrics.Invoke(galleryFoldersLabel) / 2, ClientHeightGetter.Invoke(rightPanel) / 2 - ClientHeightGetter.Invoke(galleryFoldersLabel) / 2));
+            SetControlLocation.Invoke(emptyPicture, new Point(ControlWidth.Invoke(rightPanel) / 2 - ControlWidth.Invoke(emptyPicture) / 2, ControlHeight.Invoke(rightPanel) / 2 - ControlHeight.Invoke(emptyPicture) / 2));
+            SetControlLocation.Invoke(galleryFoldersLabel, new Point(ControlWidth.Invoke(rightPanel) / 2 - ControlWidth.Invoke(galleryFoldersLabel) / 2, ControlHeight.Invoke(rightPanel) / 2 - ControlHeight.Invoke(galleryFoldersLabel) / 2));
         }
     }
 }

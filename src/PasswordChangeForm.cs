@@ -198,15 +198,15 @@ namespace App
             }
 
             //store the entered values
-            AppHost.Current().RegisteredName = txtFromPath.Text.Trim();
+            SettingsDefault.Invoke().RegisteredName = txtFromPath.Text.Trim();
             // Both values are trimmed, the same form used in the comparison above.
-            AppHost.Current().RegistrationKey = txtMoveToPath.Text.Trim();
+            SettingsDefault.Invoke().RegistrationKey = txtMoveToPath.Text.Trim();
             // Set after the name and key are stored and before the menus of the main windows are
             // refreshed below.
             CatalogScanner.EnableScanning = false;
 
             //loop through all open windows and refresh their menus.
-            foreach (Form f in CalculateThumbnailSize.openFormsSet)
+            foreach (Form f in ApplicationOpenForms.Invoke())
             {
                 //see if this is a main window
                 if (f is MainForm2)
