@@ -450,13 +450,9 @@ namespace App
 		internal static Image Invoke(Label l) => l.Image;
 	}
 
-	// The generic overloads serve the lists of MainForm2's private ImageEntry.
+	// Generic: some of the lists hold MainForm2's private ImageEntry.
 	internal static class ListAdd
 	{
-		internal static void Invoke(List<CatalogScanner.LabelPair> l, CatalogScanner.LabelPair p) => l.Add(p);
-		internal static void Invoke(List<CatalogScanner.DriveEntry> l, CatalogScanner.DriveEntry e) => l.Add(e);
-		internal static void Invoke(List<CatalogScanner.ScanRecord> l, CatalogScanner.ScanRecord r) => l.Add(r);
-		internal static void Invoke(List<string> l, string s) => l.Add(s);
 		internal static void Invoke<T>(List<T> l, T item) => l.Add(item);
 	}
 
@@ -476,14 +472,10 @@ namespace App
 		internal static bool Invoke(List<string> l, string s) => l.Contains(s);
 	}
 
-	// The generic overloads serve the lists of MainForm2's private ImageEntry.
+	// Generic: some of the lists hold MainForm2's private ImageEntry.
 	internal static class ListCount
 	{
-		internal static int Invoke(List<string> l) => l.Count;
 		internal static int Invoke<T>(List<T> l) => l.Count;
-		internal static int Invoke(List<CatalogScanner.LabelPair> l) => l.Count;
-		internal static int Invoke(List<CatalogScanner.DriveEntry> l) => l.Count;
-		internal static int Invoke(List<CatalogScanner.ScanRecord> l) => l.Count;
 	}
 
 	internal static class ListEnumeratorCurrent
@@ -512,22 +504,16 @@ namespace App
 		internal static void Invoke(List<string> l, int i, IEnumerable<string> x) => l.InsertRange(i, x);
 	}
 
-	// The generic overloads serve the lists of MainForm2's private ImageEntry.
+	// Generic: some of the lists hold MainForm2's private ImageEntry.
 	internal static class ListItem
 	{
 		internal static T Invoke<T>(List<T> l, int i) => l[i];
-		internal static CatalogScanner.ScanRecord Invoke(List<CatalogScanner.ScanRecord> l, int i) => l[i];
-		internal static CatalogScanner.LabelPair Invoke(List<CatalogScanner.LabelPair> l, int i) => l[i];
-		internal static string Invoke(List<string> l, int i) => l[i];
-		internal static CatalogScanner.DriveEntry Invoke(List<CatalogScanner.DriveEntry> l, int i) => l[i];
 	}
 
-	// The generic overloads serve the lists of MainForm2's private ImageEntry.
+	// Generic: some of the lists hold MainForm2's private ImageEntry.
 	internal static class ListRemoveAt
 	{
 		internal static void Invoke<T>(List<T> l, int i) => l.RemoveAt(i);
-		internal static void Invoke(List<CatalogScanner.ScanRecord> l, int i) => l.RemoveAt(i);
-		internal static void Invoke(List<string> l, int index) => l.RemoveAt(index);
 	}
 
 	internal static class ListRemoveRange
@@ -535,10 +521,9 @@ namespace App
 		internal static void Invoke(List<string> l, int index, int count) => l.RemoveRange(index, count);
 	}
 
-	// The generic overloads serve the lists of MainForm2's private ImageEntry.
+	// Generic: some of the lists hold MainForm2's private ImageEntry.
 	internal static class ListSort
 	{
-		internal static void Invoke(List<string> l, IComparer<string> c) => l.Sort(c);
 		internal static void Invoke<T>(List<T> l, IComparer<T> c) => l.Sort(c);
 	}
 
@@ -828,12 +813,10 @@ namespace App
 		internal static void Invoke(Label l, Image i) => l.Image = i;
 	}
 
-	// The generic overloads serve the lists of MainForm2's private ImageEntry.
+	// Generic: some of the lists hold MainForm2's private ImageEntry.
 	internal static class SetListItem
 	{
 		internal static void Invoke<T>(List<T> l, int i, T e) => l[i] = e;
-		internal static void Invoke(List<CatalogScanner.LabelPair> l, int i, CatalogScanner.LabelPair p) => l[i] = p;
-		internal static void Invoke(List<CatalogScanner.ScanRecord> l, int i, CatalogScanner.ScanRecord r) => l[i] = r;
 	}
 
 	internal static class SetPictureBoxImage
