@@ -105,7 +105,7 @@ namespace App
                 {
                     // The current root control is removed and released before TransferTo runs, and
                     // currentPath is reset afterwards.
-                    ControlDispose.Invoke(currentRoot);
+                    DisposableDispose.Invoke(currentRoot);
                     DisposableDispose.Invoke(currentRoot);
                     currentRoot = null;
                     TransferTo(ConversionsToString.Invoke(ControlTag.Invoke((CaptionLabel)sender)));

@@ -44,7 +44,7 @@ namespace App
 							{
 								// The bitmap is disposed first and the reference is cleared
 								// afterwards, so the tile never holds a disposed image.
-								ImageDispose.Invoke(tile.GetImage());
+								DisposableDispose.Invoke(tile.GetImage());
 								tile.SetImage(null);
 							}
 							SetControlTag.Invoke(ControlCollectionItem.Invoke(ControlControls.Invoke(this.leftPanel), index), null);
@@ -52,7 +52,7 @@ namespace App
 							// before the control is removed.
 							ToolTipSetToolTip.Invoke(this.HoverTips, ControlCollectionItem.Invoke(ControlControls.Invoke(this.leftPanel), index), "");
 							SetControlTag.Invoke(tile, null);
-							ControlDispose.Invoke(tile);
+							DisposableDispose.Invoke(tile);
 							OnSplitterMoved(this.splitContainer, null);
 							// The next tile has moved into this slot, so it is tested next.
 							--index;
@@ -93,13 +93,13 @@ namespace App
 							}
 							if (entry.GetImage() != null)
 							{
-								ImageDispose.Invoke(entry.GetImage());
+								DisposableDispose.Invoke(entry.GetImage());
 								entry.SetImage(null);
 							}
 							SetControlTag.Invoke(ControlCollectionItem.Invoke(ControlControls.Invoke(this.rightPanel), index), null);
 							ToolTipSetToolTip.Invoke(this.HoverTips, ControlCollectionItem.Invoke(ControlControls.Invoke(this.rightPanel), index), "");
 							SetControlTag.Invoke(entry, null);
-							ControlDispose.Invoke(entry);
+							DisposableDispose.Invoke(entry);
 
 							if (firstMatchOnly) break; // Done with everything
 							--index;
@@ -128,7 +128,7 @@ namespace App
 
 							if (PictureBoxImage.Invoke(picture) != null)
 							{
-								ImageDispose.Invoke(PictureBoxImage.Invoke(picture));
+								DisposableDispose.Invoke(PictureBoxImage.Invoke(picture));
 								SetPictureBoxImage.Invoke(picture, null);
 							}
 
@@ -138,7 +138,7 @@ namespace App
 							try { ControlCollectionClear.Invoke(ControlControls.Invoke(picture)); } catch { }
 
 							ToolTipSetToolTip.Invoke(this.HoverTips, picture, "");
-							ControlDispose.Invoke(picture);
+							DisposableDispose.Invoke(picture);
 							// Only one thumbnail is removed per call, even if several match.
 							break; // Only once at most!
 						}

@@ -140,11 +140,6 @@ namespace App
 		internal static Control.ControlCollection Invoke(Control c) => c.Controls;
 	}
 
-	internal static class ControlDispose
-	{
-		internal static void Invoke(Control c) => c.Dispose();
-	}
-
 	internal static class ControlFocus
 	{
 		internal static bool Invoke(Control c) => c.Focus();
@@ -408,11 +403,6 @@ namespace App
 	internal static class GuidNewGuid
 	{
 		internal static Guid Invoke() => Guid.NewGuid();
-	}
-
-	internal static class ImageDispose
-	{
-		internal static void Invoke(Image i) => i.Dispose();
 	}
 
 	internal static class ImageHeight
