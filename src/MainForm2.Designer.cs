@@ -50,7 +50,7 @@ namespace App
             this.DownRightButton = new System.Windows.Forms.Button();
             this.backButton = new System.Windows.Forms.Button();
             this.nextButton = new System.Windows.Forms.Button();
-            this.loadAllButton = new System.Windows.Forms.Button();
+            this.collapseTitlesButton = new System.Windows.Forms.Button();
             this.historyBackButton = new System.Windows.Forms.Button();
             this.historyBackListButton = new System.Windows.Forms.Button();
             this.historyForwardButton = new System.Windows.Forms.Button();
@@ -68,8 +68,8 @@ namespace App
             this.selectionMarkPicture = new System.Windows.Forms.PictureBox();
             this.galleryMarkPicture = new System.Windows.Forms.PictureBox();
             this.previewBox = new System.Windows.Forms.PictureBox();
-            this.headerBox = new System.Windows.Forms.PictureBox();
-            this.footerBox = new System.Windows.Forms.PictureBox();
+            this.collapsePicture = new System.Windows.Forms.PictureBox();
+            this.expandPicture = new System.Windows.Forms.PictureBox();
             this.galleryFolderContextMenu = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.openMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.showPicturesMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -231,7 +231,7 @@ namespace App
             this.mainSplitter.Location = new System.Drawing.Point(0, 24);
             this.mainSplitter.Name = "mainSplitter";
             this.mainSplitter.Orientation = System.Windows.Forms.Orientation.Horizontal;
-            this.mainSplitter.Panel1.Controls.Add(this.loadAllButton);
+            this.mainSplitter.Panel1.Controls.Add(this.collapseTitlesButton);
             this.mainSplitter.Panel1.Controls.Add(this.splitContainer);
             this.mainSplitter.Panel2.Controls.Add(this.picturesLabel);
             this.mainSplitter.Panel2.Controls.Add(this.thumbnailPanel);
@@ -359,12 +359,12 @@ namespace App
             this.nextButton.Visible = false;
             this.nextButton.Click += new System.EventHandler(this.OnButtonClick);
             // Collapses the titles panel; OnSplitterMoved keeps it at the splitter.
-            this.loadAllButton.Location = new System.Drawing.Point(309, 0);
-            this.loadAllButton.Name = "loadAllButton";
-            this.loadAllButton.Size = new System.Drawing.Size(20, 20);
-            this.loadAllButton.TabIndex = 1;
-            this.loadAllButton.UseVisualStyleBackColor = true;
-            this.loadAllButton.Click += new System.EventHandler(this.ToggleCollapsedPanel);
+            this.collapseTitlesButton.Location = new System.Drawing.Point(309, 0);
+            this.collapseTitlesButton.Name = "collapseTitlesButton";
+            this.collapseTitlesButton.Size = new System.Drawing.Size(20, 20);
+            this.collapseTitlesButton.TabIndex = 1;
+            this.collapseTitlesButton.UseVisualStyleBackColor = true;
+            this.collapseTitlesButton.Click += new System.EventHandler(this.ToggleCollapsedPanel);
             // History buttons, on the menu bar row: ShowLeftHistoryMenu and ShowRightHistoryMenu
             // drop historyBackMenu and historyForwardMenu just below them.
             this.historyBackButton.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right;
@@ -492,20 +492,20 @@ namespace App
             this.previewBox.Size = new System.Drawing.Size(16, 16);
             this.previewBox.TabStop = false;
             this.previewBox.Visible = false;
-            this.headerBox.Image = new System.Drawing.Bitmap(16, 16);
-            this.headerBox.Location = new System.Drawing.Point(0, 0);
-            this.headerBox.Name = "headerBox";
-            this.headerBox.Size = new System.Drawing.Size(16, 16);
-            this.headerBox.TabStop = false;
-            this.headerBox.Visible = false;
-            this.footerBox.Image = new System.Drawing.Bitmap(16, 16);
-            this.footerBox.Location = new System.Drawing.Point(0, 0);
-            this.footerBox.Name = "footerBox";
-            this.footerBox.Size = new System.Drawing.Size(16, 16);
-            this.footerBox.TabStop = false;
-            this.footerBox.Visible = false;
-            this.loadAllButton.Image = this.headerBox.Image;
-            this.HoverTips.SetToolTip(this.loadAllButton, CollapseAllTitlesText);
+            this.collapsePicture.Image = new System.Drawing.Bitmap(16, 16);
+            this.collapsePicture.Location = new System.Drawing.Point(0, 0);
+            this.collapsePicture.Name = "collapsePicture";
+            this.collapsePicture.Size = new System.Drawing.Size(16, 16);
+            this.collapsePicture.TabStop = false;
+            this.collapsePicture.Visible = false;
+            this.expandPicture.Image = new System.Drawing.Bitmap(16, 16);
+            this.expandPicture.Location = new System.Drawing.Point(0, 0);
+            this.expandPicture.Name = "expandPicture";
+            this.expandPicture.Size = new System.Drawing.Size(16, 16);
+            this.expandPicture.TabStop = false;
+            this.expandPicture.Visible = false;
+            this.collapseTitlesButton.Image = this.collapsePicture.Image;
+            this.HoverTips.SetToolTip(this.collapseTitlesButton, CollapseAllTitlesText);
             this.HoverTips.SetToolTip(this.historyBackButton, "Back");
             this.HoverTips.SetToolTip(this.historyForwardButton, "Forward");
             // Context menu of the gallery-folder tiles and the strip pictures (Tag = path).
@@ -645,8 +645,8 @@ namespace App
             this.Controls.Add(this.selectionMarkPicture);
             this.Controls.Add(this.galleryMarkPicture);
             this.Controls.Add(this.previewBox);
-            this.Controls.Add(this.headerBox);
-            this.Controls.Add(this.footerBox);
+            this.Controls.Add(this.collapsePicture);
+            this.Controls.Add(this.expandPicture);
             this.Controls.Add(this.mainSplitter);
             this.Controls.Add(this.statusStrip);
             this.Controls.Add(this.mainMenu);

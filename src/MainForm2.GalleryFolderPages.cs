@@ -42,7 +42,7 @@ namespace App
 				SetStatusMessage(albumPath.Substring(albumPath.LastIndexOf('\\') + 1), NewPictureBox.Invoke());
 				if (sender is ToolStripMenuItem) {
 					if (SplitterPanelWidth.Invoke(SplitContainerPanel1.Invoke(splitContainer)) > 25) {
-						ToggleCollapsedPanel(loadAllButton, null);
+						ToggleCollapsedPanel(collapseTitlesButton, null);
 					}
 					ClearMenuChecks();
 					SetMenuItemChecked(false, Conversions.ToString(((ToolStripMenuItem)sender).Tag));

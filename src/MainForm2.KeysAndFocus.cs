@@ -330,11 +330,11 @@ namespace App
         /// </summary>
         private void RestorePanelFocus(object sender, EventArgs e)
         {
-            if (showGrid)
+            if (leftPanelActive)
                 FocusLeftPanel(leftPanel, null);
-            else if (allowDrop)
+            else if (rightPanelActive)
                 FocusRightPanel(rightPanel, null);
-            else if (keepOnTop)
+            else if (thumbnailPanelActive)
                 FocusThumbnailPanel(thumbnailPanel, null);
         }
         private void OnLeftPanelClick(object sender, EventArgs e)
@@ -356,24 +356,24 @@ namespace App
         /// </summary>
         public void FocusLeftPanel(object sender, EventArgs e)
         {
-            showGrid = true;
-            allowDrop = false;
-            keepOnTop = false;
+            leftPanelActive = true;
+            rightPanelActive = false;
+            thumbnailPanelActive = false;
             // The flags are set even if Focus() returns false.
             leftPanel.Focus();
         }
         public void FocusRightPanel(object sender, EventArgs e)
         {
-            allowDrop = true;
-            showGrid = false;
-            keepOnTop = false;
+            rightPanelActive = true;
+            leftPanelActive = false;
+            thumbnailPanelActive = false;
             rightPanel.Focus();
         }
         public void FocusThumbnailPanel(object sender, EventArgs e)
         {
-            keepOnTop = true;
-            showGrid = false;
-            allowDrop = false;
+            thumbnailPanelActive = true;
+            leftPanelActive = false;
+            rightPanelActive = false;
             thumbnailPanel.Focus();
         }
     }

@@ -263,9 +263,9 @@ namespace App
             historyBackMenu.Items.Clear();
             historyForwardMenu.Items.Clear();
             UpdateRemoveButtons();
-            keepOnTop = false;
-            showGrid = false;
-            allowDrop = false;
+            thumbnailPanelActive = false;
+            leftPanelActive = false;
+            rightPanelActive = false;
             OnLeftPanelLeave(leftPanel, null);
             OnRightPanelLeave(rightPanel, null);
             OnThumbnailPanelLeave(thumbnailPanel, null);

@@ -8,66 +8,66 @@ public sealed partial class MainForm2 : System.Windows.Forms.Form {
 /// Nothing is focused unless at least one of the other two panels passes ControlFocused.
 /// </summary>
 private void OnRightPanelLeave(object sender, EventArgs e) {
-if (allowDrop == true) {
+if (rightPanelActive == true) {
 if (ControlFocused.Invoke(leftPanel) || ControlFocused.Invoke(thumbnailPanel)) ControlFocus.Invoke(rightPanel);
 }
-if (allowDrop == false) {
+if (rightPanelActive == false) {
 SetControlBackColor.Invoke(rightPanel, ColorEmpty.Invoke());
 SetControlBackColor.Invoke(galleryFoldersLabel, ColorEmpty.Invoke());}}private void OnLeftPanelLeave(object sender, EventArgs e) {
-if (showGrid == true) {
+if (leftPanelActive == true) {
 if (ControlFocused.Invoke(rightPanel) || ControlFocused.Invoke(thumbnailPanel)) ControlFocus.Invoke(leftPanel);
 }
-if (showGrid == false) {
+if (leftPanelActive == false) {
 SetControlBackColor.Invoke(leftPanel, ColorEmpty.Invoke());
 SetControlBackColor.Invoke(titlesLabel, ColorEmpty.Invoke());}}private void OnThumbnailPanelLeave(object sender, EventArgs e) {
-if (keepOnTop == true) {
+if (thumbnailPanelActive == true) {
 if (ControlFocused.Invoke(leftPanel) || ControlFocused.Invoke(rightPanel)) ControlFocus.Invoke(thumbnailPanel);
 }
-if (keepOnTop == false) {
+if (thumbnailPanelActive == false) {
 SetControlBackColor.Invoke(thumbnailPanel, ColorEmpty.Invoke());
 SetControlBackColor.Invoke(picturesLabel, ColorEmpty.Invoke());}}private void OnLeftPanelEnter(object sender, EventArgs e) {
 // Each mode sets exactly one of the three flags and clears the other two. The matching labels get
 // the other text, and the remaining labels are emptied.
-showGrid = true;
-allowDrop = false;
-keepOnTop = false;
+leftPanelActive = true;
+rightPanelActive = false;
+thumbnailPanelActive = false;
 SetControlBackColor.Invoke(leftPanel, SystemColorsGradientActiveCaption.Invoke());
 SetControlBackColor.Invoke(titlesLabel, SystemColorsGradientActiveCaption.Invoke());
 SetControlBackColor.Invoke(thumbnailPanel, ColorEmpty.Invoke());
 SetControlBackColor.Invoke(picturesLabel, ColorEmpty.Invoke());
 SetControlBackColor.Invoke(rightPanel, ColorEmpty.Invoke());
 SetControlBackColor.Invoke(galleryFoldersLabel, ColorEmpty.Invoke());}private void OnRightPanelEnter(object sender, EventArgs e) {
-allowDrop = true;
-showGrid = false;
-keepOnTop = false;
+rightPanelActive = true;
+leftPanelActive = false;
+thumbnailPanelActive = false;
 SetControlBackColor.Invoke(rightPanel, SystemColorsGradientActiveCaption.Invoke());
 SetControlBackColor.Invoke(galleryFoldersLabel, SystemColorsGradientActiveCaption.Invoke());
 SetControlBackColor.Invoke(thumbnailPanel, ColorEmpty.Invoke());
 SetControlBackColor.Invoke(picturesLabel, ColorEmpty.Invoke());
 SetControlBackColor.Invoke(leftPanel, ColorEmpty.Invoke());
 SetControlBackColor.Invoke(titlesLabel, ColorEmpty.Invoke());}private void OnThumbnailPanelEnter(object sender, EventArgs e) {
-keepOnTop = true;
-showGrid = false;
-allowDrop = false;
+thumbnailPanelActive = true;
+leftPanelActive = false;
+rightPanelActive = false;
 SetControlBackColor.Invoke(thumbnailPanel, SystemColorsGradientActiveCaption.Invoke());
 SetControlBackColor.Invoke(picturesLabel, SystemColorsGradientActiveCaption.Invoke());
 SetControlBackColor.Invoke(leftPanel, ColorEmpty.Invoke());
 SetControlBackColor.Invoke(titlesLabel, ColorEmpty.Invoke());
 SetControlBackColor.Invoke(rightPanel, ColorEmpty.Invoke());
 SetControlBackColor.Invoke(galleryFoldersLabel, ColorEmpty.Invoke());}private void RefocusActivePanel(object sender, EventArgs e) {
-if (showGrid == true) {
+if (leftPanelActive == true) {
 ControlFocus.Invoke(leftPanel);
 }
-if (allowDrop == true) {
+if (rightPanelActive == true) {
 ControlFocus.Invoke(rightPanel);
 }
-if (keepOnTop == true) {
+if (thumbnailPanelActive == true) {
 ControlFocus.Invoke(thumbnailPanel);
 }}private void OnSearchBoxEnter(object sender, EventArgs e) {
 // Clears all three flags, so after a reset no mode is active.
-showGrid = false;
-allowDrop = false;
-keepOnTop = false;
+leftPanelActive = false;
+rightPanelActive = false;
+thumbnailPanelActive = false;
 ControlFocus.Invoke(searchTextBox);}private void OnExportClick(object sender, EventArgs e) {
 ExportList();}private void CommitEditedPath(object sender, EventArgs e) {
 // Nothing is rendered when entries2 is empty or the trimmed path is blank.
@@ -80,20 +80,20 @@ if (KeyEventArgsKeyCode.Invoke(e) == Keys.Return) {
 CommitEditedPath(null, null);
 } else if (KeyEventArgsKeyCode.Invoke(e) == Keys.Escape) {
 SetControlText.Invoke(searchTextBox, "");}}private void ToggleCollapsedPanel(object sender, EventArgs e) {
-// Above 25 this collapses the panel: the current distance is kept in maxPages and the splitter
-// moves to 25. Otherwise it restores the kept distance. A nonzero maxPages therefore means
+// Above 25 this collapses the panel: the current distance is kept in savedSplitterDistance and the splitter
+// moves to 25. Otherwise it restores the kept distance. A nonzero savedSplitterDistance therefore means
 // "collapsed".
 if (SplitterPanelWidth.Invoke(SplitContainerPanel1.Invoke(splitContainer)) > 25) {
 SetControlSize.Invoke(titlesLabel, new Size(0, 0));
-maxPages = SplitterPanelWidth.Invoke(SplitContainerPanel1.Invoke(splitContainer));SetSplitContainerSplitterDistance.Invoke(splitContainer, 25);
-SetButtonImage.Invoke(loadAllButton, PictureBoxImage.Invoke(footerBox));
-ToolTipSetToolTip.Invoke(HoverTips, loadAllButton, ResourceLookup.GetString(25413));
+savedSplitterDistance = SplitterPanelWidth.Invoke(SplitContainerPanel1.Invoke(splitContainer));SetSplitContainerSplitterDistance.Invoke(splitContainer, 25);
+SetButtonImage.Invoke(collapseTitlesButton, PictureBoxImage.Invoke(expandPicture));
+ToolTipSetToolTip.Invoke(HoverTips, collapseTitlesButton, ResourceLookup.GetString(25413));
 } else {
 SetControlSize.Invoke(titlesLabel, new Size(128, 128));
-SetSplitContainerSplitterDistance.Invoke(splitContainer, maxPages);
-SetButtonImage.Invoke(loadAllButton, PictureBoxImage.Invoke(headerBox));
-ToolTipSetToolTip.Invoke(HoverTips, loadAllButton, ResourceLookup.GetString(10652));
-maxPages = 0;
+SetSplitContainerSplitterDistance.Invoke(splitContainer, savedSplitterDistance);
+SetButtonImage.Invoke(collapseTitlesButton, PictureBoxImage.Invoke(collapsePicture));
+ToolTipSetToolTip.Invoke(HoverTips, collapseTitlesButton, ResourceLookup.GetString(10652));
+savedSplitterDistance = 0;
 // These two calls cancel out, a net change of zero, so they must stay as a pair.
 SetControlWidth.Invoke(leftPanel, ControlWidth.Invoke(leftPanel) - 1);
 SetControlWidth.Invoke(leftPanel, ControlWidth.Invoke(leftPanel) + 1);
@@ -103,15 +103,15 @@ OnSplitterMoved(splitContainer, null);}private void OnSplitterMoved(object sende
 if (ScrollPropertiesVisible.Invoke(ScrollableControlVerticalScroll.Invoke(leftPanel))) {
 if (SplitterPanelWidth.Invoke(SplitContainerPanel1.Invoke(splitContainer)) > 25) {
 // When collapsed and the condition holds, the button sits 17 pixels in from the edge instead of 1.
-SetControlLeft.Invoke(loadAllButton, ControlLeft.Invoke(splitContainer) + SplitContainerSplitterDistance.Invoke(splitContainer) - ControlWidth.Invoke(loadAllButton) - 17);
+SetControlLeft.Invoke(collapseTitlesButton, ControlLeft.Invoke(splitContainer) + SplitContainerSplitterDistance.Invoke(splitContainer) - ControlWidth.Invoke(collapseTitlesButton) - 17);
 } else {
-SetControlLeft.Invoke(loadAllButton, ControlLeft.Invoke(splitContainer) + SplitContainerSplitterDistance.Invoke(splitContainer) - ControlWidth.Invoke(loadAllButton) - 1);}} else {
-SetControlLeft.Invoke(loadAllButton, ControlLeft.Invoke(splitContainer) + SplitContainerSplitterDistance.Invoke(splitContainer) - ControlWidth.Invoke(loadAllButton) - 1);
+SetControlLeft.Invoke(collapseTitlesButton, ControlLeft.Invoke(splitContainer) + SplitContainerSplitterDistance.Invoke(splitContainer) - ControlWidth.Invoke(collapseTitlesButton) - 1);}} else {
+SetControlLeft.Invoke(collapseTitlesButton, ControlLeft.Invoke(splitContainer) + SplitContainerSplitterDistance.Invoke(splitContainer) - ControlWidth.Invoke(collapseTitlesButton) - 1);
 }
 UpdateRightArrows();
 UpdateLeftArrows();}private void RestoreSplitterDistance(object sender, EventArgs e) {
 // While collapsed, the splitter is pinned back to 25 each time this runs.
-if (maxPages != 0) {
+if (savedSplitterDistance != 0) {
 SetSplitContainerSplitterDistance.Invoke(splitContainer, 25);
 }}private void ShowFolderSelectionForm(object sender, EventArgs e) {
 // Only one window of this type is kept. The first one found gets the call, and a new one is

@@ -31,7 +31,7 @@ namespace App
 			string searchText = "";
 			if (SplitterPanelWidth.Invoke(SplitContainerPanel1.Invoke(this.splitContainer)) <= 25)
 			{
-				this.ToggleCollapsedPanel(this.loadAllButton, null);
+				this.ToggleCollapsedPanel(this.collapseTitlesButton, null);
 			}
 			MainForm2.ImageEntry current = this.FindEntry(ref this.entries, selection);
 			if (selection != "")

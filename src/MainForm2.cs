@@ -24,9 +24,9 @@ namespace App
 		/// depend on the user's locale.
 		/// </summary>
 		private const StringComparison ComparisonMode = StringComparison.OrdinalIgnoreCase;
-		public bool showGrid;
-		public bool allowDrop;
-		public bool keepOnTop = default(bool);
+		public bool leftPanelActive;
+		public bool rightPanelActive;
+		public bool thumbnailPanelActive = default(bool);
 		/// <summary>
 		/// These sizes are bytes, so any new value must stay within 0 to 255.
 		/// </summary>
@@ -48,7 +48,7 @@ namespace App
 		private int columnCount;
 		private int deletedFileCount;
 		private int deletedFolderCount;
-		private int maxPages;
+		private int savedSplitterDistance;
 		private string currentPath = "";
 		private CursorAvoidForm currentRoot;
 		/// <summary>
@@ -127,9 +127,9 @@ namespace App
 		private PictureBox errorIcon;
 		private TextBox searchTextBox;
 		private Button findButton;
-		private PictureBox headerBox;
-		private PictureBox footerBox;
-		private Button loadAllButton;
+		private PictureBox collapsePicture;
+		private PictureBox expandPicture;
+		private Button collapseTitlesButton;
 		private ContextMenuStrip titleContextMenu;
 		private ToolStripMenuItem titleAddToGalleryMenu;
 		private ToolStripMenuItem titleDeleteMenuItem;

@@ -419,14 +419,14 @@ namespace App.Tests
 				Assert.True(right.Controls[1].Controls.ContainsKey("#7460"));
 
 				Press(right, Keys.Tab);
-				Assert.True(form.keepOnTop);
+				Assert.True(form.thumbnailPanelActive);
 
 				Press(strip, Keys.Return);
 				Assert.Equal("#23191", Ui.Status(form));
 
 				Press(strip, Keys.Back);
 				Assert.Empty(Shown(form, "thumbnailPanel"));
-				Assert.False(form.keepOnTop);
+				Assert.False(form.thumbnailPanelActive);
 			});
 		}
 
@@ -460,7 +460,7 @@ namespace App.Tests
 			Browse(1, 1, 1, form =>
 			{
 				SplitContainer split = Ui.Get<SplitContainer>(form, "splitContainer");
-				Button toggle = Ui.Get<Button>(form, "loadAllButton");
+				Button toggle = Ui.Get<Button>(form, "collapseTitlesButton");
 				int open = split.SplitterDistance;
 				toggle.PerformClick();
 				Assert.Equal(25, split.SplitterDistance);
