@@ -403,7 +403,7 @@ namespace App
             }
             // galleryFolderEntries is rebuilt from targetEntry after its range has been updated above.
             FindRepeatedEntries(out galleryFolderEntries, targetEntry);
-            deletedFileCount++;
+            removedGalleryFolderCount++;
             galleryFolderPageEnd--;
             // One refresh is enough, so the loop stops at the first thumbnail whose tag text
             // matches currentPath.

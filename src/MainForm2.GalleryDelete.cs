@@ -128,7 +128,7 @@ namespace App {
                 }
                 isLoaded2 = true;
                 FindRepeatedEntries(out galleryFolderEntries, entry);
-                deletedFileCount++;
+                removedGalleryFolderCount++;
                 galleryFolderPageEnd--;
                 int folderIndex;
                 folderIndex = 0;
@@ -261,7 +261,7 @@ namespace App {
                 }
                 isLoaded2 = true;
                 FindRepeatedEntries(out galleryFolderEntries, entry);
-                deletedFolderCount++;
+                removedPictureCount++;
                 int titleIndex;
                 titleIndex = 0;
                 while ((titleIndex < ListCount.Invoke(CatalogScanner.TitleRecords))) {

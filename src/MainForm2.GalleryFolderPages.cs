@@ -33,10 +33,10 @@ namespace App
 			ClearGalleryFolderPanel(false);
 			FocusLeftPanel(leftPanel, null);
 			string albumPath = string.Empty;
-			UpRightButton.Enabled = false;
-			UpRightButton.Visible = false;
-			DownRightButton.Enabled = false;
-			DownRightButton.Visible = false;
+			PrevRightButton.Enabled = false;
+			PrevRightButton.Visible = false;
+			NextRightButton.Enabled = false;
+			NextRightButton.Visible = false;
 			if (sender is PageControl || sender is ToolStripMenuItem) {
 				albumPath = sender is PageControl ? Conversions.ToString(ControlTag.Invoke((PageControl)sender)) : Conversions.ToString(((ToolStripMenuItem)sender).Tag);
 				SetStatusMessage(albumPath.Substring(albumPath.LastIndexOf('\\') + 1), NewPictureBox.Invoke());
@@ -94,12 +94,12 @@ namespace App
 					galleryFolderPageStart -= 100;
 				}
 				if (StringCompareEqual.Invoke(ControlName.Invoke((Button)sender), ResourceLookup.GetString(11631))) {
-					// Next page steps forward by 100 minus deletedFileCount. For example, 200 with
+					// Next page steps forward by 100 minus removedGalleryFolderCount. For example, 200 with
 					// 3 deleted gives 297.
-					galleryFolderPageStart += 100 - deletedFileCount;
+					galleryFolderPageStart += 100 - removedGalleryFolderCount;
 				}
 			}
-			deletedFileCount = 0;
+			removedGalleryFolderCount = 0;
 			// Previous from the first page gives -100, which is clamped to 0.
 			if (galleryFolderPageStart < 0) {
 				galleryFolderPageStart = 0;
@@ -202,28 +202,28 @@ namespace App
 			if (!superseded) {
 				if (galleryFolderPageStart > 0) {
 					if (ScrollPropertiesVisible.Invoke(ScrollableControlHorizontalScroll.Invoke(rightPanel))) {
-						SetControlTop.Invoke(UpRightButton, ControlHeight.Invoke(rightPanel) - 50);
+						SetControlTop.Invoke(PrevRightButton, ControlHeight.Invoke(rightPanel) - 50);
 					} else {
-						SetControlTop.Invoke(UpRightButton, ControlHeight.Invoke(rightPanel) - 32);
+						SetControlTop.Invoke(PrevRightButton, ControlHeight.Invoke(rightPanel) - 32);
 					}
-					UpRightButton.Enabled = true;
-					UpRightButton.Visible = true;
+					PrevRightButton.Enabled = true;
+					PrevRightButton.Visible = true;
 					// The tooltip shows the previous range. At galleryFolderPageStart 100 that is 0 to 100 of
 					// the total.
-					HoverTips.SetToolTip(UpRightButton, ResourceLookup.GetString(23054) + Conversions.ToString((galleryFolderPageStart - 100 >= 0 ? galleryFolderPageStart - 100 : 0)) + ResourceLookup.GetString(10344) + Conversions.ToString(galleryFolderPageStart) + ResourceLookup.GetString(22606) + Conversions.ToString(galleryFolderEntries.Count));
+					HoverTips.SetToolTip(PrevRightButton, ResourceLookup.GetString(23054) + Conversions.ToString((galleryFolderPageStart - 100 >= 0 ? galleryFolderPageStart - 100 : 0)) + ResourceLookup.GetString(10344) + Conversions.ToString(galleryFolderPageStart) + ResourceLookup.GetString(22606) + Conversions.ToString(galleryFolderEntries.Count));
 				} else {
-					UpRightButton.Enabled = false;
-					UpRightButton.Visible = false;
+					PrevRightButton.Enabled = false;
+					PrevRightButton.Visible = false;
 				}
 				// Next is offered only when entries remain past galleryFolderPageEnd and the loop was
 				// neither cancelled nor cut off by a nested call.
 				if (galleryFolderEntries.Count > galleryFolderPageEnd && !cancelRequested && isGalleryFolderLoading) {
-					DownRightButton.Enabled = true;
-					DownRightButton.Visible = true;
-					HoverTips.SetToolTip(DownRightButton, ResourceLookup.GetString(23054) + Conversions.ToString(galleryFolderPageEnd) + ResourceLookup.GetString(10344) + Conversions.ToString((galleryFolderPageEnd + 100 < galleryFolderEntries.Count ? galleryFolderPageEnd + 100 : galleryFolderEntries.Count)) + ResourceLookup.GetString(22606) + Conversions.ToString(galleryFolderEntries.Count));
+					NextRightButton.Enabled = true;
+					NextRightButton.Visible = true;
+					HoverTips.SetToolTip(NextRightButton, ResourceLookup.GetString(23054) + Conversions.ToString(galleryFolderPageEnd) + ResourceLookup.GetString(10344) + Conversions.ToString((galleryFolderPageEnd + 100 < galleryFolderEntries.Count ? galleryFolderPageEnd + 100 : galleryFolderEntries.Count)) + ResourceLookup.GetString(22606) + Conversions.ToString(galleryFolderEntries.Count));
 				} else {
-					DownRightButton.Enabled = false;
-					DownRightButton.Visible = false;
+					NextRightButton.Enabled = false;
+					NextRightButton.Visible = false;
 				}
 			}
 			emptyPicture.Visible = false;

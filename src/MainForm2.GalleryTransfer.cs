@@ -220,7 +220,7 @@ namespace App
 										index--;
 									}
 								}
-								deletedFileCount++;
+								removedGalleryFolderCount++;
 								galleryFolderPageEnd--;
 								if (!skipEntries)
 								{
@@ -523,7 +523,7 @@ namespace App
 									return;
 								}
 								RemoveThumbnail(sourcePath);
-								deletedFolderCount++;
+								removedPictureCount++;
 								if (!skipEntries)
 								{
 									int insertIndex = -1;

@@ -191,7 +191,7 @@ namespace App
                 this.isLoaded2 = true;
 
                 this.FindRepeatedEntries(out this.galleryFolderEntries, entry);
-                this.deletedFileCount += 1;
+                this.removedGalleryFolderCount += 1;
 
                 int renamedIndex = -1, lastChildIndex = -1;
                 // lastChildIndex ends at the last child index, and renamedIndex is the last visible
@@ -422,7 +422,7 @@ namespace App
 
             this.isLoaded2 = true;
 
-            this.deletedFolderCount += 1;
+            this.removedPictureCount += 1;
 
             int lastThumbIndex = -1, renamedThumbIndex = -1;
             // As with folders, lastThumbIndex ends at the last child index, so the renamed thumbnail is
@@ -440,8 +440,8 @@ namespace App
             }
 
             // The thumbnail is renamed in place only when the section has at most 50 files or
-            // groupIndex * 50 covers them; otherwise it is removed.
-            if (this.groupIndex * 50 >= parentSection.LastIndex - parentSection.FirstIndex + 1 || parentSection.LastIndex - parentSection.FirstIndex + 1 <= 50)
+            // picturePage * 50 covers them; otherwise it is removed.
+            if (this.picturePage * 50 >= parentSection.LastIndex - parentSection.FirstIndex + 1 || parentSection.LastIndex - parentSection.FirstIndex + 1 <= 50)
             {
                 // If refreshing worked then rename directly
                 if (lastThumbIndex != -1 && renamedThumbIndex != -1)

@@ -1245,7 +1245,7 @@ namespace App
             isLoaded2 = true;
             thumbnailIndex = 0;
             // Only the first thumbnail whose Tag text equals the old path is relabelled and
-            // retipped. When groupIndex is 0, the thumbnail is passed to ControlCollectionSetChildIndex with 0
+            // retipped. When picturePage is 0, the thumbnail is passed to ControlCollectionSetChildIndex with 0
             // and no image is shown. Otherwise the renamed picture is shown.
             while (
                 thumbnailIndex <
@@ -1318,7 +1318,7 @@ namespace App
                                 newFilePath
                             );
                             if (
-                                groupIndex == 0
+                                picturePage == 0
                             )
                             {
                                 ControlCollectionSetChildIndex.Invoke(

@@ -87,18 +87,18 @@ namespace App
             // first page.
             if (direction == ResourceLookup.GetString(11699))
             {
-                groupIndex -= 1;
+                picturePage -= 1;
             }
             else if (direction == ResourceLookup.GetString(11741))
             {
-                groupIndex += 1;
-                // Read deletedFolderCount here, before it is zeroed further down. It moves this
+                picturePage += 1;
+                // Read removedPictureCount here, before it is zeroed further down. It moves this
                 // page's start index back by that many entries.
-                startShift = deletedFolderCount;
+                startShift = removedPictureCount;
             }
             else
             {
-                groupIndex = 0;
+                picturePage = 0;
             }
 
             if (sender is EntryControl || sender is ToolStripMenuItem && ((ToolStripMenuItem)sender).OwnerItem != null)
@@ -108,7 +108,7 @@ namespace App
 
             UpdateRemoveButtons();
             currentSelection = section;
-            deletedFolderCount = 0;
+            removedPictureCount = 0;
             isPictureLoading = true;
             // LastIndex is inclusive. Indexes past the end of filePaths stop the scan.
             for (int i = section.FirstIndex; i <= section.LastIndex; i++)
@@ -131,9 +131,9 @@ namespace App
                 }
                 else if (VisualBasic.Strings.Left(filePaths[i], 2) != ResourceLookup.GetString(19592))
                 {
-                    // The first index kept is FirstIndex + groupIndex*50 - startShift. For
-                    // example, FirstIndex 100, groupIndex 2 and startShift 3 start at 197.
-                    if (EnsureTrailingSeparator(filePaths[i]).StartsWith(EnsureTrailingSeparator(sectionPath), StringComparison.OrdinalIgnoreCase) && i >= section.FirstIndex + ((groupIndex * 50) - startShift))
+                    // The first index kept is FirstIndex + picturePage*50 - startShift. For
+                    // example, FirstIndex 100, picturePage 2 and startShift 3 start at 197.
+                    if (EnsureTrailingSeparator(filePaths[i]).StartsWith(EnsureTrailingSeparator(sectionPath), StringComparison.OrdinalIgnoreCase) && i >= section.FirstIndex + ((picturePage * 50) - startShift))
                     {
                         if (paths.Count >= 50)
                         {
@@ -253,13 +253,13 @@ namespace App
                     nextButton.Top = ClientSize.Height - 94;
                 }
 
-                // With groupIndex 1 and total 120, the range shown runs from 100 to Math.Min(150,
+                // With picturePage 1 and total 120, the range shown runs from 100 to Math.Min(150,
                 // 120) = 120.
-                int lastShown = Math.Min((groupIndex + 2) * 50, total);
-                HoverTips.SetToolTip(nextButton, string.Concat(ResourceLookup.GetString(23170), ((groupIndex + 1) * 50).ToString(), ResourceLookup.GetString(10344), lastShown.ToString(), ResourceLookup.GetString(22606), total.ToString()));
+                int lastShown = Math.Min((picturePage + 2) * 50, total);
+                HoverTips.SetToolTip(nextButton, string.Concat(ResourceLookup.GetString(23170), ((picturePage + 1) * 50).ToString(), ResourceLookup.GetString(10344), lastShown.ToString(), ResourceLookup.GetString(22606), total.ToString()));
             }
 
-            if (groupIndex > 0)
+            if (picturePage > 0)
             {
                 backButton.Enabled = true;
                 backButton.Visible = true;
@@ -273,8 +273,8 @@ namespace App
                     backButton.Top = ClientSize.Height - 94;
                 }
 
-                // With groupIndex 2, the previous page is described as 50 to 100.
-                HoverTips.SetToolTip(backButton, string.Concat(ResourceLookup.GetString(23170), ((groupIndex - 1) * 50).ToString(), ResourceLookup.GetString(10344), (groupIndex * 50).ToString(), ResourceLookup.GetString(22606), total.ToString()));
+                // With picturePage 2, the previous page is described as 50 to 100.
+                HoverTips.SetToolTip(backButton, string.Concat(ResourceLookup.GetString(23170), ((picturePage - 1) * 50).ToString(), ResourceLookup.GetString(10344), (picturePage * 50).ToString(), ResourceLookup.GetString(22606), total.ToString()));
             }
             else
             {

@@ -43,26 +43,26 @@ namespace App
         /// </summary>
         private void UpdateRightArrows()
         {
-            if (ControlVisible.Invoke(UpRightButton))
+            if (ControlVisible.Invoke(PrevRightButton))
             {
                 if (ScrollPropertiesVisible.Invoke(ScrollableControlHorizontalScroll.Invoke(rightPanel)))
                 {
-                    SetControlTop.Invoke(UpRightButton, ControlHeight.Invoke(rightPanel) - 48);
+                    SetControlTop.Invoke(PrevRightButton, ControlHeight.Invoke(rightPanel) - 48);
                 }
                 else
                 {
-                    SetControlTop.Invoke(UpRightButton, ControlHeight.Invoke(rightPanel) - 32);
+                    SetControlTop.Invoke(PrevRightButton, ControlHeight.Invoke(rightPanel) - 32);
                 }
             }
-            if (ControlVisible.Invoke(DownRightButton))
+            if (ControlVisible.Invoke(NextRightButton))
             {
                 if (ScrollPropertiesVisible.Invoke(ScrollableControlHorizontalScroll.Invoke(rightPanel)))
                 {
-                    SetControlTop.Invoke(DownRightButton, ControlHeight.Invoke(rightPanel) - 48);
+                    SetControlTop.Invoke(NextRightButton, ControlHeight.Invoke(rightPanel) - 48);
                 }
                 else
                 {
-                    SetControlTop.Invoke(DownRightButton, ControlHeight.Invoke(rightPanel) - 32);
+                    SetControlTop.Invoke(NextRightButton, ControlHeight.Invoke(rightPanel) - 32);
                 }
             }
         }

@@ -61,10 +61,10 @@ namespace App {
 			rightPanel.AutoScrollPosition = new Point(0, 0);
 			if (showLabel) galleryFoldersLabel.Visible = true;
 			else galleryFoldersLabel.Visible = false;
-			UpRightButton.Enabled = false;
-			UpRightButton.Visible = false;
-			DownRightButton.Enabled = false;
-			DownRightButton.Visible = false;
+			PrevRightButton.Enabled = false;
+			PrevRightButton.Visible = false;
+			NextRightButton.Enabled = false;
+			NextRightButton.Visible = false;
 		}
 
 		private void ClearPicturePanel(bool showLabel) {

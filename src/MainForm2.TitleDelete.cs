@@ -93,7 +93,7 @@ namespace App
 			{
 			}
 			isLoaded2 = true;
-			columnCount++;
+			removedTitleCount++;
 			for (var index = 0; index <= CatalogScanner.TitleRecords.Count - 1; index++)
 			{
 				Application.DoEvents();

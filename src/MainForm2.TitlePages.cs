@@ -72,9 +72,9 @@ namespace App
 				if (direction == ResourceLookup.GetString(11480))
 				{
 					this.titlePage++;
-					// Read columnCount before it is reset below. A forward page then starts that
-					// many matches early: for page 1 with columnCount 3, it starts at position 97.
-					offset = this.columnCount;
+					// Read removedTitleCount before it is reset below. A forward page then starts that
+					// many matches early: for page 1 with removedTitleCount 3, it starts at position 97.
+					offset = this.removedTitleCount;
 				}
 				else
 				{
@@ -87,7 +87,7 @@ namespace App
 					}
 				}
 			}
-			this.columnCount = 0;
+			this.removedTitleCount = 0;
 			this.FocusLeftPanel(this.leftPanel, null);
 			SetControlVisible.Invoke(this.loadingPicture, true);
 			this.isLibraryLoading = true;

@@ -105,7 +105,7 @@ namespace App
                     return false;
                 }
                 RemoveTitleTile(entry.Name);
-                columnCount++;
+                removedTitleCount++;
                 if (!skipEntries)
                 {
                     // The entry covers filePaths indices FirstIndex through LastIndex, inclusive. The

@@ -42,12 +42,12 @@ namespace App
 		private ImageEntry currentSelection = default(ImageEntry);
 		private int bufferSize = 1024;
 		private int titlePage;
-		private int groupIndex;
+		private int picturePage;
 		private int galleryFolderPageStart;
 		private int galleryFolderPageEnd;
-		private int columnCount;
-		private int deletedFileCount;
-		private int deletedFolderCount;
+		private int removedTitleCount;
+		private int removedGalleryFolderCount;
+		private int removedPictureCount;
 		private int savedSplitterDistance;
 		private string currentPath = "";
 		private CursorAvoidForm currentRoot;
@@ -114,9 +114,9 @@ namespace App
 		private SplitContainer splitContainer;
 		private PictureBox LoadingIcon;
 		private Button PrevLeftButton;
-		private Button DownRightButton;
+		private Button NextRightButton;
 		private Button NextLeftButton;
-		private Button UpRightButton;
+		private Button PrevRightButton;
 		private PictureBox emptyPicture;
 		private ContextMenuStrip galleryFolderContextMenu;
 		private ToolStripMenuItem openMenuItem;

@@ -79,7 +79,7 @@ namespace App.Tests
 					list.Add(new MainForm2.ImageEntry { Name = folder, FirstIndex = i, LastIndex = i });
 			}
 			Ui.Set(form, "galleryFolderEntries", list);
-			Ui.Call(Ui.Get<Button>(form, "UpRightButton"), "OnClick", EventArgs.Empty);
+			Ui.Call(Ui.Get<Button>(form, "PrevRightButton"), "OnClick", EventArgs.Empty);
 		}
 
 		private static IEnumerable<object> Titles(int first, int count) =>
@@ -158,8 +158,8 @@ namespace App.Tests
 			Browse(1, 101, 1, form =>
 			{
 				OpenTitle(form, 0);
-				Button down = Ui.Get<Button>(form, "DownRightButton");
-				Button up = Ui.Get<Button>(form, "UpRightButton");
+				Button down = Ui.Get<Button>(form, "NextRightButton");
+				Button up = Ui.Get<Button>(form, "PrevRightButton");
 				Assert.Equal(100, Shown(form, "rightPanel").Length);
 				Assert.Equal(@"C:\lib\T001\G001", Shown(form, "rightPanel")[0].Tag);
 				Assert.False(up.Visible);

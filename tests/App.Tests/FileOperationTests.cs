@@ -290,7 +290,7 @@ namespace App.Tests
 				Ui.Get<List<MainForm2.ImageEntry>>(form, "entries2")[0] = Entry(T1, 0, 5);
 				Ui.Get<List<MainForm2.ImageEntry>>(form, "entries2")[1] = Entry(@"C:\lib\T2", 6, 7);
 				Ui.Get<List<MainForm2.ImageEntry>>(form, "galleryFolderEntries").Add(Entry(sub, 5, 5));
-				Ui.Call(form, "ShowGalleryFolderPage", Ui.Get<Button>(form, "UpRightButton"), EventArgs.Empty);
+				Ui.Call(form, "ShowGalleryFolderPage", Ui.Get<Button>(form, "PrevRightButton"), EventArgs.Empty);
 
 				RightClickTile(form, 1);
 				Ui.Answer(DialogResult.OK, Ui.Get<ToolStripMenuItem>(form, "renameMenuItem").PerformClick, "Trip");
@@ -398,7 +398,7 @@ namespace App.Tests
 					Ui.Get<List<MainForm2.ImageEntry>>(form, "galleryFolderEntries").Add(Entry(folder, Paths(form).Count, Paths(form).Count));
 					Paths(form).Add(folder + @"\01.png");
 				}
-				Ui.Call(form, "ShowGalleryFolderPage", Ui.Get<Button>(form, "DownRightButton"), EventArgs.Empty);
+				Ui.Call(form, "ShowGalleryFolderPage", Ui.Get<Button>(form, "NextRightButton"), EventArgs.Empty);
 				Settings.Default.ShufflingConfirm = false;
 				RightClickPicture(form, 0);
 				Click(form, "renumberMenuItem");
@@ -543,7 +543,7 @@ namespace App.Tests
 					Ui.Get<List<MainForm2.ImageEntry>>(form, "entries2").AddRange(new[] { Entry(T1, 0, 4), Entry(@"C:\lib\T2", 5, 6) });
 					Ui.Call(form, "ShowTitlePage", "", "");
 					Ui.Get<List<MainForm2.ImageEntry>>(form, "galleryFolderEntries").AddRange(new[] { Entry(G1, 0, 2), Entry(G2, 3, 4) });
-					Ui.Call(form, "ShowGalleryFolderPage", Ui.Get<Button>(form, "UpRightButton"), EventArgs.Empty);
+					Ui.Call(form, "ShowGalleryFolderPage", Ui.Get<Button>(form, "PrevRightButton"), EventArgs.Empty);
 					Ui.Call(form, "OnLabelMouseDown", Tile(form, "rightPanel", 0), Mouse(MouseButtons.Left));
 					Assert.Equal(Pictures.Take(3), Tags(form, "thumbnailPanel"));
 					body(form);
