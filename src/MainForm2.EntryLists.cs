@@ -28,7 +28,7 @@ namespace App
 					{
 						break;
 					}
-					if (listBuildingStopped || ParseAborted)
+					if (listBuildingStopped || scanAborted)
 					{
 						break;
 					}
@@ -36,7 +36,7 @@ namespace App
 					// compare filePaths[index + 1] in its final form.
 					for (int i = index; i <= index + 1; i++)
 					{
-						if (i == filePaths.Count || cancelRequested || listBuildingStopped || ParseAborted)
+						if (i == filePaths.Count || cancelRequested || listBuildingStopped || scanAborted)
 						{
 							break;
 						}
@@ -117,10 +117,10 @@ namespace App
 			{
 				// An exception marks the build as aborted, so the step below discards the lists.
 				listBuildingStopped = false;
-				ParseAborted = true;
+				scanAborted = true;
 			}
 			// Discards partial results so no half-built list is shown.
-			if (cancelRequested || listBuildingStopped || ParseAborted)
+			if (cancelRequested || listBuildingStopped || scanAborted)
 			{
 				filePaths.Clear();
 				entries.Clear();

@@ -11,16 +11,16 @@ namespace App
     {
         private void TransferTo(string targetPath)
         {
-            // These checks run before isModeOne is set, so this exit has nothing to clear.
+            // These checks run before isMoving is set, so this exit has nothing to clear.
             if (IsBlankPath(currentPath) || (IsBlankPath(targetPath) || StringCompareEqual.Invoke(currentPath, targetPath)))
             {
                 SetStatusMessage(ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(25536), NewPictureBox.Invoke());
                 return;
             }
             SetStatusMessage(ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(27064), LoadingIcon);
-            // isModeOne stays true only while the transfer runs. Every return after this point
+            // isMoving stays true only while the transfer runs. Every return after this point
             // clears it first, and any new exit path must do the same.
-            isModeOne = true;
+            isMoving = true;
             ImageEntry sourceSection = FindEntry(ref galleryFolderEntries, currentPath);
             ImageEntry targetSection = FindEntry(ref galleryFolderEntries, targetPath);
             ImageEntry sourceEntry = FindEntry(ref entries2, GetRelativePath(currentPath));
@@ -29,7 +29,7 @@ namespace App
             // them there are no page ranges to rewrite.
             if (IsBlankPath(sourceEntry.Name) || IsBlankPath(targetEntry.Name))
             {
-                isModeOne = false;
+                isMoving = false;
                 SetStatusMessage(ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(25536), NewPictureBox.Invoke());
                 return;
             }
@@ -48,7 +48,7 @@ namespace App
                 sourceSection = FindEntry(ref sourceSections, currentPath);
                 if (IsBlankPath(sourceSection.Name))
                 {
-                    isModeOne = false;
+                    isMoving = false;
                     SetStatusMessage(ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(25536), NewPictureBox.Invoke());
                     return;
                 }
@@ -71,7 +71,7 @@ namespace App
                 targetSection = FindEntry(ref targetSections, targetPath);
                 if (IsBlankPath(targetSection.Name))
                 {
-                    isModeOne = false;
+                    isMoving = false;
                     SetStatusMessage(ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(25536), NewPictureBox.Invoke());
                     return;
                 }
@@ -290,7 +290,7 @@ namespace App
             // edits. Removing the range with the higher indices first keeps the indices of the
             // other range valid. When target comes after source, the target range is replaced
             // before the source range is removed. When it comes before, the source range goes
-            // first. Exceptions are swallowed, and isLoaded2 is set either way.
+            // first. Exceptions are swallowed, and indexOutdated is set either way.
             if (targetEntry.FirstIndex > sourceEntry.FirstIndex)
             {
                 try
@@ -302,7 +302,7 @@ namespace App
                 catch
                 {
                 }
-                isLoaded2 = true;
+                indexOutdated = true;
             }
             else if (targetEntry.FirstIndex < sourceEntry.FirstIndex)
             {
@@ -315,7 +315,7 @@ namespace App
                 catch
                 {
                 }
-                isLoaded2 = true;
+                indexOutdated = true;
             }
             else
             {
@@ -327,7 +327,7 @@ namespace App
                 catch
                 {
                 }
-                isLoaded2 = true;
+                indexOutdated = true;
             }
             // n is the source section size, LastIndex - FirstIndex + 1. Take source 10..14 (n = 5)
             // and target 30..39 when moving down. The target becomes 25..39, its start moving up
@@ -519,7 +519,7 @@ namespace App
                 SetControlCursor.Invoke(ControlCollectionItem.Invoke(ControlControls.Invoke(rightPanel), childIndex), CursorsDefault.Invoke());
             }
             SetControlCursor.Invoke(rightPanel, CursorsDefault.Invoke());
-            isModeOne = false;
+            isMoving = false;
             UpdateRightArrows();
             // The message names each folder by the text after its last backslash. A path ending in
             // a backslash would show an empty name.

@@ -44,9 +44,9 @@ namespace App {
             }
             if (!(isFile)) {
                 SetStatusMessage(ResourceLookup.GetString(24460), LoadingIcon);
-                // confirmDelete stays true while the folder branch runs and is set back to false
+                // isDeleting stays true while the folder branch runs and is set back to false
                 // on both the failure exit and the success exit.
-                confirmDelete = true;
+                isDeleting = true;
                 string folderPath;
                 // The folder to delete comes from the section name with the entry name removed. If
                 // the remainder still holds the resource-1586 marker, only the part before it is
@@ -75,7 +75,7 @@ namespace App {
                         FileSystemDeleteDirectory.Invoke(ComputerFileSystem.Invoke(NewComputer.Invoke()), folderPath, Microsoft.VisualBasic.FileIO.UIOption.AllDialogs, Microsoft.VisualBasic.FileIO.RecycleOption.SendToRecycleBin);
                     } catch (Exception) {
                         SetControlCursor.Invoke(rightPanel, CursorsDefault.Invoke());
-                        confirmDelete = false;
+                        isDeleting = false;
                         SetStatusMessage(ResourceLookup.GetString(24523), errorIcon);
                         return;
                     }
@@ -126,7 +126,7 @@ namespace App {
                     ListRemoveRange.Invoke(filePaths, section.FirstIndex, ((section.LastIndex - section.FirstIndex) + 1));
                 } catch (Exception) {
                 }
-                isLoaded2 = true;
+                indexOutdated = true;
                 FindRepeatedEntries(out galleryFolderEntries, entry);
                 removedGalleryFolderCount++;
                 galleryFolderPageEnd--;
@@ -190,7 +190,7 @@ namespace App {
                 if (isFirstSection) {
                     ApplyToPrimaryPanel(entry, true);
                 }
-                confirmDelete = false;
+                isDeleting = false;
                 // The status shows the text after the last backslash, e.g. C:\Pics\Trip gives
                 // Trip.
                 SetStatusMessage(StringConcat.Invoke(ResourceLookup.GetString(24570), StringSubstring.Invoke(folderPath, StringLastIndexOf.Invoke(folderPath, '\\') + 1), ResourceLookup.GetString(24617)), doneIcon);
@@ -259,7 +259,7 @@ namespace App {
                         break;
                     }
                 }
-                isLoaded2 = true;
+                indexOutdated = true;
                 FindRepeatedEntries(out galleryFolderEntries, entry);
                 removedPictureCount++;
                 int titleIndex;

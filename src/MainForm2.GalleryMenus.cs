@@ -100,7 +100,7 @@ public sealed partial class MainForm2
             ApplicationDoEvents.Invoke();
             // The cancel and stop flags are checked on every record, so a long scan stops
             // partway and keeps the entries built so far.
-            if (cancelRequested || listBuildingStopped || ParseAborted)
+            if (cancelRequested || listBuildingStopped || scanAborted)
             {
                 break;
             }

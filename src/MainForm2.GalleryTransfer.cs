@@ -193,7 +193,7 @@ namespace App
 							if (((ToolStripMenuItem)sender).Name == folderMoveToMenuItem.Name)
 							{
 								SetStatusMessage(ResourceLookup.GetString(23901), LoadingIcon);
-								isModeOne = true;
+								isMoving = true;
 								// Captured before sections are removed and galleryFolderEntries is
 								// rebuilt, so the primary panel can still be refreshed when the
 								// moved section was first.
@@ -206,7 +206,7 @@ namespace App
 								}
 								catch
 								{
-									isModeOne = false;
+									isMoving = false;
 									SetStatusMessage(ResourceLookup.GetString(23960), errorIcon);
 									return;
 								}
@@ -264,7 +264,7 @@ namespace App
 										catch
 										{
 										}
-										isLoaded2 = true;
+										indexOutdated = true;
 									}
 									else
 									{
@@ -277,7 +277,7 @@ namespace App
 										catch
 										{
 										}
-										isLoaded2 = true;
+										indexOutdated = true;
 									}
 									if (!IsBlankPath(targetEntry.Name))
 									{
@@ -414,21 +414,21 @@ namespace App
 								{
 									ApplyToPrimaryPanel(sourceEntry, true);
 								}
-								isModeOne = false;
+								isMoving = false;
 								UpdateRightArrows();
 								SetStatusMessage(string.Concat(ResourceLookup.GetString(24003), sourcePath.Substring(sourcePath.LastIndexOf('\\') + 1), ResourceLookup.GetString(24044), targetFolder), doneIcon);
 							}
 							else if (((ToolStripMenuItem)sender).Name == folderCopyToMenuItem.Name)
 							{
 								SetStatusMessage(ResourceLookup.GetString(24053), LoadingIcon);
-								isModeTwo = true;
+								isCopying = true;
 								try
 								{
 									FileSystem.CopyDirectory(folderPath, destination, UIOption.AllDialogs);
 								}
 								catch
 								{
-									isModeTwo = false;
+									isCopying = false;
 									SetStatusMessage(ResourceLookup.GetString(24114), errorIcon);
 									return;
 								}
@@ -463,7 +463,7 @@ namespace App
 										catch
 										{
 										}
-										isLoaded2 = true;
+										indexOutdated = true;
 										for (int index = 0; index < entries2.Count; index++)
 										{
 											Application.DoEvents();
@@ -484,7 +484,7 @@ namespace App
 										FindRepeatedEntries(out galleryFolderEntries, sourceEntry);
 									}
 								}
-								isModeTwo = false;
+								isCopying = false;
 								SetStatusMessage(string.Concat(ResourceLookup.GetString(24157), sourcePath.Substring(sourcePath.LastIndexOf('\\') + 1), ResourceLookup.GetString(24044), targetFolder), doneIcon);
 							}
 							ApplyToPrimaryPanel(targetEntry, true);
@@ -685,7 +685,7 @@ namespace App
 											filePaths.Insert(insertIndex, destination);
 										}
 									}
-									isLoaded2 = true;
+									indexOutdated = true;
 									FindRepeatedEntries(out galleryFolderEntries, sourceEntry);
 									for (int index = 0; index < CatalogScanner.TitleRecords.Count; index++)
 									{
@@ -809,7 +809,7 @@ namespace App
 									// them. The shift only changes entry numbers, not filePaths,
 									// so the index still holds.
 									filePaths.Insert(insertIndex, destination);
-									isLoaded2 = true;
+									indexOutdated = true;
 									FindRepeatedEntries(out galleryFolderEntries, sourceEntry);
 									for (int index = 0; index < galleryFolderEntries.Count; index++)
 									{
@@ -837,8 +837,8 @@ namespace App
 			{
 				if (restoreMenus)
 				{
-					isModeOne = false;
-					isModeTwo = false;
+					isMoving = false;
+					isCopying = false;
 					titleDeleteMenuItem.Enabled = true;
 					titleMoveToMenuItem.Enabled = true;
 					titleCopyToMenuItem.Enabled = true;

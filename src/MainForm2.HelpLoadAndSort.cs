@@ -160,7 +160,7 @@ namespace App
 			}
 			else
 			{
-				isLoaded2 = true;
+				indexOutdated = true;
 				StartScan();
 				RebuildLists();
 			}

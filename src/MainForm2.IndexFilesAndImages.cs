@@ -41,7 +41,7 @@ namespace App
             for (int i = 0; i < ListCount.Invoke(this.filePaths); i++)
             {
                 ApplicationDoEvents.Invoke();
-                if (this.cancelRequested || this.ParseAborted)
+                if (this.cancelRequested || this.scanAborted)
                 {
                     break;
                 }
@@ -135,14 +135,14 @@ namespace App
             }
             try
             {
-                // A failed write sets ParseAborted, which also stops later runs of this loop until
+                // A failed write sets scanAborted, which also stops later runs of this loop until
                 // it is reset.
                 TextWriterWrite.Invoke(writer, stringBuilder);
             }
             catch
             {
                 SetStatusMessage(ResourceLookup.GetString(22136), this.errorIcon);
-                this.ParseAborted = true;
+                this.scanAborted = true;
                 return;
             }
             finally

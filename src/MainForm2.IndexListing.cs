@@ -43,7 +43,7 @@ namespace App
 					}
 					
 					// if complete list, or not
-					if (listBuildingStopped || ParseAborted || (CatalogScanner.EnableScanning && outputLines.Count >= 50000))
+					if (listBuildingStopped || scanAborted || (CatalogScanner.EnableScanning && outputLines.Count >= 50000))
 					{
 						break;
 					}
@@ -291,10 +291,10 @@ namespace App
 				// An exception marks the parse as aborted, so the clean-up below empties the lists
 				// and filePaths, which still holds the unparsed input rather than outputLines.
 				listBuildingStopped = false;
-				ParseAborted = true;
+				scanAborted = true;
 			}
 			// if no limit or left over then finish
-			if (cancelRequested || listBuildingStopped || ParseAborted)
+			if (cancelRequested || listBuildingStopped || scanAborted)
 			{
 				// finish and empty directory
 				filePaths.Clear();

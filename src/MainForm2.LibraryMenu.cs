@@ -45,7 +45,7 @@ namespace App
                         // Keeps the form responsive during the scan and lets handlers set the
                         // flags checked next, which stop the loop early.
                         Application.DoEvents();
-                        if (cancelRequested || listBuildingStopped || ParseAborted)
+                        if (cancelRequested || listBuildingStopped || scanAborted)
                         {
                             break;
                         }
@@ -234,7 +234,7 @@ namespace App
             }
             else if (stopScanMenuItem.Checked)
             {
-                ParseAborted = true;
+                scanAborted = true;
             }
             SetStatusMessage(ResourceLookup.GetString(19400), NewPictureBox.Invoke());
             RemoveLibraryMenu();

@@ -139,7 +139,7 @@ namespace App
 			if (ListCount.Invoke(CatalogScanner.LibraryFolders) == 0)
 			{
 				SetStatusMessage(ResourceLookup.GetString(20143), errorIcon);
-				// Unlike the no-drive case below, this return leaves ParseAborted unchanged.
+				// Unlike the no-drive case below, this return leaves scanAborted unchanged.
 				return;
 			}
 
@@ -155,7 +155,7 @@ namespace App
 			if (!hasDrive)
 			{
 				SetStatusMessage(ResourceLookup.GetString(20194), errorIcon);
-				ParseAborted = true;
+				scanAborted = true;
 				return;
 			}
 			// filePaths is cleared before every scan. skipFolders collects the tag entries' drive codes and
@@ -187,7 +187,7 @@ namespace App
 				foreach (CatalogScanner.DriveEntry favorite in CatalogScanner.LibraryFolders)
 				{
 					ApplicationDoEvents.Invoke();
-					if (cancelRequested || ParseAborted)
+					if (cancelRequested || scanAborted)
 					{
 						interrupted = true;
 						break;
@@ -222,15 +222,15 @@ namespace App
 					ResourceLookup.GetString(20462)), errorIcon);
 				// Any exception marks the scan as aborted. The status shows how many files were
 				// collected up to that point.
-				ParseAborted = true;
+				scanAborted = true;
 				return;
 			}
 
 			// The flags are read again here because a cancel or abort inside
 			// ScanDirectoryRecursive returns without setting interrupted.
-			if (cancelRequested || ParseAborted)
+			if (cancelRequested || scanAborted)
 			{
-				isLoaded2 = false; hasRecentItems = false;
+				indexOutdated = false; pathsNeedSorting = false;
 				SetStatusMessage(ResourceLookup.GetString(19597), errorIcon);
 			}
 
@@ -273,7 +273,7 @@ namespace App
 				foreach (string subfolder in subfolders)
 				{
 					ApplicationDoEvents.Invoke();
-					if (cancelRequested || ParseAborted ||
+					if (cancelRequested || scanAborted ||
 						(CatalogScanner.EnableScanning &&
 						ListCount.Invoke(filePaths) >= 50000)) return;
 					SetStatusMessage(StringConcat.Invoke(ResourceLookup.GetString(20558), folder,
@@ -306,7 +306,7 @@ namespace App
 							ApplicationDoEvents.Invoke();
 							// The 50,000 cap applies only while EnableScanning is set. Because it
 							// is checked before each add, filePaths never grows past 50,000 here.
-							if (cancelRequested || ParseAborted ||
+							if (cancelRequested || scanAborted ||
 								(CatalogScanner.EnableScanning &&
 								ListCount.Invoke(filePaths) >= 50000)) return;
 							// Files for which IsPictureFile returns true are the ones added to

@@ -188,7 +188,7 @@ namespace App
                     this.SetStatusMessage(ResourceLookup.GetString(26213), this.errorIcon);
                 }
 
-                this.isLoaded2 = true;
+                this.indexOutdated = true;
 
                 this.FindRepeatedEntries(out this.galleryFolderEntries, entry);
                 this.removedGalleryFolderCount += 1;
@@ -420,7 +420,7 @@ namespace App
             // with path at 11 puts newFile at 14.
             this.filePaths.Insert(parentSection.LastIndex, newFile);
 
-            this.isLoaded2 = true;
+            this.indexOutdated = true;
 
             this.removedPictureCount += 1;
 

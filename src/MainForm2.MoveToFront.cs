@@ -489,7 +489,7 @@ namespace App
                         errorIcon
                     );
                 }
-                isLoaded2 = true;
+                indexOutdated = true;
                 // Rebuilds galleryFolderEntries from targetEntry. It runs after filePaths is reordered,
                 // and every later read of galleryFolderEntries sees the rebuilt list.
                 FindRepeatedEntries(
@@ -1242,7 +1242,7 @@ namespace App
                 entry.FirstIndex,
                 newFilePath
             );
-            isLoaded2 = true;
+            indexOutdated = true;
             thumbnailIndex = 0;
             // Only the first thumbnail whose Tag text equals the old path is relabelled and
             // retipped. When picturePage is 0, the thumbnail is passed to ControlCollectionSetChildIndex with 0

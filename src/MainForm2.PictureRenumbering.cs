@@ -13,7 +13,7 @@ namespace App {
                     var pairs=new List<CatalogScanner.LabelPair>();
                     bool isShown = false;
                     int number = 0;
-                    enableUndo = true;
+                    isRenumbering = true;
                     SetStatusMessage("",LoadingIcon);
                     DirectoryInfo info = new DirectoryInfo(folder);
                     // A path without the Directory attribute (a picture) is cut back to before the
@@ -40,7 +40,7 @@ namespace App {
                         FindRepeatedEntries(out repeated,FindEntry(ref entries2,GetRelativePath(folder)));
                         entry=FindEntry(ref repeated,folder);
                         if(IsBlankPath(entry.Name)) {
-                            enableUndo=false;
+                            isRenumbering=false;
                             SetStatusMessage("No images to display in this directory. Try another directory.",new PictureBox());
                             return;
                         }
@@ -58,7 +58,7 @@ namespace App {
                     // Fewer than three pages, or fewer than ten when eight are moved to the front,
                     // returns before any file is renamed.
                     if(pairs.Count<(moveLastToFront?10:3)) {
-                        enableUndo=false;
+                        isRenumbering=false;
                         SetStatusMessage("",new PictureBox());
                         return;
                     }
@@ -118,8 +118,8 @@ namespace App {
                         filePaths[page]=pairs[number].Value;
                         number++;
                     }
-                    enableUndo=false;
-                    isLoaded2=true;
+                    isRenumbering=false;
+                    indexOutdated=true;
                     for(int recordIndex = 0; recordIndex<CatalogScanner.TitleRecords.Count; recordIndex++) {
                         Application.DoEvents();
                         CatalogScanner.ScanRecord scanned = CatalogScanner.TitleRecords[recordIndex];
@@ -153,7 +153,7 @@ namespace App {
                     }
                     SetStatusMessage(string.Concat("Press Ctrl+A to select...",folder.Substring(folder.LastIndexOf('\\')+1),Environment.NewLine),doneIcon);
                 } catch {
-                    enableUndo=false;
+                    isRenumbering=false;
                     SetStatusMessage("Cannot select snapshot.",new PictureBox());
                 }
             }

@@ -79,7 +79,7 @@ namespace App
                 catch
                 {
                 }
-                isLoaded2 = true;
+                indexOutdated = true;
                 int rightIndex = 0;
                 while (rightIndex < rightPanel.Controls.Count)
                 {
@@ -293,7 +293,7 @@ namespace App
                 catch
                 {
                 }
-                isLoaded2 = true;
+                indexOutdated = true;
                 int titleIndex = 0;
                 while (titleIndex < CatalogScanner.TitleRecords.Count)
                 {

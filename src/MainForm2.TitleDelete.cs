@@ -22,7 +22,7 @@ namespace App
 				return;
 			}
 			SetStatusMessage("Big File " + leafName + "will be deleted.", LoadingIcon);
-			confirmDelete = true;
+			isDeleting = true;
 			leftPanel.Cursor = Cursors.WaitCursor;
 			// If the file is already gone, its entries are still removed below.
 			if (File.Exists(entry.Name))
@@ -36,7 +36,7 @@ namespace App
 				catch
 				{
 					leftPanel.Cursor = Cursors.Default;
-					confirmDelete = false;
+					isDeleting = false;
 					SetStatusMessage("Failed to delete " + entry.Name + ".", errorIcon);
 					return;
 				}
@@ -92,7 +92,7 @@ namespace App
 			catch
 			{
 			}
-			isLoaded2 = true;
+			indexOutdated = true;
 			removedTitleCount++;
 			for (var index = 0; index <= CatalogScanner.TitleRecords.Count - 1; index++)
 			{
@@ -216,7 +216,7 @@ namespace App
 				}
 			}
 			leftPanel.Cursor = Cursors.Default;
-			confirmDelete = false;
+			isDeleting = false;
 			SetStatusMessage("Big File " + leafName + " has been deleted.", doneIcon);
 		}
 		/// <summary>

@@ -68,8 +68,8 @@ namespace App
                 }
             }
             // These mode flags are cleared on every exit, including cancel and failure.
-            isModeOne = false;
-            isModeTwo = false;
+            isMoving = false;
+            isCopying = false;
             UpdateLeftArrows();
             titleDeleteMenuItem.Enabled = true;
             titleMoveToMenuItem.Enabled = true;
@@ -89,7 +89,7 @@ namespace App
             if (((ToolStripMenuItem)sender).Text == titleMoveToMenuItem.Text)
             {
                 SetStatusMessage(ResourceLookup.GetString(23901), LoadingIcon);
-                isModeOne = true;
+                isMoving = true;
                 try
                 {
                     // With UIOption.AllDialogs the Visual Basic file system shows its own progress
@@ -100,7 +100,7 @@ namespace App
                 }
                 catch
                 {
-                    isModeOne = false;
+                    isMoving = false;
                     SetStatusMessage(ResourceLookup.GetString(24932) + folder, errorIcon);
                     return false;
                 }
@@ -124,8 +124,8 @@ namespace App
                             filePaths[index] = filePaths[index].Replace(entry.Name, newPath);
                         }
                     }
-                    isLoaded2 = true;
-                    hasRecentItems = true;
+                    indexOutdated = true;
+                    pathsNeedSorting = true;
                     for (int index = 0; index < entries2.Count; index++)
                     {
                         Application.DoEvents();
@@ -181,20 +181,20 @@ namespace App
                         historyForwardMenu.Items[index].Tag = newPath + historyForwardMenu.Items[index].Tag.ToString().Substring(entry.Name.Length);
                     }
                 }
-                isModeOne = false;
+                isMoving = false;
                 SetStatusMessage(string.Concat(ResourceLookup.GetString(24003), folder, ResourceLookup.GetString(24044), target), doneIcon);
             }
             else if (((ToolStripMenuItem)sender).Text == titleCopyToMenuItem.Text)
             {
                 SetStatusMessage(ResourceLookup.GetString(24053), LoadingIcon);
-                isModeTwo = true;
+                isCopying = true;
                 try
                 {
                     new Computer().FileSystem.CopyDirectory(entry.Name, newPath, UIOption.AllDialogs);
                 }
                 catch
                 {
-                    isModeTwo = false;
+                    isCopying = false;
                     SetStatusMessage(ResourceLookup.GetString(24979) + folder, errorIcon);
                     return false;
                 }
@@ -202,7 +202,7 @@ namespace App
                 // menu placement, and no paths or entry are added.
                 if (skipEntries)
                 {
-                    isModeTwo = false;
+                    isCopying = false;
                     SetStatusMessage(string.Concat(ResourceLookup.GetString(25024), folder, ResourceLookup.GetString(24044), target), doneIcon);
                     return false;
                 }
@@ -225,14 +225,14 @@ namespace App
                 // was copied, LastIndex is firstIndex - 1, which is an empty range.
                 int firstIndex = filePaths.Count;
                 filePaths.AddRange(copiedPaths);
-                isLoaded2 = true;
-                hasRecentItems = true;
+                indexOutdated = true;
+                pathsNeedSorting = true;
                 ImageEntry copy = default(ImageEntry);
                 copy.FirstIndex = firstIndex;
                 copy.LastIndex = filePaths.Count - 1;
                 copy.Name = newPath;
                 entries2.Add(copy);
-                isModeTwo = false;
+                isCopying = false;
                 SetStatusMessage(string.Concat(ResourceLookup.GetString(25024), folder, ResourceLookup.GetString(24044), target), doneIcon);
             }
             return true;

@@ -139,9 +139,9 @@ namespace App
 
             ExportRecords();
 
-            if (isLoaded2)
+            if (indexOutdated)
             {
-                if (hasRecentItems)
+                if (pathsNeedSorting)
                 {
                     SetStatusMessage(ResourceLookup.GetString(23436), LoadingIcon);
                     ListSort.Invoke(filePaths, new PathComparer());
@@ -149,7 +149,7 @@ namespace App
                 // Both flags are cleared after the cancel set above, so the rebuild is not treated
                 // as aborted.
                 cancelRequested = false;
-                ParseAborted = false;
+                scanAborted = false;
                 BuildIndex();
             }
         }

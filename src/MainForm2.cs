@@ -63,17 +63,17 @@ namespace App
 		private bool autoScroll = true;
 		private bool cancelRequested;
 		private bool listBuildingStopped;
-		private bool ParseAborted;
+		private bool scanAborted;
 		private bool isLibraryLoading;
 		private bool isGalleryFolderLoading;
 		private bool isPictureLoading;
-		private bool isModeOne;
-		private bool isModeTwo;
-		private bool confirmDelete;
-		private bool enableUndo;
+		private bool isMoving;
+		private bool isCopying;
+		private bool isDeleting;
+		private bool isRenumbering;
 		private bool checkPending = true;
-		private bool isLoaded2;
-		private bool hasRecentItems;
+		private bool indexOutdated;
+		private bool pathsNeedSorting;
 		/// <summary>
 		/// All four tick stamps start at construction, so the first elapsed-time check measures
 		/// from when the form was created. One tick is 100 ns, so one second is 10,000,000 ticks.

@@ -85,7 +85,7 @@ namespace App.Tests
 		private static MainForm2 Restart(MainForm2 form)
 		{
 			// As after a start from the saved index: there is no new listing to write at exit.
-			Ui.Set(form, "isLoaded2", false);
+			Ui.Set(form, "indexOutdated", false);
 			form.Close();
 			CatalogScanner.ScanRecords.Clear();
 			CatalogScanner.TitleRecords.Clear();

@@ -171,7 +171,7 @@ namespace App.Tests
 					Click(form, "saveMenuItem2");
 					// The state a Windows start and some work would leave: files changed.
 					Ui.Get<List<string>>(form, "filePaths").Add("C:\\lib\\T1\\G1\\a.png");
-					Ui.Set(form, "isLoaded2", true);
+					Ui.Set(form, "indexOutdated", true);
 					form.Bounds = new Rectangle(50, 60, 800, 600);
 					form.Close();
 

@@ -512,7 +512,7 @@ namespace App.Tests
 		/// </summary>
 		private static ToolStripMenuItem TitlesMenu(MainForm2 form)
 		{
-			Ui.Set(form, "ParseAborted", false);
+			Ui.Set(form, "scanAborted", false);
 			Ui.Call(form, "RebuildLibraryMenu");
 			return Ui.Get<MenuStrip>(form, "mainMenu").Items.OfType<ToolStripMenuItem>().Single(i => i.Text == ResourceLookup.GetString(Settings.Default.TitlesOnlyView ? 19334 : 19349));
 		}

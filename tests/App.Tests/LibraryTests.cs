@@ -91,7 +91,7 @@ namespace App.Tests
 				Assert.Equal(dir + "/lib/", CatalogScanner.LibraryFolders.Single().Code);
 				Assert.True(CatalogScanner.ExcludedFolders.Single().IsAvailable);
 				Assert.Equal(new[] { picture }, Ui.Get<List<string>>(main, "filePaths"));
-				Assert.True(Ui.Get<bool>(main, "isLoaded2"));
+				Assert.True(Ui.Get<bool>(main, "indexOutdated"));
 			});
 		}
 
@@ -315,7 +315,7 @@ namespace App.Tests
 				string index = ResourceLookup.GetString(2303);
 				File.WriteAllText(index, "");
 				MainForm2 main = Ui.StartMain();
-				Assert.False(Ui.Get<bool>(main, "isLoaded2"));
+				Assert.False(Ui.Get<bool>(main, "indexOutdated"));
 				ToolStripMenuItem tools = Ui.Get<ToolStripMenuItem>(main, "toolsMenu");
 				ToolStripMenuItem tick = Ui.Get<ToolStripMenuItem>(main, "useSavedIndexMenuItem");
 
