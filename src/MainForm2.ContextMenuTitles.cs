@@ -20,7 +20,7 @@ namespace App
 	   {
 
 
-	    if (currentRoot!=null && currentRoot.Visible){
+	    if (mergeWindow!=null && mergeWindow.Visible){
 	     mergeIntoMenuItem.Checked = true;
 
 	     }else mergeIntoMenuItem.Checked = false;

@@ -16,7 +16,7 @@ namespace App
 			string currentGalleryFolder = "";
 			int titleStart = 0;
 			int galleryFolderStart = 0;
-			SetStatusMessage(ResourceLookup.GetString(19513), LoadingIcon);
+			SetStatusMessage(ResourceLookup.GetString(19513), busyIcon);
 			try
 			{
 				int index = 0;

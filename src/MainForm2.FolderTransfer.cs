@@ -17,7 +17,7 @@ namespace App
                 SetStatusMessage(ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(25536), NewPictureBox.Invoke());
                 return;
             }
-            SetStatusMessage(ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(27064), LoadingIcon);
+            SetStatusMessage(ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(27064), busyIcon);
             // isMoving stays true only while the transfer runs. Every return after this point
             // clears it first, and any new exit path must do the same.
             isMoving = true;

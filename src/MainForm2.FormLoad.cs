@@ -38,17 +38,17 @@ namespace App {
             this.CenterLeftPanelContents(null, null);
             this.CenterRightPanelContents(null, null);
             this.OnFormResize(null, null);
-            GraphicsPath loadingOutline;
-            loadingOutline = BuildOutlinePath(loadingPicture.Image);
-            loadingPicture.Region = new Region(loadingOutline);
-            loadingOutline.Dispose();
-            GraphicsPath emptyOutline;
-            emptyOutline = BuildOutlinePath(emptyPicture.Image);
-            emptyPicture.Region = new Region(emptyOutline);
-            emptyOutline.Dispose();
+            GraphicsPath titlesOutline;
+            titlesOutline = BuildOutlinePath(titlesBusyPicture.Image);
+            titlesBusyPicture.Region = new Region(titlesOutline);
+            titlesOutline.Dispose();
+            GraphicsPath galleryFoldersOutline;
+            galleryFoldersOutline = BuildOutlinePath(galleryFoldersBusyPicture.Image);
+            galleryFoldersBusyPicture.Region = new Region(galleryFoldersOutline);
+            galleryFoldersOutline.Dispose();
             GraphicsPath iconOutline;
-            iconOutline = BuildOutlinePath(LoadingIcon.Image);
-            LoadingIcon.Region = new Region(iconOutline);
+            iconOutline = BuildOutlinePath(busyIcon.Image);
+            busyIcon.Region = new Region(iconOutline);
             iconOutline.Dispose();
             loadWorker.RunWorkerAsync();
             // Position is restored only when both saved coordinates are positive. Otherwise
@@ -100,7 +100,7 @@ namespace App {
             this.thumbnailPanel.HorizontalScroll.Maximum = 0;
             this.thumbnailPanel.HorizontalScroll.Visible = false;
             this.thumbnailPanel.VerticalScroll.Visible = true;
-            emptyPicture.Location = new Point((this.rightPanel.Width / 2 - emptyPicture.Width / 2), this.rightPanel.Height / 2 - emptyPicture.Height / 2);
+            galleryFoldersBusyPicture.Location = new Point((this.rightPanel.Width / 2 - galleryFoldersBusyPicture.Width / 2), this.rightPanel.Height / 2 - galleryFoldersBusyPicture.Height / 2);
             // Intervals are in milliseconds. Any speed other than 1 to 3 stops both timers.
             switch (SettingsDefault.Invoke().Scrolling) {
             case 1:

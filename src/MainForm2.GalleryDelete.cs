@@ -43,7 +43,7 @@ namespace App {
                 }
             }
             if (!(isFile)) {
-                SetStatusMessage(ResourceLookup.GetString(24460), LoadingIcon);
+                SetStatusMessage(ResourceLookup.GetString(24460), busyIcon);
                 // isDeleting stays true while the folder branch runs and is set back to false
                 // on both the failure exit and the success exit.
                 isDeleting = true;

@@ -74,8 +74,8 @@ namespace App
 					SetStatusMessage(string.Concat(ResourceLookup.GetString(22891), entry.Name.Substring(entry.Name.LastIndexOf('\\') + 1), ResourceLookup.GetString(22908)), errorIcon);
 					return;
 				}
-				SetStatusMessage(ResourceLookup.GetString(22965), LoadingIcon);
-				emptyPicture.Visible = true;
+				SetStatusMessage(ResourceLookup.GetString(22965), busyIcon);
+				galleryFoldersBusyPicture.Visible = true;
 				FindRepeatedEntries(out galleryFolderEntries, entry);
 				if (galleryFolderEntries.Count == 0) {
 					SetStatusMessage(ResourceLookup.GetString(22838), NewPictureBox.Invoke());
@@ -226,7 +226,7 @@ namespace App
 					NextRightButton.Visible = false;
 				}
 			}
-			emptyPicture.Visible = false;
+			galleryFoldersBusyPicture.Visible = false;
 			isGalleryFolderLoading = false;
 			UpdateRightArrows();
 		}

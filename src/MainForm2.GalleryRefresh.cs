@@ -96,7 +96,7 @@ namespace App
         {
             // The catch swallows any failure, so this indicator is always hidden again below, even
             // when the pass stops partway.
-            SetControlVisible.Invoke(loadingPicture, true);
+            SetControlVisible.Invoke(titlesBusyPicture, true);
             try
             {
                 int index = 0;
@@ -144,10 +144,10 @@ namespace App
             catch (Exception)
             {
             }
-            SetControlVisible.Invoke(loadingPicture, false);
+            SetControlVisible.Invoke(titlesBusyPicture, false);
             // Shown only while the right panel is processed, and hidden again after its
             // swallowed-exception block.
-            SetControlVisible.Invoke(emptyPicture, true);
+            SetControlVisible.Invoke(galleryFoldersBusyPicture, true);
             try
             {
                 int entryIndex = 0;
@@ -188,7 +188,7 @@ namespace App
             catch (Exception)
             {
             }
-            SetControlVisible.Invoke(emptyPicture, false);
+            SetControlVisible.Invoke(galleryFoldersBusyPicture, false);
             if (ControlVisible.Invoke(this.nextButton))
             {
                 if (ScrollPropertiesVisible.Invoke(ScrollableControlVerticalScroll.Invoke(this.thumbnailPanel)))

@@ -192,7 +192,7 @@ namespace App
 							}
 							if (((ToolStripMenuItem)sender).Name == folderMoveToMenuItem.Name)
 							{
-								SetStatusMessage(ResourceLookup.GetString(23901), LoadingIcon);
+								SetStatusMessage(ResourceLookup.GetString(23901), busyIcon);
 								isMoving = true;
 								// Captured before sections are removed and galleryFolderEntries is
 								// rebuilt, so the primary panel can still be refreshed when the
@@ -420,7 +420,7 @@ namespace App
 							}
 							else if (((ToolStripMenuItem)sender).Name == folderCopyToMenuItem.Name)
 							{
-								SetStatusMessage(ResourceLookup.GetString(24053), LoadingIcon);
+								SetStatusMessage(ResourceLookup.GetString(24053), busyIcon);
 								isCopying = true;
 								try
 								{

@@ -311,11 +311,11 @@ namespace App
 						if (string.Compare(Convert.ToString(rightPanel.Controls[index].Tag), Convert.ToString(galleryFolderContextMenu.Tag), StringComparison.OrdinalIgnoreCase) == 0)
 						{
 							currentPath = Convert.ToString(galleryFolderContextMenu.Tag);
-							currentRoot = new CursorAvoidForm();
+							mergeWindow = new CursorAvoidForm();
 							// The image is cloned so the separate window holds its own copy, apart
 							// from the thumbnail's image.
-							currentRoot.Picture.Image = (System.Drawing.Image) ((AlbumItem) rightPanel.Controls[index]).GetImage().Clone();
-							SetControlSize.Invoke(currentRoot.Picture, ControlSize.Invoke((AlbumItem) rightPanel.Controls[index]));
+							mergeWindow.Picture.Image = (System.Drawing.Image) ((AlbumItem) rightPanel.Controls[index]).GetImage().Clone();
+							SetControlSize.Invoke(mergeWindow.Picture, ControlSize.Invoke((AlbumItem) rightPanel.Controls[index]));
 							SetStatusMessage("Now Viewing The Image In A Separate Window.  Right Click To Remove. ", NewPictureBox.Invoke());
 							ControlFocus.Invoke(rightPanel);
 							return;
@@ -330,13 +330,13 @@ namespace App
 		{
 			try
 			{
-				if (currentRoot != null)
+				if (mergeWindow != null)
 				{
-					if (!ControlVisible.Invoke(currentRoot))
+					if (!ControlVisible.Invoke(mergeWindow))
 					{
 						if (FormContainsFocus.Invoke(this))
 						{
-							ControlShow.Invoke(currentRoot);
+							ControlShow.Invoke(mergeWindow);
 						}
 					}
 				}

@@ -23,13 +23,13 @@ namespace App
             }
             else
             {
-                SetStatusMessage(StringConcat.Invoke((!ControlInvokeRequired.Invoke(this)) ? ResourceLookup.GetString(21926) : "", ResourceLookup.GetString(21975)), this.LoadingIcon);
+                SetStatusMessage(StringConcat.Invoke((!ControlInvokeRequired.Invoke(this)) ? ResourceLookup.GetString(21926) : "", ResourceLookup.GetString(21975)), this.busyIcon);
             }
             StreamWriter writer = null;
             FileStream stream = null;
             string currentDrive = "";
             string driveLabel = "";
-            SetStatusMessage(ResourceLookup.GetString(22038), this.LoadingIcon);
+            SetStatusMessage(ResourceLookup.GetString(22038), this.busyIcon);
             stream = NewFileStream.Invoke(StringConcat.Invoke(SettingsDatabasePath.Invoke(SettingsDefault.Invoke()), ResourceLookup.GetString(2303)), FileMode.Create, FileAccess.Write);
             writer = NewStreamWriter.Invoke(stream);
             StringBuilder stringBuilder = NewStringBuilder.Invoke();
@@ -168,7 +168,7 @@ namespace App
         /// </summary>
         private void ExportList()
         {
-            SetStatusMessage(ResourceLookup.GetString(22273), this.LoadingIcon);
+            SetStatusMessage(ResourceLookup.GetString(22273), this.busyIcon);
             StreamWriter writer = null;
             FileStream stream = null;
             int count = 0;

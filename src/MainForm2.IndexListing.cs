@@ -24,7 +24,7 @@ namespace App
 			string driveName = "";
 			string driveCode = "";
 			bool hasPending = false;
-			SetStatusMessage(ResourceLookup.GetString(19513), LoadingIcon);
+			SetStatusMessage(ResourceLookup.GetString(19513), busyIcon);
 			
 			try
 			{

@@ -166,11 +166,11 @@ namespace App
                 {
                     currentPath = "";
                 }
-                if (currentRoot != null)
+                if (mergeWindow != null)
                 {
-                    currentRoot.Close();
-                    currentRoot.Dispose();
-                    currentRoot = null;
+                    mergeWindow.Close();
+                    mergeWindow.Dispose();
+                    mergeWindow = null;
                     for (int index = 0; index < rightPanel.Controls.Count; index++)
                     {
                         rightPanel.Controls[index].BackColor = SystemColors.Window;
@@ -190,11 +190,11 @@ namespace App
                 {
                     currentPath = "";
                 }
-                if (currentRoot != null)
+                if (mergeWindow != null)
                 {
-                    currentRoot.Close();
-                    currentRoot.Dispose();
-                    currentRoot = null;
+                    mergeWindow.Close();
+                    mergeWindow.Dispose();
+                    mergeWindow = null;
                     for (int index = 0; index < rightPanel.Controls.Count; index++)
                     {
                         rightPanel.Controls[index].BackColor = SystemColors.Window;

@@ -164,7 +164,7 @@ namespace App
 			bool interrupted = false;
 			try
 			{
-				SetStatusMessage(ResourceLookup.GetString(20267), LoadingIcon);
+				SetStatusMessage(ResourceLookup.GetString(20267), busyIcon);
 				for (int tagIndex = 0;
 					tagIndex < ListCount.Invoke(CatalogScanner.ExcludedFolders); tagIndex++)
 				{
@@ -203,7 +203,7 @@ namespace App
 				// The final sort runs only when the favourites loop ended without seeing a flag.
 				if (!interrupted)
 				{
-					SetStatusMessage(ResourceLookup.GetString(20332), LoadingIcon);
+					SetStatusMessage(ResourceLookup.GetString(20332), busyIcon);
 					try
 					{
 						ListSort.Invoke(filePaths,
@@ -277,7 +277,7 @@ namespace App
 						(CatalogScanner.EnableScanning &&
 						ListCount.Invoke(filePaths) >= 50000)) return;
 					SetStatusMessage(StringConcat.Invoke(ResourceLookup.GetString(20558), folder,
-						ResourceLookup.GetString(20595)), LoadingIcon);
+						ResourceLookup.GetString(20595)), busyIcon);
 					System.IO.DirectoryInfo info = NewDirectoryInfo.Invoke(subfolder);
 					// A folder is scanned unless it has the System, Hidden or Temporary flag;
 					// other flags, such as read-only, do not matter. A folder whose key is already

@@ -103,11 +103,11 @@ namespace App
             {
                 if (ControlTag.Invoke((CaptionLabel)sender) != null)
                 {
-                    // The current root control is removed and released before TransferTo runs, and
+                    // The merge window is removed and released before TransferTo runs, and
                     // currentPath is reset afterwards.
-                    DisposableDispose.Invoke(currentRoot);
-                    DisposableDispose.Invoke(currentRoot);
-                    currentRoot = null;
+                    DisposableDispose.Invoke(mergeWindow);
+                    DisposableDispose.Invoke(mergeWindow);
+                    mergeWindow = null;
                     TransferTo(ConversionsToString.Invoke(ControlTag.Invoke((CaptionLabel)sender)));
                     currentPath = "";
                 }

@@ -128,14 +128,14 @@ namespace App {
 				((FileTile) leftPanel.Controls[index]).RemoveOverlay(ResourceLookup.GetString(7483));
 			}
 			var marker = new Label();
-			// Any failure here, such as previewBox having no image, is swallowed and the tile
+			// Any failure here, such as cyclingMarkPicture having no image, is swallowed and the tile
 			// stays unmarked.
 			try {
 				marker.Name = ResourceLookup.GetString(7483);
 				marker.BackColor = Color.Transparent;
-				marker.Image = previewBox.Image;
+				marker.Image = cyclingMarkPicture.Image;
 				marker.AutoSize = false;
-				marker.Size = previewBox.Image.Size;
+				marker.Size = cyclingMarkPicture.Image.Size;
 				HoverTips.SetToolTip(marker, ResourceLookup.GetString(22630));
 				tile.AddOverlay(marker);
 			} catch {}
@@ -151,9 +151,9 @@ namespace App {
 			try {
 				marker.Name = ResourceLookup.GetString(7483);
 				marker.BackColor = Color.Transparent;
-				marker.Image = previewBox.Image;
+				marker.Image = cyclingMarkPicture.Image;
 				marker.AutoSize = false;
-				marker.Size = previewBox.Image.Size;
+				marker.Size = cyclingMarkPicture.Image.Size;
 				HoverTips.SetToolTip(marker, ResourceLookup.GetString(22630));
 				item.AddOverlay(marker);
 			} catch {}

@@ -14,7 +14,7 @@ namespace App {
                     bool isShown = false;
                     int number = 0;
                     isRenumbering = true;
-                    SetStatusMessage("",LoadingIcon);
+                    SetStatusMessage("",busyIcon);
                     DirectoryInfo info = new DirectoryInfo(folder);
                     // A path without the Directory attribute (a picture) is cut back to before the
                     // last backslash; a folder keeps its path whatever other attributes it has.

@@ -40,7 +40,7 @@ namespace App
                 string newFolder = oldFolder.Substring(0, oldFolder.LastIndexOf('\\') + 1) + newName;
                 ImageEntry found;
                 found = default(ImageEntry);
-                SetStatusMessage(ResourceLookup.GetString(26418), LoadingIcon);
+                SetStatusMessage(ResourceLookup.GetString(26418), busyIcon);
                 try
                 {
                     // The disk move happens before any in-memory state changes. If it fails, the

@@ -68,19 +68,19 @@ namespace App {
 
         private void SetStatusMessage(string message, System.Windows.Forms.PictureBox icon) {
             // The flags are checked in this order and the first true one wins. All four flag
-            // branches show LoadingIcon and ignore the icon argument.
+            // branches show busyIcon and ignore the icon argument.
             if (isMoving) {
                 SetToolStripItemText.Invoke(statusLabel, StringConcat.Invoke(ResourceLookup.GetString(23901), StringCompareNotEqual.Invoke(message, "") ? StringConcat.Invoke(ResourceLookup.GetString(25450), message) : ""));
-                SetToolStripItemImage.Invoke(statusLabel, PictureBoxImage.Invoke(LoadingIcon));
+                SetToolStripItemImage.Invoke(statusLabel, PictureBoxImage.Invoke(busyIcon));
             } else if (isCopying) {
                 SetToolStripItemText.Invoke(statusLabel, StringConcat.Invoke(ResourceLookup.GetString(24053), StringCompareNotEqual.Invoke(message, "") ? StringConcat.Invoke(ResourceLookup.GetString(25450), message) : ""));
-                SetToolStripItemImage.Invoke(statusLabel, PictureBoxImage.Invoke(LoadingIcon));
+                SetToolStripItemImage.Invoke(statusLabel, PictureBoxImage.Invoke(busyIcon));
             } else if (isDeleting) {
                 SetToolStripItemText.Invoke(statusLabel, StringConcat.Invoke(ResourceLookup.GetString(24460), StringCompareNotEqual.Invoke(message, "") ? StringConcat.Invoke(ResourceLookup.GetString(25450), message) : ""));
-                SetToolStripItemImage.Invoke(statusLabel, PictureBoxImage.Invoke(LoadingIcon));
+                SetToolStripItemImage.Invoke(statusLabel, PictureBoxImage.Invoke(busyIcon));
             } else if (isRenumbering) {
                 SetToolStripItemText.Invoke(statusLabel, StringConcat.Invoke(ResourceLookup.GetString(25457), StringCompareNotEqual.Invoke(message, "") ? StringConcat.Invoke(ResourceLookup.GetString(25450), message) : ""));
-                SetToolStripItemImage.Invoke(statusLabel, PictureBoxImage.Invoke(LoadingIcon));
+                SetToolStripItemImage.Invoke(statusLabel, PictureBoxImage.Invoke(busyIcon));
             } else {
                 SetToolStripItemText.Invoke(statusLabel, message);
                 SetToolStripItemImage.Invoke(statusLabel, PictureBoxImage.Invoke(icon));

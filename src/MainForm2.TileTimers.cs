@@ -35,15 +35,15 @@ namespace App
                     {
                         // Only the first tile whose tag matches case-insensitively is used; the
                         // method returns right after it.
-                        lastClickIndex = i;
+                        clickedTitleIndex = i;
                         // Records which side of the comparison this tile's image falls on, for
                         // OnLeftTimerTick to match. A tie counts as false.
                         if (ImageWidth.Invoke(((FileTile)ControlCollectionItem.Invoke(ControlControls.Invoke(leftPanel), i)).GetImage()) > ImageHeight.Invoke(((FileTile)ControlCollectionItem.Invoke(ControlControls.Invoke(leftPanel), i)).GetImage()))
                         {
-                            isLoaded = true;
+                            clickedTitleIsLandscape = true;
                             return;
                         }
-                        isLoaded = false;
+                        clickedTitleIsLandscape = false;
                         return;
                     }
                 }
@@ -86,15 +86,15 @@ namespace App
                 {
                     if (StringEquals.Invoke(ConversionsToString.Invoke(ControlTag.Invoke(ControlCollectionItem.Invoke(ControlControls.Invoke(rightPanel), i))), tagText, System.StringComparison.OrdinalIgnoreCase))
                     {
-                        lastHoverIndex = i;
+                        clickedGalleryFolderIndex = i;
                         // Records which side of the comparison this tile's image falls on, for
                         // OnRightTimerTick to match. A tie counts as false.
                         if (ImageWidth.Invoke(((AlbumItem)ControlCollectionItem.Invoke(ControlControls.Invoke(rightPanel), i)).GetImage()) > ImageHeight.Invoke(((AlbumItem)ControlCollectionItem.Invoke(ControlControls.Invoke(rightPanel), i)).GetImage()))
                         {
-                            autoScroll = true;
+                            clickedGalleryFolderIsLandscape = true;
                             return;
                         }
-                        autoScroll = false;
+                        clickedGalleryFolderIsLandscape = false;
                         return;
                     }
                 }
@@ -109,7 +109,7 @@ namespace App
                 ((FileTile)ControlCollectionItem.Invoke(ControlControls.Invoke(leftPanel), i)).RemoveOverlay(ResourceLookup.GetString(7483));
             }
             // -1 is the value OnLeftTimerTick checks for before doing any work.
-            lastClickIndex = -1;
+            clickedTitleIndex = -1;
         }
 
         private void ClearRightSelection(object sender, EventArgs e)
@@ -120,12 +120,12 @@ namespace App
                 ((AlbumItem)ControlCollectionItem.Invoke(ControlControls.Invoke(rightPanel), i)).RemoveOverlay(ResourceLookup.GetString(7483));
             }
             // -1 is the value OnRightTimerTick checks for before doing any work.
-            lastHoverIndex = -1;
+            clickedGalleryFolderIndex = -1;
         }
 
         private void OnLeftTimerTick(object sender, EventArgs e)
         {
-            if (lastClickIndex == -1)
+            if (clickedTitleIndex == -1)
             {
                 return;
             }
@@ -134,9 +134,9 @@ namespace App
             // RightTimer keeps its state.
             try
             {
-                MarkTitleTile((FileTile)ControlCollectionItem.Invoke(ControlControls.Invoke(leftPanel), lastClickIndex));
+                MarkTitleTile((FileTile)ControlCollectionItem.Invoke(ControlControls.Invoke(leftPanel), clickedTitleIndex));
 
-                ImageEntry entry = FindEntry(ref entries2, ConversionsToString.Invoke(ControlTag.Invoke(ControlCollectionItem.Invoke(ControlControls.Invoke(leftPanel), lastClickIndex))));
+                ImageEntry entry = FindEntry(ref entries2, ConversionsToString.Invoke(ControlTag.Invoke(ControlCollectionItem.Invoke(ControlControls.Invoke(leftPanel), clickedTitleIndex))));
                 // An empty name means no entry matched the tile's tag, so the selection is
                 // cleared.
                 if (StringCompareEqual.Invoke(entry.Name, ""))
@@ -162,7 +162,7 @@ namespace App
 
                 int i = RandomNext.Invoke(random, ListCount.Invoke(relatedEntries));
                 Image image = LoadImageFrom(ListItem.Invoke(relatedEntries, i));
-                if (isLoaded)
+                if (clickedTitleIsLandscape)
                 {
                     // The candidate must fall on the same side of the
                     // ImageWidth/ImageHeight comparison as the clicked tile, so
@@ -180,11 +180,11 @@ namespace App
                         i = RandomNext.Invoke(random, ListCount.Invoke(relatedEntries)); image = LoadImageFrom(ListItem.Invoke(relatedEntries, i));
                     }
                 }
-                ((FileTile)ControlCollectionItem.Invoke(ControlControls.Invoke(leftPanel), lastClickIndex)).SetImage(ResizeImage(ref image, ControlHeight.Invoke((FileTile)ControlCollectionItem.Invoke(ControlControls.Invoke(leftPanel), lastClickIndex)), ScaleToImageAspect(ref image, ControlHeight.Invoke((FileTile)ControlCollectionItem.Invoke(ControlControls.Invoke(leftPanel), lastClickIndex)))));
+                ((FileTile)ControlCollectionItem.Invoke(ControlControls.Invoke(leftPanel), clickedTitleIndex)).SetImage(ResizeImage(ref image, ControlHeight.Invoke((FileTile)ControlCollectionItem.Invoke(ControlControls.Invoke(leftPanel), clickedTitleIndex)), ScaleToImageAspect(ref image, ControlHeight.Invoke((FileTile)ControlCollectionItem.Invoke(ControlControls.Invoke(leftPanel), clickedTitleIndex)))));
                 // This runs after SetImage, so the width is worked out with the resized image in
                 // place.
-                SetControlWidth.Invoke((FileTile)ControlCollectionItem.Invoke(ControlControls.Invoke(leftPanel), lastClickIndex), ComputeTileWidth((FileTile)ControlCollectionItem.Invoke(ControlControls.Invoke(leftPanel), lastClickIndex)));
-                ((FileTile)ControlCollectionItem.Invoke(ControlControls.Invoke(leftPanel), lastClickIndex)).SetImagePath(ConversionsToString.Invoke(ImageTag.Invoke(image)));
+                SetControlWidth.Invoke((FileTile)ControlCollectionItem.Invoke(ControlControls.Invoke(leftPanel), clickedTitleIndex), ComputeTileWidth((FileTile)ControlCollectionItem.Invoke(ControlControls.Invoke(leftPanel), clickedTitleIndex)));
+                ((FileTile)ControlCollectionItem.Invoke(ControlControls.Invoke(leftPanel), clickedTitleIndex)).SetImagePath(ConversionsToString.Invoke(ImageTag.Invoke(image)));
                 // Passing false to ApplyToPrimaryPanel is fixed for every tick.
                 ApplyToPrimaryPanel(entry, false);
             }
@@ -196,7 +196,7 @@ namespace App
 
         private void OnRightTimerTick(object sender, EventArgs e)
         {
-            if (lastHoverIndex == -1)
+            if (clickedGalleryFolderIndex == -1)
             {
                 return;
             }
@@ -204,9 +204,9 @@ namespace App
             // As on the left, a failing tick is dropped silently.
             try
             {
-                MarkGalleryFolderTile((AlbumItem)ControlCollectionItem.Invoke(ControlControls.Invoke(rightPanel), lastHoverIndex));
+                MarkGalleryFolderTile((AlbumItem)ControlCollectionItem.Invoke(ControlControls.Invoke(rightPanel), clickedGalleryFolderIndex));
         
-                ImageEntry entry = FindEntry(ref galleryFolderEntries, ConversionsToString.Invoke(ControlTag.Invoke(ControlCollectionItem.Invoke(ControlControls.Invoke(rightPanel), lastHoverIndex))));
+                ImageEntry entry = FindEntry(ref galleryFolderEntries, ConversionsToString.Invoke(ControlTag.Invoke(ControlCollectionItem.Invoke(ControlControls.Invoke(rightPanel), clickedGalleryFolderIndex))));
                 // The selection is also cleared when FirstIndex equals LastIndex.
                 if (StringCompareEqual.Invoke(entry.Name, "") || entry.FirstIndex == entry.LastIndex)
                 {
@@ -214,9 +214,9 @@ namespace App
                     return;
                 }
                 Image image = PickRandomImage(entry);
-                if (autoScroll)
+                if (clickedGalleryFolderIsLandscape)
                 {
-                    // The same rule as the left tick, with autoScroll in place of isLoaded and
+                    // The same rule as the left tick, with clickedGalleryFolderIsLandscape in place of clickedTitleIsLandscape and
                     // PickRandomImage drawing each candidate.
                     while (ImageWidth.Invoke(image) < ImageHeight.Invoke(image))
                     {
@@ -230,9 +230,9 @@ namespace App
                         image = PickRandomImage(entry);
                     }
                 }
-                ((AlbumItem)ControlCollectionItem.Invoke(ControlControls.Invoke(rightPanel), lastHoverIndex)).SetImage(ResizeImage(ref image, ControlHeight.Invoke((AlbumItem)ControlCollectionItem.Invoke(ControlControls.Invoke(rightPanel), lastHoverIndex)), ScaleToImageAspect(ref image, ControlHeight.Invoke((AlbumItem)ControlCollectionItem.Invoke(ControlControls.Invoke(rightPanel), lastHoverIndex)))));
-                SetControlWidth.Invoke((AlbumItem)ControlCollectionItem.Invoke(ControlControls.Invoke(rightPanel), lastHoverIndex), ComputeAlbumItemWidth((AlbumItem)ControlCollectionItem.Invoke(ControlControls.Invoke(rightPanel), lastHoverIndex)));
-                ((AlbumItem)ControlCollectionItem.Invoke(ControlControls.Invoke(rightPanel), lastHoverIndex)).SetImagePath(ConversionsToString.Invoke(ImageTag.Invoke(image)));
+                ((AlbumItem)ControlCollectionItem.Invoke(ControlControls.Invoke(rightPanel), clickedGalleryFolderIndex)).SetImage(ResizeImage(ref image, ControlHeight.Invoke((AlbumItem)ControlCollectionItem.Invoke(ControlControls.Invoke(rightPanel), clickedGalleryFolderIndex)), ScaleToImageAspect(ref image, ControlHeight.Invoke((AlbumItem)ControlCollectionItem.Invoke(ControlControls.Invoke(rightPanel), clickedGalleryFolderIndex)))));
+                SetControlWidth.Invoke((AlbumItem)ControlCollectionItem.Invoke(ControlControls.Invoke(rightPanel), clickedGalleryFolderIndex), ComputeAlbumItemWidth((AlbumItem)ControlCollectionItem.Invoke(ControlControls.Invoke(rightPanel), clickedGalleryFolderIndex)));
+                ((AlbumItem)ControlCollectionItem.Invoke(ControlControls.Invoke(rightPanel), clickedGalleryFolderIndex)).SetImagePath(ConversionsToString.Invoke(ImageTag.Invoke(image)));
                 ApplyToSecondaryPanel(entry, false);
             }
             catch

@@ -21,7 +21,7 @@ namespace App
 				ControlBringToFront.Invoke(this);
 				return;
 			}
-			SetStatusMessage("Big File " + leafName + "will be deleted.", LoadingIcon);
+			SetStatusMessage("Big File " + leafName + "will be deleted.", busyIcon);
 			isDeleting = true;
 			leftPanel.Cursor = Cursors.WaitCursor;
 			// If the file is already gone, its entries are still removed below.

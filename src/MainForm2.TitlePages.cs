@@ -89,7 +89,7 @@ namespace App
 			}
 			this.removedTitleCount = 0;
 			this.FocusLeftPanel(this.leftPanel, null);
-			SetControlVisible.Invoke(this.loadingPicture, true);
+			SetControlVisible.Invoke(this.titlesBusyPicture, true);
 			this.isLibraryLoading = true;
 			int position = -1;
 			bool superseded = false;
@@ -275,7 +275,7 @@ namespace App
 					this.SetStatusMessage(string.Concat(ResourceLookup.GetString(22473), position.ToString(), ResourceLookup.GetString(22615)), NewPictureBox.Invoke());
 				}
 			}
-			SetControlVisible.Invoke(this.loadingPicture, false);
+			SetControlVisible.Invoke(this.titlesBusyPicture, false);
 			this.isLibraryLoading = false;
 			this.UpdateLeftArrows();
 		}

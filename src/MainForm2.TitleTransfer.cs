@@ -10,25 +10,25 @@ namespace App
     {
         /// <summary>
         /// Moves or copies the folder named in the context menu's Tag into a destination chosen in
-        /// exportDialog. Both early returns happen before any command is disabled, so nothing needs
+        /// titleTransferDialog. Both early returns happen before any command is disabled, so nothing needs
         /// restoring on those paths.
         /// </summary>
         private void OnTransferMenuClick(object sender, EventArgs e)
         {
             // On first use the dialog starts at the collection folder that holds the entry.
-            if (exportDialog.SelectedPath == "")
+            if (titleTransferDialog.SelectedPath == "")
             {
-                exportDialog.SelectedPath = FindCollectionRoot(titleContextMenu.Tag.ToString());
+                titleTransferDialog.SelectedPath = FindCollectionRoot(titleContextMenu.Tag.ToString());
             }
             // The caption ends with the leaf of the selected path, e.g. "D:\Pics\Trips" shows
             // "Trips".
-            exportDialog.Description = ResourceLookup.GetString(23633) + exportDialog.SelectedPath.Substring(exportDialog.SelectedPath.LastIndexOf('\\') + 1);
-            if (exportDialog.ShowDialog() != DialogResult.Cancel)
+            titleTransferDialog.Description = ResourceLookup.GetString(23633) + titleTransferDialog.SelectedPath.Substring(titleTransferDialog.SelectedPath.LastIndexOf('\\') + 1);
+            if (titleTransferDialog.ShowDialog() != DialogResult.Cancel)
             {
-                if (exportDialog.SelectedPath != "")
+                if (titleTransferDialog.SelectedPath != "")
                 {
                     string folder = titleContextMenu.Tag.ToString();
-                    string target = exportDialog.SelectedPath;
+                    string target = titleTransferDialog.SelectedPath;
                     if (FolderNameExists(folder, target))
                     {
                         SetStatusMessage(ResourceLookup.GetString(24829), errorIcon);
@@ -88,7 +88,7 @@ namespace App
         {
             if (((ToolStripMenuItem)sender).Text == titleMoveToMenuItem.Text)
             {
-                SetStatusMessage(ResourceLookup.GetString(23901), LoadingIcon);
+                SetStatusMessage(ResourceLookup.GetString(23901), busyIcon);
                 isMoving = true;
                 try
                 {
@@ -186,7 +186,7 @@ namespace App
             }
             else if (((ToolStripMenuItem)sender).Text == titleCopyToMenuItem.Text)
             {
-                SetStatusMessage(ResourceLookup.GetString(24053), LoadingIcon);
+                SetStatusMessage(ResourceLookup.GetString(24053), busyIcon);
                 isCopying = true;
                 try
                 {

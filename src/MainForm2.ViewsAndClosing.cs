@@ -95,7 +95,7 @@ namespace App
             // Set first so any work still running can see the cancel request before the helper
             // windows close and the settings are written.
             cancelRequested = true;
-            SetStatusMessage(ResourceLookup.GetString(23373), LoadingIcon);
+            SetStatusMessage(ResourceLookup.GetString(23373), busyIcon);
 
             // Errors while closing helper windows are swallowed so that position, size and records
             // are still saved.
@@ -143,7 +143,7 @@ namespace App
             {
                 if (pathsNeedSorting)
                 {
-                    SetStatusMessage(ResourceLookup.GetString(23436), LoadingIcon);
+                    SetStatusMessage(ResourceLookup.GetString(23436), busyIcon);
                     ListSort.Invoke(filePaths, new PathComparer());
                 }
                 // Both flags are cleared after the cancel set above, so the rebuild is not treated
@@ -194,7 +194,7 @@ namespace App
         {
             // Integer halves truncate. Example: panel 300 wide, picture 64 wide gives x = 150 - 32
             // = 118.
-            SetControlLocation.Invoke(loadingPicture, new Point(ControlWidth.Invoke(leftPanel) / 2 - ControlWidth.Invoke(loadingPicture) / 2, ControlHeight.Invoke(leftPanel) / 2 - ControlHeight.Invoke(loadingPicture) / 2));
+            SetControlLocation.Invoke(titlesBusyPicture, new Point(ControlWidth.Invoke(leftPanel) / 2 - ControlWidth.Invoke(titlesBusyPicture) / 2, ControlHeight.Invoke(leftPanel) / 2 - ControlHeight.Invoke(titlesBusyPicture) / 2));
             SetControlLocation.Invoke(titlesLabel, new Point(ControlWidth.Invoke(leftPanel) / 2 - ControlWidth.Invoke(titlesLabel) / 2, ControlHeight.Invoke(leftPanel) / 2 - ControlHeight.Invoke(titlesLabel) / 2));
         }
 
@@ -206,7 +206,7 @@ namespace App
 
         void CenterRightPanelContents(object sender, EventArgs e)
         {
-            SetControlLocation.Invoke(emptyPicture, new Point(ControlWidth.Invoke(rightPanel) / 2 - ControlWidth.Invoke(emptyPicture) / 2, ControlHeight.Invoke(rightPanel) / 2 - ControlHeight.Invoke(emptyPicture) / 2));
+            SetControlLocation.Invoke(galleryFoldersBusyPicture, new Point(ControlWidth.Invoke(rightPanel) / 2 - ControlWidth.Invoke(galleryFoldersBusyPicture) / 2, ControlHeight.Invoke(rightPanel) / 2 - ControlHeight.Invoke(galleryFoldersBusyPicture) / 2));
             SetControlLocation.Invoke(galleryFoldersLabel, new Point(ControlWidth.Invoke(rightPanel) / 2 - ControlWidth.Invoke(galleryFoldersLabel) / 2, ControlHeight.Invoke(rightPanel) / 2 - ControlHeight.Invoke(galleryFoldersLabel) / 2));
         }
     }

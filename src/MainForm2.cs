@@ -50,17 +50,17 @@ namespace App
 		private int removedPictureCount;
 		private int savedSplitterDistance;
 		private string currentPath = "";
-		private CursorAvoidForm currentRoot;
+		private CursorAvoidForm mergeWindow;
 		/// <summary>
 		/// -1 means no item has been clicked yet. Check for it before using this as a list index.
 		/// </summary>
-		private int lastClickIndex = -1;
+		private int clickedTitleIndex = -1;
 		/// <summary>
-		/// -1 means the pointer is over no item.
+		/// -1 means no item has been clicked.
 		/// </summary>
-		private int lastHoverIndex = -1;
-		private bool isLoaded = true;
-		private bool autoScroll = true;
+		private int clickedGalleryFolderIndex = -1;
+		private bool clickedTitleIsLandscape = true;
+		private bool clickedGalleryFolderIsLandscape = true;
 		private bool cancelRequested;
 		private bool listBuildingStopped;
 		private bool scanAborted;
@@ -112,17 +112,17 @@ namespace App
 		public ToolTip HoverTips;
 		private SplitContainer mainSplitter;
 		private SplitContainer splitContainer;
-		private PictureBox LoadingIcon;
+		private PictureBox busyIcon;
 		private Button PrevLeftButton;
 		private Button NextRightButton;
 		private Button NextLeftButton;
 		private Button PrevRightButton;
-		private PictureBox emptyPicture;
+		private PictureBox galleryFoldersBusyPicture;
 		private ContextMenuStrip galleryFolderContextMenu;
 		private ToolStripMenuItem openMenuItem;
 		private ToolStripMenuItem folderDeleteMenuItem;
 		private ToolStripMenuItem folderMoveToMenuItem;
-		private PictureBox loadingPicture;
+		private PictureBox titlesBusyPicture;
 		private PictureBox doneIcon;
 		private PictureBox errorIcon;
 		private TextBox searchTextBox;
@@ -137,7 +137,7 @@ namespace App
 		private ToolStripSeparator titleGalleryMenuSeparator;
 		private ToolStripMenuItem titleNewGalleryMenuItem;
 		private ToolStripMenuItem titleOrganiseGalleriesMenuItem;
-		private FolderBrowserDialog exportDialog;
+		private FolderBrowserDialog titleTransferDialog;
 		private Button historyBackButton;
 		private Button historyBackListButton;
 		private Button historyForwardButton;
@@ -204,7 +204,7 @@ namespace App
 		private FlowLayoutPanel rightPanel;
 		private FlowLayoutPanel thumbnailPanel;
 		private ToolStripMenuItem viewMenuItem;
-		private PictureBox previewBox;
+		private PictureBox cyclingMarkPicture;
 		public Timer RightTimer;
 		public Timer LeftTimer;
 		private Timer idleTimer;

@@ -32,7 +32,7 @@ namespace App.Tests
 			WithLibrary(form =>
 			{
 				Ui.Call(form, "OnTitleTileMouseClick", Tile(form, "leftPanel", 0), Mouse(MouseButtons.Right));
-				Ui.Get<FolderBrowserDialog>(form, "exportDialog").SelectedPath = Dest;
+				Ui.Get<FolderBrowserDialog>(form, "titleTransferDialog").SelectedPath = Dest;
 				Click(form, "titleMoveToMenuItem");
 
 				Assert.False(Directory.Exists(T1));
@@ -63,7 +63,7 @@ namespace App.Tests
 			WithLibrary(form =>
 			{
 				Ui.Call(form, "OnTitleTileMouseClick", Tile(form, "leftPanel", 1), Mouse(MouseButtons.Right));
-				Ui.Get<FolderBrowserDialog>(form, "exportDialog").SelectedPath = Dest;
+				Ui.Get<FolderBrowserDialog>(form, "titleTransferDialog").SelectedPath = Dest;
 				Click(form, "titleCopyToMenuItem");
 				RightClickTile(form, 0);
 				Ui.Get<FolderBrowserDialog>(form, "folderBrowser").SelectedPath = Dest;
@@ -86,7 +86,7 @@ namespace App.Tests
 				ToolStripMenuItem titles = TitlesMenu(form);
 				Directory.CreateDirectory(@"C:\lib\Z");
 				Ui.Call(form, "OnTitleTileMouseClick", Tile(form, "leftPanel", 0), Mouse(MouseButtons.Right));
-				Ui.Get<FolderBrowserDialog>(form, "exportDialog").SelectedPath = @"C:\lib\Z";
+				Ui.Get<FolderBrowserDialog>(form, "titleTransferDialog").SelectedPath = @"C:\lib\Z";
 				Click(form, item);
 
 				object[] tags = titles.DropDownItems.Cast<ToolStripItem>().Where(i => i.Text == "T1").Select(i => i.Tag).ToArray();
@@ -118,7 +118,7 @@ namespace App.Tests
 				Ui.Call(form, "ShowTitlePage", "", "");
 				Assert.Equal(titles[2], Tile(form, "leftPanel", 4).Tag);
 				Ui.Call(form, "OnTitleTileMouseClick", Tile(form, "leftPanel", 4), Mouse(MouseButtons.Right));
-				Ui.Get<FolderBrowserDialog>(form, "exportDialog").SelectedPath = @"C:\lib\B";
+				Ui.Get<FolderBrowserDialog>(form, "titleTransferDialog").SelectedPath = @"C:\lib\B";
 				Click(form, "titleCopyToMenuItem");
 
 				ToolStripMenuItem b = menu.DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == "B");
@@ -447,7 +447,7 @@ namespace App.Tests
 			{
 				RightClickTile(form, 1);
 				Click(form, "mergeIntoMenuItem");
-				CursorAvoidForm window = Ui.Get<CursorAvoidForm>(form, "currentRoot");
+				CursorAvoidForm window = Ui.Get<CursorAvoidForm>(form, "mergeWindow");
 				Assert.NotNull(window.Picture.Image);
 				Ui.Call(form, "ReshowSeparateWindow", form, Mouse(MouseButtons.Left));
 				Assert.True(window.Visible);
@@ -468,7 +468,7 @@ namespace App.Tests
 				RightClickTile(form, 1);
 				Click(form, "mergeIntoMenuItem");
 				Ui.Call(form, "OnKeyDown", new KeyEventArgs(Keys.Escape));
-				Assert.Null(Ui.Get<CursorAvoidForm>(form, "currentRoot"));
+				Assert.Null(Ui.Get<CursorAvoidForm>(form, "mergeWindow"));
 
 				Ui.Call(form, "OnLabelMouseDown", Tile(form, "rightPanel", 1), Mouse(MouseButtons.Left));
 				Assert.Equal(Pictures.Skip(3).Take(2), Tags(form, "thumbnailPanel"));

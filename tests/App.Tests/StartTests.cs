@@ -40,11 +40,11 @@ namespace App.Tests
 				// The art is missing (blank pictures); the icon is given one with a single mark.
 				Bitmap icon = new Bitmap(16, 16);
 				icon.SetPixel(5, 6, Color.Red);
-				Ui.Get<PictureBox>(form, "LoadingIcon").Image = icon;
+				Ui.Get<PictureBox>(form, "busyIcon").Image = icon;
 				form.Show();
 
 				using (Graphics graphics = form.CreateGraphics())
-					Assert.Equal(new RectangleF(5, 6, 1, 1), Ui.Get<PictureBox>(form, "LoadingIcon").Region.GetBounds(graphics));
+					Assert.Equal(new RectangleF(5, 6, 1, 1), Ui.Get<PictureBox>(form, "busyIcon").Region.GetBounds(graphics));
 			});
 		}
 	}
