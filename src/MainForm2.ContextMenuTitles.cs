@@ -6,7 +6,7 @@ namespace App
 {
 	 public sealed partial class MainForm2 : Form
 	 {
-	  void OnContextMenuOpening(object sender, System.ComponentModel.CancelEventArgs e)
+	  void OnGalleryFolderContextMenuOpening(object sender, System.ComponentModel.CancelEventArgs e)
 	  {
 	   string selectedPath;
 	   DirectoryInfo directory; int i;
@@ -94,7 +94,7 @@ namespace App
 	     }
 	     }
 	    }
-	  } void OnPinClick(object sender, EventArgs e)
+	  } void OnTitleLabelClick(object sender, EventArgs e)
 	   {
 	     string selectedPath, itemName, driveName;
 	     int i;
@@ -132,7 +132,7 @@ namespace App
 	      {
 	       Application.DoEvents();
 
-	       // Only visible controls count here, unlike the matching loops in OnContextMenuOpening.
+	       // Only visible controls count here, unlike the matching loops in OnGalleryFolderContextMenuOpening.
 	       if (leftPanel.Controls[i].Visible && leftPanel.Controls[i].Tag != null && leftPanel.Controls[i].Tag.ToString().StartsWith(selectedPath, StringComparison.OrdinalIgnoreCase))
 
 	        {
@@ -144,7 +144,7 @@ namespace App
 	      }
 	  }
 
-	  void OnOpenClick(object sender, EventArgs e)
+	  void OnGalleryFolderLabelClick(object sender, EventArgs e)
 	  {
 	     string selectedPath, itemName, driveName;
 	     DirectoryInfo directory; bool isFile;

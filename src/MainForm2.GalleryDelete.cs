@@ -11,7 +11,7 @@ namespace App {
         /// files take separate branches. Both send the item to the recycle bin, then shift page
         /// numbers and clean the lists that refer to it.
         /// </summary>
-        private void HandleDeleteClick(System.Object sender, System.EventArgs e) {
+        private void OnFolderDeleteClick(System.Object sender, System.EventArgs e) {
             string targetPath;
             targetPath = ConversionsToString.Invoke(ControlTag.Invoke(galleryFolderContextMenu));
             DirectoryInfo targetInfo;

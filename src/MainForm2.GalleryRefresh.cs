@@ -317,7 +317,7 @@ namespace App
             ControlResumeLayout.Invoke(thumbnailPanel);
         }
 
-        private void OnViewOneClick(object sender, EventArgs e)
+        private void OnSmallSizeClick(object sender, EventArgs e)
         {
             // Only the first PageJumpForm found is handled.
             foreach (Form form in ApplicationOpenForms.Invoke())

@@ -8,7 +8,7 @@ namespace App
 {
 	public sealed partial class MainForm2 : Form
 	{
-		private void OnTransferClick(object sender, EventArgs e)
+		private void OnFolderTransferClick(object sender, EventArgs e)
 		{
 			// Stays true on every exit except the same-folder check, which returns before any menu
 			// is disabled or mode flag set.

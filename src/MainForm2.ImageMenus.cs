@@ -10,17 +10,17 @@ namespace App
             ToolStripItemCollectionClear.Invoke(ToolStripMenuItemDropDownItems.Invoke(titleLabelMenu));
             // Both fixed entries of each menu are added before the folder check, so the menus get
             // them even when the method returns early for a folder that fails that check.
-            System.Windows.Forms.ToolStripMenuItem openHeader = NewToolStripMenuItem.Invoke(ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(25867));
+            System.Windows.Forms.ToolStripMenuItem folderLabelHeader = NewToolStripMenuItem.Invoke(ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(25867));
             // The header gets an empty string where image items get their file path. It shares
-            // OnOpenClick with the items, so that handler also sees this value.
-            SetToolStripItemTag.Invoke(openHeader, "");
-            AddClickHandler.Invoke(openHeader, new System.EventHandler(OnOpenClick));
-            ToolStripItemCollectionAdd.Invoke(ToolStripMenuItemDropDownItems.Invoke(folderLabelMenu), openHeader);
+            // OnGalleryFolderLabelClick with the items, so that handler also sees this value.
+            SetToolStripItemTag.Invoke(folderLabelHeader, "");
+            AddClickHandler.Invoke(folderLabelHeader, new System.EventHandler(OnGalleryFolderLabelClick));
+            ToolStripItemCollectionAdd.Invoke(ToolStripMenuItemDropDownItems.Invoke(folderLabelMenu), folderLabelHeader);
             ToolStripItemCollectionAdd.Invoke(ToolStripMenuItemDropDownItems.Invoke(folderLabelMenu), NewToolStripSeparator.Invoke());
-            System.Windows.Forms.ToolStripMenuItem pinHeader = NewToolStripMenuItem.Invoke(ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(25867));
-            SetToolStripItemTag.Invoke(pinHeader, "");
-            AddClickHandler.Invoke(pinHeader, new System.EventHandler(OnPinClick));
-            ToolStripItemCollectionAdd.Invoke(ToolStripMenuItemDropDownItems.Invoke(titleLabelMenu), pinHeader);
+            System.Windows.Forms.ToolStripMenuItem titleLabelHeader = NewToolStripMenuItem.Invoke(ResourceLookup.c6e7530401f5ffbd6d2ab50e292c5f955(25867));
+            SetToolStripItemTag.Invoke(titleLabelHeader, "");
+            AddClickHandler.Invoke(titleLabelHeader, new System.EventHandler(OnTitleLabelClick));
+            ToolStripItemCollectionAdd.Invoke(ToolStripMenuItemDropDownItems.Invoke(titleLabelMenu), titleLabelHeader);
             ToolStripItemCollectionAdd.Invoke(ToolStripMenuItemDropDownItems.Invoke(titleLabelMenu), NewToolStripSeparator.Invoke());
             if (!DirectoryExists.Invoke(folder))
             {
@@ -28,7 +28,7 @@ namespace App
             }
 
             System.Drawing.Image image;
-            System.Windows.Forms.ToolStripMenuItem titleNewGalleryMenuItem, pinItem;
+            System.Windows.Forms.ToolStripMenuItem folderLabelItem, titleLabelItem;
             // The excluded list is filled only while it is empty, so it is read once and reused by
             // later calls. If the stored text yields no names, it is read again on every call.
             if (ListCount.Invoke(CatalogScanner.ExcludedNames) == 0)
@@ -69,14 +69,14 @@ namespace App
                     if (image != null)
                     {
                         // The two menus are filled in separate try blocks, so a failure building
-                        // the open item still lets the pin item be added. Both items use the same
-                        // image instance.
+                        // the gallery-folder label item still lets the title label item be added.
+                        // Both items use the same image instance.
                         try
                         {
-                            titleNewGalleryMenuItem = NewToolStripMenuItem.Invoke(CatalogScanner.GetFileStem(file), image);
-                            AddClickHandler.Invoke(titleNewGalleryMenuItem, new System.EventHandler(OnOpenClick));
-                            SetToolStripItemTag.Invoke(titleNewGalleryMenuItem, file);
-                            ToolStripItemCollectionAdd.Invoke(ToolStripMenuItemDropDownItems.Invoke(folderLabelMenu), titleNewGalleryMenuItem);
+                            folderLabelItem = NewToolStripMenuItem.Invoke(CatalogScanner.GetFileStem(file), image);
+                            AddClickHandler.Invoke(folderLabelItem, new System.EventHandler(OnGalleryFolderLabelClick));
+                            SetToolStripItemTag.Invoke(folderLabelItem, file);
+                            ToolStripItemCollectionAdd.Invoke(ToolStripMenuItemDropDownItems.Invoke(folderLabelMenu), folderLabelItem);
                         }
                         catch
                         {
@@ -84,10 +84,10 @@ namespace App
 
                         try
                         {
-                            pinItem = NewToolStripMenuItem.Invoke(CatalogScanner.GetFileStem(file), image);
-                            AddClickHandler.Invoke(pinItem, new System.EventHandler(OnPinClick));
-                            SetToolStripItemTag.Invoke(pinItem, file);
-                            ToolStripItemCollectionAdd.Invoke(ToolStripMenuItemDropDownItems.Invoke(titleLabelMenu), pinItem);
+                            titleLabelItem = NewToolStripMenuItem.Invoke(CatalogScanner.GetFileStem(file), image);
+                            AddClickHandler.Invoke(titleLabelItem, new System.EventHandler(OnTitleLabelClick));
+                            SetToolStripItemTag.Invoke(titleLabelItem, file);
+                            ToolStripItemCollectionAdd.Invoke(ToolStripMenuItemDropDownItems.Invoke(titleLabelMenu), titleLabelItem);
                         }
                         catch
                         {
@@ -200,14 +200,14 @@ namespace App
         {
             System.Drawing.Image image = null;
             CatalogScanner.TryLoadImage(out image, path);
-            System.Windows.Forms.ToolStripMenuItem titleNewGalleryMenuItem = NewToolStripMenuItem.Invoke(CatalogScanner.GetFileStem(path), image);
-            AddClickHandler.Invoke(titleNewGalleryMenuItem, new System.EventHandler(OnOpenClick));
-            SetToolStripItemTag.Invoke(titleNewGalleryMenuItem, path);
-            ToolStripItemCollectionAdd.Invoke(ToolStripMenuItemDropDownItems.Invoke(folderLabelMenu), titleNewGalleryMenuItem);
-            System.Windows.Forms.ToolStripMenuItem pinItem = NewToolStripMenuItem.Invoke(CatalogScanner.GetFileStem(path), image);
-            AddClickHandler.Invoke(pinItem, new System.EventHandler(OnPinClick));
-            SetToolStripItemTag.Invoke(pinItem, path);
-            ToolStripItemCollectionAdd.Invoke(ToolStripMenuItemDropDownItems.Invoke(titleLabelMenu), pinItem);
+            System.Windows.Forms.ToolStripMenuItem folderLabelItem = NewToolStripMenuItem.Invoke(CatalogScanner.GetFileStem(path), image);
+            AddClickHandler.Invoke(folderLabelItem, new System.EventHandler(OnGalleryFolderLabelClick));
+            SetToolStripItemTag.Invoke(folderLabelItem, path);
+            ToolStripItemCollectionAdd.Invoke(ToolStripMenuItemDropDownItems.Invoke(folderLabelMenu), folderLabelItem);
+            System.Windows.Forms.ToolStripMenuItem titleLabelItem = NewToolStripMenuItem.Invoke(CatalogScanner.GetFileStem(path), image);
+            AddClickHandler.Invoke(titleLabelItem, new System.EventHandler(OnTitleLabelClick));
+            SetToolStripItemTag.Invoke(titleLabelItem, path);
+            ToolStripItemCollectionAdd.Invoke(ToolStripMenuItemDropDownItems.Invoke(titleLabelMenu), titleLabelItem);
         }
 
         /// <summary>

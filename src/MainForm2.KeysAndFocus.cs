@@ -182,7 +182,7 @@ namespace App
         /// Same Escape handling as ClosePreviewOnEscape, but for KeyEventArgs. The two must be
         /// changed together.
         /// </summary>
-        private void OnPreviewKeyDown(object sender, KeyEventArgs e)
+        private void OnFormKeyDown(object sender, KeyEventArgs e)
         {
             if (e.KeyCode == Keys.Escape)
             {

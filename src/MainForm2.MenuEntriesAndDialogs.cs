@@ -48,11 +48,11 @@ namespace App
                 menuIndex++;
             }
         }
-        private void OnFolderMenuClick(object sender, System.EventArgs e)
+        private void OnTitleRemoveFromGalleryClick(object sender, System.EventArgs e)
         {
             ActivateLeftPanelItem(titleContextMenu.Tag.ToString());
         }
-        private void OnFileMenuClick(object sender, System.EventArgs e)
+        private void OnFolderRemoveFromGalleryClick(object sender, System.EventArgs e)
         {
             ActivateRightPanelItem(galleryFolderContextMenu.Tag.ToString());
         }

@@ -214,7 +214,7 @@ namespace App
             }
         }
 
-        private void OnButtonClick(object sender, EventArgs e)
+        private void OnPicturePageButtonClick(object sender, EventArgs e)
         {
             // Buttons pass the ControlName value as the second argument, where the label and menu
             // handlers pass an empty string.

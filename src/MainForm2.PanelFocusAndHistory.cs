@@ -69,15 +69,15 @@ leftPanelActive = false;
 rightPanelActive = false;
 thumbnailPanelActive = false;
 ControlFocus.Invoke(searchTextBox);}private void OnExportClick(object sender, EventArgs e) {
-ExportList();}private void CommitEditedPath(object sender, EventArgs e) {
+ExportList();}private void OnFindClick(object sender, EventArgs e) {
 // Nothing is rendered when entries2 is empty or the trimmed path is blank.
 if (ListCount.Invoke(entries2) == 0 || IsBlankPath(StringTrim.Invoke(ControlText.Invoke(searchTextBox)))) {
 return;
 }TextBoxSelectAll.Invoke(searchTextBox);
-ShowTitlePage(ControlText.Invoke(searchTextBox), "");}private void OnEditKeyDown(object sender, KeyEventArgs e) {
+ShowTitlePage(ControlText.Invoke(searchTextBox), "");}private void OnSearchBoxKeyDown(object sender, KeyEventArgs e) {
 if (KeyEventArgsKeyCode.Invoke(e) == Keys.Return) {
-// Both arguments are null here, which works because CommitEditedPath never reads them.
-CommitEditedPath(null, null);
+// Both arguments are null here, which works because OnFindClick never reads them.
+OnFindClick(null, null);
 } else if (KeyEventArgsKeyCode.Invoke(e) == Keys.Escape) {
 SetControlText.Invoke(searchTextBox, "");}}private void ToggleCollapsedPanel(object sender, EventArgs e) {
 // Above 25 this collapses the panel: the current distance is kept in savedSplitterDistance and the splitter

@@ -158,11 +158,11 @@ namespace App {
                 }
             }
         }
-        private void OnRenumberShuffledClick(object sender,EventArgs e) {
+        private void OnRenumberLastFirstClick(object sender,EventArgs e) {
             // Loading always moves the last eight to the front.
             RenumberFolderPictures(true);
         }
-        private void OnFolderContextMenuOpening(object sender,CancelEventArgs e) {
+        private void OnTitleContextMenuOpening(object sender,CancelEventArgs e) {
             string folder=titleContextMenu.Tag as string;
             for(int index = 0; index<leftPanel.Controls.Count; index++) {
                 Application.DoEvents();

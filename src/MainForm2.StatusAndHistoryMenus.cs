@@ -92,14 +92,14 @@ namespace App {
             SetToolStripItemText.Invoke(label, StringTrim.Invoke(text, trimChars));
         }
 
-        private void UpdateMenuItemChecked(object sender, System.EventArgs e) {
+        private void OnToolsMenuOpening(object sender, System.EventArgs e) {
             // This only clears the check and never sets it.
             if (!FileExists.Invoke(StringConcat.Invoke(SettingsDatabasePath.Invoke(SettingsDefault.Invoke()), ResourceLookup.GetString(2303)))) {
                 SetToolStripItemEnabled.Invoke(useSavedIndexMenuItem, false);
             }
         }
 
-        private void OnRenumberSortedClick(object sender, System.EventArgs e) {
+        private void OnRenumberClick(object sender, System.EventArgs e) {
             if (SettingsShufflingConfirm.Invoke(SettingsDefault.Invoke())) {
                 var confirmationForm = new ExitConfirmationForm();
                 ControlShow.Invoke(confirmationForm);

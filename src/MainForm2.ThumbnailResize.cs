@@ -104,7 +104,7 @@ public sealed partial class MainForm2 : Form
 		}
 	}
 
-	private void OpenSelectedFolder(object sender, EventArgs e)
+	private void OpenSelectedPicture(object sender, EventArgs e)
 	{
 		if (galleryFolderContextMenu.Tag is string)
 		{

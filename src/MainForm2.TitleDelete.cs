@@ -7,7 +7,7 @@ namespace App
 {
 	public sealed partial class MainForm2: Form
 	{
-		private void OnDeleteClick(object sender, EventArgs e)
+		private void OnTitleDeleteClick(object sender, EventArgs e)
 		{
 			string tagPath = Convert.ToString(titleContextMenu.Tag);
 			ImageEntry entry = FindEntry(ref entries2, tagPath);

@@ -13,7 +13,7 @@ namespace App
         /// titleTransferDialog. Both early returns happen before any command is disabled, so nothing needs
         /// restoring on those paths.
         /// </summary>
-        private void OnTransferMenuClick(object sender, EventArgs e)
+        private void OnTitleTransferClick(object sender, EventArgs e)
         {
             // On first use the dialog starts at the collection folder that holds the entry.
             if (titleTransferDialog.SelectedPath == "")

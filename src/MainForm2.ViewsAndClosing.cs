@@ -6,7 +6,7 @@ namespace App
 {
     public sealed partial class MainForm2 : Form
     {
-        void OnViewTwoClick(object sender, EventArgs e)
+        void OnMediumSizeClick(object sender, EventArgs e)
         {
             // Only the first PageJumpForm found is passed on.
             foreach (Form form in ApplicationOpenForms.Invoke())
@@ -27,7 +27,7 @@ namespace App
             RefreshGallery();
         }
 
-        void OnViewThreeClick(object sender, EventArgs e)
+        void OnLargeSizeClick(object sender, EventArgs e)
         {
             foreach (Form form in ApplicationOpenForms.Invoke())
                 if (form is PageJumpForm)
@@ -46,7 +46,7 @@ namespace App
             RefreshGallery();
         }
 
-        void OnViewFourClick(object sender, EventArgs e)
+        void OnExtraLargeSizeClick(object sender, EventArgs e)
         {
             foreach (Form form in ApplicationOpenForms.Invoke())
                 if (form is PageJumpForm)
@@ -65,7 +65,7 @@ namespace App
             RefreshGallery();
         }
 
-        void OnViewFiveClick(object sender, EventArgs e)
+        void OnCustomSizeClick(object sender, EventArgs e)
         {
             SetToolStripMenuItemChecked.Invoke(smallSizeMenuItem, false);
             SetToolStripMenuItemChecked.Invoke(mediumSizeMenuItem, false);
