@@ -42,7 +42,7 @@ namespace App
 							restoreMenus = false;
 							return;
 						}
-						isLibraryLoading = false;
+						isTitleLoading = false;
 						isGalleryFolderLoading = false;
 						isPictureLoading = false;
 						// When IsInCollection returns false, the disk operation still runs but

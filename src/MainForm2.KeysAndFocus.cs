@@ -66,8 +66,8 @@ namespace App
                     {
                         if (sender.Equals(leftPanel))
                         {
-                            if (isLibraryLoading)
-                                isLibraryLoading = false;
+                            if (isTitleLoading)
+                                isTitleLoading = false;
                             if (isGalleryFolderLoading)
                                 isGalleryFolderLoading = false;
                             if (isPictureLoading)

@@ -50,13 +50,13 @@ namespace App
         }
         private void OnTitleRemoveFromGalleryClick(object sender, System.EventArgs e)
         {
-            ActivateLeftPanelItem(titleContextMenu.Tag.ToString());
+            RemoveTitleFromGallery(titleContextMenu.Tag.ToString());
         }
         private void OnFolderRemoveFromGalleryClick(object sender, System.EventArgs e)
         {
-            ActivateRightPanelItem(galleryFolderContextMenu.Tag.ToString());
+            RemoveGalleryFolderFromGallery(galleryFolderContextMenu.Tag.ToString());
         }
-        private void ActivateLeftPanelItem(string name)
+        private void RemoveTitleFromGallery(string name)
         {
             int recordIndex = 0;
             while (recordIndex < CatalogScanner.ScanRecords.Count)
@@ -96,7 +96,7 @@ namespace App
                 controlIndex++;
             }
         }
-        private void ActivateRightPanelItem(string name)
+        private void RemoveGalleryFolderFromGallery(string name)
         {
             int recordIndex = 0;
             while (recordIndex < CatalogScanner.ScanRecords.Count)

@@ -5,7 +5,7 @@ namespace App {
 	public sealed partial class MainForm2 : Form {
 
 		private void ClearTitlePanel(bool showLabel) {
-			isLibraryLoading = false;
+			isTitleLoading = false;
 			// Layout is suspended so removing many tiles triggers a single relayout at
 			// ResumeLayout.
 			leftPanel.SuspendLayout();

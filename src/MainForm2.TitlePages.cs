@@ -90,7 +90,7 @@ namespace App
 			this.removedTitleCount = 0;
 			this.FocusLeftPanel(this.leftPanel, null);
 			SetControlVisible.Invoke(this.titlesBusyPicture, true);
-			this.isLibraryLoading = true;
+			this.isTitleLoading = true;
 			int position = -1;
 			bool superseded = false;
 			// The loop keeps going past the 100 tiles, so that position ends up counting every
@@ -103,7 +103,7 @@ namespace App
 					superseded = true;
 					break;
 				}
-				if (this.cancelRequested || !this.isLibraryLoading)
+				if (this.cancelRequested || !this.isTitleLoading)
 				{
 					break;
 				}
@@ -270,13 +270,13 @@ namespace App
 					SetControlEnabled.Invoke(this.PrevLeftButton, false);
 					SetControlVisible.Invoke(this.PrevLeftButton, false);
 				}
-				if (!this.cancelRequested && this.isLibraryLoading)
+				if (!this.cancelRequested && this.isTitleLoading)
 				{
 					this.SetStatusMessage(string.Concat(ResourceLookup.GetString(22473), position.ToString(), ResourceLookup.GetString(22615)), NewPictureBox.Invoke());
 				}
 			}
 			SetControlVisible.Invoke(this.titlesBusyPicture, false);
-			this.isLibraryLoading = false;
+			this.isTitleLoading = false;
 			this.UpdateLeftArrows();
 		}
 

@@ -44,7 +44,7 @@ namespace App
                     // the whole transfer. The loops below call Application.DoEvents, so clicks are
                     // handled meanwhile. Every path from here on reaches the re-enable block at
                     // the end.
-                    isLibraryLoading = false;
+                    isTitleLoading = false;
                     isGalleryFolderLoading = false;
                     isPictureLoading = false;
                     titleDeleteMenuItem.Enabled = false;

@@ -17,7 +17,7 @@ namespace App
 		/// which suits Comparison&lt;string&gt; and List.Sort.
 		/// </summary>
 		[DllImport("shlwapi.dll", EntryPoint="StrCmpLogicalW", ExactSpelling=true, CharSet=CharSet.Unicode)]
-		public static extern int StrCmpLogicalW(string p0, string p1);
+		public static extern int StrCmpLogicalW(string psz1, string psz2);
 		private const string CollapseAllTitlesText = "Collapse all Titles";
 		/// <summary>
 		/// Ordinal comparison ignoring case. It does not use culture rules, so the result does not
@@ -64,7 +64,7 @@ namespace App
 		private bool cancelRequested;
 		private bool listBuildingStopped;
 		private bool scanAborted;
-		private bool isLibraryLoading;
+		private bool isTitleLoading;
 		private bool isGalleryFolderLoading;
 		private bool isPictureLoading;
 		private bool isMoving;
